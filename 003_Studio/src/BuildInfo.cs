@@ -1,0 +1,6 @@
+/// <summary>
+/// ビルド情報にアクセスするクラス
+/// </summary>
+public class BuildInfo : SingletonBase<BuildInfo>
+{
+}

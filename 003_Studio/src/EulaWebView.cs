@@ -1,0 +1,46 @@
+using System;
+using System.Net.Security;
+using System.Security.Cryptography.X509Certificates;
+using LitJson;
+using UnityEngine;
+
+public class EulaWebView : ActionWebView
+{
+	public Action eventClose;
+	
+	/// <summary>
+	/// m_URL must be set before base.Start, which is expected to use it.
+	/// </summary>
+	protected override void Start() {
+		m_URL = NetworkContext.eulaWebURL;
+		base.Start();
+		m_webViewObject.SetTransparentBackground(false);
+		
+		ButtonCloseDelegate += () => {
+			gameObject.SetActive(false);
+			if(eventClose != null) eventClose();
+		};
+	}
+	
+	public override void OnClickWebView(string msg)
+	{
+		if(ButtonCloseDelegate != null) ButtonCloseDelegate.Invoke();
+		if(eventClose != null) eventClose();
+	}
+	
+	bool is_visible = true;
+	public void SetVisible(bool b)
+	{
+		m_webViewObject.SetVisibility(b);
+		is_visible = b;
+	}
+	void OnEnable() {
+		// Reloads the page when re-enabled, unless SetVisible(false) was called.
+		if (m_webViewObject != null && is_visible)
+		{
+			m_webViewObject.SetVisibility(true);
+			m_webViewObject.LoadURL(m_URL);
+		}
+	}
+
+}

@@ -1,0 +1,15 @@
+namespace Studio
+{
+	/// <summary>
+	/// Implicit values from 0. Inserting a member renumbers every later one.
+	/// </summary>
+	public enum CpShopItemDef
+	{
+		CP,
+		ITEM_PACK,
+		NOAH_OFFER,
+		OMAKE,
+		SHOP_OFFER,
+		MONTHLY_CARD
+	}
+}

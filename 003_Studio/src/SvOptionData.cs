@@ -1,0 +1,3 @@
+// オプション設定
+public class SvOptionData{
+}
