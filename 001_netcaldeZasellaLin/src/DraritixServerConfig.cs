@@ -12,9 +12,11 @@ namespace net.caldeZa.sellaLin
 		public const int ReconnectMax = 3;
 		public const int TimeOut = 5000;
 		
-		public static readonly string DomainNameDevelop = "http://172.31.40.53:1234";
-		public static readonly string DomainNameStaging = "http://api-gateway-staging.example";
-		public static readonly string DomainNameProduction = "https://api-gateway.example";
+		// The setting STUDIO_SERVER, where it is set, points every stage at that server.
+		public static readonly string DomainNameSetting = System.Environment.GetEnvironmentVariable("STUDIO_SERVER");
+		public static readonly string DomainNameDevelop = DomainNameSetting ?? "http://172.31.40.53:1234";
+		public static readonly string DomainNameStaging = DomainNameSetting ?? "http://api-gateway-staging.example";
+		public static readonly string DomainNameProduction = DomainNameSetting ?? "https://api-gateway.example";
 		
 		public static readonly string PathGetUrl = "/api/v2/SGN/GetUrl.php";
 		public static readonly string PathCheckDeviceId = "/api/v2/SGN/GSSystemCheckDeviceInfo.php";

@@ -311,9 +311,11 @@ namespace net.caldeZa.LoadingLog
         /// </summary>
         public const int TimeOut = 5000;        // 超时
 
-        public static readonly string DomainNameDevelop = "http://172.31.40.53:1234";
-        public static readonly string DomainNameStaging = "http://api-gateway-staging.example";
-        public static readonly string DomainNameProduction = "https://api-gateway.example";
+        // The setting STUDIO_SERVER, where it is set, points every stage at that server.
+        public static readonly string DomainNameSetting = System.Environment.GetEnvironmentVariable("STUDIO_SERVER");
+        public static readonly string DomainNameDevelop = DomainNameSetting ?? "http://172.31.40.53:1234";
+        public static readonly string DomainNameStaging = DomainNameSetting ?? "http://api-gateway-staging.example";
+        public static readonly string DomainNameProduction = DomainNameSetting ?? "https://api-gateway.example";
 
         public static readonly string PathAddBootLog = "/api/common/wp/BootLog.php";
         public static readonly string PathAddLoadingLog = "/api/common/wp/AddLoadingLog.php";

@@ -1,0 +1,81 @@
+// Stand-in servers: one HTTP listener on 127.0.0.1 that hands each path to the route that serves it.
+// The account server and the loading-log server register their routes here; the game server adds its
+// own through AddGameRoutes. State is kept in memory for the life of the process.
+using System.Net;
+using System.Text;
+
+namespace Servers;
+
+public sealed partial class StandInServer : IDisposable
+{
+    readonly HttpListener listener = new HttpListener();
+    readonly Dictionary<string, Func<Dictionary<string, string>, string>> routes = new Dictionary<string, Func<Dictionary<string, string>, string>>();
+    readonly object stateLock = new object();
+
+    public string BaseUrl { get; }
+
+    public StandInServer(int port)
+    {
+        BaseUrl = $"http://127.0.0.1:{port}";
+        AddAccountRoutes();
+        AddLoadingLogRoutes();
+        AddGameRoutes();
+        listener.Prefixes.Add(BaseUrl + "/");
+        listener.Start();
+        new Thread(Serve) { IsBackground = true }.Start();
+    }
+
+    partial void AddGameRoutes();
+
+    void Serve()
+    {
+        while (listener.IsListening)
+        {
+            HttpListenerContext context;
+            try { context = listener.GetContext(); }
+            catch (Exception) { return; }
+            ThreadPool.QueueUserWorkItem(_ => Answer(context));
+        }
+    }
+
+    void Answer(HttpListenerContext context)
+    {
+        string body;
+        using (var reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
+            body = reader.ReadToEnd();
+        var form = ParseForm(context.Request.Url.Query.TrimStart('?'));
+        foreach (var pair in ParseForm(body))
+            form[pair.Key] = pair.Value;
+        string answer = null;
+        if (routes.TryGetValue(context.Request.Url.AbsolutePath, out var route))
+        {
+            lock (stateLock)
+                answer = route(form);
+        }
+        byte[] bytes = Encoding.UTF8.GetBytes(answer ?? "");
+        context.Response.StatusCode = answer == null ? 404 : 200;
+        context.Response.ContentType = "application/json";
+        context.Response.ContentLength64 = bytes.Length;
+        context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+        context.Response.Close();
+    }
+
+    /// <summary>Reads "a=1&amp;b=2" form text; a repeated key keeps its last value.</summary>
+    public static Dictionary<string, string> ParseForm(string text)
+    {
+        var form = new Dictionary<string, string>();
+        foreach (string part in text.Split('&', StringSplitOptions.RemoveEmptyEntries))
+        {
+            int eq = part.IndexOf('=');
+            string key = eq < 0 ? part : part.Substring(0, eq);
+            string value = eq < 0 ? "" : part.Substring(eq + 1);
+            form[WebUtility.UrlDecode(key)] = WebUtility.UrlDecode(value);
+        }
+        return form;
+    }
+
+    public void Dispose()
+    {
+        listener.Close();
+    }
+}
