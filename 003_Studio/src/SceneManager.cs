@@ -187,15 +187,15 @@ public class SceneManager : SingletonBase<SceneManager>
 	#region MonoBehavier method
 	void Start ()
 	{
-		draritixGameLoginMain.SetDeviceInfo ();
-		draritixGameLoginMain.GetgossoUrl ();
+		gossoGameLoginMain.SetDeviceInfo ();
+		gossoGameLoginMain.GetgossoUrl ();
 		
 		// ローカルファイル内にアカウント情報あり
-		if (!string.IsNullOrEmpty (net.caldeZa.draritixServerConnection.draritixLoginTool.draritixGameAccount)) {
-			draritixGameLoginMain.localAccount = true;
+		if (!string.IsNullOrEmpty (net.caldeZa.sellaLin.gossoLoginTool.gossoGameAccount)) {
+			gossoGameLoginMain.localAccount = true;
 		} else {
 			// アカウント情報が無ければログインシーンから始める
-			m_BootScene = new Scene("draritix_Login", SceneManager.Type.Object, false);
+			m_BootScene = new Scene("gosso_Login", SceneManager.Type.Object, false);
 		}
 
 		m_LastScene = m_BootScene;
@@ -585,10 +585,10 @@ public class SceneManager : SingletonBase<SceneManager>
 		SystemFunction.ClearIndicator();
 		
 		// ログインシーン
-		draritixGameLoginMain.OnReboot();
+		gossoGameLoginMain.OnReboot();
 		// Requested before m_Initialize is set; m_NextScene was cleared above, so this call is not
 		// dropped by the in-flight check.
-		ChangeScene("draritix_login", SceneManager.Type.Object, false, true, false);
+		ChangeScene("gosso_Login", SceneManager.Type.Object, false, true, false);
 		
 		// シーンの初期化をする
 		m_Initialize = true;

@@ -282,9 +282,9 @@ public class gossoGameLoginMain : SingletonBase<gossoGameLoginMain>
 
 	public static void SetDeviceInfo () {
 		JsonData deviceInfo = JsonMapper.ToObject (DeviceInfoManager.Instance.GetAll ());
-		GossoServerRequest.StageType StageSelect;
+		DraritixServerRequest.StageType StageSelect;
 
-		StageSelect = GossoServerRequest.StageType.release;
+		StageSelect = DraritixServerRequest.StageType.Production;
 		string deviceId = deviceInfo["deviceId"].ToString ();
 		int platformType = 2;
 		gossoLoginTool.SetUserDeviceInfo (StageSelect, deviceId, GameName, BundleInfo.GetUUID (), Language, deviceInfo.ToJson (), platformType, deviceInfo["appVersionCode"].ToString());

@@ -5,6 +5,7 @@ using System;
 using System.Reflection;
 using UnityEngine.SceneManagement;
 using net.caldeZa.sellaLin;
+using GossoServerRequest = net.caldeZa.sellaLin.DraritixServerRequest;
 
 namespace net.caldeZa.sellaLin
 {
