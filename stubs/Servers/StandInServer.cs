@@ -14,6 +14,17 @@ public sealed partial class StandInServer : IDisposable
 
     public string BaseUrl { get; }
 
+    /// <summary>While false the listener is stopped and connections are refused, as by a server that is down.</summary>
+    public bool Answering
+    {
+        get => listener.IsListening;
+        set
+        {
+            if (value == listener.IsListening) return;
+            if (value) listener.Start(); else listener.Stop();
+        }
+    }
+
     public StandInServer(int port)
     {
         BaseUrl = $"http://127.0.0.1:{port}";
@@ -29,11 +40,11 @@ public sealed partial class StandInServer : IDisposable
 
     void Serve()
     {
-        while (listener.IsListening)
+        while (!disposed)
         {
             HttpListenerContext context;
             try { context = listener.GetContext(); }
-            catch (Exception) { return; }
+            catch (Exception) { Thread.Sleep(10); continue; }
             ThreadPool.QueueUserWorkItem(_ => Answer(context));
         }
     }
@@ -74,8 +85,11 @@ public sealed partial class StandInServer : IDisposable
         return form;
     }
 
+    bool disposed;
+
     public void Dispose()
     {
+        disposed = true;
         listener.Close();
     }
 }

@@ -2,6 +2,10 @@ using System;
 using System.Net;
 using System.Net.Sockets;
 using Servers;
+using Xunit;
+
+// The stand-in servers are shared by the whole run, and a test may stop them answering for a while.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Studio.Tests
 {
