@@ -1,18 +1,12 @@
 /// <summary>
-/// Work data handed between scenes (map to battle and back); Clear resets it on reboot.
+/// Work data handed between scenes (map to battle and back), kept by the boot scene's object;
+/// Clear resets it at boot and on reboot.
 /// </summary>
-public class GameWork
+public class GameWork : SingletonBase<GameWork>
 {
-	static readonly GameWork s_instance = new GameWork();
-
 	public static BtlStartData s_btl_start_data = null;
 	public static BtlResultData s_btl_result_data = new BtlResultData();
 	public static MapStartData s_map_start_data = new MapStartData();
-
-	public static GameWork Instance
-	{
-		get { return s_instance; }
-	}
 
 	public void Clear()
 	{
