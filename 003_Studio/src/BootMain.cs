@@ -73,7 +73,7 @@ public class BootMain : SingletonBase<BootMain>
 			);
 		}
 
-		NetworkContext.rootURL = "https://sim-server.example/socialsv/";
+		NetworkContext.rootURL = (System.Environment.GetEnvironmentVariable("STUDIO_SERVER") ?? "https://sim-server.example") + "/socialsv/";
 
 		UIManager.BeginGroup( "boot" );
 		m_boot_ui = UIManager.Create( "Assets/Resources/Prefabs/Interfaces/Common/boot_ui.prefab", PANEL_TYPE.UI_DIALOG, UIAnchor.Side.Center ).GetComponent<BootUI>();

@@ -1,5 +1,5 @@
-// Stand-in for NoahUnity.Noah (the Noah ad/offer SDK): there is no ad service here, so it never
-// connects, shows nothing and reports no offer, review or id; every call is logged.
+// Stand-in for NoahUnity.Noah (the Noah ad/offer SDK): there is no ad service here, so it shows
+// nothing and reports no offer, review or id; every call is logged.
 using System;
 
 namespace NoahUnity
@@ -41,7 +41,7 @@ namespace NoahUnity
 			Log("SetGUID " + guid);
 		}
 
-		// The id is handed out by the service after connecting, which never happens here.
+		// The id is handed out by the ad service, which is not here.
 		public string GetNoahID()
 		{
 			return null;

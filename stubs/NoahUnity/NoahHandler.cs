@@ -1,5 +1,5 @@
 // Stand-in for NoahHandler (the Noah SDK's scene object): the instance in the scene answers
-// Instance; it never connects to the ad service.
+// Instance and counts as connected once started; there is no ad service behind it.
 using UnityEngine;
 
 public class NoahHandler : MonoBehaviour
@@ -11,6 +11,11 @@ public class NoahHandler : MonoBehaviour
 	void Awake()
 	{
 		Instance = this;
+	}
+
+	void Start()
+	{
+		connected = true;
 	}
 
 	void OnDestroy()
