@@ -30,6 +30,7 @@ public sealed partial class StandInServer : IDisposable
         BaseUrl = $"http://127.0.0.1:{port}";
         AddAccountRoutes();
         AddLoadingLogRoutes();
+        AddPatchRoutes();
         AddGameRoutes();
         listener.Prefixes.Add(BaseUrl + "/");
         listener.Start();
