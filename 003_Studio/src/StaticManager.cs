@@ -42,7 +42,6 @@ public class StaticManager : SingletonBase<StaticManager>
 
 	protected override void OnSingletonAwake()
 	{
-		DontDestroyOnLoad(gameObject);
 		if (transform.FindChild("sound") == null) {
 			new GameObject("sound").transform.parent = transform;
 		}
