@@ -17,3 +17,4 @@ namespace gossoServerConnection { }
 namespace gossoServerCommonComponent { }
 namespace gossoServerApp.ServerApplyServerWeb { }
 namespace SGSDK { }
+namespace MovementEffect { }

@@ -3,8 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The boot scene's object that outlives scene changes: it holds the sound objects (child
-/// "sound") and the stack of objects that take the Android back key. The back key goes, as the
-/// message SendMessageBack, to the object pushed last, unless a fade or dialog has locked it.
+/// "sound") and the stack of objects that take the Android back key (message SendMessageBack),
+/// the last pushed first, while no fade or dialog has locked it. The host has no back key.
 /// </summary>
 public class StaticManager : SingletonBase<StaticManager>
 {
@@ -44,17 +44,6 @@ public class StaticManager : SingletonBase<StaticManager>
 	{
 		if (transform.FindChild("sound") == null) {
 			new GameObject("sound").transform.parent = transform;
-		}
-	}
-
-	void Update()
-	{
-		if (s_back_key_lock > 0 || !Input.GetKeyDown(KeyCode.Escape)) {
-			return;
-		}
-		s_stack.RemoveAll(go => go == null);
-		if (s_stack.Count > 0) {
-			s_stack[s_stack.Count - 1].SendMessage("SendMessageBack", SendMessageOptions.DontRequireReceiver);
 		}
 	}
 }
