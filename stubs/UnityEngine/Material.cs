@@ -6,7 +6,7 @@ namespace UnityEngine
 {
 	public class Material : Object
 	{
-		readonly Dictionary<string, Vector4> m_Vectors = new Dictionary<string, Vector4>();
+		readonly Dictionary<string, object> m_Properties = new Dictionary<string, object>();
 
 		public Shader shader;
 		public Color color = Color.white;
@@ -24,12 +24,23 @@ namespace UnityEngine
 			color = source.color;
 			mainTexture = source.mainTexture;
 			renderQueue = source.renderQueue;
-			m_Vectors = new Dictionary<string, Vector4>(source.m_Vectors);
+			m_Properties = new Dictionary<string, object>(source.m_Properties);
+		}
+
+		public void SetFloat(string name, float value)
+		{
+			m_Properties[name] = value;
+		}
+
+		public float GetFloat(string name)
+		{
+			object value;
+			return m_Properties.TryGetValue(name, out value) && value is float ? (float)value : 0f;
 		}
 
 		public void SetVector(string name, Vector4 value)
 		{
-			m_Vectors[name] = value;
+			m_Properties[name] = value;
 		}
 	}
 }

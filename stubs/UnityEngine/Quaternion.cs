@@ -61,7 +61,7 @@ namespace UnityEngine
 		static float Wrap(float deg)
 		{
 			deg %= 360f;
-			return deg < 0f ? deg + 360f : deg;
+			return deg < 0f ? deg + 360f : deg + 0f;
 		}
 
 		public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
