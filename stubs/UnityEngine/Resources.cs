@@ -1,0 +1,29 @@
+// Stand-in for UnityEngine.Resources (Unity engine API): no asset data is here, so a load gives what Host has registered
+// for the path, else a blank placeholder; it never fails.
+using System;
+
+namespace UnityEngine
+{
+	public static class Resources
+	{
+		public static Object Load(string path)
+		{
+			return Host.LoadAsset(path, null);
+		}
+
+		public static Object Load(string path, Type systemTypeInstance)
+		{
+			return Host.LoadAsset(path, systemTypeInstance);
+		}
+
+		public static T Load<T>(string path) where T : Object
+		{
+			return Host.LoadAsset(path, typeof(T)) as T;
+		}
+
+		public static AsyncOperation UnloadUnusedAssets()
+		{
+			return new AsyncOperation { m_done = true };
+		}
+	}
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.YieldInstruction (Unity engine API): base of what a coroutine may yield.
+namespace UnityEngine
+{
+	public class YieldInstruction
+	{
+	}
+}
