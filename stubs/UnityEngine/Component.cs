@@ -24,16 +24,7 @@ namespace UnityEngine
 			set { if (m_gameObject != null) m_gameObject.name = value; else base.name = value; }
 		}
 
-		public string tag
-		{
-			get { return m_gameObject.tag; }
-			set { m_gameObject.tag = value; }
-		}
 
-		public bool CompareTag(string tag)
-		{
-			return m_gameObject.CompareTag(tag);
-		}
 
 		public T GetComponent<T>()
 		{
@@ -60,15 +51,7 @@ namespace UnityEngine
 			return m_gameObject.GetComponentsInChildren<T>(includeInactive);
 		}
 
-		public T GetComponentInParent<T>()
-		{
-			return m_gameObject.GetComponentInParent<T>();
-		}
 
-		public T[] GetComponentsInParent<T>(bool includeInactive = false)
-		{
-			return m_gameObject.GetComponentsInParent<T>(includeInactive);
-		}
 
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
@@ -80,9 +63,5 @@ namespace UnityEngine
 			m_gameObject.SendMessage(methodName, null, options);
 		}
 
-		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			m_gameObject.BroadcastMessage(methodName, parameter, options);
-		}
 	}
 }

@@ -23,17 +23,11 @@ namespace UnityEngine
 		{
 		}
 
-		public GameObject(string name, params Type[] components) : this(name, false)
-		{
-			foreach (Type t in components) {
-				AddComponent(t);
-			}
-		}
 
 		internal GameObject(string name, bool asset)
 		{
 			this.name = name;
-			m_isAsset = asset;
+			m_isAsset = asset || Host.BuildingAsset;
 			m_transform = new Transform();
 			m_transform.m_gameObject = this;
 			m_components.Add(m_transform);
@@ -54,10 +48,6 @@ namespace UnityEngine
 
 		public int layer { get; set; }
 
-		public bool CompareTag(string tag)
-		{
-			return this.tag == tag;
-		}
 
 		public bool activeSelf
 		{
@@ -162,22 +152,7 @@ namespace UnityEngine
 			}
 		}
 
-		public T GetComponentInParent<T>()
-		{
-			T[] all = GetComponentsInParent<T>(false);
-			return all.Length > 0 ? all[0] : default(T);
-		}
 
-		public T[] GetComponentsInParent<T>(bool includeInactive = false)
-		{
-			List<T> found = new List<T>();
-			for (Transform t = m_transform; t != null; t = t.m_parent) {
-				if (includeInactive || t.m_gameObject.ActiveChain) {
-					found.AddRange(t.m_gameObject.m_components.OfType<T>());
-				}
-			}
-			return found.ToArray();
-		}
 
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
@@ -191,20 +166,6 @@ namespace UnityEngine
 			SendMessage(methodName, null, options);
 		}
 
-		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			List<GameObject> tree = new List<GameObject>();
-			Host.CollectTree(this, tree);
-			bool received = false;
-			foreach (GameObject go in tree) {
-				if (go.activeInHierarchy) {
-					received |= Host.Send(go, methodName, parameter);
-				}
-			}
-			if (!received && options == SendMessageOptions.RequireReceiver) {
-				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-			}
-		}
 
 		/// <summary>Finds an active GameObject by name, or by path ("a/b", "/root/child").</summary>
 		public static GameObject Find(string name)
@@ -231,14 +192,10 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static GameObject FindWithTag(string tag)
-		{
-			return FindGameObjectsWithTag(tag).FirstOrDefault();
-		}
 
 		public static GameObject FindGameObjectWithTag(string tag)
 		{
-			return FindWithTag(tag);
+			return FindGameObjectsWithTag(tag).FirstOrDefault();
 		}
 
 		public static GameObject[] FindGameObjectsWithTag(string tag)

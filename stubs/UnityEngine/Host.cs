@@ -17,7 +17,7 @@ namespace UnityEngine
 		static readonly List<(MonoBehaviour owner, string method, float time)> s_invokes = new List<(MonoBehaviour, string, float)>();
 		static readonly List<(Object obj, float time)> s_destroys = new List<(Object, float)>();
 		static readonly List<(string level, bool additive, AsyncOperation op)> s_levelLoads = new List<(string, bool, AsyncOperation)>();
-		static readonly Dictionary<string, Type[]> s_prefabs = new Dictionary<string, Type[]>();
+		static readonly Dictionary<string, Func<GameObject>> s_prefabs = new Dictionary<string, Func<GameObject>>();
 		static readonly Dictionary<string, GameObject> s_assets = new Dictionary<string, GameObject>();
 		static readonly Dictionary<(Type, string), MethodInfo> s_methods = new Dictionary<(Type, string), MethodInfo>();
 
@@ -27,9 +27,23 @@ namespace UnityEngine
 		/// <summary>Says which components the prefab (or scene) at a resource path carries: Unity's asset data, which is not here.</summary>
 		public static void RegisterPrefab(string resourcePath, params Type[] components)
 		{
-			s_prefabs[resourcePath] = components;
+			RegisterPrefab(resourcePath, () => {
+				GameObject go = new GameObject(resourcePath.Substring(resourcePath.LastIndexOf('/') + 1));
+				foreach (Type t in components) {
+					go.AddComponent(t);
+				}
+				return go;
+			});
+		}
+
+		/// <summary>Says how to build the prefab at a resource path; what the builder makes stays out of the scene until instantiated.</summary>
+		public static void RegisterPrefab(string resourcePath, Func<GameObject> build)
+		{
+			s_prefabs[resourcePath] = build;
 			s_assets.Remove(resourcePath);
 		}
+
+		internal static bool BuildingAsset { get; private set; }
 
 		/// <summary>Runs one frame of the game.</summary>
 		public static void Frame(float deltaTime = 1f / 30f)
@@ -51,9 +65,14 @@ namespace UnityEngine
 					Call(inv.owner, inv.method, null);
 				}
 			}
-			foreach (Coroutine c in s_coroutines.ToArray()) {
-				if (!c.m_done && c.m_lastFrame != Time.frameCount && c.Ready) {
-					c.Step();
+			// again while any ran: one that waited on a coroutine finished in this pass resumes this frame
+			for (bool ran = true; ran; ) {
+				ran = false;
+				foreach (Coroutine c in s_coroutines.ToArray()) {
+					if (!c.m_done && c.m_lastFrame != Time.frameCount && c.Ready) {
+						c.Step();
+						ran = true;
+					}
 				}
 			}
 			s_coroutines.RemoveAll(c => c.m_done);
@@ -321,7 +340,7 @@ namespace UnityEngine
 
 		// ---- Instantiate ----
 
-		internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
+		internal static Object Clone(Object original, Vector3? position, Quaternion? rotation, string name = null)
 		{
 			if (original == null) {
 				throw new ArgumentException("The Object you want to instantiate is null.");
@@ -332,7 +351,7 @@ namespace UnityEngine
 			}
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			GameObject copy = CloneTree(src, null, map);
-			copy.name = src.name + "(Clone)";
+			copy.name = name ?? src.name + "(Clone)";
 			if (position.HasValue) {
 				copy.transform.position = position.Value;
 			}
@@ -426,13 +445,15 @@ namespace UnityEngine
 			}
 			if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) {
 				if (!s_assets.TryGetValue(path, out GameObject go) || go.m_destroyed) {
-					string name = path.Substring(path.LastIndexOf('/') + 1);
-					go = new GameObject(name, true);
-					if (s_prefabs.TryGetValue(path, out Type[] components)) {
-						foreach (Type t in components) {
-							go.AddComponent(t);
+					if (s_prefabs.TryGetValue(path, out Func<GameObject> build)) {
+						BuildingAsset = true;
+						try {
+							go = build();
+						} finally {
+							BuildingAsset = false;
 						}
 					} else {
+						go = new GameObject(path.Substring(path.LastIndexOf('/') + 1), true);
 						go.m_activeSelf = false;
 					}
 					s_assets[path] = go;
@@ -489,8 +510,7 @@ namespace UnityEngine
 						DestroyNow(root);
 					}
 				}
-				Object scene = Clone(LoadAsset(load.level, typeof(GameObject)), null, null);
-				scene.name = load.level;
+				Clone(LoadAsset(load.level, typeof(GameObject)), null, null, load.level);
 				load.op.m_done = true;
 			}
 		}

@@ -16,10 +16,6 @@ namespace UnityEngine
 			return Host.LoadAsset(path, systemTypeInstance);
 		}
 
-		public static T Load<T>(string path) where T : Object
-		{
-			return Host.LoadAsset(path, typeof(T)) as T;
-		}
 
 		public static AsyncOperation UnloadUnusedAssets()
 		{

@@ -1,9 +1,8 @@
 // Stand-in for UnityEngine.WWW (Unity engine API): a real HTTP request (System.Net.Http) run in the background,
-// or a file:// read; isDone turns true once text, bytes, error and responseHeaders are set. A coroutine may yield it.
+// or a file:// read; isDone turns true once text, bytes and error are set. A coroutine may yield it.
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Text;
@@ -19,7 +18,6 @@ namespace UnityEngine
 		volatile bool m_done;
 		byte[] m_bytes = new byte[0];
 		string m_error;
-		Dictionary<string, string> m_responseHeaders = new Dictionary<string, string>();
 
 		public WWW(string url) : this(url, (byte[])null, null)
 		{
@@ -64,12 +62,6 @@ namespace UnityEngine
 				}
 				using (HttpResponseMessage res = await s_client.SendAsync(req)) {
 					m_bytes = await res.Content.ReadAsByteArrayAsync();
-					Dictionary<string, string> rh = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-					rh["STATUS"] = "HTTP/" + res.Version + " " + (int)res.StatusCode + " " + res.ReasonPhrase;
-					foreach (var h in res.Headers.Concat(res.Content.Headers)) {
-						rh[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-					}
-					m_responseHeaders = rh;
 					if (!res.IsSuccessStatusCode) {
 						m_error = (int)res.StatusCode + " " + res.ReasonPhrase;
 					}
@@ -81,10 +73,6 @@ namespace UnityEngine
 			}
 		}
 
-		public string url
-		{
-			get { return m_url; }
-		}
 
 		public bool isDone
 		{
@@ -117,10 +105,6 @@ namespace UnityEngine
 			get { return Encoding.UTF8.GetString(bytes); }
 		}
 
-		public Dictionary<string, string> responseHeaders
-		{
-			get { return m_done ? m_responseHeaders : new Dictionary<string, string>(); }
-		}
 
 		/// <summary>A blank texture: nothing is drawn here.</summary>
 		public Texture2D textureNonReadable
