@@ -48,7 +48,7 @@ namespace UnityEngine
 		public Quaternion rotation
 		{
 			get { return m_parent == null ? m_localRotation : m_parent.rotation * m_localRotation; }
-			set { localRotation = m_parent == null ? value : Quaternion.Inverse(m_parent.rotation) * value; }
+			set { localRotation = m_parent == null ? value : Inverse(m_parent.rotation) * value; }
 		}
 
 		public Vector3 eulerAngles
@@ -59,7 +59,7 @@ namespace UnityEngine
 
 		public Vector3 lossyScale
 		{
-			get { return m_parent == null ? m_localScale : Vector3.Scale(m_parent.lossyScale, m_localScale); }
+			get { return m_parent == null ? m_localScale : Scale(m_parent.lossyScale, m_localScale); }
 		}
 
 		public Vector3 forward
@@ -74,13 +74,13 @@ namespace UnityEngine
 
 		public Vector3 TransformPoint(Vector3 position)
 		{
-			return this.position + rotation * Vector3.Scale(lossyScale, position);
+			return this.position + rotation * Scale(lossyScale, position);
 		}
 
 		public Vector3 InverseTransformPoint(Vector3 position)
 		{
 			Vector3 s = lossyScale;
-			Vector3 p = Quaternion.Inverse(rotation) * (position - this.position);
+			Vector3 p = Inverse(rotation) * (position - this.position);
 			return new Vector3(s.x != 0f ? p.x / s.x : 0f, s.y != 0f ? p.y / s.y : 0f, s.z != 0f ? p.z / s.z : 0f);
 		}
 
@@ -170,6 +170,17 @@ namespace UnityEngine
 			foreach (Transform c in m_children.ToArray()) {
 				c.SetParent(null, true);
 			}
+		}
+
+		static Vector3 Scale(Vector3 a, Vector3 b)
+		{
+			return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
+		}
+
+		// the inverse of a unit rotation
+		static Quaternion Inverse(Quaternion q)
+		{
+			return new Quaternion(-q.x, -q.y, -q.z, q.w);
 		}
 
 		public IEnumerator GetEnumerator()
