@@ -1,0 +1,9 @@
+// Stand-in for NGUI's UIRoot (NGUI widget kit): the root of a UI hierarchy and its scaling style.
+using UnityEngine;
+
+public class UIRoot : MonoBehaviour
+{
+	public enum Scaling { PixelPerfect, FixedSize, FixedSizeOnMobiles }
+
+	public Scaling scalingStyle = Scaling.PixelPerfect;
+}
