@@ -1,0 +1,5 @@
+// Stand-in for Facebook.Unity.InitDelegate (Facebook SDK for Unity): called when FB.Init has finished.
+namespace Facebook.Unity
+{
+	public delegate void InitDelegate();
+}
