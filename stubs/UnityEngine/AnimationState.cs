@@ -4,13 +4,24 @@ namespace UnityEngine
 {
 	public class AnimationState
 	{
+		internal readonly Animation owner;
 		internal bool playing;
 
-		internal AnimationState(AnimationClip clip, string name)
+		internal AnimationState(Animation owner, AnimationClip clip, string name)
 		{
+			this.owner = owner;
 			this.clip = clip;
 			this.name = name;
 			speed = 1f;
+		}
+
+		internal AnimationState CopyFor(Animation newOwner)
+		{
+			AnimationState copy = new AnimationState(newOwner, clip, name);
+			copy.playing = playing;
+			copy.time = time;
+			copy.speed = speed;
+			return copy;
 		}
 
 		public AnimationClip clip { get; private set; }
