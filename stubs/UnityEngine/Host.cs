@@ -352,12 +352,9 @@ namespace UnityEngine
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			GameObject copy = CloneTree(src, null, map);
 			copy.name = name ?? src.name + "(Clone)";
-			if (position.HasValue) {
-				copy.transform.position = position.Value;
-			}
-			if (rotation.HasValue) {
-				copy.transform.rotation = rotation.Value;
-			}
+			// the copy has no parent and stands where the original stands, unless told otherwise
+			copy.transform.position = position ?? src.transform.position;
+			copy.transform.rotation = rotation ?? src.transform.rotation;
 			foreach (Object o in map.Values) {
 				if (o is Component c && !(c is Transform)) {
 					Remap(c, map);
