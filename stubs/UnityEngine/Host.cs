@@ -497,13 +497,13 @@ namespace UnityEngine
 			return op;
 		}
 
-		// A level loads at the start of the next frame; a full load first destroys what was not kept by DontDestroyOnLoad.
+		// A level loads at the start of the next frame; a full load first destroys the scene's objects.
 		static void LoadLevels()
 		{
 			foreach (var load in s_levelLoads.ToArray()) {
 				s_levelLoads.Remove(load);
 				if (!load.additive) {
-					foreach (GameObject root in SceneObjects().Where(g => g.transform.m_parent == null && !g.m_dontDestroyOnLoad)) {
+					foreach (GameObject root in SceneObjects().Where(g => g.transform.m_parent == null)) {
 						DestroyNow(root);
 					}
 				}

@@ -99,14 +99,6 @@ namespace UnityEngine
 			Destroy(obj, t);
 		}
 
-		public static void DontDestroyOnLoad(Object target)
-		{
-			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-			if (go != null) {
-				go.transform.root.gameObject.m_dontDestroyOnLoad = true;
-			}
-		}
-
 		public static Object Instantiate(Object original)
 		{
 			return Host.Clone(original, null, null);
