@@ -352,12 +352,9 @@ namespace UnityEngine
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			GameObject copy = CloneTree(src, null, map);
 			copy.name = name ?? src.name + "(Clone)";
-			if (position.HasValue) {
-				copy.transform.position = position.Value;
-			}
-			if (rotation.HasValue) {
-				copy.transform.rotation = rotation.Value;
-			}
+			// the copy has no parent and stands where the original stands, unless told otherwise
+			copy.transform.position = position ?? src.transform.position;
+			copy.transform.rotation = rotation ?? src.transform.rotation;
 			foreach (Object o in map.Values) {
 				if (o is Component c && !(c is Transform)) {
 					Remap(c, map);
@@ -500,13 +497,13 @@ namespace UnityEngine
 			return op;
 		}
 
-		// A level loads at the start of the next frame; a full load first destroys what was not kept by DontDestroyOnLoad.
+		// A level loads at the start of the next frame; a full load first destroys the scene's objects.
 		static void LoadLevels()
 		{
 			foreach (var load in s_levelLoads.ToArray()) {
 				s_levelLoads.Remove(load);
 				if (!load.additive) {
-					foreach (GameObject root in SceneObjects().Where(g => g.transform.m_parent == null && !g.m_dontDestroyOnLoad)) {
+					foreach (GameObject root in SceneObjects().Where(g => g.transform.m_parent == null)) {
 						DestroyNow(root);
 					}
 				}
