@@ -13,11 +13,7 @@ public class BetterList<T>
 		for (int i = 0; i < size; ++i) yield return buffer[i];
 	}
 
-	public T this[int i]
-	{
-		get { return buffer[i]; }
-		set { buffer[i] = value; }
-	}
+	public T this[int i] { get { return buffer[i]; } }
 
 	public void Add(T item)
 	{

@@ -13,8 +13,6 @@ public class EventDelegate
 
 	public EventDelegate(Callback call) { mCachedCallback = call; }
 
-	public bool isValid { get { return mCachedCallback != null; } }
-
 	public bool Execute()
 	{
 		if (mCachedCallback == null) return false;

@@ -19,6 +19,6 @@ public class UIButtonScale : MonoBehaviour
 			mStarted = true;
 			mScale = tweenTarget.localScale;
 		}
-		TweenScale.Begin(tweenTarget.gameObject, duration, isPressed ? Vector3.Scale(mScale, pressed) : mScale);
+		TweenScale.Begin(tweenTarget.gameObject, duration, isPressed ? new Vector3(mScale.x * pressed.x, mScale.y * pressed.y, mScale.z * pressed.z) : mScale);
 	}
 }
