@@ -46,12 +46,14 @@ public sealed partial class StandInServer : IDisposable
         var form = ParseForm(context.Request.Url.Query.TrimStart('?'));
         foreach (var pair in ParseForm(body))
             form[pair.Key] = pair.Value;
+        if (context.Request.Headers["Cookie"] is string cookie) form[CookieField] = cookie;
         string answer = null;
         if (routes.TryGetValue(context.Request.Url.AbsolutePath, out var route))
         {
             lock (stateLock)
                 answer = route(form);
         }
+        if (form.TryGetValue(SetCookieField, out string setCookie)) context.Response.AppendHeader("Set-Cookie", setCookie);
         byte[] bytes = Encoding.UTF8.GetBytes(answer ?? "");
         context.Response.StatusCode = answer == null ? 404 : 200;
         context.Response.ContentType = "application/json";
@@ -60,7 +62,7 @@ public sealed partial class StandInServer : IDisposable
         context.Response.Close();
     }
 
-    /// <summary>Reads "a=1&amp;b=2" form text; a repeated key keeps its last value.</summary>
+    /// <summary>Reads "a=1&amp;b=2" form text; the values of a repeated key are joined by ",".</summary>
     public static Dictionary<string, string> ParseForm(string text)
     {
         var form = new Dictionary<string, string>();
@@ -69,7 +71,9 @@ public sealed partial class StandInServer : IDisposable
             int eq = part.IndexOf('=');
             string key = eq < 0 ? part : part.Substring(0, eq);
             string value = eq < 0 ? "" : part.Substring(eq + 1);
-            form[WebUtility.UrlDecode(key)] = WebUtility.UrlDecode(value);
+            key = WebUtility.UrlDecode(key);
+            value = WebUtility.UrlDecode(value);
+            form[key] = form.TryGetValue(key, out string earlier) ? earlier + "," + value : value;
         }
         return form;
     }

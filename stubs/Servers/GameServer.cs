@@ -1,0 +1,515 @@
+// Stand-in for the game server: the plain stand-in of a game's server. It answers every path that the
+// request classes build under the game's base URL (game/*.do, common/, dbg/, iap/, the stores and the
+// chat server's *.do) from a small in-memory player state, in the JSON shape that each response class
+// and ServerResponseParseHelper read: res_code 0 and the reply's fields, or an error code (ResCode) with
+// its res_msg. A login opens a session (the JSESSIONID cookie) that the later calls carry.
+using System.Globalization;
+
+namespace Servers;
+
+public sealed partial class StandInServer
+{
+	/// <summary>The path of the game's base URL (NetworkContext.rootURL / commonURL).</summary>
+	public const string GamePath = "/socialsv/";
+
+	// ResCode values the stand-in answers with.
+	public const int DataNotExist = 1004;
+	public const int ForceRelogin = 1015;
+	public const int LessCp = 10100;
+	public const int LessItem = 1009;
+	public const int IllegalArgument = 10000;
+
+	public sealed class GameItem
+	{
+		public int Category;
+		public int Id;
+		public int Num;
+	}
+
+	public sealed class GamePresent
+	{
+		public long Id;
+		public string Title;
+		public GameItem Reward;
+	}
+
+	public sealed class GamePlayer
+	{
+		public int UserId;
+		public string Account;
+		public string Uuid;
+		public int IntroTutorial;
+		public long IngameTutorial;
+		public int TutorialPhase;
+		public int KiyakuConsent;
+		public int CpFree = 300;
+		public int CpBuy;
+		public int RaidKeys;
+		public long Gold = 5000;
+		public long Food = 5000;
+		public int LoginBonusDay;
+		public bool LoginBonusShown;
+		public readonly List<GameItem> Items = new List<GameItem>();
+		public readonly List<GamePresent> Presents = new List<GamePresent>();
+		public readonly List<Dictionary<string, object>> Heroes = new List<Dictionary<string, object>>();
+		public readonly List<Dictionary<string, object>> Ships = new List<Dictionary<string, object>>();
+		public readonly List<int> AcceptedQuests = new List<int>();
+		public readonly HashSet<int> ClearedQuests = new HashSet<int>();
+		public readonly HashSet<int> ReceivedMissions = new HashSet<int>();
+		public readonly HashSet<int> PreDownloadBonus = new HashSet<int>();
+		public readonly Dictionary<string, string> Options = new Dictionary<string, string>();
+		public readonly Dictionary<string, string> Formation = new Dictionary<string, string>();
+
+		public int Cp => CpFree + CpBuy;
+
+		public int ItemNum(int category, int id) => Items.Where(i => i.Category == category && i.Id == id).Sum(i => i.Num);
+
+		public void AddItem(int category, int id, int num)
+		{
+			var item = Items.FirstOrDefault(i => i.Category == category && i.Id == id);
+			if (item == null) Items.Add(item = new GameItem { Category = category, Id = id });
+			item.Num += num;
+		}
+	}
+
+	/// <summary>The quests that exist: ids 1 to QuestCount.</summary>
+	public const int QuestCount = 30;
+	/// <summary>What one pull of the gacha costs in CP, and how many heroes the gacha holds.</summary>
+	public const int GachaCost = 50;
+	public const int GachaHeroes = 10;
+
+	public readonly Dictionary<string, GamePlayer> Sessions = new Dictionary<string, GamePlayer>();
+	public readonly Dictionary<string, GamePlayer> PlayersByAccount = new Dictionary<string, GamePlayer>();
+	int nextUserId = 1001;
+	long nextUniqueId = 1;
+
+	const string CookieField = "Cookie:";
+	const string SetCookieField = "Set-Cookie:";
+	const string SessionCookie = "JSESSIONID";
+
+	partial void AddGameRoutes()
+	{
+		Game("common/GetUrl.do", false, (form, p) => Ok(new()
+		{
+			["functions"] = Functions(),
+			["asset_bundle_url"] = BaseUrl + "/assets/",
+			["base_data_url"] = BaseUrl + "/basedata/",
+			["notice_url"] = BaseUrl + "/notice/",
+			["help_url"] = BaseUrl + "/help/",
+			["chat_url"] = BaseUrl + GamePath + "chat/",
+			["banner_web_url"] = BaseUrl + "/banner/",
+			["banner_asset_url"] = BaseUrl + "/banner/assets/",
+			["tokushou_url"] = BaseUrl + "/tokushou/",
+			["kiyaku_url"] = BaseUrl + "/kiyaku/",
+			["picture_book_url"] = BaseUrl + "/picturebook/",
+			["invite_url"] = BaseUrl + "/invite/",
+			["contact_url"] = BaseUrl + "/contact/",
+			["update_url"] = BaseUrl + "/update/",
+			["credit_url"] = BaseUrl + "/credit/",
+		}));
+
+		// Accounts and login: a login answers the player's state and opens the session.
+		Game("game/RegistAccount.do", false, (form, p) => Register(form));
+		Game("dbg/DbgRegistAccount.do", false, (form, p) => Register(form));
+		Game("game/OpenidLogin.do", false, (form, p) =>
+		{
+			if (!Has(form, "openid")) return Fail(IllegalArgument, "openid is empty");
+			string account = "O" + form.GetValueOrDefault("third_platform", "") + ":" + form["openid"];
+			if (!PlayersByAccount.ContainsKey(account)) NewPlayer(account, form.GetValueOrDefault("uuid", ""));
+			return Ok(new() { ["account_id"] = account });
+		});
+		Game("game/LoginGameAccount.do", false, (form, p) => Login(form, form.GetValueOrDefault("game_account", "")));
+		Game("game/Login.do", false, (form, p) => Login(form, form.GetValueOrDefault("account_id", "")));
+		Game("game/ConcentToKiyaku.do", true, (form, p) => { p.KiyakuConsent = 1; return Ok(); });
+		Game("game/OpenIdBind.do", true, (form, p) => Ok(new()
+		{
+			["ret"] = 0,
+			["openIdData"] = new[] { new Dictionary<string, object> { ["openid"] = form.GetValueOrDefault("openid", ""), ["third_platform"] = form.GetValueOrDefault("third_platform", ""), ["account_id"] = p.Account } },
+		}));
+
+		// The player's own data.
+		Game("game/GetUserData.do", true, (form, p) => Ok(new()
+		{
+			["user_guild_data"] = new Dictionary<string, object> { ["guild_id"] = 0, ["user_id"] = p.UserId, ["user_name"] = p.Account },
+			["user_id"] = p.UserId,
+			["friend_code"] = 100000 + p.UserId,
+			["functions"] = Functions(),
+		}));
+		Game("game/GetUserDataOthers.do", true, (form, p) => Ok(new() { ["user_id"] = Int(form, "user_id"), ["guild_id"] = 0, ["guild_name"] = "" }));
+		Game("game/GetProfile.do", true, (form, p) =>
+		{
+			var other = PlayersByAccount.Values.FirstOrDefault(o => o.UserId == Int(form, "user_id"));
+			if (other == null) return Fail(DataNotExist, "no such user");
+			return Ok(new() { ["user"] = Profile(other) });
+		});
+		Game("game/GetUserItem.do", true, (form, p) => Ok(new() { ["items"] = p.Items.Where(i => i.Num > 0).Select(Item).ToList() }));
+		Game("dbg/GetUserItem.do", true, (form, p) => Ok(new() { ["items"] = p.Items.Where(i => i.Num > 0).Select(Item).ToList() }));
+		Game("dbg/DbgUserData.do", true, (form, p) => Ok());
+		Game("dbg/DbgUserHero.do", true, (form, p) =>
+		{
+			p.Heroes.Add(Hero(p, Int(form, "hero_id"), Int(form, "level", 1), Int(form, "rarity", 1)));
+			return Ok();
+		});
+		Game("dbg/DbgUserIngameTutorial.do", true, (form, p) => { p.IngameTutorial = form.GetValueOrDefault("clearall") == "1" ? -1 : 0; return Ok(); });
+		Game("dbg/DbgCpShopExec.do", true, (form, p) => Ok());
+		Game("game/GetUserOptions.do", true, (form, p) => Ok(new() { ["option"] = p.Options.ToDictionary(o => o.Key, o => (object)o.Value) }));
+		Game("game/SetUserOptions.do", true, (form, p) =>
+		{
+			foreach (string key in new[] { "push_stamina", "push_pvp_cost" })
+				if (form.ContainsKey(key)) p.Options[key] = form[key];
+			return Ok();
+		});
+		Game("game/NotifyTutorialPhase.do", true, (form, p) => { p.TutorialPhase = Int(form, "phase"); p.IntroTutorial = p.TutorialPhase; return Ok(); });
+		Game("game/NotifyIngameTutorial.do", true, (form, p) => { p.IngameTutorial |= 1L << Math.Clamp(Int(form, "ingame_id"), 0, 62); return Ok(); });
+		Game("game/GetLoginDrama.do", true, (form, p) => Ok(new() { ["drama_name"] = p.TutorialPhase == 0 ? "drama_login_first" : "" }));
+		Game("game/GetGoVipData.do", true, (form, p) => Ok(new() { ["vipLevel"] = p.CpBuy / 1000, ["totalPrice"] = p.CpBuy }));
+		Game("game/GetTagGaugeInfo.do", true, (form, p) => Ok(new() { ["tag_progress"] = new Dictionary<string, object> { ["progress"] = p.ClearedQuests.Count / (double)QuestCount, ["phase"] = 0, ["is_phase_changed"] = 0, ["change_drama_name"] = "" } }));
+
+		// Presents: listed, opened into the items, deleted.
+		Game("game/GetUserPresent.do", true, (form, p) => Ok(new() { ["presents"] = p.Presents.Select(Present).ToList() }));
+		Game("game/OpenPresent.do", true, (form, p) =>
+		{
+			var ids = Longs(form, "user_present_id");
+			var opened = p.Presents.Where(x => ids.Contains(x.Id)).ToList();
+			if (opened.Count == 0) return Fail(DataNotExist, "no such present");
+			foreach (var present in opened)
+			{
+				p.AddItem(present.Reward.Category, present.Reward.Id, present.Reward.Num);
+				p.Presents.Remove(present);
+			}
+			return Ok();
+		});
+		Game("game/DeletePresent.do", true, (form, p) =>
+		{
+			var ids = Longs(form, "user_present_id");
+			return p.Presents.RemoveAll(x => ids.Contains(x.Id)) == 0 ? Fail(DataNotExist, "no such present") : Ok();
+		});
+		Game("game/ReceiveItemInbox.do", true, (form, p) => Ok());
+		Game("game/GetUserPreDownloadBonus.do", true, (form, p) => Ok(new() { ["preIds"] = p.PreDownloadBonus.ToList() }));
+		Game("game/PreDownloadBonus.do", true, (form, p) =>
+		{
+			int id = Int(form, "preId");
+			if (!p.PreDownloadBonus.Add(id)) return Ok(new() { ["result"] = 1, ["preIds"] = p.PreDownloadBonus.ToList() });
+			p.Presents.Add(NewPresent("pre-download bonus", 1, 1, 1));
+			return Ok(new() { ["result"] = 0, ["preIds"] = p.PreDownloadBonus.ToList() });
+		});
+
+		// Login bonus: one day a session; the day's reward goes into the presents.
+		Game("game/GetLoginBonus.do", true, (form, p) => LoginBonus(p, true));
+		Game("game/ShowLoginBonus.do", true, (form, p) => LoginBonus(p, false));
+		Game("game/GetLoginBonusSpecial.do", true, (form, p) => Ok(new() { ["bonus"] = new List<object>() }));
+		Game("game/ShowLoginBonusSpecial.do", true, (form, p) => Ok(new() { ["bonus"] = new List<object>() }));
+
+		// Weekly missions: one a cleared quest; received once.
+		Game("game/GetUserWeeklyMission.do", true, (form, p) => Ok(new() { ["missions"] = Missions(p) }));
+		Game("game/ReceiveUserWeeklyMissionItem.do", true, (form, p) =>
+		{
+			int id = Int(form, "mission_id");
+			if (id < 1 || id > 3) return Fail(DataNotExist, "no such mission");
+			if (p.ClearedQuests.Count < id * 1) return Fail(IllegalArgument, "mission not completed");
+			if (!p.ReceivedMissions.Add(id)) return Fail(IllegalArgument, "already received");
+			p.CpFree += 10;
+			return Ok();
+		});
+
+		// Quests: accepted, then listed by the battles' ends.
+		Game("game/AcceptUserQuest.do", true, (form, p) =>
+		{
+			int quest = Int(form, "quest_id");
+			if (quest < 1 || quest > QuestCount) return Fail(DataNotExist, "no such quest");
+			if (!p.AcceptedQuests.Contains(quest)) p.AcceptedQuests.Add(quest);
+			return Ok();
+		});
+		Game("game/EndQuestBattle.do", true, (form, p) => EndBattle(form, p, true));
+		Game("game/EndExpeditionBattle.do", true, (form, p) => EndBattle(form, p, false));
+		Game("game/ContinuousOpenTreasureBox.do", true, (form, p) =>
+		{
+			int keys = p.ItemNum(90, 0);
+			if (keys == 0) return Fail(LessItem, "no raid key");
+			p.AddItem(90, 0, -keys);
+			p.Gold += 100 * keys;
+			return Ok(new() { ["result"] = QuestResult(100 * keys, 0, 0), ["openCount"] = keys });
+		});
+		Game("game/BuyQuestRaidKey.do", true, (form, p) =>
+		{
+			int num = Math.Max(1, Int(form, "buy_raid_key_num"));
+			if (!PayCp(p, 10 * num)) return Fail(LessCp, "not enough CP");
+			p.AddItem(90, 0, num);
+			return Ok(new() { ["user_cp"] = Cp(p), ["user_items"] = p.Items.Select(Item).ToList() });
+		});
+		Game("game/CollectResources.do", true, (form, p) =>
+		{
+			foreach (long value in Longs(form, "values")) p.Gold += value;
+			return Ok();
+		});
+		Game("game/GetBattleHelperList.do", true, (form, p) => Ok(new() { ["helper_list"] = PlayersByAccount.Values.Where(o => o != p).Take(10).Select(Profile).ToList() }));
+
+		// Gacha: listed, pulled for CP into the heroes.
+		Game("game/Gacha.do", true, (form, p) => Ok(new() { ["packs"] = new[] { GachaPack() }, ["cp_num"] = p.Cp, ["ticket_num"] = p.ItemNum(19, 1), ["lineup_explanation"] = "", ["daily_count"] = 0 }));
+		Game("game/GachaExec.do", true, (form, p) =>
+		{
+			if (Int(form, "gacha_id") != 1) return Fail(DataNotExist, "no such gacha");
+			int count = Math.Max(1, Int(form, "c", 1));
+			if (!PayCp(p, GachaCost * count)) return Fail(LessCp, "not enough CP");
+			var heroes = new List<object>();
+			for (int i = 0; i < count; i++)
+			{
+				var hero = Hero(p, 1 + (int)(nextUniqueId % GachaHeroes), 1, 1);
+				p.Heroes.Add(hero);
+				heroes.Add(hero);
+			}
+			return Ok(new() { ["used_item"] = Item(new GameItem { Category = 1, Id = 0, Num = GachaCost * count }), ["is_present_box"] = 0, ["got_bonus"] = 0, ["items"] = new List<object>(), ["heroes"] = heroes, ["packs"] = new[] { GachaPack() }, ["daily_count"] = 0 });
+		});
+		Game("game/GachaTutorial.do", true, (form, p) =>
+		{
+			var hero = Hero(p, 1, 1, 3);
+			p.Heroes.Add(hero);
+			return Ok(new() { ["heroes"] = new[] { hero } });
+		});
+		Game("game/GachaBoxResetPreparation.do", true, (form, p) => Ok(new() { ["before"] = new List<object>(), ["after"] = new List<object>(), ["message"] = "", ["webview_url"] = "" }));
+		Game("game/GachaBoxReset.do", true, (form, p) => Ok(new() { ["pack"] = GachaPack() }));
+		Game("game/LuckywheelInit.do", true, (form, p) => Ok(new() { ["result"] = 0, ["playOnceCost"] = GachaCost, ["playTenCost"] = GachaCost * 9, ["freeplayRemainCount"] = 0, ["freeplayMaxCount"] = 1, ["lwbList"] = WheelBoard() }));
+		Game("game/LuckywheelResultBoard.do", true, (form, p) => Ok(new() { ["result"] = 0, ["resultBoardNameList"] = new List<object>(), ["resultBoardList"] = WheelBoard() }));
+		Game("game/LuckywheelResult.do", true, (form, p) =>
+		{
+			int plays = Int(form, "playType") == 1 ? 10 : 1;
+			if (!PayCp(p, plays == 10 ? GachaCost * 9 : GachaCost)) return Fail(LessCp, "not enough CP");
+			var indexes = Enumerable.Range(0, plays).Select(i => (int)(nextUniqueId++ % 8)).ToList();
+			foreach (int i in indexes) p.AddItem(1, i + 1, 1);
+			return Ok(new() { ["resultIndex"] = indexes });
+		});
+
+		// Ships, heroes and formations.
+		Game("game/SetUserFormation.do", true, (form, p) => Formation(form, p));
+		Game("game/SetDefenseFormation.do", true, (form, p) => Formation(form, p));
+		Game("game/SetGADeck.do", true, (form, p) => Formation(form, p));
+		Game("game/MoveUserShip.do", true, (form, p) => Ok());
+		Game("game/MoveUserShipObj.do", true, (form, p) => Ok());
+		Game("game/NotifyShipDisplay.do", true, (form, p) => Ok());
+		Game("game/UpgradeUserShip.do", true, (form, p) =>
+		{
+			long id = Long(form, "user_ship_id");
+			var ship = p.Ships.FirstOrDefault(s => (long)s["key"] == id);
+			if (ship == null) return Fail(DataNotExist, "no such ship");
+			if (p.Gold < 100) return Fail(LessItem, "not enough gold");
+			p.Gold -= 100;
+			ship["level"] = (int)ship["level"] + 1;
+			return Ok(new() { ["ships"] = p.Ships });
+		});
+		Game("game/UpgradeUserShipObj.do", true, (form, p) => Ok());
+
+		// Arena, league, guild chain and guild war: each answers an empty board.
+		Game("game/StartPvPBattle.do", true, (form, p) => Ok(new() { ["pvp_battle_id"] = nextUniqueId++ }));
+		Game("game/StartGABattle.do", true, (form, p) => Ok(new() { ["ga_battle_id"] = nextUniqueId++ }));
+		Game("game/ReadyGABattle.do", true, (form, p) => Ok(new() { ["next_ready_req_cost"] = 0 }));
+		Game("game/EndGABattle.do", true, (form, p) => Ok(new() { ["result"] = new Dictionary<string, object> { ["my_rank"] = 0, ["my_rank_point"] = 0 } }));
+		Game("game/GetGALog.do", true, (form, p) => Ok(new() { ["logs_attack"] = new List<object>(), ["logs_defence"] = new List<object>() }));
+		Game("game/OpenGALog.do", true, (form, p) => Ok());
+		Game("game/GetLeagueTerm.do", true, (form, p) => Ok(new() { ["terms"] = new List<object>(), ["ranking_players"] = new List<object>(), ["rank_info"] = "" }));
+		Game("game/GetLeagueResult.do", true, (form, p) => Ok());
+		foreach (string path in new[] { "game/GuildChainStartQuestBattle.do", "game/GuildChainReadyQuestBattle.do", "game/GuildChainNextQuestBattle.do", "game/GvgStartBattle.do", "game/GvgReadyBattle.do", "game/GvgNextBattle.do" })
+			Game(path, true, (form, p) => Ok(new() { ["enemy_ships"] = new List<object>(), ["round"] = 1, ["end_round"] = 1, ["attack_id"] = (int)nextUniqueId++, ["victory_conditions"] = new List<object>() }));
+		Game("game/GuildChainEndQuestBattle.do", true, (form, p) => Ok(new() { ["result"] = new Dictionary<string, object>() }));
+		Game("game/GvgEndBattle.do", true, (form, p) => Ok(new() { ["result"] = new Dictionary<string, object>() }));
+		Game("game/GuildChainGetBattleLog.do", true, (form, p) => Ok(new() { ["logs_attack"] = new List<object>() }));
+		Game("game/GvgGetBattleLog.do", true, (form, p) => Ok(new() { ["logs"] = new List<object>(), ["max_count"] = 0 }));
+		Game("game/GvgMap.do", true, (form, p) => Ok(new() { ["phase_id"] = 0, ["start_time"] = 0, ["end_time"] = 0, ["last_gvg_access"] = Now(), ["help_url"] = "", ["map_logs"] = new List<object>() }));
+		Game("game/GvgLocation.do", true, (form, p) => Ok(new() { ["location_decks"] = new List<object>(), ["defense_deck_limit"] = 3, ["location_deck_limit"] = 3, ["bonus_color"] = 0, ["bonus_value"] = 0 }));
+		Game("game/GvgSetDeck.do", true, (form, p) => Ok(new() { ["update_defenders"] = new List<object>() }));
+		Game("game/GvgClearDeck.do", true, (form, p) => Ok(new() { ["update_defenders"] = new List<object>(), ["defense_deck_limit"] = 3, ["location_deck_limit"] = 3 }));
+
+		// Purchases: the stores answer unpaid, so a purchase never completes here.
+		Game("iap/CpProductList.do", true, (form, p) => Ok(new() { ["product_list"] = new List<object>(), ["monthly_card_deadline"] = 0 }));
+		Game("iap/ConfirmIapUnderAge.do", true, (form, p) => Ok(new() { ["item_id"] = "", ["uniq_id"] = "" }));
+		Game("game/NotifyCpShopOfferConfirmed.do", true, (form, p) => Ok());
+		foreach (string store in new[] { "apple/StartIapPurchaseApple.do", "google/StartIapPurchaseGoogle.do", "gopay/StartGoPayPurchase.do" })
+			Game(store, true, (form, p) => Ok(new() { ["need_parental_confirm"] = 0, ["item_id"] = form.GetValueOrDefault("product_id", ""), ["uniq_id"] = "U" + nextUniqueId++ }));
+		foreach (string store in new[] { "apple/CompleteIapPurchaseApple.do", "google/CompleteIapPurchaseGoogle.do", "gopay/CompleteGoPayPurchase.do" })
+			Game(store, true, (form, p) => Fail(3000, "the purchase is not paid"));
+
+		// The chat server.
+		Game("chat/ChatStart.do", true, (form, p) => Ok(new() { ["room"] = new[] { new Dictionary<string, object> { ["chan"] = 1, ["cat"] = "world", ["name"] = "world", ["say"] = 1 } }, ["black_list"] = new List<object>() }));
+		Game("chat/ChatGroupRoomList.do", true, (form, p) => Ok(new() { ["group_room_array"] = new List<object>() }));
+		Game("chat/ChatUnfairReport.do", true, (form, p) => Ok());
+	}
+
+	/// <summary>Adds a game route; a route that needs the session answers FORCE_RELOGIN without it.</summary>
+	void Game(string path, bool session, Func<Dictionary<string, string>, GamePlayer, string> route)
+	{
+		routes[GamePath + path] = form =>
+		{
+			GamePlayer player = null;
+			string cookie = form.GetValueOrDefault(CookieField, "");
+			foreach (string part in cookie.Split(';', StringSplitOptions.TrimEntries))
+				if (part.StartsWith(SessionCookie + "=")) Sessions.TryGetValue(part.Substring(SessionCookie.Length + 1), out player);
+			if (session && player == null) return Fail(ForceRelogin, "no session");
+			return route(form, player);
+		};
+	}
+
+	string Register(Dictionary<string, string> form)
+	{
+		if (!Has(form, "uuid")) return Fail(IllegalArgument, "uuid is empty");
+		var player = NewPlayer("A" + nextUserId, form["uuid"]);
+		return Ok(new() { ["account_id"] = player.Account, ["account_uuid"] = player.Uuid });
+	}
+
+	string Login(Dictionary<string, string> form, string account)
+	{
+		if (!PlayersByAccount.TryGetValue(account, out var player))
+		{
+			// A game account from the account server logs in the first time as a new player.
+			if (account == "" || form.ContainsKey("account_id")) return Fail(DataNotExist, "no such account");
+			player = NewPlayer(account, form.GetValueOrDefault("uuid", ""));
+		}
+		string token = Guid.NewGuid().ToString("N");
+		Sessions[token] = player;
+		form[SetCookieField] = SessionCookie + "=" + token + "; Path=/";
+		return Ok(new()
+		{
+			["intro_tutorial"] = player.IntroTutorial,
+			["ingame_tutorial"] = player.IngameTutorial,
+			["borrowed_num"] = 0,
+			["kiyaku_consent"] = player.KiyakuConsent,
+			["item_reward_list"] = new List<object>(),
+		});
+	}
+
+	GamePlayer NewPlayer(string account, string uuid)
+	{
+		var player = new GamePlayer { UserId = nextUserId++, Account = account, Uuid = uuid };
+		player.AddItem(19, 1, 1);
+		player.Presents.Add(NewPresent("welcome", 1, 1, 3));
+		player.Ships.Add(new Dictionary<string, object> { ["key"] = nextUniqueId++, ["ship_id"] = 1, ["level"] = 1, ["sortie_index"] = 0, ["pos_x"] = 0.0, ["pos_y"] = 0.0, ["soldiers"] = new List<object>(), ["objdata"] = new List<object>() });
+		player.Heroes.Add(Hero(player, 1, 1, 1));
+		PlayersByAccount[account] = player;
+		return player;
+	}
+
+	GamePresent NewPresent(string title, int category, int id, int num) => new GamePresent { Id = nextUniqueId++, Title = title, Reward = new GameItem { Category = category, Id = id, Num = num } };
+
+	Dictionary<string, object> Hero(GamePlayer player, int heroId, int level, int rarity) => new Dictionary<string, object>
+	{
+		["user_hero_id"] = nextUniqueId++,
+		["user_ship_id"] = 0,
+		["hero_id"] = heroId,
+		["personal_id"] = heroId,
+		["level"] = level,
+		["rarity"] = rarity,
+		["job_level"] = 1,
+		["exp"] = 0,
+		["slot_num"] = 1,
+	};
+
+	static bool PayCp(GamePlayer p, int cost)
+	{
+		if (p.Cp < cost) return false;
+		int free = Math.Min(p.CpFree, cost);
+		p.CpFree -= free;
+		p.CpBuy -= cost - free;
+		return true;
+	}
+
+	string EndBattle(Dictionary<string, string> form, GamePlayer p, bool quest)
+	{
+		bool success = Int(form, "is_success") == 1;
+		int gold = success ? 100 + Int(form, "gold") : 0;
+		int food = success ? 100 + Int(form, "food") : 0;
+		p.Gold += gold;
+		p.Food += food;
+		if (success && p.AcceptedQuests.Count > 0)
+		{
+			p.ClearedQuests.Add(p.AcceptedQuests[0]);
+			p.AcceptedQuests.RemoveAt(0);
+		}
+		var reply = new Dictionary<string, object> { ["result"] = QuestResult(gold, food, success ? 1 : 0) };
+		if (quest) reply["levelup"] = new Dictionary<string, object> { ["level"] = 1 + p.ClearedQuests.Count / 3, ["friend_max"] = 20, ["stamina_max"] = 30, ["friend_max_before"] = 20, ["stamina_max_before"] = 30 };
+		return Ok(reply);
+	}
+
+	static Dictionary<string, object> QuestResult(int gold, int food, int cp) => new Dictionary<string, object>
+	{
+		["win_gold"] = gold, ["win_food"] = food, ["win_cp"] = cp, ["win_3Star_cp"] = 0, ["win_ship_list"] = new List<object>(), ["win_landmark"] = 0,
+		["take_gold"] = 0, ["take_food"] = 0, ["awakening_personal_id"] = 0, ["guild_cmd_reward"] = new List<object>(), ["event_effect_msg"] = "",
+		["rewards"] = new List<object>(), ["crews"] = new List<object>(),
+	};
+
+	string LoginBonus(GamePlayer p, bool receive)
+	{
+		bool received = false;
+		if (receive && !p.LoginBonusShown)
+		{
+			p.LoginBonusShown = true;
+			p.LoginBonusDay++;
+			p.Presents.Add(NewPresent("login bonus day " + p.LoginBonusDay, 1, 1, 1));
+			received = true;
+		}
+		var calendar = Enumerable.Range(1, 7).Select(day => new Dictionary<string, object>
+		{
+			["seq_no"] = day, ["month"] = 1, ["type"] = 0, ["reward_list"] = new[] { Item(new GameItem { Category = 1, Id = 1, Num = 1 }) },
+			["is_received"] = day <= p.LoginBonusDay ? 1 : 0, ["is_featured"] = day == 7 ? 1 : 0,
+		}).ToList();
+		var reply = new Dictionary<string, object> { ["bonus_calendar"] = calendar };
+		if (received) reply["received_bonus"] = calendar[p.LoginBonusDay - 1];
+		return Ok(reply);
+	}
+
+	static List<object> Missions(GamePlayer p) => Enumerable.Range(1, 3).Select(id => (object)new Dictionary<string, object>
+	{
+		["mission_id"] = id, ["place_id"] = 0, ["title_text"] = "clear " + id + " quests", ["explain_text"] = "",
+		["val"] = Math.Min(id, p.ClearedQuests.Count), ["max_val"] = id, ["is_completed"] = p.ClearedQuests.Count >= id ? 1 : 0,
+		["is_received"] = p.ReceivedMissions.Contains(id) ? 1 : 0, ["reward_list"] = new[] { Item(new GameItem { Category = 1, Id = 0, Num = 10 }) },
+	}).ToList();
+
+	string Formation(Dictionary<string, string> form, GamePlayer p)
+	{
+		foreach (var field in form.Where(f => f.Key.StartsWith("user_ship_id") || f.Key.StartsWith("user_hero_id") || f.Key.StartsWith("sortie_index")))
+			p.Formation[field.Key] = field.Value;
+		return Ok();
+	}
+
+	static Dictionary<string, object> Item(GameItem item) => new Dictionary<string, object> { ["category"] = item.Category, ["id"] = item.Id, ["num"] = item.Num, ["max"] = 0, ["total_num"] = item.Num, ["param"] = "" };
+
+	static Dictionary<string, object> Present(GamePresent present) => new Dictionary<string, object>
+	{
+		["user_present_id"] = present.Id, ["is_new"] = 1, ["reward_list"] = new[] { Item(present.Reward) }, ["is_received"] = 0,
+		["title"] = present.Title, ["body"] = "", ["received_time"] = Now(), ["limit_time"] = Now() + 30L * 24 * 3600,
+	};
+
+	static Dictionary<string, object> Cp(GamePlayer p) => new Dictionary<string, object> { ["cp_free"] = p.CpFree, ["cp_buy"] = p.CpBuy, ["cp_total"] = p.Cp };
+
+	static Dictionary<string, object> Profile(GamePlayer p) => new Dictionary<string, object>
+	{
+		["status"] = 0, ["user_id"] = p.UserId, ["name"] = p.Account, ["level"] = 1 + p.ClearedQuests.Count / 3, ["hero_id"] = 1, ["hero_level"] = 1, ["hero_rarity"] = 1, ["last_play_time"] = Now(),
+	};
+
+	static Dictionary<string, object> GachaPack() => new Dictionary<string, object>
+	{
+		["id"] = 1, ["name"] = "hero gacha", ["num"] = 0, ["message"] = "", ["term_message"] = "", ["gacha_type"] = 10, ["has_matome"] = 10,
+		["state_1"] = new Dictionary<string, object> { ["point_type"] = 1, ["multi_num"] = 1, ["point"] = GachaCost, ["discounted_point"] = GachaCost },
+		["state_2"] = new Dictionary<string, object> { ["point_type"] = 1, ["multi_num"] = 10, ["point"] = GachaCost * 10, ["discounted_point"] = GachaCost * 10 },
+		["lineup_list"] = new List<object>(), ["explanation"] = "", ["probability"] = "",
+	};
+
+	static List<object> WheelBoard() => Enumerable.Range(1, 8).Select(i => (object)Item(new GameItem { Category = 1, Id = i, Num = 1 })).ToList();
+
+	static Dictionary<string, object> Functions() => new[] { "enable_chat", "enable_store", "enable_pvp", "enable_ranking", "enable_ga", "enable_guild", "enable_use_post" }.ToDictionary(f => f, f => (object)1);
+
+	static string Ok(Dictionary<string, object> fields = null)
+	{
+		var reply = new Dictionary<string, object> { ["res_code"] = 0, ["res_msg"] = "", ["server_time"] = Now() };
+		foreach (var field in fields ?? new Dictionary<string, object>()) reply[field.Key] = field.Value;
+		return Json(reply);
+	}
+
+	static string Fail(int resCode, string msg) => Json(new Dictionary<string, object> { ["res_code"] = resCode, ["res_msg"] = msg, ["server_time"] = Now() });
+
+	static long Now() => DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+
+	static int Int(Dictionary<string, string> form, string key, int otherwise = 0) => int.TryParse(form.GetValueOrDefault(key), NumberStyles.Integer, CultureInfo.InvariantCulture, out int value) ? value : otherwise;
+
+	static long Long(Dictionary<string, string> form, string key) => long.TryParse(form.GetValueOrDefault(key), NumberStyles.Integer, CultureInfo.InvariantCulture, out long value) ? value : 0;
+
+	/// <summary>A list sent in one field, its values joined by "_" or ",".</summary>
+	static List<long> Longs(Dictionary<string, string> form, string key) => form.GetValueOrDefault(key, "").Split('_', ',', StringSplitOptions.RemoveEmptyEntries).Select(v => long.Parse(v, CultureInfo.InvariantCulture)).ToList();
+}
