@@ -31,6 +31,7 @@ public class WindowSystem : MonoBehaviour , IClosable
 	public Action OpenedDelegate { get { return m_OpenedDelegate; } set { m_OpenedDelegate = value; } }
 	public Action ClosedDelegate { get { return m_ClosedDelegate; } set { m_ClosedDelegate = value; } }
 	public Action AndroidBackKeyDelegate { set { m_AndroidBackKeyDelegate = value; } }
+	public bool IsClosing { get { return m_Proc.Func == (Action)Closing; } }
 
 	protected virtual void Awake()
 	{
