@@ -63,7 +63,7 @@ public class DialogMessage : DialogBase
 				noButtonCallback(rep);
 			}
 		};
-		var dialog = Open(type, message, title, yesButtonText, noButtonText, null, closed, alignment, targetSide, panelType, false);
+		var dialog = Open(type, message, title, yesButtonText, noButtonText, (Action)null, closed, alignment, targetSide, panelType, false);
 		dialog.IsButtonSEDisable = isNoYesBtnSEDisable;
 		dialog.Open();
 		return dialog;
