@@ -11,6 +11,14 @@ public class WindowContentBase : UIWidget, IClosable
 	[SerializeField] protected bool m_enable_x_button = true;
 	[SerializeField] public bool m_open_default = true;
 
+	/// <summary>
+	/// Creates this content in a window on the layer, placed at the anchor (see WindowBase.Create).
+	/// </summary>
+	public static T Create<T>(string content_prefab_name, PANEL_TYPE layer, UIAnchor.Side anchor = UIAnchor.Side.Center, string go_name = null) where T : MonoBehaviour
+	{
+		return WindowBase.Create<T>(content_prefab_name, layer, anchor, go_name);
+	}
+
 	public virtual void Open()
 	{
 		if (m_window != null)
