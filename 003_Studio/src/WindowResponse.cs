@@ -10,6 +10,20 @@ public class WindowResponse
 		Accept,
 		Deny,
 		Cancel,
+
+		// The callers name the same three answers in other words.
+		Yes = Accept,
+		YES = Accept,
+		ACCEPT = Accept,
+		OK = Accept,
+		Ok = Accept,
+		POSITIVE = Accept,
+		PositiveInput = Accept,
+		PositiveButton = Accept,
+		Affirm = Accept,
+		Affirmative = Accept,
+		ACTION = Accept,
+		No = Deny,
 	}
 
 	public System.Action eventOpend = ()=>{};
