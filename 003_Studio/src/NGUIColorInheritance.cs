@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class NGUIColorInheritance : MonoBehaviour
 {
-	[SerializeField] private Color m_color = Color.white;
+	[SerializeField] private Color m_color = new Color(1f, 1f, 1f, 1f);
 
 	private Dictionary<UIWidget, Color> m_children = null;
 
@@ -55,7 +55,7 @@ public class NGUIColorInheritance : MonoBehaviour
 			own = widget.color;
 			m_children[widget] = own;
 		}
-		widget.color = own * m_color;
+		widget.color = new Color(own.r * m_color.r, own.g * m_color.g, own.b * m_color.b, own.a * m_color.a);
 	}
 
 	/// <summary>
