@@ -1,10 +1,18 @@
 using LitJson;
 using System;
 
-using Happy01;
 
 namespace Scout
 {
+	/// <summary>
+	/// One entry of a shop lineup: its shop (PurchaseCategory) and the request that buys it.
+	/// </summary>
+	public interface IScoutItem
+	{
+		PurchaceCategory PurchaseCategory { get; }
+		ServerWebRequestFunctions GetPurchaseRequest();
+	}
+
 	/// <summary>
 	/// Shared fields for scout and dockyard-style lineup entries. The concrete subclass sets
 	/// PurchaseCategory.
@@ -74,7 +82,7 @@ namespace Scout
 			//check campaign time
 			if (CampaignUtil.IsCampaignValid(CampaignTypeDef.SCOUT_RATE))
 			{
-				campaign_type = CampaignTypeDef.SCOUT_RATE;
+				campaign_type = (int)CampaignTypeDef.SCOUT_RATE;
 			}
 
 			switch (this.Category)
@@ -290,7 +298,7 @@ namespace Scout
 			//check campaign time
 			if (this.ShopType == ScoutUI.ShopType.Scout && CampaignUtil.IsCampaignValid(CampaignTypeDef.SCOUT_RATE))
 			{
-				campaign_type = CampaignTypeDef.SCOUT_RATE;
+				campaign_type = (int)CampaignTypeDef.SCOUT_RATE;
 			}
 			
 			return GamePurchasePremiumItemRequest.Create(this.LineupId, campaign_type);
@@ -349,7 +357,7 @@ namespace Scout
 			//check campaign time
 			if (CampaignUtil.IsCampaignValid(CampaignTypeDef.DOCKYARD_PURCHASE_RATE))
 			{
-				campaign_type = CampaignTypeDef.DOCKYARD_PURCHASE_RATE;
+				campaign_type = (int)CampaignTypeDef.DOCKYARD_PURCHASE_RATE;
 			}
 			
 			return GamePurchaseDockyardItemRequest.Create(this.Index, campaign_type);

@@ -4,7 +4,7 @@ namespace Scout
 {
 public class PurchaseConnection_Scout : PurchaseConnection
 {
-    public PurchaseConnection_Scout(DataContainerWindowBase window, System.Action<bool> eventFinished)
+    public PurchaseConnection_Scout(DataContainerWindowBase window, System.Action<bool> eventFinished = null)
         : base(window, eventFinished) { }
 
 	/// <summary>
