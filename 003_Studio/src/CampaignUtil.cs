@@ -78,7 +78,7 @@ public class CampaignUtil
 	}
 
 	// 今回のエリア、クエストの条件がキャンペーンの対象に該当しているか
-	public static bool IsCampaignAreaValid(SvCampaignData campaign_data, int area_id, int quest_type, int quest_id)
+	public static bool IsCampaignAreaValid(SvCampaignData campaign_data, int area_id, int quest_type = 0, int quest_id = 0)
 	{
 		bool valid = false;
 		// An area id of 0 means the caller has no area context, so scope is not checked at all.

@@ -1,6 +1,7 @@
 using LitJson;
 using System;
 
+using Happy01;
 
 namespace Scout
 {

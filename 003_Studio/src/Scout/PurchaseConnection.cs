@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 using System;
+using Happy01;
 
 namespace Scout
 {

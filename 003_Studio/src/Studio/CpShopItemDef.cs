@@ -10,6 +10,10 @@ namespace Studio
 		NOAH_OFFER,
 		OMAKE,
 		SHOP_OFFER,
-		MONTHLY_CARD
+		MONTHLY_CARD,
+		/// <summary>
+		/// The same item kind as CP, under the name ShopItemCell reads.
+		/// </summary>
+		GEM = CP
 	}
 }
