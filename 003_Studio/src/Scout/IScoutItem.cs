@@ -6,6 +6,15 @@ using Happy01;
 namespace Scout
 {
 	/// <summary>
+	/// One entry of a shop lineup: its shop (PurchaseCategory) and the request that buys it.
+	/// </summary>
+	public interface IScoutItem
+	{
+		PurchaceCategory PurchaseCategory { get; }
+		ServerWebRequestFunctions GetPurchaseRequest();
+	}
+
+	/// <summary>
 	/// Shared fields for scout and dockyard-style lineup entries. The concrete subclass sets
 	/// PurchaseCategory.
 	/// </summary>
@@ -74,7 +83,7 @@ namespace Scout
 			//check campaign time
 			if (CampaignUtil.IsCampaignValid(CampaignTypeDef.SCOUT_RATE))
 			{
-				campaign_type = CampaignTypeDef.SCOUT_RATE;
+				campaign_type = (int)CampaignTypeDef.SCOUT_RATE;
 			}
 
 			switch (this.Category)
@@ -290,7 +299,7 @@ namespace Scout
 			//check campaign time
 			if (this.ShopType == ScoutUI.ShopType.Scout && CampaignUtil.IsCampaignValid(CampaignTypeDef.SCOUT_RATE))
 			{
-				campaign_type = CampaignTypeDef.SCOUT_RATE;
+				campaign_type = (int)CampaignTypeDef.SCOUT_RATE;
 			}
 			
 			return GamePurchasePremiumItemRequest.Create(this.LineupId, campaign_type);
@@ -349,7 +358,7 @@ namespace Scout
 			//check campaign time
 			if (CampaignUtil.IsCampaignValid(CampaignTypeDef.DOCKYARD_PURCHASE_RATE))
 			{
-				campaign_type = CampaignTypeDef.DOCKYARD_PURCHASE_RATE;
+				campaign_type = (int)CampaignTypeDef.DOCKYARD_PURCHASE_RATE;
 			}
 			
 			return GamePurchaseDockyardItemRequest.Create(this.Index, campaign_type);
