@@ -26,8 +26,8 @@ public class NetworkContext
 	/// <summary>
 	/// Only these two start with a fixed value; all other URLs start empty.
 	/// </summary>
-	public  static	string eulaWebURL   = "http://publisher.example/eula-mini";
-    public  static  string privacy_policyWebURL = "http://publisher.example/privacy-policy-mini";
+	public  static	string eulaWebURL   = (System.Environment.GetEnvironmentVariable("STUDIO_SERVER") ?? "http://publisher.example") + "/eula-mini";
+    public  static  string privacy_policyWebURL = (System.Environment.GetEnvironmentVariable("STUDIO_SERVER") ?? "http://publisher.example") + "/privacy-policy-mini";
 	public	static	bool   expect100ContinueFlg = false;
 
     public  static	string authUser     = string.Empty;

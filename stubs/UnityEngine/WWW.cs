@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.WWW (Unity engine API): a real HTTP request (System.Net.Http) run in the background,
-// or a file:// read; isDone turns true once text, bytes and error are set. A coroutine may yield it.
+// or a file:// read; isDone turns true once text, bytes, error and responseHeaders are set. A coroutine may yield it.
+// Like Unity's WWW it keeps no cookies: a caller reads Set-Cookie from responseHeaders and sends its own Cookie header.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -12,12 +13,13 @@ namespace UnityEngine
 {
 	public class WWW : CustomYieldInstruction, IDisposable
 	{
-		static readonly HttpClient s_client = new HttpClient();
+		static readonly HttpClient s_client = new HttpClient(new HttpClientHandler { UseCookies = false });
 
 		readonly string m_url;
 		volatile bool m_done;
 		byte[] m_bytes = new byte[0];
 		string m_error;
+		Dictionary<string, string> m_responseHeaders = new Dictionary<string, string>();
 
 		public WWW(string url) : this(url, (byte[])null, null)
 		{
@@ -62,6 +64,11 @@ namespace UnityEngine
 				}
 				using (HttpResponseMessage res = await s_client.SendAsync(req)) {
 					m_bytes = await res.Content.ReadAsByteArrayAsync();
+					Dictionary<string, string> rh = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+					foreach (var h in res.Headers) {
+						rh[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
+					}
+					m_responseHeaders = rh;
 					if (!res.IsSuccessStatusCode) {
 						m_error = (int)res.StatusCode + " " + res.ReasonPhrase;
 					}
@@ -73,6 +80,12 @@ namespace UnityEngine
 			}
 		}
 
+
+		/// <summary>The reply's headers, their names in capitals as Unity gives them.</summary>
+		public Dictionary<string, string> responseHeaders
+		{
+			get { return m_done ? m_responseHeaders : new Dictionary<string, string>(); }
+		}
 
 		public bool isDone
 		{

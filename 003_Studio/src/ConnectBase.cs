@@ -1,0 +1,75 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+
+/// <summary>
+/// A screen's link to the servers: sends one request through the access manager and hands its
+/// response to the callback, true when the call succeeded.
+/// </summary>
+public class ConnectBase
+{
+	ServerWebRequest m_request;
+
+	public bool IsConnecting
+	{
+		get { return m_request != null; }
+	}
+
+	/// <param name="silence_mode">True sends the call without the connecting indicator.</param>
+	/// <param name="use_arrow_animation">True shows the indicator's arrow animation.</param>
+	/// <param name="connect_error_handler">Told of an error code from the server.</param>
+	/// <param name="connect_error_handler_fatal">Told of a call that could not reach the server.</param>
+	public void Request(
+		ServerWebRequestFunctions funcs,
+		Action<bool, ServerWebResponse> callback = null,
+		bool silence_mode = false,
+		bool use_arrow_animation = true,
+		ServerWebAccessManager.ErrorMessageHandler connect_error_handler = null,
+		ServerWebAccessManager.ErrorMessageHandler connect_error_handler_fatal = null)
+	{
+		ServerWebRequest request = null;
+		request = funcs.ReqFactoryDelegate(
+			serverType => End(request, callback, true),
+			serverType => End(request, callback, false),
+			connect_error_handler, connect_error_handler_fatal, funcs);
+		m_request = request;
+		ServerWebAccessManager.Instance.Request(request);
+	}
+
+	/// <param name="isShowUI">True shows the connecting indicator.</param>
+	/// <param name="showRetryDialogWhenError">True offers a retry when the call fails.</param>
+	public void Request(
+		ServerWebRequestFunctions funcs,
+		Action<bool, ServerWebResponse> callback,
+		bool isShowUI,
+		bool showRetryDialogWhenError)
+	{
+		Request(funcs, callback, !isShowUI, showRetryDialogWhenError, null, null);
+	}
+
+	public void Abort()
+	{
+		ServerWebRequest request = m_request;
+		m_request = null;
+		ServerWebAccessManager.Instance.Abort(request);
+	}
+
+	/// <summary>The values joined by "_", as the servers read a list sent in one field.</summary>
+	public string GetUnderScoreString<T>(IEnumerable<T> values)
+	{
+		StringBuilder sb = new StringBuilder();
+		if (values == null) return string.Empty;
+		foreach (T value in values)
+		{
+			if (sb.Length > 0) sb.Append('_');
+			sb.Append(value);
+		}
+		return sb.ToString();
+	}
+
+	void End(ServerWebRequest request, Action<bool, ServerWebResponse> callback, bool success)
+	{
+		if (m_request == request) m_request = null;
+		if (callback != null) callback(success, request.response);
+	}
+}
