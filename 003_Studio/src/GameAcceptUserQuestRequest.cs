@@ -1,6 +1,4 @@
 using UnityEngine;
-using Gaia;
-using GFod;
 
 /// <summary>
 /// Request that accepts one quest by its string id.

@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Gaia;
-using GFod;
 
 /// <summary>
 /// Response with no payload fields beyond the type tag.

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Gaia;
-using GFod;
 
 /// <summary>
 /// Request that buys a number of raid keys in one call.

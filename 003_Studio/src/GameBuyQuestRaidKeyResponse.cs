@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Gaia;
-using GFod;
 
 /// <summary>
 /// Response to a raid key purchase carrying the user's updated CP and items.

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Gaia;
-using GFod;
 
 /// <summary>
 /// Request that opens treasure boxes repeatedly for one quest, identified here by an int id.

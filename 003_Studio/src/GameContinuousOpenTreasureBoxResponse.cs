@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Gaia;
-using GFod;
 
 /// <summary>
 /// Response with the quest result and the number of boxes opened.

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Gaia;
-using GFod;
 
 /// <summary>
 /// Request that reports the end of an expedition battle: outcome, points, and facility HP and hero

@@ -58,7 +58,7 @@ public class GameEndGABattleRequest : ServerWebRequestFunctions {
         // Both factory delegates must be set before the object is handed out, since the request
         // manager builds the request and the response through them and not by type.
         ReqFactoryDelegate = this.RequestFactory;
-        RespFactoryDelegate = this.ResponseFactory;
+        RespFactoryDelegate = ResponseFactory;
         this.ga_battle_id = ga_battle_id;
         this.is_success1 = is_success1;
         this.is_success2 = is_success2;

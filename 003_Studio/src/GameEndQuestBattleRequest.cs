@@ -1,6 +1,4 @@
 using UnityEngine;
-using Gaia;
-using GFod;
 
 /// <summary>
 /// Request that reports the end of a quest battle with its outcome, rewards, positions, units,

@@ -20,7 +20,7 @@ public class GameGachaBoxResetPreparationRequest : ServerWebRequestFunctions {
         // The preparation step sends the same gacha_id as the reset request and returns the before
         // and after contents.
         ReqFactoryDelegate = this.RequestFactory;
-        RespFactoryDelegate = this.ResponseFactory;
+        RespFactoryDelegate = ResponseFactory;
         this.gacha_id = gacha_id;
     }
 

@@ -19,7 +19,7 @@ public class GameGachaBoxResetRequest : ServerWebRequestFunctions {
     {
         // gacha_id picks which box-type gacha is reset; it is sent as its integer text.
         ReqFactoryDelegate = this.RequestFactory;
-        RespFactoryDelegate = this.ResponseFactory;
+        RespFactoryDelegate = ResponseFactory;
         this.gacha_id = gacha_id;
     }
 

@@ -23,7 +23,7 @@ public class GameGachaExecRequest : ServerWebRequestFunctions {
         // c is the draw count and is sent under the short field name "c"; the server expects
         // exactly that name.
         ReqFactoryDelegate = this.RequestFactory;
-        RespFactoryDelegate = this.ResponseFactory;
+        RespFactoryDelegate = ResponseFactory;
         this.gacha_id = gacha_id;
         this.c = c;
     }

@@ -16,7 +16,7 @@ public class GameGachaRequest : ServerWebRequestFunctions {
         // The list request sends no parameters; the session alone picks whose packs and counters
         // come back.
         ReqFactoryDelegate = this.RequestFactory;
-        RespFactoryDelegate = this.ResponseFactory;
+        RespFactoryDelegate = ResponseFactory;
     }
 
     /// <summary>

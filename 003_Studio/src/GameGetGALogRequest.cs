@@ -16,7 +16,7 @@ public class GameGetGALogRequest : ServerWebRequestFunctions {
         // This request sends no parameters; the server gets only the session to know whose logs to
         // return.
         ReqFactoryDelegate = this.RequestFactory;
-        RespFactoryDelegate = this.ResponseFactory;
+        RespFactoryDelegate = ResponseFactory;
     }
 
     /// <summary>

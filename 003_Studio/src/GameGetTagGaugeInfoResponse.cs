@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Gaia;
-using GFod;
 
 /// <summary>
 /// Response holding the tag gauge progress.

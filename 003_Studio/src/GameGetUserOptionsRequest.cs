@@ -10,7 +10,7 @@ public class GameGetUserOptionsRequest : ServerWebRequestFunctions
 	private GameGetUserOptionsRequest ()
 	{
 		this.ReqFactoryDelegate = new ServerWebRequestFunctions.ServerWebRequestFactoryDelegate(this.RequestFactory);
-		this.RespFactoryDelegate = new ServerWebRequestFunctions.ServerResponseFactoryDelegate(this.ResponseFactory);
+		this.RespFactoryDelegate = new ServerWebRequestFunctions.ServerResponseFactoryDelegate(ResponseFactory);
 	}
 
 	public static GameGetUserOptionsRequest Create ()

@@ -10,7 +10,7 @@ public class GameGetUserPreDownloadBonusRequest : ServerWebRequestFunctions
 	private GameGetUserPreDownloadBonusRequest ()
 	{
 		this.ReqFactoryDelegate = new ServerWebRequestFunctions.ServerWebRequestFactoryDelegate(this.RequestFactory);
-		this.RespFactoryDelegate = new ServerWebRequestFunctions.ServerResponseFactoryDelegate(this.ResponseFactory);
+		this.RespFactoryDelegate = new ServerWebRequestFunctions.ServerResponseFactoryDelegate(ResponseFactory);
 	}
 
 	public static GameGetUserPreDownloadBonusRequest Create ()

@@ -10,7 +10,7 @@ public class GameGetUserPresentRequest : ServerWebRequestFunctions
     private GameGetUserPresentRequest()
     {
         this.ReqFactoryDelegate = new ServerWebRequestFunctions.ServerWebRequestFactoryDelegate(this.RequestFactory);
-        this.RespFactoryDelegate = new ServerWebRequestFunctions.ServerResponseFactoryDelegate(this.ResponseFactory);
+        this.RespFactoryDelegate = new ServerWebRequestFunctions.ServerResponseFactoryDelegate(ResponseFactory);
     }
 
     public static GameGetUserPresentRequest Create()

@@ -1,11 +1,10 @@
-using System.Collections;
 using System.Collections.Generic;
+using System.Collections;
 
-/// <summary>
-/// Response for GameInputUserName. It has no payload fields of its own; the caller keeps its local state.
-/// </summary>
+/// <summary>Reply of GameInputUserName: the fields that ServerResponseParseHelper reads into it.</summary>
 public class GameInputUserNameResponse : ServerWebResponse
 {
+
 	public GameInputUserNameResponse()
 	{
 		__type = "GameInputUserName";
@@ -13,6 +12,18 @@ public class GameInputUserNameResponse : ServerWebResponse
 
 	public override IEnumerator ParseResponse(Dictionary<string, object> dictionary)
 	{
-		yield break;
+		for (IEnumerator en = ServerResponseParseHelper.ParseClass_GameInputUserNameResponse(dictionary, this); ; )
+		{
+			try
+			{
+				if (!en.MoveNext()) break;
+			}
+			catch (System.Exception ex)
+			{
+				SetException(ex);
+				break;
+			}
+			yield return en;
+		}
 	}
 }

@@ -1,4 +1,3 @@
-using WhiteCat;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

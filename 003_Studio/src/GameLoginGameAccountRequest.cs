@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using GOSSO;
 
 /// <summary>
 /// ゲームサーバー my機アカウントログイン

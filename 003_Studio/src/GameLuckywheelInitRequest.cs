@@ -1,4 +1,3 @@
-using WhiteCat;
 using UnityEngine;
 
 /// <summary>

@@ -11,7 +11,7 @@ public class GameLuckywheelResultBoardRequest : ServerWebRequestFunctions
 	private GameLuckywheelResultBoardRequest ()
 	{
 		this.ReqFactoryDelegate = new ServerWebRequestFunctions.ServerWebRequestFactoryDelegate(this.RequestFactory);
-		this.RespFactoryDelegate = new ServerWebRequestFunctions.ServerResponseFactoryDelegate(this.ResponseFactory);
+		this.RespFactoryDelegate = new ServerWebRequestFunctions.ServerResponseFactoryDelegate(ResponseFactory);
 	}
 
 	public static GameLuckywheelResultBoardRequest Create ()

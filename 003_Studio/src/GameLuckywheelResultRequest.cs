@@ -13,7 +13,7 @@ public class GameLuckywheelResultRequest : ServerWebRequestFunctions
 	private GameLuckywheelResultRequest ( Int32 playType)
 	{
 		this.ReqFactoryDelegate = new ServerWebRequestFunctions.ServerWebRequestFactoryDelegate(this.RequestFactory);
-		this.RespFactoryDelegate = new ServerWebRequestFunctions.ServerResponseFactoryDelegate(this.ResponseFactory);
+		this.RespFactoryDelegate = new ServerWebRequestFunctions.ServerResponseFactoryDelegate(ResponseFactory);
 		this.playType = playType;
 	}
 

@@ -20,7 +20,7 @@ public class GameOpenGALogRequest : ServerWebRequestFunctions {
         // The array reference is kept as given, not copied, so changes made to it before the
         // request is built are sent too.
         ReqFactoryDelegate = this.RequestFactory;
-        RespFactoryDelegate = this.ResponseFactory;
+        RespFactoryDelegate = ResponseFactory;
         this.defence_log_ids = defence_log_ids;
     }
 

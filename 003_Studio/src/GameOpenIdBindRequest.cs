@@ -13,7 +13,7 @@ public class GameOpenIdBindRequest : ServerWebRequestFunctions
 	private GameOpenIdBindRequest ( string openid, string third_platform, string account_id)
 	{
 		this.ReqFactoryDelegate = new ServerWebRequestFunctions.ServerWebRequestFactoryDelegate(this.RequestFactory);
-		this.RespFactoryDelegate = new ServerWebRequestFunctions.ServerResponseFactoryDelegate(this.ResponseFactory);
+		this.RespFactoryDelegate = new ServerWebRequestFunctions.ServerResponseFactoryDelegate(ResponseFactory);
 		this.openid = openid;
 		this.third_platform = third_platform;
 		this.account_id = account_id;

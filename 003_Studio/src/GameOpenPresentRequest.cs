@@ -13,7 +13,7 @@ public class GameOpenPresentRequest : ServerWebRequestFunctions
 	private GameOpenPresentRequest (Int64[] user_present_id)
 	{
 		this.ReqFactoryDelegate = new ServerWebRequestFunctions.ServerWebRequestFactoryDelegate(this.RequestFactory);
-		this.RespFactoryDelegate = new ServerWebRequestFunctions.ServerResponseFactoryDelegate(this.ResponseFactory);
+		this.RespFactoryDelegate = new ServerWebRequestFunctions.ServerResponseFactoryDelegate(ResponseFactory);
 		this.user_present_id = user_present_id;
 	}
 

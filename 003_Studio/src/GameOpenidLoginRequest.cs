@@ -18,7 +18,7 @@ public class GameOpenidLoginRequest : ServerWebRequestFunctions
 	private GameOpenidLoginRequest ( string uuid, string language, string platform, int platform_type, string device, string carrier, string openid, string third_platform)
 	{
 		this.ReqFactoryDelegate = new ServerWebRequestFunctions.ServerWebRequestFactoryDelegate(this.RequestFactory);
-		this.RespFactoryDelegate = new ServerWebRequestFunctions.ServerResponseFactoryDelegate(this.ResponseFactory);
+		this.RespFactoryDelegate = new ServerWebRequestFunctions.ServerResponseFactoryDelegate(ResponseFactory);
 		this.uuid = uuid;
 		this.language = language;
 		this.platform = platform;

@@ -12,7 +12,7 @@ public class GamePreDownloadBonusRequest : ServerWebRequestFunctions
 	private GamePreDownloadBonusRequest ( Int32 preId)
 	{
 		this.ReqFactoryDelegate = new ServerWebRequestFunctions.ServerWebRequestFactoryDelegate(this.RequestFactory);
-		this.RespFactoryDelegate = new ServerWebRequestFunctions.ServerResponseFactoryDelegate(this.ResponseFactory);
+		this.RespFactoryDelegate = new ServerWebRequestFunctions.ServerResponseFactoryDelegate(ResponseFactory);
 		this.preId = preId;
 	}
 

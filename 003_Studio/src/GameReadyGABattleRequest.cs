@@ -23,7 +23,7 @@ public class GameReadyGABattleRequest : ServerWebRequestFunctions {
         // ready_count is sent as given; according to the field comment it is 3 only after the
         // button was pressed three times.
         ReqFactoryDelegate = this.RequestFactory;
-        RespFactoryDelegate = this.ResponseFactory;
+        RespFactoryDelegate = ResponseFactory;
         this.revenge_log_id = revenge_log_id;
         this.ready_count = ready_count;
     }

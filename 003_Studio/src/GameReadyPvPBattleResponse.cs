@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Gaia;
-using GFod;
 /// <summary>
 /// Response to the ready step of a player-versus-player battle; parsing fills these fields in
 /// place.

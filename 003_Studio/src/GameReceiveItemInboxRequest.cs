@@ -1,6 +1,4 @@
 using UnityEngine;
-using Gaia;
-using GFod;
 
 /// <summary>
 /// Request that claims one inbox message's items by its user message id.

@@ -45,7 +45,7 @@ public class GameSetGADeckRequest : ServerWebRequestFunctions {
         // is_defense is the only integer field; it decides whether this deck is the defence or the
         // attack deck.
         ReqFactoryDelegate = this.RequestFactory;
-        RespFactoryDelegate = this.ResponseFactory;
+        RespFactoryDelegate = ResponseFactory;
         this.user_ship_id_1 = user_ship_id_1;
         this.user_ship_id_2 = user_ship_id_2;
         this.user_ship_id_3 = user_ship_id_3;

@@ -12,7 +12,7 @@ public class GameSetUserOptionsRequest : ServerWebRequestFunctions
 	private GameSetUserOptionsRequest ( int push_stamina, int push_pvp_cost)
 	{
 		this.ReqFactoryDelegate = new ServerWebRequestFunctions.ServerWebRequestFactoryDelegate(this.RequestFactory);
-		this.RespFactoryDelegate = new ServerWebRequestFunctions.ServerResponseFactoryDelegate(this.ResponseFactory);
+		this.RespFactoryDelegate = new ServerWebRequestFunctions.ServerResponseFactoryDelegate(ResponseFactory);
 		this.push_stamina = push_stamina;
 		this.push_pvp_cost = push_pvp_cost;
 	}

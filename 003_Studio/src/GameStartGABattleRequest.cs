@@ -16,7 +16,7 @@ public class GameStartGABattleRequest : ServerWebRequestFunctions {
         // Starting a battle sends no parameters; the ID it returns is the one
         // GameEndGABattleRequest sends later.
         ReqFactoryDelegate = this.RequestFactory;
-        RespFactoryDelegate = this.ResponseFactory;
+        RespFactoryDelegate = ResponseFactory;
     }
 
     /// <summary>

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Gaia;
-using GFod;
 
 /// <summary>
 /// Request that starts a player-versus-player battle with a chosen ship, sortie, friend and

@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Gaia;
-using GFod;
 
 /// <summary>
 /// Response for a started player-versus-player battle: the battle id, the friend hero and the

@@ -1,11 +1,10 @@
-using System.Collections;
 using System.Collections.Generic;
+using System.Collections;
 
-/// <summary>
-/// Response for GameUseItem. It has no payload fields of its own; the caller keeps its local state.
-/// </summary>
+/// <summary>Reply of GameUseItem: the fields that ServerResponseParseHelper reads into it.</summary>
 public class GameUseItemResponse : ServerWebResponse
 {
+
 	public GameUseItemResponse()
 	{
 		__type = "GameUseItem";
@@ -13,6 +12,18 @@ public class GameUseItemResponse : ServerWebResponse
 
 	public override IEnumerator ParseResponse(Dictionary<string, object> dictionary)
 	{
-		yield break;
+		for (IEnumerator en = ServerResponseParseHelper.ParseClass_GameUseItemResponse(dictionary, this); ; )
+		{
+			try
+			{
+				if (!en.MoveNext()) break;
+			}
+			catch (System.Exception ex)
+			{
+				SetException(ex);
+				break;
+			}
+			yield return en;
+		}
 	}
 }

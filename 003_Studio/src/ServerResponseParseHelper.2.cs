@@ -1,4 +1,3 @@
-using Assets.Script.Map.Building;
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;

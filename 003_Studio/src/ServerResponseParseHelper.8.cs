@@ -1,8 +1,5 @@
 using System.Text;
 using System.Collections.Generic;
-using Gs2.Core.Net;
-using Gs2.Gsj.Util;
-using Language_Contents_Fixed_Enum;
 
 public partial class ServerResponseParseHelper
 {

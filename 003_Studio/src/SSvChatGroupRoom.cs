@@ -1,0 +1,8 @@
+/// <summary>Server data: the fields that ServerResponseParseHelper reads into it.</summary>
+public struct SSvChatGroupRoom
+{
+	public int chan;
+	public string title;
+	public int user_num;
+	public sbyte password;
+}

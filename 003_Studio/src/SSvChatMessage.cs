@@ -1,0 +1,10 @@
+/// <summary>Server data: the fields that ServerResponseParseHelper reads into it.</summary>
+public struct SSvChatMessage
+{
+	public long uid;
+	public string cat;
+	public int world_id;
+	public int user_id;
+	public string user;
+	public string msg;
+}

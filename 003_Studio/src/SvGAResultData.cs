@@ -1,0 +1,6 @@
+/// <summary>Server data: the fields that ServerResponseParseHelper reads into it.</summary>
+public class SvGAResultData
+{
+	public int my_rank;
+	public int my_rank_point;
+}

@@ -1,0 +1,5 @@
+/// <summary>Server data: the fields that ServerResponseParseHelper reads into it.</summary>
+public class SvShipCannonData
+{
+	public int id;
+}
