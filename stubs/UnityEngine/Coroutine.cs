@@ -9,7 +9,6 @@ namespace UnityEngine
 	{
 		internal readonly MonoBehaviour m_owner;
 		internal readonly IEnumerator m_routine;
-		internal readonly string m_methodName;
 		internal readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
 		internal bool m_done;
 		internal int m_lastFrame = -1;
@@ -18,11 +17,10 @@ namespace UnityEngine
 		internal Coroutine m_waitCoroutine;
 		internal AsyncOperation m_waitOperation;
 
-		internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			m_owner = owner;
 			m_routine = routine;
-			m_methodName = methodName;
 			m_stack.Push(routine);
 		}
 

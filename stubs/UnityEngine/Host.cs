@@ -54,7 +54,7 @@ namespace UnityEngine
 				if (!mb.m_started && mb.m_awoken && mb.isActiveAndEnabled) {
 					mb.m_started = true;
 					if (Call(mb, "Start", null) is IEnumerator e) {
-						StartCoroutine(mb, e, null);
+						StartCoroutine(mb, e);
 					}
 				}
 			}
@@ -157,7 +157,7 @@ namespace UnityEngine
 				if (FindMethod(mb.GetType(), name) != null) {
 					received = true;
 					if (Call(mb, name, arg) is IEnumerator e) {
-						StartCoroutine(mb, e, name);
+						StartCoroutine(mb, e);
 					}
 				}
 			}
@@ -304,7 +304,7 @@ namespace UnityEngine
 
 		// ---- coroutines and Invoke ----
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			if (routine == null) {
 				return null;
@@ -313,7 +313,7 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			Coroutine c = new Coroutine(owner, routine, methodName);
+			Coroutine c = new Coroutine(owner, routine);
 			s_coroutines.Add(c);
 			c.Step();
 			return c;

@@ -12,28 +12,18 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
-			return Host.StartCoroutine(this, routine, null);
+			return Host.StartCoroutine(this, routine);
 		}
 
 		public Coroutine StartCoroutine(string methodName, object value = null)
 		{
 			object r = Host.Call(this, methodName, value);
-			return r is IEnumerator e ? Host.StartCoroutine(this, e, methodName) : null;
+			return r is IEnumerator e ? Host.StartCoroutine(this, e) : null;
 		}
 
 		public void StopCoroutine(IEnumerator routine)
 		{
 			Host.StopCoroutines(this, c => c.m_routine == routine);
-		}
-
-		public void StopCoroutine(Coroutine routine)
-		{
-			Host.StopCoroutines(this, c => c == routine);
-		}
-
-		public void StopCoroutine(string methodName)
-		{
-			Host.StopCoroutines(this, c => c.m_methodName == methodName);
 		}
 
 		public void StopAllCoroutines()
