@@ -4,12 +4,12 @@ using UnityEngine;
 namespace Drama
 {
 	/// <summary>
-	/// A drama read from its text asset, one line a step: a "tutorial PARAM" line is a
-	/// Command.TutorialCommand, any other line is spoken text.
+	/// A drama read from its text asset (Resources/Drama/PATH), one line a step: a
+	/// "tutorial PARAM" line is a Command.TutorialCommand, any other line is spoken text.
 	/// </summary>
 	public class DramaScript
 	{
-		private const string DRAMA_PATH = "Assets/Download/Data/Drama";
+		private const string DRAMA_PATH = "Drama";
 
 		public List<string> lines = new List<string>();
 
@@ -18,7 +18,7 @@ namespace Drama
 		/// </summary>
 		public static DramaScript Load(string path)
 		{
-			TextAsset asset = ResourceLoader.Load(string.Format("{0}/{1}.txt", DRAMA_PATH, path)) as TextAsset;
+			TextAsset asset = Resources.Load(string.Format("{0}/{1}", DRAMA_PATH, path), typeof(TextAsset)) as TextAsset;
 			if (asset == null || string.IsNullOrEmpty(asset.text))
 			{
 				return null;
