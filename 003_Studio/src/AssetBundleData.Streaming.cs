@@ -7,10 +7,12 @@ public partial class AssetBundleData
 	/// <summary>
 	/// Data shipped in the streaming assets (tag tutorial_data) is listed in their own
 	/// VersionAssetBundleFiles.txt; its versions count for each file not yet downloaded. The file is
-	/// read through WWW, as streaming assets may sit inside the package. Then the sequence ends.
+	/// read through WWW, as streaming assets may sit inside the package. The sequence waits on
+	/// this check, then ends.
 	/// </summary>
 	private IEnumerator CheckStreamingDataVersion()
 	{
+		m_Proc.Func = null;
 		string path = Application.streamingAssetsPath + Path.DirectorySeparatorChar + "VersionAssetBundleFiles.txt";
 		WWW www = new WWW(path.Contains("://") ? path : "file://" + path);
 		while (!www.isDone) {
