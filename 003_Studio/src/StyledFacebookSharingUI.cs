@@ -278,46 +278,6 @@ public enum GuildRankingCountTypeDef : int
     GUILD_GVG_POINT = 2,
 }
 
-public enum HERO_VOICE_ID : int
-{
-    /// <summary>
-    /// NONE is -1 so that VOICE_1 can take index 0. The numbered voices 0 to 19 can then index a
-    /// 20-slot table directly, and the event voices follow from 20.
-    /// </summary>
-    NONE = -1,
-    VOICE_1 = 0,
-    VOICE_2 = 1,
-    VOICE_3 = 2,
-    VOICE_4 = 3,
-    VOICE_5 = 4,
-    VOICE_6 = 5,
-    VOICE_7 = 6,
-    VOICE_8 = 7,
-    VOICE_9 = 8,
-    VOICE_10 = 9,
-    VOICE_11 = 10,
-    VOICE_12 = 11,
-    VOICE_13 = 12,
-    VOICE_14 = 13,
-    VOICE_15 = 14,
-    VOICE_16 = 15,
-    VOICE_17 = 16,
-    VOICE_18 = 17,
-    VOICE_19 = 18,
-    VOICE_20 = 19,
-    NEW_COMMER = 20,
-    BOARDING = 21,
-    BATTLE_SHIP_START = 22,
-    BATTLE_DAMAGE_SKILL = 23,
-    BATTLE_SUPPORT_SKILL = 24,
-    BATTLE_DEFEAT = 25,
-    BATTLE_DEAD = 26,
-    RESULT_LV_UP = 27,
-    FAILURE = 28,
-    ATTACK = 29,
-    DAMAGE = 30,
-}
-
 public enum HIT_FLY_OBJ_TYPE : int
 {
     /// <summary>
@@ -453,32 +413,6 @@ public enum HUKI_MUKI_TYPE : int
     CIRCLE = 1,
 }
 
-public enum HeroAwakeningTypeDef : int
-{
-    /// <summary>
-    /// Unrecognize is -1, leaving 0 free for Normal.
-    /// </summary>
-    Unrecognize = -1,
-    Normal = 0,
-    AwakeningQuest = 1,
-    Awakening = 2,
-}
-
-public enum HeroInfoSkillType : int
-{
-    Tokusei = 0,
-    JobChangeSkill = 1,
-    ActiveSkill = 2,
-    PassiveSkill = 3,
-    AwokenQuestButton = 4,
-    AreaSP = 5,
-}
-
-public interface IClosable
-{
-    void Close();
-}
-
 /// <summary>
 /// T carries the prev and next links so items can be chained without a separate node type.
 /// </summary>
@@ -601,27 +535,6 @@ public interface ISpritePackable
     bool SupportsArbitraryAnimations { get; }
 }
 
-public enum ITEM_NAME_TYPE : int
-{
-    NAME = 0,
-    HERO = 1,
-    CREW = 2,
-    SHIP = 3,
-    SHIP_OBJECT = 4,
-    LANDMARK = 5,
-    STAMINA = 6,
-    PVP = 7,
-    HERO_WANTED_POSTER = 8,
-    SHIP_DRAWING = 9,
-    TRAINING_ITEM = 10,
-    RESOURCE_TICKET = 11,
-    GACHA_TICKET = 12,
-    JOB_CHANGE = 13,
-    UNIQUE_CREW = 14,
-    KEY = 15,
-    QUEST_RAID_KEY = 16,
-}
-
 public enum ITEM_USAGE : int
 {
     NONE = 0,
@@ -650,55 +563,6 @@ public interface IUseCamera
     void SetCamera();
     void SetCamera(UnityEngine.Camera c);
     UnityEngine.Camera RenderCamera { get; set; }
-}
-
-public enum IconType : int
-{
-    Hero = 0,
-    Crew = 1,
-    Ship = 2,
-    SortieShip = 3,
-    Obj = 4,
-    Item = 5,
-    ItemRtsResult = 6,
-    ItemLoginBonus = 7,
-}
-
-public enum InsertionDialogType : int
-{
-    CpShopOffer = 0,
-    ComebackLoginBonus = 1,
-    LoginBonus = 2,
-    HelpedInfo = 3,
-    TodaysNews = 4,
-    LeagueResult_PvP = 5,
-    LeagueResult_GA = 6,
-    SpecialQuest = 7,
-    RentalInfo = 8,
-    GuildChainRankingReward = 9,
-    GuildGvGTermResult = 10,
-    GuildGvGSeasonResult = 11,
-    LoginDrama = 12,
-}
-
-/// <summary>
-/// Values are not contiguous: 5, 6 and 9 are absent. Do not treat this as a dense index range.
-/// </summary>
-public enum InsertionPlaceDef : int
-{
-    AGITO = 1,
-    AFTER_PVP = 2,
-    AFTER_GA = 3,
-    AFTER_NORMAL_QUEST = 4,
-    PUB = 7,
-    AFTER_GACHA = 8,
-    AFTER_AREA_CLEAR = 10,
-    MAP_NORMAL = 11,
-    MAP_EVENT = 12,
-    MAP_TREASURE = 13,
-    MAP_HARD = 14,
-    GUILD = 15,
-    MAP_VORTEX = 16,
 }
 
 public enum JUMP_SHIP_OCEAN : int
@@ -838,14 +702,6 @@ public enum OPENID_TYPE : int
 {
     Google = 0,
     FaceBook = 1,
-}
-
-public enum PANEL_TYPE : int
-{
-    UI_SYSTEM = 0,
-    UI_DRAMA = 1,
-    UI_DIALOG = 2,
-    UI_MAIN = 3,
 }
 
 /// <summary>

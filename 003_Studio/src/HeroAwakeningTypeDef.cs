@@ -1,0 +1,10 @@
+public enum HeroAwakeningTypeDef : int
+{
+    /// <summary>
+    /// Unrecognize is -1, leaving 0 free for Normal.
+    /// </summary>
+    Unrecognize = -1,
+    Normal = 0,
+    AwakeningQuest = 1,
+    Awakening = 2,
+}

@@ -1,0 +1,4 @@
+public interface IClosable
+{
+    void Close();
+}

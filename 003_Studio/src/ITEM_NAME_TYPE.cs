@@ -1,0 +1,20 @@
+public enum ITEM_NAME_TYPE : int
+{
+    NAME = 0,
+    HERO = 1,
+    CREW = 2,
+    SHIP = 3,
+    SHIP_OBJECT = 4,
+    LANDMARK = 5,
+    STAMINA = 6,
+    PVP = 7,
+    HERO_WANTED_POSTER = 8,
+    SHIP_DRAWING = 9,
+    TRAINING_ITEM = 10,
+    RESOURCE_TICKET = 11,
+    GACHA_TICKET = 12,
+    JOB_CHANGE = 13,
+    UNIQUE_CREW = 14,
+    KEY = 15,
+    QUEST_RAID_KEY = 16,
+}
