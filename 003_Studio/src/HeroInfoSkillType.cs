@@ -1,12 +1,9 @@
-/// <summary>
-/// The rows of a hero's skill list, in the order HeroInfoSkillList builds them.
-/// </summary>
-public enum HeroInfoSkillType
+public enum HeroInfoSkillType : int
 {
-	Tokusei,
-	AreaSP,
-	JobChangeSkill,
-	ActiveSkill,
-	PassiveSkill,
-	AwokenQuestButton,
+    Tokusei = 0,
+    JobChangeSkill = 1,
+    ActiveSkill = 2,
+    PassiveSkill = 3,
+    AwokenQuestButton = 4,
+    AreaSP = 5,
 }
