@@ -18,3 +18,12 @@ namespace gossoServerCommonComponent { }
 namespace gossoServerApp.ServerApplyServerWeb { }
 namespace SGSDK { }
 namespace MovementEffect { }
+namespace Happy01 { }
+namespace SMVarBase { }
+namespace SMVarBaseEx { }
+namespace Gsc.Network { }
+namespace Gsc.App.GameNotify { }
+namespace UI.Common { }
+namespace Decoration { }
+namespace Objs.OwnLand { }
+namespace Net.Crypto { }
