@@ -186,14 +186,14 @@ public class PassiveParam
 
 		ship_protect_rate		  = 1.0f;
 
-		// Per-target arrays are indexed by OBJECT_TYPE and rebuilt on every Init, so references
+		// Per-target arrays are indexed by PASSIVE_INDEX_DAMAGE and rebuilt on every Init, so references
 		// held before Init become stale.
-		damage_rate				  = new float[(int)OBJECT_TYPE.NUM];
-		damage_cut_rate			  = new float[(int)OBJECT_TYPE.NUM];
-		damage_cut_ignore_prob    = new float[(int)OBJECT_TYPE.NUM];
-		damage_cut_ignore_prob_ship = new float[(int)OBJECT_TYPE.NUM];
+		damage_rate				  = new float[(int)PASSIVE_INDEX_DAMAGE.NUM];
+		damage_cut_rate			  = new float[(int)PASSIVE_INDEX_DAMAGE.NUM];
+		damage_cut_ignore_prob    = new float[(int)PASSIVE_INDEX_DAMAGE.NUM];
+		damage_cut_ignore_prob_ship = new float[(int)PASSIVE_INDEX_DAMAGE.NUM];
 
-		for (int i = 0; i < (int)OBJECT_TYPE.NUM; i++)
+		for (int i = 0; i < (int)PASSIVE_INDEX_DAMAGE.NUM; i++)
 		{
 			damage_rate[i] = 1.0f;
 			damage_cut_rate[i] = 1.0f;

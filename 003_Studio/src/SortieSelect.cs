@@ -272,7 +272,7 @@ public class SortieSelect : MonoBehaviour {
 					}
 				} else {
 					// In gvg attack the mother ship stays usable even if it was already used.
-					if (ship_data.ship_type != BTL_SHIP_TYPE.MOTHER_SHIP
+					if (ship_data.ship_type != BTL_SHIP_TYPE.MOTHER
 						&& GameWork.s_btl_start_data != null
 						&& GameWork.s_btl_start_data.gvg_used_ship != null
 						&& GameWork.s_btl_start_data.gvg_used_ship.Contains (ship.key)) {
@@ -281,7 +281,7 @@ public class SortieSelect : MonoBehaviour {
 				}
 			}
 						
-			if( ship_data.ship_type == BTL_SHIP_TYPE.MOTHER_SHIP )
+			if( ship_data.ship_type == BTL_SHIP_TYPE.MOTHER )
 			{
 				// The mother ship is marked with EVENT_TYPE (100) as its sortie index, kept apart
 				// from the 200 (middle) and 300 (front) ranges, and never goes into the normal

@@ -1,0 +1,7 @@
+// Close or long range attack.
+public enum ATK_TYPE
+{
+	NONE,
+	NEAR,
+	LONG,
+}

@@ -1,0 +1,10 @@
+// Kind of battle.
+public enum BATTLE_ID
+{
+	QUEST,
+	PVP,
+	GA,
+	GUILD,
+	GVG,
+	TEST,
+}

@@ -1,0 +1,5 @@
+// End of a boarding bridge.
+public enum BRIDGE_NODE
+{
+	NONE,
+}

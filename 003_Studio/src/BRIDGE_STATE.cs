@@ -1,0 +1,5 @@
+// State of a boarding bridge.
+public enum BRIDGE_STATE
+{
+	NONE,
+}

@@ -1,0 +1,5 @@
+// Node of a battle object.
+public enum BTL_NODE
+{
+	LOCATE,
+}

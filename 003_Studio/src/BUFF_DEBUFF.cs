@@ -1,0 +1,6 @@
+// Buff or debuff.
+public enum BUFF_DEBUFF
+{
+	BUFF,
+	DEBUFF,
+}

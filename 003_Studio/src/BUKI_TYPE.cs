@@ -1,0 +1,6 @@
+// Hand that holds a weapon model.
+public enum BUKI_TYPE
+{
+	RIGHT,
+	LEFT,
+}

@@ -1,0 +1,6 @@
+// Whether a character is on the field.
+public enum CHARA_EXIST
+{
+	OFF,
+	ON,
+}
