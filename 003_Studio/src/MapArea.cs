@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
+using System.IO;
 
 /// <summary>
 /// One map area. The definition fields read from the server survive Clear. Clear resets only the
