@@ -1,5 +1,4 @@
 using UnityEngine;
-using Message;
 using System;
 
 /// <summary>

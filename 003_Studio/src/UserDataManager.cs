@@ -1,0 +1,133 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// The player's data as the game server last sent it: the parameters, gems, items, ships, quests
+/// and campaigns, kept for every screen to read and change.
+/// </summary>
+public class UserDataManager
+{
+	static SvUserParam s_param;
+	static SvUserCP s_cp;
+	static Dictionary<int, Dictionary<int, SvItemData>> s_items = new Dictionary<int, Dictionary<int, SvItemData>>();
+	static Dictionary<long, SvShipAllData> s_ships = new Dictionary<long, SvShipAllData>();
+	static Dictionary<int, SvQuestAllData> s_quests = new Dictionary<int, SvQuestAllData>();
+	static List<SvCampaignData> s_campaign = new List<SvCampaignData>();
+
+	/// <summary>
+	/// True once the player's parameters have come from the server.
+	/// </summary>
+	public static bool IsReady
+	{
+		get { return s_param != null; }
+	}
+
+	public static SvUserParam Param
+	{
+		get { return s_param; }
+	}
+
+	public static SvUserCP Cp
+	{
+		get { return s_cp; }
+	}
+
+	/// <summary>
+	/// The items held, by category and then by id.
+	/// </summary>
+	public static Dictionary<int, Dictionary<int, SvItemData>> Items
+	{
+		get { return s_items; }
+	}
+
+	/// <summary>
+	/// The ships, by their user ship id (key).
+	/// </summary>
+	public static Dictionary<long, SvShipAllData> Ships
+	{
+		get { return s_ships; }
+	}
+
+	/// <summary>
+	/// The quests, by quest id.
+	/// </summary>
+	public static Dictionary<int, SvQuestAllData> Quests
+	{
+		get { return s_quests; }
+	}
+
+	public static List<SvCampaignData> Campaign
+	{
+		get { return s_campaign; }
+	}
+
+	/// <summary>
+	/// The item of that category and id that the player holds, or null.
+	/// </summary>
+	public static SvItemData GetItemData( int category, int id = 0 )
+	{
+		Dictionary<int, SvItemData> items;
+		SvItemData item;
+		if ( s_items.TryGetValue( category, out items ) && items.TryGetValue( id, out item ) )
+		{
+			return item;
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// Takes in the data from a server answer. With all true the answer holds the whole of the
+	/// player's data and replaces it; otherwise only the parts it holds are changed.
+	/// </summary>
+	public static void SetUserData( UserData user_data, bool all = false )
+	{
+		if ( user_data == null )
+		{
+			return;
+		}
+		if ( user_data.param != null )
+		{
+			s_param = user_data.param;
+		}
+		if ( user_data.cp != null )
+		{
+			s_cp = user_data.cp;
+		}
+		if ( all )
+		{
+			s_items.Clear();
+			s_ships.Clear();
+			s_quests.Clear();
+		}
+		if ( user_data.items != null )
+		{
+			foreach ( SvItemData item in user_data.items )
+			{
+				Dictionary<int, SvItemData> items;
+				if ( !s_items.TryGetValue( item.category, out items ) )
+				{
+					items = new Dictionary<int, SvItemData>();
+					s_items.Add( item.category, items );
+				}
+				items[item.id] = item;
+			}
+		}
+		if ( user_data.ships != null )
+		{
+			foreach ( SvShipAllData ship in user_data.ships )
+			{
+				s_ships[ship.key] = ship;
+			}
+		}
+		if ( user_data.quests != null )
+		{
+			foreach ( SvQuestAllData quest in user_data.quests )
+			{
+				s_quests[quest.quest_id] = quest;
+			}
+		}
+		if ( user_data.campaign != null || all )
+		{
+			s_campaign = new List<SvCampaignData>( user_data.campaign ?? new SvCampaignData[0] );
+		}
+	}
+}
