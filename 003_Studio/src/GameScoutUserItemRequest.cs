@@ -1,0 +1,65 @@
+using UnityEngine;
+
+/// <summary>
+/// POST game/ScoutUserItem.do: buys the item at index of the scout lineup; campaign_type is the
+/// scout campaign (0: none).
+/// </summary>
+public class GameScoutUserItemRequest : ServerWebRequestFunctions
+{
+	private int index;
+	private int campaign_type;
+
+	private GameScoutUserItemRequest()
+	{
+		ReqFactoryDelegate = RequestFactory;
+		RespFactoryDelegate = ResponseFactory;
+	}
+
+	public static GameScoutUserItemRequest Create(int index, int campaign_type)
+	{
+		var request = new GameScoutUserItemRequest();
+		request.index = index;
+		request.campaign_type = campaign_type;
+		return request;
+	}
+
+	public ServerWebRequest RequestFactory_Common(
+				ServerResponseDelegate rspDelegate,
+				ServerResponseDelegate rspErrDelegate,
+				ServerWebAccessManager.ErrorMessageHandler errmsgHandler,
+				ServerWebAccessManager.ErrorMessageHandler errmsgHandlerFatal,
+				ServerWebRequestFunctions funcs,
+				string stBaseURL)
+	{
+		string stURL = stBaseURL + "game/ScoutUserItem.do";
+		WWWForm form = new WWWForm();
+		form.AddField("index", index.ToString());
+		form.AddField("campaign_type", campaign_type.ToString());
+		ServerWebRequest rqSys = new ServerWebRequest(
+				stURL, form,
+				rspDelegate,
+				rspErrDelegate,
+				errmsgHandler,
+				errmsgHandlerFatal,
+				"GameScoutUserItem",
+				funcs);
+		rqSys.sessionExist = true;
+		rqSys.ServerType  = SERVER_TYPE.SIM;
+		return rqSys;
+	}
+
+	public ServerWebRequest RequestFactory(
+			ServerResponseDelegate rspDelegate,
+			ServerResponseDelegate rspErrDelegate,
+			ServerWebAccessManager.ErrorMessageHandler errmsgHandler,
+			ServerWebAccessManager.ErrorMessageHandler errmsgHandlerFatal,
+			ServerWebRequestFunctions funcs)
+	{
+		return RequestFactory_Common(rspDelegate, rspErrDelegate, errmsgHandler, errmsgHandlerFatal, funcs, NetworkContext.commonURL);
+	}
+
+	public static ServerWebResponse ResponseFactory()
+	{
+		return new GameScoutUserItemResponse();
+	}
+}
