@@ -32,6 +32,7 @@ public sealed partial class StandInServer : IDisposable
         AddLoadingLogRoutes();
         AddPatchRoutes();
         AddGameRoutes();
+        AddShopRoutes();
         listener.Prefixes.Add(BaseUrl + "/");
         listener.Start();
         new Thread(Serve) { IsBackground = true }.Start();

@@ -1,3 +1,9 @@
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.Threading;
+using LitJson;
+using net.caldeZa.sellaLin;
 using UnityEngine;
 using Xunit;
 
@@ -7,10 +13,79 @@ namespace Studio.Tests
 	[Collection("Host")]
 	public class Part07ShopTests
 	{
+		const string GameBase = "https://sim-server.example/socialsv/";
+
 		public Part07ShopTests()
 		{
 			_ = TestServers.Server;
 			Host.Reset();
+			NetworkContext.rootURL = GameBase;
+			NetworkContext.commonURL = GameBase;
+		}
+
+		static (bool success, ServerWebResponse response) Run(ServerWebRequestFunctions funcs)
+		{
+			bool? success = null;
+			ServerWebResponse response = null;
+			new ConnectBase().Request(funcs, (ok, r) => { success = ok; response = r; }, false, true, r => true, null);
+			var clock = Stopwatch.StartNew();
+			while (success == null)
+			{
+				Assert.True(clock.Elapsed < TimeSpan.FromSeconds(30), "no answer");
+				Host.Frame();
+				Thread.Sleep(1);
+			}
+			return (success.Value, response);
+		}
+
+		/// <summary>A game account from the account server, logged in on the game server.</summary>
+		static Servers.StandInServer.GamePlayer Login(string deviceId)
+		{
+			DraritixServerRequest.RequestRegisterDeviceId(DraritixServerRequest.StageType.Production, deviceId, "WP", "uuid-" + deviceId, "EN", 2,
+				"{\"deviceId\":\"" + deviceId + "\",\"platform\":\"Android\",\"device\":\"TestPhone\"}", out string answer, out _);
+			string account = (string)JsonMapper.ToObject(answer)["game_account"];
+			Assert.True(Run(GameLoginGameAccountRequest.Create(account, "uuid-" + deviceId, "", "EN", "Android", "TestPhone", "", 2, "", "", 0, "")).success);
+			return TestServers.Server.PlayersByAccount[account];
+		}
+
+		[Fact]
+		public void ScoutLineupIsBoughtWithItsCurrencyAndTooLittleIsRefused()
+		{
+			var player = Login("dev-part07-scout");
+			var lineup = (GameGetUserScoutLineupResponse)Run(GameGetUserScoutLineupRequest.Create()).response;
+			var goldHero = lineup.scout_items.First(i => i.resource_type == (int)Scout.ReqResource.Gold && i.scout_category_type == (int)ScoutCategoryDef.Hero);
+			var gemHero = lineup.scout_items.First(i => i.resource_type == (int)Scout.ReqResource.Gem);
+
+			long gold = player.Gold;
+			var bought = Run(GameScoutUserHeroRequest.Create(goldHero.index, 0));
+			Assert.True(bought.success);
+			Assert.Equal(goldHero.param_id, ((GameScoutUserHeroResponse)bought.response).hero.hero_id);
+			Assert.Equal(gold - goldHero.price, player.Gold);
+
+			player.CpFree = gemHero.price - 1;
+			player.CpBuy = 0;
+			var refused = Run(GameScoutUserHeroRequest.Create(gemHero.index, 0));
+			Assert.False(refused.success);
+			Assert.Equal(Servers.StandInServer.LessCp, refused.response.res_code);
+			Assert.Equal(gemHero.price - 1, player.Cp);
+
+			var again = (GameGetUserScoutLineupResponse)Run(GameGetUserScoutLineupRequest.Create()).response;
+			Assert.Equal(-1, again.scout_items.Single(i => i.index == goldHero.index).lineup_id);
+		}
+
+		[Fact]
+		public void APresentIsReceivedIntoTheItemsAndLeavesTheList()
+		{
+			var player = Login("dev-part07-presents");
+			var present = ((GameGetUserPresentResponse)Run(GameGetUserPresentRequest.Create()).response).presents.Single();
+			SvItemData reward = present.reward_list.Single();
+			int held = player.ItemNum(reward.category, reward.id);
+
+			var received = Run(GameReceivePresentRequest.Create(present.user_present_id, 0));
+			Assert.True(received.success);
+			Assert.Empty(((GameReceivePresentResponse)received.response).presents);
+			Assert.Equal(held + reward.num, player.ItemNum(reward.category, reward.id));
+			Assert.False(Run(GameReceivePresentRequest.Create(present.user_present_id, 0)).success);
 		}
 
 		[Fact]

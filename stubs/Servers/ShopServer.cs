@@ -1,0 +1,144 @@
+// Stand-in for the game server's shop routes: the scout board (its lineup, reset and purchases, the
+// wanted poster trade), the point, premium and dockyard shop purchases, receiving presents, and the
+// age registration that in-app purchases ask for. Each answers from the player's in-memory state and
+// refuses a purchase that the player's gold, food, CP or points do not pay for.
+namespace Servers;
+
+public sealed partial class StandInServer
+{
+	/// <summary>CP that a new scout lineup costs.</summary>
+	public const int ScoutResetCp = 10;
+	/// <summary>The reply when the age asked for by a purchase is not registered yet.</summary>
+	public const int AgeNotRegistered = 50208;
+
+	// resource_type of a scout lineup entry: gold, food, gem (CP), as Scout.ReqResource numbers them.
+	const int ResourceGold = 0, ResourceFood = 1, ResourceGem = 2;
+	// scout_category_type: hero, crew, item (ScoutCategoryDef).
+	const int ScoutHero = 1, ScoutItem = 3;
+	// item categories (ItemDef): hero, stamina potion, decoration and peridot points, wanted poster.
+	const int ItemHero = 6, ItemStaminaPotion = 8, ItemDecoPoint = 27, ItemPeridotPoint = 29, ItemWantedPoster = 18;
+
+	sealed class ScoutSlot
+	{
+		public int Index, LineupId, Category, ItemType, Resource, Price;
+		public long ParamId;
+		public bool Bought;
+	}
+
+	readonly Dictionary<GamePlayer, List<ScoutSlot>> scoutBoards = new Dictionary<GamePlayer, List<ScoutSlot>>();
+	readonly Dictionary<GamePlayer, int> birthYears = new Dictionary<GamePlayer, int>();
+
+	void AddShopRoutes()
+	{
+		Game("game/GetUserScoutLineup.do", true, (form, p) => Ok(new()
+		{
+			["refresh_unix_time"] = Now() + 3600, ["scout_items"] = ScoutBoard(p).Select(ScoutEntry).ToList(), ["scout_crew_datas"] = new List<object>(),
+			["premium_items"] = new List<object>(), ["is_renewed"] = 0, ["reset_cp"] = ScoutResetCp,
+		}));
+		Game("game/ResetUserScoutLineup.do", true, (form, p) =>
+		{
+			if (!PayCp(p, ScoutResetCp)) return Fail(LessCp, "not enough CP");
+			scoutBoards[p] = NewScoutBoard();
+			return Ok(new() { ["scout_items"] = ScoutBoard(p).Select(ScoutEntry).ToList(), ["scout_crew_datas"] = new List<object>(), ["reset_cp"] = ScoutResetCp });
+		});
+		Game("game/ScoutUserHero.do", true, (form, p) => BuyScoutSlot(form, p, ScoutHero));
+		Game("game/ScoutUserItem.do", true, (form, p) => BuyScoutSlot(form, p, ScoutItem));
+		Game("game/ScoutUserCrew.do", true, (form, p) => Fail(DataNotExist, "no crew on the board"));
+		Game("game/ScoutUseWantedPoster.do", true, (form, p) =>
+		{
+			int heroId = Int(form, "item_id");
+			int held = p.ItemNum(ItemWantedPoster, heroId);
+			if (held <= 0) return Fail(LessItem, "no wanted poster");
+			p.AddItem(ItemWantedPoster, heroId, -held);
+			var hero = Hero(p, heroId, 1, 1);
+			p.Heroes.Add(hero);
+			return Ok(new() { ["hero"] = hero, ["used_item"] = Item(new GameItem { Category = ItemWantedPoster, Id = heroId, Num = 0 }) });
+		});
+		Game("game/PurchaseDecorationPointShopItem.do", true, (form, p) => BuyWithPoints(p, ItemDecoPoint));
+		Game("game/PurchaseGaShopItem.do", true, (form, p) => BuyWithPoints(p, ItemPeridotPoint));
+		Game("game/PurchasePremiumItem.do", true, (form, p) => Fail(DataNotExist, "no premium item on sale"));
+		Game("game/PurchaseDockyardItem.do", true, (form, p) => Fail(DataNotExist, "no dockyard item on sale"));
+
+		Game("game/ReceivePresent.do", true, (form, p) =>
+		{
+			long id = Long(form, "user_present_id");
+			var received = Int(form, "is_all") == 1 ? p.Presents.ToList() : p.Presents.Where(x => x.Id == id).ToList();
+			if (received.Count == 0) return Fail(DataNotExist, "no such present");
+			foreach (var present in received)
+			{
+				p.AddItem(present.Reward.Category, present.Reward.Id, present.Reward.Num);
+				p.Presents.Remove(present);
+			}
+			return Ok(new() { ["presents"] = p.Presents.Select(Present).ToList() });
+		});
+
+		// A purchase asks for the player's age first: without it the store start answers that the
+		// age is not registered; under 20 the purchase needs a parent's confirmation.
+		Game("iap/UserAgeChangeExec.do", true, (form, p) =>
+		{
+			birthYears[p] = Int(form, "year");
+			return Ok(new() { ["limit"] = IsUnderAge(p) ? 5000 : 0 });
+		});
+		foreach (string store in new[] { "apple/StartIapPurchaseApple.do", "google/StartIapPurchaseGoogle.do" })
+			Game(store, true, (form, p) => !birthYears.ContainsKey(p) ? Fail(AgeNotRegistered, "the age is not registered")
+				: Ok(new() { ["need_parental_confirm"] = IsUnderAge(p) ? 1 : 0, ["item_id"] = form.GetValueOrDefault("product_id", ""), ["uniq_id"] = "U" + nextUniqueId++ }));
+	}
+
+	bool IsUnderAge(GamePlayer p) => DateTime.UtcNow.Year - birthYears[p] < 20;
+
+	List<ScoutSlot> ScoutBoard(GamePlayer p)
+	{
+		if (!scoutBoards.TryGetValue(p, out var board)) scoutBoards[p] = board = NewScoutBoard();
+		return board;
+	}
+
+	List<ScoutSlot> NewScoutBoard()
+	{
+		int hero = 1 + (int)(nextUniqueId++ % GachaHeroes);
+		return new List<ScoutSlot>
+		{
+			new ScoutSlot { Index = 0, LineupId = 1, Category = ScoutHero, ParamId = hero, ItemType = ItemHero, Resource = ResourceGold, Price = 1000 },
+			new ScoutSlot { Index = 1, LineupId = 2, Category = ScoutItem, ParamId = 0, ItemType = ItemStaminaPotion, Resource = ResourceFood, Price = 500 },
+			new ScoutSlot { Index = 2, LineupId = 3, Category = ScoutHero, ParamId = 1 + hero % GachaHeroes, ItemType = ItemHero, Resource = ResourceGem, Price = 1000 },
+		};
+	}
+
+	static Dictionary<string, object> ScoutEntry(ScoutSlot s) => new Dictionary<string, object>
+	{
+		["index"] = s.Index, ["lineup_id"] = s.Bought ? -1 : s.LineupId, ["param_id"] = s.ParamId, ["item_type"] = s.ItemType, ["num"] = 1,
+		["scout_category_type"] = s.Category, ["resource_type"] = s.Resource, ["group_id"] = 0, ["price"] = s.Price,
+	};
+
+	string BuyScoutSlot(Dictionary<string, string> form, GamePlayer p, int category)
+	{
+		var slot = ScoutBoard(p).FirstOrDefault(s => s.Index == Int(form, "index", -1));
+		if (slot == null || slot.Category != category) return Fail(DataNotExist, "no such lineup");
+		if (slot.Bought) return Fail(IllegalArgument, "already bought");
+		switch (slot.Resource)
+		{
+			case ResourceGold:
+				if (p.Gold < slot.Price) return Fail(LessItem, "not enough gold");
+				p.Gold -= slot.Price;
+				break;
+			case ResourceFood:
+				if (p.Food < slot.Price) return Fail(LessItem, "not enough food");
+				p.Food -= slot.Price;
+				break;
+			default:
+				if (!PayCp(p, slot.Price)) return Fail(LessCp, "not enough CP");
+				break;
+		}
+		slot.Bought = true;
+		if (category != ScoutHero)
+		{
+			p.AddItem(slot.ItemType, (int)slot.ParamId, 1);
+			return Ok();
+		}
+		var hero = Hero(p, (int)slot.ParamId, 1, 1);
+		p.Heroes.Add(hero);
+		return Ok(new() { ["hero"] = hero });
+	}
+
+	/// <summary>The point shops sell nothing here: a purchase is refused for the points it lacks, or as no such item.</summary>
+	string BuyWithPoints(GamePlayer p, int point) => p.ItemNum(point, 0) <= 0 ? Fail(LessItem, "not enough points") : Fail(DataNotExist, "no such item on sale");
+}
