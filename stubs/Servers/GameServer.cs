@@ -42,6 +42,7 @@ public sealed partial class StandInServer
 		public long IngameTutorial;
 		public int TutorialPhase;
 		public int KiyakuConsent;
+		public string TransferPassword;
 		public int CpFree = 300;
 		public int CpBuy;
 		public int RaidKeys;
@@ -126,6 +127,18 @@ public sealed partial class StandInServer
 			["ret"] = 0,
 			["openIdData"] = new[] { new Dictionary<string, object> { ["openid"] = form.GetValueOrDefault("openid", ""), ["third_platform"] = form.GetValueOrDefault("third_platform", ""), ["account_id"] = p.Account } },
 		}));
+		// Account transfer: the password (hash) registered on the old device takes the account over
+		// on another device once.
+		Game("common/AccountTransferPasswordRegist.do", true, (form, p) => { p.TransferPassword = form.GetValueOrDefault("password", ""); return Ok(); });
+		Game("common/AccountTransfer.do", false, (form, p) =>
+		{
+			if (!PlayersByAccount.TryGetValue(form.GetValueOrDefault("account_id", ""), out var owner)
+				|| string.IsNullOrEmpty(owner.TransferPassword) || owner.TransferPassword != form.GetValueOrDefault("password", ""))
+				return Fail(DataNotExist, "wrong account id or transfer password");
+			owner.Uuid = form.GetValueOrDefault("uuid", "");
+			owner.TransferPassword = null;
+			return Ok();
+		});
 
 		// The player's own data.
 		Game("game/GetUserData.do", true, (form, p) => Ok(new()
