@@ -1,11 +1,85 @@
+using System;
 using UnityEngine;
 using Xunit;
 
 namespace Studio.Tests
 {
 	/// <summary>Part 10: tutorial, options, account transfer, SNS login, web views, debug menus.</summary>
+	[Collection("Host")]
 	public class Part10MiscTests
 	{
+		public Part10MiscTests()
+		{
+			Host.Reset();
+		}
+
+		static WebViewObject OpenPage<T>(string name, out T page) where T : ActionWebView
+		{
+			page = new GameObject(name).AddComponent<T>();
+			Host.Frame();
+			WebViewObject[] views = UnityEngine.Object.FindObjectsOfType<WebViewObject>();
+			Assert.Single(views);
+			return views[0];
+		}
+
+		[Fact]
+		public void EachPageOpensItsUrlFromNetworkContextInTheWebView()
+		{
+			NetworkContext.policyWebURL = "http://127.0.0.1/policy";
+			NetworkContext.helpWebURL = "http://127.0.0.1/help";
+			NetworkContext.creditURL = "http://127.0.0.1/credit";
+
+			Assert.Equal("http://127.0.0.1/policy", OpenPage<PolicyWebView>("policy", out _).Url);
+			Host.Reset();
+			Assert.Equal("http://127.0.0.1/help", OpenPage<HelpWebView>("help", out _).Url);
+			Host.Reset();
+			Assert.Equal("http://127.0.0.1/credit", OpenPage<CreditWebView>("credit", out _).Url);
+			Host.Reset();
+			Assert.Equal(NetworkContext.eulaWebURL, OpenPage<EulaWebView>("eula", out _).Url);
+			Host.Reset();
+			Assert.Equal(NetworkContext.privacy_policyWebURL, OpenPage<PrivacyPolicyWebView>("privacy", out _).Url);
+		}
+
+		[Fact]
+		public void AMessageFromThePageClosesItAndHidesTheWebViewUntilItIsShownAgain()
+		{
+			NetworkContext.policyWebURL = "http://127.0.0.1/policy";
+			WebViewObject view = OpenPage<PolicyWebView>("policy", out PolicyWebView page);
+			int closed = 0;
+			page.eventClose = () => closed++;
+			Assert.True(view.GetVisibility());
+
+			view.SendMessageFromPage("close");
+			Assert.False(page.gameObject.activeSelf);
+			Assert.False(view.GetVisibility());
+			Assert.True(closed > 0);
+
+			// Shown again, the page is loaded anew; hidden with SetVisible(false), it stays hidden.
+			page.gameObject.SetActive(true);
+			Assert.True(view.GetVisibility());
+			page.SetVisible(false);
+			page.gameObject.SetActive(false);
+			page.gameObject.SetActive(true);
+			Assert.False(view.GetVisibility());
+		}
+
+		[Fact]
+		public void ADramaOnlyPhaseWithoutItsDramaEndsAtItsFirstUpdateUnderItsIngameNumber()
+		{
+			var phase = new TutorialGvgInfo();
+			int done = 0;
+			phase.Begin(() => done++);
+			Assert.Equal(0, done);
+			phase.Update();
+			Assert.Equal(1, done);
+			phase.Update();
+			Assert.Equal(1, done);
+			Assert.Equal((int)TutorialIngameDef.GUILD_GvgInfo, phase.PhaseNumber);
+			Assert.Equal(TutorialType.Ingame, phase.TutorialType);
+			Assert.Equal((int)TutorialIngameDef.SIM_HeroType, new TutorialSimHeroType().PhaseNumber);
+			Assert.Equal((int)TutorialIngameDef.GUILD_CHAIN_Info, new TutorialGuildChainInfo().PhaseNumber);
+		}
+
 		[Fact]
 		public void AchievementsWaitInPlayerPrefsUntilPlayGamesSignsIn()
 		{
