@@ -13,7 +13,6 @@ using Xunit;
 namespace Studio.Tests
 {
 	/// <summary>The server layer (part 02): requests through ConnectBase against the stand-in game server.</summary>
-	[Collection("Host")]
 	public class Part02ServerTests
 	{
 		const string GameBase = "https://sim-server.example/socialsv/";
