@@ -2,8 +2,8 @@ using System;
 using System.Net;
 
 /// <summary>
-/// The link to one server type: the session cookies that its login opened and the request now in
-/// flight to it.
+/// The link to one server type: the request now in flight to it, and the session cookies, which all
+/// server types share as one cookie jar.
 /// </summary>
 public class ServerWebAccessControl
 {
@@ -12,7 +12,7 @@ public class ServerWebAccessControl
 
 	static readonly ServerWebAccessControl[] s_instances = new ServerWebAccessControl[(int)SERVER_TYPE.MAX];
 
-	readonly CookieContainer m_cookies = new CookieContainer();
+	static readonly CookieContainer s_cookies = new CookieContainer();
 	Uri m_lastUri;
 
 	public SERVER_TYPE ServerType { get; set; }
@@ -43,19 +43,19 @@ public class ServerWebAccessControl
 
 	public CookieCollection GetCookieCollection()
 	{
-		return m_lastUri == null ? new CookieCollection() : m_cookies.GetCookies(m_lastUri);
+		return m_lastUri == null ? new CookieCollection() : s_cookies.GetCookies(m_lastUri);
 	}
 
 	/// <summary>The Cookie header that a request with a session carries.</summary>
 	public string GetCookieHeader(Uri uri)
 	{
-		return m_cookies.GetCookieHeader(uri);
+		return s_cookies.GetCookieHeader(uri);
 	}
 
 	/// <summary>Keeps the cookies that a reply sets: the login's reply opens the session.</summary>
 	public void SetCookies(Uri uri, string setCookieHeader)
 	{
 		m_lastUri = uri;
-		if (!string.IsNullOrEmpty(setCookieHeader)) m_cookies.SetCookies(uri, setCookieHeader);
+		if (!string.IsNullOrEmpty(setCookieHeader)) s_cookies.SetCookies(uri, setCookieHeader);
 	}
 }
