@@ -7,11 +7,12 @@ using System.Text;
 /// </summary>
 public partial class ServerResponseParseHelper
 {
-	/// <summary>The fields that every reply carries: its result code and message.</summary>
+	/// <summary>The fields that every reply carries: its result code and message, and the user data that it brings along.</summary>
 	public static void ParseClass_ServerWebResponse(Dictionary<string, object> dictionary, ServerWebResponse target, ref StringBuilder stringBuilder)
 	{
 		ParseInt(dictionary, "res_code", ref target.res_code, ref stringBuilder);
 		if (dictionary.ContainsKey("res_msg")) ParseString(dictionary, "res_msg", ref target.res_msg, ref stringBuilder);
+		if (dictionary.ContainsKey("user_data")) ParseStruct_UserData(dictionary, "user_data", ref target.user_data, ref stringBuilder);
 	}
 
 	public static void ParseInt(Dictionary<string, object> dictionary, string stName, ref int target, ref StringBuilder stringBuilder)

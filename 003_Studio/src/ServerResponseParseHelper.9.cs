@@ -1628,6 +1628,24 @@ public partial class ServerResponseParseHelper
 		}
 	}
 
+	public static void ParseStructArray_SvCampaignData(Dictionary<string, object> dictionary, string stName, ref SvCampaignData[] target, ref StringBuilder stringBuilder)
+	{
+		if (dictionary.ContainsKey(stName))
+		{
+			List<object> list = (List<object>)dictionary[stName];
+			target = new SvCampaignData[list.Count];
+			for (int i = 0; i < list.Count; i++)
+			{
+				target[i] = new SvCampaignData();
+				ParseStruct_SvCampaignData_Core((Dictionary<string, object>)list[i], ref target[i], ref stringBuilder);
+			}
+		}
+		else
+		{
+			stringBuilder.AppendLine("convert error " + stName);
+		}
+	}
+
 	public static void ParseStructArray_SvChatData(Dictionary<string, object> dictionary, string stName, ref SvChatData[] target, ref StringBuilder stringBuilder)
 	{
 		if (dictionary.ContainsKey(stName))
@@ -1746,6 +1764,24 @@ public partial class ServerResponseParseHelper
 			{
 				target[i] = new SvDailyMission();
 				ParseStruct_SvDailyMission_Core((Dictionary<string, object>)list[i], ref target[i], ref stringBuilder);
+			}
+		}
+		else
+		{
+			stringBuilder.AppendLine("convert error " + stName);
+		}
+	}
+
+	public static void ParseStructArray_SvDeckData(Dictionary<string, object> dictionary, string stName, ref SvDeckData[] target, ref StringBuilder stringBuilder)
+	{
+		if (dictionary.ContainsKey(stName))
+		{
+			List<object> list = (List<object>)dictionary[stName];
+			target = new SvDeckData[list.Count];
+			for (int i = 0; i < list.Count; i++)
+			{
+				target[i] = new SvDeckData();
+				ParseStruct_SvDeckData_Core((Dictionary<string, object>)list[i], ref target[i], ref stringBuilder);
 			}
 		}
 		else
@@ -1926,6 +1962,24 @@ public partial class ServerResponseParseHelper
 			{
 				target[i] = new SvGuildChainRoundData();
 				ParseStruct_SvGuildChainRoundData_Core((Dictionary<string, object>)list[i], ref target[i], ref stringBuilder);
+			}
+		}
+		else
+		{
+			stringBuilder.AppendLine("convert error " + stName);
+		}
+	}
+
+	public static void ParseStructArray_SvGvGDefenseDeckListData(Dictionary<string, object> dictionary, string stName, ref SvGvGDefenseDeckListData[] target, ref StringBuilder stringBuilder)
+	{
+		if (dictionary.ContainsKey(stName))
+		{
+			List<object> list = (List<object>)dictionary[stName];
+			target = new SvGvGDefenseDeckListData[list.Count];
+			for (int i = 0; i < list.Count; i++)
+			{
+				target[i] = new SvGvGDefenseDeckListData();
+				ParseStruct_SvGvGDefenseDeckListData_Core((Dictionary<string, object>)list[i], ref target[i], ref stringBuilder);
 			}
 		}
 		else
@@ -2168,6 +2222,24 @@ public partial class ServerResponseParseHelper
 		}
 	}
 
+	public static void ParseStructArray_SvProductAllData(Dictionary<string, object> dictionary, string stName, ref SvProductAllData[] target, ref StringBuilder stringBuilder)
+	{
+		if (dictionary.ContainsKey(stName))
+		{
+			List<object> list = (List<object>)dictionary[stName];
+			target = new SvProductAllData[list.Count];
+			for (int i = 0; i < list.Count; i++)
+			{
+				target[i] = new SvProductAllData();
+				ParseStruct_SvProductAllData_Core((Dictionary<string, object>)list[i], ref target[i], ref stringBuilder);
+			}
+		}
+		else
+		{
+			stringBuilder.AppendLine("convert error " + stName);
+		}
+	}
+
 	public static void ParseStructArray_SvProductID(Dictionary<string, object> dictionary, string stName, ref SvProductID[] target, ref StringBuilder stringBuilder)
 	{
 		if (dictionary.ContainsKey(stName))
@@ -2196,6 +2268,24 @@ public partial class ServerResponseParseHelper
 			{
 				target[i] = new SvPvPParty();
 				ParseStruct_SvPvPParty_Core((Dictionary<string, object>)list[i], ref target[i], ref stringBuilder);
+			}
+		}
+		else
+		{
+			stringBuilder.AppendLine("convert error " + stName);
+		}
+	}
+
+	public static void ParseStructArray_SvQuestAllData(Dictionary<string, object> dictionary, string stName, ref SvQuestAllData[] target, ref StringBuilder stringBuilder)
+	{
+		if (dictionary.ContainsKey(stName))
+		{
+			List<object> list = (List<object>)dictionary[stName];
+			target = new SvQuestAllData[list.Count];
+			for (int i = 0; i < list.Count; i++)
+			{
+				target[i] = new SvQuestAllData();
+				ParseStruct_SvQuestAllData_Core((Dictionary<string, object>)list[i], ref target[i], ref stringBuilder);
 			}
 		}
 		else
@@ -2546,6 +2636,42 @@ public partial class ServerResponseParseHelper
 		}
 	}
 
+	public static void ParseStructArray_SvUnlockData(Dictionary<string, object> dictionary, string stName, ref SvUnlockData[] target, ref StringBuilder stringBuilder)
+	{
+		if (dictionary.ContainsKey(stName))
+		{
+			List<object> list = (List<object>)dictionary[stName];
+			target = new SvUnlockData[list.Count];
+			for (int i = 0; i < list.Count; i++)
+			{
+				target[i] = new SvUnlockData();
+				ParseStruct_SvUnlockData_Core((Dictionary<string, object>)list[i], ref target[i], ref stringBuilder);
+			}
+		}
+		else
+		{
+			stringBuilder.AppendLine("convert error " + stName);
+		}
+	}
+
+	public static void ParseStructArray_SvUserCpShopOfferItem(Dictionary<string, object> dictionary, string stName, ref SvUserCpShopOfferItem[] target, ref StringBuilder stringBuilder)
+	{
+		if (dictionary.ContainsKey(stName))
+		{
+			List<object> list = (List<object>)dictionary[stName];
+			target = new SvUserCpShopOfferItem[list.Count];
+			for (int i = 0; i < list.Count; i++)
+			{
+				target[i] = new SvUserCpShopOfferItem();
+				ParseStruct_SvUserCpShopOfferItem_Core((Dictionary<string, object>)list[i], ref target[i], ref stringBuilder);
+			}
+		}
+		else
+		{
+			stringBuilder.AppendLine("convert error " + stName);
+		}
+	}
+
 	public static void ParseStructArray_SvUserCrewData(Dictionary<string, object> dictionary, string stName, ref SvUserCrewData[] target, ref StringBuilder stringBuilder)
 	{
 		if (dictionary.ContainsKey(stName))
@@ -2556,6 +2682,24 @@ public partial class ServerResponseParseHelper
 			{
 				target[i] = new SvUserCrewData();
 				ParseStruct_SvUserCrewData_Core((Dictionary<string, object>)list[i], ref target[i], ref stringBuilder);
+			}
+		}
+		else
+		{
+			stringBuilder.AppendLine("convert error " + stName);
+		}
+	}
+
+	public static void ParseStructArray_SvUserCurrentRanking(Dictionary<string, object> dictionary, string stName, ref SvUserCurrentRanking[] target, ref StringBuilder stringBuilder)
+	{
+		if (dictionary.ContainsKey(stName))
+		{
+			List<object> list = (List<object>)dictionary[stName];
+			target = new SvUserCurrentRanking[list.Count];
+			for (int i = 0; i < list.Count; i++)
+			{
+				target[i] = new SvUserCurrentRanking();
+				ParseStruct_SvUserCurrentRanking_Core((Dictionary<string, object>)list[i], ref target[i], ref stringBuilder);
 			}
 		}
 		else
@@ -2628,6 +2772,24 @@ public partial class ServerResponseParseHelper
 			{
 				target[i] = new SvUserPremiumItemData();
 				ParseStruct_SvUserPremiumItemData_Core((Dictionary<string, object>)list[i], ref target[i], ref stringBuilder);
+			}
+		}
+		else
+		{
+			stringBuilder.AppendLine("convert error " + stName);
+		}
+	}
+
+	public static void ParseStructArray_SvUserRentalInfo(Dictionary<string, object> dictionary, string stName, ref SvUserRentalInfo[] target, ref StringBuilder stringBuilder)
+	{
+		if (dictionary.ContainsKey(stName))
+		{
+			List<object> list = (List<object>)dictionary[stName];
+			target = new SvUserRentalInfo[list.Count];
+			for (int i = 0; i < list.Count; i++)
+			{
+				target[i] = new SvUserRentalInfo();
+				ParseStruct_SvUserRentalInfo_Core((Dictionary<string, object>)list[i], ref target[i], ref stringBuilder);
 			}
 		}
 		else
@@ -2940,6 +3102,22 @@ public partial class ServerResponseParseHelper
 		ParseInt(dictionary, "level", ref target.level, ref stringBuilder);
 	}
 
+	static void ParseStruct_SvCampaignData_Core(Dictionary<string, object> dictionary, ref SvCampaignData target, ref StringBuilder stringBuilder)
+	{
+		ParseInt(dictionary, "campaign_id", ref target.campaign_id, ref stringBuilder);
+		ParseLong(dictionary, "start", ref target.start, ref stringBuilder);
+		ParseLong(dictionary, "end", ref target.end, ref stringBuilder);
+		ParseInt(dictionary, "is_guild_cmd", ref target.is_guild_cmd, ref stringBuilder);
+		ParseInt(dictionary, "is_display", ref target.is_display, ref stringBuilder);
+		ParseString(dictionary, "text", ref target.text, ref stringBuilder);
+		ParseInt(dictionary, "type", ref target.type, ref stringBuilder);
+		ParseInt(dictionary, "param1", ref target.param1, ref stringBuilder);
+		ParseInt(dictionary, "param2", ref target.param2, ref stringBuilder);
+		ParseInt(dictionary, "param3", ref target.param3, ref stringBuilder);
+		ParseInt(dictionary, "param4", ref target.param4, ref stringBuilder);
+		ParseInt(dictionary, "param5", ref target.param5, ref stringBuilder);
+	}
+
 	static void ParseStruct_SvChatData_Core(Dictionary<string, object> dictionary, ref SvChatData target, ref StringBuilder stringBuilder)
 	{
 		ParseInt(dictionary, "channel_range", ref target.channel_range, ref stringBuilder);
@@ -3022,10 +3200,35 @@ public partial class ServerResponseParseHelper
 		ParseInt(dictionary, "mission_id", ref target.mission_id, ref stringBuilder);
 	}
 
+	static void ParseStruct_SvDeckData_Core(Dictionary<string, object> dictionary, ref SvDeckData target, ref StringBuilder stringBuilder)
+	{
+		ParseInt(dictionary, "type", ref target.type, ref stringBuilder);
+		ParseInt(dictionary, "index", ref target.index, ref stringBuilder);
+		ParseStructArray_SvSortieShipData(dictionary, "deck", ref target.deck, ref stringBuilder);
+	}
+
 	static void ParseStruct_SvDefine_Core(Dictionary<string, object> dictionary, ref SvDefine target, ref StringBuilder stringBuilder)
 	{
 		ParseString(dictionary, "key", ref target.key, ref stringBuilder);
 		ParseFloat(dictionary, "value", ref target.value, ref stringBuilder);
+	}
+
+	public static void ParseStruct_SvExpedition(Dictionary<string, object> dictionary, string stName, ref SvExpedition target, ref StringBuilder stringBuilder)
+	{
+		if (dictionary.ContainsKey(stName))
+		{
+			target = new SvExpedition();
+			ParseStruct_SvExpedition_Core((Dictionary<string, object>)dictionary[stName], ref target, ref stringBuilder);
+		}
+		else
+		{
+			stringBuilder.AppendLine("convert error " + stName);
+		}
+	}
+
+	static void ParseStruct_SvExpedition_Core(Dictionary<string, object> dictionary, ref SvExpedition target, ref StringBuilder stringBuilder)
+	{
+		ParseInt(dictionary, "available_reset_num", ref target.available_reset_num, ref stringBuilder);
 	}
 
 	public static void ParseStruct_SvFriendProfileData(Dictionary<string, object> dictionary, string stName, ref SvFriendProfileData target, ref StringBuilder stringBuilder)
@@ -3062,6 +3265,23 @@ public partial class ServerResponseParseHelper
 		ParseInt(dictionary, "hero_awakening", ref target.hero_awakening, ref stringBuilder);
 		ParseInt(dictionary, "share_quest_area_id", ref target.share_quest_area_id, ref stringBuilder);
 		ParseLong(dictionary, "last_play_time", ref target.last_play_time, ref stringBuilder);
+	}
+
+	public static void ParseStruct_SvFriendSummaryData(Dictionary<string, object> dictionary, string stName, ref SvFriendSummaryData target, ref StringBuilder stringBuilder)
+	{
+		if (dictionary.ContainsKey(stName))
+		{
+			target = new SvFriendSummaryData();
+			ParseStruct_SvFriendSummaryData_Core((Dictionary<string, object>)dictionary[stName], ref target, ref stringBuilder);
+		}
+		else
+		{
+			stringBuilder.AppendLine("convert error " + stName);
+		}
+	}
+
+	static void ParseStruct_SvFriendSummaryData_Core(Dictionary<string, object> dictionary, ref SvFriendSummaryData target, ref StringBuilder stringBuilder)
+	{
 	}
 
 	static void ParseStruct_SvGABattleAttackLog_Core(Dictionary<string, object> dictionary, ref SvGABattleAttackLog target, ref StringBuilder stringBuilder)
@@ -3484,10 +3704,36 @@ public partial class ServerResponseParseHelper
 		ParseStructArray_SvSortieShipData(dictionary, "deck", ref target.deck, ref stringBuilder);
 	}
 
+	static void ParseStruct_SvGvGDefenseDeckListData_Core(Dictionary<string, object> dictionary, ref SvGvGDefenseDeckListData target, ref StringBuilder stringBuilder)
+	{
+		ParseInt(dictionary, "location_id", ref target.location_id, ref stringBuilder);
+		ParseInt(dictionary, "index", ref target.index, ref stringBuilder);
+		ParseStructArray_SvSortieShipData(dictionary, "deck", ref target.deck, ref stringBuilder);
+	}
+
 	static void ParseStruct_SvGvGMenberDefenseData_Core(Dictionary<string, object> dictionary, ref SvGvGMenberDefenseData target, ref StringBuilder stringBuilder)
 	{
 		ParseString(dictionary, "member_name", ref target.member_name, ref stringBuilder);
 		ParseStructArray_SvShipAllData(dictionary, "deck", ref target.deck, ref stringBuilder);
+	}
+
+	public static void ParseStruct_SvGvGPublicityData(Dictionary<string, object> dictionary, string stName, ref SvGvGPublicityData target, ref StringBuilder stringBuilder)
+	{
+		if (dictionary.ContainsKey(stName))
+		{
+			target = new SvGvGPublicityData();
+			ParseStruct_SvGvGPublicityData_Core((Dictionary<string, object>)dictionary[stName], ref target, ref stringBuilder);
+		}
+		else
+		{
+			stringBuilder.AppendLine("convert error " + stName);
+		}
+	}
+
+	static void ParseStruct_SvGvGPublicityData_Core(Dictionary<string, object> dictionary, ref SvGvGPublicityData target, ref StringBuilder stringBuilder)
+	{
+		ParseInt(dictionary, "phase_id", ref target.phase_id, ref stringBuilder);
+		ParseString(dictionary, "gvg_msg", ref target.gvg_msg, ref stringBuilder);
 	}
 
 	static void ParseStruct_SvGvgMapUpdate_Core(Dictionary<string, object> dictionary, ref SvGvgMapUpdate target, ref StringBuilder stringBuilder)
@@ -3700,6 +3946,16 @@ public partial class ServerResponseParseHelper
 		ParseInt(dictionary, "hub_id", ref target.hub_id, ref stringBuilder);
 	}
 
+	static void ParseStruct_SvProductAllData_Core(Dictionary<string, object> dictionary, ref SvProductAllData target, ref StringBuilder stringBuilder)
+	{
+		ParseLong(dictionary, "user_product_id", ref target.user_product_id, ref stringBuilder);
+		ParseInt(dictionary, "type", ref target.type, ref stringBuilder);
+		ParseInt(dictionary, "max", ref target.max, ref stringBuilder);
+		ParseLong(dictionary, "max_time", ref target.max_time, ref stringBuilder);
+		ParseInt(dictionary, "value", ref target.value, ref stringBuilder);
+		ParseInt(dictionary, "per_hour", ref target.per_hour, ref stringBuilder);
+	}
+
 	static void ParseStruct_SvProductID_Core(Dictionary<string, object> dictionary, ref SvProductID target, ref StringBuilder stringBuilder)
 	{
 		ParseString(dictionary, "product_id", ref target.product_id, ref stringBuilder);
@@ -3741,6 +3997,20 @@ public partial class ServerResponseParseHelper
 		ParseString(dictionary, "replay_cmd", ref target.replay_cmd, ref stringBuilder);
 		ParseStructArray_SvShipAllData(dictionary, "atk_party", ref target.atk_party, ref stringBuilder);
 		ParseStructArray_SvShipAllData(dictionary, "def_party", ref target.def_party, ref stringBuilder);
+	}
+
+	static void ParseStruct_SvQuestAllData_Core(Dictionary<string, object> dictionary, ref SvQuestAllData target, ref StringBuilder stringBuilder)
+	{
+		ParseInt(dictionary, "quest_id", ref target.quest_id, ref stringBuilder);
+		ParseInt(dictionary, "time_left", ref target.time_left, ref stringBuilder);
+		ParseInt(dictionary, "has_expiration", ref target.has_expiration, ref stringBuilder);
+		ParseLong(dictionary, "expiration_time", ref target.expiration_time, ref stringBuilder);
+		ParseInt(dictionary, "is_accepted", ref target.is_accepted, ref stringBuilder);
+		ParseInt(dictionary, "is_cleared", ref target.is_cleared, ref stringBuilder);
+		ParseInt(dictionary, "is_new", ref target.is_new, ref stringBuilder);
+		ParseInt(dictionary, "best_point", ref target.best_point, ref stringBuilder);
+		ParseStringArray(dictionary, "general_text", ref target.general_text, ref stringBuilder);
+		ParseInt(dictionary, "open_user_id", ref target.open_user_id, ref stringBuilder);
 	}
 
 	static void ParseStruct_SvQuestData_Core(Dictionary<string, object> dictionary, ref SvQuestData target, ref StringBuilder stringBuilder)
@@ -3952,6 +4222,25 @@ public partial class ServerResponseParseHelper
 		ParseInt(dictionary, "rate", ref target.rate, ref stringBuilder);
 	}
 
+	public static void ParseStruct_SvRespMsg(Dictionary<string, object> dictionary, string stName, ref SvRespMsg target, ref StringBuilder stringBuilder)
+	{
+		if (dictionary.ContainsKey(stName))
+		{
+			target = new SvRespMsg();
+			ParseStruct_SvRespMsg_Core((Dictionary<string, object>)dictionary[stName], ref target, ref stringBuilder);
+		}
+		else
+		{
+			stringBuilder.AppendLine("convert error " + stName);
+		}
+	}
+
+	static void ParseStruct_SvRespMsg_Core(Dictionary<string, object> dictionary, ref SvRespMsg target, ref StringBuilder stringBuilder)
+	{
+		ParseInt(dictionary, "is_dialog", ref target.is_dialog, ref stringBuilder);
+		ParseString(dictionary, "str", ref target.str, ref stringBuilder);
+	}
+
 	static void ParseStruct_SvRotationBanner_Core(Dictionary<string, object> dictionary, ref SvRotationBanner target, ref StringBuilder stringBuilder)
 	{
 		ParseLong(dictionary, "start_time", ref target.start_time, ref stringBuilder);
@@ -4120,6 +4409,13 @@ public partial class ServerResponseParseHelper
 		ParseStringArray(dictionary, "job_change_desc", ref target.job_change_desc, ref stringBuilder);
 	}
 
+	static void ParseStruct_SvUnlockData_Core(Dictionary<string, object> dictionary, ref SvUnlockData target, ref StringBuilder stringBuilder)
+	{
+		ParseInt(dictionary, "item_id", ref target.item_id, ref stringBuilder);
+		ParseInt(dictionary, "item_category", ref target.item_category, ref stringBuilder);
+		ParseString(dictionary, "param_0", ref target.param_0, ref stringBuilder);
+	}
+
 	public static void ParseStruct_SvUserCP(Dictionary<string, object> dictionary, string stName, ref SvUserCP target, ref StringBuilder stringBuilder)
 	{
 		if (dictionary.ContainsKey(stName))
@@ -4138,6 +4434,21 @@ public partial class ServerResponseParseHelper
 		ParseInt(dictionary, "cp_free", ref target.cp_free, ref stringBuilder);
 		ParseInt(dictionary, "cp_buy", ref target.cp_buy, ref stringBuilder);
 		ParseInt(dictionary, "cp_total", ref target.cp_total, ref stringBuilder);
+	}
+
+	static void ParseStruct_SvUserCpShopOfferItem_Core(Dictionary<string, object> dictionary, ref SvUserCpShopOfferItem target, ref StringBuilder stringBuilder)
+	{
+		ParseLong(dictionary, "uniq_id", ref target.uniq_id, ref stringBuilder);
+		ParseInt(dictionary, "offer_item_id", ref target.offer_item_id, ref stringBuilder);
+		ParseInt(dictionary, "offer_id", ref target.offer_id, ref stringBuilder);
+		ParseString(dictionary, "product_id", ref target.product_id, ref stringBuilder);
+		ParseString(dictionary, "img_name", ref target.img_name, ref stringBuilder);
+		ParseString(dictionary, "shop_img_name", ref target.shop_img_name, ref stringBuilder);
+		ParseLong(dictionary, "expire_time", ref target.expire_time, ref stringBuilder);
+		ParseString(dictionary, "message", ref target.message, ref stringBuilder);
+		ParseString(dictionary, "btn_msg", ref target.btn_msg, ref stringBuilder);
+		ParseInt(dictionary, "confirmed", ref target.confirmed, ref stringBuilder);
+		ParseInt(dictionary, "place_id", ref target.place_id, ref stringBuilder);
 	}
 
 	static void ParseStruct_SvUserCrewData_Core(Dictionary<string, object> dictionary, ref SvUserCrewData target, ref StringBuilder stringBuilder)
@@ -4160,6 +4471,13 @@ public partial class ServerResponseParseHelper
 		ParseInt(dictionary, "skill2_id", ref target.skill2_id, ref stringBuilder);
 		ParseInt(dictionary, "skill3_id", ref target.skill3_id, ref stringBuilder);
 		ParseInt(dictionary, "visual_id", ref target.visual_id, ref stringBuilder);
+	}
+
+	static void ParseStruct_SvUserCurrentRanking_Core(Dictionary<string, object> dictionary, ref SvUserCurrentRanking target, ref StringBuilder stringBuilder)
+	{
+		ParseInt(dictionary, "id", ref target.id, ref stringBuilder);
+		ParseInt(dictionary, "rank", ref target.rank, ref stringBuilder);
+		ParseInt(dictionary, "point", ref target.point, ref stringBuilder);
 	}
 
 	static void ParseStruct_SvUserDockyardItemData_Core(Dictionary<string, object> dictionary, ref SvUserDockyardItemData target, ref StringBuilder stringBuilder)
@@ -4224,6 +4542,53 @@ public partial class ServerResponseParseHelper
 		ParseInt(dictionary, "level_id", ref target.level_id, ref stringBuilder);
 	}
 
+	public static void ParseStruct_SvUserParam(Dictionary<string, object> dictionary, string stName, ref SvUserParam target, ref StringBuilder stringBuilder)
+	{
+		if (dictionary.ContainsKey(stName))
+		{
+			target = new SvUserParam();
+			ParseStruct_SvUserParam_Core((Dictionary<string, object>)dictionary[stName], ref target, ref stringBuilder);
+		}
+		else
+		{
+			stringBuilder.AppendLine("convert error " + stName);
+		}
+	}
+
+	static void ParseStruct_SvUserParam_Core(Dictionary<string, object> dictionary, ref SvUserParam target, ref StringBuilder stringBuilder)
+	{
+		ParseString(dictionary, "name", ref target.name, ref stringBuilder);
+		ParseInt(dictionary, "gold", ref target.gold, ref stringBuilder);
+		ParseInt(dictionary, "level", ref target.level, ref stringBuilder);
+		ParseInt(dictionary, "exp", ref target.exp, ref stringBuilder);
+		ParseInt(dictionary, "food", ref target.food, ref stringBuilder);
+		ParseInt(dictionary, "deco_point", ref target.deco_point, ref stringBuilder);
+		ParseInt(dictionary, "free_gacha_point", ref target.free_gacha_point, ref stringBuilder);
+		ParseInt(dictionary, "peridot_point", ref target.peridot_point, ref stringBuilder);
+		ParseInt(dictionary, "travel_point", ref target.travel_point, ref stringBuilder);
+		ParseInt(dictionary, "stamina", ref target.stamina, ref stringBuilder);
+		ParseInt(dictionary, "stamina_max", ref target.stamina_max, ref stringBuilder);
+		ParseLong(dictionary, "stamina_max_time", ref target.stamina_max_time, ref stringBuilder);
+		ParseInt(dictionary, "stamina_recovery_sec", ref target.stamina_recovery_sec, ref stringBuilder);
+		ParseInt(dictionary, "pvp_cost", ref target.pvp_cost, ref stringBuilder);
+		ParseInt(dictionary, "pvp_cost_max", ref target.pvp_cost_max, ref stringBuilder);
+		ParseLong(dictionary, "pvp_cost_max_time", ref target.pvp_cost_max_time, ref stringBuilder);
+		ParseInt(dictionary, "pvp_cost_recovery_sec", ref target.pvp_cost_recovery_sec, ref stringBuilder);
+		ParseInt(dictionary, "ga_cost", ref target.ga_cost, ref stringBuilder);
+		ParseInt(dictionary, "ga_cost_max", ref target.ga_cost_max, ref stringBuilder);
+		ParseLong(dictionary, "ga_cost_max_time", ref target.ga_cost_max_time, ref stringBuilder);
+		ParseInt(dictionary, "ga_cost_recovery_sec", ref target.ga_cost_recovery_sec, ref stringBuilder);
+		ParseInt(dictionary, "food_max", ref target.food_max, ref stringBuilder);
+		ParseInt(dictionary, "gold_max", ref target.gold_max, ref stringBuilder);
+		ParseInt(dictionary, "hero_max", ref target.hero_max, ref stringBuilder);
+		ParseInt(dictionary, "crew_max", ref target.crew_max, ref stringBuilder);
+		ParseInt(dictionary, "vip_point", ref target.vip_point, ref stringBuilder);
+		ParseInt(dictionary, "vip_point_total", ref target.vip_point_total, ref stringBuilder);
+		ParseInt(dictionary, "vip_level", ref target.vip_level, ref stringBuilder);
+		ParseInt(dictionary, "guild_chain_stamina", ref target.guild_chain_stamina, ref stringBuilder);
+		ParseInt(dictionary, "dockyard_point", ref target.dockyard_point, ref stringBuilder);
+	}
+
 	static void ParseStruct_SvUserPremiumItemData_Core(Dictionary<string, object> dictionary, ref SvUserPremiumItemData target, ref StringBuilder stringBuilder)
 	{
 		ParseInt(dictionary, "lineup_id", ref target.lineup_id, ref stringBuilder);
@@ -4263,11 +4628,66 @@ public partial class ServerResponseParseHelper
 		ParseLong(dictionary, "end_time", ref target.end_time, ref stringBuilder);
 	}
 
+	static void ParseStruct_SvUserRentalInfo_Core(Dictionary<string, object> dictionary, ref SvUserRentalInfo target, ref StringBuilder stringBuilder)
+	{
+		ParseString(dictionary, "title", ref target.title, ref stringBuilder);
+		ParseString(dictionary, "context", ref target.context, ref stringBuilder);
+		ParseInt(dictionary, "hero_id", ref target.hero_id, ref stringBuilder);
+		ParseInt(dictionary, "rarity", ref target.rarity, ref stringBuilder);
+		ParseInt(dictionary, "job_level", ref target.job_level, ref stringBuilder);
+		ParseInt(dictionary, "awakening_type", ref target.awakening_type, ref stringBuilder);
+	}
+
 	static void ParseStruct_SvVictoryCondition_Core(Dictionary<string, object> dictionary, ref SvVictoryCondition target, ref StringBuilder stringBuilder)
 	{
 		ParseInt(dictionary, "cond_tgt", ref target.cond_tgt, ref stringBuilder);
 		ParseInt(dictionary, "ship_index", ref target.ship_index, ref stringBuilder);
 		ParseInt(dictionary, "tgt_index", ref target.tgt_index, ref stringBuilder);
+	}
+
+	public static void ParseStruct_UserData(Dictionary<string, object> dictionary, string stName, ref UserData target, ref StringBuilder stringBuilder)
+	{
+		if (dictionary.ContainsKey(stName))
+		{
+			target = new UserData();
+			ParseStruct_UserData_Core((Dictionary<string, object>)dictionary[stName], ref target, ref stringBuilder);
+		}
+		else
+		{
+			stringBuilder.AppendLine("convert error " + stName);
+		}
+	}
+
+	static void ParseStruct_UserData_Core(Dictionary<string, object> dictionary, ref UserData target, ref StringBuilder stringBuilder)
+	{
+		ParseStructArray_SvShipAllData(dictionary, "ships", ref target.ships, ref stringBuilder);
+		ParseStructArray_SvQuestAllData(dictionary, "quests", ref target.quests, ref stringBuilder);
+		ParseStructArray_SvSoldierTeamObj(dictionary, "soldiers", ref target.soldiers, ref stringBuilder);
+		ParseStructArray_SvShipObjectOne(dictionary, "shipObjs", ref target.shipObjs, ref stringBuilder);
+		ParseStruct_SvUserParam(dictionary, "param", ref target.param, ref stringBuilder);
+		ParseIntArray(dictionary, "areas", ref target.areas, ref stringBuilder);
+		ParseStructArray_SvProductAllData(dictionary, "products", ref target.products, ref stringBuilder);
+		ParseStructArray_SvUnlockData(dictionary, "unlocks", ref target.unlocks, ref stringBuilder);
+		ParseStructArray_SvLandmarkAllData(dictionary, "landmarks", ref target.landmarks, ref stringBuilder);
+		ParseStructArray_SvItemData(dictionary, "items", ref target.items, ref stringBuilder);
+		ParseStructArray_SvFriendProfileData(dictionary, "friends", ref target.friends, ref stringBuilder);
+		ParseStruct_SvFriendSummaryData(dictionary, "friend", ref target.friend, ref stringBuilder);
+		ParseInt(dictionary, "new_badge_flags", ref target.new_badge_flags, ref stringBuilder);
+		ParseStruct_SvUserCP(dictionary, "cp", ref target.cp, ref stringBuilder);
+		ParseStruct_SvExpedition(dictionary, "expedition", ref target.expedition, ref stringBuilder);
+		ParseStructArray_SvCampaignData(dictionary, "campaign", ref target.campaign, ref stringBuilder);
+		ParseStructArray_SvDeckData(dictionary, "decks", ref target.decks, ref stringBuilder);
+		ParseStructArray_SvUserCpShopOfferItem(dictionary, "offers", ref target.offers, ref stringBuilder);
+		ParseStructArray_SvUserCurrentRanking(dictionary, "ranking", ref target.ranking, ref stringBuilder);
+		ParseInt(dictionary, "login_bonus", ref target.login_bonus, ref stringBuilder);
+		ParseInt(dictionary, "special_login_bonus", ref target.special_login_bonus, ref stringBuilder);
+		ParseInt(dictionary, "has_login_drama", ref target.has_login_drama, ref stringBuilder);
+		ParseStruct_SvRespMsg(dictionary, "msg", ref target.msg, ref stringBuilder);
+		ParseStructArray_SvUserRentalInfo(dictionary, "rentalInfo", ref target.rentalInfo, ref stringBuilder);
+		ParseStructArray_SvGvGDefenseDeckListData(dictionary, "gvg_decks", ref target.gvg_decks, ref stringBuilder);
+		ParseStruct_SvUserLeagueData(dictionary, "pvp", ref target.pvp, ref stringBuilder);
+		ParseStruct_SvUserLeagueData(dictionary, "ga", ref target.ga, ref stringBuilder);
+		ParseStruct_SvGvGPublicityData(dictionary, "gvg_pub", ref target.gvg_pub, ref stringBuilder);
 	}
 
 }

@@ -4,8 +4,8 @@ using System.Collections.Generic;
 using System.Text;
 
 /// <summary>
-/// Base of every response class: the result code and message that each reply carries, and the
-/// exception that a failed call or a failed parse leaves.
+/// Base of every response class: the result code, message and user data that each reply carries,
+/// and the exception that a failed call or a failed parse leaves.
 /// </summary>
 public class ServerWebResponse
 {
@@ -15,6 +15,8 @@ public class ServerWebResponse
 	public int res_code;
 	public string res_msg = string.Empty;
 	public Exception exception;
+	/// <summary>The player's data that the reply brings along, for UserDataManager.</summary>
+	public UserData user_data = new UserData();
 
 	public virtual IEnumerator ParseResponse(Dictionary<string, object> dictionary)
 	{

@@ -83,6 +83,9 @@ public sealed partial class StandInServer
 	int nextUserId = 1001;
 	long nextUniqueId = 1;
 
+	/// <summary>The player whose data the reply being made brings along (user_data).</summary>
+	GamePlayer replyPlayer;
+
 	const string CookieField = "Cookie:";
 	const string SetCookieField = "Set-Cookie:";
 	const string SessionCookie = "JSESSIONID";
@@ -135,7 +138,13 @@ public sealed partial class StandInServer
 			["friend_code"] = 100000 + p.UserId,
 			["functions"] = Functions(),
 		}));
-		Game("game/GetUserDataOthers.do", true, (form, p) => Ok(new() { ["user_id"] = Int(form, "user_id"), ["guild_id"] = 0, ["guild_name"] = "" }));
+		Game("game/GetUserDataOthers.do", true, (form, p) =>
+		{
+			var other = PlayersByAccount.Values.FirstOrDefault(o => o.UserId == Int(form, "user_id"));
+			if (other == null) return Fail(DataNotExist, "no such user");
+			replyPlayer = other;
+			return Ok(new() { ["user_id"] = other.UserId, ["guild_id"] = 0, ["guild_name"] = "" });
+		});
 		Game("game/GetProfile.do", true, (form, p) =>
 		{
 			var other = PlayersByAccount.Values.FirstOrDefault(o => o.UserId == Int(form, "user_id"));
@@ -343,7 +352,9 @@ public sealed partial class StandInServer
 			foreach (string part in cookie.Split(';', StringSplitOptions.TrimEntries))
 				if (part.StartsWith(SessionCookie + "=")) Sessions.TryGetValue(part.Substring(SessionCookie.Length + 1), out player);
 			if (session && player == null) return Fail(ForceRelogin, "no session");
-			return route(form, player);
+			replyPlayer = player;
+			try { return route(form, player); }
+			finally { replyPlayer = null; }
 		};
 	}
 
@@ -365,6 +376,7 @@ public sealed partial class StandInServer
 		string token = Guid.NewGuid().ToString("N");
 		Sessions[token] = player;
 		form[SetCookieField] = SessionCookie + "=" + token + "; Path=/";
+		replyPlayer = player;
 		return Ok(new()
 		{
 			["intro_tutorial"] = player.IntroTutorial,
@@ -468,6 +480,25 @@ public sealed partial class StandInServer
 		return Ok();
 	}
 
+	/// <summary>The player's data in the shape of UserData: parameters, CP, items, ships, quests and heroes.</summary>
+	static Dictionary<string, object> UserData(GamePlayer p) => new Dictionary<string, object>
+	{
+		["param"] = new Dictionary<string, object>
+		{
+			["name"] = p.Account, ["level"] = 1 + p.ClearedQuests.Count / 3, ["exp"] = 0, ["gold"] = p.Gold, ["food"] = p.Food,
+			["gold_max"] = 100000, ["food_max"] = 100000, ["stamina"] = 30, ["stamina_max"] = 30, ["hero_max"] = 100, ["crew_max"] = 100,
+		},
+		["cp"] = Cp(p),
+		["items"] = p.Items.Where(i => i.Num > 0).Select(Item).ToList(),
+		["ships"] = p.Ships,
+		["quests"] = Enumerable.Range(1, QuestCount).Where(q => p.AcceptedQuests.Contains(q) || p.ClearedQuests.Contains(q)).Select(q => (object)new Dictionary<string, object>
+		{
+			["quest_id"] = q, ["is_accepted"] = p.AcceptedQuests.Contains(q) ? 1 : 0, ["is_cleared"] = p.ClearedQuests.Contains(q) ? 1 : 0, ["is_new"] = 0,
+		}).ToList(),
+		["soldiers"] = p.Heroes.Select(h => (object)new Dictionary<string, object> { ["hero"] = h, ["crew_list"] = new List<object>() }).ToList(),
+		["login_bonus"] = p.LoginBonusShown ? 0 : 1,
+	};
+
 	static Dictionary<string, object> Item(GameItem item) => new Dictionary<string, object> { ["category"] = item.Category, ["id"] = item.Id, ["num"] = item.Num, ["max"] = 0, ["total_num"] = item.Num, ["param"] = "" };
 
 	static Dictionary<string, object> Present(GamePresent present) => new Dictionary<string, object>
@@ -495,9 +526,10 @@ public sealed partial class StandInServer
 
 	static Dictionary<string, object> Functions() => new[] { "enable_chat", "enable_store", "enable_pvp", "enable_ranking", "enable_ga", "enable_guild", "enable_use_post" }.ToDictionary(f => f, f => (object)1);
 
-	static string Ok(Dictionary<string, object> fields = null)
+	string Ok(Dictionary<string, object> fields = null)
 	{
 		var reply = new Dictionary<string, object> { ["res_code"] = 0, ["res_msg"] = "", ["server_time"] = Now() };
+		if (replyPlayer != null) reply["user_data"] = UserData(replyPlayer);
 		foreach (var field in fields ?? new Dictionary<string, object>()) reply[field.Key] = field.Value;
 		return Json(reply);
 	}

@@ -79,13 +79,14 @@ namespace Studio.Tests
 
 			// Both sent at once: the item list is asked for only after the present was opened.
 			GameGetUserItemResponse items = null;
-			bool opened = false;
-			new ConnectBase().Request(GameOpenPresentRequest.Create(new[] { present.user_present_id }), (ok, r) => opened = ok);
+			ServerWebResponse opened = null;
+			new ConnectBase().Request(GameOpenPresentRequest.Create(new[] { present.user_present_id }), (ok, r) => opened = ok ? r : null);
 			new ConnectBase().Request(GameGetUserItemRequest.Create(), (ok, r) => items = (GameGetUserItemResponse)r);
 			Frames(() => items != null);
 
-			Assert.True(opened);
+			Assert.NotNull(opened);
 			Assert.Contains(items.items, i => i.category == reward.category && i.id == reward.id && i.num == reward.num);
+			Assert.Contains(opened.user_data.items, i => i.category == reward.category && i.id == reward.id && i.num == reward.num);
 			Assert.Empty(((GameGetUserPresentResponse)Run(GameGetUserPresentRequest.Create()).response).presents);
 		}
 
