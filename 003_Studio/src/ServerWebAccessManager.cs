@@ -39,7 +39,9 @@ public class ServerWebAccessManager : MonoBehaviour
 		{
 			if (s_instance == null)
 			{
-				s_instance = new GameObject("ServerWebAccessManager").AddComponent<ServerWebAccessManager>();
+				GameObject go = new GameObject("ServerWebAccessManager");
+				DontDestroyOnLoad(go);
+				s_instance = go.AddComponent<ServerWebAccessManager>();
 			}
 			return s_instance;
 		}

@@ -12,6 +12,7 @@ namespace UnityEngine
 		internal readonly List<Component> m_components = new List<Component>();
 		internal bool m_activeSelf = true;
 		internal bool m_isAsset;
+		internal bool m_dontDestroyOnLoad;
 		readonly Transform m_transform;
 
 		public GameObject() : this("New Game Object")

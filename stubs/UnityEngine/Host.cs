@@ -503,7 +503,7 @@ namespace UnityEngine
 			foreach (var load in s_levelLoads.ToArray()) {
 				s_levelLoads.Remove(load);
 				if (!load.additive) {
-					foreach (GameObject root in SceneObjects().Where(g => g.transform.m_parent == null)) {
+					foreach (GameObject root in SceneObjects().Where(g => g.transform.m_parent == null && !g.m_dontDestroyOnLoad)) {
 						DestroyNow(root);
 					}
 				}

@@ -77,6 +77,15 @@ namespace UnityEngine
 		}
 
 		/// <summary>Destroys the object at the end of the frame (or after t seconds).</summary>
+		/// <summary>Keeps the object's root through a level load that is not additive.</summary>
+		public static void DontDestroyOnLoad(Object target)
+		{
+			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
+			if (go != null) {
+				go.transform.root.gameObject.m_dontDestroyOnLoad = true;
+			}
+		}
+
 		public static void Destroy(Object obj, float t = 0f)
 		{
 			if (IsNull(obj)) {
