@@ -12,6 +12,9 @@ public class UserDataManager
 	static Dictionary<long, SvShipAllData> s_ships = new Dictionary<long, SvShipAllData>();
 	static Dictionary<int, SvQuestAllData> s_quests = new Dictionary<int, SvQuestAllData>();
 	static List<SvCampaignData> s_campaign = new List<SvCampaignData>();
+	static Dictionary<long, SvSoldierTeamObj> s_soldiers = new Dictionary<long, SvSoldierTeamObj>();
+	static Dictionary<long, SvUserHeroData> s_heroes = new Dictionary<long, SvUserHeroData>();
+	static Dictionary<long, SvUserCrewData> s_crews = new Dictionary<long, SvUserCrewData>();
 
 	/// <summary>
 	/// True once the player's parameters have come from the server.
@@ -61,6 +64,30 @@ public class UserDataManager
 	}
 
 	/// <summary>
+	/// Each hero with the crew on board, by user hero id.
+	/// </summary>
+	public static Dictionary<long, SvSoldierTeamObj> Soldiers
+	{
+		get { return s_soldiers; }
+	}
+
+	/// <summary>
+	/// The heroes, by user hero id.
+	/// </summary>
+	public static Dictionary<long, SvUserHeroData> Heroes
+	{
+		get { return s_heroes; }
+	}
+
+	/// <summary>
+	/// The crew, on board or not (user_hero_id 0), by user crew id.
+	/// </summary>
+	public static Dictionary<long, SvUserCrewData> Crews
+	{
+		get { return s_crews; }
+	}
+
+	/// <summary>
 	/// The item of that category and id that the player holds, or null.
 	/// </summary>
 	public static SvItemData GetItemData( int category, int id = 0 )
@@ -97,6 +124,9 @@ public class UserDataManager
 			s_items.Clear();
 			s_ships.Clear();
 			s_quests.Clear();
+			s_soldiers.Clear();
+			s_heroes.Clear();
+			s_crews.Clear();
 		}
 		if ( user_data.items != null )
 		{
@@ -123,6 +153,24 @@ public class UserDataManager
 			foreach ( SvQuestAllData quest in user_data.quests )
 			{
 				s_quests[quest.quest_id] = quest;
+			}
+		}
+		if ( user_data.soldiers != null )
+		{
+			foreach ( SvSoldierTeamObj soldier in user_data.soldiers )
+			{
+				if ( soldier.hero != null )
+				{
+					s_soldiers[soldier.hero.user_hero_id] = soldier;
+					s_heroes[soldier.hero.user_hero_id] = soldier.hero;
+				}
+				if ( soldier.crew_list != null )
+				{
+					foreach ( SvUserCrewData crew in soldier.crew_list )
+					{
+						s_crews[crew.user_crew_id] = crew;
+					}
+				}
 			}
 		}
 		if ( user_data.campaign != null || all )
