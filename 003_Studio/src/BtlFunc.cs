@@ -267,8 +267,8 @@ public class BtlFunc
 		}
 
 		// DAMAGE_TYPE.
-		s_str_damage_type = new string[ (int)DAMAGE_TYPE.NUM ];
-		for( int i = 0; i < (int)DAMAGE_TYPE.NUM; i++ )
+		s_str_damage_type = new string[ (int)DAMAGE_TYPE.MAX ];
+		for( int i = 0; i < (int)DAMAGE_TYPE.MAX; i++ )
 		{
 			DAMAGE_TYPE enmu_val = (DAMAGE_TYPE)i;
 			s_str_damage_type[i] = enmu_val.ToString();

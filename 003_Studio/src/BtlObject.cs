@@ -2682,7 +2682,7 @@ public abstract class BtlObject : MonoBehaviour
 	/// </summary>
     public void SearchAttackRangeBtlObject_sub( System.Collections.Generic.List<BtlObject> obj_list, BtlPlayer player, AttackData attack_data, AttackHitData hit_data, AttackFlyData fly_data, BtlObject tgt_object, Vector3 center_pos, int except_chara_idx )
 	{
-		if( hit_data.hit_target == HIT_TARGET.SELF )
+		if( hit_data.hit_target == HIT_TGT.MYSELF )
 		{
 			AddBtlObjectList(obj_list, this);
 		}

@@ -1,5 +1,5 @@
-// Index into BtlObject.m_st_change_count.
+// Index into BtlObject.m_st_change_count, which is indexed by STATUS_CHANGE_TYPE.
 public enum PASSIVE_INDEX_STCHANGE_COUNT
 {
-	BARRIER,
+	BARRIER = STATUS_CHANGE_TYPE.BARRIER,
 }
