@@ -219,32 +219,32 @@ public class BtlFunc
 	public static void SetStringTable()
 	{
 		// HIT_TGT.
-		s_str_hit_tgt = new string[ (int)HIT_TGT.NUM ];
-		for( int i = 0; i < (int)HIT_TGT.NUM; i++ )
+		s_str_hit_tgt = new string[ (int)HIT_TGT.MAX ];
+		for( int i = 0; i < (int)HIT_TGT.MAX; i++ )
 		{
 			HIT_TGT enmu_val = (HIT_TGT)i;
 			s_str_hit_tgt[i] = enmu_val.ToString();
 		}
 
 		// FLY_TGT_TYPE.
-		s_str_fly_tgt_type = new string[ (int)FLY_TGT_TYPE.NUM ];
-		for( int i = 0; i < (int)FLY_TGT_TYPE.NUM; i++ )
+		s_str_fly_tgt_type = new string[ (int)FLY_TGT_TYPE.MAX ];
+		for( int i = 0; i < (int)FLY_TGT_TYPE.MAX; i++ )
 		{
 			FLY_TGT_TYPE enmu_val = (FLY_TGT_TYPE)i;
 			s_str_fly_tgt_type[i] = enmu_val.ToString();
 		}
 
 		// PASSIVE_TGT.
-		s_str_passive_tgt = new string[ (int)PASSIVE_TGT.NUM ];
-		for( int i = 0; i < (int)PASSIVE_TGT.NUM; i++ )
+		s_str_passive_tgt = new string[ (int)PASSIVE_TGT.MAX ];
+		for( int i = 0; i < (int)PASSIVE_TGT.MAX; i++ )
 		{
 			PASSIVE_TGT enmu_val = (PASSIVE_TGT)i;
 			s_str_passive_tgt[i] = enmu_val.ToString();
 		}
 
 		// PASSIVE_TYPE.
-		s_str_passive_type = new string[ (int)PASSIVE_TYPE.NUM ];
-		for( int i = 0; i < (int)PASSIVE_TYPE.NUM; i++ )
+		s_str_passive_type = new string[ (int)PASSIVE_TYPE.MAX ];
+		for( int i = 0; i < (int)PASSIVE_TYPE.MAX; i++ )
 		{
 			PASSIVE_TYPE enmu_val = (PASSIVE_TYPE)i;
 			s_str_passive_type[i] = enmu_val.ToString();
@@ -275,8 +275,8 @@ public class BtlFunc
 		}
 
 		// SKILL_CONDITION.
-		s_str_skill_condition = new string[ (int)SKILL_CONDITION.NUM ];
-		for( int i = 0; i < (int)SKILL_CONDITION.NUM; i++ )
+		s_str_skill_condition = new string[ (int)SKILL_CONDITION.MAX ];
+		for( int i = 0; i < (int)SKILL_CONDITION.MAX; i++ )
 		{
 			SKILL_CONDITION enmu_val = (SKILL_CONDITION)i;
 			s_str_skill_condition[i] = enmu_val.ToString();

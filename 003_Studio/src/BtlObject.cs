@@ -561,7 +561,7 @@ public abstract class BtlObject : MonoBehaviour
 		for( int i = 0;i < SPRITE_DISP_STOCK_MAX;i ++ )
 		{
 			SpriteDispStock sprite_stock = m_sprite_stock[i];
-			if( sprite_stock.state == SPRITE_DISP_STATE.OFF || (sprite_stock.sprite_idx < 0) )
+			if( sprite_stock.state == SPRITE_DISP_STATE.NONE || (sprite_stock.sprite_idx < 0) )
 			{
 				sprite_stock.Init();
 				sprite_stock.sprite_id = sprite_id;
@@ -1506,7 +1506,7 @@ public abstract class BtlObject : MonoBehaviour
 	    //同じidのステータスチェンジ設定データが
 	    //すでにストックにあるか
 	    //マルチプルステータスの判定
-		if( (list_data.multiple == STATUS_CHANGE_SAME_TYPE.NONE) ||
+		if( (list_data.multiple == STATUS_CHANGE_SAME_TYPE.UPDATE) ||
 			(list_data.multiple == STATUS_CHANGE_SAME_TYPE.PLUS) )
 		{
 			for(int i = 0;i < BtlDef.STATUS_COUNT_MAX;i ++)
@@ -1841,7 +1841,7 @@ public abstract class BtlObject : MonoBehaviour
 		else if( (attack_power > 1.0f) || is_critical )
 		{
 			//敵効果
-			if( pl_type == PLAYER_TYPE.ATTACK )
+			if( pl_type == PLAYER_TYPE.PLAYER )
 			{
 				attack_label_type = DAMAGE_LABEL_TYPE.BIG_ATTACK;
 			}
@@ -1852,7 +1852,7 @@ public abstract class BtlObject : MonoBehaviour
 		}
 		else if( (guard_rate < 1.0f) || (cut_rate < 1.0f) || (attack_power < 0.99f) )
 		{
-			if( pl_type == PLAYER_TYPE.ATTACK )
+			if( pl_type == PLAYER_TYPE.PLAYER )
 			{
 				attack_label_type = DAMAGE_LABEL_TYPE.SMALL_ATTACK;
 			}
@@ -1863,7 +1863,7 @@ public abstract class BtlObject : MonoBehaviour
 		}
 		else
 		{
-			if( pl_type == PLAYER_TYPE.ATTACK )
+			if( pl_type == PLAYER_TYPE.PLAYER )
 			{
 				attack_label_type = DAMAGE_LABEL_TYPE.NORMAL_ATTACK;
 			}
@@ -1925,19 +1925,19 @@ public abstract class BtlObject : MonoBehaviour
 		int res = init_hp;
 		// These debug switches are applied last, after every other clamp, so they override any HP
 		// result.
-		if((BtlDebugParam.DBGPRM.DEBUG_PL_MUTEKI == true) && (m_pl_idx == (int)PLAYER_TYPE.ATTACK))
+		if((BtlDebugParam.DBGPRM.DEBUG_PL_MUTEKI == true) && (m_pl_idx == (int)PLAYER_TYPE.PLAYER))
 		{
 			res = max_hp;
 		}
-		if((BtlDebugParam.DBGPRM.DEBUG_EN_MUTEKI == true) && (m_pl_idx == (int)PLAYER_TYPE.DEFENSE))
+		if((BtlDebugParam.DBGPRM.DEBUG_EN_MUTEKI == true) && (m_pl_idx == (int)PLAYER_TYPE.ENEMY))
 		{
 			res = max_hp;
 		}
-		if((BtlDebugParam.DBGPRM.DEBUG_PL_DEAD_ATK == true) && (m_pl_idx == (int)PLAYER_TYPE.DEFENSE))
+		if((BtlDebugParam.DBGPRM.DEBUG_PL_DEAD_ATK == true) && (m_pl_idx == (int)PLAYER_TYPE.ENEMY))
 		{
 			res = 0;
 		}
-		if((BtlDebugParam.DBGPRM.DEBUG_EN_DEAD_ATK == true) && (m_pl_idx == (int)PLAYER_TYPE.ATTACK))
+		if((BtlDebugParam.DBGPRM.DEBUG_EN_DEAD_ATK == true) && (m_pl_idx == (int)PLAYER_TYPE.PLAYER))
 		{
 			res = 0;
 		}

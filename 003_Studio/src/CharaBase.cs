@@ -335,12 +335,12 @@ public abstract class CharaBase : BtlObject
 		SkinnedMeshRenderer smr = m_model_base.m_mdl.GetComponentInChildren<SkinnedMeshRenderer>();
 		if (smr != null)
 		{
-			m_part_pos_offset[(int)OBJ_PART_TYPE.HIPS] = Vector3.zero;
+			m_part_pos_offset[(int)OBJ_PART_TYPE.BOTTOM] = Vector3.zero;
 			// Chest offset is the mesh centre from the root; the head adds the half-height above
 			// it.
-			m_part_pos_offset[(int)OBJ_PART_TYPE.CHEST] = (smr.bounds.center - GetPosition());
-			m_part_pos_offset[(int)OBJ_PART_TYPE.HEAD] = m_part_pos_offset[(int)OBJ_PART_TYPE.CHEST];
-			m_part_pos_offset[(int)OBJ_PART_TYPE.HEAD].y += smr.bounds.extents.y;
+			m_part_pos_offset[(int)OBJ_PART_TYPE.CENTER] = (smr.bounds.center - GetPosition());
+			m_part_pos_offset[(int)OBJ_PART_TYPE.TOP] = m_part_pos_offset[(int)OBJ_PART_TYPE.CENTER];
+			m_part_pos_offset[(int)OBJ_PART_TYPE.TOP].y += smr.bounds.extents.y;
 		}
 		
 		m_team = setup_data.team;
@@ -1515,7 +1515,7 @@ public abstract class CharaBase : BtlObject
 		//砲員の場合は要望を受けて指定をかえる
 		if(ret == OBJ_FIND_TYPE.MY_SHIP && IsCannoneer())
 		{
-			if(BtlFunc.GetPlayerType(m_pl_idx) == PLAYER_TYPE.RIVAL)
+			if(BtlFunc.GetPlayerType(m_pl_idx) == PLAYER_TYPE.ENEMY)
 			{
 				//自分の船がいたら
 				BtlObject my_ship_obj = GetMyShipBaseObject();
@@ -1551,7 +1551,7 @@ public abstract class CharaBase : BtlObject
 	{
 		// A rival cannoneer with no base object, or a dead one, may fight across the whole map;
 		// otherwise the table's range type is used.
-		if(IsCannoneer() && BtlFunc.GetPlayerType(m_pl_idx) == PLAYER_TYPE.RIVAL)
+		if(IsCannoneer() && BtlFunc.GetPlayerType(m_pl_idx) == PLAYER_TYPE.ENEMY)
 		{
 			// 砲撃員
 			

@@ -3552,7 +3552,7 @@ public class SortieSelectWindow : WindowContentBase
 		string str = string.Empty;
 		switch (color)
 		{
-			case (int)ColorTypeDef.GLEEN:
+			case (int)ColorTypeDef.GREEN:
 				str = "font_hero_icon_g";
 				break;
 			case (int)ColorTypeDef.BLUE:
