@@ -3,6 +3,72 @@ using UnityEngine;
 
 /*------------------------------------------------
 
+	バトルの定数と、バトル中に変わる速度設定
+
+--------------------------------------------------*/
+public class BtlDef
+{
+	public const int PLAYER_MAX = 2;						// 0:自分 1:相手
+	public const int SHIP_MAX = 19;							// 母艦と前中後の各列(SortieSelect.SORTIE_LINE_MAX)
+	public const int HERO_MAX = SHIP_MAX;					// 一隻に一人
+	public const int NEED_SHIP_NUM = 1;
+	public const int GA_ROUND_MAX = 5;						// 三回負けるまで
+
+	// フレーム
+	public const int BASE_FRAME_RATE = 30;
+	public const int EXCEL_FRAME_RATE = 30;					// 表データのフレーム数の基準
+	public const float FRAME_TIME_CONST = 1.0f / BASE_FRAME_RATE;
+	public static int FRAME_RATE = BASE_FRAME_RATE;
+	public static float FRAME_TIME = FRAME_TIME_CONST;
+	public static int TIME_SPEED = 1;
+	public static float GAME_SPEED = 1.0f;
+
+	// ストック数
+	public const int STATUS_COUNT_MAX = 16;
+	public const int DAMAGE_DATA_MAX = 32;
+	public const int DEFEAT_ATK_CACHE_MAX = 16;
+	public const int ATTACK_SKILL_CACHE_MAX = 16;
+	public const int ATTACK_HIT_ONE_MAX = 5;				// AttackData.hit の数
+	public const int ATTACK_FLY_ONE_MAX = 5;				// AttackData.fly の数
+	public const int ATTACK_EFF_ONE_MAX = 5;				// AttackData.eff_play の数
+	public const int EFF_STOCK_CHARA_MAX = 8;
+	public const int SPRITE_DISP_STOCK_DEFAULT = 4;
+
+	// ダメージ
+	public const float CRITICAL_RATE = 1.5f;
+	public const float TOTAL_ATTACK_RATE_LIMIT = 10.0f;
+	public const float SIM_PARAM_CHANGE_RATE = 1.0f;
+
+	// 移動
+	public const float CELL_SIZE = 1.0f;
+	public const float OCEAN_MOVE_RATE = 0.5f;				// 海の上
+	public const float DOWN_OCEAN_HEIGHT = 1.0f;
+	public const float FLY_MIN_ROT_X_RANGE = 1.0f;
+	public const float SHIP_STATIC_FRICTION = 0.6f;
+	public const float SHIP_DYNAMIC_FRICTION = 0.4f;
+	public const float SHIP_STATIC_FRICTION_ROT = 0.6f;
+	public const float SHIP_DYNAMIC_FRICTION_ROT = 0.4f;
+
+	// PvPの相手の初期位置と向き
+	public static readonly Vector3 PvP_ENEMY_INIT_POS = new Vector3( 0.0f, 0.0f, 60.0f );
+	public const float PvP_ENEMY_INIT_DIR = 180.0f;
+
+	// パス
+	public const string CHARA_MDL_PATH = "Assets/Resources/Prefabs/Chara/";
+	public const string PTC_PATH = "Assets/Resources/Prefabs/Particle/";
+
+	// デバッグ
+	public static bool TEST_RESULT = false;
+	public static bool TEST_REPLAY = false;
+	public static bool TEST_FRIEND_LEADER = false;
+	public static bool TEST_FORCE_ITEMGET = false;
+	public static bool TEST_FORCE_SPSHIP = false;
+	public static int TEST_JOB_CHANGE_TYPE = 0;
+	public static int TEST_USE_RIGIDBODY = 0;
+}
+
+/*------------------------------------------------
+
 	ソートデータ構造体
 
 	ソート時に使われます
@@ -848,22 +914,6 @@ public class StatusPlayData
 }
 
 
-
-public enum GRID_JUMP_FLAG
-{
-	NONE,
-	ENABLE,
-	DISABLE,
-}
-
-public enum GRID_PANEL_TYPE
-{
-	NONE,
-	SUPPLY,
-	BANPER,
-
-    NUM
-}
 
 /*------------------------------------------------
 

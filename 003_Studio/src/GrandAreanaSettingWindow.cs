@@ -380,7 +380,7 @@ public class GrandAreanaSettingWindow : WindowContentBase
 				foreach( var ship in decks[i].deck )
 				{
 					ClShipData ship_data = (ClShipData)DataTableManager.GetData<ClShipData>( UserDataManager.Ships[ship.ship_id].ship_id );
-					if( ship_data.ship_type == BTL_SHIP_TYPE.MOTHERSHIP )
+					if( ship_data.ship_type == BTL_SHIP_TYPE.MOTHER )
 					{
 						has_mother_ship = true;
 					}
