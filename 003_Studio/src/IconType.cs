@@ -1,14 +1,11 @@
-/// <summary>
-/// The kinds of icon that IconBase.Create builds, each from its own prefab.
-/// </summary>
-public enum IconType
+public enum IconType : int
 {
-	Hero,
-	Crew,
-	Item,
-	Ship,
-	SortieShip,
-	Obj,
-	ItemLoginBonus,
-	ItemRtsResult,
+    Hero = 0,
+    Crew = 1,
+    Ship = 2,
+    SortieShip = 3,
+    Obj = 4,
+    Item = 5,
+    ItemRtsResult = 6,
+    ItemLoginBonus = 7,
 }
