@@ -1,5 +1,3 @@
-using SBCharacter;
-
 public class MapExpedition : MapBase
 {
 	protected override int m_map_series

@@ -1,5 +1,3 @@
-using SBCharacter;
-
 public class MapFirst : MapNormal
 {
 	protected override int m_map_series

@@ -1,5 +1,3 @@
-using SBCharacter;
-
 public class MapHardFirst : MapHard
 {
 	/// <summary>
