@@ -1,6 +1,7 @@
-// Namespaces that the tutorial, option and transfer files import (using) while taking no type from
+// Namespaces that the tutorial, option and account transfer files import (using) while taking no type from
 // them: declared so that those using directives resolve.
 namespace Consts { }
 namespace WebAPI { }
 namespace Server_Communication.SmartPhone { }
 namespace SMVisualDefine { }
+namespace WhiteCat { }
