@@ -5,3 +5,4 @@ namespace WebAPI { }
 namespace Server_Communication.SmartPhone { }
 namespace SMVisualDefine { }
 namespace WhiteCat { }
+namespace Button { }
