@@ -102,5 +102,22 @@ namespace Studio.Tests
 			}
 			Assert.Equal(0f, LuckyWheelFreeTimeCounter.renewTimer);
 		}
+
+		[Fact]
+		public void APurchaseAsksForTheAgeFirstAndAnUnderAgePlayerNeedsAParent()
+		{
+			Login("dev-part07-age");
+			var unknown = Run(GoogleStartIapPurchaseGoogleRequest.Create(1, 2, 1, "cp_100", -1));
+			Assert.False(unknown.success);
+			Assert.Equal(Servers.StandInServer.AgeNotRegistered, unknown.response.res_code);
+
+			Assert.True(Run(IapUserAgeChangeExecRequest.Create(DateTime.UtcNow.Year - 12, 4)).success);
+			var child = (GoogleStartIapPurchaseGoogleResponse)Run(GoogleStartIapPurchaseGoogleRequest.Create(1, 2, 1, "cp_100", -1)).response;
+			Assert.Equal(1, child.need_parental_confirm);
+			Assert.Equal("cp_100", child.item_id);
+
+			Assert.True(Run(IapUserAgeChangeExecRequest.Create(DateTime.UtcNow.Year - 30, 4)).success);
+			Assert.Equal(0, ((GoogleStartIapPurchaseGoogleResponse)Run(GoogleStartIapPurchaseGoogleRequest.Create(1, 2, 1, "cp_100", -1)).response).need_parental_confirm);
+		}
 	}
 }
