@@ -700,7 +700,7 @@ public class UIResult : MonoBehaviour {
 			if( mother_suvive )
 			{
 				var cl_ship = DataTableManager.GetData<ClShipData>( ship_org.m_ship_id );
-				if( total_hp == 0 && cl_ship.ship_type == SHIP_TYPE.BLOODLINE_MOTHERSHIP )
+				if( total_hp == 0 && cl_ship.ship_type == BTL_SHIP_TYPE.MOTHER )
 				{
 					// When mother_suvive is set, a mothership that ended at 0 total HP keeps 1 HP
 					// in its first basic facility. This assumes the ship has at least one basic
