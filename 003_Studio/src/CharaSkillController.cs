@@ -535,7 +535,7 @@ public class CharaSkillController
 			if ( info == null ) { continue; }
 
 			// 何もしないパッシブスキル用は無視する
-			if ( info.passive_type == BTL_PASSIVE_TYPE.NONE && info.passive_status_change == CLConst.SK_FLAG_OFF )
+			if ( info.passive_type == PASSIVE_TYPE.NONE && info.passive_status_change == CLConst.SK_FLAG_OFF )
 			{
 				continue;
 			}
@@ -571,7 +571,7 @@ public class CharaSkillController
 						}
 
 						// パッシブタイプ & パラメータ設定
-						if ( info.passive_type != BTL_PASSIVE_TYPE.NONE )
+						if ( info.passive_type != PASSIVE_TYPE.NONE )
 						{
 							obj_list[jj].SetPassiveEffect(info.passive_type, info.passive_value);
 							if ( !TestDefine.TEST_MODE )
