@@ -6,13 +6,12 @@ using System;
 /// </summary>
 public static class ResourceConsumeOption
 {
-    public static bool s_auto_subtract = false;
+    public static bool s_auto_subtract = true;
     public static bool s_userdata_pool = false;
     public static bool s_play_se = true;
 
     /// <summary>
     /// Resets to the defaults that apply after a sequence: auto subtract on, pool off, sound on.
-    /// The field initializer leaves auto subtract off until the first reset.
     /// </summary>
     public static void Initialize()
     {

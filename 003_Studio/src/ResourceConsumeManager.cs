@@ -26,8 +26,8 @@ public class ResourceConsumeManager
 	}
 
 	/// <summary>
-	/// Holds live consume sequences so they stay referenced until finished; must be created by
-	/// Initialize before Consume or PlayInstruction runs.
+	/// Holds live consume sequences so they stay referenced until finished; Consume and
+	/// PlayInstruction create it through Initialize on first use.
 	/// </summary>
 	private static List<ResourceConsumeBase> s_consumes;
 
@@ -103,6 +103,7 @@ public class ResourceConsumeManager
 		UIDialogData shortage_dialog = null,
 		ServerWebAccessManager.ErrorMessageHandler err_handler = null)
 	{
+		Initialize();
 		// Finished or null entries are pruned on every call so the list does not grow with
 		// completed sequences.
 		s_consumes.RemoveAll(i => i == null || i.IsFinished);
@@ -127,6 +128,7 @@ public class ResourceConsumeManager
 	public static void PlayInstruction(ConsumeType type, int value, System.Action<bool> sequence_finished,
 		UIDialogData shortage_dialog = null)
 	{
+		Initialize();
 		// Unlike Consume, this prune does not skip null entries, so a null left in the list would
 		// throw here.
 		s_consumes.RemoveAll(i => i.IsFinished);
@@ -261,11 +263,11 @@ public class ResourceConsumeManager
 				break;
 
 			case ConsumeType.RaidKey:
-				// Item 90 is the raid key item; this branch only clamps its count to zero and
-				// never subtracts value.
+				// Item 90 is the raid key item.
 				SvItemData item_data = UserDataManager.GetItemData(90);
 				if(null != item_data)
 				{
+					item_data.num -= value;
 					if(item_data.num < 0)
 					{
 						item_data.num = 0;
