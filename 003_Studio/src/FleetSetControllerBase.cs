@@ -88,7 +88,7 @@ public class FleetSetControllerBase : MonoBehaviour {
 		int layer_mask = 131072;
 		if (Physics.Raycast(ray, out hit, Mathf.Infinity, layer_mask)) {
 			SimTapObject tap_obj = hit.collider.gameObject.GetComponent<SimTapObject>();
-			if(tap_obj != null && tap_obj.m_obj_type == SimTapObject.eSimObjType.SHIP) {
+			if(tap_obj != null && tap_obj.m_obj_type == TAP_OBJ_TYPE.SHIP) {
 				ship = (SimShip)tap_obj;
 			}
 		}
