@@ -4,7 +4,7 @@ using System.Collections.Generic;
 /// The player's data as the game server last sent it: the parameters, gems, items, ships, quests
 /// and campaigns, kept for every screen to read and change.
 /// </summary>
-public class UserDataManager
+public partial class UserDataManager
 {
 	static SvUserParam s_param;
 	static SvUserCP s_cp;
