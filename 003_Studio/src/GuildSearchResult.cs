@@ -75,7 +75,7 @@ public class GuildSearchResult : GuildSearchState
 	/// </summary>
 	public void SelectResult(int index)
 	{
-		UIDynamicContent.Child[] children = this.m_guild_serach_list.GetChildren();
+		UIDynamicContent.Child[] children = this.m_guild_serach_list.GetChildren().ToArray();
 		for (int i = 0; i < children.Length; i++)
 		{
 			UIDynamicContent.Child child = children[i];

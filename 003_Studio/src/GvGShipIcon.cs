@@ -85,7 +85,7 @@ public class GvGShipIcon : MonoBehaviour
         SetFlip(flip);
 
         //自分か
-        if (piece.user_id == UserDataManager.UserID && SingletonBase<UserDataManager>.Instance != null)
+        if (piece.user_id == UserDataManager.UserID && UserDataManager.IsReady)
         {
             SetName(UserDataManager.Param.name);
         }

@@ -1,10 +1,14 @@
+using System.Collections.Generic;
+
 /// <summary>
 /// The player's own guild member row (user_guild_data), as the game server last sent it: the
-/// guild the player is in (0 for none) and the player's own user id.
+/// guild the player is in (0 for none) and the player's own user id; and the player's GvG defence
+/// decks (gvg_decks).
 /// </summary>
 public partial class UserDataManager
 {
 	static SvGuildMember s_user_guild_data = new SvGuildMember();
+	static Dictionary<int, Dictionary<int, SvGvGDefenseDeckListData>> s_gvg_deck_list = new Dictionary<int, Dictionary<int, SvGvGDefenseDeckListData>>();
 
 	public static SvGuildMember UserGuildData
 	{
@@ -34,5 +38,38 @@ public partial class UserDataManager
 			return;
 		}
 		s_user_guild_data = user_guild_data;
+	}
+
+	/// <summary>
+	/// The GvG defence decks, by location id and then by the deck's index (1 or 2).
+	/// </summary>
+	public static Dictionary<int, Dictionary<int, SvGvGDefenseDeckListData>> GvGDeckList
+	{
+		get { return s_gvg_deck_list; }
+	}
+
+	/// <summary>
+	/// Takes in the gvg_decks of a user_data; with all true they replace the decks held.
+	/// </summary>
+	static void SetGvGDecks( SvGvGDefenseDeckListData[] gvg_decks, bool all )
+	{
+		if ( all )
+		{
+			s_gvg_deck_list.Clear();
+		}
+		if ( gvg_decks == null )
+		{
+			return;
+		}
+		foreach ( SvGvGDefenseDeckListData deck in gvg_decks )
+		{
+			Dictionary<int, SvGvGDefenseDeckListData> decks;
+			if ( !s_gvg_deck_list.TryGetValue( deck.location_id, out decks ) )
+			{
+				decks = new Dictionary<int, SvGvGDefenseDeckListData>();
+				s_gvg_deck_list.Add( deck.location_id, decks );
+			}
+			decks[deck.index] = deck;
+		}
 	}
 }

@@ -125,6 +125,7 @@ public partial class UserDataManager
 				s_quests[quest.quest_id] = quest;
 			}
 		}
+		SetGvGDecks( user_data.gvg_decks, all );
 		if ( user_data.campaign != null || all )
 		{
 			s_campaign = new List<SvCampaignData>( user_data.campaign ?? new SvCampaignData[0] );

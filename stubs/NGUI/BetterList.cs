@@ -15,6 +15,13 @@ public class BetterList<T>
 
 	public T this[int i] { get { return buffer[i]; } }
 
+	public T[] ToArray()
+	{
+		T[] items = new T[size];
+		if (size > 0) System.Array.Copy(buffer, items, size);
+		return items;
+	}
+
 	public void Add(T item)
 	{
 		if (buffer == null || size == buffer.Length) System.Array.Resize(ref buffer, buffer == null ? 32 : buffer.Length << 1);
