@@ -4,7 +4,7 @@ using System.Collections.Generic;
 /// The player's data as the game server last sent it: the parameters, gems, items, ships, quests
 /// and campaigns, kept for every screen to read and change.
 /// </summary>
-public class UserDataManager
+public partial class UserDataManager
 {
 	static SvUserParam s_param;
 	static SvUserCP s_cp;
@@ -173,6 +173,7 @@ public class UserDataManager
 				}
 			}
 		}
+		SetGvGDecks( user_data.gvg_decks, all );
 		if ( user_data.campaign != null || all )
 		{
 			s_campaign = new List<SvCampaignData>( user_data.campaign ?? new SvCampaignData[0] );
