@@ -75,7 +75,7 @@ public class GvGSymbol : MonoBehaviour
         SetShipNum(residue);
         ColorTypeDef enColor = (ColorTypeDef)(location_data.bonus_color);
 
-        if (enColor != ColorTypeDef.NON)
+        if (enColor != ColorTypeDef.NONE)
         {
             // WHITE keeps the label but leaves the background colour unchanged.
             var color = IconTagDef.GetHeroColor_24(enColor) + Localization.Get("GVG_LOCATION_COLOR_BONUS");
