@@ -114,14 +114,6 @@ public partial class ServerResponseParseHelper
 		yield break;
 	}
 
-	public static IEnumerator ParseClass_DbgDbgFriendResponse(Dictionary<string, object> dictionary, DbgDbgFriendResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		yield break;
-	}
-
 	public static IEnumerator ParseClass_DbgDbgRegistAccountResponse(Dictionary<string, object> dictionary, DbgDbgRegistAccountResponse target)
 	{
 		StringBuilder sb = new StringBuilder();
@@ -162,14 +154,6 @@ public partial class ServerResponseParseHelper
 		ParseClass_ServerWebResponse(dictionary, target, ref sb);
 		yield return null;
 		ParseStructArray_SvItemData(dictionary, "items", ref target.items, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameAcceptFriendRequestResponse(Dictionary<string, object> dictionary, GameAcceptFriendRequestResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
 		yield return null;
 		yield break;
 	}
@@ -228,14 +212,6 @@ public partial class ServerResponseParseHelper
 		yield break;
 	}
 
-	public static IEnumerator ParseClass_GameConsumeGACostResponse(Dictionary<string, object> dictionary, GameConsumeGACostResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		yield break;
-	}
-
 	public static IEnumerator ParseClass_GameContinuousOpenTreasureBoxResponse(Dictionary<string, object> dictionary, GameContinuousOpenTreasureBoxResponse target)
 	{
 		StringBuilder sb = new StringBuilder();
@@ -256,30 +232,12 @@ public partial class ServerResponseParseHelper
 		yield break;
 	}
 
-	public static IEnumerator ParseClass_GameDenyFriendRequestResponse(Dictionary<string, object> dictionary, GameDenyFriendRequestResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		yield break;
-	}
-
 	public static IEnumerator ParseClass_GameEndExpeditionBattleResponse(Dictionary<string, object> dictionary, GameEndExpeditionBattleResponse target)
 	{
 		StringBuilder sb = new StringBuilder();
 		ParseClass_ServerWebResponse(dictionary, target, ref sb);
 		yield return null;
 		ParseStruct_SvQuestResultData(dictionary, "result", ref target.result, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameEndGABattleResponse(Dictionary<string, object> dictionary, GameEndGABattleResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStruct_SvGAResultData(dictionary, "result", ref target.result, ref sb);
 		yield return null;
 		yield break;
 	}
@@ -292,92 +250,6 @@ public partial class ServerResponseParseHelper
 		ParseStruct_SvQuestResultData(dictionary, "result", ref target.result, ref sb);
 		yield return null;
 		ParseStruct_SvLevelupData(dictionary, "levelup", ref target.levelup, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGachaBoxResetPreparationResponse(Dictionary<string, object> dictionary, GameGachaBoxResetPreparationResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStruct_SvGachaBox(dictionary, "before_box_gacha", ref target.before_box_gacha, ref sb);
-		yield return null;
-		ParseStructArray_SvGachaLineup(dictionary, "before", ref target.before, ref sb);
-		yield return null;
-		ParseStruct_SvGachaBox(dictionary, "after_box_gacha", ref target.after_box_gacha, ref sb);
-		yield return null;
-		ParseStructArray_SvGachaLineup(dictionary, "after", ref target.after, ref sb);
-		yield return null;
-		ParseString(dictionary, "message", ref target.message, ref sb);
-		yield return null;
-		ParseString(dictionary, "webview_url", ref target.webview_url, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGachaBoxResetResponse(Dictionary<string, object> dictionary, GameGachaBoxResetResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStruct_SvGachaPack(dictionary, "pack", ref target.pack, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGachaExecResponse(Dictionary<string, object> dictionary, GameGachaExecResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStruct_SvItemData(dictionary, "used_item", ref target.used_item, ref sb);
-		yield return null;
-		ParseInt(dictionary, "is_present_box", ref target.is_present_box, ref sb);
-		yield return null;
-		ParseString(dictionary, "auto_box_reset_msg", ref target.auto_box_reset_msg, ref sb);
-		yield return null;
-		ParseString(dictionary, "auto_box_reset_detail", ref target.auto_box_reset_detail, ref sb);
-		yield return null;
-		ParseInt(dictionary, "got_bonus", ref target.got_bonus, ref sb);
-		yield return null;
-		ParseStructArray_SvItemData(dictionary, "items", ref target.items, ref sb);
-		yield return null;
-		ParseStructArray_SvUserHeroData(dictionary, "heroes", ref target.heroes, ref sb);
-		yield return null;
-		ParseStructArray_SvGachaPack(dictionary, "packs", ref target.packs, ref sb);
-		yield return null;
-		ParseInt(dictionary, "daily_count", ref target.daily_count, ref sb);
-		yield return null;
-		ParseLong(dictionary, "gachaFreeNextRecTs", ref target.gachaFreeNextRecTs, ref sb);
-		yield return null;
-		ParseLong(dictionary, "gachaFreePremiumTs", ref target.gachaFreePremiumTs, ref sb);
-		yield return null;
-		ParseInt(dictionary, "userGachaRemain", ref target.userGachaRemain, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGachaResponse(Dictionary<string, object> dictionary, GameGachaResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStructArray_SvGachaPack(dictionary, "packs", ref target.packs, ref sb);
-		yield return null;
-		ParseInt(dictionary, "cp_num", ref target.cp_num, ref sb);
-		yield return null;
-		ParseInt(dictionary, "ticket_num", ref target.ticket_num, ref sb);
-		yield return null;
-		ParseString(dictionary, "lineup_explanation", ref target.lineup_explanation, ref sb);
-		yield return null;
-		ParseInt(dictionary, "daily_count", ref target.daily_count, ref sb);
-		yield return null;
-		ParseLong(dictionary, "gachaFreeNextRecTs", ref target.gachaFreeNextRecTs, ref sb);
-		yield return null;
-		ParseLong(dictionary, "gachaFreePremiumTs", ref target.gachaFreePremiumTs, ref sb);
-		yield return null;
-		ParseInt(dictionary, "userGachaRemain", ref target.userGachaRemain, ref sb);
 		yield return null;
 		yield break;
 	}
@@ -398,90 +270,6 @@ public partial class ServerResponseParseHelper
 		ParseClass_ServerWebResponse(dictionary, target, ref sb);
 		yield return null;
 		ParseStructArray_SvFriendProfileData(dictionary, "helper_list", ref target.helper_list, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGetDockyardLineupResponse(Dictionary<string, object> dictionary, GameGetDockyardLineupResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseLong(dictionary, "refresh_unix_time", ref target.refresh_unix_time, ref sb);
-		yield return null;
-		ParseStructArray_SvUserDockyardItemData(dictionary, "dockyard_items", ref target.dockyard_items, ref sb);
-		yield return null;
-		ParseStructArray_SvUserPremiumItemData(dictionary, "premium_items", ref target.premium_items, ref sb);
-		yield return null;
-		ParseInt(dictionary, "is_renewed", ref target.is_renewed, ref sb);
-		yield return null;
-		ParseInt(dictionary, "reset_cp", ref target.reset_cp, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGetFriendListResponse(Dictionary<string, object> dictionary, GameGetFriendListResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseInt(dictionary, "friend_code", ref target.friend_code, ref sb);
-		yield return null;
-		ParseStructArray_SvFriendProfileData(dictionary, "friend_list", ref target.friend_list, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGetGALogResponse(Dictionary<string, object> dictionary, GameGetGALogResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStructArray_SvGABattleAttackLog(dictionary, "logs_attack", ref target.logs_attack, ref sb);
-		yield return null;
-		ParseStructArray_SvGABattleDefenceLog(dictionary, "logs_defence", ref target.logs_defence, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGetGoVipDataResponse(Dictionary<string, object> dictionary, GameGetGoVipDataResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseInt(dictionary, "vipLevel", ref target.vipLevel, ref sb);
-		yield return null;
-		ParseInt(dictionary, "totalPrice", ref target.totalPrice, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGetGuildRankingResponse(Dictionary<string, object> dictionary, GameGetGuildRankingResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseInt(dictionary, "ranking_id", ref target.ranking_id, ref sb);
-		yield return null;
-		ParseLong(dictionary, "start_time", ref target.start_time, ref sb);
-		yield return null;
-		ParseLong(dictionary, "end_time", ref target.end_time, ref sb);
-		yield return null;
-		ParseLong(dictionary, "start_reward_time", ref target.start_reward_time, ref sb);
-		yield return null;
-		ParseLong(dictionary, "end_reward_time", ref target.end_reward_time, ref sb);
-		yield return null;
-		ParseStructArray_SvRankingGuild(dictionary, "top_guilds", ref target.top_guilds, ref sb);
-		yield return null;
-		ParseStructArray_SvRankingGuild(dictionary, "near_guilds", ref target.near_guilds, ref sb);
-		yield return null;
-		ParseStructArray_SvRankingReward(dictionary, "reward_guilds", ref target.reward_guilds, ref sb);
-		yield return null;
-		ParseStructArray_SvRankingGuild(dictionary, "pre_top_guilds", ref target.pre_top_guilds, ref sb);
-		yield return null;
-		ParseStruct_SvRankingGuild(dictionary, "pre_my_rank", ref target.pre_my_rank, ref sb);
-		yield return null;
-		ParseStruct_SvRankingGuild(dictionary, "my_rank", ref target.my_rank, ref sb);
 		yield return null;
 		yield break;
 	}
@@ -612,50 +400,12 @@ public partial class ServerResponseParseHelper
 		yield break;
 	}
 
-	public static IEnumerator ParseClass_GameGetPvPPartyResponse(Dictionary<string, object> dictionary, GameGetPvPPartyResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStructArray_SvPvPParty(dictionary, "party_list", ref target.party_list, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGetPvPRewardInfoResponse(Dictionary<string, object> dictionary, GameGetPvPRewardInfoResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseInt(dictionary, "rank", ref target.rank, ref sb);
-		yield return null;
-		ParseStruct_SvRankingReward(dictionary, "reward", ref target.reward, ref sb);
-		yield return null;
-		ParseLong(dictionary, "next_start", ref target.next_start, ref sb);
-		yield return null;
-		ParseLong(dictionary, "next_end", ref target.next_end, ref sb);
-		yield return null;
-		ParseInt(dictionary, "next_end_margin", ref target.next_end_margin, ref sb);
-		yield return null;
-		yield break;
-	}
-
 	public static IEnumerator ParseClass_GameGetTagGaugeInfoResponse(Dictionary<string, object> dictionary, GameGetTagGaugeInfoResponse target)
 	{
 		StringBuilder sb = new StringBuilder();
 		ParseClass_ServerWebResponse(dictionary, target, ref sb);
 		yield return null;
 		ParseStruct_SvTagProgress(dictionary, "tag_progress", ref target.tag_progress, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGetUserDailyMissionResponse(Dictionary<string, object> dictionary, GameGetUserDailyMissionResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStructArray_SvDailyMission(dictionary, "missions", ref target.missions, ref sb);
 		yield return null;
 		yield break;
 	}
@@ -690,16 +440,6 @@ public partial class ServerResponseParseHelper
 		ParseLong(dictionary, "server_time", ref target.server_time, ref sb);
 		yield return null;
 		ParseStruct_SvGameFunctionData(dictionary, "functions", ref target.functions, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGetUserItemResponse(Dictionary<string, object> dictionary, GameGetUserItemResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStructArray_SvItemData(dictionary, "items", ref target.items, ref sb);
 		yield return null;
 		yield break;
 	}
@@ -742,182 +482,12 @@ public partial class ServerResponseParseHelper
 		yield break;
 	}
 
-	public static IEnumerator ParseClass_GameGetUserPvPRankingResponse(Dictionary<string, object> dictionary, GameGetUserPvPRankingResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseInt(dictionary, "ranking_id", ref target.ranking_id, ref sb);
-		yield return null;
-		ParseLong(dictionary, "start_time", ref target.start_time, ref sb);
-		yield return null;
-		ParseLong(dictionary, "end_time", ref target.end_time, ref sb);
-		yield return null;
-		ParseLong(dictionary, "start_reward_time", ref target.start_reward_time, ref sb);
-		yield return null;
-		ParseLong(dictionary, "end_reward_time", ref target.end_reward_time, ref sb);
-		yield return null;
-		ParseStructArray_SvRankingPlayer(dictionary, "top_players", ref target.top_players, ref sb);
-		yield return null;
-		ParseStructArray_SvRankingPlayer(dictionary, "near_players", ref target.near_players, ref sb);
-		yield return null;
-		ParseStructArray_SvRankingReward(dictionary, "reward_list", ref target.reward_list, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGetUserRankingResponse(Dictionary<string, object> dictionary, GameGetUserRankingResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseInt(dictionary, "ranking_id", ref target.ranking_id, ref sb);
-		yield return null;
-		ParseLong(dictionary, "start_time", ref target.start_time, ref sb);
-		yield return null;
-		ParseLong(dictionary, "end_time", ref target.end_time, ref sb);
-		yield return null;
-		ParseLong(dictionary, "start_reward_time", ref target.start_reward_time, ref sb);
-		yield return null;
-		ParseLong(dictionary, "end_reward_time", ref target.end_reward_time, ref sb);
-		yield return null;
-		ParseStructArray_SvRankingPlayer(dictionary, "top_players", ref target.top_players, ref sb);
-		yield return null;
-		ParseStructArray_SvRankingPlayer(dictionary, "near_players", ref target.near_players, ref sb);
-		yield return null;
-		ParseStructArray_SvRankingReward(dictionary, "reward_list", ref target.reward_list, ref sb);
-		yield return null;
-		ParseStructArray_SvRankingPlayer(dictionary, "pre_top_players", ref target.pre_top_players, ref sb);
-		yield return null;
-		ParseStruct_SvRankingPlayer(dictionary, "pre_my_rank", ref target.pre_my_rank, ref sb);
-		yield return null;
-		yield break;
-	}
-
 	public static IEnumerator ParseClass_GameGetUserWeeklyMissionResponse(Dictionary<string, object> dictionary, GameGetUserWeeklyMissionResponse target)
 	{
 		StringBuilder sb = new StringBuilder();
 		ParseClass_ServerWebResponse(dictionary, target, ref sb);
 		yield return null;
 		ParseStructArray_SvDailyMission(dictionary, "missions", ref target.missions, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGuildChainEndQuestBattleResponse(Dictionary<string, object> dictionary, GameGuildChainEndQuestBattleResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStruct_SvGuildChainQuestResultData(dictionary, "result", ref target.result, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGuildChainGetBattleLogResponse(Dictionary<string, object> dictionary, GameGuildChainGetBattleLogResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStructArray_SvGuildChainBattleLog(dictionary, "logs_attack", ref target.logs_attack, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGuildChainGetRewardInfoResponse(Dictionary<string, object> dictionary, GameGuildChainGetRewardInfoResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseInt(dictionary, "rank", ref target.rank, ref sb);
-		yield return null;
-		ParseStruct_SvRankingReward(dictionary, "reward", ref target.reward, ref sb);
-		yield return null;
-		ParseLong(dictionary, "next_start", ref target.next_start, ref sb);
-		yield return null;
-		ParseLong(dictionary, "next_end", ref target.next_end, ref sb);
-		yield return null;
-		ParseInt(dictionary, "next_end_margin", ref target.next_end_margin, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGuildChainNextQuestBattleResponse(Dictionary<string, object> dictionary, GameGuildChainNextQuestBattleResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStructArray_SvShipAllData(dictionary, "enemy_ships", ref target.enemy_ships, ref sb);
-		yield return null;
-		ParseFloat(dictionary, "enemy_pos_x", ref target.enemy_pos_x, ref sb);
-		yield return null;
-		ParseFloat(dictionary, "enemy_pos_y", ref target.enemy_pos_y, ref sb);
-		yield return null;
-		ParseFloat(dictionary, "enemy_dir", ref target.enemy_dir, ref sb);
-		yield return null;
-		ParseInt(dictionary, "round", ref target.round, ref sb);
-		yield return null;
-		ParseInt(dictionary, "attack_id", ref target.attack_id, ref sb);
-		yield return null;
-		ParseStructArray_SvVictoryCondition(dictionary, "victory_conditions", ref target.victory_conditions, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGuildChainReadyQuestBattleResponse(Dictionary<string, object> dictionary, GameGuildChainReadyQuestBattleResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStruct_SvGuildChainRoundData(dictionary, "first_ships", ref target.first_ships, ref sb);
-		yield return null;
-		ParseFloat(dictionary, "enemy_pos_x", ref target.enemy_pos_x, ref sb);
-		yield return null;
-		ParseFloat(dictionary, "enemy_pos_y", ref target.enemy_pos_y, ref sb);
-		yield return null;
-		ParseFloat(dictionary, "enemy_dir", ref target.enemy_dir, ref sb);
-		yield return null;
-		ParseInt(dictionary, "round", ref target.round, ref sb);
-		yield return null;
-		ParseInt(dictionary, "end_round", ref target.end_round, ref sb);
-		yield return null;
-		ParseInt(dictionary, "attack_id", ref target.attack_id, ref sb);
-		yield return null;
-		ParseLongArray(dictionary, "used_hero_id_list", ref target.used_hero_id_list, ref sb);
-		yield return null;
-		ParseStructArray_SvFriendProfileData(dictionary, "helper_list", ref target.helper_list, ref sb);
-		yield return null;
-		ParseStruct_SvGuildChainSaveData(dictionary, "save_data", ref target.save_data, ref sb);
-		yield return null;
-		ParseStructArray_SvGuildChainRoundData(dictionary, "follow_ships", ref target.follow_ships, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGuildChainStartQuestBattleResponse(Dictionary<string, object> dictionary, GameGuildChainStartQuestBattleResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStructArray_SvShipAllData(dictionary, "enemy_ships", ref target.enemy_ships, ref sb);
-		yield return null;
-		ParseFloat(dictionary, "enemy_pos_x", ref target.enemy_pos_x, ref sb);
-		yield return null;
-		ParseFloat(dictionary, "enemy_pos_y", ref target.enemy_pos_y, ref sb);
-		yield return null;
-		ParseFloat(dictionary, "enemy_dir", ref target.enemy_dir, ref sb);
-		yield return null;
-		ParseInt(dictionary, "round", ref target.round, ref sb);
-		yield return null;
-		ParseInt(dictionary, "end_round", ref target.end_round, ref sb);
-		yield return null;
-		ParseInt(dictionary, "attack_id", ref target.attack_id, ref sb);
-		yield return null;
-		ParseStruct_SvSoldierTeamObj(dictionary, "friend_hero", ref target.friend_hero, ref sb);
-		yield return null;
-		ParseStructArray_SvVictoryCondition(dictionary, "victory_conditions", ref target.victory_conditions, ref sb);
-		yield return null;
-		ParseStruct_SvGuildChainSaveData(dictionary, "save_data", ref target.save_data, ref sb);
 		yield return null;
 		yield break;
 	}
@@ -1128,26 +698,6 @@ public partial class ServerResponseParseHelper
 		yield break;
 	}
 
-	public static IEnumerator ParseClass_GameLoginGameAccountResponse(Dictionary<string, object> dictionary, GameLoginGameAccountResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseInt(dictionary, "intro_tutorial", ref target.intro_tutorial, ref sb);
-		yield return null;
-		ParseLong(dictionary, "ingame_tutorial", ref target.ingame_tutorial, ref sb);
-		yield return null;
-		ParseInt(dictionary, "borrowed_num", ref target.borrowed_num, ref sb);
-		yield return null;
-		ParseInt(dictionary, "kiyaku_consent", ref target.kiyaku_consent, ref sb);
-		yield return null;
-		ParseLong(dictionary, "server_time", ref target.server_time, ref sb);
-		yield return null;
-		ParseStructArray_SvItemData(dictionary, "item_reward_list", ref target.item_reward_list, ref sb);
-		yield return null;
-		yield break;
-	}
-
 	public static IEnumerator ParseClass_GameLoginResponse(Dictionary<string, object> dictionary, GameLoginResponse target)
 	{
 		StringBuilder sb = new StringBuilder();
@@ -1244,14 +794,6 @@ public partial class ServerResponseParseHelper
 		yield break;
 	}
 
-	public static IEnumerator ParseClass_GameOpenGALogResponse(Dictionary<string, object> dictionary, GameOpenGALogResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		yield break;
-	}
-
 	public static IEnumerator ParseClass_GameOpenIdBindResponse(Dictionary<string, object> dictionary, GameOpenIdBindResponse target)
 	{
 		StringBuilder sb = new StringBuilder();
@@ -1288,38 +830,6 @@ public partial class ServerResponseParseHelper
 		yield break;
 	}
 
-	public static IEnumerator ParseClass_GamePurchaseDockyardItemResponse(Dictionary<string, object> dictionary, GamePurchaseDockyardItemResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameReadFriendResponse(Dictionary<string, object> dictionary, GameReadFriendResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameReadyGABattleResponse(Dictionary<string, object> dictionary, GameReadyGABattleResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStruct_SvGABattleData(dictionary, "opponent_data", ref target.opponent_data, ref sb);
-		yield return null;
-		ParseStruct_SvPvPPointData(dictionary, "points", ref target.points, ref sb);
-		yield return null;
-		ParseStruct_SvPvPLeaderData(dictionary, "leader", ref target.leader, ref sb);
-		yield return null;
-		ParseInt(dictionary, "next_ready_req_cost", ref target.next_ready_req_cost, ref sb);
-		yield return null;
-		yield break;
-	}
-
 	public static IEnumerator ParseClass_GameReadyPvPBattleResponse(Dictionary<string, object> dictionary, GameReadyPvPBattleResponse target)
 	{
 		StringBuilder sb = new StringBuilder();
@@ -1337,14 +847,6 @@ public partial class ServerResponseParseHelper
 	}
 
 	public static IEnumerator ParseClass_GameReceiveItemInboxResponse(Dictionary<string, object> dictionary, GameReceiveItemInboxResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameReceiveUserDailyMissionItemResponse(Dictionary<string, object> dictionary, GameReceiveUserDailyMissionItemResponse target)
 	{
 		StringBuilder sb = new StringBuilder();
 		ParseClass_ServerWebResponse(dictionary, target, ref sb);
@@ -1372,53 +874,7 @@ public partial class ServerResponseParseHelper
 		yield break;
 	}
 
-	public static IEnumerator ParseClass_GameReleaseFriendResponse(Dictionary<string, object> dictionary, GameReleaseFriendResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameRequestFriendResponse(Dictionary<string, object> dictionary, GameRequestFriendResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameResetUserDockyardLineupResponse(Dictionary<string, object> dictionary, GameResetUserDockyardLineupResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStructArray_SvUserDockyardItemData(dictionary, "dockyard_items", ref target.dockyard_items, ref sb);
-		yield return null;
-		ParseInt(dictionary, "reset_cp", ref target.reset_cp, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameSearchFriendResponse(Dictionary<string, object> dictionary, GameSearchFriendResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStruct_SvFriendProfileData(dictionary, "friend", ref target.friend, ref sb);
-		yield return null;
-		yield break;
-	}
-
 	public static IEnumerator ParseClass_GameSetDefenseFormationResponse(Dictionary<string, object> dictionary, GameSetDefenseFormationResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameSetGADeckResponse(Dictionary<string, object> dictionary, GameSetGADeckResponse target)
 	{
 		StringBuilder sb = new StringBuilder();
 		ParseClass_ServerWebResponse(dictionary, target, ref sb);
@@ -1460,16 +916,6 @@ public partial class ServerResponseParseHelper
 		ParseClass_ServerWebResponse(dictionary, target, ref sb);
 		yield return null;
 		ParseStructArray_SvLoginBonusSpecial(dictionary, "bonus", ref target.bonus, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameStartGABattleResponse(Dictionary<string, object> dictionary, GameStartGABattleResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseLong(dictionary, "ga_battle_id", ref target.ga_battle_id, ref sb);
 		yield return null;
 		yield break;
 	}
@@ -1531,38 +977,6 @@ public partial class ServerResponseParseHelper
 	}
 
 	public static IEnumerator ParseClass_GoogleStartIapPurchaseGoogleResponse(Dictionary<string, object> dictionary, GoogleStartIapPurchaseGoogleResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseInt(dictionary, "need_parental_confirm", ref target.need_parental_confirm, ref sb);
-		yield return null;
-		ParseString(dictionary, "item_id", ref target.item_id, ref sb);
-		yield return null;
-		ParseString(dictionary, "uniq_id", ref target.uniq_id, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GopayCompleteGoPayPurchaseResponse(Dictionary<string, object> dictionary, GopayCompleteGoPayPurchaseResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseInt(dictionary, "res_val", ref target.res_val, ref sb);
-		yield return null;
-		ParseInt(dictionary, "cp", ref target.cp, ref sb);
-		yield return null;
-		ParseInt(dictionary, "cp_destination", ref target.cp_destination, ref sb);
-		yield return null;
-		ParseString(dictionary, "msg", ref target.msg, ref sb);
-		yield return null;
-		ParseInt(dictionary, "stat", ref target.stat, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GopayStartGoPayPurchaseResponse(Dictionary<string, object> dictionary, GopayStartGoPayPurchaseResponse target)
 	{
 		StringBuilder sb = new StringBuilder();
 		ParseClass_ServerWebResponse(dictionary, target, ref sb);
