@@ -8,36 +8,6 @@ using System.Text;
 /// </summary>
 public partial class ServerResponseParseHelper
 {
-	public static IEnumerator ParseClass_AppleCompleteIapPurchaseAppleResponse(Dictionary<string, object> dictionary, AppleCompleteIapPurchaseAppleResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseInt(dictionary, "cp", ref target.cp, ref sb);
-		yield return null;
-		ParseInt(dictionary, "cp_destination", ref target.cp_destination, ref sb);
-		yield return null;
-		ParseString(dictionary, "msg", ref target.msg, ref sb);
-		yield return null;
-		ParseInt(dictionary, "stat", ref target.stat, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_AppleStartIapPurchaseAppleResponse(Dictionary<string, object> dictionary, AppleStartIapPurchaseAppleResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseInt(dictionary, "need_parental_confirm", ref target.need_parental_confirm, ref sb);
-		yield return null;
-		ParseString(dictionary, "item_id", ref target.item_id, ref sb);
-		yield return null;
-		ParseString(dictionary, "uniq_id", ref target.uniq_id, ref sb);
-		yield return null;
-		yield break;
-	}
-
 	public static IEnumerator ParseClass_ChatGroupRoomListResponse(Dictionary<string, object> dictionary, ChatGroupRoomListResponse target)
 	{
 		StringBuilder sb = new StringBuilder();
@@ -106,24 +76,6 @@ public partial class ServerResponseParseHelper
 		yield break;
 	}
 
-	public static IEnumerator ParseClass_DbgDbgCpShopExecResponse(Dictionary<string, object> dictionary, DbgDbgCpShopExecResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_DbgDbgRegistAccountResponse(Dictionary<string, object> dictionary, DbgDbgRegistAccountResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseString(dictionary, "account_id", ref target.account_id, ref sb);
-		yield return null;
-		yield break;
-	}
-
 	public static IEnumerator ParseClass_DbgDbgUserDataResponse(Dictionary<string, object> dictionary, DbgDbgUserDataResponse target)
 	{
 		StringBuilder sb = new StringBuilder();
@@ -166,16 +118,6 @@ public partial class ServerResponseParseHelper
 		yield break;
 	}
 
-	public static IEnumerator ParseClass_GameBuildUserLandmarkResponse(Dictionary<string, object> dictionary, GameBuildUserLandmarkResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseLong(dictionary, "user_landmark_id", ref target.user_landmark_id, ref sb);
-		yield return null;
-		yield break;
-	}
-
 	public static IEnumerator ParseClass_GameBuyQuestRaidKeyResponse(Dictionary<string, object> dictionary, GameBuyQuestRaidKeyResponse target)
 	{
 		StringBuilder sb = new StringBuilder();
@@ -188,23 +130,7 @@ public partial class ServerResponseParseHelper
 		yield break;
 	}
 
-	public static IEnumerator ParseClass_GameCancelUserLandmarkResponse(Dictionary<string, object> dictionary, GameCancelUserLandmarkResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		yield break;
-	}
-
 	public static IEnumerator ParseClass_GameCollectResourcesResponse(Dictionary<string, object> dictionary, GameCollectResourcesResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameConcentToKiyakuResponse(Dictionary<string, object> dictionary, GameConcentToKiyakuResponse target)
 	{
 		StringBuilder sb = new StringBuilder();
 		ParseClass_ServerWebResponse(dictionary, target, ref sb);
@@ -274,112 +200,6 @@ public partial class ServerResponseParseHelper
 		yield break;
 	}
 
-	public static IEnumerator ParseClass_GameGetLeagueMenuResponse(Dictionary<string, object> dictionary, GameGetLeagueMenuResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStruct_SvLeagueMenu(dictionary, "pvp", ref target.pvp, ref sb);
-		yield return null;
-		ParseStruct_SvLeagueMenu(dictionary, "ga", ref target.ga, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGetLeaguePlayerInfoResponse(Dictionary<string, object> dictionary, GameGetLeaguePlayerInfoResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseLong(dictionary, "last_attack_time", ref target.last_attack_time, ref sb);
-		yield return null;
-		ParseStructArray_SvUserLeagueData(dictionary, "history", ref target.history, ref sb);
-		yield return null;
-		ParseStructArray_SvShipAllData(dictionary, "party1", ref target.party1, ref sb);
-		yield return null;
-		ParseStructArray_SvShipAllData(dictionary, "party2", ref target.party2, ref sb);
-		yield return null;
-		ParseStructArray_SvShipAllData(dictionary, "party3", ref target.party3, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGetLeagueRankingResponse(Dictionary<string, object> dictionary, GameGetLeagueRankingResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStructArray_SvLeagueRankingPlayer(dictionary, "ranking_players", ref target.ranking_players, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGetLeagueRankingRewardResponse(Dictionary<string, object> dictionary, GameGetLeagueRankingRewardResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStructArray_SvLeagueRankingReward(dictionary, "reward_list", ref target.reward_list, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGetLeagueReplayLogResponse(Dictionary<string, object> dictionary, GameGetLeagueReplayLogResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStructArray_SvLeagueReplayLog(dictionary, "replay_logs", ref target.replay_logs, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGetLeagueResultResponse(Dictionary<string, object> dictionary, GameGetLeagueResultResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStruct_SvLeagueResult(dictionary, "result", ref target.result, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGetLeagueTermResponse(Dictionary<string, object> dictionary, GameGetLeagueTermResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStructArray_SvLeagueTerm(dictionary, "terms", ref target.terms, ref sb);
-		yield return null;
-		ParseStructArray_SvLeagueRankingPlayer(dictionary, "ranking_players", ref target.ranking_players, ref sb);
-		yield return null;
-		ParseString(dictionary, "rank_info", ref target.rank_info, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGetLoginBonusResponse(Dictionary<string, object> dictionary, GameGetLoginBonusResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStruct_SvLoginBonus(dictionary, "received_bonus", ref target.received_bonus, ref sb);
-		yield return null;
-		ParseStructArray_SvLoginBonus(dictionary, "bonus_calendar", ref target.bonus_calendar, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGetLoginBonusSpecialResponse(Dictionary<string, object> dictionary, GameGetLoginBonusSpecialResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStructArray_SvLoginBonusSpecial(dictionary, "bonus", ref target.bonus, ref sb);
-		yield return null;
-		yield break;
-	}
-
 	public static IEnumerator ParseClass_GameGetLoginDramaResponse(Dictionary<string, object> dictionary, GameGetLoginDramaResponse target)
 	{
 		StringBuilder sb = new StringBuilder();
@@ -444,34 +264,6 @@ public partial class ServerResponseParseHelper
 		yield break;
 	}
 
-	public static IEnumerator ParseClass_GameGetUserLandmarkResponse(Dictionary<string, object> dictionary, GameGetUserLandmarkResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStructArray_SvLandmarkAllData(dictionary, "landmarks", ref target.landmarks, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGetUserOptionsResponse(Dictionary<string, object> dictionary, GameGetUserOptionsResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStruct_SvOptionData(dictionary, "option", ref target.option, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGetUserPreDownloadBonusResponse(Dictionary<string, object> dictionary, GameGetUserPreDownloadBonusResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		yield break;
-	}
-
 	public static IEnumerator ParseClass_GameGetUserPresentResponse(Dictionary<string, object> dictionary, GameGetUserPresentResponse target)
 	{
 		StringBuilder sb = new StringBuilder();
@@ -492,253 +284,7 @@ public partial class ServerResponseParseHelper
 		yield break;
 	}
 
-	public static IEnumerator ParseClass_GameGvgClearDeckResponse(Dictionary<string, object> dictionary, GameGvgClearDeckResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStructArray_SvGvGDefender(dictionary, "update_defenders", ref target.update_defenders, ref sb);
-		yield return null;
-		ParseInt(dictionary, "defense_deck_limit", ref target.defense_deck_limit, ref sb);
-		yield return null;
-		ParseInt(dictionary, "location_deck_limit", ref target.location_deck_limit, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGvgEndBattleResponse(Dictionary<string, object> dictionary, GameGvgEndBattleResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStruct_SvGuildChainQuestResultData(dictionary, "result", ref target.result, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGvgGetBattleLogResponse(Dictionary<string, object> dictionary, GameGvgGetBattleLogResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStructArray_SvGvgBattleLog(dictionary, "logs", ref target.logs, ref sb);
-		yield return null;
-		ParseInt(dictionary, "max_count", ref target.max_count, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGvgLocationResponse(Dictionary<string, object> dictionary, GameGvgLocationResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStructArray_SvGvGMenberDefenseData(dictionary, "location_decks", ref target.location_decks, ref sb);
-		yield return null;
-		ParseInt(dictionary, "defense_deck_limit", ref target.defense_deck_limit, ref sb);
-		yield return null;
-		ParseInt(dictionary, "location_deck_limit", ref target.location_deck_limit, ref sb);
-		yield return null;
-		ParseInt(dictionary, "bonus_color", ref target.bonus_color, ref sb);
-		yield return null;
-		ParseFloat(dictionary, "bonus_value", ref target.bonus_value, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGvgMapResponse(Dictionary<string, object> dictionary, GameGvgMapResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseInt(dictionary, "phase_id", ref target.phase_id, ref sb);
-		yield return null;
-		ParseLong(dictionary, "start_time", ref target.start_time, ref sb);
-		yield return null;
-		ParseLong(dictionary, "end_time", ref target.end_time, ref sb);
-		yield return null;
-		ParseStruct_SvGvGGuild(dictionary, "my_guild", ref target.my_guild, ref sb);
-		yield return null;
-		ParseStruct_SvGvGGuild(dictionary, "enmy_guild", ref target.enmy_guild, ref sb);
-		yield return null;
-		ParseStruct_SvGvGMap(dictionary, "map_data", ref target.map_data, ref sb);
-		yield return null;
-		ParseLong(dictionary, "last_gvg_access", ref target.last_gvg_access, ref sb);
-		yield return null;
-		ParseString(dictionary, "help_url", ref target.help_url, ref sb);
-		yield return null;
-		ParseStructArray_SvGvgMapUpdate(dictionary, "map_logs", ref target.map_logs, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGvgNextBattleResponse(Dictionary<string, object> dictionary, GameGvgNextBattleResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStructArray_SvShipAllData(dictionary, "enemy_ships", ref target.enemy_ships, ref sb);
-		yield return null;
-		ParseFloat(dictionary, "enemy_pos_x", ref target.enemy_pos_x, ref sb);
-		yield return null;
-		ParseFloat(dictionary, "enemy_pos_y", ref target.enemy_pos_y, ref sb);
-		yield return null;
-		ParseFloat(dictionary, "enemy_dir", ref target.enemy_dir, ref sb);
-		yield return null;
-		ParseString(dictionary, "enemy_name", ref target.enemy_name, ref sb);
-		yield return null;
-		ParseInt(dictionary, "is_boss", ref target.is_boss, ref sb);
-		yield return null;
-		ParseInt(dictionary, "round", ref target.round, ref sb);
-		yield return null;
-		ParseInt(dictionary, "attack_id", ref target.attack_id, ref sb);
-		yield return null;
-		ParseStructArray_SvVictoryCondition(dictionary, "victory_conditions", ref target.victory_conditions, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGvgReadyBattleResponse(Dictionary<string, object> dictionary, GameGvgReadyBattleResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStruct_SvGuildChainRoundData(dictionary, "first_ships", ref target.first_ships, ref sb);
-		yield return null;
-		ParseFloat(dictionary, "enemy_pos_x", ref target.enemy_pos_x, ref sb);
-		yield return null;
-		ParseFloat(dictionary, "enemy_pos_y", ref target.enemy_pos_y, ref sb);
-		yield return null;
-		ParseFloat(dictionary, "enemy_dir", ref target.enemy_dir, ref sb);
-		yield return null;
-		ParseInt(dictionary, "round", ref target.round, ref sb);
-		yield return null;
-		ParseInt(dictionary, "end_round", ref target.end_round, ref sb);
-		yield return null;
-		ParseInt(dictionary, "attack_id", ref target.attack_id, ref sb);
-		yield return null;
-		ParseLongArray(dictionary, "used_hero_id_list", ref target.used_hero_id_list, ref sb);
-		yield return null;
-		ParseLongArray(dictionary, "used_ship_id_list", ref target.used_ship_id_list, ref sb);
-		yield return null;
-		ParseStruct_SvGuildChainSaveData(dictionary, "save_data", ref target.save_data, ref sb);
-		yield return null;
-		ParseStructArray_SvGuildChainRoundData(dictionary, "follow_ships", ref target.follow_ships, ref sb);
-		yield return null;
-		ParseInt(dictionary, "gvg_stamina", ref target.gvg_stamina, ref sb);
-		yield return null;
-		ParseInt(dictionary, "gvg_stamina_max", ref target.gvg_stamina_max, ref sb);
-		yield return null;
-		ParseInt(dictionary, "bonus_color", ref target.bonus_color, ref sb);
-		yield return null;
-		ParseFloat(dictionary, "bonus_value", ref target.bonus_value, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGvgSetDeckResponse(Dictionary<string, object> dictionary, GameGvgSetDeckResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStruct_SvGvGDefenseDeckData(dictionary, "update_deck", ref target.update_deck, ref sb);
-		yield return null;
-		ParseStructArray_SvGvGDefender(dictionary, "update_defenders", ref target.update_defenders, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGvgStartBattleResponse(Dictionary<string, object> dictionary, GameGvgStartBattleResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStructArray_SvShipAllData(dictionary, "enemy_ships", ref target.enemy_ships, ref sb);
-		yield return null;
-		ParseFloat(dictionary, "enemy_pos_x", ref target.enemy_pos_x, ref sb);
-		yield return null;
-		ParseFloat(dictionary, "enemy_pos_y", ref target.enemy_pos_y, ref sb);
-		yield return null;
-		ParseFloat(dictionary, "enemy_dir", ref target.enemy_dir, ref sb);
-		yield return null;
-		ParseString(dictionary, "enemy_name", ref target.enemy_name, ref sb);
-		yield return null;
-		ParseInt(dictionary, "is_boss", ref target.is_boss, ref sb);
-		yield return null;
-		ParseInt(dictionary, "round", ref target.round, ref sb);
-		yield return null;
-		ParseInt(dictionary, "end_round", ref target.end_round, ref sb);
-		yield return null;
-		ParseInt(dictionary, "attack_id", ref target.attack_id, ref sb);
-		yield return null;
-		ParseStructArray_SvVictoryCondition(dictionary, "victory_conditions", ref target.victory_conditions, ref sb);
-		yield return null;
-		ParseStruct_SvGuildChainSaveData(dictionary, "save_data", ref target.save_data, ref sb);
-		yield return null;
-		ParseInt(dictionary, "bonus_color", ref target.bonus_color, ref sb);
-		yield return null;
-		ParseFloat(dictionary, "bonus_value", ref target.bonus_value, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameImmediateBuildUserLandmarkResponse(Dictionary<string, object> dictionary, GameImmediateBuildUserLandmarkResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		yield break;
-	}
-
 	public static IEnumerator ParseClass_GameImmediateBuildUserShipObjResponse(Dictionary<string, object> dictionary, GameImmediateBuildUserShipObjResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameLoginResponse(Dictionary<string, object> dictionary, GameLoginResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseInt(dictionary, "intro_tutorial", ref target.intro_tutorial, ref sb);
-		yield return null;
-		ParseLong(dictionary, "ingame_tutorial", ref target.ingame_tutorial, ref sb);
-		yield return null;
-		ParseInt(dictionary, "borrowed_num", ref target.borrowed_num, ref sb);
-		yield return null;
-		ParseInt(dictionary, "kiyaku_consent", ref target.kiyaku_consent, ref sb);
-		yield return null;
-		ParseLong(dictionary, "server_time", ref target.server_time, ref sb);
-		yield return null;
-		ParseStructArray_SvItemData(dictionary, "item_reward_list", ref target.item_reward_list, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameLuckywheelInitResponse(Dictionary<string, object> dictionary, GameLuckywheelInitResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStructArray_SvItemData(dictionary, "lwbList", ref target.lwbList, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameLuckywheelResultBoardResponse(Dictionary<string, object> dictionary, GameLuckywheelResultBoardResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStructArray_SvItemData(dictionary, "resultBoardList", ref target.resultBoardList, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameLuckywheelResultResponse(Dictionary<string, object> dictionary, GameLuckywheelResultResponse target)
 	{
 		StringBuilder sb = new StringBuilder();
 		ParseClass_ServerWebResponse(dictionary, target, ref sb);
@@ -755,14 +301,6 @@ public partial class ServerResponseParseHelper
 	}
 
 	public static IEnumerator ParseClass_GameMoveUserShipResponse(Dictionary<string, object> dictionary, GameMoveUserShipResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameNotifyCpShopOfferConfirmedResponse(Dictionary<string, object> dictionary, GameNotifyCpShopOfferConfirmedResponse target)
 	{
 		StringBuilder sb = new StringBuilder();
 		ParseClass_ServerWebResponse(dictionary, target, ref sb);
@@ -794,30 +332,10 @@ public partial class ServerResponseParseHelper
 		yield break;
 	}
 
-	public static IEnumerator ParseClass_GameOpenIdBindResponse(Dictionary<string, object> dictionary, GameOpenIdBindResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStructArray_OpenIdData(dictionary, "openIdData", ref target.openIdData, ref sb);
-		yield return null;
-		yield break;
-	}
-
 	public static IEnumerator ParseClass_GameOpenPresentResponse(Dictionary<string, object> dictionary, GameOpenPresentResponse target)
 	{
 		StringBuilder sb = new StringBuilder();
 		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameOpenidLoginResponse(Dictionary<string, object> dictionary, GameOpenidLoginResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseString(dictionary, "account_id", ref target.account_id, ref sb);
 		yield return null;
 		yield break;
 	}
@@ -862,18 +380,6 @@ public partial class ServerResponseParseHelper
 		yield break;
 	}
 
-	public static IEnumerator ParseClass_GameRegistAccountResponse(Dictionary<string, object> dictionary, GameRegistAccountResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseString(dictionary, "account_id", ref target.account_id, ref sb);
-		yield return null;
-		ParseString(dictionary, "account_uuid", ref target.account_uuid, ref sb);
-		yield return null;
-		yield break;
-	}
-
 	public static IEnumerator ParseClass_GameSetDefenseFormationResponse(Dictionary<string, object> dictionary, GameSetDefenseFormationResponse target)
 	{
 		StringBuilder sb = new StringBuilder();
@@ -883,14 +389,6 @@ public partial class ServerResponseParseHelper
 	}
 
 	public static IEnumerator ParseClass_GameSetUserFormationResponse(Dictionary<string, object> dictionary, GameSetUserFormationResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameSetUserOptionsResponse(Dictionary<string, object> dictionary, GameSetUserOptionsResponse target)
 	{
 		StringBuilder sb = new StringBuilder();
 		ParseClass_ServerWebResponse(dictionary, target, ref sb);
@@ -934,14 +432,6 @@ public partial class ServerResponseParseHelper
 		yield break;
 	}
 
-	public static IEnumerator ParseClass_GameUpgradeUserLandmarkResponse(Dictionary<string, object> dictionary, GameUpgradeUserLandmarkResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		yield break;
-	}
-
 	public static IEnumerator ParseClass_GameUpgradeUserShipObjResponse(Dictionary<string, object> dictionary, GameUpgradeUserShipObjResponse target)
 	{
 		StringBuilder sb = new StringBuilder();
@@ -956,70 +446,6 @@ public partial class ServerResponseParseHelper
 		ParseClass_ServerWebResponse(dictionary, target, ref sb);
 		yield return null;
 		ParseStructArray_SvShipAllData(dictionary, "ships", ref target.ships, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GoogleCompleteIapPurchaseGoogleResponse(Dictionary<string, object> dictionary, GoogleCompleteIapPurchaseGoogleResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseInt(dictionary, "cp", ref target.cp, ref sb);
-		yield return null;
-		ParseInt(dictionary, "cp_destination", ref target.cp_destination, ref sb);
-		yield return null;
-		ParseString(dictionary, "msg", ref target.msg, ref sb);
-		yield return null;
-		ParseInt(dictionary, "stat", ref target.stat, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GoogleStartIapPurchaseGoogleResponse(Dictionary<string, object> dictionary, GoogleStartIapPurchaseGoogleResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseInt(dictionary, "need_parental_confirm", ref target.need_parental_confirm, ref sb);
-		yield return null;
-		ParseString(dictionary, "item_id", ref target.item_id, ref sb);
-		yield return null;
-		ParseString(dictionary, "uniq_id", ref target.uniq_id, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_IapConfirmIapUnderAgeResponse(Dictionary<string, object> dictionary, IapConfirmIapUnderAgeResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseString(dictionary, "item_id", ref target.item_id, ref sb);
-		yield return null;
-		ParseString(dictionary, "uniq_id", ref target.uniq_id, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_IapCpProductListResponse(Dictionary<string, object> dictionary, IapCpProductListResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStructArray_SvProductID(dictionary, "product_list", ref target.product_list, ref sb);
-		yield return null;
-		ParseLong(dictionary, "monthly_card_deadline", ref target.monthly_card_deadline, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_IapUserAgeChangeExecResponse(Dictionary<string, object> dictionary, IapUserAgeChangeExecResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseInt(dictionary, "limit", ref target.limit, ref sb);
 		yield return null;
 		yield break;
 	}
