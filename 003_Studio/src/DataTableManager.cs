@@ -98,16 +98,18 @@ public class DataTableManager : MonoBehaviour
 		return GetTable(typeof(T));
 	}
 
-	// id と level で引く (level を持つ行)
+	// 2つの id で引く (2つ目の id を持つ行)
+	public static T GetData<T>(int id, int sub_id) where T : class
+	{
+		object row;
+		GetTable(typeof(T)).TryGetValue(new PairIdKey(id, sub_id), out row);
+		return row as T;
+	}
+
+	// id と level で引く
 	public static T GetLevelData<T>(int id, int level) where T : class
 	{
-		FieldInfo level_field = typeof(T).GetField("level");
-		foreach (object row in GetTable(typeof(T)).Values) {
-			if (RowId(row) == id && level_field != null && Convert.ToInt32(level_field.GetValue(row)) == level) {
-				return row as T;
-			}
-		}
-		return null;
+		return GetData<T>(id, level);
 	}
 
 	public static string GetText(int id)
@@ -158,15 +160,14 @@ public class DataTableManager : MonoBehaviour
 				for (int i = 0; i < count; i++) {
 					BinaryData row = (BinaryData)Activator.CreateInstance(type);
 					row.TextRead(sr);
-					table[new IdKey(RowId(row))] = row;
+					table[RowKey(row)] = row;
 				}
 			}
 		} else {
 			JsonData rows = JsonMapper.ToObject(text);
 			for (int i = 0; i < rows.Count; i++) {
 				object row = JsonMapper.ToObject(rows[i].ToJson(), type);
-				// a level table holds one row per id and level: its rows are kept in order
-				table[new IdKey(type.GetField("level") != null ? i : RowId(row))] = row;
+				table[RowKey(row)] = row;
 			}
 		}
 		return table;
@@ -216,6 +217,16 @@ public class DataTableManager : MonoBehaviour
 	{
 		TextAsset asset = Resources.Load(TABLE_PATH + name, typeof(TextAsset)) as TextAsset;
 		return asset != null ? asset.text : string.Empty;
+	}
+
+	// 行のキー: 2つ目の id (level / sub_id) を持つ行は PairIdKey、他は IdKey
+	private static IPrimaryKey RowKey(object row)
+	{
+		FieldInfo sub = row.GetType().GetField("level") ?? row.GetType().GetField("sub_id");
+		if (sub != null && sub.FieldType == typeof(int)) {
+			return new PairIdKey(RowId(row), (int)sub.GetValue(row));
+		}
+		return new IdKey(RowId(row));
 	}
 
 	// 行の id: DataTableKey key / IdRecord の IdKey / int id
