@@ -86,10 +86,10 @@ public class DataTableManager : MonoBehaviour
 		}
 	}
 
-	public static T GetData<T>(int id) where T : class
+	public static T GetData<T>(long id) where T : class
 	{
 		object row;
-		GetTable(typeof(T)).TryGetValue(new IdKey(id), out row);
+		GetTable(typeof(T)).TryGetValue(new IdKey((int)id), out row);
 		return row as T;
 	}
 
