@@ -214,7 +214,7 @@ public class ServerWebAccessManager : MonoBehaviour
 	{
 		string setting = Environment.GetEnvironmentVariable("STUDIO_SERVER");
 		Uri uri = new Uri(url);
-		if (string.IsNullOrEmpty(setting) || uri.IsLoopback) return url;
+		if (string.IsNullOrEmpty(setting)) return url;
 		return setting.TrimEnd('/') + uri.PathAndQuery;
 	}
 

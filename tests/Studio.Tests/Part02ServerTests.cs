@@ -70,6 +70,21 @@ namespace Studio.Tests
 		}
 
 		[Fact]
+		public void AccountTransferTakesTheAccountOverWithItsPasswordOnly()
+		{
+			string account = Login("dev-part10-transfer");
+			Assert.True(Run(CommonAccountTransferPasswordRegistRequest.Create(account, "uuid-old", "secret", "{}")).success);
+
+			ServerWebResponse refused = null;
+			var wrong = Run(CommonAccountTransferRequest.Create(account, "uuid-new", "guess", 2, "{}"), r => { refused = r; return true; });
+			Assert.False(wrong.success);
+			Assert.NotNull(refused);
+
+			Assert.True(Run(CommonAccountTransferRequest.Create(account, "uuid-new", "secret", 2, "{}")).success);
+			Assert.Equal("uuid-new", TestServers.Server.PlayersByAccount[account].Uuid);
+		}
+
+		[Fact]
 		public void RequestsAreSentInTurnAndTheirRepliesParsedIntoServerData()
 		{
 			Login("dev-part02-presents");
@@ -108,19 +123,20 @@ namespace Studio.Tests
 		[Fact]
 		public void DeadServerIsRetriedThenReachesTheFatalHandler()
 		{
-			var probe = new TcpListener(IPAddress.Loopback, 0);
-			probe.Start();
-			int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-			probe.Stop();
-			NetworkContext.commonURL = "http://127.0.0.1:" + port + "/socialsv/";
-
 			ServerWebResponse fatal = null;
 			bool error = false;
 			var clock = Stopwatch.StartNew();
-			var result = Run(GameGetUserDataRequest.Create(), r => error = true, r => { fatal = r; return true; });
-
-			Assert.False(result.success);
-			Assert.Same(result.response, fatal);
+			TestServers.Server.Answering = false;
+			try
+			{
+				var result = Run(GameGetUserDataRequest.Create(), r => error = true, r => { fatal = r; return true; });
+				Assert.False(result.success);
+				Assert.Same(result.response, fatal);
+			}
+			finally
+			{
+				TestServers.Server.Answering = true;
+			}
 			Assert.NotNull(fatal.exception);
 			Assert.False(error);
 			Assert.True(clock.ElapsedMilliseconds >= ServerWebAccessManager.RETRY_MAX * ServerWebAccessManager.RETRY_WAIT_MSEC);
