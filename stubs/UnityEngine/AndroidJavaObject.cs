@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.AndroidJavaObject (Unity engine API): there is no Java VM here, so calls
-// only log and return default values.
+// only log; a string call answers an empty string, an object call a new stand-in object, others the default.
 using System;
 
 namespace UnityEngine
@@ -22,7 +22,7 @@ namespace UnityEngine
 		public ReturnType Call<ReturnType>(string methodName, params object[] args)
 		{
 			AndroidJNI.Log(m_ClassName + "." + methodName, args);
-			return default(ReturnType);
+			return Answer<ReturnType>(methodName);
 		}
 
 		public void CallStatic(string methodName, params object[] args)
@@ -33,13 +33,20 @@ namespace UnityEngine
 		public ReturnType CallStatic<ReturnType>(string methodName, params object[] args)
 		{
 			AndroidJNI.Log(m_ClassName + "." + methodName, args);
-			return default(ReturnType);
+			return Answer<ReturnType>(methodName);
 		}
 
 		public FieldType GetStatic<FieldType>(string fieldName)
 		{
 			AndroidJNI.Log(m_ClassName + "." + fieldName, null);
-			return default(FieldType);
+			return Answer<FieldType>(fieldName);
+		}
+
+		static T Answer<T>(string name)
+		{
+			if (typeof(T) == typeof(string)) return (T)(object)string.Empty;
+			if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(name);
+			return default(T);
 		}
 
 		public IntPtr GetRawObject()
