@@ -1,5 +1,7 @@
 // Stand-in for UnityEngine.AndroidJavaObject (Unity engine API): there is no Java VM here, so calls
 // only log; a string call answers an empty string, an object call a new stand-in object, others the default.
+// The device's own values that the login needs come from the host: its id (the device map's "deviceId",
+// read by gossoGameLoginMain.SetDeviceInfo) and new random UUIDs (BundleInfo.GetUUID).
 using System;
 
 namespace UnityEngine
@@ -22,6 +24,10 @@ namespace UnityEngine
 		public ReturnType Call<ReturnType>(string methodName, params object[] args)
 		{
 			AndroidJNI.Log(m_ClassName + "." + methodName, args);
+			if (typeof(ReturnType) == typeof(string) && (methodName == "getUUID" || methodName == "getRandomUUID"))
+				return (ReturnType)(object)Guid.NewGuid().ToString();
+			if (typeof(ReturnType) == typeof(string) && methodName == "get" && args.Length == 1 && "deviceId".Equals(args[0]))
+				return (ReturnType)(object)SystemInfo.deviceUniqueIdentifier;
 			return Answer<ReturnType>(methodName);
 		}
 

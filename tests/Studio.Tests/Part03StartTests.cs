@@ -1,5 +1,6 @@
 using System;
 using LitJson;
+using caldeZa.DeviceInfo;
 using net.caldeZa.sellaLin;
 using UnityEngine;
 using Xunit;
@@ -17,11 +18,12 @@ namespace Studio.Tests
 			_ = TestServers.Server;
 		}
 
-		// As gossoGameLoginMain.SetDeviceInfo does, on the release stage.
+		// As gossoGameLoginMain.SetDeviceInfo does, on the release stage, with the test's own device id.
 		static void SetDevice(string deviceId)
 		{
-			gossoLoginTool.SetUserDeviceInfo(DraritixServerRequest.StageType.Production, deviceId, "WP", "uuid-" + deviceId, "EN",
-				"{\"deviceId\":\"" + deviceId + "\",\"platform\":\"Android\",\"device\":\"TestPhone\"}", 2, "1.0");
+			JsonData info = JsonMapper.ToObject(DeviceInfoManager.Instance.GetAll());
+			gossoLoginTool.SetUserDeviceInfo(DraritixServerRequest.StageType.Production, deviceId, "WP", BundleInfo.GetUUID(), "EN",
+				info.ToJson(), 2, info["appVersionCode"].ToString());
 		}
 
 		static JsonData Call(Action<Action<bool, ServerResponse>, bool> call)
