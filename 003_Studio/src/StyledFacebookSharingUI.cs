@@ -441,11 +441,6 @@ public interface IGachaDirectionPlayer_Premium : IGachaDirectionPlayer
     void Play(SvUserHeroData[] heroes, SvUnlockData[] new_flags);
 }
 
-public interface IGvGMapObserver
-{
-    void NotifyClick_Location(GvGSymbol symbol);
-}
-
 public enum IKARI_TGT : int
 {
     NONE = 0,
@@ -477,25 +472,6 @@ public interface IServerWebAccessControl
     System.Net.CookieCollection GetCookieCollection();
 }
 
-public interface ISpriteAggregator
-{
-    /// <summary>
-    /// The three delegates let the aggregator resolve and load assets without depending on a
-    /// particular asset API.
-    /// </summary>
-    void Aggregate(PathFromGUIDDelegate guid2Path, LoadAssetDelegate load, GUIDFromPathDelegate path2Guid);
-    UnityEngine.Texture2D[] SourceTextures { get; }
-    CSpriteFrame[] SpriteFrames { get; }
-    /// <summary>
-    /// Reports failure through errString as well as through the return value.
-    /// </summary>
-    UnityEngine.Material GetPackedMaterial(out string errString);
-    CSpriteFrame DefaultFrame { get; }
-    void SetUVs(UnityEngine.Rect uvs);
-    UnityEngine.GameObject gameObject { get; }
-    bool DoNotTrimImages { get; }
-}
-
 public interface ISpriteAnimatable
 {
     /// <summary>
@@ -509,32 +485,6 @@ public interface ISpriteAnimatable
     ISpriteAnimatable next { get; set; }
 }
 
-public interface ISpriteMesh
-{
-    SpriteRoot sprite { get; set; }
-    UnityEngine.Texture texture { get; }
-    UnityEngine.Material material { get; }
-    UnityEngine.Vector3[] vertices { get; }
-    UnityEngine.Vector2[] uvs { get; }
-    UnityEngine.Vector2[] uvs2 { get; }
-    bool UseUV2 { get; set; }
-    void Init();
-    void UpdateVerts();
-    void UpdateUVs();
-    void UpdateColors(UnityEngine.Color color);
-    void Hide(bool tf);
-    bool IsHidden();
-}
-
-public interface ISpritePackable
-{
-    UnityEngine.GameObject gameObject { get; }
-    TextureAnim[] States { get; set; }
-    SpriteRoot.ANCHOR_METHOD Anchor { get; }
-    UnityEngine.Color Color { get; set; }
-    bool SupportsArbitraryAnimations { get; }
-}
-
 public enum ITEM_USAGE : int
 {
     NONE = 0,
@@ -543,19 +493,6 @@ public enum ITEM_USAGE : int
     UPGRADE = 3,
     PUB = 4,
     TRAINING = 5,
-}
-
-public interface ITestResult
-{
-    UnityTest.TestResultState ResultState { get; }
-    string Message { get; }
-    bool Executed { get; }
-    string Name { get; }
-    string FullName { get; }
-    string Id { get; }
-    bool IsSuccess { get; }
-    double Duration { get; }
-    string StackTrace { get; }
 }
 
 public interface IUseCamera

@@ -1,0 +1,4 @@
+public interface IGvGMapObserver
+{
+    void NotifyClick_Location(GvGSymbol symbol);
+}
