@@ -1,5 +1,5 @@
 /// <summary>Server data: the fields that ServerResponseParseHelper reads into it.</summary>
-public struct SSvChatGroupRoom
+public class SSvChatGroupRoom
 {
 	public int chan;
 	public string title;

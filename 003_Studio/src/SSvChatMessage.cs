@@ -1,5 +1,5 @@
 /// <summary>Server data: the fields that ServerResponseParseHelper reads into it.</summary>
-public struct SSvChatMessage
+public class SSvChatMessage
 {
 	public long uid;
 	public string cat;
