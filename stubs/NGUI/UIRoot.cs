@@ -6,4 +6,7 @@ public class UIRoot : MonoBehaviour
 	public enum Scaling { PixelPerfect, FixedSize, FixedSizeOnMobiles }
 
 	public Scaling scalingStyle = Scaling.PixelPerfect;
+	public int manualHeight = 720;
+	public int minimumHeight = 320;
+	public int maximumHeight = 1536;
 }
