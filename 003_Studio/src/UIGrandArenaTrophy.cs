@@ -25,7 +25,7 @@ public class UIGrandArenaTrophy : MonoBehaviour
 	[SerializeField]
 	private GameObject[] m_states;
 
-	private void Awke()
+	private void Awake()
 	{
 		for( int i=0; i < m_states.Length; i++ ) {
 			// 非表示

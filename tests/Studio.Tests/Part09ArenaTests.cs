@@ -1,11 +1,13 @@
 using System.Linq;
+using System.Reflection;
+using UnityEngine;
 using Xunit;
 
 namespace Studio.Tests
 {
 	/// <summary>
 	/// Part 09, league, ranking, PvP, grand arena, chat, friends, achievements, as far as it builds:
-	/// the ranking window's PvP line-up cache and the chat window's profile cache.
+	/// the ranking window's PvP line-up cache, the chat window's profile cache and the grand arena trophy.
 	/// </summary>
 	public class Part09ArenaTests
 	{
@@ -55,6 +57,32 @@ namespace Studio.Tests
 
 			cache.ClearAll();
 			Assert.False(cache.Has(3));
+		}
+
+		// Grand arena: the trophy starts as decoration only, then shows the round's win or loss.
+		[Fact]
+		public void GrandArenaTrophyShowsDecorationThenTheRoundResult()
+		{
+			Host.Reset();
+			var go = new GameObject("trophy");
+			go.SetActive(false);
+			var trophy = go.AddComponent<UIGrandArenaTrophy>();
+			var states = new[] { new GameObject("none"), new GameObject("win"), new GameObject("lose") };
+			typeof(UIGrandArenaTrophy).GetField("m_states", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(trophy, states);
+			go.SetActive(true);
+			Assert.Equal(new[] { true, false, false }, states.Select(s => s.activeSelf));
+
+			trophy.Set(1);
+			Assert.True(states[1].activeSelf);
+			Assert.False(states[2].activeSelf);
+
+			trophy.Set(0, false, 0.5f);
+			Assert.False(states[2].activeSelf);
+			for (int i = 0; i < 4; i++)
+			{
+				Host.Frame(0.25f);
+			}
+			Assert.True(states[2].activeSelf);
 		}
 	}
 }
