@@ -1,0 +1,19 @@
+using Studio;
+
+/// <summary>
+/// One chat room as ChatViewController defines it: its category, the language key of its tab name,
+/// its tab, its text colour and the message categories that it shows.
+/// </summary>
+public class ChatRoomData
+{
+	public ChatCategory cat_type;
+	public string name_key;
+	public int tab_index;
+	public ChatColor.Type color;
+	public string[] disp_cats;
+
+	public bool IsDispOK(string cat)
+	{
+		return disp_cats != null && System.Array.IndexOf(disp_cats, cat) >= 0;
+	}
+}
