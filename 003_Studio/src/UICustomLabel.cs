@@ -139,6 +139,19 @@ public class UICustomLabel : UILabel {
     }
 
 
+    /// <summary>
+    /// The number of lines the label's text takes, wrapped at the label's width (chat cells size
+    /// their collider by it).
+    /// </summary>
+    public int LineCount
+    {
+        get
+        {
+            UpdateNGUIText();
+            return (int)(NGUIText.CalculatePrintedSize(this.text).y / NGUIText.fontSize);
+        }
+    }
+
     public void UpdateTagValue()
     {
 		// Only labels whose tags produced updatable parts are re-translated; Clear sets this field
