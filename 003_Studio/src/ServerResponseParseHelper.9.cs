@@ -8,36 +8,6 @@ using System.Text;
 /// </summary>
 public partial class ServerResponseParseHelper
 {
-	public static IEnumerator ParseClass_AppleCompleteIapPurchaseAppleResponse(Dictionary<string, object> dictionary, AppleCompleteIapPurchaseAppleResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseInt(dictionary, "cp", ref target.cp, ref sb);
-		yield return null;
-		ParseInt(dictionary, "cp_destination", ref target.cp_destination, ref sb);
-		yield return null;
-		ParseString(dictionary, "msg", ref target.msg, ref sb);
-		yield return null;
-		ParseInt(dictionary, "stat", ref target.stat, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_AppleStartIapPurchaseAppleResponse(Dictionary<string, object> dictionary, AppleStartIapPurchaseAppleResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseInt(dictionary, "need_parental_confirm", ref target.need_parental_confirm, ref sb);
-		yield return null;
-		ParseString(dictionary, "item_id", ref target.item_id, ref sb);
-		yield return null;
-		ParseString(dictionary, "uniq_id", ref target.uniq_id, ref sb);
-		yield return null;
-		yield break;
-	}
-
 	public static IEnumerator ParseClass_ChatGroupRoomListResponse(Dictionary<string, object> dictionary, ChatGroupRoomListResponse target)
 	{
 		StringBuilder sb = new StringBuilder();
@@ -106,32 +76,6 @@ public partial class ServerResponseParseHelper
 		yield break;
 	}
 
-	public static IEnumerator ParseClass_DbgDbgCpShopExecResponse(Dictionary<string, object> dictionary, DbgDbgCpShopExecResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_DbgDbgFriendResponse(Dictionary<string, object> dictionary, DbgDbgFriendResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_DbgDbgRegistAccountResponse(Dictionary<string, object> dictionary, DbgDbgRegistAccountResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseString(dictionary, "account_id", ref target.account_id, ref sb);
-		yield return null;
-		yield break;
-	}
-
 	public static IEnumerator ParseClass_DbgDbgUserDataResponse(Dictionary<string, object> dictionary, DbgDbgUserDataResponse target)
 	{
 		StringBuilder sb = new StringBuilder();
@@ -166,28 +110,10 @@ public partial class ServerResponseParseHelper
 		yield break;
 	}
 
-	public static IEnumerator ParseClass_GameAcceptFriendRequestResponse(Dictionary<string, object> dictionary, GameAcceptFriendRequestResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		yield break;
-	}
-
 	public static IEnumerator ParseClass_GameAcceptUserQuestResponse(Dictionary<string, object> dictionary, GameAcceptUserQuestResponse target)
 	{
 		StringBuilder sb = new StringBuilder();
 		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameBuildUserLandmarkResponse(Dictionary<string, object> dictionary, GameBuildUserLandmarkResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseLong(dictionary, "user_landmark_id", ref target.user_landmark_id, ref sb);
 		yield return null;
 		yield break;
 	}
@@ -204,31 +130,7 @@ public partial class ServerResponseParseHelper
 		yield break;
 	}
 
-	public static IEnumerator ParseClass_GameCancelUserLandmarkResponse(Dictionary<string, object> dictionary, GameCancelUserLandmarkResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		yield break;
-	}
-
 	public static IEnumerator ParseClass_GameCollectResourcesResponse(Dictionary<string, object> dictionary, GameCollectResourcesResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameConcentToKiyakuResponse(Dictionary<string, object> dictionary, GameConcentToKiyakuResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameConsumeGACostResponse(Dictionary<string, object> dictionary, GameConsumeGACostResponse target)
 	{
 		StringBuilder sb = new StringBuilder();
 		ParseClass_ServerWebResponse(dictionary, target, ref sb);
@@ -256,30 +158,12 @@ public partial class ServerResponseParseHelper
 		yield break;
 	}
 
-	public static IEnumerator ParseClass_GameDenyFriendRequestResponse(Dictionary<string, object> dictionary, GameDenyFriendRequestResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		yield break;
-	}
-
 	public static IEnumerator ParseClass_GameEndExpeditionBattleResponse(Dictionary<string, object> dictionary, GameEndExpeditionBattleResponse target)
 	{
 		StringBuilder sb = new StringBuilder();
 		ParseClass_ServerWebResponse(dictionary, target, ref sb);
 		yield return null;
 		ParseStruct_SvQuestResultData(dictionary, "result", ref target.result, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameEndGABattleResponse(Dictionary<string, object> dictionary, GameEndGABattleResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStruct_SvGAResultData(dictionary, "result", ref target.result, ref sb);
 		yield return null;
 		yield break;
 	}
@@ -292,92 +176,6 @@ public partial class ServerResponseParseHelper
 		ParseStruct_SvQuestResultData(dictionary, "result", ref target.result, ref sb);
 		yield return null;
 		ParseStruct_SvLevelupData(dictionary, "levelup", ref target.levelup, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGachaBoxResetPreparationResponse(Dictionary<string, object> dictionary, GameGachaBoxResetPreparationResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStruct_SvGachaBox(dictionary, "before_box_gacha", ref target.before_box_gacha, ref sb);
-		yield return null;
-		ParseStructArray_SvGachaLineup(dictionary, "before", ref target.before, ref sb);
-		yield return null;
-		ParseStruct_SvGachaBox(dictionary, "after_box_gacha", ref target.after_box_gacha, ref sb);
-		yield return null;
-		ParseStructArray_SvGachaLineup(dictionary, "after", ref target.after, ref sb);
-		yield return null;
-		ParseString(dictionary, "message", ref target.message, ref sb);
-		yield return null;
-		ParseString(dictionary, "webview_url", ref target.webview_url, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGachaBoxResetResponse(Dictionary<string, object> dictionary, GameGachaBoxResetResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStruct_SvGachaPack(dictionary, "pack", ref target.pack, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGachaExecResponse(Dictionary<string, object> dictionary, GameGachaExecResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStruct_SvItemData(dictionary, "used_item", ref target.used_item, ref sb);
-		yield return null;
-		ParseInt(dictionary, "is_present_box", ref target.is_present_box, ref sb);
-		yield return null;
-		ParseString(dictionary, "auto_box_reset_msg", ref target.auto_box_reset_msg, ref sb);
-		yield return null;
-		ParseString(dictionary, "auto_box_reset_detail", ref target.auto_box_reset_detail, ref sb);
-		yield return null;
-		ParseInt(dictionary, "got_bonus", ref target.got_bonus, ref sb);
-		yield return null;
-		ParseStructArray_SvItemData(dictionary, "items", ref target.items, ref sb);
-		yield return null;
-		ParseStructArray_SvUserHeroData(dictionary, "heroes", ref target.heroes, ref sb);
-		yield return null;
-		ParseStructArray_SvGachaPack(dictionary, "packs", ref target.packs, ref sb);
-		yield return null;
-		ParseInt(dictionary, "daily_count", ref target.daily_count, ref sb);
-		yield return null;
-		ParseLong(dictionary, "gachaFreeNextRecTs", ref target.gachaFreeNextRecTs, ref sb);
-		yield return null;
-		ParseLong(dictionary, "gachaFreePremiumTs", ref target.gachaFreePremiumTs, ref sb);
-		yield return null;
-		ParseInt(dictionary, "userGachaRemain", ref target.userGachaRemain, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGachaResponse(Dictionary<string, object> dictionary, GameGachaResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStructArray_SvGachaPack(dictionary, "packs", ref target.packs, ref sb);
-		yield return null;
-		ParseInt(dictionary, "cp_num", ref target.cp_num, ref sb);
-		yield return null;
-		ParseInt(dictionary, "ticket_num", ref target.ticket_num, ref sb);
-		yield return null;
-		ParseString(dictionary, "lineup_explanation", ref target.lineup_explanation, ref sb);
-		yield return null;
-		ParseInt(dictionary, "daily_count", ref target.daily_count, ref sb);
-		yield return null;
-		ParseLong(dictionary, "gachaFreeNextRecTs", ref target.gachaFreeNextRecTs, ref sb);
-		yield return null;
-		ParseLong(dictionary, "gachaFreePremiumTs", ref target.gachaFreePremiumTs, ref sb);
-		yield return null;
-		ParseInt(dictionary, "userGachaRemain", ref target.userGachaRemain, ref sb);
 		yield return null;
 		yield break;
 	}
@@ -402,196 +200,6 @@ public partial class ServerResponseParseHelper
 		yield break;
 	}
 
-	public static IEnumerator ParseClass_GameGetDockyardLineupResponse(Dictionary<string, object> dictionary, GameGetDockyardLineupResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseLong(dictionary, "refresh_unix_time", ref target.refresh_unix_time, ref sb);
-		yield return null;
-		ParseStructArray_SvUserDockyardItemData(dictionary, "dockyard_items", ref target.dockyard_items, ref sb);
-		yield return null;
-		ParseStructArray_SvUserPremiumItemData(dictionary, "premium_items", ref target.premium_items, ref sb);
-		yield return null;
-		ParseInt(dictionary, "is_renewed", ref target.is_renewed, ref sb);
-		yield return null;
-		ParseInt(dictionary, "reset_cp", ref target.reset_cp, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGetFriendListResponse(Dictionary<string, object> dictionary, GameGetFriendListResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseInt(dictionary, "friend_code", ref target.friend_code, ref sb);
-		yield return null;
-		ParseStructArray_SvFriendProfileData(dictionary, "friend_list", ref target.friend_list, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGetGALogResponse(Dictionary<string, object> dictionary, GameGetGALogResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStructArray_SvGABattleAttackLog(dictionary, "logs_attack", ref target.logs_attack, ref sb);
-		yield return null;
-		ParseStructArray_SvGABattleDefenceLog(dictionary, "logs_defence", ref target.logs_defence, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGetGoVipDataResponse(Dictionary<string, object> dictionary, GameGetGoVipDataResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseInt(dictionary, "vipLevel", ref target.vipLevel, ref sb);
-		yield return null;
-		ParseInt(dictionary, "totalPrice", ref target.totalPrice, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGetGuildRankingResponse(Dictionary<string, object> dictionary, GameGetGuildRankingResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseInt(dictionary, "ranking_id", ref target.ranking_id, ref sb);
-		yield return null;
-		ParseLong(dictionary, "start_time", ref target.start_time, ref sb);
-		yield return null;
-		ParseLong(dictionary, "end_time", ref target.end_time, ref sb);
-		yield return null;
-		ParseLong(dictionary, "start_reward_time", ref target.start_reward_time, ref sb);
-		yield return null;
-		ParseLong(dictionary, "end_reward_time", ref target.end_reward_time, ref sb);
-		yield return null;
-		ParseStructArray_SvRankingGuild(dictionary, "top_guilds", ref target.top_guilds, ref sb);
-		yield return null;
-		ParseStructArray_SvRankingGuild(dictionary, "near_guilds", ref target.near_guilds, ref sb);
-		yield return null;
-		ParseStructArray_SvRankingReward(dictionary, "reward_guilds", ref target.reward_guilds, ref sb);
-		yield return null;
-		ParseStructArray_SvRankingGuild(dictionary, "pre_top_guilds", ref target.pre_top_guilds, ref sb);
-		yield return null;
-		ParseStruct_SvRankingGuild(dictionary, "pre_my_rank", ref target.pre_my_rank, ref sb);
-		yield return null;
-		ParseStruct_SvRankingGuild(dictionary, "my_rank", ref target.my_rank, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGetLeagueMenuResponse(Dictionary<string, object> dictionary, GameGetLeagueMenuResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStruct_SvLeagueMenu(dictionary, "pvp", ref target.pvp, ref sb);
-		yield return null;
-		ParseStruct_SvLeagueMenu(dictionary, "ga", ref target.ga, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGetLeaguePlayerInfoResponse(Dictionary<string, object> dictionary, GameGetLeaguePlayerInfoResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseLong(dictionary, "last_attack_time", ref target.last_attack_time, ref sb);
-		yield return null;
-		ParseStructArray_SvUserLeagueData(dictionary, "history", ref target.history, ref sb);
-		yield return null;
-		ParseStructArray_SvShipAllData(dictionary, "party1", ref target.party1, ref sb);
-		yield return null;
-		ParseStructArray_SvShipAllData(dictionary, "party2", ref target.party2, ref sb);
-		yield return null;
-		ParseStructArray_SvShipAllData(dictionary, "party3", ref target.party3, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGetLeagueRankingResponse(Dictionary<string, object> dictionary, GameGetLeagueRankingResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStructArray_SvLeagueRankingPlayer(dictionary, "ranking_players", ref target.ranking_players, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGetLeagueRankingRewardResponse(Dictionary<string, object> dictionary, GameGetLeagueRankingRewardResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStructArray_SvLeagueRankingReward(dictionary, "reward_list", ref target.reward_list, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGetLeagueReplayLogResponse(Dictionary<string, object> dictionary, GameGetLeagueReplayLogResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStructArray_SvLeagueReplayLog(dictionary, "replay_logs", ref target.replay_logs, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGetLeagueResultResponse(Dictionary<string, object> dictionary, GameGetLeagueResultResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStruct_SvLeagueResult(dictionary, "result", ref target.result, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGetLeagueTermResponse(Dictionary<string, object> dictionary, GameGetLeagueTermResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStructArray_SvLeagueTerm(dictionary, "terms", ref target.terms, ref sb);
-		yield return null;
-		ParseStructArray_SvLeagueRankingPlayer(dictionary, "ranking_players", ref target.ranking_players, ref sb);
-		yield return null;
-		ParseString(dictionary, "rank_info", ref target.rank_info, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGetLoginBonusResponse(Dictionary<string, object> dictionary, GameGetLoginBonusResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStruct_SvLoginBonus(dictionary, "received_bonus", ref target.received_bonus, ref sb);
-		yield return null;
-		ParseStructArray_SvLoginBonus(dictionary, "bonus_calendar", ref target.bonus_calendar, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGetLoginBonusSpecialResponse(Dictionary<string, object> dictionary, GameGetLoginBonusSpecialResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStructArray_SvLoginBonusSpecial(dictionary, "bonus", ref target.bonus, ref sb);
-		yield return null;
-		yield break;
-	}
-
 	public static IEnumerator ParseClass_GameGetLoginDramaResponse(Dictionary<string, object> dictionary, GameGetLoginDramaResponse target)
 	{
 		StringBuilder sb = new StringBuilder();
@@ -612,50 +220,12 @@ public partial class ServerResponseParseHelper
 		yield break;
 	}
 
-	public static IEnumerator ParseClass_GameGetPvPPartyResponse(Dictionary<string, object> dictionary, GameGetPvPPartyResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStructArray_SvPvPParty(dictionary, "party_list", ref target.party_list, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGetPvPRewardInfoResponse(Dictionary<string, object> dictionary, GameGetPvPRewardInfoResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseInt(dictionary, "rank", ref target.rank, ref sb);
-		yield return null;
-		ParseStruct_SvRankingReward(dictionary, "reward", ref target.reward, ref sb);
-		yield return null;
-		ParseLong(dictionary, "next_start", ref target.next_start, ref sb);
-		yield return null;
-		ParseLong(dictionary, "next_end", ref target.next_end, ref sb);
-		yield return null;
-		ParseInt(dictionary, "next_end_margin", ref target.next_end_margin, ref sb);
-		yield return null;
-		yield break;
-	}
-
 	public static IEnumerator ParseClass_GameGetTagGaugeInfoResponse(Dictionary<string, object> dictionary, GameGetTagGaugeInfoResponse target)
 	{
 		StringBuilder sb = new StringBuilder();
 		ParseClass_ServerWebResponse(dictionary, target, ref sb);
 		yield return null;
 		ParseStruct_SvTagProgress(dictionary, "tag_progress", ref target.tag_progress, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGetUserDailyMissionResponse(Dictionary<string, object> dictionary, GameGetUserDailyMissionResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStructArray_SvDailyMission(dictionary, "missions", ref target.missions, ref sb);
 		yield return null;
 		yield break;
 	}
@@ -694,102 +264,12 @@ public partial class ServerResponseParseHelper
 		yield break;
 	}
 
-	public static IEnumerator ParseClass_GameGetUserItemResponse(Dictionary<string, object> dictionary, GameGetUserItemResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStructArray_SvItemData(dictionary, "items", ref target.items, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGetUserLandmarkResponse(Dictionary<string, object> dictionary, GameGetUserLandmarkResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStructArray_SvLandmarkAllData(dictionary, "landmarks", ref target.landmarks, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGetUserOptionsResponse(Dictionary<string, object> dictionary, GameGetUserOptionsResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStruct_SvOptionData(dictionary, "option", ref target.option, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGetUserPreDownloadBonusResponse(Dictionary<string, object> dictionary, GameGetUserPreDownloadBonusResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		yield break;
-	}
-
 	public static IEnumerator ParseClass_GameGetUserPresentResponse(Dictionary<string, object> dictionary, GameGetUserPresentResponse target)
 	{
 		StringBuilder sb = new StringBuilder();
 		ParseClass_ServerWebResponse(dictionary, target, ref sb);
 		yield return null;
 		ParseStructArray_SvPresent(dictionary, "presents", ref target.presents, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGetUserPvPRankingResponse(Dictionary<string, object> dictionary, GameGetUserPvPRankingResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseInt(dictionary, "ranking_id", ref target.ranking_id, ref sb);
-		yield return null;
-		ParseLong(dictionary, "start_time", ref target.start_time, ref sb);
-		yield return null;
-		ParseLong(dictionary, "end_time", ref target.end_time, ref sb);
-		yield return null;
-		ParseLong(dictionary, "start_reward_time", ref target.start_reward_time, ref sb);
-		yield return null;
-		ParseLong(dictionary, "end_reward_time", ref target.end_reward_time, ref sb);
-		yield return null;
-		ParseStructArray_SvRankingPlayer(dictionary, "top_players", ref target.top_players, ref sb);
-		yield return null;
-		ParseStructArray_SvRankingPlayer(dictionary, "near_players", ref target.near_players, ref sb);
-		yield return null;
-		ParseStructArray_SvRankingReward(dictionary, "reward_list", ref target.reward_list, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGetUserRankingResponse(Dictionary<string, object> dictionary, GameGetUserRankingResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseInt(dictionary, "ranking_id", ref target.ranking_id, ref sb);
-		yield return null;
-		ParseLong(dictionary, "start_time", ref target.start_time, ref sb);
-		yield return null;
-		ParseLong(dictionary, "end_time", ref target.end_time, ref sb);
-		yield return null;
-		ParseLong(dictionary, "start_reward_time", ref target.start_reward_time, ref sb);
-		yield return null;
-		ParseLong(dictionary, "end_reward_time", ref target.end_reward_time, ref sb);
-		yield return null;
-		ParseStructArray_SvRankingPlayer(dictionary, "top_players", ref target.top_players, ref sb);
-		yield return null;
-		ParseStructArray_SvRankingPlayer(dictionary, "near_players", ref target.near_players, ref sb);
-		yield return null;
-		ParseStructArray_SvRankingReward(dictionary, "reward_list", ref target.reward_list, ref sb);
-		yield return null;
-		ParseStructArray_SvRankingPlayer(dictionary, "pre_top_players", ref target.pre_top_players, ref sb);
-		yield return null;
-		ParseStruct_SvRankingPlayer(dictionary, "pre_my_rank", ref target.pre_my_rank, ref sb);
 		yield return null;
 		yield break;
 	}
@@ -804,391 +284,7 @@ public partial class ServerResponseParseHelper
 		yield break;
 	}
 
-	public static IEnumerator ParseClass_GameGuildChainEndQuestBattleResponse(Dictionary<string, object> dictionary, GameGuildChainEndQuestBattleResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStruct_SvGuildChainQuestResultData(dictionary, "result", ref target.result, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGuildChainGetBattleLogResponse(Dictionary<string, object> dictionary, GameGuildChainGetBattleLogResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStructArray_SvGuildChainBattleLog(dictionary, "logs_attack", ref target.logs_attack, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGuildChainGetRewardInfoResponse(Dictionary<string, object> dictionary, GameGuildChainGetRewardInfoResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseInt(dictionary, "rank", ref target.rank, ref sb);
-		yield return null;
-		ParseStruct_SvRankingReward(dictionary, "reward", ref target.reward, ref sb);
-		yield return null;
-		ParseLong(dictionary, "next_start", ref target.next_start, ref sb);
-		yield return null;
-		ParseLong(dictionary, "next_end", ref target.next_end, ref sb);
-		yield return null;
-		ParseInt(dictionary, "next_end_margin", ref target.next_end_margin, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGuildChainNextQuestBattleResponse(Dictionary<string, object> dictionary, GameGuildChainNextQuestBattleResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStructArray_SvShipAllData(dictionary, "enemy_ships", ref target.enemy_ships, ref sb);
-		yield return null;
-		ParseFloat(dictionary, "enemy_pos_x", ref target.enemy_pos_x, ref sb);
-		yield return null;
-		ParseFloat(dictionary, "enemy_pos_y", ref target.enemy_pos_y, ref sb);
-		yield return null;
-		ParseFloat(dictionary, "enemy_dir", ref target.enemy_dir, ref sb);
-		yield return null;
-		ParseInt(dictionary, "round", ref target.round, ref sb);
-		yield return null;
-		ParseInt(dictionary, "attack_id", ref target.attack_id, ref sb);
-		yield return null;
-		ParseStructArray_SvVictoryCondition(dictionary, "victory_conditions", ref target.victory_conditions, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGuildChainReadyQuestBattleResponse(Dictionary<string, object> dictionary, GameGuildChainReadyQuestBattleResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStruct_SvGuildChainRoundData(dictionary, "first_ships", ref target.first_ships, ref sb);
-		yield return null;
-		ParseFloat(dictionary, "enemy_pos_x", ref target.enemy_pos_x, ref sb);
-		yield return null;
-		ParseFloat(dictionary, "enemy_pos_y", ref target.enemy_pos_y, ref sb);
-		yield return null;
-		ParseFloat(dictionary, "enemy_dir", ref target.enemy_dir, ref sb);
-		yield return null;
-		ParseInt(dictionary, "round", ref target.round, ref sb);
-		yield return null;
-		ParseInt(dictionary, "end_round", ref target.end_round, ref sb);
-		yield return null;
-		ParseInt(dictionary, "attack_id", ref target.attack_id, ref sb);
-		yield return null;
-		ParseLongArray(dictionary, "used_hero_id_list", ref target.used_hero_id_list, ref sb);
-		yield return null;
-		ParseStructArray_SvFriendProfileData(dictionary, "helper_list", ref target.helper_list, ref sb);
-		yield return null;
-		ParseStruct_SvGuildChainSaveData(dictionary, "save_data", ref target.save_data, ref sb);
-		yield return null;
-		ParseStructArray_SvGuildChainRoundData(dictionary, "follow_ships", ref target.follow_ships, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGuildChainStartQuestBattleResponse(Dictionary<string, object> dictionary, GameGuildChainStartQuestBattleResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStructArray_SvShipAllData(dictionary, "enemy_ships", ref target.enemy_ships, ref sb);
-		yield return null;
-		ParseFloat(dictionary, "enemy_pos_x", ref target.enemy_pos_x, ref sb);
-		yield return null;
-		ParseFloat(dictionary, "enemy_pos_y", ref target.enemy_pos_y, ref sb);
-		yield return null;
-		ParseFloat(dictionary, "enemy_dir", ref target.enemy_dir, ref sb);
-		yield return null;
-		ParseInt(dictionary, "round", ref target.round, ref sb);
-		yield return null;
-		ParseInt(dictionary, "end_round", ref target.end_round, ref sb);
-		yield return null;
-		ParseInt(dictionary, "attack_id", ref target.attack_id, ref sb);
-		yield return null;
-		ParseStruct_SvSoldierTeamObj(dictionary, "friend_hero", ref target.friend_hero, ref sb);
-		yield return null;
-		ParseStructArray_SvVictoryCondition(dictionary, "victory_conditions", ref target.victory_conditions, ref sb);
-		yield return null;
-		ParseStruct_SvGuildChainSaveData(dictionary, "save_data", ref target.save_data, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGvgClearDeckResponse(Dictionary<string, object> dictionary, GameGvgClearDeckResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStructArray_SvGvGDefender(dictionary, "update_defenders", ref target.update_defenders, ref sb);
-		yield return null;
-		ParseInt(dictionary, "defense_deck_limit", ref target.defense_deck_limit, ref sb);
-		yield return null;
-		ParseInt(dictionary, "location_deck_limit", ref target.location_deck_limit, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGvgEndBattleResponse(Dictionary<string, object> dictionary, GameGvgEndBattleResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStruct_SvGuildChainQuestResultData(dictionary, "result", ref target.result, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGvgGetBattleLogResponse(Dictionary<string, object> dictionary, GameGvgGetBattleLogResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStructArray_SvGvgBattleLog(dictionary, "logs", ref target.logs, ref sb);
-		yield return null;
-		ParseInt(dictionary, "max_count", ref target.max_count, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGvgLocationResponse(Dictionary<string, object> dictionary, GameGvgLocationResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStructArray_SvGvGMenberDefenseData(dictionary, "location_decks", ref target.location_decks, ref sb);
-		yield return null;
-		ParseInt(dictionary, "defense_deck_limit", ref target.defense_deck_limit, ref sb);
-		yield return null;
-		ParseInt(dictionary, "location_deck_limit", ref target.location_deck_limit, ref sb);
-		yield return null;
-		ParseInt(dictionary, "bonus_color", ref target.bonus_color, ref sb);
-		yield return null;
-		ParseFloat(dictionary, "bonus_value", ref target.bonus_value, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGvgMapResponse(Dictionary<string, object> dictionary, GameGvgMapResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseInt(dictionary, "phase_id", ref target.phase_id, ref sb);
-		yield return null;
-		ParseLong(dictionary, "start_time", ref target.start_time, ref sb);
-		yield return null;
-		ParseLong(dictionary, "end_time", ref target.end_time, ref sb);
-		yield return null;
-		ParseStruct_SvGvGGuild(dictionary, "my_guild", ref target.my_guild, ref sb);
-		yield return null;
-		ParseStruct_SvGvGGuild(dictionary, "enmy_guild", ref target.enmy_guild, ref sb);
-		yield return null;
-		ParseStruct_SvGvGMap(dictionary, "map_data", ref target.map_data, ref sb);
-		yield return null;
-		ParseLong(dictionary, "last_gvg_access", ref target.last_gvg_access, ref sb);
-		yield return null;
-		ParseString(dictionary, "help_url", ref target.help_url, ref sb);
-		yield return null;
-		ParseStructArray_SvGvgMapUpdate(dictionary, "map_logs", ref target.map_logs, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGvgNextBattleResponse(Dictionary<string, object> dictionary, GameGvgNextBattleResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStructArray_SvShipAllData(dictionary, "enemy_ships", ref target.enemy_ships, ref sb);
-		yield return null;
-		ParseFloat(dictionary, "enemy_pos_x", ref target.enemy_pos_x, ref sb);
-		yield return null;
-		ParseFloat(dictionary, "enemy_pos_y", ref target.enemy_pos_y, ref sb);
-		yield return null;
-		ParseFloat(dictionary, "enemy_dir", ref target.enemy_dir, ref sb);
-		yield return null;
-		ParseString(dictionary, "enemy_name", ref target.enemy_name, ref sb);
-		yield return null;
-		ParseInt(dictionary, "is_boss", ref target.is_boss, ref sb);
-		yield return null;
-		ParseInt(dictionary, "round", ref target.round, ref sb);
-		yield return null;
-		ParseInt(dictionary, "attack_id", ref target.attack_id, ref sb);
-		yield return null;
-		ParseStructArray_SvVictoryCondition(dictionary, "victory_conditions", ref target.victory_conditions, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGvgReadyBattleResponse(Dictionary<string, object> dictionary, GameGvgReadyBattleResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStruct_SvGuildChainRoundData(dictionary, "first_ships", ref target.first_ships, ref sb);
-		yield return null;
-		ParseFloat(dictionary, "enemy_pos_x", ref target.enemy_pos_x, ref sb);
-		yield return null;
-		ParseFloat(dictionary, "enemy_pos_y", ref target.enemy_pos_y, ref sb);
-		yield return null;
-		ParseFloat(dictionary, "enemy_dir", ref target.enemy_dir, ref sb);
-		yield return null;
-		ParseInt(dictionary, "round", ref target.round, ref sb);
-		yield return null;
-		ParseInt(dictionary, "end_round", ref target.end_round, ref sb);
-		yield return null;
-		ParseInt(dictionary, "attack_id", ref target.attack_id, ref sb);
-		yield return null;
-		ParseLongArray(dictionary, "used_hero_id_list", ref target.used_hero_id_list, ref sb);
-		yield return null;
-		ParseLongArray(dictionary, "used_ship_id_list", ref target.used_ship_id_list, ref sb);
-		yield return null;
-		ParseStruct_SvGuildChainSaveData(dictionary, "save_data", ref target.save_data, ref sb);
-		yield return null;
-		ParseStructArray_SvGuildChainRoundData(dictionary, "follow_ships", ref target.follow_ships, ref sb);
-		yield return null;
-		ParseInt(dictionary, "gvg_stamina", ref target.gvg_stamina, ref sb);
-		yield return null;
-		ParseInt(dictionary, "gvg_stamina_max", ref target.gvg_stamina_max, ref sb);
-		yield return null;
-		ParseInt(dictionary, "bonus_color", ref target.bonus_color, ref sb);
-		yield return null;
-		ParseFloat(dictionary, "bonus_value", ref target.bonus_value, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGvgSetDeckResponse(Dictionary<string, object> dictionary, GameGvgSetDeckResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStruct_SvGvGDefenseDeckData(dictionary, "update_deck", ref target.update_deck, ref sb);
-		yield return null;
-		ParseStructArray_SvGvGDefender(dictionary, "update_defenders", ref target.update_defenders, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameGvgStartBattleResponse(Dictionary<string, object> dictionary, GameGvgStartBattleResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStructArray_SvShipAllData(dictionary, "enemy_ships", ref target.enemy_ships, ref sb);
-		yield return null;
-		ParseFloat(dictionary, "enemy_pos_x", ref target.enemy_pos_x, ref sb);
-		yield return null;
-		ParseFloat(dictionary, "enemy_pos_y", ref target.enemy_pos_y, ref sb);
-		yield return null;
-		ParseFloat(dictionary, "enemy_dir", ref target.enemy_dir, ref sb);
-		yield return null;
-		ParseString(dictionary, "enemy_name", ref target.enemy_name, ref sb);
-		yield return null;
-		ParseInt(dictionary, "is_boss", ref target.is_boss, ref sb);
-		yield return null;
-		ParseInt(dictionary, "round", ref target.round, ref sb);
-		yield return null;
-		ParseInt(dictionary, "end_round", ref target.end_round, ref sb);
-		yield return null;
-		ParseInt(dictionary, "attack_id", ref target.attack_id, ref sb);
-		yield return null;
-		ParseStructArray_SvVictoryCondition(dictionary, "victory_conditions", ref target.victory_conditions, ref sb);
-		yield return null;
-		ParseStruct_SvGuildChainSaveData(dictionary, "save_data", ref target.save_data, ref sb);
-		yield return null;
-		ParseInt(dictionary, "bonus_color", ref target.bonus_color, ref sb);
-		yield return null;
-		ParseFloat(dictionary, "bonus_value", ref target.bonus_value, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameImmediateBuildUserLandmarkResponse(Dictionary<string, object> dictionary, GameImmediateBuildUserLandmarkResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		yield break;
-	}
-
 	public static IEnumerator ParseClass_GameImmediateBuildUserShipObjResponse(Dictionary<string, object> dictionary, GameImmediateBuildUserShipObjResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameLoginGameAccountResponse(Dictionary<string, object> dictionary, GameLoginGameAccountResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseInt(dictionary, "intro_tutorial", ref target.intro_tutorial, ref sb);
-		yield return null;
-		ParseLong(dictionary, "ingame_tutorial", ref target.ingame_tutorial, ref sb);
-		yield return null;
-		ParseInt(dictionary, "borrowed_num", ref target.borrowed_num, ref sb);
-		yield return null;
-		ParseInt(dictionary, "kiyaku_consent", ref target.kiyaku_consent, ref sb);
-		yield return null;
-		ParseLong(dictionary, "server_time", ref target.server_time, ref sb);
-		yield return null;
-		ParseStructArray_SvItemData(dictionary, "item_reward_list", ref target.item_reward_list, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameLoginResponse(Dictionary<string, object> dictionary, GameLoginResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseInt(dictionary, "intro_tutorial", ref target.intro_tutorial, ref sb);
-		yield return null;
-		ParseLong(dictionary, "ingame_tutorial", ref target.ingame_tutorial, ref sb);
-		yield return null;
-		ParseInt(dictionary, "borrowed_num", ref target.borrowed_num, ref sb);
-		yield return null;
-		ParseInt(dictionary, "kiyaku_consent", ref target.kiyaku_consent, ref sb);
-		yield return null;
-		ParseLong(dictionary, "server_time", ref target.server_time, ref sb);
-		yield return null;
-		ParseStructArray_SvItemData(dictionary, "item_reward_list", ref target.item_reward_list, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameLuckywheelInitResponse(Dictionary<string, object> dictionary, GameLuckywheelInitResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStructArray_SvItemData(dictionary, "lwbList", ref target.lwbList, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameLuckywheelResultBoardResponse(Dictionary<string, object> dictionary, GameLuckywheelResultBoardResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStructArray_SvItemData(dictionary, "resultBoardList", ref target.resultBoardList, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameLuckywheelResultResponse(Dictionary<string, object> dictionary, GameLuckywheelResultResponse target)
 	{
 		StringBuilder sb = new StringBuilder();
 		ParseClass_ServerWebResponse(dictionary, target, ref sb);
@@ -1205,14 +301,6 @@ public partial class ServerResponseParseHelper
 	}
 
 	public static IEnumerator ParseClass_GameMoveUserShipResponse(Dictionary<string, object> dictionary, GameMoveUserShipResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameNotifyCpShopOfferConfirmedResponse(Dictionary<string, object> dictionary, GameNotifyCpShopOfferConfirmedResponse target)
 	{
 		StringBuilder sb = new StringBuilder();
 		ParseClass_ServerWebResponse(dictionary, target, ref sb);
@@ -1244,24 +332,6 @@ public partial class ServerResponseParseHelper
 		yield break;
 	}
 
-	public static IEnumerator ParseClass_GameOpenGALogResponse(Dictionary<string, object> dictionary, GameOpenGALogResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameOpenIdBindResponse(Dictionary<string, object> dictionary, GameOpenIdBindResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStructArray_OpenIdData(dictionary, "openIdData", ref target.openIdData, ref sb);
-		yield return null;
-		yield break;
-	}
-
 	public static IEnumerator ParseClass_GameOpenPresentResponse(Dictionary<string, object> dictionary, GameOpenPresentResponse target)
 	{
 		StringBuilder sb = new StringBuilder();
@@ -1270,52 +340,10 @@ public partial class ServerResponseParseHelper
 		yield break;
 	}
 
-	public static IEnumerator ParseClass_GameOpenidLoginResponse(Dictionary<string, object> dictionary, GameOpenidLoginResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseString(dictionary, "account_id", ref target.account_id, ref sb);
-		yield return null;
-		yield break;
-	}
-
 	public static IEnumerator ParseClass_GamePreDownloadBonusResponse(Dictionary<string, object> dictionary, GamePreDownloadBonusResponse target)
 	{
 		StringBuilder sb = new StringBuilder();
 		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GamePurchaseDockyardItemResponse(Dictionary<string, object> dictionary, GamePurchaseDockyardItemResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameReadFriendResponse(Dictionary<string, object> dictionary, GameReadFriendResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameReadyGABattleResponse(Dictionary<string, object> dictionary, GameReadyGABattleResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStruct_SvGABattleData(dictionary, "opponent_data", ref target.opponent_data, ref sb);
-		yield return null;
-		ParseStruct_SvPvPPointData(dictionary, "points", ref target.points, ref sb);
-		yield return null;
-		ParseStruct_SvPvPLeaderData(dictionary, "leader", ref target.leader, ref sb);
-		yield return null;
-		ParseInt(dictionary, "next_ready_req_cost", ref target.next_ready_req_cost, ref sb);
 		yield return null;
 		yield break;
 	}
@@ -1344,68 +372,10 @@ public partial class ServerResponseParseHelper
 		yield break;
 	}
 
-	public static IEnumerator ParseClass_GameReceiveUserDailyMissionItemResponse(Dictionary<string, object> dictionary, GameReceiveUserDailyMissionItemResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		yield break;
-	}
-
 	public static IEnumerator ParseClass_GameReceiveUserWeeklyMissionItemResponse(Dictionary<string, object> dictionary, GameReceiveUserWeeklyMissionItemResponse target)
 	{
 		StringBuilder sb = new StringBuilder();
 		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameRegistAccountResponse(Dictionary<string, object> dictionary, GameRegistAccountResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseString(dictionary, "account_id", ref target.account_id, ref sb);
-		yield return null;
-		ParseString(dictionary, "account_uuid", ref target.account_uuid, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameReleaseFriendResponse(Dictionary<string, object> dictionary, GameReleaseFriendResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameRequestFriendResponse(Dictionary<string, object> dictionary, GameRequestFriendResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameResetUserDockyardLineupResponse(Dictionary<string, object> dictionary, GameResetUserDockyardLineupResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStructArray_SvUserDockyardItemData(dictionary, "dockyard_items", ref target.dockyard_items, ref sb);
-		yield return null;
-		ParseInt(dictionary, "reset_cp", ref target.reset_cp, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameSearchFriendResponse(Dictionary<string, object> dictionary, GameSearchFriendResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStruct_SvFriendProfileData(dictionary, "friend", ref target.friend, ref sb);
 		yield return null;
 		yield break;
 	}
@@ -1418,23 +388,7 @@ public partial class ServerResponseParseHelper
 		yield break;
 	}
 
-	public static IEnumerator ParseClass_GameSetGADeckResponse(Dictionary<string, object> dictionary, GameSetGADeckResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		yield break;
-	}
-
 	public static IEnumerator ParseClass_GameSetUserFormationResponse(Dictionary<string, object> dictionary, GameSetUserFormationResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameSetUserOptionsResponse(Dictionary<string, object> dictionary, GameSetUserOptionsResponse target)
 	{
 		StringBuilder sb = new StringBuilder();
 		ParseClass_ServerWebResponse(dictionary, target, ref sb);
@@ -1464,16 +418,6 @@ public partial class ServerResponseParseHelper
 		yield break;
 	}
 
-	public static IEnumerator ParseClass_GameStartGABattleResponse(Dictionary<string, object> dictionary, GameStartGABattleResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseLong(dictionary, "ga_battle_id", ref target.ga_battle_id, ref sb);
-		yield return null;
-		yield break;
-	}
-
 	public static IEnumerator ParseClass_GameStartPvPBattleResponse(Dictionary<string, object> dictionary, GameStartPvPBattleResponse target)
 	{
 		StringBuilder sb = new StringBuilder();
@@ -1484,14 +428,6 @@ public partial class ServerResponseParseHelper
 		ParseStruct_SvSoldierTeamObj(dictionary, "friend_hero", ref target.friend_hero, ref sb);
 		yield return null;
 		ParseStruct_SvPvPBattleData(dictionary, "opponent_data", ref target.opponent_data, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GameUpgradeUserLandmarkResponse(Dictionary<string, object> dictionary, GameUpgradeUserLandmarkResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
 		yield return null;
 		yield break;
 	}
@@ -1510,102 +446,6 @@ public partial class ServerResponseParseHelper
 		ParseClass_ServerWebResponse(dictionary, target, ref sb);
 		yield return null;
 		ParseStructArray_SvShipAllData(dictionary, "ships", ref target.ships, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GoogleCompleteIapPurchaseGoogleResponse(Dictionary<string, object> dictionary, GoogleCompleteIapPurchaseGoogleResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseInt(dictionary, "cp", ref target.cp, ref sb);
-		yield return null;
-		ParseInt(dictionary, "cp_destination", ref target.cp_destination, ref sb);
-		yield return null;
-		ParseString(dictionary, "msg", ref target.msg, ref sb);
-		yield return null;
-		ParseInt(dictionary, "stat", ref target.stat, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GoogleStartIapPurchaseGoogleResponse(Dictionary<string, object> dictionary, GoogleStartIapPurchaseGoogleResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseInt(dictionary, "need_parental_confirm", ref target.need_parental_confirm, ref sb);
-		yield return null;
-		ParseString(dictionary, "item_id", ref target.item_id, ref sb);
-		yield return null;
-		ParseString(dictionary, "uniq_id", ref target.uniq_id, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GopayCompleteGoPayPurchaseResponse(Dictionary<string, object> dictionary, GopayCompleteGoPayPurchaseResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseInt(dictionary, "res_val", ref target.res_val, ref sb);
-		yield return null;
-		ParseInt(dictionary, "cp", ref target.cp, ref sb);
-		yield return null;
-		ParseInt(dictionary, "cp_destination", ref target.cp_destination, ref sb);
-		yield return null;
-		ParseString(dictionary, "msg", ref target.msg, ref sb);
-		yield return null;
-		ParseInt(dictionary, "stat", ref target.stat, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_GopayStartGoPayPurchaseResponse(Dictionary<string, object> dictionary, GopayStartGoPayPurchaseResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseInt(dictionary, "need_parental_confirm", ref target.need_parental_confirm, ref sb);
-		yield return null;
-		ParseString(dictionary, "item_id", ref target.item_id, ref sb);
-		yield return null;
-		ParseString(dictionary, "uniq_id", ref target.uniq_id, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_IapConfirmIapUnderAgeResponse(Dictionary<string, object> dictionary, IapConfirmIapUnderAgeResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseString(dictionary, "item_id", ref target.item_id, ref sb);
-		yield return null;
-		ParseString(dictionary, "uniq_id", ref target.uniq_id, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_IapCpProductListResponse(Dictionary<string, object> dictionary, IapCpProductListResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseStructArray_SvProductID(dictionary, "product_list", ref target.product_list, ref sb);
-		yield return null;
-		ParseLong(dictionary, "monthly_card_deadline", ref target.monthly_card_deadline, ref sb);
-		yield return null;
-		yield break;
-	}
-
-	public static IEnumerator ParseClass_IapUserAgeChangeExecResponse(Dictionary<string, object> dictionary, IapUserAgeChangeExecResponse target)
-	{
-		StringBuilder sb = new StringBuilder();
-		ParseClass_ServerWebResponse(dictionary, target, ref sb);
-		yield return null;
-		ParseInt(dictionary, "limit", ref target.limit, ref sb);
 		yield return null;
 		yield break;
 	}
