@@ -1,4 +1,7 @@
 using System;
+using Facebook.Unity;
+using LitJson;
+using net.caldeZa.sellaLin;
 using UnityEngine;
 using Xunit;
 
@@ -96,6 +99,49 @@ namespace Studio.Tests
 			Assert.False(GooglePlayGameServiceUtil.IsSignIn());
 			Assert.Equal(0, PlayerPrefs.GetInt("GPGS_SingnedIn", -1));
 			Assert.Equal("ach_1;ach_2;", PlayerPrefs.GetString("GPGS_Achievement"));
+		}
+
+		// Job 3: the Facebook login that GoOpenID runs hands the open id that the account server
+		// binds to the device account and then logs in with, as gossoGameLoginMain does with it.
+		[Fact]
+		public void FacebookOpenIdIsBoundToTheAccountAndLogsInThroughTheAccountServer()
+		{
+			_ = TestServers.Server;
+			string device = "p10-" + Guid.NewGuid().ToString("N");
+			gossoLoginTool.SetUserDeviceInfo(DraritixServerRequest.StageType.Production, device, "WP", "uuid-" + device, "EN",
+				"{\"deviceId\":\"" + device + "\",\"platform\":\"Android\",\"device\":\"TestPhone\"}", 2, "1.0");
+			JsonData answer = null;
+			Action<bool, ServerResponse> keep = (ok, r) => { Assert.True(ok); answer = JsonMapper.ToObject(r.response); };
+
+			var openId = new GameObject("openid").AddComponent<GoOpenID>();
+			bool loggedIn = false;
+			openId.SetCallback(null, result => loggedIn = FB.IsLoggedIn, null);
+			openId.Init(OPENID_TYPE.FaceBook);
+			try
+			{
+				FB.StandInAccount = null;
+				openId.Login(OPENID_TYPE.FaceBook, "public_profile");
+				Assert.False(loggedIn);
+
+				FB.StandInAccount = new AccessToken("token", "fb-" + device, DateTime.Now.AddDays(1), new[] { "public_profile" });
+				openId.Login(OPENID_TYPE.FaceBook, "public_profile");
+				Assert.True(loggedIn);
+				string openIdValue = AccessToken.CurrentAccessToken.UserId;
+
+				gossoLoginTool.RegisterDeviceIdAsync(keep, false);
+				gossoLoginTool.gossoUserAccount = (string)answer["user_account"];
+				gossoLoginTool.BindOpenIdAsync(openIdValue, "facebook", keep, false);
+				Assert.Equal(0, (int)answer["ret_value"]);
+				gossoLoginTool.CheckOpenIdAsync(openIdValue, "facebook", keep, false);
+				Assert.Equal((int)gossoLoginTool.gossoUserValue.Is_Binding, (int)answer["ret_value"]);
+				gossoLoginTool.LoginOpenIdAsync(openIdValue, "facebook", keep, false);
+				Assert.Equal(gossoLoginTool.gossoUserAccount, (string)answer["user_account"]);
+			}
+			finally
+			{
+				FB.StandInAccount = null;
+				FB.LogOut();
+			}
 		}
 	}
 }
