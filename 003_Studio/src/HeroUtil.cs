@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using UserData;
+using static UserData;
 using UnityEngine;
 
 // <summary>
