@@ -27,3 +27,9 @@ namespace UI.Common { }
 namespace Decoration { }
 namespace Objs.OwnLand { }
 namespace Net.Crypto { }
+namespace Consts { }
+namespace WebAPI { }
+namespace Server_Communication.SmartPhone { }
+namespace SMVisualDefine { }
+namespace WhiteCat { }
+namespace Button { }
