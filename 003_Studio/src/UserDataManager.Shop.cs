@@ -1,0 +1,129 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// The player's login bonus flags and shop offers as the game server last sent them, the heroes
+/// and crew that a draw or a purchase brings, and the user data held back (pooled) while a draw's
+/// reveal plays, to be taken in once it ends.
+/// </summary>
+public partial class UserDataManager
+{
+	static int s_login_bonus;
+	static int s_special_login_bonus;
+	static Dictionary<long, SvUserCpShopOfferItem> s_cp_shop_offer = new Dictionary<long, SvUserCpShopOfferItem>();
+	static List<UserData> s_user_data_pool = new List<UserData>();
+
+	/// <summary>
+	/// 1 (MenuManager.LOGIN_BONUS_TYPE.DEFAULT) while today's login bonus waits to be fetched.
+	/// </summary>
+	public static int LoginBonus
+	{
+		get { return s_login_bonus; }
+	}
+
+	/// <summary>
+	/// 1 while the special (event) login bonus waits to be fetched.
+	/// </summary>
+	public static int SpecialLoginBonus
+	{
+		get { return s_special_login_bonus; }
+	}
+
+	/// <summary>
+	/// The shop offers, by their uniq_id.
+	/// </summary>
+	public static Dictionary<long, SvUserCpShopOfferItem> CpShopOffer
+	{
+		get { return s_cp_shop_offer; }
+	}
+
+	public static void SetDownUserLoginBonusFlag()
+	{
+		s_login_bonus = 0;
+	}
+
+	public static void SetDownUserSpecialLoginBonusFlag()
+	{
+		s_special_login_bonus = 0;
+	}
+
+	public static void RemoveCpShopOfferData( long uniq_id )
+	{
+		s_cp_shop_offer.Remove( uniq_id );
+	}
+
+	/// <summary>
+	/// Adds a hero, with the crew on board (or none), or replaces it.
+	/// </summary>
+	public static void InsertHero( SvUserHeroData hero, SvUserCrewData[] crew_list = null )
+	{
+		var soldier = new SvSoldierTeamObj();
+		soldier.hero = hero;
+		soldier.crew_list = crew_list ?? new SvUserCrewData[0];
+		s_soldiers[hero.user_hero_id] = soldier;
+		s_heroes[hero.user_hero_id] = hero;
+		foreach ( SvUserCrewData crew in soldier.crew_list )
+		{
+			s_crews[crew.user_crew_id] = crew;
+		}
+	}
+
+	/// <summary>
+	/// Adds a crew member, or replaces it.
+	/// </summary>
+	public static void InsertCrew( SvUserCrewData crew )
+	{
+		s_crews[crew.user_crew_id] = crew;
+	}
+
+	/// <summary>
+	/// Holds user data back until ApplyUserDataPool.
+	/// </summary>
+	public static void AddUserDataPool( UserData user_data )
+	{
+		if ( user_data != null )
+		{
+			s_user_data_pool.Add( user_data );
+		}
+	}
+
+	/// <summary>
+	/// The user data held back, oldest first.
+	/// </summary>
+	public static List<UserData> GetUserDataPool()
+	{
+		return s_user_data_pool;
+	}
+
+	/// <summary>
+	/// Takes in the user data held back, oldest first, and empties the pool.
+	/// </summary>
+	public static void ApplyUserDataPool()
+	{
+		var pool = s_user_data_pool;
+		s_user_data_pool = new List<UserData>();
+		foreach ( UserData user_data in pool )
+		{
+			SetUserData( user_data );
+		}
+	}
+
+	/// <summary>
+	/// The login bonus flags come with the whole of the player's data; the offers whenever sent.
+	/// </summary>
+	static void SetShopUserData( UserData user_data, bool all )
+	{
+		if ( all )
+		{
+			s_login_bonus = user_data.login_bonus;
+			s_special_login_bonus = user_data.special_login_bonus;
+		}
+		if ( user_data.offers != null || all )
+		{
+			s_cp_shop_offer.Clear();
+			foreach ( SvUserCpShopOfferItem offer in user_data.offers ?? new SvUserCpShopOfferItem[0] )
+			{
+				s_cp_shop_offer[offer.uniq_id] = offer;
+			}
+		}
+	}
+}
