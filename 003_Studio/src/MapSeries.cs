@@ -3,7 +3,7 @@ using System.IO;
 /// ＠海域情報一覧
 /// 各海域の識別IDを保持する
 
-public class MapSeries:IdRecord
+public partial class MapSeries:IdRecord
 {
 	private int m_map_num;
 	private int[] m_map_ids;
