@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// アイコンの画像タグ定義
 /// </summary>
-public static partial class IconTagDef
+public static class IconTagDef
 {
 	/// <summary>
 	/// Names without a markup wrapper or size suffix; Get_UnitType appends color, awaken and job
@@ -448,6 +448,15 @@ public static partial class IconTagDef
 			default						: result = string.Empty;				break;
 		}
 		return result;
+	}
+
+	/// <summary>
+	/// The item groups whose icon tags the shops show beside a price.
+	/// </summary>
+	public static class Group
+	{
+		/// <summary>The gems, the currency every shop takes.</summary>
+		public const int COMMON = ItemDef.CP;
 	}
 
 	/// <summary>
