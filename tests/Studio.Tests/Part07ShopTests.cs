@@ -48,6 +48,46 @@ namespace Studio.Tests
 			return TestServers.Server.PlayersByAccount[account];
 		}
 
+		/// <summary>Stands for the premium reveal: keeps what it was given to play.</summary>
+		class RevealSeen : IGachaDirectionPlayer_Premium
+		{
+			public SvUserHeroData[] Heroes;
+			public SvUnlockData[] Unlocks;
+			public bool IsPlaying => false;
+			public void Play(GameGachaExecResponse resp) { }
+			public void Play(SvUserHeroData[] heroes, SvUnlockData[] new_flags) { Heroes = heroes; Unlocks = new_flags; }
+			public void SetEndEvent(Action callback) { }
+		}
+
+		[Fact]
+		public void TheTutorialDrawAddsItsHeroAsTemporaryAndPlaysTheReveal()
+		{
+			Login("dev-part07-gacha-tutorial");
+			var go = new GameObject("gacha_tutorial");
+			var page = go.AddComponent<GachaPage_Tutorial>();
+			page.m_gacha_button = UIEventListener.Get(new GameObject("gacha_button"));
+			var reveal = new RevealSeen();
+			page.SetDirection(reveal);
+			Host.Frame();
+
+			page.m_gacha_button.onClick(page.m_gacha_button.gameObject);
+			var clock = Stopwatch.StartNew();
+			while (reveal.Heroes == null)
+			{
+				Assert.True(clock.Elapsed < TimeSpan.FromSeconds(30), "no reveal");
+				Host.Frame();
+				Thread.Sleep(1);
+			}
+
+			var hero = reveal.Heroes.Single();
+			Assert.Equal(-1, hero.user_hero_id);
+			Assert.Same(hero, UserDataManager.Heroes[-1]);
+			var unlock = reveal.Unlocks.Single();
+			Assert.Equal((int)ShopCategory.HERO, unlock.item_category);
+			Assert.Equal(hero.hero_id, unlock.item_id);
+			Assert.Equal("-1", unlock.param_0);
+		}
+
 		[Fact]
 		public void ScoutLineupIsBoughtWithItsCurrencyAndTooLittleIsRefused()
 		{
