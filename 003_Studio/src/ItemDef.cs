@@ -60,4 +60,22 @@ public class ItemDef
 	/// QUEST_RAID_KEY is declared last but has the value 90, which is outside the 1 to 43 run.
 	/// </summary>
 	public const int QUEST_RAID_KEY				= 90;
+
+	/// <summary>
+	/// The item types that are user parameters, by the codes above.
+	/// </summary>
+	public enum ID
+	{
+		GOLD				= ItemDef.GOLD,
+		FOOD				= ItemDef.FOOD,
+		CP					= ItemDef.CP,
+		STAMINA				= ItemDef.STAMINA_RECOVERY,
+		PVP_COST			= ItemDef.PVP_RECOVERY,
+		FREE_GACHA_POINT	= ItemDef.FREE_GACHA_POINT,
+		DECO_POINT			= ItemDef.DECORATION_POINT,
+		VIP_POINT			= ItemDef.VIP_POINT,
+		PERIDOT_POINT		= ItemDef.PERIDOT_POINT,
+		GA_COST				= ItemDef.GA_COST_RECOVERY,
+		TRAVEL_POINT		= ItemDef.TRAVEL_POINT,
+	}
 }

@@ -394,7 +394,7 @@ public class SceneManager : SingletonBase<SceneManager>
 	/// <param name="assetbundle">AssetBundle.</param>
 	/// <param name="args">Arguments.</param>
 	public static void ChangeScene(	string scene, SceneManager.Type type,
-									bool user_data, bool stack, bool use_loading = false,
+									bool user_data = false, bool stack = true, bool use_loading = false,
 									bool fadein = true, bool fadeout = true, bool assetbundle = true,
 									params KeyValuePair<string, object>[] args)
 	{

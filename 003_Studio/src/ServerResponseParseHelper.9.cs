@@ -2621,6 +2621,7 @@ public partial class ServerResponseParseHelper
 		ParseString(dictionary, "nickname", ref target.nickname, ref stringBuilder);
 		ParseString(dictionary, "description", ref target.description, ref stringBuilder);
 		ParseInt(dictionary, "id", ref target.id, ref stringBuilder);
+		ParseInt(dictionary, "is_story_chara", ref target.is_story_chara, ref stringBuilder);
 	}
 
 	static void ParseStruct_SvHeroRarityData_Core(Dictionary<string, object> dictionary, ref SvHeroRarityData target, ref StringBuilder stringBuilder)
@@ -2772,6 +2773,7 @@ public partial class ServerResponseParseHelper
 		ParseFloat(dictionary, "hero_cannon_interval_ratio", ref target.hero_cannon_interval_ratio, ref stringBuilder);
 		ParseInt(dictionary, "is_hard_mode", ref target.is_hard_mode, ref stringBuilder);
 		ParseInt(dictionary, "area_id", ref target.area_id, ref stringBuilder);
+		ParseInt(dictionary, "is_enable", ref target.is_enable, ref stringBuilder);
 		ParseFloat(dictionary, "power_ratio", ref target.power_ratio, ref stringBuilder);
 		ParseFloat(dictionary, "reward_ratio", ref target.reward_ratio, ref stringBuilder);
 	}
@@ -3131,6 +3133,20 @@ public partial class ServerResponseParseHelper
 	static void ParseStruct_SvShipCannonData_Core(Dictionary<string, object> dictionary, ref SvShipCannonData target, ref StringBuilder stringBuilder)
 	{
 		ParseInt(dictionary, "id", ref target.id, ref stringBuilder);
+		if (dictionary.ContainsKey("level"))
+		{
+			List<object> list = (List<object>)dictionary["level"];
+			target.level = new SvShipCannonLevelData[list.Count];
+			for (int i = 0; i < list.Count; i++)
+			{
+				target.level[i] = new SvShipCannonLevelData();
+				ParseInt((Dictionary<string, object>)list[i], "level_id", ref target.level[i].level_id, ref stringBuilder);
+			}
+		}
+		else
+		{
+			stringBuilder.AppendLine("convert error level");
+		}
 	}
 
 	static void ParseStruct_SvShipObjectData_Core(Dictionary<string, object> dictionary, ref SvShipObjectData target, ref StringBuilder stringBuilder)

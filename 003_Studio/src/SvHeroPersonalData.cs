@@ -6,4 +6,5 @@ public class SvHeroPersonalData
 	public string nickname;
 	public string description;
 	public int id;
+	public int is_story_chara;
 }

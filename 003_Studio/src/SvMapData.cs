@@ -7,6 +7,7 @@ public class SvMapData
 	public float hero_cannon_interval_ratio;
 	public int is_hard_mode;
 	public int area_id;
+	public int is_enable;
 	public float power_ratio;
 	public float reward_ratio;
 }

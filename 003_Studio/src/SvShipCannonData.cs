@@ -2,4 +2,5 @@
 public class SvShipCannonData
 {
 	public int id;
+	public SvShipCannonLevelData[] level;
 }

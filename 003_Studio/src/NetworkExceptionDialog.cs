@@ -1,0 +1,49 @@
+using System;
+using System.Net.Sockets;
+
+/// <summary>
+/// The system dialog for a failed server access or download: says what failed (socket errors by
+/// their Windows Sockets number) and which caller asked. With a callback its button calls it
+/// (retry); without one nothing can go on, and the button reboots to the login.
+/// </summary>
+public class NetworkExceptionDialog
+{
+	public enum CALLER_ID
+	{
+		WEBACCESS_NORMAL,
+		WEBACCESS_FATAL,
+		ABMGR_DL,
+		DLMAIN_TEXT,
+	}
+
+	public static void Request(CALLER_ID caller, Exception exception, Action callback = null, string button_text = null)
+	{
+		string message = string.Format("{0}\n({1:D2})", GetMessage(exception), (int)caller);
+		if (callback == null)
+		{
+			callback = SceneManager.ReDownload;
+			button_text = Localization.Get("DIALOG_BUTTON_OK");
+		}
+		SystemDialog.Open(message, null, null, callback, button_text);
+	}
+
+	static string GetMessage(Exception exception)
+	{
+		for (Exception e = exception; e != null; e = e.InnerException)
+		{
+			SocketException socket = e as SocketException;
+			if (socket == null)
+				continue;
+			switch (socket.ErrorCode)
+			{
+			case SocketExceptionErrorCode.WSAETIMEDOUT:
+				return Localization.Get("ERROR_NETWORK_TIMEOUT");
+			case SocketExceptionErrorCode.WSAENETUNREACH:
+			case SocketExceptionErrorCode.WSAEHOSTUNREACH:
+			case SocketExceptionErrorCode.WSAHOST_NOT_FOUND:
+				return Localization.Get("ERROR_NETWORK_NOT_CONNECTED");
+			}
+		}
+		return exception != null ? exception.Message : Localization.Get("ERROR_NETWORK_NOT_CONNECTED");
+	}
+}
