@@ -226,7 +226,11 @@ public enum RESOURCE_TYPE
 {
 	GOLD,
 	FOOD,
-	CP
+	CP,
+	CASINO_COIN,
+	ROYAL_COIN,
+	NUM,
+	OIL = FOOD,
 }
 
 public enum RESULT_ITEM_TYPE

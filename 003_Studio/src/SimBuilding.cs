@@ -177,7 +177,7 @@ public class SimBuilding : SimTapObject
 		int n_rate = 1;
 		if (is_resource_campaign_valid)
 		{
-			campaign = UserDataManager.Campaign[(int)CampaignTypeDef.SIM_RESOURCE_SHIP_RATE];
+			campaign = UserDataManager.Campaign.Find(a => a.type == (int)CampaignTypeDef.SIM_RESOURCE_SHIP_RATE);
 			n_rate = campaign.param1;
 		}
 

@@ -3,7 +3,7 @@ using System.Globalization;
 /// <summary>
 /// Helpers of the home port screens: how amounts and times left are written.
 /// </summary>
-public class SimFunc
+public partial class SimFunc
 {
 	/// <summary>
 	/// An amount with its thousands grouped, e.g. 12345 gives 12,345.

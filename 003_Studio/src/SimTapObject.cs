@@ -8,6 +8,7 @@ public class SimTapObject : MonoBehaviour
 {
 	public TAP_OBJ_TYPE		m_obj_type;
 	protected int			m_tap_id;
+	protected int			m_index;
 
 	public void Load( TAP_OBJ_TYPE type, int id )
 	{
