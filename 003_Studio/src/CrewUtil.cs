@@ -13,6 +13,32 @@ public static class CrewUtil
 	private const string SKILL_COLOR_CODE = "[006aff]";	//スキルの文字列の色
 
 	/// <summary>
+	/// The crew skill effect ids under the names the crew list sorts by.
+	/// </summary>
+	public static class CrewSkillEffect
+	{
+		public const int HP_UP = (int)CrewSkillEffectID.HP_UP;
+		public const int ATTACK_UP = (int)CrewSkillEffectID.ATTACK_UP;
+		public const int CANNON = (int)CrewSkillEffectID.CANNON_SKILL_UP;
+		public const int CANNON_INTERVAL = (int)CrewSkillEffectID.CANNON_INTERVAL_UP;
+		public const int SHIP_ATTACK_UP = (int)CrewSkillEffectID.SHIP_ATTACK_UP;
+		public const int SOLDIER_ATTACK_UP = (int)CrewSkillEffectID.SOLDIER_ATTACK_UP;
+		public const int MONSTER_ATTACK_UP = (int)CrewSkillEffectID.MONSTER_ATTACK_UP;
+		public const int SHIP_DEFENSE_UP = (int)CrewSkillEffectID.SHIP_DEFENSE_UP;
+		public const int SOLDIER_DEFENSE_UP = (int)CrewSkillEffectID.SOLDIER_DEFENSE_UP;
+		public const int MONSTER_DEFENSE_UP = (int)CrewSkillEffectID.MONSTER_DEFENSE_UP;
+		public const int SKILL_INTERVAL_UP = (int)CrewSkillEffectID.SKILL_INTERVAL_UP;
+		public const int MOVE_SPEED_UP = (int)CrewSkillEffectID.MOVE_SPEED_UP;
+		public const int SWIM_SPEED_UP = (int)CrewSkillEffectID.SWIM_SPEED_UP;
+		public const int CRITICAL_UP = (int)CrewSkillEffectID.CRITICAL_RATE_UP;
+		public const int EXP_UP = (int)CrewSkillEffectID.EXP_UP;
+		public const int PARALYSIS_UP = (int)CrewSkillEffectID.RESIST_PARALYSIS_UP;
+		public const int POISON_UP = (int)CrewSkillEffectID.RESIST_POISON_UP;
+		public const int DEBUFF_UP = (int)CrewSkillEffectID.RESIST_DEBUFF_UP;
+		public const int CHAIN_HEAL_UP = (int)CrewSkillEffectID.AFTERSHOCK_HEAL_UP;
+	}
+
+	/// <summary>
 	/// クルーの成長タイプから最大レベルを取得
 	/// </summary>
 	public static int GetCrewMaxLevel( int growth_type=(int)GROWTH_TYPE.CREW )

@@ -238,7 +238,7 @@ public class HeroIcon : IconBase
         ClHeroData clHero = DataTableManager.GetData<ClHeroData>(hero_id);
 
         // The awakened flag picks the awakened texture variant for the same character.
-        var type = awoken? HeroAwakeningTypeDef.AWAKENED : HeroAwakeningTypeDef.NORMAL;
+        var type = awoken? HeroAwakeningTypeDef.Awakening : HeroAwakeningTypeDef.Normal;
         string path = HeroUtil.GetTexturePath(clHero.character_id, m_tex_size, type);
 
         SetTexture(path);

@@ -1638,7 +1638,7 @@ public static class HeroUtil
 		// date.
 		if( end_time > 0 )
 		{
-			DateTime du = TimeUtil.ServerTime2DateTime( end_time );
+			DateTime du = TimeUtil.GetDateTime( end_time );
 			return string.Format( Localization.Get( "RENTAL_RENTED_WITH_ENDTIME"), du.Month, du.Day ); // 貸与中（3/5）
 		}
 		return Localization.Get( "RENTAL_RENTED" ); // 貸与中

@@ -23,7 +23,7 @@ public class ItemUtil
 		}
 		switch (itemData.name_type)
 		{
-		case ITEM_NAME_TYPE.NORMAL:
+		case ITEM_NAME_TYPE.NAME:
 			itemName = Localization.Get(itemData.name_id);
 			break;
 		case ITEM_NAME_TYPE.SHIP:

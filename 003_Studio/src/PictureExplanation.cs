@@ -88,7 +88,7 @@ public class PictureExplanation : MonoBehaviour
 
 	private IEnumerator WaitForLoad(string[] paths)
 	{
-		AssetBundleManager.LoadFile(paths);
+		AssetBundleManager.LoadFile(paths, false);
 		// Waits on the manager's global IsDone flag, polling once per frame.
 		while (!AssetBundleManager.IsDone) { yield return null; }
 

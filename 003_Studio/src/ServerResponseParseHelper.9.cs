@@ -2612,6 +2612,7 @@ public partial class ServerResponseParseHelper
 	{
 		ParseInt(dictionary, "hero_id", ref target.hero_id, ref stringBuilder);
 		ParseInt(dictionary, "job_level", ref target.job_level, ref stringBuilder);
+		ParseStructArray_SvItemData(dictionary, "materials", ref target.materials, ref stringBuilder);
 	}
 
 	static void ParseStruct_SvHeroPersonalData_Core(Dictionary<string, object> dictionary, ref SvHeroPersonalData target, ref StringBuilder stringBuilder)
@@ -2628,6 +2629,7 @@ public partial class ServerResponseParseHelper
 		ParseInt(dictionary, "id", ref target.id, ref stringBuilder);
 		ParseInt(dictionary, "levelcap", ref target.levelcap, ref stringBuilder);
 		ParseInt(dictionary, "init_slot_num", ref target.init_slot_num, ref stringBuilder);
+		ParseInt(dictionary, "max_slot_num", ref target.max_slot_num, ref stringBuilder);
 		ParseFloat(dictionary, "hp_coefficient", ref target.hp_coefficient, ref stringBuilder);
 		ParseFloat(dictionary, "atk_coefficient", ref target.atk_coefficient, ref stringBuilder);
 		ParseFloat(dictionary, "cannon_skill_coefficient", ref target.cannon_skill_coefficient, ref stringBuilder);

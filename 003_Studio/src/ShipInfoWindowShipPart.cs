@@ -175,10 +175,10 @@ public class ShipInfoWindowShipPart : ShipInfoWindowPartBase
     {
         m_ship_total_hp_label.text = Localization.Get("SHIP_INFO_SHIP_TOTAL_HP");
 
-        int hp = SimFunc.GetShipHP(m_user_ship_data);
+        int hp = ShipUtil.CalcHP(m_user_ship_data);
         m_ship_total_hp_value.text = hp.ToString();
 
-        int hp_max = SimFunc.GetShipHPMax(m_user_ship_data);
+        int hp_max = ShipUtil.CalcMaxHP(m_user_ship_data);
         // Gauge background width scales with max HP against a fixed 100000 cap, so a ship with
         // 50000 max HP gets half the initial background width; the fill below uses the same cap,
         // so the fill ends where the background ends at full HP.

@@ -91,7 +91,7 @@ public class SimpleInfoWindow : TouchInfoFrameBase
 
 		SetData(base_data.ship_name,
 			DataTableManager.GetText(ship_data.ship_type_text_uid),
-			"Lv." + ship.level + "\n" + Localization.Get("SHIP_INFO_SHIP_TOTAL_HP") + ":" + SimFunc.GetShipHP(ship),
+			"Lv." + ship.level + "\n" + Localization.Get("SHIP_INFO_SHIP_TOTAL_HP") + ":" + ShipUtil.CalcHP(ship),
 			copy_icon.gameObject);
 
 		SetPosition(icon);

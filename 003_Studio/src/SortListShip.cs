@@ -41,8 +41,8 @@ public class SortListShip : SortListBase
 			break;
 		case ShipSortCondition.SORT_CONDITION_SHIP_HP:
 		{
-			int shipHP = SimFunc.GetShipHP(userShipData);
-			int shipHP2 = SimFunc.GetShipHP(userShipData2);
+			int shipHP = ShipUtil.CalcHP(userShipData);
+			int shipHP2 = ShipUtil.CalcHP(userShipData2);
 			if (shipHP != shipHP2)
 			{
 				return shipHP2 - shipHP;

@@ -65,8 +65,8 @@ public class SortWorkShip : SortWorkBase
 				return b_sv.level - a_sv.level;
 			break;
 		case ShipSortCondition.SORT_CONDITION_SHIP_HP: {
-			int a_hp = SimFunc.GetShipHP(a_sv);
-			int b_hp = SimFunc.GetShipHP(b_sv);
+			int a_hp = ShipUtil.CalcHP(a_sv);
+			int b_hp = ShipUtil.CalcHP(b_sv);
 			if( a_hp != b_hp )
 				return b_hp - a_hp;
 			break;

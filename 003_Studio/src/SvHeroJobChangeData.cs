@@ -3,4 +3,5 @@ public class SvHeroJobChangeData
 {
 	public int hero_id;
 	public int job_level;
+	public SvItemData[] materials;
 }

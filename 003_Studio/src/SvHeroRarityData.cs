@@ -4,6 +4,7 @@ public class SvHeroRarityData
 	public int id;
 	public int levelcap;
 	public int init_slot_num;
+	public int max_slot_num;
 	public float hp_coefficient;
 	public float atk_coefficient;
 	public float cannon_skill_coefficient;

@@ -174,6 +174,7 @@ public partial class UserDataManager
 			}
 		}
 		SetGvGDecks( user_data.gvg_decks, all );
+		SetUnitData( user_data, all );
 		if ( user_data.campaign != null || all )
 		{
 			s_campaign = new List<SvCampaignData>( user_data.campaign ?? new SvCampaignData[0] );
