@@ -146,7 +146,7 @@ public sealed partial class StandInServer
 		// The player's own data.
 		Game("game/GetUserData.do", true, (form, p) => Ok(new()
 		{
-			["user_guild_data"] = new Dictionary<string, object> { ["guild_id"] = 0, ["user_id"] = p.UserId, ["user_name"] = p.Account },
+			["user_guild_data"] = UserGuildRow(p),
 			["user_id"] = p.UserId,
 			["friend_code"] = 100000 + p.UserId,
 			["functions"] = Functions(),
