@@ -1021,6 +1021,11 @@ public enum TutorialIntroDef
 	GameSummary,
 	End,
 	/// <summary>
+	/// The dropped step that stood where Drama_1_1a stands: the intro goes from TutorialDownload
+	/// straight to RTS_1, as BootMain moves a saved progress of 2 on to 3.
+	/// </summary>
+	DEPRECATED = Drama_1_1a,
+	/// <summary>
 	/// None is 99, apart from the sequence. End is 15.
 	/// </summary>
 	None = 99

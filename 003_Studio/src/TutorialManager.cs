@@ -530,7 +530,7 @@ public class TutorialManager : SingletonBase<TutorialManager>
 			PartyTrackInitializer.TutorialDone();
 
 			// チュートリアルは終わったし開放しておこう
-			AssetBundleManager.Unload("tutorial");
+			AssetBundleManager.Unload("tutorial", null);
 
 			// チュートリアル全体に使うテキストを削除
 			var tutorial_text = DataTableManager.Instance.GetComponent<TutorialTextLoad>();

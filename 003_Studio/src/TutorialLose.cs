@@ -1,0 +1,24 @@
+/// <summary>
+/// The RTS_Lose phase of the in-game tutorial: it plays its drama, and a command in it is
+/// warned about and counts as done at once.
+/// </summary>
+public class TutorialLose : TutorialPhaseSequenceBase
+{
+	protected override string DramaFilePath
+	{
+		get { return "Tutorial/ingame/rts_lose"; }
+	}
+
+	public override int PhaseNumber { get { return (int)TutorialIngameDef.RTS_Lose; } }
+	public override TutorialType TutorialType { get { return TutorialType.Ingame; } }
+
+	protected override void OnTutorialCommand(string param)
+	{
+		TutorialCommandWarning(param);
+	}
+
+	protected override bool IsTutorialCommandDone()
+	{
+		return true;
+	}
+}

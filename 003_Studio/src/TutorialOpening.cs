@@ -1,0 +1,24 @@
+/// <summary>
+/// The OpMovie phase of the intro tutorial: it plays its drama, and a command in it is
+/// warned about and counts as done at once.
+/// </summary>
+public class TutorialOpening : TutorialPhaseSequenceBase
+{
+	protected override string DramaFilePath
+	{
+		get { return "Tutorial/intro/opmovie"; }
+	}
+
+	public override int PhaseNumber { get { return (int)TutorialIntroDef.OpMovie; } }
+	public override TutorialType TutorialType { get { return TutorialType.Intro; } }
+
+	protected override void OnTutorialCommand(string param)
+	{
+		TutorialCommandWarning(param);
+	}
+
+	protected override bool IsTutorialCommandDone()
+	{
+		return true;
+	}
+}

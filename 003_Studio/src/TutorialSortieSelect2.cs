@@ -1,0 +1,24 @@
+/// <summary>
+/// The MAP_SortieSelect2 phase of the in-game tutorial: it plays its drama, and a command in it is
+/// warned about and counts as done at once.
+/// </summary>
+public class TutorialSortieSelect2 : TutorialPhaseSequenceBase
+{
+	protected override string DramaFilePath
+	{
+		get { return "Tutorial/ingame/map_sortieselect2"; }
+	}
+
+	public override int PhaseNumber { get { return (int)TutorialIngameDef.MAP_SortieSelect2; } }
+	public override TutorialType TutorialType { get { return TutorialType.Ingame; } }
+
+	protected override void OnTutorialCommand(string param)
+	{
+		TutorialCommandWarning(param);
+	}
+
+	protected override bool IsTutorialCommandDone()
+	{
+		return true;
+	}
+}
