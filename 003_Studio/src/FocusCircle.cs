@@ -99,10 +99,7 @@ public class FocusCircle : MonoBehaviour
 	-------------------------------------------------------------*/
 	public static FocusCircle Create()
 	{
-		var prefab = ResourceLoader.Load(
-			"Assets/Resources/Prefabs/Interfaces/Tutorial/tutorial_focus_circle.prefab" );
-
-		GameObject go = UIManager.Create( prefab, PANEL_TYPE.UI_MAIN, UIAnchor.Side.Center, null );
+		GameObject go = UIManager.Create( "Assets/Resources/Prefabs/Interfaces/Tutorial/tutorial_focus_circle.prefab", PANEL_TYPE.UI_MAIN, UIAnchor.Side.Center, null );
 		var focus = go.GetComponent<FocusCircle>();
 
 		// One below the drama layer, as the arrow.
