@@ -226,7 +226,11 @@ public enum RESOURCE_TYPE
 {
 	GOLD,
 	FOOD,
-	CP
+	CP,
+	CASINO_COIN,
+	ROYAL_COIN,
+	NUM,
+	OIL = FOOD,
 }
 
 public enum RESULT_ITEM_TYPE
@@ -1020,6 +1024,11 @@ public enum TutorialIntroDef
 	WaitDownload,
 	GameSummary,
 	End,
+	/// <summary>
+	/// The dropped step that stood where Drama_1_1a stands: the intro goes from TutorialDownload
+	/// straight to RTS_1, as BootMain moves a saved progress of 2 on to 3.
+	/// </summary>
+	DEPRECATED = Drama_1_1a,
 	/// <summary>
 	/// None is 99, apart from the sequence. End is 15.
 	/// </summary>

@@ -1,53 +1,65 @@
 using UnityEngine;
 
 /// <summary>
-/// The home port's ground: the sim objects are built under it and kept over the scene changes to
-/// the shops and the gacha, so that the home port comes back as it was left. A sub-scene that
-/// cannot keep it (no asset cache, a reboot) drops it, and the next home port builds it anew.
+/// The home port's ground: the sea under the buildings and ships. It outlives the scene changes
+/// so that the home port opens again at once, until a scene that cannot keep it (no asset cache,
+/// a reboot) asks it to go with the next change, or the objects are let go before a heavy scene.
 /// </summary>
 public class SimGround : MonoBehaviour
 {
-	static SimGround s_instance;
+	static SimGround s_ground = null;
+	static bool s_destroy_when_change_scene = false;
 
-	public static SimGround Instance
+	/// <summary>
+	/// The ground the home port stands on, made when there is none.
+	/// </summary>
+	public static SimGround GetGround()
 	{
-		get { return s_instance; }
+		if ( s_ground == null )
+		{
+			GameObject obj = new GameObject( "sim_ground" );
+			DontDestroyOnLoad( obj );
+			s_ground = obj.AddComponent<SimGround>();
+		}
+		s_destroy_when_change_scene = false;
+		return s_ground;
 	}
 
-	void Awake()
+	/// <summary>
+	/// Lets go of the ground and what stands on it now.
+	/// </summary>
+	public static void UnmanageObject()
 	{
-		s_instance = this;
-		DontDestroyOnLoad(gameObject);
+		if ( s_ground != null )
+		{
+			Destroy( s_ground.gameObject );
+			s_ground = null;
+		}
+		s_destroy_when_change_scene = false;
+	}
+
+	/// <summary>
+	/// The ground goes with the next scene change instead of being kept.
+	/// </summary>
+	public static void EnableDestoryWhenChangeScene()
+	{
+		s_destroy_when_change_scene = true;
+	}
+
+	void Update()
+	{
+		// Kept while the home port is open; gone at the change after it was asked to go.
+		if ( s_destroy_when_change_scene && SimMain.GetSimMain() == null )
+		{
+			UnmanageObject();
+		}
 	}
 
 	void OnDestroy()
 	{
-		if (s_instance == this)
+		if ( s_ground == this )
 		{
-			s_instance = null;
-		}
-	}
-
-	/// <summary>
-	/// The ground is kept no longer: it goes, with the sim objects still under it.
-	/// </summary>
-	public static void EnableDestoryWhenChangeScene()
-	{
-		if (s_instance != null)
-		{
-			Destroy(s_instance.gameObject);
-			s_instance = null;
-		}
-	}
-
-	/// <summary>
-	/// The sim objects are let go of the ground, so that they go with the scene.
-	/// </summary>
-	public static void UnmanageObject()
-	{
-		if (s_instance != null)
-		{
-			s_instance.transform.DetachChildren();
+			s_ground = null;
 		}
 	}
 }
