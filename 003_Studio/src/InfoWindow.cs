@@ -20,11 +20,6 @@ public class InfoWindow : ActionWebView
 		return window;
 	}
 
-	public string URL
-	{
-		get { return m_URL; }
-	}
-
 	public override void OnClickWebView(string msg)
 	{
 		Destroy(gameObject);

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using LitJson;
 using net.caldeZa.sellaLin;
@@ -86,6 +87,89 @@ namespace Studio.Tests
 			Assert.Equal((int)ShopCategory.HERO, unlock.item_category);
 			Assert.Equal(hero.hero_id, unlock.item_id);
 			Assert.Equal("-1", unlock.param_0);
+		}
+
+		static void Set(object target, string field, object value)
+		{
+			target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
+		}
+
+		/// <summary>Master data with no rows but the rotation banners given.</summary>
+		static void SetBanners(params SvRotationBanner[] banners)
+		{
+			var data = new BaseData();
+			foreach (FieldInfo f in typeof(BaseData).GetFields())
+			{
+				if (f.FieldType.IsArray) f.SetValue(data, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+				else if (f.FieldType.IsGenericType) f.SetValue(data, Activator.CreateInstance(f.FieldType));
+			}
+			data.bannerList = banners;
+			BaseDataManager.SetBaseData(data);
+		}
+
+		/// <summary>Clicks the banner and reads the page that the notice window opens; a message from the page closes it.</summary>
+		static string ClickBanner(UIEventListener banner)
+		{
+			banner.onClick(banner.gameObject);
+			Host.Frame(0f);
+			var page = UnityEngine.Object.FindObjectsOfType<WebViewObject>().Single();
+			string url = page.Url;
+			page.SendMessageFromPage("close");
+			UnityEngine.Object.Destroy(page.gameObject);
+			Host.Frame(0f);
+			return url;
+		}
+
+		[Fact]
+		public void TheRotationBannerShowsEachBannerInTurnAndOpensItsPage()
+		{
+			NetworkContext.bannerAssetURL = TestServers.Server.BaseUrl + "/banner/";
+			NetworkContext.bannerWebURL = "http://banner.test/";
+			SetBanners(
+				new SvRotationBanner { group_id = 1, timer = 2f, banner_file_name = "first", action_url = "a.html" },
+				new SvRotationBanner { group_id = 2, timer = 2f, banner_file_name = "other", action_url = "other.html" },
+				new SvRotationBanner { group_id = 1, timer = 2f, banner_file_name = "second", action_url = "b.html" });
+			var go = new GameObject("rotation_banner");
+			go.SetActive(false);
+			var rotation = go.AddComponent<RotationBanner>();
+			var tmp = new GameObject("banner_tmp");
+			var animation = tmp.AddComponent<Animation>();
+			animation.clip = new AnimationClip { name = "banner_change", length = 0.5f };
+			var listener = UIEventListener.Get(go);
+			Set(rotation, "m_texture", go.AddComponent<UITexture>());
+			Set(rotation, "m_texture_tmp", tmp.AddComponent<UITexture>());
+			Set(rotation, "m_tmp_object", tmp);
+			Set(rotation, "m_animation", animation);
+			Set(rotation, "m_event", listener);
+			Set(rotation, "m_collider", go.AddComponent<BoxCollider>());
+			go.SetActive(true);
+
+			void Run(float seconds)
+			{
+				for (float t = 0; t < seconds; t += 0.1f)
+				{
+					Host.Frame(0.1f);
+					Thread.Sleep(5);
+				}
+			}
+
+			try
+			{
+				Run(1f);
+				Assert.Equal("http://banner.test/a.html", ClickBanner(listener));
+				Run(3f);
+				Assert.Equal("http://banner.test/b.html", ClickBanner(listener));
+				listener.onPress(go, true);
+				Run(5f);
+				Assert.Equal("http://banner.test/b.html", ClickBanner(listener));
+				listener.onPress(go, false);
+				Run(3f);
+				Assert.Equal("http://banner.test/a.html", ClickBanner(listener));
+			}
+			finally
+			{
+				BaseDataManager.SetBaseData(null);
+			}
 		}
 
 		[Fact]
