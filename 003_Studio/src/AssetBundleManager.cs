@@ -163,7 +163,7 @@ public class AssetBundleManager : SingletonBase<AssetBundleManager>
 	/// <summary>
 	/// Scenes must be paired with the same args given to Load so that the same files are released.
 	/// </summary>
-	public static void Unload(string scene, Dictionary<string, object> args)
+	public static void Unload(string scene, Dictionary<string, object> args = null)
 	{
 		switch (scene) {
 			case "common_load":

@@ -121,6 +121,7 @@ public partial class UserDataManager
 		}
 		if ( all )
 		{
+			s_has_login_drama = user_data.has_login_drama == 1;
 			s_items.Clear();
 			s_ships.Clear();
 			s_quests.Clear();

@@ -114,6 +114,16 @@ namespace UnityEngine
 			return null;
 		}
 
+		public Component GetComponent(string type)
+		{
+			foreach (Component c in m_components) {
+				if (c.GetType().Name == type) {
+					return c;
+				}
+			}
+			return null;
+		}
+
 		public T[] GetComponents<T>()
 		{
 			return m_components.OfType<T>().ToArray();
