@@ -221,7 +221,7 @@ public class ShopOfferWindow : WindowContentBase
 	{
 		string path = "Assets/Resources/Prefabs/Interfaces/Shop/offer_window.prefab";
 
-		var window = Create<ShopOfferWindow>(path);
+		var window = Create<ShopOfferWindow>(path, PANEL_TYPE.UI_DIALOG);
 		// Set runs before Open, so the cells and grid exist when the window opens.
 		window.Set(place, data, eventClosed);
 

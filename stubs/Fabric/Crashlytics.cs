@@ -25,5 +25,10 @@ namespace Fabric.Crashlytics
 		{
 			Console.WriteLine("[Crashlytics] " + name + ": " + reason + Environment.NewLine + stackTrace);
 		}
+
+		public static void RecordCustomException(string name, string reason, string stackTraceString)
+		{
+			Console.WriteLine("[Crashlytics] " + name + ": " + reason + Environment.NewLine + stackTraceString);
+		}
 	}
 }
