@@ -175,12 +175,9 @@ public partial class UserDataManager
 			}
 		}
 		SetGvGDecks( user_data.gvg_decks, all );
-<<<<<<< HEAD
 		SetHomeData( user_data, all );
 		SetUnitData( user_data, all );
-=======
 		SetShopUserData( user_data, all );
->>>>>>> shop
 		if ( user_data.campaign != null || all )
 		{
 			s_campaign = new List<SvCampaignData>( user_data.campaign ?? new SvCampaignData[0] );
