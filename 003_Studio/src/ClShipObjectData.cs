@@ -11,4 +11,5 @@ public class ClShipObjectData
 	public SHIP_OBJ_FACILITY ship_obj_facility;
 	public int weapon_id;						// ShipObjectWeaponData のID
 	public RECOVER_DATA recover_data;
+	public int[] psv_skill_weapon_id;			// パッシブスキルで撃つ ShipObjectWeaponData のID
 }

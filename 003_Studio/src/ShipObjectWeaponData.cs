@@ -8,4 +8,6 @@ public class ShipObjectWeaponData
 	public int attack;							// AttackData のID
 	public float attack_frame;
 	public float search_range_out;
+	public SKILL_CONDITION condition_type;		// ATTACK_CHANGE: the hero's skill condition picks the attack
+	public int condition_attack;				// AttackData のID used when the condition is met
 }

@@ -54,5 +54,13 @@ namespace UnityEngine
 		{
 			return a + (b - a) * Clamp01(t);
 		}
+
+		/// <summary>The shortest difference between two angles in degrees (-180..180).</summary>
+		public static float DeltaAngle(float current, float target)
+		{
+			float num = (float)((target - current) - Math.Floor((target - current) / 360.0) * 360.0);
+			if (num > 180f) num -= 360f;
+			return num;
+		}
 	}
 }
