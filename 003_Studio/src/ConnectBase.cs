@@ -20,20 +20,20 @@ public class ConnectBase
 	/// <param name="connect_error_handler">Told of an error code from the server.</param>
 	/// <param name="connect_error_handler_fatal">Told of a call that could not reach the server.</param>
 	public void Request(
-		ServerWebRequestFunctions funcs,
+		ServerWebRequestFunctions request,
 		Action<bool, ServerWebResponse> callback = null,
 		bool silence_mode = false,
 		bool use_arrow_animation = true,
 		ServerWebAccessManager.ErrorMessageHandler connect_error_handler = null,
 		ServerWebAccessManager.ErrorMessageHandler connect_error_handler_fatal = null)
 	{
-		ServerWebRequest request = null;
-		request = funcs.ReqFactoryDelegate(
-			serverType => End(request, callback, true),
-			serverType => End(request, callback, false),
-			connect_error_handler, connect_error_handler_fatal, funcs);
-		m_request = request;
-		ServerWebAccessManager.Instance.Request(request);
+		ServerWebRequest web_request = null;
+		web_request = request.ReqFactoryDelegate(
+			serverType => End(web_request, callback, true),
+			serverType => End(web_request, callback, false),
+			connect_error_handler, connect_error_handler_fatal, request);
+		m_request = web_request;
+		ServerWebAccessManager.Instance.Request(web_request);
 	}
 
 	/// <param name="isShowUI">True shows the connecting indicator.</param>

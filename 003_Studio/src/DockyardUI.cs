@@ -340,12 +340,12 @@ public class DockyardUI : PubShopUIBase {
         }
 
         ResourceConsumeManager.Consume(
-          consume_type: ConsumeType.CP,
-          consume_value:  CampaignUtil.GetCost(m_need_reset_gem, CampaignTypeDef.DOCKYARD_RESET_RATE),
-          pay_area: null, 
-          modal_on: true,
+          type: ConsumeType.CP,
+          value:  CampaignUtil.GetCost(m_need_reset_gem, CampaignTypeDef.DOCKYARD_RESET_RATE),
+          sequence_finished: null, 
+          sync_connection: true,
           request: GameResetUserDockyardLineupRequest.Create(menu),
-          callback: (bool success, ServerWebResponse response) => {
+          responce: (bool success, ServerWebResponse response) => {
               if(success) {
                   // ゲーム部のデータをリセットする
                   var res = (GameResetUserDockyardLineupResponse)response;

@@ -165,7 +165,16 @@ public enum QUEST_KIND
 	CHARACTER,
 	FREE,
 	EVENT,
-	MAX
+	MAX,
+	// The same quest kinds (SvQuestData.type, GameDef.QUEST_*) under the names the quest screens
+	// give them.
+	BATTLE = MAIN,
+	CULTIVATION = SPECIAL,
+	WARDROBE_UP = CHARACTER,
+	GROWTH_ACHIEVE = FREE,
+	EVENT_SUB = GameDef.QUEST_WEEKLY,
+	IS_RECOVER = GameDef.QUEST_FRIEND_SHARE,
+	EXPEDITION = GameDef.QUEST_EXPEDITION,
 }
 
 public enum RAND_SEED_IDX
@@ -452,7 +461,8 @@ public enum SHIP_OBJ_TYPE
 	OBJECT,
 	GENERATOR,
 	GENERATOR_HERO,
-	TRAP
+	TRAP,
+	OFFENSIVE = ATTACK,
 }
 
 public enum SHIP_PART_NODE

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// Static helpers that turn an item category and id into display text, usability checks and "items
 /// received" dialogs.
 /// </summary>
-public class ItemUtil
+public partial class ItemUtil
 {
 	/// <summary>
 	/// The placeholder set below is returned when the category has no table row, when a per-type

@@ -33,3 +33,6 @@ namespace Server_Communication.SmartPhone { }
 namespace SMVisualDefine { }
 namespace WhiteCat { }
 namespace Button { }
+namespace WebCommon { }
+namespace TALVORA.Utility { }
+namespace GameUtil { }

@@ -1,19 +1,18 @@
 /// <summary>
-/// The map series a quest belongs to (the MapSeries id): each opens its own map scene (the normal
-/// map 1, the event map 2, the expedition 3, the travel 5, the hard map 6, the second maps 7 and
-/// 8, as the map scenes name their series).
+/// The map series a quest belongs to (the MapSeries id, GameDef.MAP_SERIES_*): each opens its own
+/// map scene.
 /// </summary>
 public enum QUEST_TYPE
 {
 	NONE = 0,
-	MAIN_N = 1,
-	EVENT = 2,
-	EXPEDITION = 3,
-	EVENT_PICKUP = 4,
-	TRAVEL = 5,
-	MAIN_H = 6,
-	SUB_2_N = 7,
-	SUB_2_H = 8,
-	VORTEX = 9,
-	GUILD = 10,
+	MAIN_N = GameDef.MAP_SERIES_NORMAL,
+	EVENT = GameDef.MAP_SERIES_EVENT,
+	EXPEDITION = GameDef.MAP_SERIES_EXPEDITION,
+	EVENT_PICKUP = GameDef.MAP_SERIES_ADVENT,
+	TRAVEL = GameDef.MAP_SERIES_TRAVEL,
+	MAIN_H = GameDef.MAP_SERIES_HARD,
+	SUB_2_N = GameDef.MAP_SERIES_NORMAL_2ND,
+	SUB_2_H = GameDef.MAP_SERIES_HARD_2ND,
+	VORTEX = GameDef.MAP_SERIES_JOBCHANGE_VORTEX,
+	GUILD = GameDef.QUEST_GUILD_CHAIN,
 }

@@ -8,6 +8,17 @@ using TALVORA.Utility;
  */
 public class QuestUtil
 {
+	// The map series whose areas are not chained by buttons (MapBase).
+	public const int QuestSeriesAdventure = GameDef.MAP_SERIES_EVENT;
+	public const int QuestSeriesAdventureForHard = GameDef.MAP_SERIES_EXPEDITION;
+
+	// Quest kinds (SvQuestData.type) as the map draws them.
+	public const int QuestTypeMap = GameDef.QUEST_MAIN;
+	public const int QuestTypeExtend = GameDef.QUEST_SUB;
+	public const int QuestTypeBattle = GameDef.QUEST_SPECIAL;
+	public const int QuestTypeDrama = GameDef.QUEST_CHARACTER;
+	public const int QuestTypeHifu = GameDef.QUEST_FRIEND_SHARE;
+
 	private static SvQuestAllData m_last_user_quest;
 	private static SvQuestData m_last_base_quest;
 

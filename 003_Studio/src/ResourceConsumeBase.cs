@@ -212,7 +212,7 @@ public abstract class ResourceConsumeBase
                                     title,
                                     Localization.Get( info.btn_txt_accept ),
                                     Localization.Get( info.btn_txt_deny ),
-                                    null , ( WindowResponse.Reply rep )=>
+                                    (System.Action)null , ( WindowResponse.Reply rep )=>
                 {
                     // Whatever the reply, the shortage is not covered, so the sequence ends
                     // unconsumed.
@@ -232,7 +232,7 @@ public abstract class ResourceConsumeBase
                                     title,
                                     Localization.Get( info.btn_txt_accept ),
                                     Localization.Get( info.btn_txt_deny ),
-                                    null , ( WindowResponse.Reply rep )=>
+                                    (System.Action)null , ( WindowResponse.Reply rep )=>
                 {
                     EndInstruction( false , 0 );
                 } , NGUIText.Alignment.Left , UIAnchor.Side.Center , PANEL_TYPE.UI_DIALOG , true );
