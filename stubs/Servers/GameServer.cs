@@ -37,6 +37,7 @@ public sealed partial class StandInServer
 	{
 		public int UserId;
 		public string Account;
+		public string Name;
 		public string Uuid;
 		public int IntroTutorial;
 		public long IngameTutorial;
@@ -498,7 +499,7 @@ public sealed partial class StandInServer
 	{
 		["param"] = new Dictionary<string, object>
 		{
-			["name"] = p.Account, ["level"] = 1 + p.ClearedQuests.Count / 3, ["exp"] = 0, ["gold"] = p.Gold, ["food"] = p.Food,
+			["name"] = p.Name ?? p.Account, ["level"] = 1 + p.ClearedQuests.Count / 3, ["exp"] = 0, ["gold"] = p.Gold, ["food"] = p.Food,
 			["gold_max"] = 100000, ["food_max"] = 100000, ["stamina"] = 30, ["stamina_max"] = 30, ["hero_max"] = 100, ["crew_max"] = 100,
 		},
 		["cp"] = Cp(p),

@@ -33,6 +33,7 @@ public sealed partial class StandInServer : IDisposable
         AddPatchRoutes();
         AddGameRoutes();
         AddShopRoutes();
+        AddUnitRoutes();
         listener.Prefixes.Add(BaseUrl + "/");
         listener.Start();
         new Thread(Serve) { IsBackground = true }.Start();
