@@ -1,0 +1,157 @@
+using System;
+using System.Diagnostics;
+using System.Threading;
+using LitJson;
+using net.caldeZa.sellaLin;
+using UnityEngine;
+using Xunit;
+
+namespace Studio.Tests
+{
+	/// <summary>Heroes, crew, ships, items, compose and the window base (part 06).</summary>
+	[Collection("Host")]
+	public class Part06UnitsTests
+	{
+		const string GameBase = "https://sim-server.example/socialsv/";
+
+		public Part06UnitsTests()
+		{
+			_ = TestServers.Server;
+			NetworkContext.rootURL = GameBase;
+			NetworkContext.commonURL = GameBase;
+		}
+
+		static (bool success, ServerWebResponse response) Run(ServerWebRequestFunctions funcs)
+		{
+			bool? success = null;
+			ServerWebResponse response = null;
+			new ConnectBase().Request(funcs, (ok, r) => { success = ok; response = r; }, false, true, null, null);
+			var clock = Stopwatch.StartNew();
+			while (success == null)
+			{
+				Assert.True(clock.Elapsed < TimeSpan.FromSeconds(30), "no answer");
+				Host.Frame();
+				Thread.Sleep(1);
+			}
+			return (success.Value, response);
+		}
+
+		static string Login(string deviceId)
+		{
+			DraritixServerRequest.RequestRegisterDeviceId(DraritixServerRequest.StageType.Production, deviceId, "WP", "uuid-" + deviceId, "EN", 2,
+				"{\"deviceId\":\"" + deviceId + "\",\"platform\":\"Android\",\"device\":\"TestPhone\"}", out string answer, out _);
+			string account = (string)JsonMapper.ToObject(answer)["game_account"];
+			Assert.True(Run(GameLoginGameAccountRequest.Create(account, "uuid-" + deviceId, "", "EN", "Android", "TestPhone", "", 2, "", "", 0, "")).success);
+			return account;
+		}
+
+		/// <summary>The player's data as the game reads it after a call: the reply's user_data taken in whole.</summary>
+		static void TakeIn(ServerWebResponse response)
+		{
+			UserDataManager.SetUserData(response.user_data, true);
+		}
+
+		// Job 5: an item of the item box is used through its request; the count and the resource
+		// it gives come back in the player's data.
+		[Fact]
+		public void UsingAGoldTicketSpendsItAndAddsItsGold()
+		{
+			string account = Login("dev-part06-use-item");
+			int category = (int)ItemTable.ItemCategory.RESOURCE_TICKET_GOLD;
+			TestServers.Server.PlayersByAccount[account].AddItem(category, 500, 2);
+			TakeIn(Run(GameGetUserDataRequest.Create()).response);
+			long gold = UserDataManager.Param.gold;
+			Assert.Equal(2, UserDataManager.GetItemData(category, 500).num);
+
+			var used = Run(GameUseItemRequest.Create(category, 500, 1));
+			Assert.True(used.success);
+			TakeIn(used.response);
+			Assert.Equal(1, UserDataManager.GetItemData(category, 500).num);
+			Assert.Equal(gold + 500, UserDataManager.Param.gold);
+
+			// More than is held is refused and nothing changes.
+			Assert.False(Run(GameUseItemRequest.Create(category, 500, 2)).success);
+			TakeIn(Run(GameGetUserDataRequest.Create()).response);
+			Assert.Equal(1, UserDataManager.GetItemData(category, 500).num);
+			Assert.Equal(gold + 500, UserDataManager.Param.gold);
+		}
+
+		// Job 7: the name a new player enters is sent and comes back as the player's name; an empty
+		// name is refused.
+		[Fact]
+		public void ANewPlayersNameIsSentAndAnEmptyOneRefused()
+		{
+			Login("dev-part06-name");
+			Assert.True(Run(GameInputUserNameRequest.Create("Anne")).success);
+			TakeIn(Run(GameGetUserDataRequest.Create()).response);
+			Assert.Equal("Anne", UserDataManager.Param.name);
+
+			Assert.False(Run(GameInputUserNameRequest.Create("")).success);
+			Assert.False(Run(GameInputUserNameRequest.Create("   ")).success);
+			TakeIn(Run(GameGetUserDataRequest.Create()).response);
+			Assert.Equal("Anne", UserDataManager.Param.name);
+		}
+
+		// Job 1: messages shown over the screens come one after another, each for its time.
+		[Fact]
+		public void InstantMessagesShowOneAfterAnother()
+		{
+			Host.Reset();
+			var go = new GameObject("instant_message");
+			var label = new GameObject("label").AddComponent<UILabel>();
+			label.transform.parent = go.transform;
+			var message = go.AddComponent<UIInstantMessage>();
+			message.m_label = label;
+			Assert.Same(message, SingletonBase<UIInstantMessage>.Instance);
+
+			message.Add("first");
+			message.Add("done", ColorType.InstMessage_Accept);
+			Assert.Equal("first", label.text);
+
+			Host.Frame(message.m_show_time / 2f);
+			Assert.Equal("first", label.text);
+			Host.Frame(message.m_show_time);
+			Assert.Equal("[00ffff]done[-]", label.text);
+			Host.Frame(message.m_show_time + 0.1f);
+			Assert.Equal("", message.Current);
+			Assert.False(label.gameObject.activeSelf);
+
+			message.Add("again");
+			Assert.Equal("again", label.text);
+			Assert.True(label.gameObject.activeSelf);
+			Host.Reset();
+		}
+
+		// The hero, deck and offer data the unit screens read come from the server's user_data:
+		// unlocks by category and id, the decks of each type in index order (a partial answer
+		// replaces only the types it holds), the offers of one place.
+		[Fact]
+		public void UnlocksDecksAndOffersAreTakenInFromTheUserData()
+		{
+			var data = new UserData
+			{
+				unlocks = new[] { new SvUnlockData { item_category = (int)DataCategoryID.HERO, item_id = 11, param_0 = "2" } },
+				decks = new[]
+				{
+					new SvDeckData { type = (int)HeroDeck.DeckMode.GA, index = 2, deck = new[] { new SvSortieShipData { hero_id = 7 } } },
+					new SvDeckData { type = (int)HeroDeck.DeckMode.GA, index = 1, deck = new SvSortieShipData[0] },
+					new SvDeckData { type = 1, index = 1, deck = new SvSortieShipData[0] },
+				},
+				offers = new[] { new SvUserCpShopOfferItem { offer_id = 1, place_id = 1 }, new SvUserCpShopOfferItem { offer_id = 2, place_id = 2 } },
+			};
+			UserDataManager.SetUserData(data, true);
+
+			Assert.Equal("2", UserDataManager.GetUnlockData((int)DataCategoryID.HERO, 11).param_0);
+			Assert.Null(UserDataManager.GetUnlockData((int)DataCategoryID.HERO, 12));
+			var ga = UserDataManager.DeckList[(int)HeroDeck.DeckMode.GA];
+			Assert.Equal(new[] { 1, 2 }, ga.ConvertAll(d => d.index));
+			Assert.Equal(7, ga[1].deck[0].hero_id);
+			Assert.Equal(new[] { 1 }, Array.ConvertAll(UserDataManager.GetOffer(InsertionPlaceDef.AGITO), o => o.offer_id));
+
+			UserDataManager.SetUserData(new UserData { decks = new[] { new SvDeckData { type = (int)HeroDeck.DeckMode.GA, index = 1, deck = new SvSortieShipData[0] } } });
+			Assert.Single(UserDataManager.DeckList[(int)HeroDeck.DeckMode.GA]);
+			Assert.Single(UserDataManager.DeckList[1]);
+			Assert.Equal(2, UserDataManager.GetOffer(InsertionPlaceDef.AFTER_PVP)[0].offer_id);
+		}
+	}
+}
