@@ -4,7 +4,7 @@ using UnityEngine;
 /// Content shown in a full screen window: it is put into a FullWindow frame whose close button
 /// closes it, and the frame is shown and hidden with it.
 /// </summary>
-public class FullWindowBase : WindowSystem
+public partial class FullWindowBase : WindowSystem
 {
 	private const string FULL_WINDOW_PATH = "Assets/Resources/Prefabs/Interfaces/Common/common_full_window.prefab";
 
@@ -25,7 +25,12 @@ public class FullWindowBase : WindowSystem
 	/// </summary>
 	public static FullWindowBase CreateFullWindow(GameObject content, PANEL_TYPE panel)
 	{
-		GameObject window = UIManager.Create(FULL_WINDOW_PATH, panel);
+		return CreateFullWindow(content, panel, FULL_WINDOW_PATH);
+	}
+
+	static FullWindowBase CreateFullWindow(GameObject content, PANEL_TYPE panel, string window_path)
+	{
+		GameObject window = UIManager.Create(window_path, panel);
 		window.name = "full_window_" + content.name;
 		FullWindow full_window = window.GetComponent<FullWindow>();
 

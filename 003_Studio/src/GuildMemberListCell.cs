@@ -107,8 +107,8 @@ public class GuildMemberListCell : MonoBehaviour
 					SingletonBase<UIInstantMessage>.Instance.Add(Localization.Get("GUILD_WINDOW_TOP_SEND_PRESENT"), ColorType.InstMessage_Accept);
 					// Points are added locally with the same defined amount to both the member and
 					// the guild total, instead of reloading them from the server.
-					Guild.MyGuildMemberData.guild_point += BaseDataManager.GetDefineData(DefineDataType.GUILD_POINT_SEND_PRESENT);
-					Guild.GuildData.guild_header.guild_point += BaseDataManager.GetDefineData(DefineDataType.GUILD_POINT_SEND_PRESENT);
+					Guild.MyGuildMemberData.guild_point += (long)BaseDataManager.GetDefineData(DefineDataType.GUILD_POINT_SEND_PRESENT);
+					Guild.GuildData.guild_header.guild_point += (long)BaseDataManager.GetDefineData(DefineDataType.GUILD_POINT_SEND_PRESENT);
 
 					// data refresh
 					List<int> temp_user_id_array = new List<int>();

@@ -35,7 +35,7 @@ public class GuildShop : MonoBehaviour
 		Transform transform = this.m_grid.transform;
 		for (int i = 0; i < items.Count; i++)
 		{
-			GameObject gameObject = SceneManager.Instantiate(this.m_cell_prefab);
+			GameObject gameObject = (GameObject)SceneManager.Instantiate(this.m_cell_prefab);
 			Transform transform2 = gameObject.transform;
 			transform2.parent = transform;
 			transform2.localPosition = Vector3.zero;
@@ -112,7 +112,7 @@ public class GuildShop : MonoBehaviour
 		Transform transform = this.m_grid.transform;
 		for (int i = 0; i < commands.Count; i++)
 		{
-			GameObject gameObject = SceneManager.Instantiate(this.m_cell_prefab);
+			GameObject gameObject = (GameObject)SceneManager.Instantiate(this.m_cell_prefab);
 			Transform transform2 = gameObject.transform;
 			transform2.parent = transform;
 			transform2.localPosition = Vector3.zero;

@@ -67,7 +67,7 @@ public class GuildShopCell : MonoBehaviour
         trans.localScale = Vector3.one;
 
         m_name.text = ItemUtil.GetItemName(item.item.category, item.item.id);
-        m_price.SetTagText(IconTagDef.Get_24(item.point_type) + item.price);
+        m_price.SetTagText(IconTagDef.Get_24(item.point_type, 0) + item.price);
 
         // The stock row shows only for limited stock; for example stock_count 5 with buy_count 2
         // reads "3/5".
@@ -183,7 +183,7 @@ public class GuildShopCell : MonoBehaviour
         m_text_root.localPosition = new Vector3(ITEM_TEXT_ROOT_POS, 0.0f, 0.0f);
 
         m_name.text = command.command_name;
-        m_price.SetTagText(IconTagDef.Get_24(command.point_type) + command.price);
+        m_price.SetTagText(IconTagDef.Get_24(command.point_type, 0) + command.price);
 
         m_stock_count.text = string.Empty;
         if (command.stock_count > 0)

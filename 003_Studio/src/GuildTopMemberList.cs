@@ -167,7 +167,7 @@ public class GuildTopMemberList : MonoBehaviour
         {
             switch ((SortListGuildMember.GuildMemberSortCondition)sort_condition)
             {
-                case SortListGuildMember.GuildMemberSortCondition.Contribution:
+                case SortListGuildMember.GuildMemberSortCondition.GUILD_MEMBER_SORT_CONTRIBUTION:
                     foreach (var mem in Guild.GuildData.guild_member)
                     {
                         if (mem.term_guild_point > member.term_guild_point)
@@ -176,7 +176,7 @@ public class GuildTopMemberList : MonoBehaviour
                         }
                     }
                     break;
-                case SortListGuildMember.GuildMemberSortCondition.HeroPower:
+                case SortListGuildMember.GuildMemberSortCondition.GUILD_MEMBER_SORT_POWER:
                     foreach (var mem in Guild.GuildData.guild_member)
                     {
                         // Hero and ship power are ranked together as one sum.
@@ -186,7 +186,7 @@ public class GuildTopMemberList : MonoBehaviour
                         }
                     }
                     break;
-                case SortListGuildMember.GuildMemberSortCondition.LV:
+                case SortListGuildMember.GuildMemberSortCondition.GUILD_MEMBER_SORT_LEVEL:
                     foreach (var mem in Guild.GuildData.guild_member)
                     {
                         if (mem.user_level > member.user_level)
@@ -195,7 +195,7 @@ public class GuildTopMemberList : MonoBehaviour
                         }
                     }
                     break;
-                case SortListGuildMember.GuildMemberSortCondition.GuildChainPoint:
+                case SortListGuildMember.GuildMemberSortCondition.GUILD_MEMBER_SORT_CHAIN:
                     foreach (var mem in Guild.GuildData.guild_member)
                     {
                         if (mem.guild_chain_point > member.guild_chain_point)
@@ -204,7 +204,7 @@ public class GuildTopMemberList : MonoBehaviour
                         }
                     }
                     break;
-                case SortListGuildMember.GuildMemberSortCondition.PVP:
+                case SortListGuildMember.GuildMemberSortCondition.GUILD_MEMBER_SORT_LEAGUE_RANK_PVP:
                     foreach (var mem in Guild.GuildData.guild_member)
                     {
                         if (mem.pvp.HigherRankThan(member.pvp))
@@ -213,7 +213,7 @@ public class GuildTopMemberList : MonoBehaviour
                         }
                     }
                     break;
-                case SortListGuildMember.GuildMemberSortCondition.GA:
+                case SortListGuildMember.GuildMemberSortCondition.GUILD_MEMBER_SORT_LEAGUE_RANK_GA:
                     foreach (var mem in Guild.GuildData.guild_member)
                     {
                         if (mem.ga.HigherRankThan(member.ga))

@@ -241,7 +241,7 @@ public class GuildUI : MonoBehaviour {
 			m_tex_path = asset_path;
 
 			if( !string.IsNullOrEmpty( asset_path ) ) {
-				var itr = AssetBundleManager.LoadAsset<Texture2D>( asset_path );
+				var itr = AssetBundleManager.LoadAsset<Texture2D>( asset_path, false );
 				while( itr.MoveNext() ) { yield return null; }
 				// On a failed load the widget stays empty and the slide-in tween is not played.
 				if( itr.Current != null ) {
@@ -250,7 +250,7 @@ public class GuildUI : MonoBehaviour {
 				}
 			}
 			if( !string.IsNullOrEmpty( before_path ) ) {
-				AssetBundleData.Unload( before_path );
+				AssetBundleManager.UnloadFile( before_path );
 			}
 
 			m_loading_chara_tex = false;
@@ -284,7 +284,7 @@ public class GuildUI : MonoBehaviour {
 			var before_path = m_bg_path;
 			m_bg_path = bg_path;
 
-			var itr = AssetBundleManager.WaitForLoad( m_bg_path );
+			var itr = AssetBundleManager.WaitForLoad( m_bg_path, false );
 			while( itr.MoveNext() ) { yield return null; }
 			// テクスチャ情報が読み込めてないと差し替え中に一瞬ピンク表示になることがありえるのでここで待つ
 			while( DataTableManager.IsLoading() ) { yield return null; }
@@ -308,7 +308,7 @@ public class GuildUI : MonoBehaviour {
 			m_bg_alpha.PlayReverse();
 
 			if( !string.IsNullOrEmpty( before_path ) ) {
-				AssetBundleData.Unload( before_path );
+				AssetBundleManager.UnloadFile( before_path );
 			}
 		}
 
@@ -345,7 +345,7 @@ public class GuildUI : MonoBehaviour {
 			return; 
 		}
 		m_proc.Func = null;
-		Guild.BackScene();
+		Guild.BackScene(false);
 	}
 
 	/// <summary>
@@ -369,8 +369,8 @@ public class GuildUI : MonoBehaviour {
 		if( m_current_content_type == GuildContentType.Info ) {
 			GuildUI_Info info_page = ( GuildUI_Info )m_current;
 			if( info_page.SearchMenu != null && info_page.SearchMenu.gameObject.activeSelf
-						&& info_page.SearchMenu.Search.CurrentState != GuildSearchHandle.State.DevelopmentTop ) {
-				info_page.SearchMenu.Search.BackState();
+						&& info_page.SearchMenu.Search.CurrentState != GuildSearch.State.Input ) {
+				info_page.SearchMenu.Search.BackState(false);
 				return true;
 			}
 	    }

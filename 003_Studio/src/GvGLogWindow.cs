@@ -172,7 +172,7 @@ public class GvGLogWindow : FullWindowBase
 		}
 
 		m_connector.Request(
-			request: GameGvgGetBattleLogRequest.Create(guildID, location_id, -1),
+			funcs: GameGvgGetBattleLogRequest.Create(guildID, location_id, -1),
 			callback: delegate(bool success, ServerWebResponse response)
 			{
 				if(success)
@@ -201,7 +201,7 @@ public class GvGLogWindow : FullWindowBase
 	void SetTotalLog(int page_index)
 	{
 		m_connector.Request(
-			request: GameGvgGetBattleLogRequest.Create(Guild.GuildData.guild_id, -1, 0),
+			funcs: GameGvgGetBattleLogRequest.Create(Guild.GuildData.guild_id, -1, 0),
 			callback: delegate(bool success, ServerWebResponse response)
 			{
 				if(success)

@@ -2,6 +2,12 @@ using UnityEngine;
 
 [RequireComponent( typeof( Camera ))]
 public class GvGMapCamera : GameCamera {
+	/// <summary>
+	/// How far the camera stands back from the point it looks at; the replay sets it to 0.
+	/// </summary>
+	[System.NonSerialized]
+	public float m_camera_distanse;
+
 	// Use this for initialization
 	public override void Start () {
 		base.Start();
@@ -11,6 +17,14 @@ public class GvGMapCamera : GameCamera {
 	/// <summary>
 	/// The three sizes come from the x, y and z scale of the camera_init_position marker.
 	/// </summary>
+	/// <summary>
+	/// Forgets the map's widgets (the map is being replaced), so the camera is held by no bounds.
+	/// </summary>
+	public void ClearWidgets(){
+		m_widgets.Clear();
+		CalculateWidgets();
+	}
+
 	public void SetSize( float max_size, float min_size, float init_size ){
 		m_max_camera_size	= max_size;
 		m_min_camera_size	= min_size;

@@ -26,7 +26,7 @@ public class GvgAttackerIcon : MonoBehaviour
 		// reused.
 		user_id = data.attacker_user_id;
 		this.name.text = data.attacker_name;
-		var is_awaked = data.attacker_hero_aw == (int)HeroAwakeningTypeDef.AWAKE;
+		var is_awaked = data.attacker_hero_aw == (int)HeroAwakeningTypeDef.Awakening;
 
 		ClHeroData heroData = DataTableManager.GetData<ClHeroData>((long)data.attacker_hero_id);
 		string resName = HeroUtil.GetTexturePath(heroData.character_id, CharacterData.CHARA_TEX_SIZE.S_SIZE, (HeroAwakeningTypeDef)data.attacker_hero_aw);

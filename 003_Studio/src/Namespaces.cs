@@ -33,3 +33,4 @@ namespace Server_Communication.SmartPhone { }
 namespace SMVisualDefine { }
 namespace WhiteCat { }
 namespace Button { }
+namespace UnityWeb { }

@@ -72,4 +72,37 @@ public partial class UserDataManager
 			decks[deck.index] = deck;
 		}
 	}
+
+	/// <summary>
+	/// Drops the GvG defence decks held for one location, once the server has cleared them.
+	/// </summary>
+	public static void ClearUserGvgDeck( int location_id )
+	{
+		s_gvg_deck_list.Remove( location_id );
+	}
+
+	/// <summary>
+	/// Takes in campaigns that a reply brings (a guild command's campaign); each replaces the one
+	/// held under its campaign_id. With all true they replace every campaign held.
+	/// </summary>
+	public static void SetUserCampaign( SvCampaignData[] campaigns, bool all )
+	{
+		if ( all )
+		{
+			s_campaign.Clear();
+		}
+		if ( campaigns == null )
+		{
+			return;
+		}
+		foreach ( SvCampaignData campaign in campaigns )
+		{
+			if ( campaign == null )
+			{
+				continue;
+			}
+			s_campaign.RemoveAll( c => c.campaign_id == campaign.campaign_id );
+			s_campaign.Add( campaign );
+		}
+	}
 }

@@ -15,7 +15,7 @@ public sealed partial class StandInServer
 	public const int GuildPresentPoint = 10;
 	public const int MyGuildPoint = 33;
 	public const int CommonGuildPoint = 34;
-	public const int NotGuildMember = 2001;
+	public const int NotGuildMember = 2109;
 	public const int GuildFull = 2002;
 
 	public sealed class GameGuildMember
