@@ -36,3 +36,4 @@ namespace Button { }
 namespace WebCommon { }
 namespace TALVORA.Utility { }
 namespace GameUtil { }
+namespace UnityWeb { }
