@@ -12,6 +12,12 @@ public class ChatRoomData
 	public ChatColor.Type color;
 	public string[] disp_cats;
 
+	/// <summary>The tab name: the language entry name_key, given the channel number where it names one.</summary>
+	public string GetRoomName(int chan)
+	{
+		return string.Format(Localization.Get(name_key), chan);
+	}
+
 	public bool IsDispOK(string cat)
 	{
 		return disp_cats != null && System.Array.IndexOf(disp_cats, cat) >= 0;

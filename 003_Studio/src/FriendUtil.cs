@@ -71,11 +71,11 @@ public class FriendUtil
 				if( SimMain.GetSimMain() != null )
 				{
 					UIPlayerParameter.SetActive(false);
-					SimMain.ChangeSceneFromSim("sim_friend", SceneManager.Type.Object);
+					SimMain.ChangeSceneFromSim("sim_friend", SceneManager.Type.Object, false, true);
 				}
 				else
 				{
-					SceneManager.ChangeScene("sim_friend", SceneManager.Type.Object);
+					SceneManager.ChangeScene("sim_friend", SceneManager.Type.Object, false, true);
 				}
 			}
 		}, false, true, null, null);

@@ -831,7 +831,7 @@ public class LeagueCommonData
             }
         };
 
-        FriendRequestSender sender = FriendUtil.CreateRequestFriend(m_Connector, response_action);
+        FriendUtil.RequestFriend sender = FriendUtil.CreateRequestFriend(m_Connector, response_action);
         sender.SendRequest(user_id, UserFriendStatus.type.REQUESTED);
     }
 }

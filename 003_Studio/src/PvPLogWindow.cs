@@ -392,7 +392,7 @@ public class PvPLogWindow : MonoBehaviour
     public void SendFriendRequest(int user_id, string name, int gameDefFriendReq)
     {
         // Reuses m_Connector, so closing the window while this request is in flight aborts it.
-        ConnectBase connector = FriendUtil.CreateRequestFriend(m_Connector, (success, response) =>
+        FriendUtil.RequestFriend connector = FriendUtil.CreateRequestFriend(m_Connector, (success, response) =>
         {
             if (success)
             {

@@ -2122,6 +2122,7 @@ public partial class ServerResponseParseHelper
 
 	static void ParseStruct_SvFriendSummaryData_Core(Dictionary<string, object> dictionary, ref SvFriendSummaryData target, ref StringBuilder stringBuilder)
 	{
+		ParseInt(dictionary, "friend_num_max", ref target.friend_num_max, ref stringBuilder);
 	}
 
 	static void ParseStruct_SvGABattleAttackLog_Core(Dictionary<string, object> dictionary, ref SvGABattleAttackLog target, ref StringBuilder stringBuilder)
@@ -2856,6 +2857,7 @@ public partial class ServerResponseParseHelper
 	static void ParseStruct_SvQuestData_Core(Dictionary<string, object> dictionary, ref SvQuestData target, ref StringBuilder stringBuilder)
 	{
 		ParseInt(dictionary, "cultivate_map_id", ref target.cultivate_map_id, ref stringBuilder);
+		ParseInt(dictionary, "is_rare", ref target.is_rare, ref stringBuilder);
 		ParseInt(dictionary, "area_id", ref target.area_id, ref stringBuilder);
 		ParseInt(dictionary, "position_id", ref target.position_id, ref stringBuilder);
 		ParseInt(dictionary, "type", ref target.type, ref stringBuilder);

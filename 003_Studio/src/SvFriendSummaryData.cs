@@ -1,4 +1,5 @@
-/// <summary>Server data that a reply carries; no code reads its fields yet.</summary>
+/// <summary>Server data: the fields that ServerResponseParseHelper reads into it.</summary>
 public class SvFriendSummaryData
 {
+	public int friend_num_max;
 }

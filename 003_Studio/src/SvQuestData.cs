@@ -54,4 +54,5 @@ public class SvQuestData
 	public int[] reward_pack_list;
 	public int[] reward_fixed_list;
 	public int priority;
+	public int is_rare;
 }

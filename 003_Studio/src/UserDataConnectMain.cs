@@ -23,6 +23,7 @@ public class UserDataConnectMain : SingletonBase<UserDataConnectMain>
 		GameGetUserDataResponse res = response as GameGetUserDataResponse;
 		UserDataManager.SetUserData(res.user_data, true);
 		UserDataManager.SetUserGuildData(res.user_guild_data);
+		UserDataManager.FriendCode = res.friend_code;
 		GameFunction.SetGameFunctionData(res.functions);
 		TimeManager.ServerTime = res.server_time;
 		IsCompleted = true;

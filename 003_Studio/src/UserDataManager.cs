@@ -174,6 +174,7 @@ public partial class UserDataManager
 			}
 		}
 		SetGvGDecks( user_data.gvg_decks, all );
+		SetFriends( user_data.friends, user_data.friend, all );
 		if ( user_data.campaign != null || all )
 		{
 			s_campaign = new List<SvCampaignData>( user_data.campaign ?? new SvCampaignData[0] );

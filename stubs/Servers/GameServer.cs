@@ -349,10 +349,7 @@ public sealed partial class StandInServer
 		foreach (string store in new[] { "apple/CompleteIapPurchaseApple.do", "google/CompleteIapPurchaseGoogle.do", "gopay/CompleteGoPayPurchase.do" })
 			Game(store, true, (form, p) => Fail(3000, "the purchase is not paid"));
 
-		// The chat server.
-		Game("chat/ChatStart.do", true, (form, p) => Ok(new() { ["room"] = new[] { new Dictionary<string, object> { ["chan"] = 1, ["cat"] = "world", ["name"] = "world", ["say"] = 1 } }, ["black_list"] = new List<object>() }));
-		Game("chat/ChatGroupRoomList.do", true, (form, p) => Ok(new() { ["group_room_array"] = new List<object>() }));
-		Game("chat/ChatUnfairReport.do", true, (form, p) => Ok());
+		// The chat server: GameServer.Arena.cs.
 	}
 
 	/// <summary>Adds a game route; a route that needs the session answers FORCE_RELOGIN without it.</summary>
@@ -542,7 +539,12 @@ public sealed partial class StandInServer
 	string Ok(Dictionary<string, object> fields = null)
 	{
 		var reply = new Dictionary<string, object> { ["res_code"] = 0, ["res_msg"] = "", ["server_time"] = Now() };
-		if (replyPlayer != null) reply["user_data"] = UserData(replyPlayer);
+		if (replyPlayer != null)
+		{
+			var userData = UserData(replyPlayer);
+			AddArenaUserData(replyPlayer, userData);
+			reply["user_data"] = userData;
+		}
 		foreach (var field in fields ?? new Dictionary<string, object>()) reply[field.Key] = field.Value;
 		return Json(reply);
 	}

@@ -32,6 +32,7 @@ public sealed partial class StandInServer : IDisposable
         AddLoadingLogRoutes();
         AddPatchRoutes();
         AddGameRoutes();
+        AddArenaRoutes();
         AddShopRoutes();
         listener.Prefixes.Add(BaseUrl + "/");
         listener.Start();
@@ -39,6 +40,7 @@ public sealed partial class StandInServer : IDisposable
     }
 
     partial void AddGameRoutes();
+    partial void AddArenaRoutes();
 
     void Serve()
     {

@@ -1,5 +1,9 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -7,10 +11,207 @@ namespace Studio.Tests
 {
 	/// <summary>
 	/// Part 09, league, ranking, PvP, grand arena, chat, friends, achievements, as far as it builds:
-	/// the ranking window's PvP line-up cache, the chat window's profile cache and the grand arena trophy.
+	/// the ranking window's PvP line-up cache, the chat window's profile cache, the grand arena trophy,
+	/// and the part's requests against the stand-in game and chat servers.
 	/// </summary>
 	public class Part09ArenaTests
 	{
+		const string GameBase = "https://sim-server.example/socialsv/";
+		// SvFriendProfileData.status as FriendWindow.FriendStatus reads it.
+		const int Received = 2, Friend = 3;
+
+		public Part09ArenaTests()
+		{
+			_ = TestServers.Server;
+			NetworkContext.rootURL = GameBase;
+			NetworkContext.commonURL = GameBase;
+			NetworkContext.chatURL = GameBase + "chat/";
+		}
+
+		static (bool success, ServerWebResponse response) Run(ServerWebRequestFunctions funcs)
+		{
+			bool? success = null;
+			ServerWebResponse response = null;
+			new ConnectBase().Request(funcs, (ok, r) => { success = ok; response = r; }, true, false, r => true, r => true);
+			var clock = Stopwatch.StartNew();
+			while (success == null)
+			{
+				Assert.True(clock.Elapsed < TimeSpan.FromSeconds(30), "no answer");
+				Host.Frame();
+				Thread.Sleep(1);
+			}
+			return (success.Value, response);
+		}
+
+		static T Ok<T>(ServerWebRequestFunctions funcs) where T : ServerWebResponse
+		{
+			var answer = Run(funcs);
+			Assert.True(answer.success, answer.response?.res_msg);
+			return (T)answer.response;
+		}
+
+		/// <summary>Logs a game account in (a new one becomes a new player); later requests carry its session.</summary>
+		static Servers.StandInServer.GamePlayer Login(string account)
+		{
+			Ok<GameLoginGameAccountResponse>(GameLoginGameAccountRequest.Create(account, "uuid-" + account, "", "EN", "Android", "TestPhone", "", 2, "", "", 0, ""));
+			return TestServers.Server.PlayersByAccount[account];
+		}
+
+		/// <summary>The player's data as the program takes it in at start (UserDataConnectMain).</summary>
+		static GameGetUserDataResponse LoadUserData()
+		{
+			var res = Ok<GameGetUserDataResponse>(GameGetUserDataRequest.Create());
+			UserDataManager.SetUserData(res.user_data, true);
+			UserDataManager.FriendCode = res.friend_code;
+			return res;
+		}
+
+		// Friends: searched by friend code, requested, accepted into both lists, then released.
+		[Fact]
+		public void FriendIsSearchedRequestedAcceptedAndReleased()
+		{
+			var b = Login("arena-friend-b");
+			int codeOfB = LoadUserData().friend_code;
+			var a = Login("arena-friend-a");
+			var found = Ok<GameSearchFriendResponse>(GameSearchFriendRequest.Create(codeOfB)).friend;
+			Assert.Equal(b.UserId, found.user_id);
+			Assert.Equal("arena-friend-b", found.name);
+
+			Ok<GameRequestFriendResponse>(GameRequestFriendRequest.Create(found.user_id, UserFriendStatus.type.REQUESTED));
+			Assert.False(Run(GameRequestFriendRequest.Create(b.UserId, 1)).success);
+			Assert.False(Run(GameRequestFriendRequest.Create(a.UserId, 1)).success);
+
+			Login("arena-friend-b");
+			LoadUserData();
+			Assert.Equal(Received, UserDataManager.Friends[a.UserId].status);
+			Assert.Equal(20, UserDataManager.FriendSummary.friend_num_max);
+			Ok<GameAcceptFriendRequestResponse>(GameAcceptFriendRequestRequest.Create(a.UserId));
+			LoadUserData();
+			Assert.Equal(Friend, UserDataManager.Friends[a.UserId].status);
+
+			Login("arena-friend-a");
+			LoadUserData();
+			Assert.Equal(Friend, UserDataManager.Friends[b.UserId].status);
+			Ok<GameReleaseFriendResponse>(GameReleaseFriendRequest.Create(b.UserId));
+			LoadUserData();
+			Assert.Empty(UserDataManager.Friends);
+			Assert.False(Run(GameReleaseFriendRequest.Create(b.UserId)).success);
+		}
+
+		[Fact]
+		public void DeniedFriendRequestLeavesNeitherList()
+		{
+			var d = Login("arena-deny-d");
+			var c = Login("arena-deny-c");
+			Ok<GameRequestFriendResponse>(GameRequestFriendRequest.Create(d.UserId, 1));
+			Login("arena-deny-d");
+			Assert.False(Run(GameAcceptFriendRequestRequest.Create(12345)).success);
+			Ok<GameDenyFriendRequestResponse>(GameDenyFriendRequestRequest.Create(c.UserId));
+			LoadUserData();
+			Assert.False(UserDataManager.Friends.ContainsKey(c.UserId));
+			Assert.False(Run(GameAcceptFriendRequestRequest.Create(c.UserId)).success);
+		}
+
+		// Achievements: listed with their progress; one becomes receivable once reached.
+		[Fact]
+		public void AchievementBecomesReceivableWhenReached()
+		{
+			var p = Login("arena-achievement");
+			var list = Ok<GameGetUserAchievementResponse>(GameGetUserAchievementRequest.Create()).achievements;
+			Assert.Equal(new[] { 1, 2, 3 }, list.Select(x => x.achievement_id));
+			Assert.All(list, x => Assert.Equal(0, x.is_receivable));
+
+			p.ClearedQuests.Add(1);
+			var first = Ok<GameGetUserAchievementResponse>(GameGetUserAchievementRequest.Create()).achievements[0];
+			Assert.Equal(1, first.is_receivable);
+			Assert.Equal(first.progress_max, first.progress);
+			Assert.Equal(10, first.reward_list[0].num);
+		}
+
+		[Fact]
+		public void DailyMissionRewardIsReceivedOnceWhenCompleted()
+		{
+			var p = Login("arena-daily");
+			p.ClearedQuests.Add(1);
+			var missions = Ok<GameGetUserDailyMissionResponse>(GameGetUserDailyMissionRequest.Create()).missions;
+			Assert.Equal(1, missions[0].is_completed);
+			Assert.Equal(0, missions[1].is_completed);
+			Assert.False(Run(GameReceiveUserDailyMissionItemRequest.Create(2, 0)).success);
+			Assert.True(Run(GameReceiveUserDailyMissionItemRequest.Create(1, 0)).success);
+			Assert.Equal(1, Ok<GameGetUserDailyMissionResponse>(GameGetUserDailyMissionRequest.Create()).missions[0].is_received);
+		}
+
+		// PvP: the logs are read back, and the read defence logs lose their new mark.
+		[Fact]
+		public void PvPDefenceLogsAreListedAndMarkedRead()
+		{
+			var p = Login("arena-pvp-log");
+			var state = TestServers.Server.ArenaOf(p);
+			foreach (long id in new long[] { 7, 8 })
+			{
+				state.PvPDefenceLogs.Add(new Dictionary<string, object> { ["defence_log_id"] = id, ["name"] = "raider", ["user_id"] = 1, ["level"] = 3, ["rank_point"] = 10, ["is_succeed"] = 1,
+					["gold"] = 5, ["food"] = 6, ["star"] = 1, ["rank_point_changed"] = 1, ["is_new"] = 1, ["battle_date"] = 100L, ["can_replay"] = 0, ["replay_cmd"] = "", ["revenge_type"] = 0 });
+			}
+			var logs = Ok<GameGetPvPLogResponse>(GameGetPvPLogRequest.Create());
+			Assert.Empty(logs.logs_attack);
+			Assert.Equal(new long[] { 7, 8 }, logs.logs_defence.Select(l => l.defence_log_id));
+			Assert.Equal("raider", logs.logs_defence[0].name);
+
+			Ok<GameOpenPvPLogResponse>(GameOpenPvPLogRequest.Create(new long[] { 8 }));
+			var after = Ok<GameGetPvPLogResponse>(GameGetPvPLogRequest.Create()).logs_defence;
+			Assert.Equal(new[] { 1, 0 }, after.Select(l => l.is_new));
+		}
+
+		// League and ranking: the menu gives the player's league and rank; the ranking lists by point.
+		[Fact]
+		public void LeagueMenuAndRankingOrderPlayersByPoint()
+		{
+			var low = Login("arena-league-low");
+			var high = Login("arena-league-high");
+			TestServers.Server.ArenaOf(high).LeaguePoint = 1000000;
+			var menu = Ok<GameGetLeagueMenuResponse>(GameGetLeagueMenuRequest.Create());
+			Assert.Equal(1, menu.pvp.league.rank);
+			Assert.Equal(1000000, menu.ga.league.point);
+
+			var ranking = Ok<GameGetLeagueRankingResponse>(GameGetLeagueRankingRequest.Create(1, 1, 1, 0)).ranking_players;
+			Assert.Equal(high.UserId, ranking[0].user_id);
+			Assert.True(Array.FindIndex(ranking, r => r.user_id == low.UserId) > 0);
+
+			var users = Ok<GameGetUserRankingResponse>(GameGetUserRankingRequest.Create(0, 3));
+			Assert.Equal(3, users.ranking_id);
+			Assert.Equal(high.UserId, users.top_players[0].user_id);
+			TestServers.Server.ArenaOf(high).LeaguePoint = 0;
+		}
+
+		// Chat: a channel is made once (again: GROUP_ALREADY_ENTRIED), messages go to its members,
+		// an empty message is refused, and a message is reported as unfair.
+		[Fact]
+		public void ChatChannelMessagesAreSentReceivedAndReported()
+		{
+			Login("arena-chat");
+			var rooms = Ok<ChatStartResponse>(ChatStartRequest.Create("key")).room;
+			Assert.Contains(rooms, r => r.cat == ChatCategoryName.CHANNEL);
+
+			var made = Ok<ChatGroupRoomCreateResponse>(ChatGroupRoomCreateRequest.Create(17, "channel 17", "")).group_room;
+			Assert.Equal(17, made.chan);
+			var again = Run(ChatGroupRoomCreateRequest.Create(17, "channel 17", ""));
+			Assert.False(again.success);
+			Assert.Equal(1803, again.response.res_code);
+			Assert.Contains(Ok<ChatGroupRoomListResponse>(ChatGroupRoomListRequest.Create()).group_room_array, r => r.chan == 17);
+
+			long last = Ok<ChatGetMessageResponse>(ChatGetMessageRequest.Create(0, 17)).messages.Select(m => m.uid).DefaultIfEmpty(0).Max();
+			Assert.False(Run(ChatSayRequest.Create(ChatCategoryName.CHANNEL, 17, "", 0, 0)).success);
+			Assert.True(Run(ChatSayRequest.Create(ChatCategoryName.CHANNEL, 17, "hello", 0, 0)).success);
+			var got = Ok<ChatGetMessageResponse>(ChatGetMessageRequest.Create(last, 17)).messages;
+			Assert.Single(got);
+			Assert.Equal("hello", got[0].msg);
+			Assert.Equal(ChatCategoryName.CHANNEL, got[0].cat);
+			Assert.Empty(Ok<ChatGetMessageResponse>(ChatGetMessageRequest.Create(last, 18)).messages);
+
+			Assert.True(Run(ChatUnfairReportRequest.Create(got[0].uid)).success);
+			Assert.Contains(got[0].uid, TestServers.Server.ChatReports);
+		}
+
 		static SvRankingPlayer[] Players(int count)
 		{
 			return Enumerable.Range(1, count).Select(id => new SvRankingPlayer { user_id = id }).ToArray();

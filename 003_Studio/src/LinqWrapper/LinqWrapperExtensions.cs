@@ -7,7 +7,7 @@ namespace LinqWrapper
 	/// <summary>
 	/// The sequence operators that the files importing LinqWrapper use, over System.Linq.
 	/// </summary>
-	public static class Linq
+	public static partial class Linq
 	{
 		public static IEnumerable<T> Where<T>(this IEnumerable<T> source, Func<T, bool> predicate)
 		{

@@ -1,0 +1,70 @@
+using System;
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// Accepts the friend request of the user given by user_id.
+/// </summary>
+public class GameAcceptFriendRequestRequest : ServerWebRequestFunctions
+{
+	// exist params
+	public int user_id;
+
+	private GameAcceptFriendRequestRequest(int user_id)
+	: base()
+	{
+		ReqFactoryDelegate = RequestFactory;
+		RespFactoryDelegate = ResponseFactory;
+		
+		// exist params
+		this.user_id = user_id;
+	}
+
+	// GameAcceptFriendRequest generator
+	public static GameAcceptFriendRequestRequest Create(int user_id)
+	{
+		return new GameAcceptFriendRequestRequest(user_id);
+	}
+	
+	// Common for both chat, game, and elements
+	public ServerWebRequest RequestFactory_Common(
+				ServerResponseDelegate rspDelegate,
+				ServerResponseDelegate rspErrDelegate,
+				ServerWebAccessManager.ErrorMessageHandler errmsgHandler, 
+				ServerWebAccessManager.ErrorMessageHandler errmsgHandlerFatal,
+				ServerWebRequestFunctions funcs,
+				string stBaseURL)
+	{
+		string stURL = stBaseURL + "game/AcceptFriendRequest.do";
+		WWWForm form = new WWWForm();
+		
+		form.AddField( "user_id", user_id.ToString() );
+		
+		ServerWebRequest rqSys = new ServerWebRequest( 
+				stURL, form,
+				rspDelegate,
+				rspErrDelegate,
+				errmsgHandler,
+				errmsgHandlerFatal,
+				"GameAcceptFriendRequest",
+				funcs);
+		rqSys.sessionExist = true;
+		rqSys.ServerType  = SERVER_TYPE.SIM;
+		return rqSys;
+	}
+
+	public ServerWebRequest RequestFactory(
+			ServerResponseDelegate rspDelegate,
+			ServerResponseDelegate rspErrDelegate,
+			ServerWebAccessManager.ErrorMessageHandler errmsgHandler, 
+			ServerWebAccessManager.ErrorMessageHandler errmsgHandlerFatal,
+			ServerWebRequestFunctions funcs)
+	{
+		return RequestFactory_Common(rspDelegate, rspErrDelegate, errmsgHandler,errmsgHandlerFatal, funcs, NetworkContext.commonURL);
+	}
+
+	public static ServerWebResponse ResponseFactory()
+	{
+		return new GameAcceptFriendRequestResponse();
+	}
+};

@@ -1,0 +1,320 @@
+// Stand-in for the game server's and the chat server's routes of part 09 (friends, achievements,
+// daily missions, PvP logs, leagues, rankings and the chat): answered from the in-memory players and
+// the state kept here, in the JSON shape that the response classes read.
+namespace Servers;
+
+public sealed partial class StandInServer
+{
+	// ResCode values of these routes (ResCode.cs).
+	public const int FriendRequestSelf = 20001;
+	public const int FriendRequestNotFound = 20003;
+	public const int GroupAlreadyEntried = 1803;
+
+	/// <summary>Friend status of one player towards another: 1 requested, 2 request received, 3 friends.</summary>
+	public const int FriendRequested = 1, FriendReceived = 2, FriendFriend = 3;
+
+	/// <summary>The achievements that exist: clear 1, 3, 5 ... quests (the id's count), each paying 10 CP.</summary>
+	public static readonly int[] AchievementQuests = { 1, 3, 5 };
+
+	public sealed class ChatMessage
+	{
+		public long Uid;
+		public string Cat;
+		public int Chan;
+		public int UserId;
+		public string User;
+		public string Msg;
+	}
+
+	public sealed class ArenaState
+	{
+		public readonly Dictionary<int, int> Friends = new Dictionary<int, int>();
+		public readonly HashSet<int> NewFriends = new HashSet<int>();
+		public readonly HashSet<int> ReceivedAchievements = new HashSet<int>();
+		public readonly HashSet<int> ReceivedDailyMissions = new HashSet<int>();
+		public readonly List<Dictionary<string, object>> PvPAttackLogs = new List<Dictionary<string, object>>();
+		public readonly List<Dictionary<string, object>> PvPDefenceLogs = new List<Dictionary<string, object>>();
+		public readonly HashSet<int> ChatRooms = new HashSet<int>();
+		public int LeaguePoint;
+		public int GuildChatPoints;
+	}
+
+	public readonly Dictionary<int, ArenaState> Arena = new Dictionary<int, ArenaState>();
+	public readonly Dictionary<int, string> ChatGroupRooms = new Dictionary<int, string>();
+	public readonly List<ChatMessage> ChatMessages = new List<ChatMessage>();
+	public readonly List<long> ChatReports = new List<long>();
+	long nextChatUid = 1;
+
+	public ArenaState ArenaOf(GamePlayer p)
+	{
+		if (!Arena.TryGetValue(p.UserId, out var state)) Arena[p.UserId] = state = new ArenaState();
+		return state;
+	}
+
+	GamePlayer PlayerById(int userId) => PlayersByAccount.Values.FirstOrDefault(o => o.UserId == userId);
+
+	partial void AddArenaUserData(GamePlayer p, Dictionary<string, object> userData);
+
+	partial void AddArenaRoutes()
+	{
+		// Friends: a request marks both players, an accept makes them friends, a deny or a release
+		// drops both sides.
+		Game("game/RequestFriend.do", true, (form, p) =>
+		{
+			var other = PlayerById(Int(form, "user_id"));
+			if (other == null) return Fail(FriendRequestNotFound, "no such user");
+			if (other == p) return Fail(FriendRequestSelf, "a request to oneself");
+			if (ArenaOf(p).Friends.ContainsKey(other.UserId)) return Fail(IllegalArgument, "already requested or friends");
+			SetFriend(p, other, FriendRequested, FriendReceived);
+			return Ok();
+		});
+		Game("game/AcceptFriendRequest.do", true, (form, p) =>
+		{
+			var other = PlayerById(Int(form, "user_id"));
+			if (other == null || ArenaOf(p).Friends.GetValueOrDefault(other.UserId) != FriendReceived) return Fail(DataNotExist, "no such request");
+			SetFriend(p, other, FriendFriend, FriendFriend);
+			return Ok();
+		});
+		Game("game/DenyFriendRequest.do", true, (form, p) =>
+		{
+			var other = PlayerById(Int(form, "user_id"));
+			if (other == null || ArenaOf(p).Friends.GetValueOrDefault(other.UserId) != FriendReceived) return Fail(DataNotExist, "no such request");
+			DropFriend(p, other);
+			return Ok();
+		});
+		Game("game/ReleaseFriend.do", true, (form, p) =>
+		{
+			var other = PlayerById(Int(form, "user_id"));
+			if (other == null || ArenaOf(p).Friends.GetValueOrDefault(other.UserId) != FriendFriend) return Fail(DataNotExist, "not a friend");
+			DropFriend(p, other);
+			return Ok();
+		});
+		Game("game/SearchFriend.do", true, (form, p) =>
+		{
+			var other = PlayerById(Int(form, "friend_code") - 100000);
+			if (other == null) return Fail(FriendRequestNotFound, "no player has this friend code");
+			return Ok(new() { ["friend"] = FriendProfile(p, other) });
+		});
+		Game("game/ReadFriend.do", true, (form, p) =>
+		{
+			int target = Int(form, "target");
+			var state = ArenaOf(p);
+			state.NewFriends.RemoveWhere(id => ((target & 1) != 0 && state.Friends.GetValueOrDefault(id) == FriendFriend)
+				|| ((target & 2) != 0 && state.Friends.GetValueOrDefault(id) == FriendReceived));
+			return Ok();
+		});
+
+		// Achievements and daily missions: reached by the quests cleared, received once.
+		Game("game/GetUserAchievement.do", true, (form, p) => Ok(new() { ["achievements"] = Enumerable.Range(1, AchievementQuests.Length).Select(id => (object)Achievement(p, id)).ToList() }));
+		Game("game/ReceiveUserAchievementItem.do", true, (form, p) =>
+		{
+			int id = Int(form, "achievement_id");
+			if (id < 1 || id > AchievementQuests.Length) return Fail(DataNotExist, "no such achievement");
+			if (p.ClearedQuests.Count < AchievementQuests[id - 1]) return Fail(IllegalArgument, "achievement not reached");
+			if (!ArenaOf(p).ReceivedAchievements.Add(id)) return Fail(IllegalArgument, "already received");
+			p.CpFree += 10;
+			return id < AchievementQuests.Length ? Ok(new() { ["next"] = Achievement(p, id + 1) }) : Ok();
+		});
+		Game("game/GetUserDailyMission.do", true, (form, p) => Ok(new() { ["missions"] = Enumerable.Range(1, 3).Select(id => (object)DailyMission(p, id)).ToList() }));
+		Game("game/ReceiveUserDailyMissionItem.do", true, (form, p) =>
+		{
+			int id = Int(form, "mission_id");
+			if (id < 1 || id > 3) return Fail(DataNotExist, "no such mission");
+			if (p.ClearedQuests.Count < id) return Fail(IllegalArgument, "mission not completed");
+			if (!ArenaOf(p).ReceivedDailyMissions.Add(id)) return Fail(IllegalArgument, "already received");
+			p.Gold += 100;
+			return Ok();
+		});
+
+		// PvP: the logs (read ones lose their new mark), the fleets, the season's reward.
+		Game("game/GetPvPLog.do", true, (form, p) => Ok(new() { ["logs_attack"] = ArenaOf(p).PvPAttackLogs, ["logs_defence"] = ArenaOf(p).PvPDefenceLogs }));
+		Game("game/OpenPvPLog.do", true, (form, p) =>
+		{
+			var ids = Longs(form, "read_ids");
+			foreach (var log in ArenaOf(p).PvPDefenceLogs.Where(l => ids.Contains((long)l["defence_log_id"]))) log["is_new"] = 0;
+			return Ok();
+		});
+		Game("game/GetPvPParty.do", true, (form, p) => Ok(new()
+		{
+			["party_list"] = Longs(form, "user_ids").Select(id => PlayerById((int)id)).Where(o => o != null)
+				.Select(o => (object)new Dictionary<string, object> { ["user_id"] = o.UserId, ["party"] = o.Ships }).ToList(),
+		}));
+		Game("game/GetPvPRewardInfo.do", true, (form, p) => Ok(new()
+		{
+			["rank"] = Int(form, "is_first") == 1 ? 0 : LeagueRank(p),
+			["next_start"] = Now(), ["next_end"] = Now() + 7L * 24 * 3600, ["next_end_margin"] = 0,
+		}));
+
+		// Leagues (PvP and grand arena alike): one league of every player, ranked by league point.
+		Game("game/GetLeagueMenu.do", true, (form, p) => Ok(new() { ["pvp"] = LeagueMenu(p), ["ga"] = LeagueMenu(p) }));
+		Game("game/GetLeagueRanking.do", true, (form, p) => Ok(new() { ["ranking_players"] = LeaguePlayers().Select(o => (object)LeagueRankingPlayer(o)).ToList() }));
+		Game("game/GetLeagueRankingReward.do", true, (form, p) => Ok(new()
+		{
+			["reward_list"] = new[] { new Dictionary<string, object> { ["start_rank"] = 1, ["end_rank"] = 3, ["end_rank_point"] = 0, ["items"] = new[] { Item(new GameItem { Category = 1, Id = 0, Num = 100 }) } } },
+		}));
+		Game("game/GetLeaguePlayerInfo.do", true, (form, p) =>
+		{
+			var other = PlayerById(Int(form, "user_id"));
+			if (other == null) return Fail(DataNotExist, "no such user");
+			return Ok(new() { ["last_attack_time"] = 0, ["history"] = new[] { League(other) }, ["party1"] = other.Ships, ["party2"] = new List<object>(), ["party3"] = new List<object>() });
+		});
+		Game("game/GetLeagueReplayLog.do", true, (form, p) => Ok(new() { ["replay_logs"] = new List<object>() }));
+
+		// Rankings: every player by league point; guilds are not kept here, so their board is empty.
+		Game("game/GetUserRanking.do", true, (form, p) => Ok(new()
+		{
+			["ranking_id"] = Int(form, "ranking_id"), ["start_time"] = Now(), ["end_time"] = Now() + 7L * 24 * 3600, ["start_reward_time"] = 0, ["end_reward_time"] = 0,
+			["top_players"] = LeaguePlayers().Select(o => (object)RankingPlayer(o)).ToList(), ["near_players"] = new[] { RankingPlayer(p) },
+			["reward_list"] = new List<object>(), ["pre_top_players"] = new List<object>(),
+		}));
+		Game("game/GetGuildRanking.do", true, (form, p) => Ok(new()
+		{
+			["ranking_id"] = Int(form, "ranking_id"), ["start_time"] = Now(), ["end_time"] = Now() + 7L * 24 * 3600, ["start_reward_time"] = 0, ["end_reward_time"] = 0,
+			["top_guilds"] = new List<object>(), ["near_guilds"] = new List<object>(), ["reward_guilds"] = new List<object>(), ["pre_top_guilds"] = new List<object>(),
+		}));
+		Game("game/GuildGainPointByChat.do", true, (form, p) => { ArenaOf(p).GuildChatPoints++; return Ok(); });
+
+		// The chat server: the rooms, the group rooms (channels), the messages and their reports.
+		Game("chat/ChatStart.do", true, (form, p) => Ok(new()
+		{
+			["room"] = new[] { "system", "wg", "all", "alliance" }.Select((cat, i) => (object)new Dictionary<string, object> { ["chan"] = i, ["cat"] = cat, ["name"] = cat, ["say"] = cat == "system" ? 0 : 1 }).ToList(),
+			["black_list"] = new List<object>(),
+		}));
+		Game("chat/ChatGroupRoomList.do", true, (form, p) => Ok(new() { ["group_room_array"] = ChatGroupRooms.Keys.OrderBy(c => c).Select(c => (object)GroupRoom(c)).ToList() }));
+		Game("chat/ChatGroupRoomCreate.do", true, (form, p) =>
+		{
+			int chan = Int(form, "chan");
+			if (ChatGroupRooms.ContainsKey(chan)) return Fail(GroupAlreadyEntried, "the group room stands already");
+			ChatGroupRooms[chan] = form.GetValueOrDefault("title", "");
+			EnterRoom(p, chan);
+			return Ok(new() { ["group_room"] = GroupRoom(chan) });
+		});
+		Game("chat/ChatGroupRoomJoin.do", true, (form, p) =>
+		{
+			int chan = Int(form, "chan");
+			if (!ChatGroupRooms.ContainsKey(chan)) return Fail(DataNotExist, "no such group room");
+			EnterRoom(p, chan);
+			return Ok(new() { ["group_room"] = GroupRoom(chan) });
+		});
+		Game("chat/ChatSay.do", true, (form, p) =>
+		{
+			string cat = form.GetValueOrDefault("cat", "");
+			string msg = form.GetValueOrDefault("msg", "");
+			int chan = cat == "wg" ? Int(form, "chan") : 0;
+			if (string.IsNullOrWhiteSpace(msg)) return Fail(IllegalArgument, "empty message");
+			if (cat != "wg" && cat != "all" && cat != "alliance") return Fail(IllegalArgument, "no such room");
+			if (cat == "wg" && !ArenaOf(p).ChatRooms.Contains(chan)) return Fail(IllegalArgument, "not in the group room");
+			ChatMessages.Add(new ChatMessage { Uid = nextChatUid++, Cat = cat, Chan = chan, UserId = p.UserId, User = p.Account, Msg = msg });
+			return Ok();
+		});
+		Game("chat/ChatGetMessage.do", true, (form, p) =>
+		{
+			long last = Long(form, "last_uid");
+			int chan = Int(form, "chan");
+			return Ok(new()
+			{
+				["messages"] = ChatMessages.Where(m => m.Uid > last && (m.Cat != "wg" || m.Chan == chan)).Select(m => (object)new Dictionary<string, object>
+				{
+					["uid"] = m.Uid, ["cat"] = m.Cat, ["world_id"] = 0, ["user_id"] = m.UserId, ["user"] = m.User, ["msg"] = m.Msg,
+				}).ToList(),
+			});
+		});
+		Game("chat/ChatUnfairReport.do", true, (form, p) =>
+		{
+			long uid = Long(form, "uniq_id");
+			if (!ChatMessages.Any(m => m.Uid == uid)) return Fail(DataNotExist, "no such message");
+			ChatReports.Add(uid);
+			return Ok();
+		});
+	}
+
+	/// <summary>The friends and requests that user_data brings along, and the friend summary.</summary>
+	partial void AddArenaUserData(GamePlayer p, Dictionary<string, object> userData)
+	{
+		var state = ArenaOf(p);
+		userData["friends"] = state.Friends.Select(f => PlayerById(f.Key)).Where(o => o != null).Select(o => (object)FriendProfile(p, o)).ToList();
+		userData["friend"] = new Dictionary<string, object> { ["friend_num_max"] = 20 };
+	}
+
+	void SetFriend(GamePlayer p, GamePlayer other, int mine, int theirs)
+	{
+		ArenaOf(p).Friends[other.UserId] = mine;
+		ArenaOf(other).Friends[p.UserId] = theirs;
+		ArenaOf(other).NewFriends.Add(p.UserId);
+	}
+
+	void DropFriend(GamePlayer p, GamePlayer other)
+	{
+		ArenaOf(p).Friends.Remove(other.UserId);
+		ArenaOf(other).Friends.Remove(p.UserId);
+	}
+
+	Dictionary<string, object> FriendProfile(GamePlayer p, GamePlayer other)
+	{
+		var profile = Profile(other);
+		profile["status"] = ArenaOf(p).Friends.GetValueOrDefault(other.UserId);
+		profile["is_new"] = ArenaOf(p).NewFriends.Contains(other.UserId) ? 1 : 0;
+		return profile;
+	}
+
+	Dictionary<string, object> Achievement(GamePlayer p, int id)
+	{
+		int need = AchievementQuests[id - 1];
+		bool received = ArenaOf(p).ReceivedAchievements.Contains(id);
+		return new Dictionary<string, object>
+		{
+			["achievement_id"] = id, ["place_id"] = 0, ["val"] = Math.Min(need, p.ClearedQuests.Count), ["next_val"] = need,
+			["progress"] = Math.Min(need, p.ClearedQuests.Count), ["progress_max"] = need,
+			["is_receivable"] = !received && p.ClearedQuests.Count >= need ? 1 : 0,
+			["reward_list"] = new[] { Item(new GameItem { Category = 1, Id = 0, Num = 10 }) },
+			["title_text"] = "clear " + need + " quests", ["explain_text"] = "", ["gpgsid"] = "",
+		};
+	}
+
+	Dictionary<string, object> DailyMission(GamePlayer p, int id) => new Dictionary<string, object>
+	{
+		["mission_id"] = id, ["place_id"] = 0, ["title_text"] = "clear " + id + " quests today", ["explain_text"] = "",
+		["val"] = Math.Min(id, p.ClearedQuests.Count), ["max_val"] = id, ["is_completed"] = p.ClearedQuests.Count >= id ? 1 : 0,
+		["is_received"] = ArenaOf(p).ReceivedDailyMissions.Contains(id) ? 1 : 0, ["reward_list"] = new[] { Item(new GameItem { Category = 3, Id = 0, Num = 100 }) },
+	};
+
+	List<GamePlayer> LeaguePlayers() => PlayersByAccount.Values.OrderByDescending(o => ArenaOf(o).LeaguePoint).ThenBy(o => o.UserId).ToList();
+
+	int LeagueRank(GamePlayer p) => LeaguePlayers().IndexOf(p) + 1;
+
+	Dictionary<string, object> League(GamePlayer p) => new Dictionary<string, object>
+	{
+		["term_id"] = 1, ["league_id"] = 1, ["block_name"] = "A", ["rank"] = LeagueRank(p), ["point"] = ArenaOf(p).LeaguePoint, ["rankup_point"] = 0,
+		["check_result"] = 0, ["open_state"] = 1, ["capacity"] = PlayersByAccount.Count, ["rank_status"] = 0,
+	};
+
+	Dictionary<string, object> LeagueMenu(GamePlayer p) => new Dictionary<string, object> { ["open_state"] = 1, ["league"] = League(p), ["caption"] = "", ["rank_up_num"] = 1, ["rank_down_num"] = 1 };
+
+	Dictionary<string, object> LeagueRankingPlayer(GamePlayer o) => new Dictionary<string, object>
+	{
+		["user_id"] = o.UserId, ["name"] = o.Account, ["level"] = 1 + o.ClearedQuests.Count / 3, ["rank"] = LeagueRank(o), ["point"] = ArenaOf(o).LeaguePoint,
+		["hero_id"] = 1, ["hero_rarity"] = 1, ["hero_level"] = 1, ["hero_awakening"] = 0, ["hero_job_level"] = 1, ["rank_status"] = 0,
+	};
+
+	Dictionary<string, object> RankingPlayer(GamePlayer o)
+	{
+		var player = LeagueRankingPlayer(o);
+		player["last_attack_time"] = 0;
+		player["time"] = Now();
+		player["pvp"] = League(o);
+		player["ga"] = League(o);
+		return player;
+	}
+
+	Dictionary<string, object> GroupRoom(int chan) => new Dictionary<string, object>
+	{
+		["chan"] = chan, ["title"] = ChatGroupRooms[chan], ["user_num"] = Arena.Values.Count(s => s.ChatRooms.Contains(chan)), ["password"] = 0,
+	};
+
+	/// <summary>A player is in one group room at a time.</summary>
+	void EnterRoom(GamePlayer p, int chan)
+	{
+		ArenaOf(p).ChatRooms.Clear();
+		ArenaOf(p).ChatRooms.Add(chan);
+	}
+}
