@@ -34,6 +34,7 @@ public sealed partial class StandInServer : IDisposable
         AddGameRoutes();
         AddArenaRoutes();
         AddShopRoutes();
+        AddGuildRoutes();
         listener.Prefixes.Add(BaseUrl + "/");
         listener.Start();
         new Thread(Serve) { IsBackground = true }.Start();
