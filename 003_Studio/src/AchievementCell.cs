@@ -185,8 +185,8 @@ public class AchievementCell : MonoBehaviour
 			}
 			m_item_icon = IconBase.Create<ItemIcon>(IconType.Item);
 			m_item_icon.SetItem(kind, id, val);
-			m_item_icon.SetNoneNumFlag(enabled: false);
-			m_item_icon.SetButtonStyle(enabled: false);
+			m_item_icon.SetNoneNumFlag(false);
+			m_item_icon.SetButtonStyle(false);
 			m_item_icon.SetDepth(5);
 		}
 	}

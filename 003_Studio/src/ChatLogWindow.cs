@@ -526,7 +526,7 @@ public class ChatLogWindow : WindowContentBase
 
         if( TimeUtil.GetDateTime( finish_time, true ) <= TimeUtil.Now )
         {
-            DialogMessage.Open( DIALOG_KIND.FRIEND_SHARE_QUEST_TIMEUP, null );
+            DialogMessage.Open( DIALOG_KIND.FRIEND_SHARE_QUEST_TIMEUP, null, null );
             return;
         }
 

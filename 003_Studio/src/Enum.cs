@@ -1003,6 +1003,8 @@ public enum TutorialIngameDef
 	LEAGUE,
 	GUILD_GvgInfo,
 	GUILD_GvgMap,
+	PVP_FreeBattle_L1,
+	GrandArenaBattle_L1,
 	MAX
 }
 

@@ -71,11 +71,11 @@ public class FriendUtil
 				if( SimMain.GetSimMain() != null )
 				{
 					UIPlayerParameter.SetActive(false);
-					SimMain.ChangeSceneFromSim("sim_friend", SceneManager.Type.Object, false, true);
+					SimMain.ChangeSceneFromSim("sim_friend", SceneManager.Type.Object);
 				}
 				else
 				{
-					SceneManager.ChangeScene("sim_friend", SceneManager.Type.Object, false, true);
+					SceneManager.ChangeScene("sim_friend", SceneManager.Type.Object);
 				}
 			}
 		}, false, true, null, null);

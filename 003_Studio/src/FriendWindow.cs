@@ -572,7 +572,7 @@ public class FriendWindow : MonoBehaviour
         }
         else
         {
-            DialogMessage.Open(DIALOG_KIND.FRIEND_SHARE_QUEST_TIMEUP);
+            DialogMessage.Open(DIALOG_KIND.FRIEND_SHARE_QUEST_TIMEUP, null, null);
         }
     }
 

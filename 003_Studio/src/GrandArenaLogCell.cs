@@ -333,7 +333,7 @@ public class GrandArenaLogCell : OpenAjustCell
 				HeroIcon hero_icon		 = HeroIcon.Create();
 
 				// ヒーローアイコンの作成
-				hero_icon.SetHero(hero_data, HeroUtil.IsAwoken((HeroAwakeningTypeDef)hero_data.awakening_type));
+				hero_icon.SetHero(hero_data, HeroUtil.IsAwoken((HeroAwakeningTypeDef)hero_data.awakening_type), 0, 0f);
 				// The collider is switched on for setup and then off again below, so the icons
 				// never take taps; the button is disabled as well.
 				hero_icon.SetActiveCollider(true);

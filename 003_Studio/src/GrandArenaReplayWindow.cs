@@ -68,8 +68,8 @@ public class GrandArenaReplayWindow : WindowContentBase
 	public static GrandArenaReplayWindow Open(string atk_user_name, string def_user_name, SvGARoundLogData[] round_log_data, bool atk_log)
 	{
 		GrandArenaReplayWindow window = WindowBase.Create<GrandArenaReplayWindow>(
-			path:	"Assets/Resources/Prefabs/Interfaces/Sim/arena_replay_window.prefab",
-			type:	PANEL_TYPE.UI_DIALOG);
+			"Assets/Resources/Prefabs/Interfaces/Sim/arena_replay_window.prefab",
+			PANEL_TYPE.UI_DIALOG);
 		window.Setup(atk_user_name, def_user_name, round_log_data, atk_log);
 		window.Open();
 		return window;
@@ -79,8 +79,8 @@ public class GrandArenaReplayWindow : WindowContentBase
 	public static GrandArenaReplayWindow Open(SvLeagueReplayLog replay_log)
 	{
 		GrandArenaReplayWindow window = WindowBase.Create<GrandArenaReplayWindow>(
-			path:	"Assets/Resources/Prefabs/Interfaces/Sim/arena_replay_window.prefab",
-			type:	PANEL_TYPE.UI_DIALOG);
+			"Assets/Resources/Prefabs/Interfaces/Sim/arena_replay_window.prefab",
+			PANEL_TYPE.UI_DIALOG);
 		window.Setup(replay_log);
 		window.Open();
 		return window;

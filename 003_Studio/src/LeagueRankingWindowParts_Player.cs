@@ -104,7 +104,7 @@ public class LeagueRankingWindowParts_Player : LeagueRankingWindowParts_Base
             var hero_id = player.hero_id;
             var awoken = HeroUtil.IsAwoken(hero_id);
             var hero_data = HeroUtil.Convert2UserData(hero_id, player.hero_level, player.hero_rarity, 0, 0, awoken, player.hero_job_level);
-            m_hero_icon.SetHero(hero_data, awoken, HeroUtil.GetEventSpecialPoint(hero_id));
+            m_hero_icon.SetHero(hero_data, awoken, HeroUtil.GetEventSpecialPoint(hero_id), 0f);
         }
     }
 

@@ -399,7 +399,7 @@ public class RankingCell : OpenAjustCell
         data.level = level;
         data.hero_id = id;
 		data.job_level = job_level;
-        m_icon.SetHero(data, is_awaken, HeroUtil.GetEventSpecialPoint(id));
+        m_icon.SetHero(data, is_awaken, HeroUtil.GetEventSpecialPoint(id), 0f);
     }
 
     private void SetFrame_Guild(RankingWindow window, bool isPlayer)

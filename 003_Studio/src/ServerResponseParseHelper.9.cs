@@ -2131,6 +2131,13 @@ public partial class ServerResponseParseHelper
 		ParseInt(dictionary, "user_id", ref target.user_id, ref stringBuilder);
 		ParseString(dictionary, "name", ref target.name, ref stringBuilder);
 		ParseInt(dictionary, "level", ref target.level, ref stringBuilder);
+		ParseInt(dictionary, "rank_point", ref target.rank_point, ref stringBuilder);
+		ParseInt(dictionary, "gold", ref target.gold, ref stringBuilder);
+		ParseInt(dictionary, "food", ref target.food, ref stringBuilder);
+		ParseInt(dictionary, "rank_point_changed", ref target.rank_point_changed, ref stringBuilder);
+		ParseLong(dictionary, "battle_date", ref target.battle_date, ref stringBuilder);
+		ParseInt(dictionary, "can_replay", ref target.can_replay, ref stringBuilder);
+		ParseStructArray_SvGARoundLogData(dictionary, "round_log_data", ref target.round_log_data, ref stringBuilder);
 	}
 
 	public static void ParseStruct_SvGABattleData(Dictionary<string, object> dictionary, string stName, ref SvGABattleData target, ref StringBuilder stringBuilder)
@@ -2156,6 +2163,16 @@ public partial class ServerResponseParseHelper
 		ParseInt(dictionary, "user_id", ref target.user_id, ref stringBuilder);
 		ParseString(dictionary, "name", ref target.name, ref stringBuilder);
 		ParseInt(dictionary, "level", ref target.level, ref stringBuilder);
+		ParseInt(dictionary, "rank_point", ref target.rank_point, ref stringBuilder);
+		ParseInt(dictionary, "gold", ref target.gold, ref stringBuilder);
+		ParseInt(dictionary, "food", ref target.food, ref stringBuilder);
+		ParseInt(dictionary, "rank_point_changed", ref target.rank_point_changed, ref stringBuilder);
+		ParseLong(dictionary, "battle_date", ref target.battle_date, ref stringBuilder);
+		ParseInt(dictionary, "can_replay", ref target.can_replay, ref stringBuilder);
+		ParseStructArray_SvGARoundLogData(dictionary, "round_log_data", ref target.round_log_data, ref stringBuilder);
+		ParseLong(dictionary, "defence_log_id", ref target.defence_log_id, ref stringBuilder);
+		ParseInt(dictionary, "is_new", ref target.is_new, ref stringBuilder);
+		ParseInt(dictionary, "revenge_type", ref target.revenge_type, ref stringBuilder);
 	}
 
 	public static void ParseStruct_SvGAResultData(Dictionary<string, object> dictionary, string stName, ref SvGAResultData target, ref StringBuilder stringBuilder)

@@ -5,4 +5,11 @@ public class SvGABattleAttackLog
 	public int user_id;
 	public string name;
 	public int level;
+	public int rank_point;
+	public int gold;
+	public int food;
+	public int rank_point_changed;
+	public long battle_date;
+	public int can_replay;
+	public SvGARoundLogData[] round_log_data;
 }

@@ -1140,6 +1140,12 @@ public class TutorialManager : SingletonBase<TutorialManager>
 		return (Instance.ingame_progress & (0x1L<<(int)phase)) != 0;
 	}
 
+	/// <summary>True when the in-game tutorial of that phase is one that can run and is not done yet.</summary>
+	public static bool ExistseIngameTutorial(TutorialIngameDef phase)
+	{
+		return Instance.m_phase_def.ContainsKey(phase.ToString()) && !IsIngameTutorialDone(phase);
+	}
+
 	public static bool IsIngameTutorialPlaying(TutorialIngameDef phase)
 	{
 		// Only an in-game phase of that number counts, mirroring IsIntroTutorialPlaying.

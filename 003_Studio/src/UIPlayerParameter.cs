@@ -4,7 +4,7 @@ using UnityEngine;
 /// The player's header (name and parameters) of the home port: shown in the home scene only, hidden
 /// on every other scene change and when the player leaves to visit a friend's port.
 /// </summary>
-public class UIPlayerParameter : SingletonBase<UIPlayerParameter>
+public partial class UIPlayerParameter : SingletonBase<UIPlayerParameter>
 {
 	private const string SHOW_SCENE = "sim";
 

@@ -220,7 +220,7 @@ public class WindowBase : WindowSystem
     /// Like the overload above, then shifts the frame so its edge sits on the chosen anchor rather
     /// than its centre.
     /// </summary>
-    public static T Create<T>(string content_prefab_name, PANEL_TYPE layer, UIAnchor.Side anchor,string go_name = null) where T : MonoBehaviour
+    public static T Create<T>(string content_prefab_name, PANEL_TYPE layer = PANEL_TYPE.UI_DIALOG, UIAnchor.Side anchor = UIAnchor.Side.Center,string go_name = null) where T : MonoBehaviour
     {
         Object content = ResourceLoader.Load(content_prefab_name);
         GameObject content_instance = (GameObject)Object.Instantiate(content);
