@@ -1013,6 +1013,8 @@ public enum TutorialIngameDef
 	LEAGUE,
 	GUILD_GvgInfo,
 	GUILD_GvgMap,
+	PVP_FreeBattle_L1,
+	GrandArenaBattle_L1,
 	MAX
 }
 

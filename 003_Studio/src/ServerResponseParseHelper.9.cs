@@ -2122,6 +2122,7 @@ public partial class ServerResponseParseHelper
 
 	static void ParseStruct_SvFriendSummaryData_Core(Dictionary<string, object> dictionary, ref SvFriendSummaryData target, ref StringBuilder stringBuilder)
 	{
+		ParseInt(dictionary, "friend_num_max", ref target.friend_num_max, ref stringBuilder);
 	}
 
 	static void ParseStruct_SvGABattleAttackLog_Core(Dictionary<string, object> dictionary, ref SvGABattleAttackLog target, ref StringBuilder stringBuilder)
@@ -2130,6 +2131,13 @@ public partial class ServerResponseParseHelper
 		ParseInt(dictionary, "user_id", ref target.user_id, ref stringBuilder);
 		ParseString(dictionary, "name", ref target.name, ref stringBuilder);
 		ParseInt(dictionary, "level", ref target.level, ref stringBuilder);
+		ParseInt(dictionary, "rank_point", ref target.rank_point, ref stringBuilder);
+		ParseInt(dictionary, "gold", ref target.gold, ref stringBuilder);
+		ParseInt(dictionary, "food", ref target.food, ref stringBuilder);
+		ParseInt(dictionary, "rank_point_changed", ref target.rank_point_changed, ref stringBuilder);
+		ParseLong(dictionary, "battle_date", ref target.battle_date, ref stringBuilder);
+		ParseInt(dictionary, "can_replay", ref target.can_replay, ref stringBuilder);
+		ParseStructArray_SvGARoundLogData(dictionary, "round_log_data", ref target.round_log_data, ref stringBuilder);
 	}
 
 	public static void ParseStruct_SvGABattleData(Dictionary<string, object> dictionary, string stName, ref SvGABattleData target, ref StringBuilder stringBuilder)
@@ -2155,6 +2163,16 @@ public partial class ServerResponseParseHelper
 		ParseInt(dictionary, "user_id", ref target.user_id, ref stringBuilder);
 		ParseString(dictionary, "name", ref target.name, ref stringBuilder);
 		ParseInt(dictionary, "level", ref target.level, ref stringBuilder);
+		ParseInt(dictionary, "rank_point", ref target.rank_point, ref stringBuilder);
+		ParseInt(dictionary, "gold", ref target.gold, ref stringBuilder);
+		ParseInt(dictionary, "food", ref target.food, ref stringBuilder);
+		ParseInt(dictionary, "rank_point_changed", ref target.rank_point_changed, ref stringBuilder);
+		ParseLong(dictionary, "battle_date", ref target.battle_date, ref stringBuilder);
+		ParseInt(dictionary, "can_replay", ref target.can_replay, ref stringBuilder);
+		ParseStructArray_SvGARoundLogData(dictionary, "round_log_data", ref target.round_log_data, ref stringBuilder);
+		ParseLong(dictionary, "defence_log_id", ref target.defence_log_id, ref stringBuilder);
+		ParseInt(dictionary, "is_new", ref target.is_new, ref stringBuilder);
+		ParseInt(dictionary, "revenge_type", ref target.revenge_type, ref stringBuilder);
 	}
 
 	public static void ParseStruct_SvGAResultData(Dictionary<string, object> dictionary, string stName, ref SvGAResultData target, ref StringBuilder stringBuilder)
@@ -2860,6 +2878,7 @@ public partial class ServerResponseParseHelper
 	static void ParseStruct_SvQuestData_Core(Dictionary<string, object> dictionary, ref SvQuestData target, ref StringBuilder stringBuilder)
 	{
 		ParseInt(dictionary, "cultivate_map_id", ref target.cultivate_map_id, ref stringBuilder);
+		ParseInt(dictionary, "is_rare", ref target.is_rare, ref stringBuilder);
 		ParseInt(dictionary, "area_id", ref target.area_id, ref stringBuilder);
 		ParseInt(dictionary, "position_id", ref target.position_id, ref stringBuilder);
 		ParseInt(dictionary, "type", ref target.type, ref stringBuilder);

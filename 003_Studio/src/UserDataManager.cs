@@ -175,6 +175,7 @@ public partial class UserDataManager
 			}
 		}
 		SetGvGDecks( user_data.gvg_decks, all );
+		SetFriends( user_data.friends, user_data.friend, all );
 		SetHomeData( user_data, all );
 		SetUnitData( user_data, all );
 		SetShopUserData( user_data, all );

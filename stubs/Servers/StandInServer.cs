@@ -32,6 +32,7 @@ public sealed partial class StandInServer : IDisposable
         AddLoadingLogRoutes();
         AddPatchRoutes();
         AddGameRoutes();
+        AddArenaRoutes();
         AddShopRoutes();
         AddGuildRoutes();
         AddUnitRoutes();
@@ -41,6 +42,7 @@ public sealed partial class StandInServer : IDisposable
     }
 
     partial void AddGameRoutes();
+    partial void AddArenaRoutes();
 
     void Serve()
     {
