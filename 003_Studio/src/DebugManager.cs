@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -17,19 +19,24 @@ public class DebugManager : SingletonBase<DebugManager>
 	private const float BUTTON_HEIGHT = 60f;
 
 	/// <summary>
-	/// The pages in DebugState order; index 0 is the top page.
+	/// The pages in DebugState order (index 0 is the top page): every page class that the game
+	/// holds, made once.
 	/// </summary>
-	public AbstractDebugMenu[] debug_menu = new AbstractDebugMenu[] {
-		new DebugTopMenu(),
-		new DebugSysMenu(),
-		new DebugBtlMenu(),
-		new DebugSimMenu(),
-		new DebugToolMenu(),
-		new DebugLogViewMenu(),
-		new DebugTutorialMenu(),
-		new DebugGvGMenu(),
-		new DebugLeague(),
-	};
+	public AbstractDebugMenu[] debug_menu = MakePages();
+
+	private static AbstractDebugMenu[] MakePages()
+	{
+		List<AbstractDebugMenu> pages = new List<AbstractDebugMenu>();
+		foreach (Type type in typeof(AbstractDebugMenu).Assembly.GetTypes())
+		{
+			if (!type.IsAbstract && typeof(AbstractDebugMenu).IsAssignableFrom(type))
+			{
+				pages.Add((AbstractDebugMenu)Activator.CreateInstance(type));
+			}
+		}
+		pages.Sort((a, b) => a.ThisState().CompareTo(b.ThisState()));
+		return pages.ToArray();
+	}
 
 	private DebugState m_state = DebugState.Close;
 

@@ -47,7 +47,7 @@ public class TutorialLandmark_1
 			if (data == null) continue;
 			// Buildings without a user landmark record are skipped.
 			if (!UserDataManager.Landmarks.ContainsKey(data.m_landmark_user_id)) continue;
-			SvTownLandmark lm = UserDataManager.Landmarks[data.m_landmark_user_id];
+			SvLandmarkAllData lm = (SvLandmarkAllData)UserDataManager.Landmarks[data.m_landmark_user_id];
 			if (lm.landmark_id == MARKET_ID) {
 				m_market = data;
 				break;

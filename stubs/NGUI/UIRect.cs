@@ -28,5 +28,10 @@ public abstract class UIRect : MonoBehaviour
 
 	protected virtual void OnStart() { }
 
+	/// <summary>Runs each frame; a widget does its own frame's work in OnUpdate.</summary>
+	public void Update() { OnUpdate(); }
+
+	protected virtual void OnUpdate() { }
+
 	public void ParentHasChanged() { }
 }

@@ -33,12 +33,14 @@ public sealed partial class StandInServer : IDisposable
         AddPatchRoutes();
         AddGameRoutes();
         AddShopRoutes();
+        AddMiscRoutes();
         listener.Prefixes.Add(BaseUrl + "/");
         listener.Start();
         new Thread(Serve) { IsBackground = true }.Start();
     }
 
     partial void AddGameRoutes();
+    partial void AddMiscRoutes();
 
     void Serve()
     {

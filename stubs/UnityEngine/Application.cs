@@ -8,6 +8,19 @@ namespace UnityEngine
 {
 	public static class Application
 	{
+		public delegate void LogCallback(string condition, string stackTrace, LogType type);
+
+		/// <summary>Raised by each Debug.Log, LogWarning, LogError and LogException.</summary>
+		public static event LogCallback logMessageReceived;
+
+		internal static void RaiseLog(string condition, LogType type)
+		{
+			LogCallback handler = logMessageReceived;
+			if (handler != null) {
+				handler(condition, string.Empty, type);
+			}
+		}
+
 		static string Root
 		{
 			get {

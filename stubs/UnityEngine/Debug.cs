@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Debug (Unity engine API): logs to the console; Break only notes that the editor would pause.
+// Stand-in for UnityEngine.Debug (Unity engine API): logs to the console and to Application.logMessageReceived; Break only notes that the editor would pause.
 using System;
 
 namespace UnityEngine
@@ -8,21 +8,25 @@ namespace UnityEngine
 		public static void Log(object message)
 		{
 			Console.WriteLine(message);
+			Application.RaiseLog(Convert.ToString(message), LogType.Log);
 		}
 
 		public static void LogWarning(object message)
 		{
 			Console.Error.WriteLine("Warning: " + message);
+			Application.RaiseLog(Convert.ToString(message), LogType.Warning);
 		}
 
 		public static void LogError(object message)
 		{
 			Console.Error.WriteLine("Error: " + message);
+			Application.RaiseLog(Convert.ToString(message), LogType.Error);
 		}
 
 		public static void LogException(Exception exception)
 		{
 			Console.Error.WriteLine("Exception: " + exception);
+			Application.RaiseLog(Convert.ToString(exception), LogType.Exception);
 		}
 
 		public static void Break()

@@ -1,0 +1,42 @@
+// Stand-in for the game server's routes of the debug menus and the options' invite page (part 10):
+// answered from the in-memory player state.
+using System.Collections.Generic;
+
+namespace Servers;
+
+public sealed partial class StandInServer
+{
+	/// <summary>Friend requests that each player has received, by the asking player's user id.</summary>
+	public readonly Dictionary<GamePlayer, List<int>> ReceivedFriendRequests = new Dictionary<GamePlayer, List<int>>();
+
+	partial void AddMiscRoutes()
+	{
+		// Debug: a friend request from a new stand-in player ("received").
+		Game("dbg/DbgFriend.do", true, (form, p) =>
+		{
+			if (form.GetValueOrDefault("type") != "received") return Fail(IllegalArgument, "unknown friend type");
+			if (!ReceivedFriendRequests.TryGetValue(p, out var asked)) ReceivedFriendRequests[p] = asked = new List<int>();
+			asked.Add(nextUserId++);
+			return Ok();
+		});
+		// Debug: a ship of ship_id added to the player's ships.
+		Game("dbg/DbgUserShip.do", true, (form, p) =>
+		{
+			if (Int(form, "ship_id") <= 0) return Fail(IllegalArgument, "no ship id");
+			p.Ships.Add(new Dictionary<string, object> { ["key"] = nextUniqueId++, ["ship_id"] = Int(form, "ship_id"), ["level"] = 1, ["sortie_index"] = 0, ["pos_x"] = 0.0, ["pos_y"] = 0.0, ["soldiers"] = new List<object>(), ["objdata"] = new List<object>() });
+			return Ok();
+		});
+		// Debug: the reply carries the res code asked for.
+		Game("game/GetResCode.do", true, (form, p) =>
+		{
+			int code = Int(form, "res_code");
+			return code == 0 ? Ok() : Fail(code, "res code asked for");
+		});
+		// The player's invite page for the invite campaign url_key.
+		Game("atom/AtomInvite.do", true, (form, p) =>
+		{
+			if (string.IsNullOrEmpty(form.GetValueOrDefault("url_key"))) return Fail(IllegalArgument, "url_key is empty");
+			return Ok(new() { ["invite_url"] = BaseUrl + "/invite/" + form["url_key"] + "?user=" + p.UserId });
+		});
+	}
+}
