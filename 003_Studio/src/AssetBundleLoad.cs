@@ -80,7 +80,7 @@ public class AssetBundleLoad : SingletonBase<AssetBundleLoad>
 
 	void Update()
 	{
-		if (!IsLoad) {
+		if (!IsLoad || AssetBundleLoadRoutine.m_is_block) {
 			return;
 		}
 		do {

@@ -469,7 +469,7 @@ public class DebugAccountDataSave : DebugAccount
 					is_dialog_opening = true;
 					DialogMessage.Open(DialogBase.Type.YesNo,
 						"リストからアカウント削除しますか？" + "\n"
-						+ ret.account_id, string.Empty, "はい", "いいえ", null,
+						+ ret.account_id, string.Empty, "はい", "いいえ", (System.Action)null,
 						(WindowResponse.Reply rep) =>
 						{
 							if (rep == WindowResponse.Reply.POSITIVE)

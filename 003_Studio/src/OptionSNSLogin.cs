@@ -311,7 +311,7 @@ public class OptionSNSLogin : WindowContentBase {
 	#region static
 	public static OptionSNSLogin Open(System.Action closed)
 	{
-		var wnd = WindowBase.Create< OptionSNSLogin>("Assets/Resources/Caldeza/WarPirates/Prefab/option_sns_login.prefab", PANEL_TYPE.UI_DIALOG );
+		var wnd = WindowBase.Create< OptionSNSLogin>("Assets/Resources/Caldeza/WarPirates/Prefab/option_sns_login.prefab", PANEL_TYPE.UI_DIALOG, UIAnchor.Side.Center );
 		// Set runs before Open so the title, handler and hint are ready when the window first
 		// shows.
 		wnd.Set();

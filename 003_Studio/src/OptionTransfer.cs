@@ -124,9 +124,9 @@ public class OptionTransfer : WindowContentBase {
 	public static OptionTransfer Open( System.Action closed = null)
 	{
 		// The closed parameter is never stored, so callers get no close notification.
-		OptionTransfer window = WindowBase.Create<OptionTransfer>("Assets/Resources/Prefabs/Interfaces/Option/option_04.prefab", PANEL_TYPE.UI_DIALOG);
+		OptionTransfer window = WindowBase.Create<OptionTransfer>("Assets/Resources/Prefabs/Interfaces/Option/option_04.prefab", PANEL_TYPE.UI_DIALOG, UIAnchor.Side.Center);
 		window.Set();
-		window.Open();
+		((WindowContentBase)window).Open();
 		return window;
 	}
 }

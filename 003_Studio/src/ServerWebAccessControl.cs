@@ -12,7 +12,8 @@ public class ServerWebAccessControl
 
 	static readonly ServerWebAccessControl[] s_instances = new ServerWebAccessControl[(int)SERVER_TYPE.MAX];
 
-	static readonly CookieContainer s_cookies = new CookieContainer();
+	/// <summary>The HTTP client's shared cookie jar.</summary>
+	static CookieContainer s_cookies { get { return HTTP.Request.cookies; } }
 	Uri m_lastUri;
 
 	public SERVER_TYPE ServerType { get; set; }
