@@ -85,6 +85,7 @@ public class EventLoginBonusWindow : WindowContentBase
 		const string PREFAB = "Assets/Resources/Prefabs/Interfaces/Sim/login_bonus_window_event.prefab";
 		EventLoginBonusWindow window = WindowBase.Create<EventLoginBonusWindow>(PREFAB
 			, PANEL_TYPE.UI_DIALOG
+			, UIAnchor.Side.Center
 			);
 		
 		// Assigning replaces any handlers already added through m_closed_delegate.
@@ -181,6 +182,7 @@ public class EventLoginBonusWindow : WindowContentBase
 		const string PREFAB = "Assets/Resources/Prefabs/Interfaces/Sim/login_bonus_window_event.prefab";
 		EventLoginBonusWindow window = WindowBase.Create<EventLoginBonusWindow>(PREFAB
 			, PANEL_TYPE.UI_DIALOG
+			, UIAnchor.Side.Center
 			);
 
 		if (closed != null) {

@@ -73,7 +73,7 @@ public class LoginBonusGotWindow : WindowContentBase
 	{
 		LoginBonusGotWindow instance = WindowBase.Create<LoginBonusGotWindow>
 		(
-			"Assets/Resources/Prefabs/Interfaces/Sim/login_bonus_got_window.prefab"
+			"Assets/Resources/Prefabs/Interfaces/Sim/login_bonus_got_window.prefab", PANEL_TYPE.UI_DIALOG, UIAnchor.Side.Center
 		);
 
 		// Setup window.
