@@ -36,6 +36,7 @@ public sealed partial class StandInServer : IDisposable
         AddShopRoutes();
         AddGuildRoutes();
         AddUnitRoutes();
+        AddMiscRoutes();
         listener.Prefixes.Add(BaseUrl + "/");
         listener.Start();
         new Thread(Serve) { IsBackground = true }.Start();
@@ -43,6 +44,7 @@ public sealed partial class StandInServer : IDisposable
 
     partial void AddGameRoutes();
     partial void AddArenaRoutes();
+    partial void AddMiscRoutes();
 
     void Serve()
     {
