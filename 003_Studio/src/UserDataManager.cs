@@ -121,6 +121,7 @@ public partial class UserDataManager
 		}
 		if ( all )
 		{
+			s_has_login_drama = user_data.has_login_drama == 1;
 			s_items.Clear();
 			s_ships.Clear();
 			s_quests.Clear();
@@ -174,6 +175,7 @@ public partial class UserDataManager
 			}
 		}
 		SetGvGDecks( user_data.gvg_decks, all );
+		SetFriends( user_data.friends, user_data.friend, all );
 		SetHomeData( user_data, all );
 		SetUnitData( user_data, all );
 		SetShopUserData( user_data, all );
