@@ -69,7 +69,7 @@ public abstract class PubShopUIBase : MonoBehaviour
 	/// </summary>
 	protected ScoutCell CreateCell()
 	{
-		GameObject go = SceneManager.Instantiate(m_cell_prefab);
+		GameObject go = (GameObject)SceneManager.Instantiate(m_cell_prefab);
 		ScoutCell cell = go.GetComponent<ScoutCell>();
 		cell.eventClicked += OnClicked_Cell;
 		m_cells.Add(cell);
