@@ -341,14 +341,12 @@ public sealed partial class StandInServer
 		Game("game/GvgSetDeck.do", true, (form, p) => Ok(new() { ["update_defenders"] = new List<object>() }));
 		Game("game/GvgClearDeck.do", true, (form, p) => Ok(new() { ["update_defenders"] = new List<object>(), ["defense_deck_limit"] = 3, ["location_deck_limit"] = 3 }));
 
-		// Purchases: the stores answer unpaid, so a purchase never completes here.
-		Game("iap/CpProductList.do", true, (form, p) => Ok(new() { ["product_list"] = new List<object>(), ["monthly_card_deadline"] = 0 }));
+		// Purchases: the stores answer unpaid; the app-store ones are ShopServer.cs's.
 		Game("iap/ConfirmIapUnderAge.do", true, (form, p) => Ok(new() { ["item_id"] = "", ["uniq_id"] = "" }));
 		Game("game/NotifyCpShopOfferConfirmed.do", true, (form, p) => Ok());
 		foreach (string store in new[] { "apple/StartIapPurchaseApple.do", "google/StartIapPurchaseGoogle.do", "gopay/StartGoPayPurchase.do" })
 			Game(store, true, (form, p) => Ok(new() { ["need_parental_confirm"] = 0, ["item_id"] = form.GetValueOrDefault("product_id", ""), ["uniq_id"] = "U" + nextUniqueId++ }));
-		foreach (string store in new[] { "apple/CompleteIapPurchaseApple.do", "google/CompleteIapPurchaseGoogle.do", "gopay/CompleteGoPayPurchase.do" })
-			Game(store, true, (form, p) => Fail(3000, "the purchase is not paid"));
+		Game("gopay/CompleteGoPayPurchase.do", true, (form, p) => Fail(3000, "the purchase is not paid"));
 
 		// The chat server: GameServer.Arena.cs.
 	}

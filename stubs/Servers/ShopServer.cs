@@ -1,6 +1,7 @@
 // Stand-in for the game server's shop routes: the scout board (its lineup, reset and purchases, the
 // wanted poster trade), the point, premium and dockyard shop purchases, receiving presents, and the
-// age registration that in-app purchases ask for. Each answers from the player's in-memory state and
+// age registration that in-app purchases ask for, the CP packs and their purchase, granted only on
+// the store's receipt for a purchase the player started. Each answers from the player's in-memory state and
 // refuses a purchase that the player's gold, food, CP or points do not pay for.
 namespace Servers;
 
@@ -80,8 +81,62 @@ public sealed partial class StandInServer
 			return Ok(new() { ["limit"] = IsUnderAge(p) ? 5000 : 0 });
 		});
 		foreach (string store in new[] { "apple/StartIapPurchaseApple.do", "google/StartIapPurchaseGoogle.do" })
-			Game(store, true, (form, p) => !birthYears.ContainsKey(p) ? Fail(AgeNotRegistered, "the age is not registered")
-				: Ok(new() { ["need_parental_confirm"] = IsUnderAge(p) ? 1 : 0, ["item_id"] = form.GetValueOrDefault("product_id", ""), ["uniq_id"] = "U" + nextUniqueId++ }));
+			Game(store, true, (form, p) =>
+			{
+				if (!birthYears.ContainsKey(p)) return Fail(AgeNotRegistered, "the age is not registered");
+				string uniqId = "U" + nextUniqueId++;
+				pendingPurchases[uniqId] = (p, form.GetValueOrDefault("product_id", ""));
+				return Ok(new() { ["need_parental_confirm"] = IsUnderAge(p) ? 1 : 0, ["item_id"] = form.GetValueOrDefault("product_id", ""), ["uniq_id"] = uniqId });
+			});
+
+		// The CP packs on sale; a purchase is granted only on the store's receipt for a purchase that
+		// this player started (the receipt's order names its uniq_id as developer payload). The
+		// billing stand-in gives no receipt unless a test pays the purchase.
+		Game("iap/CpProductList.do", true, (form, p) => Ok(new()
+		{
+			["product_list"] = CpPacks.Select(c => (object)new Dictionary<string, object>
+			{
+				["product_id"] = c.Id, ["item_name"] = c.Id, ["add_cp"] = 1, ["cp_buy"] = c.CpBuy, ["cp_free"] = c.CpFree,
+				["img_name"] = "", ["shopitem_type"] = 0, ["priority"] = c.CpBuy, ["group_id"] = 0,
+			}).ToList(),
+			["monthly_card_deadline"] = 0,
+		}));
+		foreach (string store in new[] { "apple/CompleteIapPurchaseApple.do", "google/CompleteIapPurchaseGoogle.do" })
+			Game(store, true, (form, p) =>
+			{
+				string uniqId = PaidOrder(form.GetValueOrDefault("receipt_data", ""), out string productId);
+				if (uniqId == null || !pendingPurchases.TryGetValue(uniqId, out var pending) || pending.Player != p || pending.ProductId != productId)
+					return Fail(3000, "the purchase is not paid");
+				pendingPurchases.Remove(uniqId);
+				var pack = CpPacks.First(c => c.Id == productId);
+				p.CpBuy += pack.CpBuy;
+				p.CpFree += pack.CpFree;
+				return Ok(new() { ["cp"] = pack.CpBuy + pack.CpFree, ["cp_destination"] = 0, ["msg"] = "", ["stat"] = 0 });
+			});
+	}
+
+	static readonly (string Id, int CpBuy, int CpFree)[] CpPacks = { ("cp_100", 100, 0), ("cp_550", 500, 50) };
+
+	readonly Dictionary<string, (GamePlayer Player, string ProductId)> pendingPurchases = new Dictionary<string, (GamePlayer, string)>();
+
+	/// <summary>
+	/// The uniq_id (developer payload) and product of the order in a store receipt sent as the game
+	/// sends it (base64 of {"data": base64 of the order, "signature"}); null when it holds none.
+	/// </summary>
+	static string PaidOrder(string receiptData, out string productId)
+	{
+		productId = null;
+		try
+		{
+			var receipt = System.Text.Json.JsonDocument.Parse(Convert.FromBase64String(receiptData.Replace(' ', '+')));
+			var order = System.Text.Json.JsonDocument.Parse(Convert.FromBase64String(receipt.RootElement.GetProperty("data").GetString()));
+			productId = order.RootElement.GetProperty("productId").GetString();
+			return order.RootElement.GetProperty("developerPayload").GetString();
+		}
+		catch (Exception)
+		{
+			return null;
+		}
 	}
 
 	bool IsUnderAge(GamePlayer p) => DateTime.UtcNow.Year - birthYears[p] < 20;
