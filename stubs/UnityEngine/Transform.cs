@@ -187,5 +187,12 @@ namespace UnityEngine
 		{
 			return m_children.ToArray().GetEnumerator();
 		}
+
+		/// <summary>Turns the transform so that its forward points at a world position.</summary>
+		public void LookAt(Vector3 worldPosition)
+		{
+			Vector3 dir = worldPosition - position;
+			if (dir.sqrMagnitude > 0f) rotation = Quaternion.LookRotation(dir);
+		}
 	}
 }
