@@ -1,15 +1,171 @@
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.Threading;
+using LitJson;
+using net.caldeZa.sellaLin;
+using Servers;
+using UnityEngine;
 using Xunit;
 
 namespace Studio.Tests
 {
 	/// <summary>
-	/// The battle part. Only the definitions compile so far (the battle core waits for BtlObject,
-	/// BtlPlayer, Ship, the master data ...), so these check the rules that the damage computation
-	/// rests on: BtlObject fills PassiveParam's per-target slots by PASSIVE_TYPE order, BtlFunc
-	/// reads them back by PASSIVE_INDEX_DAMAGE, and the status counts are indexed by STATUS_CHANGE_TYPE.
+	/// The battle part. The battle core (BtlMain, BtlObject, BtlStart, UIResult...) still waits for
+	/// classes of other parts, so the jobs are followed through what is in the build: the battle
+	/// requests against the stand-in game server (sortie window, start, chain rounds, continue, PvP
+	/// end, defence setting) and the player's data the sortie window changes; and the rules the
+	/// damage computation rests on: BtlObject fills PassiveParam's per-target slots by PASSIVE_TYPE
+	/// order, BtlFunc reads them back by PASSIVE_INDEX_DAMAGE, and the status counts are indexed by
+	/// STATUS_CHANGE_TYPE.
 	/// </summary>
 	public class Part04BattleTests
 	{
+		const string GameBase = "https://sim-server.example/socialsv/";
+
+		public Part04BattleTests()
+		{
+			_ = TestServers.Server;
+			NetworkContext.rootURL = GameBase;
+			NetworkContext.commonURL = GameBase;
+		}
+
+		static (bool success, ServerWebResponse response) Run(ServerWebRequestFunctions funcs)
+		{
+			bool? success = null;
+			ServerWebResponse response = null;
+			new ConnectBase().Request(funcs, (ok, r) => { success = ok; response = r; }, false, true, r => true, r => true);
+			var clock = Stopwatch.StartNew();
+			while (success == null)
+			{
+				Assert.True(clock.Elapsed < TimeSpan.FromSeconds(30), "no answer");
+				Host.Frame();
+				Thread.Sleep(1);
+			}
+			return (success.Value, response);
+		}
+
+		static readonly System.Collections.Generic.Dictionary<string, string> s_accounts = new System.Collections.Generic.Dictionary<string, string>();
+
+		/// <summary>A game account logged in on the game server; its data is taken in by UserDataManager.</summary>
+		static StandInServer.GamePlayer Login(string deviceId)
+		{
+			if (!s_accounts.TryGetValue(deviceId, out string account))
+			{
+				DraritixServerRequest.RequestRegisterDeviceId(DraritixServerRequest.StageType.Production, deviceId, "WP", "uuid-" + deviceId, "EN", 2,
+					"{\"deviceId\":\"" + deviceId + "\",\"platform\":\"Android\",\"device\":\"TestPhone\"}", out string answer, out _);
+				account = s_accounts[deviceId] = (string)JsonMapper.ToObject(answer)["game_account"];
+			}
+			Assert.True(Run(GameLoginGameAccountRequest.Create(account, "uuid-" + deviceId, "", "EN", "Android", "TestPhone", "", 2, "", "", 0, "")).success);
+			Assert.True(Run(GameGetUserDataRequest.Create()).success);
+			return TestServers.Server.PlayersByAccount[account];
+		}
+
+		static long FirstShipKey(StandInServer.GamePlayer player) => Convert.ToInt64(player.Ships[0]["key"]);
+
+		[Fact]
+		public void SortieWindowAndBattleStartGetTheQuestsEnemyFleet()
+		{
+			var player = Login("dev-part04-start");
+			var ready = Run(GameReadyQuestBattleRequest.Create(12));
+			Assert.True(ready.success);
+			var fleet = ((GameReadyQuestBattleResponse)ready.response).enemy_ships;
+			Assert.Equal(2, fleet.Length);
+			Assert.Equal(12, fleet[0].level);
+
+			var start = Run(GameStartQuestBattleRequest.Create(12, FirstShipKey(player).ToString(), "0", 0, new int[0]));
+			Assert.True(start.success);
+			var started = (GameStartQuestBattleResponse)start.response;
+			Assert.True(started.quest_battle_id > 0);
+			Assert.Equal(2, started.enemy_ships.Length);
+			Assert.Equal(2, started.enemy_ships[0].objdata.Length);
+			Assert.Equal(100 * 12, started.enemy_ships[0].soldiers[0].hero.hp);
+			Assert.Equal(-1, started.victory_conditions.Single().tgt_index);
+			Assert.Equal(60.0f, started.enemy_pos_y);
+		}
+
+		[Fact]
+		public void BattleStartRefusesShipsThatAreNotThePlayersAndARaidWithoutKey()
+		{
+			var other = Login("dev-part04-refuse-other");
+			var player = Login("dev-part04-refuse");
+			Assert.Equal(0, player.RaidKeys);
+			Assert.False(Run(GameStartQuestBattleRequest.Create(1, FirstShipKey(player).ToString(), "0", 0, null, 1)).success);
+			Assert.True(Run(GameStartQuestBattleRequest.Create(1, FirstShipKey(player).ToString(), "0", 0, null, 0)).success);
+			Assert.False(Run(GameStartQuestBattleRequest.Create(1, FirstShipKey(other).ToString(), "0", 0, null)).success);
+			Assert.False(Run(GameStartQuestBattleRequest.Create(1, string.Empty, string.Empty, 0, null)).success);
+			Assert.False(Run(GameStartQuestBattleRequest.Create(StandInServer.QuestCount + 1, "1", "0", 0, null)).success);
+		}
+
+		[Fact]
+		public void ContinueIsPaidInCpAndCountedPerBattle()
+		{
+			var player = Login("dev-part04-continue");
+			var started = (GameStartQuestBattleResponse)Run(GameStartQuestBattleRequest.Create(1, FirstShipKey(player).ToString(), "0", 0, null)).response;
+			int cp = player.Cp;
+			var first = Run(GameNotifyBattleRecoveryRequest.Create(started.quest_battle_id, 1));
+			var second = Run(GameNotifyBattleRecoveryRequest.Create(started.quest_battle_id, 1));
+			Assert.Equal(1, ((GameNotifyBattleRecoveryResponse)first.response).continue_num);
+			Assert.Equal(2, ((GameNotifyBattleRecoveryResponse)second.response).continue_num);
+			Assert.Equal(cp - 2 * StandInServer.ContinueCp, player.Cp);
+
+			player.CpFree = 0;
+			player.CpBuy = 0;
+			Assert.False(Run(GameNotifyBattleRecoveryRequest.Create(started.quest_battle_id, 1)).success);
+			Assert.False(Run(GameNotifyBattleRecoveryRequest.Create(started.quest_battle_id + 1000, 1)).success);
+		}
+
+		[Fact]
+		public void PvPEndReportsTheRankPointsBeforeAndAfter()
+		{
+			Login("dev-part04-pvp-opponent");
+			var player = Login("dev-part04-pvp");
+			var ready = (GameReadyPvPBattleResponse)Run(GameReadyPvPBattleRequest.Create(0, 0)).response;
+			Assert.NotEmpty(ready.opponent_data.ships);
+			Assert.Equal(StandInServer.PvPWinPoint, ready.points.win_my_rank_point);
+
+			long gold = player.Gold;
+			Assert.True(Run(GameConsumePvPCostRequest.Create()).success);
+			Assert.Equal(gold - StandInServer.PvPCostGold, player.Gold);
+
+			var win = (GameEndPvPBattleResponse)Run(GameEndPvPBattleRequest.Create(1, 1, 3, 0, 0, 90, "0:0:5:0:0:0", "", "", "", "", "", "", "")).response;
+			Assert.Equal(0, win.result.my_rank_point_before);
+			Assert.Equal(StandInServer.PvPWinPoint, win.result.my_rank_point);
+
+			var loss = (GameEndPvPBattleResponse)Run(GameEndPvPBattleRequest.Create(2, 0, 0, 0, 0, 90, "", "", "", "", "", "", "", "")).response;
+			Assert.Equal(StandInServer.PvPWinPoint, loss.result.my_rank_point_before);
+			Assert.Equal(StandInServer.PvPWinPoint - StandInServer.PvPLosePoint, loss.result.my_rank_point);
+		}
+
+		[Fact]
+		public void DefenceSettingReloadsShipsAndHeroesAndASortieMovesAHeroBetweenShips()
+		{
+			var player = Login("dev-part04-defence");
+			var defence = (GameGetDefenseUserShipResponse)Run(GameGetDefenseUserShipRequest.Create()).response;
+			UserDataManager.SetUserShips(defence.ships, true);
+			UserDataManager.SetUserSoldiers(defence.soldiers, true);
+			Assert.Equal(player.Ships.Count, UserDataManager.Ships.Count);
+			SvUserHeroData hero = UserDataManager.Heroes.Values.Single();
+
+			var second = new SvShipAllData { key = 99001, ship_id = 2, level = 1, soldiers = new SvSoldierTeamObj[0] };
+			UserDataManager.SetUserShips(new[] { second }, false);
+			long first = FirstShipKey(player);
+
+			UserDataManager.InsertHeroToShip(first, hero, null);
+			Assert.Equal(first, hero.user_ship_id);
+			Assert.Same(hero, UserDataManager.Ships[first].soldiers.Single().hero);
+
+			// a hero sits on one ship: the sortie window takes it off before putting it on another
+			UserDataManager.RemoveHeroFromShip(hero.user_ship_id, hero);
+			UserDataManager.InsertHeroToShip(second.key, hero, null);
+			Assert.Empty(UserDataManager.Ships[first].soldiers);
+			Assert.Equal(second.key, hero.user_ship_id);
+			Assert.Single(UserDataManager.Ships[second.key].soldiers);
+
+			// putting it on the same ship again keeps one entry
+			UserDataManager.InsertHeroToShip(second.key, hero, null);
+			Assert.Single(UserDataManager.Ships[second.key].soldiers);
+		}
 		[Fact]
 		public void PassiveDamageSlotsAreReadWhereBtlObjectWritesThem()
 		{

@@ -1,0 +1,188 @@
+// Stand-in for the game server's battle routes (game/Ready*Battle.do, game/Start*Battle.do,
+// game/NextQuestBattle.do, game/EndPvPBattle.do, game/GetDefenseUserShip.do,
+// game/NotifyBattleRecovery.do, game/ConsumePvPCost.do): a started battle is kept per player
+// (its id, its quest, its round), the enemy fleet of a quest is made from the quest id, and a PvP
+// opponent is another player of this server. PvP points: a win gives PvPWinPoint, a loss takes
+// PvPLosePoint; a continue costs ContinueCp, a PvP battle PvPCostGold.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Servers;
+
+public sealed partial class StandInServer
+{
+	public const int ContinueCp = 50;
+	public const int PvPCostGold = 100;
+	public const int PvPWinPoint = 20;
+	public const int PvPLosePoint = 10;
+	public const int NoBattle = 3001;
+
+	sealed class GameBattle
+	{
+		public long Id;
+		public int QuestId;
+		public int Round;
+		public int Continues;
+		public bool PvP;
+	}
+
+	readonly Dictionary<GamePlayer, GameBattle> battles = new Dictionary<GamePlayer, GameBattle>();
+	readonly Dictionary<GamePlayer, int> pvpPoints = new Dictionary<GamePlayer, int>();
+
+	void AddBattleRoutes()
+	{
+		Game("game/ReadyQuestBattle.do", true, (form, p) =>
+		{
+			int quest = Int(form, "quest_id");
+			if (quest < 1 || quest > QuestCount) return Fail(DataNotExist, "no such quest");
+			return Ok(new() { ["helper_list"] = Helpers(p), ["enemy_ships"] = EnemyFleet(quest, 0) });
+		});
+		Game("game/ReadyExpeditionBattle.do", true, (form, p) =>
+		{
+			int quest = Int(form, "quest_id");
+			if (quest < 1 || quest > QuestCount) return Fail(DataNotExist, "no such quest");
+			return Ok(new() { ["helper_list"] = Helpers(p), ["enemy_ships"] = EnemyFleet(quest, 0), ["save_data"] = new Dictionary<string, object> { ["my_ships"] = new List<object>(), ["my_heroes"] = new List<object>(), ["enemy_ships"] = new List<object>(), ["enemy_heroes"] = new List<object>() } });
+		});
+		Game("game/StartQuestBattle.do", true, (form, p) => StartQuestBattle(form, p, false));
+		Game("game/StartExpeditionBattle.do", true, (form, p) => StartQuestBattle(form, p, true));
+		Game("game/NextQuestBattle.do", true, (form, p) =>
+		{
+			if (!battles.TryGetValue(p, out GameBattle battle) || battle.Id != Long(form, "quest_battle_id")) return Fail(NoBattle, "no such battle");
+			if (Int(form, "is_success") != 1) return Fail(IllegalArgument, "the round was lost");
+			battle.Round = Int(form, "enemy_round", battle.Round + 1);
+			battle.Id = nextUniqueId++;
+			return Ok(QuestBattleReply(battle));
+		});
+		Game("game/NotifyBattleRecovery.do", true, (form, p) =>
+		{
+			if (!battles.TryGetValue(p, out GameBattle battle) || battle.Id != Long(form, "quest_battle_id")) return Fail(NoBattle, "no such battle");
+			if (!PayCp(p, ContinueCp)) return Fail(LessCp, "not enough cp");
+			battle.Continues++;
+			return Ok(new() { ["continue_num"] = battle.Continues });
+		});
+		Game("game/ReadyPvPBattle.do", true, (form, p) =>
+		{
+			GamePlayer opponent = PlayersByAccount.Values.Where(o => o != p).OrderBy(o => o.UserId).FirstOrDefault();
+			if (opponent == null) return Fail(DataNotExist, "no opponent");
+			int point = PvPPoint(p);
+			return Ok(new()
+			{
+				["opponent_data"] = new Dictionary<string, object>
+				{
+					["param"] = new Dictionary<string, object> { ["user_id"] = opponent.UserId, ["user_name"] = opponent.Account, ["level"] = 1 + opponent.ClearedQuests.Count / 3, ["gold"] = opponent.Gold, ["food"] = opponent.Food },
+					["ships"] = opponent.Ships,
+				},
+				["points"] = new Dictionary<string, object> { ["win_my_rank_point"] = point + PvPWinPoint, ["lose_my_rank_point"] = Math.Max(0, point - PvPLosePoint), ["win_my_deco_point"] = 0, ["lose_my_deco_point"] = 0 },
+				["leader"] = new Dictionary<string, object> { ["hero_id"] = 1, ["hero_level"] = 1, ["hero_rarity"] = 1, ["hero_awakening"] = 0, ["hero_job_level"] = 1 },
+				["next_ready_req_gold"] = PvPCostGold * (Int(form, "ready_count") + 1),
+			});
+		});
+		Game("game/ConsumePvPCost.do", true, (form, p) =>
+		{
+			if (p.Gold < PvPCostGold) return Fail(IllegalArgument, "not enough gold");
+			p.Gold -= PvPCostGold;
+			battles[p] = new GameBattle { Id = nextUniqueId++, PvP = true };
+			return Ok();
+		});
+		Game("game/EndPvPBattle.do", true, (form, p) =>
+		{
+			bool win = Int(form, "is_success") == 1;
+			int before = PvPPoint(p);
+			int after = win ? before + PvPWinPoint : Math.Max(0, before - PvPLosePoint);
+			pvpPoints[p] = after;
+			if (win)
+			{
+				p.Gold += Int(form, "gold");
+				p.Food += Int(form, "food");
+			}
+			battles.Remove(p);
+			return Ok(new()
+			{
+				["result"] = new Dictionary<string, object>
+				{
+					["my_rank_before"] = PvPRank(before, p), ["my_rank"] = PvPRank(after, p),
+					["my_rank_point_before"] = before, ["my_rank_point"] = after,
+					["my_deco_point_before"] = 0, ["my_deco_point"] = 0,
+					["opponent_rank_point_before"] = 0, ["opponent_rank_point"] = 0, ["opponent_rank"] = 0,
+				},
+				["levelup"] = new Dictionary<string, object> { ["level"] = 1 + p.ClearedQuests.Count / 3 },
+			});
+		});
+		Game("game/GetDefenseUserShip.do", true, (form, p) => Ok(new()
+		{
+			["ships"] = p.Ships,
+			["soldiers"] = p.Heroes.Select(h => (object)new Dictionary<string, object> { ["hero"] = h, ["crew_list"] = new List<object>() }).ToList(),
+		}));
+	}
+
+	/// <summary>Starts a quest (or expedition) battle with ships of the player; a raid needs a key.</summary>
+	string StartQuestBattle(Dictionary<string, string> form, GamePlayer p, bool expedition)
+	{
+		int quest = Int(form, "quest_id");
+		if (quest < 1 || quest > QuestCount) return Fail(DataNotExist, "no such quest");
+		List<long> ships = Longs(form, "user_ship_id");
+		if (ships.Count == 0) return Fail(IllegalArgument, "no ship sortied");
+		foreach (long key in ships)
+			if (!p.Ships.Any(s => Convert.ToInt64(s["key"]) == key)) return Fail(DataNotExist, "not the player's ship");
+		if (Int(form, "is_raid") == 1)
+		{
+			if (p.RaidKeys <= 0) return Fail(LessItem, "no raid key");
+			p.RaidKeys--;
+		}
+		var battle = new GameBattle { Id = nextUniqueId++, QuestId = quest };
+		battles[p] = battle;
+		var reply = QuestBattleReply(battle);
+		int friend = Int(form, "friend_id");
+		GamePlayer helper = PlayersByAccount.Values.FirstOrDefault(o => o != p && o.UserId == friend);
+		if (helper != null && helper.Heroes.Count > 0) reply["friend_hero"] = new Dictionary<string, object> { ["hero"] = helper.Heroes[0], ["crew_list"] = new List<object>() };
+		if (expedition)
+		{
+			reply.Remove("victory_conditions");
+			reply.Remove("sp_ship_num");
+		}
+		return Ok(reply);
+	}
+
+	Dictionary<string, object> QuestBattleReply(GameBattle battle) => new Dictionary<string, object>
+	{
+		["quest_battle_id"] = battle.Id,
+		["enemy_pos_x"] = 0.0, ["enemy_pos_y"] = 60.0, ["enemy_dir"] = 180.0,
+		["enemy_ships"] = EnemyFleet(battle.QuestId, battle.Round),
+		["victory_conditions"] = new List<object> { new Dictionary<string, object> { ["cond_tgt"] = 0, ["ship_index"] = 0, ["tgt_index"] = -1 } },
+		["sp_ship_num"] = 0,
+	};
+
+	/// <summary>
+	/// The enemy fleet of a quest's round: one ship a quest level (up to three), each with a hero
+	/// and two objects whose HP and attack grow with the quest; the first ship drops its treasure.
+	/// </summary>
+	List<object> EnemyFleet(int quest, int round)
+	{
+		int count = Math.Min(3, 1 + (quest - 1) / 10);
+		var fleet = new List<object>();
+		for (int i = 0; i < count; i++)
+		{
+			int level = quest + round;
+			fleet.Add(new Dictionary<string, object>
+			{
+				["key"] = -(quest * 100 + round * 10 + i + 1), ["ship_id"] = 1 + i, ["level"] = level, ["sortie_index"] = i, ["is_drop"] = i == 0 ? 1 : 0,
+				["plunder_gold"] = 50 * level, ["plunder_food"] = 50 * level,
+				["soldiers"] = new List<object> { new Dictionary<string, object> { ["hero"] = new Dictionary<string, object> { ["user_hero_id"] = -(quest * 100 + i + 1), ["hero_id"] = 1 + i, ["level"] = level, ["hp"] = 100 * level, ["atk"] = 10 * level }, ["crew_list"] = new List<object>() } },
+				["objdata"] = new List<object>
+				{
+					new Dictionary<string, object> { ["index"] = 0, ["obj_id"] = 1, ["level"] = level, ["hp"] = 200 * level, ["atk"] = 0 },
+					new Dictionary<string, object> { ["index"] = 1, ["obj_id"] = 2, ["level"] = level, ["hp"] = 100 * level, ["atk"] = 15 * level },
+				},
+			});
+		}
+		return fleet;
+	}
+
+	List<object> Helpers(GamePlayer p) => PlayersByAccount.Values.Where(o => o != p).Take(10).Select(o => (object)Profile(o)).ToList();
+
+	int PvPPoint(GamePlayer p) => pvpPoints.TryGetValue(p, out int point) ? point : 0;
+
+	/// <summary>The rank of a point count among the players (1: the most points).</summary>
+	int PvPRank(int point, GamePlayer p) => 1 + PlayersByAccount.Values.Count(o => o != p && PvPPoint(o) > point);
+}
