@@ -2,24 +2,10 @@ using System.Collections.Generic;
 
 /// <summary>
 /// The battle's side of the player's data: which hero sits on which ship (the sortie window moves
-/// them), the PvP league standing, the ships and heroes that the defence setting reloads, and the
-/// GvG deck a location got.
+/// them), the ships and heroes that the defence setting reloads, and the GvG deck a location got.
 /// </summary>
 public partial class UserDataManager
 {
-	static SvUserLeagueData s_league_pvp;
-
-	/// <summary>The player's PvP league row (rank and points), as the last user data carried it.</summary>
-	public static SvUserLeagueData LeaguePvP
-	{
-		get { return s_league_pvp; }
-	}
-
-	static void SetBattleData(UserData user_data, bool all)
-	{
-		if (user_data.pvp != null || all) s_league_pvp = user_data.pvp;
-	}
-
 	/// <summary>Takes a hero off a ship: it leaves the ship's soldiers and belongs to no ship.</summary>
 	public static void RemoveHeroFromShip(long ship_key, SvUserHeroData hero)
 	{
