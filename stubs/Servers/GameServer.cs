@@ -60,6 +60,7 @@ public sealed partial class StandInServer
 		public readonly HashSet<int> PreDownloadBonus = new HashSet<int>();
 		public readonly Dictionary<string, string> Options = new Dictionary<string, string>();
 		public readonly Dictionary<string, string> Formation = new Dictionary<string, string>();
+		public readonly HomePort Home = new HomePort();
 
 		public int Cp => CpFree + CpBuy;
 
@@ -499,7 +500,8 @@ public sealed partial class StandInServer
 		["param"] = new Dictionary<string, object>
 		{
 			["name"] = p.Account, ["level"] = 1 + p.ClearedQuests.Count / 3, ["exp"] = 0, ["gold"] = p.Gold, ["food"] = p.Food,
-			["gold_max"] = 100000, ["food_max"] = 100000, ["stamina"] = 30, ["stamina_max"] = 30, ["hero_max"] = 100, ["crew_max"] = 100,
+			["gold_max"] = 100000, ["food_max"] = 100000, ["stamina"] = p.Home.Stamina, ["stamina_max"] = p.Home.StaminaMax, ["hero_max"] = 100, ["crew_max"] = 100,
+			["dockyard_point"] = p.Home.DockyardPoint,
 		},
 		["cp"] = Cp(p),
 		["items"] = p.Items.Where(i => i.Num > 0).Select(Item).ToList(),
@@ -510,6 +512,8 @@ public sealed partial class StandInServer
 		}).ToList(),
 		["soldiers"] = p.Heroes.Select(h => (object)new Dictionary<string, object> { ["hero"] = h, ["crew_list"] = new List<object>() }).ToList(),
 		["login_bonus"] = p.LoginBonusShown ? 0 : 1,
+		["landmarks"] = HomeLandmarks(p),
+		["products"] = HomeProducts(p),
 	};
 
 	static Dictionary<string, object> Item(GameItem item) => new Dictionary<string, object> { ["category"] = item.Category, ["id"] = item.Id, ["num"] = item.Num, ["max"] = 0, ["total_num"] = item.Num, ["param"] = "" };

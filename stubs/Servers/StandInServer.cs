@@ -34,6 +34,7 @@ public sealed partial class StandInServer : IDisposable
         AddGameRoutes();
         AddShopRoutes();
         AddGuildRoutes();
+        AddHomeRoutes();
         listener.Prefixes.Add(BaseUrl + "/");
         listener.Start();
         new Thread(Serve) { IsBackground = true }.Start();

@@ -1,0 +1,254 @@
+// Stand-in for the game server, the home port's routes (part 05): the landmarks (their builds,
+// finished at once or cancelled), the producers and their collection, the refills bought with
+// gems and the dockyard's lineup. Times of the home port are Unix milliseconds, as the client's
+// TimeUtil reads them.
+using System.Globalization;
+
+namespace Servers;
+
+public sealed partial class StandInServer
+{
+	/// <summary>The gold a landmark's next level costs and the seconds it builds.</summary>
+	public static int LandmarkGold(int level) => 500 * (level + 1);
+	public static long LandmarkBuildMsec(int level) => 60_000L * (level + 1);
+	public const int LandmarkMaxLevel = 5;
+	/// <summary>Gems that refill stamina (the shop product of category 19), and what a dockyard reset costs.</summary>
+	public const int StaminaRefillCp = 30;
+	public const int DockyardResetCp = 20;
+	public const int DockyardPointPerDrawing = 10;
+	const long HourMsec = 3_600_000L;
+
+	public sealed class HomeLandmark
+	{
+		public long Id;
+		public int LandmarkId;
+		public int Type;
+		public int Level = 1;
+		public bool IsBuilding;
+		public long Start;
+		public long End;
+	}
+
+	/// <summary>A producer: full (Max) at MaxTime, filling at PerHour before that.</summary>
+	public sealed class HomeProduct
+	{
+		public long Id;
+		public int Type;
+		public int Max;
+		public int PerHour;
+		public long MaxTime;
+
+		public int Value(long now) => now >= MaxTime ? Max : Math.Max(0, Max - (int)(PerHour * (MaxTime - now) / HourMsec));
+	}
+
+	public sealed class DockyardSlot
+	{
+		public int Index;
+		public int Category;
+		public int ItemId;
+		public int Num;
+		public int Price;
+		public bool Sold;
+	}
+
+	/// <summary>The home port of a player.</summary>
+	public sealed class HomePort
+	{
+		// Types as GameDefine.LandmarkType: the gold ship, the food ship, the coin ship, the dockyard.
+		public readonly List<HomeLandmark> Landmarks = new List<HomeLandmark>
+		{
+			new HomeLandmark { Id = 1, LandmarkId = 11, Type = 4 },
+			new HomeLandmark { Id = 2, LandmarkId = 12, Type = 5 },
+			new HomeLandmark { Id = 3, LandmarkId = 13, Type = 6 },
+			new HomeLandmark { Id = 4, LandmarkId = 14, Type = 8 },
+		};
+		// Types as RESOURCE_TYPE: gold, food, the coin ship's gems.
+		public readonly List<HomeProduct> Products = new List<HomeProduct>
+		{
+			new HomeProduct { Id = 1, Type = 0, Max = 1000, PerHour = 600, MaxTime = NowMsec() },
+			new HomeProduct { Id = 2, Type = 1, Max = 1000, PerHour = 600, MaxTime = NowMsec() },
+			new HomeProduct { Id = 3, Type = 3, Max = 10, PerHour = 1, MaxTime = NowMsec() },
+		};
+		public int DockyardPoint = 100;
+		public int Stamina = 10;
+		public int StaminaMax = 30;
+		public int DockyardResets;
+		public readonly List<DockyardSlot> Lineup = NewLineup(0);
+
+		public HomeLandmark Landmark(long id) => Landmarks.FirstOrDefault(l => l.Id == id);
+
+		/// <summary>A build whose time has run out is done: the landmark is at its next level.</summary>
+		public void FinishBuilds(long now)
+		{
+			foreach (var landmark in Landmarks.Where(l => l.IsBuilding && l.End <= now))
+			{
+				landmark.IsBuilding = false;
+				landmark.Level++;
+			}
+		}
+	}
+
+	static List<DockyardSlot> NewLineup(int draw) => Enumerable.Range(0, 4).Select(i => new DockyardSlot
+	{
+		// Blueprints (17) and stamina potions (8), the draw turning which ship's blueprint is offered.
+		Index = i, Category = i % 2 == 0 ? 17 : 8, ItemId = i % 2 == 0 ? 1 + (i + draw) % 5 : 0, Num = 1 + i, Price = 10 * (i + 1),
+	}).ToList();
+
+	static long NowMsec() => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+
+	static List<object> HomeLandmarks(GamePlayer p) => p.Home.Landmarks.Select(Landmark).ToList();
+
+	static List<object> HomeProducts(GamePlayer p)
+	{
+		long now = NowMsec();
+		return p.Home.Products.Select(product => (object)new Dictionary<string, object>
+		{
+			["user_product_id"] = product.Id, ["type"] = product.Type, ["max"] = product.Max, ["max_time"] = product.MaxTime,
+			["value"] = product.Value(now), ["per_hour"] = product.PerHour,
+		}).ToList();
+	}
+
+	static object Landmark(HomeLandmark l) => new Dictionary<string, object>
+	{
+		["user_landmark_id"] = l.Id, ["is_building"] = l.IsBuilding ? 1 : 0, ["level"] = l.Level, ["landmark_id"] = l.LandmarkId,
+		["last_build_start_time"] = l.Start, ["last_build_end_time"] = l.End, ["type"] = l.Type,
+	};
+
+	static List<object> Lineup(GamePlayer p) => p.Home.Lineup.Select(s => (object)new Dictionary<string, object>
+	{
+		["index"] = s.Index, ["lineup_id"] = s.Sold ? -1 : s.Index + 1, ["item_type"] = s.Category, ["param_id"] = s.ItemId,
+		["num"] = s.Num, ["level"] = 0, ["price"] = s.Price, ["group_id"] = 0, ["resource_type"] = 0, ["dockyard_category_type"] = 0,
+	}).ToList();
+
+	void AddHomeRoutes()
+	{
+		// Landmarks: a build starts for the next level's gold, ends by itself, at once for gems, or
+		// is cancelled for half its gold back.
+		Game("game/GetUserLandmark.do", true, (form, p) =>
+		{
+			p.Home.FinishBuilds(NowMsec());
+			var landmark = p.Home.Landmark(Long(form, "user_landmark_id"));
+			if (landmark == null) return Fail(DataNotExist, "no such landmark");
+			return Ok(new() { ["landmarks"] = new[] { Landmark(landmark) } });
+		});
+		Game("game/UpgradeUserLandmark.do", true, (form, p) =>
+		{
+			long now = NowMsec();
+			p.Home.FinishBuilds(now);
+			var landmark = p.Home.Landmark(Long(form, "user_landmark_id"));
+			if (landmark == null) return Fail(DataNotExist, "no such landmark");
+			if (landmark.IsBuilding || landmark.Level >= LandmarkMaxLevel) return Fail(IllegalArgument, "landmark cannot be upgraded now");
+			if (p.Gold < LandmarkGold(landmark.Level)) return Fail(IllegalArgument, "not enough gold");
+			p.Gold -= LandmarkGold(landmark.Level);
+			landmark.IsBuilding = true;
+			landmark.Start = now;
+			landmark.End = now + LandmarkBuildMsec(landmark.Level);
+			return Ok();
+		});
+		Game("game/ImmediateBuildUserLandmark.do", true, (form, p) =>
+		{
+			var landmark = p.Home.Landmark(Long(form, "user_landmark_id"));
+			if (landmark == null || !landmark.IsBuilding) return Fail(DataNotExist, "no build of that landmark");
+			int cp = Math.Max(0, Int(form, "cp"));
+			if (p.Cp < cp) return Fail(LessCp, "not enough cp");
+			SpendCp(p, cp);
+			landmark.IsBuilding = false;
+			landmark.Level++;
+			landmark.End = NowMsec();
+			return Ok();
+		});
+		Game("game/CancelUserLandmark.do", true, (form, p) =>
+		{
+			var landmark = p.Home.Landmark(Long(form, "user_landmark_id"));
+			if (landmark == null || !landmark.IsBuilding) return Fail(DataNotExist, "no build of that landmark");
+			landmark.IsBuilding = false;
+			p.Gold += LandmarkGold(landmark.Level) / 2;
+			return Ok();
+		});
+
+		// Producers: what the client collected goes to the player, never more than has built up.
+		Game("game/CollectResources.do", true, (form, p) =>
+		{
+			var ids = Longs(form, "user_product_ids");
+			var values = Longs(form, "values");
+			if (ids.Count != values.Count) return Fail(IllegalArgument, "ids and values differ in count");
+			long now = NowMsec();
+			for (int i = 0; i < ids.Count; i++)
+			{
+				var product = p.Home.Products.FirstOrDefault(x => x.Id == ids[i]);
+				if (product == null) return Fail(DataNotExist, "no such product");
+				int have = product.Value(now);
+				int taken = (int)Math.Clamp(values[i], 0, have);
+				if (product.Type == 0) p.Gold += taken;
+				else if (product.Type == 1) p.Food += taken;
+				else p.CpFree += taken;
+				int left = have - taken;
+				product.MaxTime = now + (long)(product.Max - left) * HourMsec / Math.Max(1, product.PerHour);
+			}
+			return Ok();
+		});
+
+		// A refill bought with gems (the stamina product).
+		Game("game/PurchaseProduct.do", true, (form, p) =>
+		{
+			if (p.Cp < StaminaRefillCp) return Fail(LessCp, "not enough cp");
+			SpendCp(p, StaminaRefillCp);
+			p.Home.Stamina = p.Home.StaminaMax;
+			return Ok();
+		});
+
+		// An item used up: a stamina potion (8) fills the stamina.
+		Game("game/UseItem.do", true, (form, p) =>
+		{
+			int kind = Int(form, "item_kind"), id = Int(form, "item_id"), num = Int(form, "num", 1);
+			if (num <= 0 || p.ItemNum(kind, id) < num) return Fail(LessItem, "not enough items");
+			p.AddItem(kind, id, -num);
+			if (kind == 8) p.Home.Stamina = p.Home.StaminaMax;
+			return Ok();
+		});
+
+		// The dockyard: its lineup bought with dockyard points, reset for gems.
+		Game("game/GetDockyardLineup.do", true, (form, p) => Ok(new()
+		{
+			["dockyard_items"] = Lineup(p), ["premium_items"] = new List<object>(), ["refresh_unix_time"] = NowMsec() / 1000 + 3600,
+			["reset_cp"] = DockyardResetCp, ["dockyard_point"] = p.Home.DockyardPoint,
+		}));
+		Game("game/PurchaseDockyardItem.do", true, (form, p) =>
+		{
+			var slot = p.Home.Lineup.FirstOrDefault(s => s.Index == Int(form, "index", -1));
+			if (slot == null || slot.Sold) return Fail(DataNotExist, "no such lineup item");
+			if (p.Home.DockyardPoint < slot.Price) return Fail(LessItem, "not enough dockyard points");
+			p.Home.DockyardPoint -= slot.Price;
+			slot.Sold = true;
+			p.AddItem(slot.Category, slot.ItemId, slot.Num);
+			return Ok(new() { ["dockyard_point"] = p.Home.DockyardPoint });
+		});
+		// Blueprints of a ship exchanged for dockyard points.
+		Game("game/ExchageDockyardPoint.do", true, (form, p) =>
+		{
+			int drawing = Int(form, "drawing_id");
+			int num = Int(form, "num");
+			if (num <= 0 || p.ItemNum(17, drawing) < num) return Fail(LessItem, "not enough blueprints");
+			p.AddItem(17, drawing, -num);
+			p.Home.DockyardPoint += DockyardPointPerDrawing * num;
+			return Ok();
+		});
+		Game("game/ResetUserDockyardLineup.do", true, (form, p) =>
+		{
+			if (p.Cp < DockyardResetCp) return Fail(LessCp, "not enough cp");
+			SpendCp(p, DockyardResetCp);
+			p.Home.DockyardResets++;
+			p.Home.Lineup.Clear();
+			p.Home.Lineup.AddRange(NewLineup(p.Home.DockyardResets));
+			return Ok(new() { ["dockyard_items"] = Lineup(p), ["reset_cp"] = DockyardResetCp });
+		});
+	}
+
+	/// <summary>Gems are spent from the free ones first.</summary>
+	static void SpendCp(GamePlayer p, int cp)
+	{
+		int free = Math.Min(p.CpFree, cp);
+		p.CpFree -= free;
+		p.CpBuy -= cp - free;
+	}
+}

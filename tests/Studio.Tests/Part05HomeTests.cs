@@ -1,0 +1,230 @@
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.Threading;
+using LitJson;
+using net.caldeZa.sellaLin;
+using UnityEngine;
+using Xunit;
+
+namespace Studio.Tests
+{
+	/// <summary>Part 05: the home port's landmarks, resources, stamina, dockyard; map and quest rules.</summary>
+	[Collection("Host")]
+	public class Part05HomeTests
+	{
+		const string GameBase = "https://sim-server.example/socialsv/";
+
+		public Part05HomeTests()
+		{
+			_ = TestServers.Server;
+			Host.Reset();
+			NetworkContext.rootURL = GameBase;
+			NetworkContext.commonURL = GameBase;
+		}
+
+		static (bool success, ServerWebResponse response) Run(ServerWebRequestFunctions funcs)
+		{
+			bool? success = null;
+			ServerWebResponse response = null;
+			new ConnectBase().Request(funcs, (ok, r) => { success = ok; response = r; }, false, true, r => true, null);
+			Wait(() => success != null);
+			return (success.Value, response);
+		}
+
+		static void Wait(Func<bool> done)
+		{
+			var clock = Stopwatch.StartNew();
+			while (!done())
+			{
+				Assert.True(clock.Elapsed < TimeSpan.FromSeconds(30), "no answer");
+				Host.Frame();
+				Thread.Sleep(1);
+			}
+		}
+
+		/// <summary>A game account logged in on the game server, its data taken in as the game does.</summary>
+		static Servers.StandInServer.GamePlayer Login(string deviceId)
+		{
+			DraritixServerRequest.RequestRegisterDeviceId(DraritixServerRequest.StageType.Production, deviceId, "WP", "uuid-" + deviceId, "EN", 2,
+				"{\"deviceId\":\"" + deviceId + "\",\"platform\":\"Android\",\"device\":\"TestPhone\"}", out string answer, out _);
+			string account = (string)JsonMapper.ToObject(answer)["game_account"];
+			Assert.True(Run(GameLoginGameAccountRequest.Create(account, "uuid-" + deviceId, "", "EN", "Android", "TestPhone", "", 2, "", "", 0, "")).success);
+			Refresh();
+			return TestServers.Server.PlayersByAccount[account];
+		}
+
+		static void Refresh()
+		{
+			var data = Run(GameGetUserDataRequest.Create());
+			Assert.True(data.success);
+			UserDataManager.SetUserData(data.response.user_data, true);
+			TimeManager.ServerTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+		}
+
+		[Fact]
+		public void ALandmarkIsUpgradedFinishedAtOnceAndCancelled()
+		{
+			var player = Login("dev-part05-landmark");
+			SvLandmarkAllData gold_ship = UserDataManager.Landmarks.Values.First(l => l.type == (int)GameDefine.LandmarkType.ResourceGold);
+			long gold = UserDataManager.Param.gold;
+
+			var upgrade = Run(GameUpgradeUserLandmarkRequest.Create(gold_ship.user_landmark_id));
+			Assert.True(upgrade.success);
+			UserDataManager.SetUserData(upgrade.response.user_data);
+			SvLandmarkAllData building = UserDataManager.Landmarks[gold_ship.user_landmark_id];
+			Assert.Equal(1, building.is_building);
+			Assert.True(building.last_build_end_time > building.last_build_start_time);
+			Assert.Equal(gold - Servers.StandInServer.LandmarkGold(1), UserDataManager.Param.gold);
+			// A building landmark is not upgraded again.
+			Assert.False(Run(GameUpgradeUserLandmarkRequest.Create(gold_ship.user_landmark_id)).success);
+
+			int cp = player.Cp;
+			Assert.True(Run(GameImmediateBuildUserLandmarkRequest.Create(gold_ship.user_landmark_id, 5)).success);
+			Assert.Equal(cp - 5, player.Cp);
+			var got = (GameGetUserLandmarkResponse)Run(GameGetUserLandmarkRequest.Create(gold_ship.user_landmark_id)).response;
+			Assert.Equal(2, got.landmarks.Single().level);
+			Assert.Equal(0, got.landmarks.Single().is_building);
+
+			Assert.True(Run(GameUpgradeUserLandmarkRequest.Create(gold_ship.user_landmark_id)).success);
+			long before_cancel = player.Gold;
+			var cancel = new SimCommunication();
+			cancel.CancelUserLandmark(gold_ship.user_landmark_id);
+			Wait(() => !player.Home.Landmark(gold_ship.user_landmark_id).IsBuilding);
+			Assert.Equal(before_cancel + Servers.StandInServer.LandmarkGold(2) / 2, player.Gold);
+		}
+
+		[Fact]
+		public void AnUpgradeWithTooLittleGoldIsRefused()
+		{
+			var player = Login("dev-part05-poor");
+			player.Gold = Servers.StandInServer.LandmarkGold(1) - 1;
+			var refused = Run(GameUpgradeUserLandmarkRequest.Create(1));
+			Assert.False(refused.success);
+			Assert.False(player.Home.Landmark(1).IsBuilding);
+			Assert.Equal(Servers.StandInServer.LandmarkGold(1) - 1, player.Gold);
+		}
+
+		[Fact]
+		public void ProductionIsCollectedIntoTheParametersAndSentToTheServer()
+		{
+			var player = Login("dev-part05-collect");
+			long server_gold = player.Gold;
+			int held = SimFunc.UpdateUserResource((int)RESOURCE_TYPE.GOLD);
+			Assert.Equal(UserDataManager.Products[(int)RESOURCE_TYPE.GOLD].max, held);
+
+			int gold = UserDataManager.Param.gold;
+			Assert.Equal(held, SimFunc.CorrectUserResource((int)RESOURCE_TYPE.GOLD, 1));
+			Assert.Equal(gold + held, UserDataManager.Param.gold);
+			Assert.Equal(0, SimFunc.UpdateUserResource((int)RESOURCE_TYPE.GOLD));
+
+			new SimCommunication().CollectResources();
+			Wait(() => player.Gold != server_gold);
+			Assert.Equal(server_gold + held, player.Gold);
+			Assert.Empty(SimFunc.CollectedResources);
+		}
+
+		[Fact]
+		public void CollectingStopsAtTheCapAndLeavesTheRestInTheProducer()
+		{
+			Login("dev-part05-cap");
+			SvUserParam param = UserDataManager.Param;
+			param.gold_max = param.gold + 300;
+			int held = SimFunc.UpdateUserResource((int)RESOURCE_TYPE.GOLD);
+
+			// A campaign rate of 2 doubles what is taken: 150 taken give the 300 that fit.
+			Assert.Equal(300, SimFunc.CorrectUserResource((int)RESOURCE_TYPE.GOLD, 2));
+			Assert.Equal(param.gold_max, param.gold);
+			Assert.Equal(held - 150, UserDataManager.Products[(int)RESOURCE_TYPE.GOLD].value);
+			// Full storage takes nothing.
+			Assert.Equal(0, SimFunc.CorrectUserResource((int)RESOURCE_TYPE.GOLD, 1));
+			// The coin ship's gems have no cap.
+			int cp = UserDataManager.Cp.cp_free;
+			int coins = SimFunc.CorrectUserResource((int)RESOURCE_TYPE.CASINO_COIN, 1);
+			Assert.True(coins > 0);
+			Assert.Equal(cp + coins, UserDataManager.Cp.cp_free);
+			SimFunc.CollectedResources.Clear();
+		}
+
+		[Fact]
+		public void ProductionFillsAtItsRateUntilFull()
+		{
+			long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+			TimeManager.ServerTime = now;
+			UserDataManager.SetUserData(new UserData
+			{
+				param = new SvUserParam(),
+				products = new[] { new SvProductAllData { user_product_id = 7, type = (int)RESOURCE_TYPE.FOOD, max = 400, per_hour = 100, max_time = now + 2 * 3600 * 1000L } },
+			}, true);
+			// Two hours short of full at 100 an hour: 200 held.
+			Assert.Equal(200, SimFunc.UpdateUserResource((int)RESOURCE_TYPE.FOOD));
+			UserDataManager.Products[(int)RESOURCE_TYPE.FOOD].max_time = now - 1;
+			Assert.Equal(400, SimFunc.UpdateUserResource((int)RESOURCE_TYPE.FOOD));
+			// No producer of that kind holds nothing.
+			Assert.Equal(0, SimFunc.UpdateUserResource((int)RESOURCE_TYPE.GOLD));
+		}
+
+		[Fact]
+		public void StaminaIsRefilledByGemsOrByAPotionAndRefusedWithoutThem()
+		{
+			var player = Login("dev-part05-stamina");
+			Assert.Equal(player.Home.Stamina, UserDataManager.Param.stamina);
+			int cp = player.Cp;
+			var bought = Run(GamePurchaseProductRequest.Create(1, 0));
+			Assert.True(bought.success);
+			UserDataManager.SetUserData(bought.response.user_data);
+			Assert.Equal(UserDataManager.Param.stamina_max, UserDataManager.Param.stamina);
+			Assert.Equal(cp - Servers.StandInServer.StaminaRefillCp, player.Cp);
+
+			player.Home.Stamina = 0;
+			player.CpFree = 0;
+			player.CpBuy = 0;
+			Assert.False(Run(GamePurchaseProductRequest.Create(1, 0)).success);
+			Assert.False(Run(GameUseItemRequest.Create(eItemType.EL_STAMINA_POTION, 0, 1)).success);
+			player.AddItem(eItemType.EL_STAMINA_POTION, 0, 1);
+			Assert.True(Run(GameUseItemRequest.Create((int)ServerItem.IdType.STAMINA_POTION, 0, 1)).success);
+			Assert.Equal(player.Home.StaminaMax, player.Home.Stamina);
+			Assert.Equal(0, player.ItemNum(eItemType.EL_STAMINA_POTION, 0));
+		}
+
+		[Fact]
+		public void TheDockyardLineupIsBoughtResetAndPointsExchanged()
+		{
+			var player = Login("dev-part05-dockyard");
+			var lineup = (GameGetDockyardLineupResponse)Run(GameGetDockyardLineupRequest.Create()).response;
+			SvUserDockyardItemData item = lineup.dockyard_items.First();
+			int points = player.Home.DockyardPoint;
+
+			Assert.True(Run(GamePurchaseDockyardItemRequest.Create(item.index, 0)).success);
+			Assert.Equal(points - item.price, player.Home.DockyardPoint);
+			Assert.Equal(item.num, player.ItemNum(item.item_type, item.param_id));
+			Assert.False(Run(GamePurchaseDockyardItemRequest.Create(item.index, 0)).success);
+
+			var reset = (GameResetUserDockyardLineupResponse)Run(GameResetUserDockyardLineupRequest.Create(0)).response;
+			Assert.True(reset.dockyard_items.All(i => i.lineup_id > 0));
+			Assert.Equal(lineup.reset_cp, reset.reset_cp);
+
+			// Blueprints go for dockyard points; more than are held is refused.
+			int drawings = player.ItemNum(17, item.param_id);
+			int before = player.Home.DockyardPoint;
+			Assert.False(Run(GameExchageDockyardPointRequest.Create(item.param_id, drawings + 1)).success);
+			Assert.True(Run(GameExchageDockyardPointRequest.Create(item.param_id, drawings)).success);
+			Assert.Equal(before + Servers.StandInServer.DockyardPointPerDrawing * drawings, player.Home.DockyardPoint);
+		}
+
+		[Fact]
+		public void AreasKeepWhetherTheyWereSeenAndBadgesAreBits()
+		{
+			UserDataManager.SetUserData(new UserData { param = new SvUserParam(), areas = new[] { 1, 2 }, new_badge_flags = (int)(NewBadgeFlags.NewMailBox | NewBadgeFlags.Shop) }, true);
+			Assert.False(UserDataManager.Areas[1]);
+			UserDataManager.Areas[1] = true;
+			UserDataManager.SetUserData(new UserData { areas = new[] { 1, 2, 3 } });
+			Assert.True(UserDataManager.Areas[1]);
+			Assert.False(UserDataManager.Areas[3]);
+
+			Assert.True(UserDataManager.IsBadgeValid(SimBadge.MAIL_BOX));
+			Assert.True(UserDataManager.IsBadgeValid(NewBadgeFlags.Shop));
+			Assert.False(UserDataManager.IsBadgeValid(NewBadgeFlags.NewPVP));
+		}
+	}
+}
