@@ -197,16 +197,6 @@ public sealed partial class StandInServer
 			return Ok();
 		});
 
-		// An item used up: a stamina potion (8) fills the stamina.
-		Game("game/UseItem.do", true, (form, p) =>
-		{
-			int kind = Int(form, "item_kind"), id = Int(form, "item_id"), num = Int(form, "num", 1);
-			if (num <= 0 || p.ItemNum(kind, id) < num) return Fail(LessItem, "not enough items");
-			p.AddItem(kind, id, -num);
-			if (kind == 8) p.Home.Stamina = p.Home.StaminaMax;
-			return Ok();
-		});
-
 		// The dockyard: its lineup bought with dockyard points, reset for gems.
 		Game("game/GetDockyardLineup.do", true, (form, p) => Ok(new()
 		{

@@ -37,6 +37,7 @@ public sealed partial class StandInServer
 	{
 		public int UserId;
 		public string Account;
+		public string Name;
 		public string Uuid;
 		public int IntroTutorial;
 		public long IngameTutorial;
@@ -350,10 +351,7 @@ public sealed partial class StandInServer
 		foreach (string store in new[] { "apple/CompleteIapPurchaseApple.do", "google/CompleteIapPurchaseGoogle.do", "gopay/CompleteGoPayPurchase.do" })
 			Game(store, true, (form, p) => Fail(3000, "the purchase is not paid"));
 
-		// The chat server.
-		Game("chat/ChatStart.do", true, (form, p) => Ok(new() { ["room"] = new[] { new Dictionary<string, object> { ["chan"] = 1, ["cat"] = "world", ["name"] = "world", ["say"] = 1 } }, ["black_list"] = new List<object>() }));
-		Game("chat/ChatGroupRoomList.do", true, (form, p) => Ok(new() { ["group_room_array"] = new List<object>() }));
-		Game("chat/ChatUnfairReport.do", true, (form, p) => Ok());
+		// The chat server: GameServer.Arena.cs.
 	}
 
 	/// <summary>Adds a game route; a route that needs the session answers FORCE_RELOGIN without it.</summary>
@@ -499,7 +497,7 @@ public sealed partial class StandInServer
 	{
 		["param"] = new Dictionary<string, object>
 		{
-			["name"] = p.Account, ["level"] = 1 + p.ClearedQuests.Count / 3, ["exp"] = 0, ["gold"] = p.Gold, ["food"] = p.Food,
+			["name"] = p.Name ?? p.Account, ["level"] = 1 + p.ClearedQuests.Count / 3, ["exp"] = 0, ["gold"] = p.Gold, ["food"] = p.Food,
 			["gold_max"] = 100000, ["food_max"] = 100000, ["stamina"] = p.Home.Stamina, ["stamina_max"] = p.Home.StaminaMax, ["hero_max"] = 100, ["crew_max"] = 100,
 			["dockyard_point"] = p.Home.DockyardPoint,
 		},
@@ -546,7 +544,12 @@ public sealed partial class StandInServer
 	string Ok(Dictionary<string, object> fields = null)
 	{
 		var reply = new Dictionary<string, object> { ["res_code"] = 0, ["res_msg"] = "", ["server_time"] = Now() };
-		if (replyPlayer != null) reply["user_data"] = UserData(replyPlayer);
+		if (replyPlayer != null)
+		{
+			var userData = UserData(replyPlayer);
+			AddArenaUserData(replyPlayer, userData);
+			reply["user_data"] = userData;
+		}
 		foreach (var field in fields ?? new Dictionary<string, object>()) reply[field.Key] = field.Value;
 		return Json(reply);
 	}
