@@ -23,6 +23,7 @@ public sealed partial class StandInServer
 			p.AddItem(kind, id, -num);
 			if (kind == GoldResourceTicket) p.Gold += (long)id * num;
 			if (kind == FoodResourceTicket) p.Food += (long)id * num;
+			if (kind == ItemStaminaPotion) p.Home.Stamina = p.Home.StaminaMax;
 			return Ok();
 		});
 		// Registers the player's name; an empty or over-long name is refused.

@@ -36,6 +36,7 @@ public sealed partial class StandInServer : IDisposable
         AddShopRoutes();
         AddGuildRoutes();
         AddBattleRoutes();
+        AddHomeRoutes();
         AddUnitRoutes();
         AddMiscRoutes();
         listener.Prefixes.Add(BaseUrl + "/");
