@@ -463,7 +463,7 @@ public class HeroIcon : IconBase
     /// ユーザーの持つヒーローの情報を表示するための者
     /// </summary>
     /// <param name="user_hero_data">SvUserHeroData</param>
-    public void SetHero(SvUserHeroData user_hero_data, bool is_awoken, int add_item, float add_exp, bool is_button = true)
+    public void SetHero(SvUserHeroData user_hero_data, bool is_awoken, int add_item = 0, float add_exp = 0f, bool is_button = true)
     {
         SetButtonStyle(is_button);
 
@@ -506,7 +506,7 @@ public class HeroIcon : IconBase
     /// <summary>
     /// ゲストの持つヒーローの情報を表示するための者
     /// </summary>
-    public void SetHero(int hero_id, int level, bool awoken, int add_item, float add_exp, bool is_button)
+    public void SetHero(int hero_id, int level, bool awoken, int add_item, float add_exp, bool is_button = true)
     {
         SetButtonStyle(is_button);
 

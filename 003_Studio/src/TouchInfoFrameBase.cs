@@ -9,4 +9,12 @@ public abstract class TouchInfoFrameBase : MonoBehaviour
 	public abstract void Open(IconBase target_icon);
 
 	public abstract void Close();
+
+	/// <summary>
+	/// Puts the window over the pressed icon.
+	/// </summary>
+	protected void SetPosition(GameObject icon)
+	{
+		transform.position = icon.transform.position;
+	}
 }

@@ -1,5 +1,5 @@
-// Stand-in for the game server (part 06): the item use and the player's name input routes, answered
-// from the in-memory player state.
+// Stand-in for the game server (part 06): the item use, the player's name input and the crew routes
+// (crew on board a hero, level up, release), answered from the in-memory player state.
 namespace Servers;
 
 public sealed partial class StandInServer
@@ -13,6 +13,7 @@ public sealed partial class StandInServer
 
 	void AddUnitRoutes()
 	{
+		AddCrewRoutes();
 		// Uses num of the player's items of that kind and id; a resource ticket adds its id's worth
 		// of gold or food a ticket.
 		Game("game/UseItem.do", true, (form, p) =>
@@ -31,6 +32,60 @@ public sealed partial class StandInServer
 			string name = form.GetValueOrDefault("user_name", "").Trim();
 			if (name.Length == 0 || System.Text.Encoding.UTF8.GetByteCount(name) > UserNameMaxBytes) return Fail(IllegalArgument, "user_name");
 			p.Name = name;
+			return Ok();
+		});
+	}
+}
+
+public sealed partial class StandInServer
+{
+	/// <summary>The highest level a crew is raised to.</summary>
+	public const int CrewMaxLevel = 50;
+
+	public sealed partial class GamePlayer
+	{
+		/// <summary>The player's crew (user_crew_id, user_hero_id: 0 while on no hero, crew_id, level ...).</summary>
+		public readonly List<Dictionary<string, object>> Crews = new List<Dictionary<string, object>>();
+	}
+
+	/// <summary>Each hero with the crew on board, then the crew on no hero (an entry without a hero).</summary>
+	static List<object> Soldiers(GamePlayer p)
+	{
+		var soldiers = p.Heroes.Select(h => (object)new Dictionary<string, object> { ["hero"] = h, ["crew_list"] = CrewsOn(p, (long)h["user_hero_id"]) }).ToList();
+		soldiers.Add(new Dictionary<string, object> { ["crew_list"] = CrewsOn(p, 0) });
+		return soldiers;
+	}
+
+	static List<object> CrewsOn(GamePlayer p, long userHeroId) => p.Crews.Where(c => (long)c["user_hero_id"] == userHeroId).Select(c => (object)c).ToList();
+
+	void AddCrewRoutes()
+	{
+		// The crew given (in slot order) go on board the hero, up to its slot count; those on board
+		// before and not given come off.
+		Game("game/SetUserCrew.do", true, (form, p) =>
+		{
+			var hero = p.Heroes.FirstOrDefault(h => (long)h["user_hero_id"] == Long(form, "user_hero_id"));
+			if (hero == null) return Fail(DataNotExist, "no such hero");
+			var crews = Longs(form, "user_crew_ids").Select(id => p.Crews.FirstOrDefault(c => (long)c["user_crew_id"] == id)).ToList();
+			if (crews.Contains(null)) return Fail(DataNotExist, "no such crew");
+			if (crews.Count > Convert.ToInt32(hero["slot_num"])) return Fail(IllegalArgument, "over slot_num");
+			foreach (var crew in CrewsOn(p, (long)hero["user_hero_id"]).Cast<Dictionary<string, object>>()) crew["user_hero_id"] = 0L;
+			foreach (var crew in crews) crew["user_hero_id"] = hero["user_hero_id"];
+			return Ok();
+		});
+		Game("game/LevelUpUserCrew.do", true, (form, p) =>
+		{
+			var crew = p.Crews.FirstOrDefault(c => (long)c["user_crew_id"] == Long(form, "user_crew_id"));
+			if (crew == null) return Fail(DataNotExist, "no such crew");
+			if (Convert.ToInt32(crew["level"]) >= CrewMaxLevel) return Fail(IllegalArgument, "level max");
+			crew["level"] = Convert.ToInt32(crew["level"]) + 1;
+			return Ok();
+		});
+		Game("game/ReleaseUserCrew.do", true, (form, p) =>
+		{
+			var ids = Longs(form, "user_crew_ids");
+			if (ids.Count == 0 || ids.Any(id => !p.Crews.Any(c => (long)c["user_crew_id"] == id))) return Fail(DataNotExist, "no such crew");
+			p.Crews.RemoveAll(c => ids.Contains((long)c["user_crew_id"]));
 			return Ok();
 		});
 	}

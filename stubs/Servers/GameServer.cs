@@ -33,7 +33,7 @@ public sealed partial class StandInServer
 		public GameItem Reward;
 	}
 
-	public sealed class GamePlayer
+	public sealed partial class GamePlayer
 	{
 		public int UserId;
 		public string Account;
@@ -509,7 +509,7 @@ public sealed partial class StandInServer
 		{
 			["quest_id"] = q, ["is_accepted"] = p.AcceptedQuests.Contains(q) ? 1 : 0, ["is_cleared"] = p.ClearedQuests.Contains(q) ? 1 : 0, ["is_new"] = 0,
 		}).ToList(),
-		["soldiers"] = p.Heroes.Select(h => (object)new Dictionary<string, object> { ["hero"] = h, ["crew_list"] = new List<object>() }).ToList(),
+		["soldiers"] = Soldiers(p),
 		["login_bonus"] = p.LoginBonusShown ? 0 : 1,
 	};
 
