@@ -92,6 +92,41 @@ namespace Studio.Tests
 			Assert.Equal("Anne", UserDataManager.Param.name);
 		}
 
+		// Job 3: crew are set on board a hero (up to its slot count) and taken off again, each change
+		// sent by its request; the crew on board come back in the player's data.
+		[Fact]
+		public void CrewAreSetOnAHeroAndTakenOffThroughTheirRequests()
+		{
+			string account = Login("dev-part06-crew");
+			var player = TestServers.Server.PlayersByAccount[account];
+			foreach (long id in new long[] { 9001, 9002 })
+				player.Crews.Add(new System.Collections.Generic.Dictionary<string, object> { ["user_crew_id"] = id, ["user_hero_id"] = 0L, ["crew_id"] = 1, ["level"] = 1, ["rarity"] = 1, ["name"] = "crew" + id });
+			TakeIn(Run(GameGetUserDataRequest.Create()).response);
+			long hero = new System.Collections.Generic.List<long>(UserDataManager.Heroes.Keys)[0];
+			Assert.Equal(1, UserDataManager.Heroes[hero].slot_num);
+			Assert.Equal(0, UserDataManager.Crews[9001].user_hero_id);
+
+			var set = Run(GameSetUserCrewRequest.Create(hero, new long[] { 9001 }));
+			Assert.True(set.success);
+			TakeIn(set.response);
+			Assert.Equal(new long[] { 9001 }, Array.ConvertAll(UserDataManager.Soldiers[hero].crew_list, c => c.user_crew_id));
+			Assert.Equal(hero, UserDataManager.Crews[9001].user_hero_id);
+
+			// More crew than the hero has slots is refused; the crew on board stay.
+			Assert.False(Run(GameSetUserCrewRequest.Create(hero, new long[] { 9001, 9002 })).success);
+
+			var off = Run(GameSetUserCrewRequest.Create(hero, new long[0]));
+			Assert.True(off.success);
+			TakeIn(off.response);
+			Assert.Empty(UserDataManager.Soldiers[hero].crew_list);
+			Assert.Equal(0, UserDataManager.Crews[9001].user_hero_id);
+
+			var released = Run(GameReleaseUserCrewRequest.Create(new long[] { 9002 }));
+			Assert.True(released.success);
+			TakeIn(released.response);
+			Assert.False(UserDataManager.Crews.ContainsKey(9002));
+		}
+
 		// Job 1: messages shown over the screens come one after another, each for its time.
 		[Fact]
 		public void InstantMessagesShowOneAfterAnother()
