@@ -32,15 +32,19 @@ public sealed partial class StandInServer : IDisposable
         AddLoadingLogRoutes();
         AddPatchRoutes();
         AddGameRoutes();
+        AddArenaRoutes();
         AddShopRoutes();
         AddUnitRoutes();
         AddGuildRoutes();
+        AddMiscRoutes();
         listener.Prefixes.Add(BaseUrl + "/");
         listener.Start();
         new Thread(Serve) { IsBackground = true }.Start();
     }
 
     partial void AddGameRoutes();
+    partial void AddArenaRoutes();
+    partial void AddMiscRoutes();
 
     void Serve()
     {
