@@ -38,6 +38,7 @@ public sealed partial class StandInServer : IDisposable
         AddBattleRoutes();
         AddHomeRoutes();
         AddUnitRoutes();
+        AddGuildRoutes();
         AddMiscRoutes();
         listener.Prefixes.Add(BaseUrl + "/");
         listener.Start();
