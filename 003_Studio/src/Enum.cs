@@ -165,7 +165,16 @@ public enum QUEST_KIND
 	CHARACTER,
 	FREE,
 	EVENT,
-	MAX
+	MAX,
+	// The same quest kinds (SvQuestData.type, GameDef.QUEST_*) under the names the quest screens
+	// give them.
+	BATTLE = MAIN,
+	CULTIVATION = SPECIAL,
+	WARDROBE_UP = CHARACTER,
+	GROWTH_ACHIEVE = FREE,
+	EVENT_SUB = GameDef.QUEST_WEEKLY,
+	IS_RECOVER = GameDef.QUEST_FRIEND_SHARE,
+	EXPEDITION = GameDef.QUEST_EXPEDITION,
 }
 
 public enum RAND_SEED_IDX
@@ -226,7 +235,11 @@ public enum RESOURCE_TYPE
 {
 	GOLD,
 	FOOD,
-	CP
+	CP,
+	CASINO_COIN,
+	ROYAL_COIN,
+	NUM,
+	OIL = FOOD,
 }
 
 public enum RESULT_ITEM_TYPE
@@ -448,7 +461,8 @@ public enum SHIP_OBJ_TYPE
 	OBJECT,
 	GENERATOR,
 	GENERATOR_HERO,
-	TRAP
+	TRAP,
+	OFFENSIVE = ATTACK,
 }
 
 public enum SHIP_PART_NODE
@@ -999,6 +1013,8 @@ public enum TutorialIngameDef
 	LEAGUE,
 	GUILD_GvgInfo,
 	GUILD_GvgMap,
+	PVP_FreeBattle_L1,
+	GrandArenaBattle_L1,
 	MAX
 }
 
@@ -1020,6 +1036,11 @@ public enum TutorialIntroDef
 	WaitDownload,
 	GameSummary,
 	End,
+	/// <summary>
+	/// The dropped step that stood where Drama_1_1a stands: the intro goes from TutorialDownload
+	/// straight to RTS_1, as BootMain moves a saved progress of 2 on to 3.
+	/// </summary>
+	DEPRECATED = Drama_1_1a,
 	/// <summary>
 	/// None is 99, apart from the sequence. End is 15.
 	/// </summary>

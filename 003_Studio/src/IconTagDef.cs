@@ -451,6 +451,15 @@ public static class IconTagDef
 	}
 
 	/// <summary>
+	/// The item groups whose icon tags the shops show beside a price.
+	/// </summary>
+	public static class Group
+	{
+		/// <summary>The gems, the currency every shop takes.</summary>
+		public const int COMMON = ItemDef.CP;
+	}
+
+	/// <summary>
 	/// League badge tags use the sprite name from LeagueUtil.GetLeagueIconSprite, wrapped as
 	/// "&lt;icon=font_{sprite}_{size}&gt;".
 	/// </summary>

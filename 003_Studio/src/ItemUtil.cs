@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// Static helpers that turn an item category and id into display text, usability checks and "items
 /// received" dialogs.
 /// </summary>
-public class ItemUtil
+public partial class ItemUtil
 {
 	/// <summary>
 	/// The placeholder set below is returned when the category has no table row, when a per-type
@@ -23,7 +23,7 @@ public class ItemUtil
 		}
 		switch (itemData.name_type)
 		{
-		case ITEM_NAME_TYPE.NORMAL:
+		case ITEM_NAME_TYPE.NAME:
 			itemName = Localization.Get(itemData.name_id);
 			break;
 		case ITEM_NAME_TYPE.SHIP:

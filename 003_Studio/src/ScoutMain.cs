@@ -114,7 +114,7 @@ public class ScoutMain : SceneObject
 	 */
 	private void OnClicked_BackScene(GameObject btn)
 	{
-		SceneManager.BackScene(isEnableAnime:true);
+		SceneManager.BackScene(true, false);
 	}
 	
 	/**

@@ -530,7 +530,7 @@ public class TutorialManager : SingletonBase<TutorialManager>
 			PartyTrackInitializer.TutorialDone();
 
 			// チュートリアルは終わったし開放しておこう
-			AssetBundleManager.Unload("tutorial");
+			AssetBundleManager.Unload("tutorial", null);
 
 			// チュートリアル全体に使うテキストを削除
 			var tutorial_text = DataTableManager.Instance.GetComponent<TutorialTextLoad>();
@@ -1138,6 +1138,12 @@ public class TutorialManager : SingletonBase<TutorialManager>
 	{
 		// Phase values must be below 64 or the shift wraps to another bit.
 		return (Instance.ingame_progress & (0x1L<<(int)phase)) != 0;
+	}
+
+	/// <summary>True when the in-game tutorial of that phase is one that can run and is not done yet.</summary>
+	public static bool ExistseIngameTutorial(TutorialIngameDef phase)
+	{
+		return Instance.m_phase_def.ContainsKey(phase.ToString()) && !IsIngameTutorialDone(phase);
 	}
 
 	public static bool IsIngameTutorialPlaying(TutorialIngameDef phase)
