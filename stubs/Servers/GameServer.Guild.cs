@@ -65,6 +65,7 @@ public sealed partial class StandInServer
 
 	void AddGuildRoutes()
 	{
+		AddGvgRoutes();
 		Game("game/GuildGetData.do", true, (form, p) =>
 		{
 			var guild = GuildOf(p);

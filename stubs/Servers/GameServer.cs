@@ -321,7 +321,7 @@ public sealed partial class StandInServer
 		});
 		Game("game/UpgradeUserShipObj.do", true, (form, p) => Ok());
 
-		// Arena, league, guild chain and guild war: each answers an empty board.
+		// Arena and league: each answers an empty board (the guild chain and guild war keep their state in GameServer.GvG.cs).
 		Game("game/StartPvPBattle.do", true, (form, p) => Ok(new() { ["pvp_battle_id"] = nextUniqueId++ }));
 		Game("game/StartGABattle.do", true, (form, p) => Ok(new() { ["ga_battle_id"] = nextUniqueId++ }));
 		Game("game/ReadyGABattle.do", true, (form, p) => Ok(new() { ["next_ready_req_cost"] = 0 }));
@@ -330,16 +330,8 @@ public sealed partial class StandInServer
 		Game("game/OpenGALog.do", true, (form, p) => Ok());
 		Game("game/GetLeagueTerm.do", true, (form, p) => Ok(new() { ["terms"] = new List<object>(), ["ranking_players"] = new List<object>(), ["rank_info"] = "" }));
 		Game("game/GetLeagueResult.do", true, (form, p) => Ok());
-		foreach (string path in new[] { "game/GuildChainStartQuestBattle.do", "game/GuildChainReadyQuestBattle.do", "game/GuildChainNextQuestBattle.do", "game/GvgStartBattle.do", "game/GvgReadyBattle.do", "game/GvgNextBattle.do" })
+		foreach (string path in new[] { "game/GuildChainStartQuestBattle.do", "game/GuildChainReadyQuestBattle.do", "game/GuildChainNextQuestBattle.do", "game/GvgStartBattle.do", "game/GvgNextBattle.do" })
 			Game(path, true, (form, p) => Ok(new() { ["enemy_ships"] = new List<object>(), ["round"] = 1, ["end_round"] = 1, ["attack_id"] = (int)nextUniqueId++, ["victory_conditions"] = new List<object>() }));
-		Game("game/GuildChainEndQuestBattle.do", true, (form, p) => Ok(new() { ["result"] = new Dictionary<string, object>() }));
-		Game("game/GvgEndBattle.do", true, (form, p) => Ok(new() { ["result"] = new Dictionary<string, object>() }));
-		Game("game/GuildChainGetBattleLog.do", true, (form, p) => Ok(new() { ["logs_attack"] = new List<object>() }));
-		Game("game/GvgGetBattleLog.do", true, (form, p) => Ok(new() { ["logs"] = new List<object>(), ["max_count"] = 0 }));
-		Game("game/GvgMap.do", true, (form, p) => Ok(new() { ["phase_id"] = 0, ["start_time"] = 0, ["end_time"] = 0, ["last_gvg_access"] = Now(), ["help_url"] = "", ["map_logs"] = new List<object>() }));
-		Game("game/GvgLocation.do", true, (form, p) => Ok(new() { ["location_decks"] = new List<object>(), ["defense_deck_limit"] = 3, ["location_deck_limit"] = 3, ["bonus_color"] = 0, ["bonus_value"] = 0 }));
-		Game("game/GvgSetDeck.do", true, (form, p) => Ok(new() { ["update_defenders"] = new List<object>() }));
-		Game("game/GvgClearDeck.do", true, (form, p) => Ok(new() { ["update_defenders"] = new List<object>(), ["defense_deck_limit"] = 3, ["location_deck_limit"] = 3 }));
 
 		// Purchases: the stores answer unpaid, so a purchase never completes here.
 		Game("iap/CpProductList.do", true, (form, p) => Ok(new() { ["product_list"] = new List<object>(), ["monthly_card_deadline"] = 0 }));

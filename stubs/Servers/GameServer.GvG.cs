@@ -1,0 +1,210 @@
+// Stand-in for the game server's guild-versus-guild and guild chain routes (game/Gvg*.do,
+// game/GuildChain*.do): each guild holds three locations, its members' defence decks on them, its
+// GvG points and its battle logs. The rival on the map is the first other guild. GvgPhase is the
+// phase that every map is in: 1 preparation (decks are set), 2 battle (rival locations are
+// attacked), 3 results.
+namespace Servers;
+
+public sealed partial class StandInServer
+{
+	public const int GvgLocationsPerGuild = 3;
+	public const int GvgDeckLimit = 3;
+	public const int GvgLocationPoint = 100;
+	public const int GvgWrongPhase = 2301;
+
+	public int GvgPhase = 1;
+
+	public sealed class GvgDeck
+	{
+		public GamePlayer Player;
+		public int LocationId;
+		public int Index;
+		public List<long> Ships = new List<long>();
+		public List<long> Heroes = new List<long>();
+		public List<long> Sort = new List<long>();
+	}
+
+	public sealed class GameGuildGvg
+	{
+		public readonly List<GvgDeck> Decks = new List<GvgDeck>();
+		public readonly Dictionary<int, int> PointRobbed = new Dictionary<int, int>();
+		public readonly List<Dictionary<string, object>> GvgLogs = new List<Dictionary<string, object>>();
+		public readonly List<Dictionary<string, object>> ChainLogs = new List<Dictionary<string, object>>();
+		public int Point;
+	}
+
+	readonly Dictionary<int, GameGuildGvg> gvg = new Dictionary<int, GameGuildGvg>();
+
+	public GameGuildGvg GvgOf(GameGuild guild) => gvg.TryGetValue(guild.Id, out var g) ? g : gvg[guild.Id] = new GameGuildGvg();
+
+	static IEnumerable<int> Locations(GameGuild guild) => Enumerable.Range(1, GvgLocationsPerGuild).Select(n => guild.Id * 10 + n);
+
+	GameGuild Rival(GameGuild guild) => guild == null ? null : Guilds.Values.FirstOrDefault(g => g != guild);
+
+	GameGuild LocationOwner(int locationId) => Guilds.GetValueOrDefault(locationId / 10);
+
+	void AddGvgRoutes()
+	{
+		Game("game/GvgMap.do", true, (form, p) =>
+		{
+			var guild = GuildOf(p);
+			return Ok(new()
+			{
+				["phase_id"] = GvgPhase, ["start_time"] = Now() - 3600, ["end_time"] = Now() + 3600,
+				["my_guild"] = GvgGuild(guild, p), ["enmy_guild"] = GvgGuild(Rival(guild), null),
+				["map_data"] = new Dictionary<string, object> { ["defence_map_tex"] = "gvg_defence", ["attack_map_tex"] = "gvg_attack", ["provision_bgm"] = "gvg_provision", ["battle_bgm"] = "gvg_battle", ["result_bgm"] = "gvg_result" },
+				["last_gvg_access"] = Now(), ["help_url"] = "", ["map_logs"] = new List<object>(),
+			});
+		});
+		Game("game/GvgLocation.do", true, (form, p) =>
+		{
+			var owner = LocationOwner(Int(form, "location_id"));
+			if (owner == null) return Fail(DataNotExist, "no such location");
+			var decks = GvgOf(owner).Decks.Where(d => d.LocationId == Int(form, "location_id"));
+			return Ok(new()
+			{
+				["location_decks"] = decks.Select(d => (object)new Dictionary<string, object> { ["member_name"] = d.Player.Account, ["deck"] = d.Player.Ships.Where(s => d.Ships.Contains((long)s["key"])).ToList() }).ToList(),
+				["defense_deck_limit"] = GvgDeckLimit, ["location_deck_limit"] = GvgDeckLimit, ["bonus_color"] = 0, ["bonus_value"] = 0,
+			});
+		});
+		Game("game/GvgSetDeck.do", true, (form, p) =>
+		{
+			var guild = GuildOf(p);
+			int location = Int(form, "location_id");
+			if (guild == null || !Locations(guild).Contains(location)) return Fail(NotGuildMember, "not a location of the player's guild");
+			if (GvgPhase != 1) return Fail(GvgWrongPhase, "decks are set in the preparation only");
+			var decks = GvgOf(guild).Decks;
+			decks.RemoveAll(d => d.Player == p && d.LocationId == location && d.Index == Int(form, "index"));
+			var deck = new GvgDeck { Player = p, LocationId = location, Index = Int(form, "index"), Ships = Longs(form, "user_ship_id"), Heroes = Longs(form, "user_hero_id"), Sort = Longs(form, "sort_index") };
+			if (Int(form, "clear") != 1)
+			{
+				if (deck.Ships.Count == 0 || deck.Ships.Any(id => !p.Ships.Any(s => (long)s["key"] == id))) return Fail(DataNotExist, "no such ship");
+				if (decks.Count(d => d.Player == p) >= GvgDeckLimit) return Fail(IllegalArgument, "too many defence decks");
+				decks.Add(deck);
+			}
+			return Ok(new()
+			{
+				["update_deck"] = new Dictionary<string, object> { ["index"] = deck.Index, ["deck"] = SortieShips(deck) },
+				["update_defenders"] = Defenders(guild, location),
+			});
+		});
+		Game("game/GvgClearDeck.do", true, (form, p) =>
+		{
+			var guild = GuildOf(p);
+			int location = Int(form, "location_id");
+			if (guild == null || !Locations(guild).Contains(location)) return Fail(NotGuildMember, "not a location of the player's guild");
+			if (GvgPhase != 1) return Fail(GvgWrongPhase, "decks are cleared in the preparation only");
+			GvgOf(guild).Decks.RemoveAll(d => d.Player == p && d.LocationId == location);
+			return Ok(new() { ["update_defenders"] = Defenders(guild, location), ["defense_deck_limit"] = GvgDeckLimit, ["location_deck_limit"] = GvgDeckLimit });
+		});
+		Game("game/GvgReadyBattle.do", true, (form, p) =>
+		{
+			var guild = GuildOf(p);
+			int location = Int(form, "location_id");
+			if (guild == null || LocationOwner(location) != Rival(guild)) return Fail(NotGuildMember, "not a location of the rival guild");
+			if (GvgPhase != 2) return Fail(GvgWrongPhase, "the battle has not begun");
+			var defenders = GvgOf(Rival(guild)).Decks.Where(d => d.LocationId == location).ToList();
+			return Ok(new()
+			{
+				["first_ships"] = new Dictionary<string, object> { ["round"] = 1, ["is_boss"] = 0, ["party"] = defenders.Count == 0 ? new List<Dictionary<string, object>>() : defenders[0].Player.Ships.Where(s => defenders[0].Ships.Contains((long)s["key"])).ToList() },
+				["enemy_pos_x"] = 0, ["enemy_pos_y"] = 0, ["enemy_dir"] = 0, ["round"] = 1, ["end_round"] = Math.Max(1, defenders.Count), ["attack_id"] = (int)nextUniqueId++,
+				["used_hero_id_list"] = new List<object>(), ["used_ship_id_list"] = new List<object>(),
+				["save_data"] = new Dictionary<string, object> { ["enemy_ships"] = new List<object>(), ["enemy_heroes"] = new List<object>() },
+				["follow_ships"] = new List<object>(), ["gvg_stamina"] = 1, ["gvg_stamina_max"] = 1, ["bonus_color"] = 0, ["bonus_value"] = 0,
+			});
+		});
+		Game("game/GvgEndBattle.do", true, (form, p) =>
+		{
+			var guild = GuildOf(p);
+			int location = Int(form, "location_id");
+			var rival = Rival(guild);
+			if (guild == null || LocationOwner(location) != rival) return Fail(NotGuildMember, "not a location of the rival guild");
+			if (GvgPhase != 2) return Fail(GvgWrongPhase, "the battle has ended");
+			bool success = Int(form, "is_success") == 1;
+			var robbed = GvgOf(rival).PointRobbed;
+			int point = success ? Math.Min(Int(form, "get_point"), GvgLocationPoint - robbed.GetValueOrDefault(location)) : 0;
+			robbed[location] = robbed.GetValueOrDefault(location) + point;
+			GvgOf(guild).Point += point;
+			var log = BattleLog(p, nextUniqueId++, location, success, point, rival.Name);
+			log["replay_cmd"] = form.GetValueOrDefault("replay_cmd", "");
+			GvgOf(guild).GvgLogs.Insert(0, log);
+			GvgOf(rival).GvgLogs.Insert(0, log);
+			return Ok(new() { ["result"] = new Dictionary<string, object> { ["guild_chain_point"] = point } });
+		});
+		Game("game/GvgGetBattleLog.do", true, (form, p) =>
+		{
+			if (!Guilds.TryGetValue(Int(form, "guild_id"), out var guild)) return Fail(DataNotExist, "no such guild");
+			int location = Int(form, "location_id", -1);
+			var logs = GvgOf(guild).GvgLogs.Where(l => location == -1 || (int)l["location_id"] == location).ToList();
+			return Ok(new() { ["logs"] = logs.Skip(Math.Max(0, Int(form, "offset"))).ToList(), ["max_count"] = logs.Count });
+		});
+		Game("game/GuildChainEndQuestBattle.do", true, (form, p) =>
+		{
+			var guild = GuildOf(p);
+			if (guild == null) return Fail(NotGuildMember, "not in a guild");
+			bool success = Int(form, "is_success") == 1;
+			int point = success ? 10 : 0;
+			var log = BattleLog(p, nextUniqueId++, 0, success, point, "");
+			log["rank_point"] = point;
+			GvgOf(guild).ChainLogs.Insert(0, log);
+			return Ok(new() { ["result"] = new Dictionary<string, object> { ["guild_chain_point"] = point } });
+		});
+		Game("game/GuildChainGetBattleLog.do", true, (form, p) =>
+		{
+			var guild = GuildOf(p);
+			if (guild == null) return Fail(NotGuildMember, "not in a guild");
+			var logs = GvgOf(guild).ChainLogs.Select(l => (object)new Dictionary<string, object>(l) { ["attack_log_id"] = l["log_id"] });
+			return Ok(new() { ["logs_attack"] = logs.ToList() });
+		});
+	}
+
+	Dictionary<string, object> GvgGuild(GameGuild guild, GamePlayer p)
+	{
+		if (guild == null) return new Dictionary<string, object>
+		{
+			["guild_id"] = 0, ["guild_name"] = "", ["locations"] = new List<object>(), ["defenders"] = new List<object>(),
+			["members"] = p == null ? new List<object>() : new List<object> { GvgMember(p, 0) }, ["point_denominator"] = 0, ["point_numerator"] = 0, ["repeat_count"] = 0,
+		};
+		var state = GvgOf(guild);
+		return new Dictionary<string, object>
+		{
+			["guild_id"] = guild.Id, ["guild_name"] = guild.Name,
+			["locations"] = Locations(guild).Select(id => (object)new Dictionary<string, object>
+			{
+				["guild_id"] = guild.Id, ["location_id"] = id, ["point_max"] = GvgLocationPoint, ["point_robbed"] = state.PointRobbed.GetValueOrDefault(id),
+				["ship_defeat"] = 0, ["ship_max"] = state.Decks.Count(d => d.LocationId == id), ["bonus_color"] = 0, ["texture"] = "gvg_location", ["name"] = guild.Name,
+				["hide_point"] = 0, ["is_crush"] = state.PointRobbed.GetValueOrDefault(id) >= GvgLocationPoint ? 1 : 0,
+			}).ToList(),
+			["defenders"] = Locations(guild).SelectMany(id => Defenders(guild, id)).ToList(),
+			["members"] = guild.Members.Select(m => (object)GvgMember(m.Player, guild.Id)).ToList(),
+			["point_denominator"] = GvgLocationPoint * GvgLocationsPerGuild, ["point_numerator"] = state.Point, ["repeat_count"] = 0,
+		};
+	}
+
+	static Dictionary<string, object> GvgMember(GamePlayer p, int guildId) => new Dictionary<string, object>
+	{
+		["user_id"] = p.UserId, ["guild_id"] = guildId, ["name"] = p.Account, ["stamina_max"] = 1, ["stamina_crnt"] = 1,
+	};
+
+	List<object> Defenders(GameGuild guild, int location) => GvgOf(guild).Decks.Where(d => d.LocationId == location).Select((d, i) => (object)new Dictionary<string, object>
+	{
+		["user_id"] = d.Player.UserId, ["guild_id"] = guild.Id, ["location_id"] = location, ["order"] = i + 1, ["ship_tex"] = "flag", ["sink_tex"] = "flag_sink",
+	}).ToList();
+
+	static List<object> SortieShips(GvgDeck deck) => deck.Ships.Select((id, i) => (object)new Dictionary<string, object>
+	{
+		["ship_id"] = id, ["sortie_index"] = i < deck.Sort.Count ? deck.Sort[i] : i, ["hero_id"] = i < deck.Heroes.Count ? deck.Heroes[i] : 0,
+	}).ToList();
+
+	static Dictionary<string, object> BattleLog(GamePlayer p, long id, int location, bool success, int point, string enemy)
+	{
+		var hero = p.Heroes[0];
+		return new Dictionary<string, object>
+		{
+			["log_id"] = id, ["location_id"] = location, ["round"] = 1, ["user_id"] = p.UserId, ["name"] = p.Account, ["level"] = 1 + p.ClearedQuests.Count / 3,
+			["total_get_point"] = point, ["is_attack"] = 1, ["is_succeed"] = success ? 1 : 0, ["hero_id"] = hero["hero_id"], ["hero_rarity"] = hero["rarity"],
+			["hero_level"] = hero["level"], ["hero_job_level"] = hero["job_level"], ["hero_awakening"] = 0, ["is_new"] = 1, ["battle_date"] = Now(),
+			["party"] = new List<object>(), ["enemy"] = new List<object>(), ["replay_cmd"] = "", ["can_replay"] = 0, ["enemy_name"] = enemy,
+		};
+	}
+}
