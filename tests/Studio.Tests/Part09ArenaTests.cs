@@ -212,6 +212,156 @@ namespace Studio.Tests
 			Assert.Contains(got[0].uid, TestServers.Server.ChatReports);
 		}
 
+		static T Field<T>(object target, string name)
+		{
+			return (T)target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
+		}
+
+		static void SetField(object target, string name, object value)
+		{
+			target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
+		}
+
+		static SSvChatMessage Msg(long uid, string cat)
+		{
+			return new SSvChatMessage { uid = uid, cat = cat, msg = "m" + uid };
+		}
+
+		// Chat: messages are kept by category; channels of a group share one store of its size (the
+		// oldest go first), a message no newer than the newest kept is dropped, and the newest ones
+		// are shown first, as many as the chat shows.
+		[Fact]
+		public void ChatMessagesAreKeptByCategoryNewestFirst()
+		{
+			var basedata = (BaseData)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(BaseData));
+			basedata.chatList = new[] { new SvChatData { channel_range = 20, max_message = 3, max_save_num = "group[wg_all]:4,alliance:2" } };
+			typeof(BaseDataManager).GetField("m_basedata", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, basedata);
+			var list = new ChatMessageList();
+			list.Init();
+
+			Assert.True(list.Add(new List<SSvChatMessage> { Msg(1, ChatCategoryName.CHANNEL), Msg(2, ChatCategoryName.ALL), Msg(3, ChatCategoryName.CHANNEL) }));
+			Assert.False(list.Add(Msg(2, ChatCategoryName.CHANNEL)));
+			Assert.True(list.Add(Msg(4, ChatCategoryName.ALL)));
+			Assert.True(list.Add(Msg(5, ChatCategoryName.ALL)));
+			Assert.Equal(new long[] { 5, 4, 2 }, list.GetMessages(ChatCategoryName.ALL).Select(m => m.uid));
+			Assert.Equal(new long[] { 3 }, list.GetMessages(ChatCategoryName.CHANNEL).Select(m => m.uid));
+			Assert.Equal(5, list.PrevMessage(ChatCategoryName.CHANNEL).uid);
+
+			foreach (long uid in new long[] { 1, 2, 3 }) list.Add(Msg(uid, ChatCategoryName.ALLIANCE));
+			Assert.Equal(new long[] { 3, 2 }, list.GetMessages(ChatCategoryName.ALLIANCE).Select(m => m.uid));
+			Assert.Equal(new long[] { 5, 4, 3 }, list.GetMessages(ChatCategoryName.CHANNEL, ChatCategoryName.ALL, ChatCategoryName.ALLIANCE).Select(m => m.uid));
+
+			list.Clear(ChatCategoryName.CHANNEL);
+			Assert.Empty(list.GetMessages(ChatCategoryName.CHANNEL));
+			Assert.Equal(3, list.GetMessages(ChatCategoryName.ALL).Count);
+			Assert.True(list.Add(Msg(1, ChatCategoryName.CHANNEL)));
+			typeof(BaseDataManager).GetField("m_basedata", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		}
+
+		// Friends: the code typed in the search tab is sent; anything but a positive number is not.
+		[Fact]
+		public void FriendSearchSendsOnlyAFriendCode()
+		{
+			Host.Reset();
+			var go = new GameObject("friend_search");
+			var search = go.AddComponent<FriendSearch>();
+			var input = new GameObject("input").AddComponent<UIInput>();
+			SetField(search, "m_input", input);
+			var sent = new List<int>();
+			search.eventSearch += code => sent.Add(code);
+			foreach (string typed in new[] { " 100123 ", "abc", "", "-5", "0" })
+			{
+				input.value = typed;
+				search.Search();
+			}
+			Assert.Equal(new[] { 100123 }, sent);
+		}
+
+		// Grand arena: a deck is set on the fleet for the setting screen and the fleet put back after.
+		[Fact]
+		public void DeckIsSetOnTheFleetAndTheFleetPutBack()
+		{
+			UserDataManager.SetUserData(new UserData
+			{
+				ships = new[] { new SvShipAllData { key = 1, sortie_index = 1 }, new SvShipAllData { key = 2, sortie_index = 0 } },
+				soldiers = new[] { new SvSoldierTeamObj { hero = new SvUserHeroData { user_hero_id = 10, user_ship_id = 1 } }, new SvSoldierTeamObj { hero = new SvUserHeroData { user_hero_id = 20, user_ship_id = 0 } } },
+			}, true);
+			var backup = UserDataManager.BackupUserShip().ToArray();
+
+			UserDataManager.SetUserShipFromSortieShipData(new[] { new SvSortieShipData { ship_id = 2, sortie_index = 1, hero_id = 20 }, new SvSortieShipData { ship_id = 99, sortie_index = 2 } });
+			Assert.Equal(0, UserDataManager.Ships[1].sortie_index);
+			Assert.Equal(1, UserDataManager.Ships[2].sortie_index);
+			Assert.Equal(2, UserDataManager.Heroes[20].user_ship_id);
+
+			UserDataManager.SetUserShipFromSortieShipData(backup);
+			Assert.Equal(1, UserDataManager.Ships[1].sortie_index);
+			Assert.Equal(0, UserDataManager.Ships[2].sortie_index);
+			Assert.Equal(1, UserDataManager.Heroes[10].user_ship_id);
+
+			UserDataManager.SetUserShipFromSortieShipData(null);
+			Assert.All(UserDataManager.Ships.Values, ship => Assert.Equal(0, ship.sortie_index));
+		}
+
+		// Logs and rankings: an opened row shows its details and moves the rows under it down.
+		[Fact]
+		public void OpenedRowMovesTheNextRowDown()
+		{
+			Host.Reset();
+			var row = new GameObject("row");
+			row.SetActive(false);
+			var cell = row.AddComponent<OpenAjustCell>();
+			var details = new GameObject("details");
+			var next = new GameObject("next").transform;
+			var closedPlace = new GameObject("closed").transform;
+			var openPlace = new GameObject("open").transform;
+			closedPlace.position = new Vector3(0, -100, 0);
+			openPlace.position = new Vector3(0, -300, 0);
+			cell.m_next_anchor = next;
+			SetField(cell, "m_open_object", details);
+			SetField(cell, "m_close_anchor", closedPlace);
+			SetField(cell, "m_open_anchor", openPlace);
+			row.SetActive(true);
+			var below = new GameObject("below").AddComponent<OpenAjustCell>();
+
+			Assert.False(details.activeSelf);
+			below.SetAnchor(cell.m_next_anchor);
+			Assert.Equal(-100f, below.transform.position.y);
+			cell.OnClick();
+			Assert.True(cell.IsOpen);
+			Assert.True(details.activeSelf);
+			below.SetAnchor(cell.m_next_anchor);
+			Assert.Equal(-300f, below.transform.position.y);
+			cell.OnClick();
+			Assert.False(details.activeSelf);
+		}
+
+		// League: the battle button is locked while the league's results are aggregated, or when the
+		// server has the function off.
+		[Fact]
+		public void LeagueButtonLockFollowsAggregationAndServer()
+		{
+			Host.Reset();
+			var go = new GameObject("lock");
+			var lockOver = go.AddComponent<UIButtonLock_League>();
+			var button = new GameObject("button").AddComponent<UIButton>();
+			var aggregate = new GameObject("aggregate");
+			var server = new GameObject("server");
+			SetField(lockOver, "m_button", button);
+			SetField(lockOver, "m_aggregate_lock", aggregate);
+			SetField(lockOver, "m_server_lock", server);
+
+			lockOver.LockAggregate(true);
+			Assert.True(button.isEnabled);
+			Assert.False(aggregate.activeSelf);
+			lockOver.LockAggregate(false);
+			Assert.False(button.isEnabled);
+			Assert.True(aggregate.activeSelf);
+			lockOver.LockServer();
+			Assert.False(button.isEnabled);
+			Assert.True(server.activeSelf);
+			Assert.False(aggregate.activeSelf);
+		}
+
 		static SvRankingPlayer[] Players(int count)
 		{
 			return Enumerable.Range(1, count).Select(id => new SvRankingPlayer { user_id = id }).ToArray();
