@@ -556,7 +556,7 @@ public class GrandAreanaSettingWindow : WindowContentBase
 		if(SimMain.GetSimMain() != null) {
 			SimMain.ChangeSceneFromSim("scout");
 		} else {
-			SceneManager.ChangeScene("scout");
+			SceneManager.ChangeScene("scout", SceneManager.Type.Object);
 		}
 	}
 
