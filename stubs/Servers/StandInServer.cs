@@ -35,6 +35,8 @@ public sealed partial class StandInServer : IDisposable
         AddArenaRoutes();
         AddShopRoutes();
         AddGuildRoutes();
+        AddUnitRoutes();
+        AddMiscRoutes();
         listener.Prefixes.Add(BaseUrl + "/");
         listener.Start();
         new Thread(Serve) { IsBackground = true }.Start();
@@ -42,6 +44,7 @@ public sealed partial class StandInServer : IDisposable
 
     partial void AddGameRoutes();
     partial void AddArenaRoutes();
+    partial void AddMiscRoutes();
 
     void Serve()
     {
