@@ -1,7 +1,13 @@
 using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Reflection;
+using System.Text;
+using System.Threading;
 using Facebook.Unity;
 using LitJson;
 using net.caldeZa.sellaLin;
+using Servers;
 using UnityEngine;
 using Xunit;
 
@@ -142,6 +148,136 @@ namespace Studio.Tests
 				FB.StandInAccount = null;
 				FB.LogOut();
 			}
+		}
+
+		static OptionContents02 OpenSoundTab()
+		{
+			var go = new GameObject("option_02");
+			go.SetActive(false);
+			var tab = go.AddComponent<OptionContents02>();
+			var buttons = new UIButton[(int)GameFunction.Type.MAX * 2];
+			for (int i = 0; i < buttons.Length; i++)
+			{
+				var b = new GameObject("button" + i);
+				b.AddComponent<UIToggle>();
+				buttons[i] = b.AddComponent<UIButton>();
+			}
+			typeof(OptionContents02).GetField("m_buttons", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(tab, buttons);
+			go.SetActive(true);
+			return tab;
+		}
+
+		static bool Shown(OptionContents02 tab, GameFunction.Type type, bool on)
+		{
+			var buttons = (UIButton[])typeof(OptionContents02).GetField("m_buttons", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(tab);
+			return buttons[(int)type * 2 + (on ? 0 : 1)].GetComponent<UIToggle>().value;
+		}
+
+		// Job 2: each switch of the settings tab is saved and, after a restart, read back into the tab.
+		[Fact]
+		public void TheSettingsTabSavesEachSwitchAndShowsItAgainAfterARestart()
+		{
+			foreach (GameFunction.Type type in Enum.GetValues(typeof(GameFunction.Type)))
+				PlayerPrefs.DeleteKey("GameFunction_" + type);
+			OptionContents02 tab = OpenSoundTab();
+			Assert.True(Shown(tab, GameFunction.Type.BGM, true));
+
+			tab.OnClickBgmOff();
+			tab.OnClickSkipOff();
+			tab.OnClickLangEn();
+			tab.OnClickAutoSkillOff();
+			tab.OnClickAutoSkillOn();
+
+			Host.Reset();
+			tab = OpenSoundTab();
+			Assert.True(Shown(tab, GameFunction.Type.BGM, false));
+			Assert.False(Shown(tab, GameFunction.Type.BGM, true));
+			Assert.True(Shown(tab, GameFunction.Type.SKIP, false));
+			Assert.True(Shown(tab, GameFunction.Type.LANG, false));
+			Assert.True(Shown(tab, GameFunction.Type.AUTO_SKILL, true));
+			Assert.True(Shown(tab, GameFunction.Type.SE, true));
+			Assert.False(GameFunction.IsEnabled_BGM());
+			Assert.False(GameFunction.IsSkipDrama());
+		}
+
+		// Job 1: the sample user data that a tutorial phase plays with is read as the server's reply
+		// is (ServerSimpleJSON into the parse helpers), and the tutorials' item conditions read it.
+		[Fact]
+		public void TutorialSampleDataIsReadLikeAServerReplyAndItsItemsCountForTheTutorials()
+		{
+			const string json = "{\"user_data\":{\"param\":{\"name\":\"x\",\"level\":3},"
+				+ "\"items\":[{\"category\":17,\"id\":5,\"num\":2},{\"category\":17,\"id\":6,\"num\":1}]}}";
+			var user_data = new UserData();
+			var error = new StringBuilder();
+			ServerResponseParseHelper.ParseStruct_UserData((Dictionary<string, object>)new ServerSimpleJSON(json, true).parse(), "user_data", ref user_data, ref error);
+			UserDataManager.SetUserData(user_data, true);
+
+			Assert.Equal(3, UserDataManager.Param.level);
+			var drawings = UserDataManager.GetItemDatas(17);
+			Assert.Equal(2, drawings.Count);
+			Assert.Equal(2, drawings[5].num);
+			Assert.Null(UserDataManager.GetItemDatas(18));
+			Assert.IsType<double>(((Dictionary<string, object>)new ServerSimpleJSON("{\"a\":2}", false).parse())["a"]);
+		}
+
+		static string GameBase => TestServers.Server.BaseUrl + StandInServer.GamePath;
+
+		static (bool success, ServerWebResponse response) Run(ServerWebRequestFunctions funcs, ServerWebAccessManager.ErrorMessageHandler errmsgHandler = null)
+		{
+			bool? success = null;
+			ServerWebResponse response = null;
+			new ConnectBase().Request(funcs, (ok, r) => { success = ok; response = r; }, false, true, errmsgHandler, null);
+			var clock = Stopwatch.StartNew();
+			while (success == null)
+			{
+				Assert.True(clock.Elapsed < TimeSpan.FromSeconds(30), "no answer");
+				Host.Frame();
+				Thread.Sleep(1);
+			}
+			return (success.Value, response);
+		}
+
+		static StandInServer.GamePlayer LoginGame(string device)
+		{
+			_ = TestServers.Server;
+			NetworkContext.rootURL = GameBase;
+			NetworkContext.commonURL = GameBase;
+			DraritixServerRequest.RequestRegisterDeviceId(DraritixServerRequest.StageType.Production, device, "WP", "uuid-" + device, "EN", 2,
+				"{\"deviceId\":\"" + device + "\",\"platform\":\"Android\",\"device\":\"TestPhone\"}", out string answer, out _);
+			string account = (string)JsonMapper.ToObject(answer)["game_account"];
+			Assert.True(Run(GameLoginGameAccountRequest.Create(account, "uuid-" + device, "", "EN", "Android", "TestPhone", "", 2, "", "", 0, "")).success);
+			return TestServers.Server.PlayersByAccount[account];
+		}
+
+		// Job 6: the commands of the debug pages (home: add a ship and a friend request; system:
+		// an answer with a chosen res code) reach the game server.
+		[Fact]
+		public void TheDebugPagesCommandsChangeThePlayersDataOnTheServer()
+		{
+			var player = LoginGame("p10-debug-" + Guid.NewGuid().ToString("N"));
+			int ships = player.Ships.Count;
+			Assert.True(Run(DbgDbgUserShipRequest.Create("20010000", "0", "False", "0", "0", "追加")).success);
+			Assert.Equal(ships + 1, player.Ships.Count);
+			Assert.Equal(20010000, (int)player.Ships[ships]["ship_id"]);
+
+			Assert.True(Run(DbgDbgFriendRequest.Create("received")).success);
+			Assert.Single(TestServers.Server.ReceivedFriendRequests[player]);
+			Assert.False(Run(DbgDbgFriendRequest.Create("sent"), r => true).success);
+
+			ServerWebResponse error = null;
+			Assert.False(Run(GameGetResCodeRequest.Create(-3), r => { error = r; return true; }).success);
+			Assert.Equal(-3, error.res_code);
+		}
+
+		// Job 2 (the help tab's invite button): the invite page's address comes from the server.
+		[Fact]
+		public void TheInviteButtonGetsThePlayersInvitePageAndAnEmptyKeyIsRefused()
+		{
+			var player = LoginGame("p10-invite-" + Guid.NewGuid().ToString("N"));
+			var invite = Run(AtomAtomInviteRequest.Create("sen_no_kaizoku_invite", 2));
+			Assert.True(invite.success);
+			Assert.Equal(TestServers.Server.BaseUrl + "/invite/sen_no_kaizoku_invite?user=" + player.UserId, ((AtomAtomInviteResponse)invite.response).invite_url);
+			Assert.False(Run(AtomAtomInviteRequest.Create("", 2), r => true).success);
 		}
 	}
 }
