@@ -32,8 +32,10 @@ public sealed partial class StandInServer : IDisposable
         AddLoadingLogRoutes();
         AddPatchRoutes();
         AddGameRoutes();
+        AddArenaRoutes();
         AddShopRoutes();
         AddGuildRoutes();
+        AddUnitRoutes();
         AddMiscRoutes();
         listener.Prefixes.Add(BaseUrl + "/");
         listener.Start();
@@ -41,6 +43,7 @@ public sealed partial class StandInServer : IDisposable
     }
 
     partial void AddGameRoutes();
+    partial void AddArenaRoutes();
     partial void AddMiscRoutes();
 
     void Serve()
