@@ -99,7 +99,7 @@ public class TutorialTreatCrew1 : TutorialPhaseSequenceBase
 		m_sim_main = SceneManager.GetSceneObject("sim").GetComponent<SimMain>();
 		SimBuilding inn = null;
 
-		SimBuilding[] buf = SimBuildingManager.m_sim_building;
+		SimBuilding[] buf = SimBuildingManager.m_sim_building.ToArray();
 		foreach (var buil in buf)
 		{
 			// Only the first building of type 3 is used; if there is none the step keeps retrying
