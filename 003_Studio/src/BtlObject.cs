@@ -3237,7 +3237,7 @@ public abstract class BtlObject : MonoBehaviour
 	/// </summary>
 	public virtual bool IsCalcAttackHit()
 	{
-		if( BtlMain.GetBtlMain().m_stop_mode == STOP_MODE_TYPE.NONE )
+		if( BtlMain.GetBtlMain().m_stop_mode == STOP_MODE.NO_STOP )
 		{
 			return true;
 		}

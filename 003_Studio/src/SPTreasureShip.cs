@@ -1,8 +1,16 @@
 /// <summary>
-/// The special treasure ship that may join a quest's enemy fleet.
+/// The special treasure ship that may join a quest's enemy fleet (its ship row, whose assets the
+/// battle loads for the enemy side).
 /// </summary>
 public static class SPTreasureShip
 {
-	/// <summary>Ship id of the special treasure ship (its asset bundle is loaded for the enemy side).</summary>
-	public const int SP_TREASURE_SHIP = 9001;
+	public const int SP_TREASURE_SHIP_ID = 9001;
+
+	public static readonly SvShipAllData SP_TREASURE_SHIP = new SvShipAllData
+	{
+		ship_id = SP_TREASURE_SHIP_ID,
+		level = 1,
+		soldiers = new SvSoldierTeamObj[0],
+		objdata = new SvShipObjectOne[0],
+	};
 }

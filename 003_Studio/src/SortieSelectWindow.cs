@@ -767,7 +767,7 @@ public class SortieSelectWindow : WindowContentBase
 				{
 					// For quests without helpers a confirmation dialog stands in for the helper
 					// picker. Only Accept continues.
-					DialogMessage.Open(DialogBase.Type.Confirm, Localization.Get("SORTIE_SELECT_HELPER_OFF_DIALOG"), string.Empty, Localization.Get("DIALOG_BUTTON_YES"), string.Empty, null, (WindowResponse.Reply rep) =>
+					DialogMessage.Open(DialogBase.Type.Confirm, Localization.Get("SORTIE_SELECT_HELPER_OFF_DIALOG"), string.Empty, Localization.Get("DIALOG_BUTTON_YES"), string.Empty, (System.Action)null, (WindowResponse.Reply rep) =>
 					{
 						if( rep == WindowResponse.Reply.Accept )
 						{

@@ -1,4 +1,6 @@
-/// <summary>Server data that a reply carries; no code reads its fields yet.</summary>
+/// <summary>Server data: a grand arena opponent, its parameters and the fleet of each round.</summary>
 public class SvGABattleData
 {
+	public SvOpponentParam param;
+	public SvGARoundData[] round_data;
 }

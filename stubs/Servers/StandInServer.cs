@@ -35,7 +35,10 @@ public sealed partial class StandInServer : IDisposable
         AddArenaRoutes();
         AddShopRoutes();
         AddGuildRoutes();
+        AddBattleRoutes();
+        AddHomeRoutes();
         AddUnitRoutes();
+        AddGuildRoutes();
         AddMiscRoutes();
         listener.Prefixes.Add(BaseUrl + "/");
         listener.Start();
