@@ -172,6 +172,59 @@ namespace Studio.Tests
 			}
 		}
 
+		static ShopOfferItemCell NewOfferCell()
+		{
+			var go = new GameObject("offer_cell");
+			go.SetActive(false);
+			var cell = go.AddComponent<ShopOfferItemCell>();
+			cell.m_message = go.AddComponent<UILabel>();
+			cell.m_dl_texture = go.AddComponent<WWWTexture>();
+			Set(cell.m_dl_texture, "m_texture", go.AddComponent<UITexture>());
+			cell.m_button = UIEventListener.Get(new GameObject("buy_button"));
+			cell.m_btn_label = new GameObject("buy_label").AddComponent<UICustomLabel>();
+			cell.m_spinner = new GameObject("spinner");
+			go.SetActive(true);
+			return cell;
+		}
+
+		[Fact]
+		public void AnOfferCanBeBoughtOnlyOnceItsBannerIsLoaded()
+		{
+			string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "part07-offer-banners");
+			System.IO.Directory.CreateDirectory(dir);
+			System.IO.File.WriteAllBytes(System.IO.Path.Combine(dir, "offer_a.png"), new byte[] { 0x89, 0x50, 0x4e, 0x47 });
+			NetworkContext.bannerAssetURL = new Uri(dir + "/").AbsoluteUri;
+
+			var offer = new SvUserCpShopOfferItem { uniq_id = 7, product_id = "cp_100", img_name = "offer_a", message = "Today only", btn_msg = "Buy" };
+			var cell = NewOfferCell();
+			ShopOfferItemCell clicked = null;
+			cell.Set(offer, c => clicked = c);
+			Assert.False(cell.m_button.gameObject.activeSelf);
+			var clock = Stopwatch.StartNew();
+			while (!cell.m_button.gameObject.activeSelf)
+			{
+				Assert.True(clock.Elapsed < TimeSpan.FromSeconds(30), "the banner never loaded");
+				Host.Frame();
+				Thread.Sleep(1);
+			}
+			Assert.False(cell.m_spinner.activeSelf);
+			Assert.Equal("Today only", cell.m_message.text);
+			cell.m_button.onClick(cell.m_button.gameObject);
+			Assert.Same(cell, clicked);
+			Assert.Same(offer, clicked.Data);
+
+			var missing = NewOfferCell();
+			missing.Set(new SvUserCpShopOfferItem { img_name = "no_such_banner", message = "never" }, c => clicked = null);
+			for (int i = 0; i < 30; i++)
+			{
+				Host.Frame();
+				Thread.Sleep(1);
+			}
+			Assert.False(missing.m_button.gameObject.activeSelf);
+			Assert.True(missing.m_spinner.activeSelf);
+			Assert.Equal(string.Empty, missing.m_message.text);
+		}
+
 		[Fact]
 		public void ScoutLineupIsBoughtWithItsCurrencyAndTooLittleIsRefused()
 		{
