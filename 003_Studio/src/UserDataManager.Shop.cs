@@ -83,17 +83,6 @@ public partial class UserDataManager
 	}
 
 	/// <summary>
-	/// Holds user data back until ApplyUserDataPool.
-	/// </summary>
-	public static void AddUserDataPool( UserData user_data )
-	{
-		if ( user_data != null )
-		{
-			s_user_data_pool.Add( user_data );
-		}
-	}
-
-	/// <summary>
 	/// The user data held back, oldest first.
 	/// </summary>
 	public static List<UserData> GetUserDataPool()
