@@ -7,7 +7,7 @@ using UnityEngine;
 /// each layer, and the list of managed UI objects that Clear destroys at every scene change.
 /// Objects made between BeginGroup and EndGroup also belong to that group, for ClearGroup.
 /// </summary>
-public class UIManager : SingletonBase<UIManager>
+public partial class UIManager : SingletonBase<UIManager>
 {
 	// 1 レイヤーあたりの UIPanel depth の幅
 	const int LAYER_DEPTH_RANGE = 100;
