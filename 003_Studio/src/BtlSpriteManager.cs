@@ -60,14 +60,19 @@ public class BtlSpriteManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Shows the sprites an object asked for: a ready stock gets a slot and plays; a playing one
-	/// follows the object until its display time is over, then its slot is free again.
+	/// Shows the sprites an object asked for: a ready stock gets a slot and plays (unless its kind is
+	/// hidden); a playing one follows the object until its display time is over, then its slot is
+	/// free again.
 	/// </summary>
 	public void ExeDispSprite(ref SpriteDispStock[] stocks, BtlObject obj)
 	{
 		foreach (SpriteDispStock stock in stocks)
 		{
-			if (stock.state == SPRITE_DISP_STATE.READY)
+			if (stock.state == SPRITE_DISP_STATE.READY && m_hidden.Contains(stock.sprite_id))
+			{
+				stock.Init();
+			}
+			else if (stock.state == SPRITE_DISP_STATE.READY)
 			{
 				SpriteSlot[] pool = GetPool(stock.sprite_id);
 				for (int i = 0; i < pool.Length; i++)
@@ -129,11 +134,6 @@ public class BtlSpriteManager : MonoBehaviour
 			m_hidden.Add(id);
 			foreach (SpriteSlot slot in GetPool(id)) slot.used = false;
 		}
-	}
-
-	public bool IsHidden(BTL_SPRITE id)
-	{
-		return m_hidden.Contains(id);
 	}
 
 	public void SetHpBarNameFlag(BTL_SPRITE sprite_id, bool flag)

@@ -228,7 +228,10 @@ public class GameParam
 		m_is_timer_start = false;
 	}
 
-	/// <summary>Enemy ships and heroes that died are added to the defeat lists once.</summary>
+	/// <summary>
+	/// Enemy ships and heroes that died are added to the defeat lists once; a sunk ship's gold and
+	/// food are plundered.
+	/// </summary>
 	void CountDefeat()
 	{
 		BtlPlayer enemy = BtlMain.GetBtlMain().GetBtlPlayer(PLAYER_TYPE.ENEMY);
@@ -238,6 +241,8 @@ public class GameParam
 			{
 				m_defeat_ship_id.Add(ship.m_ship_all_data.ship_id);
 				m_defeat_ship_lv.Add(ship.m_ship_all_data.level);
+				AddResource((int)PLAYER_TYPE.PLAYER, RESOURCE_TYPE.GOLD, ship.m_ship_all_data.plunder_gold);
+				AddResource((int)PLAYER_TYPE.PLAYER, RESOURCE_TYPE.FOOD, ship.m_ship_all_data.plunder_food);
 			}
 		}
 		foreach (CharaHero hero in enemy.m_hero)
@@ -307,7 +312,7 @@ public class GameParam
 	}
 
 	/// <summary>Resources got from the enemy (plundered when its ships sink).</summary>
-	public void AddResource(int pl_idx, RESOURCE_TYPE type, int value)
+	void AddResource(int pl_idx, RESOURCE_TYPE type, int value)
 	{
 		m_got_resouce[(int)type] += value;
 		if (eventResGet != null) eventResGet(pl_idx, type, value);

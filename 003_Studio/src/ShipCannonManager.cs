@@ -19,13 +19,6 @@ public class ShipCannonManager
 		return m_shot_remain;
 	}
 
-	public bool Shot()
-	{
-		if (m_shot_remain <= 0) return false;
-		m_shot_remain--;
-		return true;
-	}
-
 	public void AddBullet(int bullet)
 	{
 		m_shot_remain = System.Math.Min(m_shot_max, m_shot_remain + bullet);

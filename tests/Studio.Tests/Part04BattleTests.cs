@@ -203,5 +203,34 @@ namespace Studio.Tests
 			Assert.Equal(50, (int)STATUS_CHANGE_TYPE.DAMAGE_CUT_RATE_SHIP);
 			Assert.Equal(89, (int)STATUS_CHANGE_TYPE.PIERCE_DAMAGE_UP);
 		}
+
+		[Fact]
+		public void FleetShipMayStayOnlyClearOfTheOtherShipsAndKeepsTheMovedPlace()
+		{
+			var manager = new GameObject("fleet").AddComponent<FleetSetManager>();
+			SimShip Place(long key, float x)
+			{
+				var ship = new GameObject("ship" + key).AddComponent<SimShip>();
+				ship.m_user_ship_id = key;
+				ship.m_sv_ship = new SvShipAllData { key = key };
+				ship.transform.position = new Vector3(x, 0f, 0f);
+				manager.m_ship_list.Add(ship);
+				return ship;
+			}
+			SimShip a = Place(1, 0f);
+			SimShip b = Place(2, FleetSetManager.SHIP_OVERLAP_DISTANCE + 1f);
+			Assert.True(manager.IsNotOverlapOtherShip(a));
+
+			b.transform.position = new Vector3(FleetSetManager.SHIP_OVERLAP_DISTANCE - 1f, 0f, 3f);
+			Assert.False(manager.IsNotOverlapOtherShip(a));
+			Assert.Same(b, manager.GetSimShip(2));
+
+			manager.m_selected_sim_ship = b;
+			manager.ConfirmShipPos();
+			Assert.Equal(FleetSetManager.SHIP_OVERLAP_DISTANCE - 1f, b.m_sv_ship.pos_x);
+			Assert.Equal(3f, b.m_sv_ship.pos_y);
+			manager.ChangeFormationSetMode(FormationSetMode.NONE);
+			Assert.Null(manager.m_selected_sim_ship);
+		}
 	}
 }
