@@ -528,7 +528,7 @@ public class MapHub : BinaryData
 		else if ( item.category == (int)SmithUtil.SmithItemCategory.HERO )
 		{
 			HeroIcon hero_icon = HeroIcon.Create();
-			hero_icon.SetHero( item.id, 1, false, 0, 0f );
+			hero_icon.SetHero( item.id, 1, false, 0, 0f, true );
 			hero_icon.SetDepth( 3 );
 			hero_icon.LevelVisible = false;
 			hero_icon.FrameVisible = false;

@@ -390,7 +390,7 @@ public class MapUI : MonoBehaviour
 		SeManager.PlaySelect();
 
 		//シム屋へ移動
-		SceneManager.ChangeScene("sim");
+		SceneManager.ChangeScene(SceneUtil.GetSceneChangeParam(Scene.sim));
 	}
 
 	//==================================================================================================
@@ -468,7 +468,7 @@ public class MapUI : MonoBehaviour
 		}
 
 		//イベント専用エリア選択ダイアログ
-		MapEventAreaSelectWindow.Open();
+		MapEventAreaSelectWindow.Open(null);
 	}
 
 	//==================================================================================================

@@ -2796,6 +2796,7 @@ public partial class ServerResponseParseHelper
 		ParseInt(dictionary, "is_enable", ref target.is_enable, ref stringBuilder);
 		ParseFloat(dictionary, "power_ratio", ref target.power_ratio, ref stringBuilder);
 		ParseFloat(dictionary, "reward_ratio", ref target.reward_ratio, ref stringBuilder);
+		ParseInt(dictionary, "base_area", ref target.base_area, ref stringBuilder);
 	}
 
 	static void ParseStruct_SvMapHubData_Core(Dictionary<string, object> dictionary, ref SvMapHubData target, ref StringBuilder stringBuilder)

@@ -227,7 +227,7 @@ public class SimGoVipInfoWindow : FullWindowBase{
 			// 1000-500=500 more.
 			int nextUpcoversPrice  = vip_levels_cumulative_number[UserVipLevel + 1] - UserTotalPrice;
 			
-			string userAmount = IconTagDef.Get_24 (3) + "  [00F0FF]" + nextUpcoversPrice.ToString ("N0") + "[-]";
+			string userAmount = IconTagDef.Get_24 (3, 0) + "  [00F0FF]" + nextUpcoversPrice.ToString ("N0") + "[-]";
 			m_vip_need.SetTagText(string.Format(Localization.Get("Caldeza_Vip_NeedMore"), userAmount, (UserVipLevel + 1).ToString()));
 			m_next_up_level.SetTagText(Localization.Get("Caldeza_Vip_PremiumOnly"));
 			

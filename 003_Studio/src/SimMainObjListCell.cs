@@ -263,7 +263,7 @@ public class SimMainObjListCell : MonoBehaviour
 		{
 			// attack_frame is in table frames and is converted to seconds at the table frame rate,
 			// then truncated. Intervals under one second show as 0.
-			int interval = (int)BtlFunc.ChangeFrame2Sec( weapon_data.attack_frame, BtlDef.EXCEL_FRAME_RATE );
+			int interval = (int)BtlFunc.ChangeFrame2Sec( (int)weapon_data.attack_frame, BtlDef.EXCEL_FRAME_RATE );
 			m_interval_title.text = Localization.Get( "SHIP_OBJ_INTERVAL" );
 			m_interval_txt.text = interval.ToString();
 		}

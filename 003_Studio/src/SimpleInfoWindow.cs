@@ -107,7 +107,7 @@ public class SimpleInfoWindow : TouchInfoFrameBase
 		
 		// アイコンのコピー
 		HeroIcon copy_icon = HeroIcon.Create();
-		copy_icon.SetHero(hero, awoken);
+		copy_icon.SetHero(hero, awoken, 0, 0f);
 		
 		int formationHpIncrement = HeroUtil.GetIncrementHpCalculatedCrew(hero.user_hero_id);
 		int formationAtkIncrement = HeroUtil.GetIncrementATKCalculatedCrew(hero.user_hero_id);

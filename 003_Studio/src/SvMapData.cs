@@ -1,5 +1,5 @@
 /// <summary>Server data: the fields that ServerResponseParseHelper reads into it.</summary>
-public class SvMapData
+public partial class SvMapData
 {
 	public float hero_hp_ratio;
 	public float hero_atk_ratio;

@@ -109,7 +109,7 @@ public class SpecialQuestUtil
                 if (UserDataManager.Crews.ContainsKey(id))
                 {
                     SvUserCrewData crw = UserDataManager.Crews[id];
-                    msg = msg + IconTagDef.Get_24(7) + crw.name + " ★" + crw.rarity + "\n";
+                    msg = msg + IconTagDef.Get_24(7, 0) + crw.name + " ★" + crw.rarity + "\n";
                 }
             }
 
