@@ -68,7 +68,7 @@ public abstract class CharaModel : CModelBase {
 		assets_pathes = GetAssetList();
 
 		// リソースロード
-		if( AssetBundleManager.LoadFile( assets_pathes.ToArray() ) )
+		if( AssetBundleManager.LoadFile( assets_pathes.ToArray(), false ) )
 		{
 			while( !AssetBundleManager.IsDone )
 			{

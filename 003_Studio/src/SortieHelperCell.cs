@@ -41,7 +41,7 @@ public class SortieHelperCell : MonoBehaviour
         m_index = index;
 		
         HeroIcon icon = HeroIcon.Create();
-        icon.SetFriendHero(friend, friend.hero_event_effect );
+        icon.SetFriendHero(friend, friend.hero_event_effect, 0f );
 		icon.SetDepth(1);
 		icon.Extend_TouchInfoFrame();
 		icon.eventClicked=HeroIconClicked;
