@@ -609,7 +609,7 @@ public class HeroIcon : IconBase
 	/// <summary>
     /// 友達画面のヒーロー表示
 	/// </summary>
-    public void SetFriendHero(SvFriendProfileData friend, int add_item, float add_exp, bool is_button = true)
+    public void SetFriendHero(SvFriendProfileData friend, int add_item, float add_exp = 0f, bool is_button = true)
 	{
         // A new user record is built from the friend profile so the user-data SetHero can draw it.
         // Fields not copied keep their defaults.
