@@ -92,6 +92,34 @@ namespace Studio.Tests
 			Assert.Equal("Anne", UserDataManager.Param.name);
 		}
 
+		// Job 2: the player's heroes are sorted by each key of the hero list; heroes that cannot be
+		// chosen go last.
+		[Fact]
+		public void HeroesAreSortedByEachKeyUnselectableLast()
+		{
+			Login("dev-part06-hero-sort");
+			foreach (var (hero, level, rarity) in new[] { (5, 10, 3), (3, 20, 3), (2, 5, 5) })
+				Assert.True(Run(DbgDbgUserHeroRequest.Create(0, hero, 0, 0, level, rarity, 0, 0, 1, 0, "")).success);
+			TakeIn(Run(GameGetUserDataRequest.Create()).response);
+			var heroes = new System.Collections.Generic.List<SvUserHeroData>(UserDataManager.Heroes.Values);
+			Assert.Equal(4, heroes.Count);
+
+			var sort = new SortListHero();
+			int[] Sorted(SortListHero.HeroSortCondition condition)
+			{
+				sort.SortContidition((int)condition);
+				heroes.Sort(sort.CompareFunc);
+				return heroes.ConvertAll(h => h.hero_id).ToArray();
+			}
+			Assert.Equal(new[] { 3, 5, 2, 1 }, Sorted(SortListHero.HeroSortCondition.SORT_CONDITION_HERO_LEVEL));
+			Assert.Equal(new[] { 2, 3, 5, 1 }, Sorted(SortListHero.HeroSortCondition.SORT_CONDITION_HERO_RARITY));
+			Assert.Equal(new[] { 1, 2, 3, 5 }, Sorted(SortListHero.HeroSortCondition.SORT_CONDITION_HERO_ID));
+			Assert.Equal(new[] { 1, 5, 3, 2 }, Sorted(SortListHero.HeroSortCondition.SORT_CONDITION_HERO_GOT));
+
+			sort.UnableSelectCallback(h => h.hero_id == 3);
+			Assert.Equal(new[] { 5, 2, 1, 3 }, Sorted(SortListHero.HeroSortCondition.SORT_CONDITION_HERO_LEVEL));
+		}
+
 		// Job 3: crew are set on board a hero (up to its slot count) and taken off again, each change
 		// sent by its request; the crew on board come back in the player's data.
 		[Fact]
