@@ -74,10 +74,10 @@ public sealed partial class StandInServer
 				["guild_data"] = guild == null ? null : GuildData(guild),
 				["guild_shop_items"] = guild == null ? new List<object>() : guild.ShopItems.Values.ToList<object>(),
 				["guild_event"] = new List<object>(),
-				["guild_chain_reward"] = null,
-				["gvg_term_result"] = null,
-				["gvg_season_result"] = null,
-				["guild_gvg_phase"] = 0,
+				["guild_chain_reward"] = guild == null ? null : Take(ref GvgOf(guild).ChainReward),
+				["gvg_term_result"] = guild == null ? null : Take(ref GvgOf(guild).TermResult),
+				["gvg_season_result"] = guild == null ? null : Take(ref GvgOf(guild).SeasonResult),
+				["guild_gvg_phase"] = guild == null ? 0 : GvgPhase,
 			});
 		});
 		Game("game/GuildSearch.do", true, (form, p) =>
@@ -285,6 +285,14 @@ public sealed partial class StandInServer
 		return MemberRow(guild, guild.Members.First(m => m.Player == p));
 	}
 
+	/// <summary>A result that is sent once: hands it out and forgets it.</summary>
+	static Dictionary<string, object> Take(ref Dictionary<string, object> result)
+	{
+		var taken = result;
+		result = null;
+		return taken;
+	}
+
 	static bool Matches(Dictionary<string, string> form, string key, int value) => Int(form, key) <= 0 || Int(form, key) == value;
 
 	static void SetProfile(GameGuild guild, Dictionary<string, string> form)
@@ -350,10 +358,10 @@ public sealed partial class StandInServer
 		["guild_id"] = guild.Id, ["guild_header"] = Header(guild), ["guild_profile"] = GuildProfile(guild), ["guild_member"] = MemberRow(guild, member), ["guild_status"] = status,
 	};
 
-	static Dictionary<string, object> Header(GameGuild guild) => new Dictionary<string, object>
+	Dictionary<string, object> Header(GameGuild guild) => new Dictionary<string, object>
 	{
 		["create_time"] = guild.CreateTime, ["total_guild_point"] = guild.TotalGuildPoint, ["term_guild_point"] = guild.TotalGuildPoint, ["guild_point"] = guild.GuildPoint,
-		["member_num"] = guild.Members.Count, ["max_member_num"] = GuildMaxMembers, ["guild_level"] = 1, ["last_access_time"] = Now(), ["guild_chain_point"] = 0,
+		["member_num"] = guild.Members.Count, ["max_member_num"] = GuildMaxMembers, ["guild_level"] = 1, ["last_access_time"] = Now(), ["guild_chain_point"] = GvgOf(guild).ChainPoint,
 	};
 
 	static Dictionary<string, object> GuildProfile(GameGuild guild) => new Dictionary<string, object>
@@ -363,7 +371,7 @@ public sealed partial class StandInServer
 		["comment"] = guild.Comment, ["dictate_comment"] = guild.DictateComment,
 	};
 
-	static Dictionary<string, object> MemberRow(GameGuild guild, GameGuildMember m)
+	Dictionary<string, object> MemberRow(GameGuild guild, GameGuildMember m)
 	{
 		var p = m.Player;
 		var hero = p.Heroes.FirstOrDefault(h => (long)h["user_hero_id"] == m.UserHeroId) ?? p.Heroes.First();
@@ -375,7 +383,7 @@ public sealed partial class StandInServer
 			["ship_level"] = ship["level"], ["total_guild_point"] = m.TotalGuildPoint, ["term_guild_point"] = m.TotalGuildPoint, ["guild_point"] = m.GuildPoint,
 			["decoration_point"] = 0, ["peridot_point"] = 0, ["travel_point"] = 0, ["decoration_rank"] = 0, ["peridot_rank"] = 0, ["travel_rank"] = 0,
 			["comment"] = m.Comment, ["present_status"] = 0, ["todays_chat_gain_num"] = 0, ["roll_status"] = m.Roll, ["last_access_time"] = Now(),
-			["hero_power"] = HeroPower(hero), ["ship_power"] = ShipPower(ship), ["guild_chain_point"] = 0, ["gvg_stamina"] = 0, ["gvg_stamina_max"] = 0, ["gvg_defense_deck_count"] = 0,
+			["hero_power"] = HeroPower(hero), ["ship_power"] = ShipPower(ship), ["guild_chain_point"] = GvgOf(guild).MemberChainPoint.GetValueOrDefault(p.UserId), ["gvg_stamina"] = 0, ["gvg_stamina_max"] = 0, ["gvg_defense_deck_count"] = 0,
 		};
 	}
 }

@@ -31,6 +31,13 @@ public sealed partial class StandInServer
 		public readonly List<Dictionary<string, object>> GvgLogs = new List<Dictionary<string, object>>();
 		public readonly List<Dictionary<string, object>> ChainLogs = new List<Dictionary<string, object>>();
 		public int Point;
+		public int ChainPoint;
+		public readonly Dictionary<int, int> MemberChainPoint = new Dictionary<int, int>();
+		/// <summary>The chain ranking reward of the last term, sent with the guild data once.</summary>
+		public Dictionary<string, object> ChainReward;
+		/// <summary>The GvG term and season results of the last term, sent with the guild data once.</summary>
+		public Dictionary<string, object> TermResult;
+		public Dictionary<string, object> SeasonResult;
 	}
 
 	readonly Dictionary<int, GameGuildGvg> gvg = new Dictionary<int, GameGuildGvg>();
@@ -146,6 +153,8 @@ public sealed partial class StandInServer
 			int point = success ? 10 : 0;
 			var log = BattleLog(p, nextUniqueId++, 0, success, point, "");
 			log["rank_point"] = point;
+			GvgOf(guild).ChainPoint += point;
+			GvgOf(guild).MemberChainPoint[p.UserId] = GvgOf(guild).MemberChainPoint.GetValueOrDefault(p.UserId) + point;
 			GvgOf(guild).ChainLogs.Insert(0, log);
 			return Ok(new() { ["result"] = new Dictionary<string, object> { ["guild_chain_point"] = point } });
 		});
@@ -156,6 +165,64 @@ public sealed partial class StandInServer
 			var logs = GvgOf(guild).ChainLogs.Select(l => (object)new Dictionary<string, object>(l) { ["attack_log_id"] = l["log_id"] });
 			return Ok(new() { ["logs_attack"] = logs.ToList() });
 		});
+	}
+
+	/// <summary>
+	/// Ends the guild chain term: the guilds are ranked by their chain points, each member of a
+	/// guild that scored gets the rank's reward in the present box, and the points start again.
+	/// </summary>
+	public void EndGuildChainTerm()
+	{
+		lock (stateLock)
+		{
+			var ranked = Guilds.Values.Where(g => GvgOf(g).ChainPoint > 0).OrderByDescending(g => GvgOf(g).ChainPoint).ToList();
+			for (int i = 0; i < ranked.Count; i++)
+			{
+				var reward = new GameItem { Category = 1, Id = 1, Num = Math.Max(1, 3 - i) };
+				var state = GvgOf(ranked[i]);
+				state.ChainReward = new Dictionary<string, object> { ["rank"] = i + 1, ["reward"] = new Dictionary<string, object> { ["start_rank"] = i + 1, ["end_rank"] = i + 1, ["items"] = new[] { Item(reward) } } };
+				foreach (var member in ranked[i].Members) member.Player.Presents.Add(NewPresent("guild chain rank " + (i + 1), reward.Category, reward.Id, reward.Num));
+			}
+			foreach (var guild in Guilds.Values)
+			{
+				GvgOf(guild).ChainPoint = 0;
+				GvgOf(guild).MemberChainPoint.Clear();
+			}
+		}
+	}
+
+	/// <summary>
+	/// Ends the GvG term: each guild gets its result against its rival (the points each side took)
+	/// and its season rank by points, with the rank's reward in its members' present boxes; the
+	/// points and the taken locations start again.
+	/// </summary>
+	public void EndGvgTerm()
+	{
+		lock (stateLock)
+		{
+			var ranked = Guilds.Values.OrderByDescending(g => GvgOf(g).Point).ToList();
+			for (int i = 0; i < ranked.Count; i++)
+			{
+				var guild = ranked[i];
+				var rival = Rival(guild);
+				int mine = GvgOf(guild).Point, theirs = rival == null ? 0 : GvgOf(rival).Point;
+				var term = new Dictionary<string, object>
+				{
+					["my_point"] = mine, ["my_point_max"] = GvgLocationPoint * GvgLocationsPerGuild, ["my_revival"] = 0,
+					["en_point"] = theirs, ["en_point_max"] = GvgLocationPoint * GvgLocationsPerGuild, ["en_revival"] = 0, ["en_name"] = rival?.Name ?? "",
+					["result_info_text"] = mine > theirs ? "win" : mine < theirs ? "lose" : "draw",
+				};
+				var reward = new GameItem { Category = 1, Id = 1, Num = Math.Max(1, 3 - i) };
+				GvgOf(guild).TermResult = term;
+				GvgOf(guild).SeasonResult = new Dictionary<string, object> { ["battle_result"] = new[] { term }, ["rewards"] = new[] { Item(reward) }, ["rank"] = i + 1 };
+				foreach (var member in guild.Members) member.Player.Presents.Add(NewPresent("guild war rank " + (i + 1), reward.Category, reward.Id, reward.Num));
+			}
+			foreach (var guild in ranked)
+			{
+				GvgOf(guild).Point = 0;
+				GvgOf(guild).PointRobbed.Clear();
+			}
+		}
 	}
 
 	Dictionary<string, object> GvgGuild(GameGuild guild, GamePlayer p)
