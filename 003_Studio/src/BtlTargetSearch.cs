@@ -275,16 +275,16 @@ public static class BtlTargetSearch
 	}
 
 	/// <summary>
-	/// The nearest object of find_player that self may target, within the search distances and
+	/// The nearest object of player find_pl_idx that self may target, within the search distances and
 	/// heights and, when deg is set, within deg degrees of self's facing.
 	/// </summary>
-	public static BtlObject GetDistAngleBtlObject(BtlPlayer find_player, CharaBase self, Vector3 pos, TargetGetData data)
+	public static BtlObject GetDistAngleBtlObject(int find_pl_idx, CharaBase self, Vector3 pos, TargetGetData data)
 	{
 		BtlObject best = null;
 		float best_dist = float.MaxValue;
 		foreach (BtlObject obj in s_all)
 		{
-			if (obj == self || !obj.IsLive() || obj.m_pl_idx != find_player.m_index) continue;
+			if (obj == self || !obj.IsLive() || obj.m_pl_idx != find_pl_idx) continue;
 			if (!data.tgt_any && !obj.CheckTgtType(self, data.tgt_type, data.atk_move_type, data.atk_type)) continue;
 			if (data.find_color_type != ColorTypeDef.NONE && data.find_color_type != ColorTypeDef.ALL && obj.GetColorType() != data.find_color_type) continue;
 			Vector3 d = obj.GetPosition() - pos;

@@ -441,7 +441,7 @@ public abstract class CharaBase : BtlObject
 	{
 		if( IsExist() )
 		{
-			m_base_scale = SingletonBase<DebugManager>.Instance.GetCharacterScale();
+			m_base_scale = Vector3.one * SingletonBase<DebugManager>.Instance.GetCharacterScale();
 			
 			//モデル基本制御
 			BtlFunc.PROFILE_START("CHARA BASE",BtlFunc.PROFILE_LV_CLASS);
@@ -1717,7 +1717,7 @@ public abstract class CharaBase : BtlObject
 	public override bool IsCalcAttackHit()
 	{
 		//停止中でなければヒット計算する
-		if( BtlMain.GetBtlMain().m_stop_mode == NO_TIME_STOP_TYPE.NONE ) return true ;
+		if( BtlMain.GetBtlMain().m_stop_mode == STOP_MODE.NO_STOP ) return true ;
 		//停止中でもヒット計算する条件 停止中に 倒れる攻撃スキルと重なっていた場合は行う
 		//停止関与しているので、停止していても当たり判定はとるようにする。
 		//停止解除時にヒットしていないならヒットフラグは消える.

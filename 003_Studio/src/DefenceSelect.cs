@@ -78,7 +78,7 @@ public class DefenceSelect : MonoBehaviour {
 		}
 		
 		// m_max stays 0 unless SetMax was called before Start runs.
-		SortieSelect.m_window = SortieSelectWindow.Open( m_ship_pool, m_selected, m_max, OnClose );
+		SortieSelect.m_window = SortieSelectWindow.Open( m_ship_pool, m_selected, m_max, OnClose, true );
 	}
 
 

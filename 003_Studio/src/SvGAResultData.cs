@@ -3,4 +3,8 @@ public class SvGAResultData
 {
 	public int my_rank;
 	public int my_rank_point;
+	public int my_rank_before;
+	public int my_rank_point_before;
+	public int my_peridot_point_before;
+	public int my_peridot_point;
 }
