@@ -38,7 +38,6 @@ public sealed partial class StandInServer : IDisposable
         AddBattleRoutes();
         AddHomeRoutes();
         AddUnitRoutes();
-        AddGuildRoutes();
         AddMiscRoutes();
         listener.Prefixes.Add(BaseUrl + "/");
         listener.Start();
