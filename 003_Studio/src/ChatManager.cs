@@ -311,25 +311,24 @@ public class ChatManager : SingletonBase<ChatManager>
 	{
 		m_room_connector.Request(funcs, (ok, response) =>
 		{
-			if (ok)
+			// A refused create (the room stands already) brings the standing room too; it is kept
+			// so that the room can be joined.
+			SSvChatGroupRoom room = (response is ChatGroupRoomJoinResponse)
+				? ((ChatGroupRoomJoinResponse)response).group_room
+				: (response is ChatGroupRoomCreateResponse) ? ((ChatGroupRoomCreateResponse)response).group_room : null;
+			if (room != null)
 			{
-				SSvChatGroupRoom room = (response is ChatGroupRoomJoinResponse)
-					? ((ChatGroupRoomJoinResponse)response).group_room
-					: ((ChatGroupRoomCreateResponse)response).group_room;
-				if (room != null)
+				SSvChatGroupRoom held = GetGroupRoom(room.chan);
+				if (held == null)
 				{
-					SSvChatGroupRoom held = GetGroupRoom(room.chan);
-					if (held == null)
-					{
-						m_group_rooms.Add(room);
-					}
-					else
-					{
-						held.user_num = room.user_num;
-					}
+					m_group_rooms.Add(room);
+				}
+				else
+				{
+					held.user_num = room.user_num;
 				}
 			}
-			else if (response != null)
+			if (!ok && response != null)
 			{
 				ErrorResCode = response.res_code;
 			}

@@ -184,7 +184,8 @@ public sealed partial class StandInServer
 		Game("chat/ChatGroupRoomCreate.do", true, (form, p) =>
 		{
 			int chan = Int(form, "chan");
-			if (ChatGroupRooms.ContainsKey(chan)) return Fail(GroupAlreadyEntried, "the group room stands already");
+			if (ChatGroupRooms.ContainsKey(chan))
+				return Json(new Dictionary<string, object> { ["res_code"] = GroupAlreadyEntried, ["res_msg"] = "the group room stands already", ["server_time"] = Now(), ["group_room"] = GroupRoom(chan) });
 			ChatGroupRooms[chan] = form.GetValueOrDefault("title", "");
 			EnterRoom(p, chan);
 			return Ok(new() { ["group_room"] = GroupRoom(chan) });

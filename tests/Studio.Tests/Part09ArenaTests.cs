@@ -197,6 +197,7 @@ namespace Studio.Tests
 			var again = Run(ChatGroupRoomCreateRequest.Create(17, "channel 17", ""));
 			Assert.False(again.success);
 			Assert.Equal(1803, again.response.res_code);
+			Assert.Equal(17, ((ChatGroupRoomCreateResponse)again.response).group_room.chan);
 			Assert.Contains(Ok<ChatGroupRoomListResponse>(ChatGroupRoomListRequest.Create()).group_room_array, r => r.chan == 17);
 
 			long last = Ok<ChatGetMessageResponse>(ChatGetMessageRequest.Create(0, 17)).messages.Select(m => m.uid).DefaultIfEmpty(0).Max();
