@@ -50,8 +50,8 @@ public class DailyEventCell : MonoBehaviour
 	// ---------------------------------------------------
 	// instance variables
 
-	AchievementWindow m_window;
-	SvDailyMission m_mission;
+	protected AchievementWindow m_window;
+	protected SvDailyMission m_mission;
 	ItemIcon m_item_icon;
 
 
@@ -93,7 +93,7 @@ public class DailyEventCell : MonoBehaviour
 		m_reward_button.onClick += OnClickButton;
 	}
 
-	void OnClickButton(GameObject obj)
+	protected virtual void OnClickButton(GameObject obj)
 	{
 		SeManager.PlayJingle("ME_03", false);
 		// Reward claiming is left to the window, which receives this row's GameObject along with
