@@ -279,5 +279,32 @@ namespace Studio.Tests
 			Assert.Equal(TestServers.Server.BaseUrl + "/invite/sen_no_kaizoku_invite?user=" + player.UserId, ((AtomAtomInviteResponse)invite.response).invite_url);
 			Assert.False(Run(AtomAtomInviteRequest.Create("", 2), r => true).success);
 		}
+
+		// Job 6 (system page, BLOCK LOAD): while the block is on, the queued data waits unloaded.
+		[Fact]
+		public void BlockLoadHoldsTheQueuedDataUntilItIsSwitchedOff()
+		{
+			var loader = new GameObject("loader").AddComponent<AssetBundleLoad>();
+			var data = new DownloadData { type = "rawdata", file = "p10_blocked_" + Guid.NewGuid().ToString("N"), ext = "bytes", category = "common", file_size = 10 };
+			loader.AddLoad(data);
+			bool? loaded = null;
+			Assert.True(loader.LoadStart(ok => loaded = ok, false, false));
+			AssetBundleLoadRoutine.m_is_block = true;
+			try
+			{
+				Host.Frame();
+				Host.Frame();
+				Assert.True(loader.IsLoad);
+				Assert.Null(loaded);
+			}
+			finally
+			{
+				AssetBundleLoadRoutine.m_is_block = false;
+			}
+			Host.Frame();
+			Assert.False(loader.IsLoad);
+			Assert.False(loaded);
+			Assert.Equal(DownloadData.STATE.LOAD_ERROR, data.state);
+		}
 	}
 }
