@@ -2034,7 +2034,7 @@ public class BtlMain : SceneObject
 		{
 			foreach( string path in path_all )
 			{
-				AssetBundleManager.LoadStorageOrDownloadFile( path );
+				AssetBundleManager.LoadStorageOrDownloadFile( path, false );
 			}
 		}
 		else
@@ -2054,7 +2054,7 @@ public class BtlMain : SceneObject
 		{
 			foreach ( string path in path_all )
 			{
-				AssetBundleManager.LoadStorageOrDownloadFile( path );
+				AssetBundleManager.LoadStorageOrDownloadFile( path, false );
 			}
 		}
 		else

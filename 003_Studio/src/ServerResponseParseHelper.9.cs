@@ -2155,6 +2155,23 @@ public partial class ServerResponseParseHelper
 
 	static void ParseStruct_SvGABattleData_Core(Dictionary<string, object> dictionary, ref SvGABattleData target, ref StringBuilder stringBuilder)
 	{
+		ParseStruct_SvOpponentParam(dictionary, "param", ref target.param, ref stringBuilder);
+		object rounds;
+		if (dictionary.TryGetValue("round_data", out rounds) && rounds is System.Collections.IList)
+		{
+			List<SvGARoundData> list = new List<SvGARoundData>();
+			foreach (object item in (System.Collections.IList)rounds)
+			{
+				Dictionary<string, object> d = item as Dictionary<string, object>;
+				if (d == null) continue;
+				SvGARoundData round = new SvGARoundData();
+				ParseInt(d, "round", ref round.round, ref stringBuilder);
+				ParseInt(d, "rand_seed", ref round.rand_seed, ref stringBuilder);
+				ParseStructArray_SvShipAllData(d, "party", ref round.party, ref stringBuilder);
+				list.Add(round);
+			}
+			target.round_data = list.ToArray();
+		}
 	}
 
 	static void ParseStruct_SvGABattleDefenceLog_Core(Dictionary<string, object> dictionary, ref SvGABattleDefenceLog target, ref StringBuilder stringBuilder)
@@ -2192,6 +2209,10 @@ public partial class ServerResponseParseHelper
 	{
 		ParseInt(dictionary, "my_rank", ref target.my_rank, ref stringBuilder);
 		ParseInt(dictionary, "my_rank_point", ref target.my_rank_point, ref stringBuilder);
+		ParseInt(dictionary, "my_rank_before", ref target.my_rank_before, ref stringBuilder);
+		ParseInt(dictionary, "my_rank_point_before", ref target.my_rank_point_before, ref stringBuilder);
+		ParseInt(dictionary, "my_peridot_point_before", ref target.my_peridot_point_before, ref stringBuilder);
+		ParseInt(dictionary, "my_peridot_point", ref target.my_peridot_point, ref stringBuilder);
 	}
 
 	static void ParseStruct_SvGARoundLogData_Core(Dictionary<string, object> dictionary, ref SvGARoundLogData target, ref StringBuilder stringBuilder)
@@ -2882,6 +2903,7 @@ public partial class ServerResponseParseHelper
 		ParseInt(dictionary, "area_id", ref target.area_id, ref stringBuilder);
 		ParseInt(dictionary, "position_id", ref target.position_id, ref stringBuilder);
 		ParseInt(dictionary, "type", ref target.type, ref stringBuilder);
+		ParseInt(dictionary, "is_enable_helper", ref target.is_enable_helper, ref stringBuilder);
 		ParseInt(dictionary, "cultivate_id1", ref target.cultivate_id1, ref stringBuilder);
 		ParseInt(dictionary, "cultivate_id2", ref target.cultivate_id2, ref stringBuilder);
 		ParseInt(dictionary, "cultivate_id3", ref target.cultivate_id3, ref stringBuilder);
