@@ -6,6 +6,6 @@ public class EffectPlayData
 	public DataTableKey key;
 
 	public int eff_id;
-	public string eff_node;
-	public float eff_end_frame;
+	public BTL_NODE eff_node;
+	public int eff_end_frame;
 }

@@ -2122,6 +2122,7 @@ public partial class ServerResponseParseHelper
 
 	static void ParseStruct_SvFriendSummaryData_Core(Dictionary<string, object> dictionary, ref SvFriendSummaryData target, ref StringBuilder stringBuilder)
 	{
+		ParseInt(dictionary, "friend_num_max", ref target.friend_num_max, ref stringBuilder);
 	}
 
 	static void ParseStruct_SvGABattleAttackLog_Core(Dictionary<string, object> dictionary, ref SvGABattleAttackLog target, ref StringBuilder stringBuilder)
@@ -2130,6 +2131,13 @@ public partial class ServerResponseParseHelper
 		ParseInt(dictionary, "user_id", ref target.user_id, ref stringBuilder);
 		ParseString(dictionary, "name", ref target.name, ref stringBuilder);
 		ParseInt(dictionary, "level", ref target.level, ref stringBuilder);
+		ParseInt(dictionary, "rank_point", ref target.rank_point, ref stringBuilder);
+		ParseInt(dictionary, "gold", ref target.gold, ref stringBuilder);
+		ParseInt(dictionary, "food", ref target.food, ref stringBuilder);
+		ParseInt(dictionary, "rank_point_changed", ref target.rank_point_changed, ref stringBuilder);
+		ParseLong(dictionary, "battle_date", ref target.battle_date, ref stringBuilder);
+		ParseInt(dictionary, "can_replay", ref target.can_replay, ref stringBuilder);
+		ParseStructArray_SvGARoundLogData(dictionary, "round_log_data", ref target.round_log_data, ref stringBuilder);
 	}
 
 	public static void ParseStruct_SvGABattleData(Dictionary<string, object> dictionary, string stName, ref SvGABattleData target, ref StringBuilder stringBuilder)
@@ -2147,6 +2155,23 @@ public partial class ServerResponseParseHelper
 
 	static void ParseStruct_SvGABattleData_Core(Dictionary<string, object> dictionary, ref SvGABattleData target, ref StringBuilder stringBuilder)
 	{
+		ParseStruct_SvOpponentParam(dictionary, "param", ref target.param, ref stringBuilder);
+		object rounds;
+		if (dictionary.TryGetValue("round_data", out rounds) && rounds is System.Collections.IList)
+		{
+			List<SvGARoundData> list = new List<SvGARoundData>();
+			foreach (object item in (System.Collections.IList)rounds)
+			{
+				Dictionary<string, object> d = item as Dictionary<string, object>;
+				if (d == null) continue;
+				SvGARoundData round = new SvGARoundData();
+				ParseInt(d, "round", ref round.round, ref stringBuilder);
+				ParseInt(d, "rand_seed", ref round.rand_seed, ref stringBuilder);
+				ParseStructArray_SvShipAllData(d, "party", ref round.party, ref stringBuilder);
+				list.Add(round);
+			}
+			target.round_data = list.ToArray();
+		}
 	}
 
 	static void ParseStruct_SvGABattleDefenceLog_Core(Dictionary<string, object> dictionary, ref SvGABattleDefenceLog target, ref StringBuilder stringBuilder)
@@ -2155,6 +2180,16 @@ public partial class ServerResponseParseHelper
 		ParseInt(dictionary, "user_id", ref target.user_id, ref stringBuilder);
 		ParseString(dictionary, "name", ref target.name, ref stringBuilder);
 		ParseInt(dictionary, "level", ref target.level, ref stringBuilder);
+		ParseInt(dictionary, "rank_point", ref target.rank_point, ref stringBuilder);
+		ParseInt(dictionary, "gold", ref target.gold, ref stringBuilder);
+		ParseInt(dictionary, "food", ref target.food, ref stringBuilder);
+		ParseInt(dictionary, "rank_point_changed", ref target.rank_point_changed, ref stringBuilder);
+		ParseLong(dictionary, "battle_date", ref target.battle_date, ref stringBuilder);
+		ParseInt(dictionary, "can_replay", ref target.can_replay, ref stringBuilder);
+		ParseStructArray_SvGARoundLogData(dictionary, "round_log_data", ref target.round_log_data, ref stringBuilder);
+		ParseLong(dictionary, "defence_log_id", ref target.defence_log_id, ref stringBuilder);
+		ParseInt(dictionary, "is_new", ref target.is_new, ref stringBuilder);
+		ParseInt(dictionary, "revenge_type", ref target.revenge_type, ref stringBuilder);
 	}
 
 	public static void ParseStruct_SvGAResultData(Dictionary<string, object> dictionary, string stName, ref SvGAResultData target, ref StringBuilder stringBuilder)
@@ -2174,6 +2209,10 @@ public partial class ServerResponseParseHelper
 	{
 		ParseInt(dictionary, "my_rank", ref target.my_rank, ref stringBuilder);
 		ParseInt(dictionary, "my_rank_point", ref target.my_rank_point, ref stringBuilder);
+		ParseInt(dictionary, "my_rank_before", ref target.my_rank_before, ref stringBuilder);
+		ParseInt(dictionary, "my_rank_point_before", ref target.my_rank_point_before, ref stringBuilder);
+		ParseInt(dictionary, "my_peridot_point_before", ref target.my_peridot_point_before, ref stringBuilder);
+		ParseInt(dictionary, "my_peridot_point", ref target.my_peridot_point, ref stringBuilder);
 	}
 
 	static void ParseStruct_SvGARoundLogData_Core(Dictionary<string, object> dictionary, ref SvGARoundLogData target, ref StringBuilder stringBuilder)
@@ -2778,6 +2817,7 @@ public partial class ServerResponseParseHelper
 		ParseInt(dictionary, "is_enable", ref target.is_enable, ref stringBuilder);
 		ParseFloat(dictionary, "power_ratio", ref target.power_ratio, ref stringBuilder);
 		ParseFloat(dictionary, "reward_ratio", ref target.reward_ratio, ref stringBuilder);
+		ParseInt(dictionary, "base_area", ref target.base_area, ref stringBuilder);
 	}
 
 	static void ParseStruct_SvMapHubData_Core(Dictionary<string, object> dictionary, ref SvMapHubData target, ref StringBuilder stringBuilder)
@@ -2860,9 +2900,11 @@ public partial class ServerResponseParseHelper
 	static void ParseStruct_SvQuestData_Core(Dictionary<string, object> dictionary, ref SvQuestData target, ref StringBuilder stringBuilder)
 	{
 		ParseInt(dictionary, "cultivate_map_id", ref target.cultivate_map_id, ref stringBuilder);
+		ParseInt(dictionary, "is_rare", ref target.is_rare, ref stringBuilder);
 		ParseInt(dictionary, "area_id", ref target.area_id, ref stringBuilder);
 		ParseInt(dictionary, "position_id", ref target.position_id, ref stringBuilder);
 		ParseInt(dictionary, "type", ref target.type, ref stringBuilder);
+		ParseInt(dictionary, "is_enable_helper", ref target.is_enable_helper, ref stringBuilder);
 		ParseInt(dictionary, "cultivate_id1", ref target.cultivate_id1, ref stringBuilder);
 		ParseInt(dictionary, "cultivate_id2", ref target.cultivate_id2, ref stringBuilder);
 		ParseInt(dictionary, "cultivate_id3", ref target.cultivate_id3, ref stringBuilder);

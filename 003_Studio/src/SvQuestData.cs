@@ -30,6 +30,7 @@ public class SvQuestData
 	public int chain_battle_round;
 	public int is_repeatable;
 	public int activate_condition;
+	public int is_enable_helper;
 	public string detail_text;
 	public int rts_id;
 	public string name_text;
@@ -54,4 +55,5 @@ public class SvQuestData
 	public int[] reward_pack_list;
 	public int[] reward_fixed_list;
 	public int priority;
+	public int is_rare;
 }

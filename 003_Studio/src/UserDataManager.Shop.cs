@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// The player's login bonus flags and shop offers as the game server last sent them, the heroes
+/// The player's login bonus flags as the game server last sent them, the shop offers by id, the heroes
 /// and crew that a draw or a purchase brings, and the user data held back (pooled) while a draw's
 /// reveal plays, to be taken in once it ends.
 /// </summary>
@@ -9,7 +9,6 @@ public partial class UserDataManager
 {
 	static int s_login_bonus;
 	static int s_special_login_bonus;
-	static Dictionary<long, SvUserCpShopOfferItem> s_cp_shop_offer = new Dictionary<long, SvUserCpShopOfferItem>();
 	static List<UserData> s_user_data_pool = new List<UserData>();
 
 	/// <summary>
@@ -29,11 +28,19 @@ public partial class UserDataManager
 	}
 
 	/// <summary>
-	/// The shop offers, by their uniq_id.
+	/// The shop offers held (GetOffer's), by their uniq_id.
 	/// </summary>
 	public static Dictionary<long, SvUserCpShopOfferItem> CpShopOffer
 	{
-		get { return s_cp_shop_offer; }
+		get
+		{
+			var offers = new Dictionary<long, SvUserCpShopOfferItem>();
+			foreach ( SvUserCpShopOfferItem offer in s_offers )
+			{
+				offers[offer.uniq_id] = offer;
+			}
+			return offers;
+		}
 	}
 
 	public static void SetDownUserLoginBonusFlag()
@@ -48,7 +55,7 @@ public partial class UserDataManager
 
 	public static void RemoveCpShopOfferData( long uniq_id )
 	{
-		s_cp_shop_offer.Remove( uniq_id );
+		s_offers = System.Array.FindAll( s_offers, o => o.uniq_id != uniq_id );
 	}
 
 	/// <summary>
@@ -108,7 +115,7 @@ public partial class UserDataManager
 	}
 
 	/// <summary>
-	/// The login bonus flags come with the whole of the player's data; the offers whenever sent.
+	/// The login bonus flags come with the whole of the player's data.
 	/// </summary>
 	static void SetShopUserData( UserData user_data, bool all )
 	{
@@ -116,14 +123,6 @@ public partial class UserDataManager
 		{
 			s_login_bonus = user_data.login_bonus;
 			s_special_login_bonus = user_data.special_login_bonus;
-		}
-		if ( user_data.offers != null || all )
-		{
-			s_cp_shop_offer.Clear();
-			foreach ( SvUserCpShopOfferItem offer in user_data.offers ?? new SvUserCpShopOfferItem[0] )
-			{
-				s_cp_shop_offer[offer.uniq_id] = offer;
-			}
 		}
 	}
 }

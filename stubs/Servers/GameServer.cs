@@ -33,10 +33,11 @@ public sealed partial class StandInServer
 		public GameItem Reward;
 	}
 
-	public sealed class GamePlayer
+	public sealed partial class GamePlayer
 	{
 		public int UserId;
 		public string Account;
+		public string Name;
 		public string Uuid;
 		public int IntroTutorial;
 		public long IngameTutorial;
@@ -60,6 +61,7 @@ public sealed partial class StandInServer
 		public readonly HashSet<int> PreDownloadBonus = new HashSet<int>();
 		public readonly Dictionary<string, string> Options = new Dictionary<string, string>();
 		public readonly Dictionary<string, string> Formation = new Dictionary<string, string>();
+		public readonly HomePort Home = new HomePort();
 
 		public int Cp => CpFree + CpBuy;
 
@@ -320,7 +322,7 @@ public sealed partial class StandInServer
 		});
 		Game("game/UpgradeUserShipObj.do", true, (form, p) => Ok());
 
-		// Arena, league, guild chain and guild war: each answers an empty board.
+		// Arena and league: each answers an empty board (the guild chain and guild war keep their state in GameServer.GvG.cs).
 		Game("game/StartPvPBattle.do", true, (form, p) => Ok(new() { ["pvp_battle_id"] = nextUniqueId++ }));
 		Game("game/StartGABattle.do", true, (form, p) => Ok(new() { ["ga_battle_id"] = nextUniqueId++ }));
 		Game("game/ReadyGABattle.do", true, (form, p) => Ok(new() { ["next_ready_req_cost"] = 0 }));
@@ -329,30 +331,17 @@ public sealed partial class StandInServer
 		Game("game/OpenGALog.do", true, (form, p) => Ok());
 		Game("game/GetLeagueTerm.do", true, (form, p) => Ok(new() { ["terms"] = new List<object>(), ["ranking_players"] = new List<object>(), ["rank_info"] = "" }));
 		Game("game/GetLeagueResult.do", true, (form, p) => Ok());
-		foreach (string path in new[] { "game/GuildChainStartQuestBattle.do", "game/GuildChainReadyQuestBattle.do", "game/GuildChainNextQuestBattle.do", "game/GvgStartBattle.do", "game/GvgReadyBattle.do", "game/GvgNextBattle.do" })
+		foreach (string path in new[] { "game/GuildChainStartQuestBattle.do", "game/GuildChainReadyQuestBattle.do", "game/GuildChainNextQuestBattle.do", "game/GvgStartBattle.do", "game/GvgNextBattle.do" })
 			Game(path, true, (form, p) => Ok(new() { ["enemy_ships"] = new List<object>(), ["round"] = 1, ["end_round"] = 1, ["attack_id"] = (int)nextUniqueId++, ["victory_conditions"] = new List<object>() }));
-		Game("game/GuildChainEndQuestBattle.do", true, (form, p) => Ok(new() { ["result"] = new Dictionary<string, object>() }));
-		Game("game/GvgEndBattle.do", true, (form, p) => Ok(new() { ["result"] = new Dictionary<string, object>() }));
-		Game("game/GuildChainGetBattleLog.do", true, (form, p) => Ok(new() { ["logs_attack"] = new List<object>() }));
-		Game("game/GvgGetBattleLog.do", true, (form, p) => Ok(new() { ["logs"] = new List<object>(), ["max_count"] = 0 }));
-		Game("game/GvgMap.do", true, (form, p) => Ok(new() { ["phase_id"] = 0, ["start_time"] = 0, ["end_time"] = 0, ["last_gvg_access"] = Now(), ["help_url"] = "", ["map_logs"] = new List<object>() }));
-		Game("game/GvgLocation.do", true, (form, p) => Ok(new() { ["location_decks"] = new List<object>(), ["defense_deck_limit"] = 3, ["location_deck_limit"] = 3, ["bonus_color"] = 0, ["bonus_value"] = 0 }));
-		Game("game/GvgSetDeck.do", true, (form, p) => Ok(new() { ["update_defenders"] = new List<object>() }));
-		Game("game/GvgClearDeck.do", true, (form, p) => Ok(new() { ["update_defenders"] = new List<object>(), ["defense_deck_limit"] = 3, ["location_deck_limit"] = 3 }));
 
-		// Purchases: the stores answer unpaid, so a purchase never completes here.
-		Game("iap/CpProductList.do", true, (form, p) => Ok(new() { ["product_list"] = new List<object>(), ["monthly_card_deadline"] = 0 }));
+		// Purchases: the stores answer unpaid; the app-store ones are ShopServer.cs's.
 		Game("iap/ConfirmIapUnderAge.do", true, (form, p) => Ok(new() { ["item_id"] = "", ["uniq_id"] = "" }));
 		Game("game/NotifyCpShopOfferConfirmed.do", true, (form, p) => Ok());
 		foreach (string store in new[] { "apple/StartIapPurchaseApple.do", "google/StartIapPurchaseGoogle.do", "gopay/StartGoPayPurchase.do" })
 			Game(store, true, (form, p) => Ok(new() { ["need_parental_confirm"] = 0, ["item_id"] = form.GetValueOrDefault("product_id", ""), ["uniq_id"] = "U" + nextUniqueId++ }));
-		foreach (string store in new[] { "apple/CompleteIapPurchaseApple.do", "google/CompleteIapPurchaseGoogle.do", "gopay/CompleteGoPayPurchase.do" })
-			Game(store, true, (form, p) => Fail(3000, "the purchase is not paid"));
+		Game("gopay/CompleteGoPayPurchase.do", true, (form, p) => Fail(3000, "the purchase is not paid"));
 
-		// The chat server.
-		Game("chat/ChatStart.do", true, (form, p) => Ok(new() { ["room"] = new[] { new Dictionary<string, object> { ["chan"] = 1, ["cat"] = "world", ["name"] = "world", ["say"] = 1 } }, ["black_list"] = new List<object>() }));
-		Game("chat/ChatGroupRoomList.do", true, (form, p) => Ok(new() { ["group_room_array"] = new List<object>() }));
-		Game("chat/ChatUnfairReport.do", true, (form, p) => Ok());
+		// The chat server: GameServer.Arena.cs.
 	}
 
 	/// <summary>Adds a game route; a route that needs the session answers FORCE_RELOGIN without it.</summary>
@@ -498,8 +487,9 @@ public sealed partial class StandInServer
 	{
 		["param"] = new Dictionary<string, object>
 		{
-			["name"] = p.Account, ["level"] = 1 + p.ClearedQuests.Count / 3, ["exp"] = 0, ["gold"] = p.Gold, ["food"] = p.Food,
-			["gold_max"] = 100000, ["food_max"] = 100000, ["stamina"] = 30, ["stamina_max"] = 30, ["hero_max"] = 100, ["crew_max"] = 100,
+			["name"] = p.Name ?? p.Account, ["level"] = 1 + p.ClearedQuests.Count / 3, ["exp"] = 0, ["gold"] = p.Gold, ["food"] = p.Food,
+			["gold_max"] = 100000, ["food_max"] = 100000, ["stamina"] = p.Home.Stamina, ["stamina_max"] = p.Home.StaminaMax, ["hero_max"] = 100, ["crew_max"] = 100,
+			["dockyard_point"] = p.Home.DockyardPoint,
 		},
 		["cp"] = Cp(p),
 		["items"] = p.Items.Where(i => i.Num > 0).Select(Item).ToList(),
@@ -508,8 +498,10 @@ public sealed partial class StandInServer
 		{
 			["quest_id"] = q, ["is_accepted"] = p.AcceptedQuests.Contains(q) ? 1 : 0, ["is_cleared"] = p.ClearedQuests.Contains(q) ? 1 : 0, ["is_new"] = 0,
 		}).ToList(),
-		["soldiers"] = p.Heroes.Select(h => (object)new Dictionary<string, object> { ["hero"] = h, ["crew_list"] = new List<object>() }).ToList(),
+		["soldiers"] = Soldiers(p),
 		["login_bonus"] = p.LoginBonusShown ? 0 : 1,
+		["landmarks"] = HomeLandmarks(p),
+		["products"] = HomeProducts(p),
 	};
 
 	static Dictionary<string, object> Item(GameItem item) => new Dictionary<string, object> { ["category"] = item.Category, ["id"] = item.Id, ["num"] = item.Num, ["max"] = 0, ["total_num"] = item.Num, ["param"] = "" };
@@ -542,7 +534,12 @@ public sealed partial class StandInServer
 	string Ok(Dictionary<string, object> fields = null)
 	{
 		var reply = new Dictionary<string, object> { ["res_code"] = 0, ["res_msg"] = "", ["server_time"] = Now() };
-		if (replyPlayer != null) reply["user_data"] = UserData(replyPlayer);
+		if (replyPlayer != null)
+		{
+			var userData = UserData(replyPlayer);
+			AddArenaUserData(replyPlayer, userData);
+			reply["user_data"] = userData;
+		}
 		foreach (var field in fields ?? new Dictionary<string, object>()) reply[field.Key] = field.Value;
 		return Json(reply);
 	}

@@ -32,14 +32,21 @@ public sealed partial class StandInServer : IDisposable
         AddLoadingLogRoutes();
         AddPatchRoutes();
         AddGameRoutes();
+        AddArenaRoutes();
         AddShopRoutes();
         AddGuildRoutes();
+        AddBattleRoutes();
+        AddHomeRoutes();
+        AddUnitRoutes();
+        AddMiscRoutes();
         listener.Prefixes.Add(BaseUrl + "/");
         listener.Start();
         new Thread(Serve) { IsBackground = true }.Start();
     }
 
     partial void AddGameRoutes();
+    partial void AddArenaRoutes();
+    partial void AddMiscRoutes();
 
     void Serve()
     {
