@@ -33,7 +33,7 @@ public sealed partial class StandInServer
 		public GameItem Reward;
 	}
 
-	public sealed class GamePlayer
+	public sealed partial class GamePlayer
 	{
 		public int UserId;
 		public string Account;
@@ -61,6 +61,7 @@ public sealed partial class StandInServer
 		public readonly HashSet<int> PreDownloadBonus = new HashSet<int>();
 		public readonly Dictionary<string, string> Options = new Dictionary<string, string>();
 		public readonly Dictionary<string, string> Formation = new Dictionary<string, string>();
+		public readonly HomePort Home = new HomePort();
 
 		public int Cp => CpFree + CpBuy;
 
@@ -321,7 +322,7 @@ public sealed partial class StandInServer
 		});
 		Game("game/UpgradeUserShipObj.do", true, (form, p) => Ok());
 
-		// Arena, league, guild chain and guild war: each answers an empty board.
+		// Arena and league: each answers an empty board (the guild chain and guild war keep their state in GameServer.GvG.cs).
 		Game("game/StartPvPBattle.do", true, (form, p) => Ok(new() { ["pvp_battle_id"] = nextUniqueId++ }));
 		Game("game/StartGABattle.do", true, (form, p) => Ok(new() { ["ga_battle_id"] = nextUniqueId++ }));
 		Game("game/ReadyGABattle.do", true, (form, p) => Ok(new() { ["next_ready_req_cost"] = 0 }));
@@ -330,16 +331,8 @@ public sealed partial class StandInServer
 		Game("game/OpenGALog.do", true, (form, p) => Ok());
 		Game("game/GetLeagueTerm.do", true, (form, p) => Ok(new() { ["terms"] = new List<object>(), ["ranking_players"] = new List<object>(), ["rank_info"] = "" }));
 		Game("game/GetLeagueResult.do", true, (form, p) => Ok());
-		foreach (string path in new[] { "game/GuildChainStartQuestBattle.do", "game/GuildChainReadyQuestBattle.do", "game/GuildChainNextQuestBattle.do", "game/GvgStartBattle.do", "game/GvgReadyBattle.do", "game/GvgNextBattle.do" })
+		foreach (string path in new[] { "game/GuildChainStartQuestBattle.do", "game/GuildChainReadyQuestBattle.do", "game/GuildChainNextQuestBattle.do", "game/GvgStartBattle.do", "game/GvgNextBattle.do" })
 			Game(path, true, (form, p) => Ok(new() { ["enemy_ships"] = new List<object>(), ["round"] = 1, ["end_round"] = 1, ["attack_id"] = (int)nextUniqueId++, ["victory_conditions"] = new List<object>() }));
-		Game("game/GuildChainEndQuestBattle.do", true, (form, p) => Ok(new() { ["result"] = new Dictionary<string, object>() }));
-		Game("game/GvgEndBattle.do", true, (form, p) => Ok(new() { ["result"] = new Dictionary<string, object>() }));
-		Game("game/GuildChainGetBattleLog.do", true, (form, p) => Ok(new() { ["logs_attack"] = new List<object>() }));
-		Game("game/GvgGetBattleLog.do", true, (form, p) => Ok(new() { ["logs"] = new List<object>(), ["max_count"] = 0 }));
-		Game("game/GvgMap.do", true, (form, p) => Ok(new() { ["phase_id"] = 0, ["start_time"] = 0, ["end_time"] = 0, ["last_gvg_access"] = Now(), ["help_url"] = "", ["map_logs"] = new List<object>() }));
-		Game("game/GvgLocation.do", true, (form, p) => Ok(new() { ["location_decks"] = new List<object>(), ["defense_deck_limit"] = 3, ["location_deck_limit"] = 3, ["bonus_color"] = 0, ["bonus_value"] = 0 }));
-		Game("game/GvgSetDeck.do", true, (form, p) => Ok(new() { ["update_defenders"] = new List<object>() }));
-		Game("game/GvgClearDeck.do", true, (form, p) => Ok(new() { ["update_defenders"] = new List<object>(), ["defense_deck_limit"] = 3, ["location_deck_limit"] = 3 }));
 
 		// Purchases: the stores answer unpaid, so a purchase never completes here.
 		Game("iap/CpProductList.do", true, (form, p) => Ok(new() { ["product_list"] = new List<object>(), ["monthly_card_deadline"] = 0 }));
@@ -497,7 +490,8 @@ public sealed partial class StandInServer
 		["param"] = new Dictionary<string, object>
 		{
 			["name"] = p.Name ?? p.Account, ["level"] = 1 + p.ClearedQuests.Count / 3, ["exp"] = 0, ["gold"] = p.Gold, ["food"] = p.Food,
-			["gold_max"] = 100000, ["food_max"] = 100000, ["stamina"] = 30, ["stamina_max"] = 30, ["hero_max"] = 100, ["crew_max"] = 100,
+			["gold_max"] = 100000, ["food_max"] = 100000, ["stamina"] = p.Home.Stamina, ["stamina_max"] = p.Home.StaminaMax, ["hero_max"] = 100, ["crew_max"] = 100,
+			["dockyard_point"] = p.Home.DockyardPoint,
 		},
 		["cp"] = Cp(p),
 		["items"] = p.Items.Where(i => i.Num > 0).Select(Item).ToList(),
@@ -506,8 +500,10 @@ public sealed partial class StandInServer
 		{
 			["quest_id"] = q, ["is_accepted"] = p.AcceptedQuests.Contains(q) ? 1 : 0, ["is_cleared"] = p.ClearedQuests.Contains(q) ? 1 : 0, ["is_new"] = 0,
 		}).ToList(),
-		["soldiers"] = p.Heroes.Select(h => (object)new Dictionary<string, object> { ["hero"] = h, ["crew_list"] = new List<object>() }).ToList(),
+		["soldiers"] = Soldiers(p),
 		["login_bonus"] = p.LoginBonusShown ? 0 : 1,
+		["landmarks"] = HomeLandmarks(p),
+		["products"] = HomeProducts(p),
 	};
 
 	static Dictionary<string, object> Item(GameItem item) => new Dictionary<string, object> { ["category"] = item.Category, ["id"] = item.Id, ["num"] = item.Num, ["max"] = 0, ["total_num"] = item.Num, ["param"] = "" };

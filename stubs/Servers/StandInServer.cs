@@ -36,7 +36,9 @@ public sealed partial class StandInServer : IDisposable
         AddShopRoutes();
         AddGuildRoutes();
         AddBattleRoutes();
+        AddHomeRoutes();
         AddUnitRoutes();
+        AddGuildRoutes();
         AddMiscRoutes();
         listener.Prefixes.Add(BaseUrl + "/");
         listener.Start();
