@@ -3,19 +3,22 @@ using System.Collections.Generic;
 
 /// <summary>
 /// The player's ships placed on the home port's sea: which one is selected, what the player is
-/// doing with them (FormationSetMode), where they may be put (not on another ship), and the
-/// position a moved ship keeps.
+/// doing with them (FormationSetMode), where they may be put (not on another ship), the position a
+/// moved ship keeps, dock ships put out on the sea, and ship upgrades.
 /// </summary>
 public class FleetSetManager : MonoBehaviour
 {
 	/// <summary>Two ships closer than this (between their centres) overlap.</summary>
 	public const float SHIP_OVERLAP_DISTANCE = 8.0f;
+	/// <summary>The layer of the sea's collider (as FleetSetControllerBase casts against it).</summary>
+	public const int OCEAN_LAYER_MASK = 4096;
 
 	static FleetSetManager s_instance;
 
 	public List<SimShip> m_ship_list = new List<SimShip>();
 	public SimShip m_selected_sim_ship;
 	FormationSetMode m_set_mode = FormationSetMode.NONE;
+	ConnectBase m_connector = new ConnectBase();
 
 	/// <summary>The ships of the home port's fleet.</summary>
 	public static List<SimShip> SimShipList
@@ -60,6 +63,82 @@ public class FleetSetManager : MonoBehaviour
 			if (d.magnitude < SHIP_OVERLAP_DISTANCE) return false;
 		}
 		return true;
+	}
+
+	/// <summary>
+	/// A ship of the dock (its user ship key) is put on the sea for the player to place: it is
+	/// selected and moved until its place is confirmed.
+	/// </summary>
+	public void BuildTempUserShip(long user_ship_id)
+	{
+		BuildTemp(user_ship_id, FreePlace(), FormationSetMode.MOVE_TEMP);
+	}
+
+	/// <summary>A dock ship dragged out of the menu lands on the sea under the finger.</summary>
+	public void BuildTempUserShipDragOut(long user_ship_id, Vector2 screen_pos)
+	{
+		Vector3 place = FreePlace();
+		RaycastHit hit;
+		if (Camera.main != null && Physics.Raycast(Camera.main.ScreenPointToRay(screen_pos), out hit, Mathf.Infinity, OCEAN_LAYER_MASK))
+		{
+			place = hit.point;
+		}
+		BuildTemp(user_ship_id, place, FormationSetMode.DRAG_BUILD);
+	}
+
+	void BuildTemp(long user_ship_id, Vector3 place, FormationSetMode mode)
+	{
+		SvShipAllData data;
+		if (!UserDataManager.Ships.TryGetValue(user_ship_id, out data)) return;
+		SimShip ship = GetSimShip(user_ship_id);
+		if (ship == null)
+		{
+			ship = new GameObject("SimShip_" + user_ship_id).AddComponent<SimShip>();
+			ship.Load(m_ship_list.Count, data);
+			m_ship_list.Add(ship);
+		}
+		ship.transform.position = place;
+		m_selected_sim_ship = ship;
+		m_set_mode = mode;
+	}
+
+	/// <summary>A place on the sea clear of the fleet: the next free spot along the fleet line.</summary>
+	Vector3 FreePlace()
+	{
+		Vector3 place = Vector3.zero;
+		while (m_ship_list.Exists(s => s != null && (s.transform.position - place).magnitude < SHIP_OVERLAP_DISTANCE))
+		{
+			place.x += SHIP_OVERLAP_DISTANCE;
+		}
+		return place;
+	}
+
+	/// <summary>Raises a placed ship one level (the server pays and answers its new row).</summary>
+	public void StartUpgradeUserShip(SimShip ship, System.Action on_end = null)
+	{
+		RequestUpgrade(ship.m_sv_ship, () =>
+		{
+			ship.Load(m_ship_list.IndexOf(ship), UserDataManager.Ships[ship.m_user_ship_id]);
+			if (on_end != null) on_end();
+		});
+	}
+
+	/// <summary>Raises a ship waiting in the dock one level.</summary>
+	public void StartUpgradeUserShipInDock(long user_ship_id)
+	{
+		SvShipAllData data;
+		if (UserDataManager.Ships.TryGetValue(user_ship_id, out data)) RequestUpgrade(data, null);
+	}
+
+	void RequestUpgrade(SvShipAllData data, System.Action on_done)
+	{
+		if (data == null) return;
+		m_connector.Request(GameUpgradeUserShipRequest.Create(data.key, (int)data.pos_x, (int)data.pos_y, data.placement_id, data.level + 1), (bool success, ServerWebResponse response) =>
+		{
+			if (!success) return;
+			UserDataManager.SetUserShips(((GameUpgradeUserShipResponse)response).ships, false);
+			if (on_done != null) on_done();
+		});
 	}
 
 	/// <summary>The selected ship keeps the place it was moved to (in its user ship row).</summary>

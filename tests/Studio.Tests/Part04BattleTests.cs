@@ -35,19 +35,24 @@ namespace Studio.Tests
 			bool? success = null;
 			ServerWebResponse response = null;
 			new ConnectBase().Request(funcs, (ok, r) => { success = ok; response = r; }, false, true, r => true, r => true);
+			Frames(() => success != null);
+			return (success.Value, response);
+		}
+
+		static void Frames(Func<bool> until)
+		{
 			var clock = Stopwatch.StartNew();
-			while (success == null)
+			while (!until())
 			{
 				Assert.True(clock.Elapsed < TimeSpan.FromSeconds(30), "no answer");
 				Host.Frame();
 				Thread.Sleep(1);
 			}
-			return (success.Value, response);
 		}
 
 		static readonly System.Collections.Generic.Dictionary<string, string> s_accounts = new System.Collections.Generic.Dictionary<string, string>();
 
-		/// <summary>A game account logged in on the game server; its data is taken in by UserDataManager.</summary>
+		/// <summary>A game account logged in on the game server, its data taken in by UserDataManager.</summary>
 		static StandInServer.GamePlayer Login(string deviceId)
 		{
 			if (!s_accounts.TryGetValue(deviceId, out string account))
@@ -57,7 +62,10 @@ namespace Studio.Tests
 				account = s_accounts[deviceId] = (string)JsonMapper.ToObject(answer)["game_account"];
 			}
 			Assert.True(Run(GameLoginGameAccountRequest.Create(account, "uuid-" + deviceId, "", "EN", "Android", "TestPhone", "", 2, "", "", 0, "")).success);
-			Assert.True(Run(GameGetUserDataRequest.Create()).success);
+			var userData = Run(GameGetUserDataRequest.Create());
+			Assert.True(userData.success);
+			// as the user data scene does
+			UserDataManager.SetUserData(userData.response.user_data, true);
 			return TestServers.Server.PlayersByAccount[account];
 		}
 
@@ -231,6 +239,27 @@ namespace Studio.Tests
 			Assert.Equal(3f, b.m_sv_ship.pos_y);
 			manager.ChangeFormationSetMode(FormationSetMode.NONE);
 			Assert.Null(manager.m_selected_sim_ship);
+		}
+
+		[Fact]
+		public void DockShipIsUpgradedThroughTheServerAndAPlacedShipTakesItsNewLevel()
+		{
+			var player = Login("dev-part04-upgrade");
+			long key = FirstShipKey(player);
+			int level = UserDataManager.Ships[key].level;
+			var manager = new GameObject("fleet-upgrade").AddComponent<FleetSetManager>();
+
+			manager.StartUpgradeUserShipInDock(key);
+			Frames(() => UserDataManager.Ships[key].level == level + 1);
+
+			manager.BuildTempUserShip(key);
+			SimShip placed = manager.GetSimShip(key);
+			Assert.Same(placed, manager.m_selected_sim_ship);
+			Assert.Equal(FormationSetMode.MOVE_TEMP, manager.SetMode);
+			bool done = false;
+			manager.StartUpgradeUserShip(placed, () => done = true);
+			Frames(() => done);
+			Assert.Equal(level + 2, placed.m_ship_level);
 		}
 	}
 }
