@@ -144,6 +144,19 @@ public class MapCamera : GameCamera
         }
     }
 
+    /// <summary>
+    /// Back from a hub's close-up (the quest list): the camera returns to its size and to the
+    /// block it is over.
+    /// </summary>
+    public void RepositPosition()
+    {
+        int area = Mathf.Max(m_map_area, 0);
+        if (area < m_bounds_one.Length)
+        {
+            MoveHorizontal(m_bounds_one[area].center, m_transform.rotation, m_init_camera_size, 0.2f, UITweener.Method.EaseInOut);
+        }
+    }
+
     // マップブロック外壁を参照してエリア番号を確定
     void CalcMapBlock()
     {

@@ -371,7 +371,7 @@ public class MapCommunication : SingletonBase<MapCommunication>
                                 // map starts from fresh data.
                                 UserDataManager.SetUserData(cast_response.user_data);
 
-                                SceneManager.ChangeScene("expedition_map");
+                                SceneManager.ChangeScene(SceneUtil.GetSceneChangeParam(Scene.expedition_map));
                             }
                         },
                         true

@@ -287,7 +287,7 @@ public class MapUI : MonoBehaviour
 	}
 
 	//==================================================================================================
-	public void SetAreaOpenButton(bool active, bool epilogue)
+	public void SetAreaOpenButton(bool active, bool epilogue = false)
 	{
 		m_is_area_open_button_active = active;
 		m_is_epirogue_button_active = epilogue;
@@ -348,7 +348,7 @@ public class MapUI : MonoBehaviour
 	}
 
 	//==================================================================================================
-	public void SetChestEventFever(SvCampaignData campaign, bool enter)
+	public void SetChestEventFever(SvCampaignData campaign, bool enter = false)
 	{
 		if (enter)
 		{

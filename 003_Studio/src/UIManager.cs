@@ -115,6 +115,21 @@ public class UIManager : SingletonBase<UIManager>
 	}
 
 	/// <summary>
+	/// Makes a prefab that the caller holds (a serialized prefab) under the anchor of the layer.
+	/// </summary>
+	public static GameObject Create(GameObject prefab, PANEL_TYPE layer = PANEL_TYPE.UI_MAIN, UIAnchor.Side side = UIAnchor.Side.Center)
+	{
+		GameObject go = (prefab != null) ? Object.Instantiate(prefab) as GameObject : null;
+		if (go == null) {
+			return null;
+		}
+		go.name = prefab.name;
+		SetParent(go.transform, GetAnchorTransform(layer, side));
+		Manage(go, true);
+		return go;
+	}
+
+	/// <summary>
 	/// Without a parent the object goes under the current scene.
 	/// </summary>
 	public static GameObject Create(string path, Transform parent, string name = null)
