@@ -116,7 +116,17 @@ public partial class UserDataManager
 		if ( user_data.areas != null )
 		{
 			// The areas the server sends are open and not yet seen; those already known keep
-			// their state.
+			// their state, and the whole data drops the areas it no longer holds.
+			if ( all )
+			{
+				foreach ( int area in new List<int>( s_areas.Keys ) )
+				{
+					if ( System.Array.IndexOf( user_data.areas, area ) < 0 )
+					{
+						s_areas.Remove( area );
+					}
+				}
+			}
 			foreach ( int area in user_data.areas )
 			{
 				if ( !s_areas.ContainsKey( area ) )

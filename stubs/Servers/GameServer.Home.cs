@@ -16,6 +16,9 @@ public sealed partial class StandInServer
 	public const int StaminaRefillCp = 30;
 	public const int DockyardResetCp = 20;
 	public const int DockyardPointPerDrawing = 10;
+	/// <summary>The gold in a treasure box, and the travel points of the travel event's next reward.</summary>
+	public const int TreasureGold = 300;
+	public const int TravelRewardPoint = 100;
 	const long HourMsec = 3_600_000L;
 
 	public sealed class HomeLandmark
@@ -69,6 +72,9 @@ public sealed partial class StandInServer
 			new HomeProduct { Id = 2, Type = 1, Max = 1000, PerHour = 600, MaxTime = NowMsec() },
 			new HomeProduct { Id = 3, Type = 3, Max = 10, PerHour = 1, MaxTime = NowMsec() },
 		};
+		public readonly List<int> Areas = new List<int> { 1 };
+		public int ExpeditionResets = 1;
+		public int TravelPoint;
 		public int DockyardPoint = 100;
 		public int Stamina = 10;
 		public int StaminaMax = 30;
@@ -196,6 +202,42 @@ public sealed partial class StandInServer
 			p.Home.Stamina = p.Home.StaminaMax;
 			return Ok();
 		});
+
+		// The map: a sea area opened, a treasure box opened (its quest done), the expedition started
+		// over, a special quest opened, the travel event's standing.
+		Game("game/OpenArea.do", true, (form, p) =>
+		{
+			int area = Int(form, "area_id");
+			if (area <= 0) return Fail(IllegalArgument, "area_id");
+			if (!p.Home.Areas.Contains(area)) p.Home.Areas.Add(area);
+			return Ok();
+		});
+		Game("game/OpenTreasureBox.do", true, (form, p) =>
+		{
+			int quest = Int(form, "quest_id");
+			if (!p.AcceptedQuests.Remove(quest)) return Fail(DataNotExist, "quest not accepted");
+			p.ClearedQuests.Add(quest);
+			p.Gold += TreasureGold;
+			return Ok(new() { ["result"] = QuestResult(TreasureGold, 0, 0) });
+		});
+		Game("game/ResetUserExpedition.do", true, (form, p) =>
+		{
+			if (p.Home.ExpeditionResets <= 0) return Fail(IllegalArgument, "no reset left");
+			p.Home.ExpeditionResets--;
+			return Ok();
+		});
+		Game("game/OpenSpecialQuest.do", true, (form, p) =>
+		{
+			int quest = Int(form, "sp_quest_id");
+			if (quest < 1 || quest > QuestCount) return Fail(DataNotExist, "no such quest");
+			if (!p.AcceptedQuests.Contains(quest) && !p.ClearedQuests.Contains(quest)) p.AcceptedQuests.Add(quest);
+			return Ok(new() { ["quest_id"] = quest });
+		});
+		Game("game/GetUserTravelEventData.do", true, (form, p) => Ok(new()
+		{
+			["is_info_enable"] = 1, ["my_point"] = p.Home.TravelPoint, ["my_rank"] = -1,
+			["next_reward"] = new Dictionary<string, object> { ["item_category"] = 1, ["item_id"] = 0, ["item_num"] = 100, ["remain_point"] = Math.Max(0, TravelRewardPoint - p.Home.TravelPoint) },
+		}));
 
 		// The dockyard: its lineup bought with dockyard points, reset for gems.
 		Game("game/GetDockyardLineup.do", true, (form, p) => Ok(new()

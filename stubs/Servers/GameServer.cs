@@ -504,6 +504,8 @@ public sealed partial class StandInServer
 		["login_bonus"] = p.LoginBonusShown ? 0 : 1,
 		["landmarks"] = HomeLandmarks(p),
 		["products"] = HomeProducts(p),
+		["areas"] = p.Home.Areas,
+		["expedition"] = new Dictionary<string, object> { ["available_reset_num"] = p.Home.ExpeditionResets },
 	};
 
 	static Dictionary<string, object> Item(GameItem item) => new Dictionary<string, object> { ["category"] = item.Category, ["id"] = item.Id, ["num"] = item.Num, ["max"] = 0, ["total_num"] = item.Num, ["param"] = "" };

@@ -213,6 +213,54 @@ namespace Studio.Tests
 		}
 
 		[Fact]
+		public void AnAreaIsOpenedAndAQuestInItAcceptedThenItsTreasureOpened()
+		{
+			var player = Login("dev-part05-map");
+			Assert.False(UserDataManager.Areas.ContainsKey(2));
+			var opened = Run(GameOpenAreaRequest.Create(2));
+			Assert.True(opened.success);
+			UserDataManager.SetUserData(opened.response.user_data);
+			// Opened, not yet seen.
+			Assert.False(UserDataManager.Areas[2]);
+
+			var accepted = Run(GameAcceptUserQuestRequest.Create("5"));
+			Assert.True(accepted.success);
+			UserDataManager.SetUserData(accepted.response.user_data);
+			Assert.Equal(1, UserDataManager.Quests[5].is_accepted);
+
+			long gold = player.Gold;
+			var treasure = (GameOpenTreasureBoxResponse)Run(GameOpenTreasureBoxRequest.Create(5)).response;
+			Assert.Equal(Servers.StandInServer.TreasureGold, treasure.result.win_gold);
+			Assert.Equal(gold + Servers.StandInServer.TreasureGold, player.Gold);
+			UserDataManager.SetUserData(treasure.user_data);
+			Assert.Equal(1, UserDataManager.Quests[5].is_cleared);
+			// A box whose quest is not accepted is not opened.
+			Assert.False(Run(GameOpenTreasureBoxRequest.Create(5)).success);
+		}
+
+		[Fact]
+		public void TheExpeditionIsResetWhileResetsAreLeftAndASpecialQuestOpens()
+		{
+			Login("dev-part05-expedition");
+			int resets = UserDataManager.Expedition.available_reset_num;
+			Assert.True(resets > 0);
+			for (int i = 0; i < resets; i++)
+			{
+				var reset = Run(GameResetUserExpeditionRequest.Create());
+				Assert.True(reset.success);
+				UserDataManager.SetUserData(reset.response.user_data);
+			}
+			Assert.Equal(0, UserDataManager.Expedition.available_reset_num);
+			Assert.False(Run(GameResetUserExpeditionRequest.Create()).success);
+
+			var special = (GameOpenSpecialQuestResponse)Run(GameOpenSpecialQuestRequest.Create(7)).response;
+			Assert.Equal(7, special.quest_id);
+			var travel = (GameGetUserTravelEventDataResponse)Run(GameGetUserTravelEventDataRequest.Create()).response;
+			Assert.Equal(1, travel.is_info_enable);
+			Assert.Equal(Servers.StandInServer.TravelRewardPoint, travel.next_reward.remain_point);
+		}
+
+		[Fact]
 		public void AreasKeepWhetherTheyWereSeenAndBadgesAreBits()
 		{
 			UserDataManager.SetUserData(new UserData { param = new SvUserParam(), areas = new[] { 1, 2 }, new_badge_flags = (int)(NewBadgeFlags.NewMailBox | NewBadgeFlags.Shop) }, true);
@@ -221,6 +269,10 @@ namespace Studio.Tests
 			UserDataManager.SetUserData(new UserData { areas = new[] { 1, 2, 3 } });
 			Assert.True(UserDataManager.Areas[1]);
 			Assert.False(UserDataManager.Areas[3]);
+			// The whole data keeps only the areas it holds, each with its seen state.
+			UserDataManager.SetUserData(new UserData { param = new SvUserParam(), areas = new[] { 1, 3 } }, true);
+			Assert.False(UserDataManager.Areas.ContainsKey(2));
+			Assert.True(UserDataManager.Areas[1]);
 
 			Assert.True(UserDataManager.IsBadgeValid(SimBadge.MAIL_BOX));
 			Assert.True(UserDataManager.IsBadgeValid(NewBadgeFlags.Shop));
