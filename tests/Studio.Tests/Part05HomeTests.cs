@@ -269,14 +269,13 @@ namespace Studio.Tests
 			UserDataManager.SetUserData(new UserData { areas = new[] { 1, 2, 3 } });
 			Assert.True(UserDataManager.Areas[1]);
 			Assert.False(UserDataManager.Areas[3]);
+			Assert.True(UserDataManager.IsBadgeValid(SimBadge.MAIL_BOX));
+			Assert.True(UserDataManager.IsBadgeValid(NewBadgeFlags.Shop));
+			Assert.False(UserDataManager.IsBadgeValid(NewBadgeFlags.NewPVP));
 			// The whole data keeps only the areas it holds, each with its seen state.
 			UserDataManager.SetUserData(new UserData { param = new SvUserParam(), areas = new[] { 1, 3 } }, true);
 			Assert.False(UserDataManager.Areas.ContainsKey(2));
 			Assert.True(UserDataManager.Areas[1]);
-
-			Assert.True(UserDataManager.IsBadgeValid(SimBadge.MAIL_BOX));
-			Assert.True(UserDataManager.IsBadgeValid(NewBadgeFlags.Shop));
-			Assert.False(UserDataManager.IsBadgeValid(NewBadgeFlags.NewPVP));
 		}
 	}
 }
