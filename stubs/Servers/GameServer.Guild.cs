@@ -13,6 +13,8 @@ public sealed partial class StandInServer
 	public const int GuildMaxMembers = 30;
 	public const int GuildCreateGold = 1000;
 	public const int GuildPresentPoint = 10;
+	/// <summary>How many members a player may send a present to (sent_user_ids has this many slots, 0 for a free one).</summary>
+	public const int GuildPresentSlots = 3;
 	public const int MyGuildPoint = 33;
 	public const int CommonGuildPoint = 34;
 	public const int NotGuildMember = 2109;
@@ -71,7 +73,7 @@ public sealed partial class StandInServer
 			var guild = GuildOf(p);
 			return Ok(new()
 			{
-				["guild_data"] = guild == null ? null : GuildData(guild),
+				["guild_data"] = guild == null ? null : GuildData(guild, p),
 				["guild_shop_items"] = guild == null ? new List<object>() : guild.ShopItems.Values.ToList<object>(),
 				["guild_event"] = new List<object>(),
 				["guild_chain_reward"] = guild == null ? null : Take(ref GvgOf(guild).ChainReward),
@@ -222,7 +224,7 @@ public sealed partial class StandInServer
 			var self = guild?.Members.First(m => m.Player == p);
 			var target = guild?.Members.FirstOrDefault(m => m.Player.UserId == Int(form, "user_id"));
 			if (self == null || target == null || target == self) return Fail(NotGuildMember, "not a member of the guild");
-			if (!self.PresentSentTo.Add(target.Player.UserId)) return Fail(IllegalArgument, "the present was sent already");
+			if (self.PresentSentTo.Count >= GuildPresentSlots || !self.PresentSentTo.Add(target.Player.UserId)) return Fail(IllegalArgument, "the present was sent already");
 			self.GuildPoint += GuildPresentPoint;
 			self.TotalGuildPoint += GuildPresentPoint;
 			guild.GuildPoint += GuildPresentPoint;
@@ -336,8 +338,9 @@ public sealed partial class StandInServer
 
 	static int ShipPower(Dictionary<string, object> ship) => (int)ship["level"] * 20;
 
-	Dictionary<string, object> GuildData(GameGuild guild)
+	Dictionary<string, object> GuildData(GameGuild guild, GamePlayer viewer)
 	{
+		var sent = guild.Members.First(m => m.Player == viewer).PresentSentTo;
 		var leader = guild.Members.First(m => m.Roll == GuildLeader);
 		return new Dictionary<string, object>
 		{
@@ -347,7 +350,7 @@ public sealed partial class StandInServer
 			["guild_member"] = guild.Members.Select(m => (object)MemberRow(guild, m)).ToList(),
 			["guild_status"] = 0,
 			["event_list"] = new List<object>(),
-			["sent_user_ids"] = guild.Members.SelectMany(m => m.PresentSentTo).Distinct().ToList(),
+			["sent_user_ids"] = sent.Concat(Enumerable.Repeat(0, GuildPresentSlots - sent.Count)).ToList(),
 			["uniq_hero_id"] = leader.UserHeroId,
 			["uniq_ship_id"] = leader.UserShipId,
 		};
