@@ -334,14 +334,12 @@ public sealed partial class StandInServer
 		foreach (string path in new[] { "game/GuildChainStartQuestBattle.do", "game/GuildChainReadyQuestBattle.do", "game/GuildChainNextQuestBattle.do", "game/GvgStartBattle.do", "game/GvgNextBattle.do" })
 			Game(path, true, (form, p) => Ok(new() { ["enemy_ships"] = new List<object>(), ["round"] = 1, ["end_round"] = 1, ["attack_id"] = (int)nextUniqueId++, ["victory_conditions"] = new List<object>() }));
 
-		// Purchases: the stores answer unpaid, so a purchase never completes here.
-		Game("iap/CpProductList.do", true, (form, p) => Ok(new() { ["product_list"] = new List<object>(), ["monthly_card_deadline"] = 0 }));
+		// Purchases: the stores answer unpaid; the app-store ones are ShopServer.cs's.
 		Game("iap/ConfirmIapUnderAge.do", true, (form, p) => Ok(new() { ["item_id"] = "", ["uniq_id"] = "" }));
 		Game("game/NotifyCpShopOfferConfirmed.do", true, (form, p) => Ok());
 		foreach (string store in new[] { "apple/StartIapPurchaseApple.do", "google/StartIapPurchaseGoogle.do", "gopay/StartGoPayPurchase.do" })
 			Game(store, true, (form, p) => Ok(new() { ["need_parental_confirm"] = 0, ["item_id"] = form.GetValueOrDefault("product_id", ""), ["uniq_id"] = "U" + nextUniqueId++ }));
-		foreach (string store in new[] { "apple/CompleteIapPurchaseApple.do", "google/CompleteIapPurchaseGoogle.do", "gopay/CompleteGoPayPurchase.do" })
-			Game(store, true, (form, p) => Fail(3000, "the purchase is not paid"));
+		Game("gopay/CompleteGoPayPurchase.do", true, (form, p) => Fail(3000, "the purchase is not paid"));
 
 		// The chat server: GameServer.Arena.cs.
 	}
