@@ -5,5 +5,5 @@ public class ShipMotionOneData
 {
 	public string name;							// アニメーション名
 	public string next_motion;					// 空なら続かない
-	public bool ignore_time_scale;
+	public int ignore_time_scale;
 }
