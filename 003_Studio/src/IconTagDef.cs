@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// アイコンの画像タグ定義
 /// </summary>
-public static class IconTagDef
+public static partial class IconTagDef
 {
 	/// <summary>
 	/// Names without a markup wrapper or size suffix; Get_UnitType appends color, awaken and job
