@@ -4,7 +4,7 @@ using UnityEngine;
 /// The camera over the home port (SimMain's GetCamera): a GameCamera that the fleet set mode can
 /// hold still (DragMovable false) while the player drags a ship.
 /// </summary>
-public class SimCamera : GameCamera
+public partial class SimCamera : GameCamera
 {
 	bool m_drag_movable = true;
 
