@@ -491,7 +491,7 @@ public class SimMainUI : MonoBehaviour
 
 	void OnClickMissionButton( GameObject go )
 	{
-		AchievementWindow.CreateAndOpen();
+		AchievementWindow.CreateAndOpen(0);
 	}
 
 	void OnClickChatButton( GameObject go )
