@@ -30,7 +30,7 @@ public class GameReceiveUserAchievementItemRequest : ServerWebRequestFunctions
 				ServerWebRequestFunctions funcs,
 				string stBaseURL)
 	{
-		string stURL = stBaseURL + "dbg/DbgFriend.do";
+		string stURL = stBaseURL + "game/ReceiveUserAchievementItem.do";
 		WWWForm form = new WWWForm();
 		form.AddField("achievement_id", this.achievement_id.ToString());
 

@@ -112,20 +112,27 @@ namespace Studio.Tests
 			Assert.False(Run(GameAcceptFriendRequestRequest.Create(c.UserId)).success);
 		}
 
-		// Achievements: listed with their progress; one becomes receivable once reached.
+		// Achievements: listed with their progress; a reward is received once, and only when reached.
 		[Fact]
-		public void AchievementBecomesReceivableWhenReached()
+		public void AchievementRewardIsReceivedOnceWhenReached()
 		{
 			var p = Login("arena-achievement");
 			var list = Ok<GameGetUserAchievementResponse>(GameGetUserAchievementRequest.Create()).achievements;
 			Assert.Equal(new[] { 1, 2, 3 }, list.Select(x => x.achievement_id));
 			Assert.All(list, x => Assert.Equal(0, x.is_receivable));
+			Assert.False(Run(GameReceiveUserAchievementItemRequest.Create(1)).success);
 
 			p.ClearedQuests.Add(1);
 			var first = Ok<GameGetUserAchievementResponse>(GameGetUserAchievementRequest.Create()).achievements[0];
 			Assert.Equal(1, first.is_receivable);
 			Assert.Equal(first.progress_max, first.progress);
 			Assert.Equal(10, first.reward_list[0].num);
+			int cp = p.Cp;
+			var received = Ok<GameReceiveUserAchievementItemResponse>(GameReceiveUserAchievementItemRequest.Create(first.achievement_id));
+			Assert.Equal(2, received.next.achievement_id);
+			Assert.Equal(cp + 10, p.Cp);
+			Assert.False(Run(GameReceiveUserAchievementItemRequest.Create(first.achievement_id)).success);
+			Assert.Equal(0, Ok<GameGetUserAchievementResponse>(GameGetUserAchievementRequest.Create()).achievements[0].is_receivable);
 		}
 
 		[Fact]
