@@ -393,7 +393,7 @@ public class SceneManager : SingletonBase<SceneManager>
 	/// <param name="fadeout">フェードアウトするかどうか</param>
 	/// <param name="assetbundle">AssetBundle.</param>
 	/// <param name="args">Arguments.</param>
-	public static void ChangeScene(	string scene, SceneManager.Type type,
+	public static void ChangeScene(	string scene, SceneManager.Type type = SceneManager.Type.Object,
 									bool user_data = false, bool stack = true, bool use_loading = false,
 									bool fadein = true, bool fadeout = true, bool assetbundle = true,
 									params KeyValuePair<string, object>[] args)
