@@ -2,49 +2,47 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// A texture shown from a path that is loaded a frame later, so that a list of cells does not wait
-/// for every picture at once. A newer path asked for before the load ends wins.
+/// A texture of the screen that is loaded after the screen shows (a hero, a ship, an event's
+/// picture): SetTexture names the file, and the texture is put on the UITexture a frame later,
+/// unless another file was asked for meanwhile.
 /// </summary>
 public class AsyncTexture : MonoBehaviour
 {
-	[SerializeField]
-	protected UITexture m_texture;
+	public UITexture m_texture;
 
-	private string m_path;
+	string m_path = null;
 
-	public bool IsDone { get; private set; }
-
-	public void SetTexture(string path)
+	public void SetTexture( string path )
 	{
 		m_path = path;
-		IsDone = false;
-		if (m_texture == null)
+		if ( m_texture == null )
 		{
 			m_texture = GetComponent<UITexture>();
 		}
-		if (!gameObject.activeInHierarchy)
+		if ( gameObject.activeInHierarchy )
 		{
-			Apply(path);
-			return;
+			StartCoroutine( Load( path ) );
 		}
-		StartCoroutine(Load(path));
+		else
+		{
+			Apply( path );
+		}
 	}
 
-	IEnumerator Load(string path)
+	IEnumerator Load( string path )
 	{
 		yield return null;
-		if (path == m_path)
+		if ( path == m_path )
 		{
-			Apply(path);
+			Apply( path );
 		}
 	}
 
-	void Apply(string path)
+	void Apply( string path )
 	{
-		if (m_texture != null)
+		if ( m_texture != null )
 		{
-			m_texture.mainTexture = ResourceLoader.Load(path) as Texture;
+			m_texture.mainTexture = ResourceLoader.Load( path ) as Texture2D;
 		}
-		IsDone = true;
 	}
 }
