@@ -10,6 +10,14 @@ public class FriendSimMain : SceneObject
 	private static Dictionary<string, object> s_load_list = new Dictionary<string, object>();
 	private static Dictionary<string, List<string>> s_unload_list = null;
 
+	public SimEffectManager m_effect_manager;
+
+	/// <summary>The effects over the friend's port (its buildings' work).</summary>
+	public SimEffectManager GetEffectManager
+	{
+		get { return m_effect_manager != null ? m_effect_manager : (m_effect_manager = GetComponentInChildren<SimEffectManager>()); }
+	}
+
 	public static FriendSimMain GetFriendSimMain
 	{
 		get { return s_friend_sim_main; }

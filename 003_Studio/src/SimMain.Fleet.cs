@@ -1,9 +1,16 @@
 /// <summary>
-/// The home port's fleet: the ships placed on the sea (FleetSetManager).
+/// The home port's fleet: the ships placed on the sea (FleetSetManager) and the heroes on board.
 /// </summary>
 public partial class SimMain
 {
 	public FleetSetManager m_fleet_set_manager;
+
+	public SimCharaManager m_chara_manager;
+
+	public SimCharaManager GetCharaManager
+	{
+		get { return m_chara_manager; }
+	}
 
 	public FleetSetManager GetFleetSetManager
 	{
@@ -13,5 +20,6 @@ public partial class SimMain
 	partial void LoadFleet()
 	{
 		m_fleet_set_manager = Find( m_fleet_set_manager );
+		m_chara_manager = Find( m_chara_manager );
 	}
 }

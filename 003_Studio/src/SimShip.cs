@@ -5,7 +5,7 @@ using UnityEngine;
 /// objects on board (SvShipAllData.objdata), which the ship info screens change as they are
 /// upgraded.
 /// </summary>
-public class SimShip : SimTapObject
+public partial class SimShip : SimTapObject
 {
 	const string MODEL_PATH = "Assets/Download/Prefabs/Models/Ship/";
 
