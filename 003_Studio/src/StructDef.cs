@@ -1,7 +1,7 @@
 /// <summary>
-/// Kinds of the ship structures as the map compares them with the master data's ship type.
+/// Kinds of the game's data as the map names them: the mother ship (BTL_SHIP_TYPE.MOTHER).
 /// </summary>
-public static class StructDef
+public class StructDef
 {
 	public enum eShipType
 	{
