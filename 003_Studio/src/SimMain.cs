@@ -6,7 +6,7 @@ using UnityEngine;
 /// them frame by frame, and leaves for the other scenes through ChangeSceneFromSim, which first
 /// keeps what the home port shows (the camera) and sends the resources collected so far.
 /// </summary>
-public partial class SimMain : MonoBehaviour
+public partial class SimMain : SceneObject
 {
 	static SimMain s_sim_main = null;
 
@@ -110,7 +110,7 @@ public partial class SimMain : MonoBehaviour
 		SceneManager.ChangeScene( scene, type, user_data, stack, use_loading, fadein, fadeout, assetbundle, args );
 	}
 
-	void Awake()
+	protected override void OnSingletonAwake()
 	{
 		s_sim_main = this;
 		SimGround.GetGround();
@@ -160,7 +160,13 @@ public partial class SimMain : MonoBehaviour
 		}
 	}
 
-	void OnDestroy()
+	/// <summary>The home port is ready once its parts are loaded and it plays.</summary>
+	public override bool IsSceneLoadCompleted()
+	{
+		return m_seq == SIM_SEQ.PLAY;
+	}
+
+	protected override void OnSingletonDestroy()
 	{
 		if ( s_sim_main == this )
 		{

@@ -22,6 +22,7 @@ namespace Studio.Tests
 		static void SetDevice(string deviceId)
 		{
 			JsonData info = JsonMapper.ToObject(DeviceInfoManager.Instance.GetAll());
+			info["deviceId"] = deviceId;
 			gossoLoginTool.SetUserDeviceInfo(DraritixServerRequest.StageType.Production, deviceId, "WP", BundleInfo.GetUUID(), "EN",
 				info.ToJson(), 2, info["appVersionCode"].ToString());
 		}
