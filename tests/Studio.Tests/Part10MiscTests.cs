@@ -306,5 +306,56 @@ namespace Studio.Tests
 			Assert.False(loaded);
 			Assert.Equal(DownloadData.STATE.LOAD_ERROR, data.state);
 		}
+	
+
+		static void FramesUntil(Func<bool> until)
+		{
+			var clock = Stopwatch.StartNew();
+			while (!until())
+			{
+				Assert.True(clock.Elapsed < TimeSpan.FromSeconds(30), "no answer");
+				Host.Frame();
+				Thread.Sleep(1);
+			}
+		}
+
+		// Job 1: an in-game tutorial whose condition holds is played once, the server hears of it,
+		// and after a restart the saved progress keeps it from playing again.
+		[Fact]
+		public void AnIngameTutorialPlaysOnceIsReportedAndStaysDoneAfterARestart()
+		{
+			var player = LoginGame("p10-tutorial-" + Guid.NewGuid().ToString("N"));
+			Host.Reset();
+			// A tutorial left running by another test's start is ended as a suspended start ends it.
+			new GameObject("tutorial").AddComponent<TutorialManager>().ForceSuspendTutorial();
+			TutorialManager.SetProgress_Ingame(0);
+
+			Assert.True(TutorialManager.RequestTutorial_Ingame(TutorialIngameDef.MAP_EventArea));
+			Assert.True(TutorialManager.IsIngameTutorialPlaying(TutorialIngameDef.MAP_EventArea));
+			Assert.False(TutorialManager.RequestTutorial_Ingame(TutorialIngameDef.MAP_Resource));
+			FramesUntil(() => (player.IngameTutorial & (1L << (int)TutorialIngameDef.MAP_EventArea)) != 0);
+			Assert.False(TutorialManager.IsTutorial);
+			Assert.True(TutorialManager.IsIngameTutorialDone(TutorialIngameDef.MAP_EventArea));
+			Assert.False(TutorialManager.RequestTutorial_Ingame(TutorialIngameDef.MAP_EventArea));
+
+			Host.Reset();
+			new GameObject("tutorial").AddComponent<TutorialManager>();
+			TutorialManager.SetProgress_Ingame(player.IngameTutorial);
+			Assert.False(TutorialManager.RequestTutorial_Ingame(TutorialIngameDef.MAP_EventArea));
+			Assert.True(TutorialManager.RequestTutorial_Ingame(TutorialIngameDef.MAP_EventArea, TutorialIngameDef.MAP_Resource));
+			Assert.True(TutorialManager.IsIngameTutorialPlaying(TutorialIngameDef.MAP_Resource));
+		}
+
+		// Job 1: an intro phase played in the current scene reports the next phase to the server.
+		[Fact]
+		public void AnIntroPhaseReportsTheNextPhaseToTheServer()
+		{
+			var player = LoginGame("p10-intro-" + Guid.NewGuid().ToString("N"));
+			new GameObject("tutorial").AddComponent<TutorialManager>();
+			TutorialManager.BeginTutorial_Intro((int)TutorialIntroDef.Drama_1_1b, null);
+			Assert.True(TutorialManager.IsIntroTutorialPlaying(TutorialIntroDef.Drama_1_1b));
+			Assert.False(TutorialManager.IsIntroDone);
+			FramesUntil(() => player.TutorialPhase == (int)TutorialIntroDef.MAP_1);
+		}
 	}
 }
