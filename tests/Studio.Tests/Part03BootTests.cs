@@ -56,5 +56,25 @@ namespace Studio.Tests
 			Assert.DoesNotContain("gosso_Login", second);
 			Assert.Contains(TestServers.Server.LoginLogs.GetRange(logs, TestServers.Server.LoginLogs.Count - logs), l => l["game_account"] == account);
 		}
+	
+
+		// Job 3: a player past the intro tutorial boots through the download check and the game
+		// login into the home port.
+		[Fact]
+		public void BootOfAPlayerPastTheIntroGoesOnToTheHomePort()
+		{
+			Host.Reset();
+			gossoLoginTool.DeleteAccountData();
+			RunUntil(seen => seen.Contains("boot"));
+			string account = gossoLoginTool.gossoGameAccount;
+			// The test's own call on the stand-in server's state: this player has ended the intro.
+			TestServers.Server.PlayersByAccount[account].IntroTutorial = 15;
+
+			Host.Reset();
+			List<string> scenes = RunUntil(seen => seen.Contains("sim"), 12000);
+			Assert.Equal("boot", scenes[0]);
+			Assert.Contains("sim", scenes);
+			Assert.True(SimMain.GetSimMain() != null);
+		}
 	}
 }
