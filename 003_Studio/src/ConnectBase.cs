@@ -47,6 +47,27 @@ public class ConnectBase
 		Request(funcs, callback, !isShowUI, showRetryDialogWhenError, null, null);
 	}
 
+	/// <param name="userdata_pool">True holds the reply's player data back in UserDataManager's pool
+	/// (a draw's direction shows it before it is taken in).</param>
+	/// <param name="is_sync">True waits for the reply with the connecting indicator up.</param>
+	/// <param name="err_handler">Told of an error code from the server.</param>
+	public void Request(
+		ServerWebRequestFunctions request,
+		Action<bool, ServerWebResponse> callback,
+		bool userdata_pool,
+		bool is_sync,
+		ServerWebAccessManager.ErrorMessageHandler err_handler)
+	{
+		Request(request, (success, response) =>
+		{
+			if (success && userdata_pool && response != null && response.user_data != null)
+			{
+				UserDataManager.AddUserDataPool(response.user_data);
+			}
+			if (callback != null) callback(success, response);
+		}, !is_sync, true, err_handler, null);
+	}
+
 	public void Abort()
 	{
 		ServerWebRequest request = m_request;

@@ -91,6 +91,14 @@ public partial class UserDataManager
 	}
 
 	/// <summary>
+	/// Holds a reply's user data back until ApplyUserDataPool.
+	/// </summary>
+	public static void AddUserDataPool( UserData user_data )
+	{
+		s_user_data_pool.Add( user_data );
+	}
+
+	/// <summary>
 	/// Takes in the user data held back, oldest first, and empties the pool.
 	/// </summary>
 	public static void ApplyUserDataPool()
