@@ -216,5 +216,48 @@ namespace Studio.Tests
 			Assert.Single(UserDataManager.DeckList[1]);
 			Assert.Equal(2, UserDataManager.GetOffer(InsertionPlaceDef.AFTER_PVP)[0].offer_id);
 		}
-	}
+	
+		// Runs Host frames until done says so.
+		static void FramesUntil(Func<bool> done, int frames = 300)
+		{
+			for (int i = 0; i < frames && !done(); i++) {
+				Host.Frame();
+			}
+			Assert.True(done(), "not reached in " + frames + " frames");
+		}
+
+		// Taps a dialog's button as the player does (the button object gets OnClick).
+		static void Tap(Component owner, string field)
+		{
+			var button = (Component)owner.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(owner);
+			Assert.True(button.gameObject.activeInHierarchy);
+			button.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		}
+
+		// Job 1: a system dialog opened from its prefab (as the program has it) asks with two
+		// buttons; once its open tween ends it says so, a tap on accept hands the answer back
+		// and the dialog closes and goes away.
+		[Fact]
+		public void ASystemDialogAsksAndHandsTheAnswerBackThenCloses()
+		{
+			Host.Reset();
+			Assert.NotNull(Program.SetUp(typeof(SystemDialog).Assembly));
+			// The boot scene's objects without the start of the login scene, whose requests would
+			// outlive this test.
+			System.Array.Find(UnityEngine.Object.FindObjectsOfType<MonoBehaviour>(), m => m is SceneManager).enabled = false;
+			Host.Frame();
+			var said = new System.Collections.Generic.List<string>();
+			SystemDialog dialog = SystemDialog.Open("Sell the ship?", () => said.Add("opened"), () => said.Add("closed"),
+				() => said.Add("yes"), "Yes", () => said.Add("no"), "No");
+			FramesUntil(() => said.Contains("opened"));
+			Assert.True(dialog != null);
+
+			Tap(dialog, "m_btn_accept");
+			FramesUntil(() => said.Contains("closed"));
+			Assert.Equal(new[] { "opened", "yes", "closed" }, said);
+			Host.Frame();
+			Assert.True(dialog == null);
+			Host.Reset();	// the boot scene's objects stop here, before other tests log in
+		}
+}
 }
