@@ -259,5 +259,32 @@ namespace Studio.Tests
 			Assert.True(dialog == null);
 			Host.Reset();	// the boot scene's objects stop here, before other tests log in
 		}
+
+		// Job 1: a content put in the common window (its prefab, as the program has it) is framed
+		// by it; the window finishes opening only when its tweens end, and a close plays them back
+		// before it says it is closed.
+		[Fact]
+		public void AWindowFramesItsContentOpensAndCloses()
+		{
+			Host.Reset();
+			Assert.NotNull(Program.SetUp(typeof(WindowBase).Assembly));
+			System.Array.Find(UnityEngine.Object.FindObjectsOfType<MonoBehaviour>(), m => m is SceneManager).enabled = false;
+			Host.Frame();
+			var content = new GameObject("hero_info").AddComponent<UILabel>();
+			Assert.Same(content, WindowBase.Create<UILabel>(content.gameObject, UIManager.GetAnchorTransform(PANEL_TYPE.UI_DIALOG, UIAnchor.Side.Center)));
+			WindowBase window = NGUITools.FindInParents<WindowBase>(content.gameObject);
+			Assert.True(window != null);
+			var said = new System.Collections.Generic.List<string>();
+			window.OpenedDelegate = () => said.Add("opened");
+			window.ClosedDelegate = () => said.Add("closed");
+
+			window.Open();
+			FramesUntil(() => said.Contains("opened"));
+			window.Close();
+			Assert.True(window.IsClosing);
+			FramesUntil(() => said.Contains("closed"));
+			Assert.Equal(new[] { "opened", "closed" }, said);
+			Host.Reset();
+		}
 }
 }
