@@ -1,12 +1,14 @@
 /// <summary>
-/// Grand arena (guild attack) battles: the two teams whose player data BtlStartData keeps.
+/// Grand arena (guild attack) battles: the three teams (one a round, each with both sides' player
+/// data) that BtlStartData keeps.
 /// </summary>
 public class GArena
 {
 	public enum TEAM
 	{
-		ATTACK,
-		DEFENCE,
+		FIRST,
+		SECOND,
+		THIRD,
 		NUM
 	}
 }

@@ -261,5 +261,77 @@ namespace Studio.Tests
 			Frames(() => done);
 			Assert.Equal(level + 2, placed.m_ship_level);
 		}
-	}
+	
+		// Job 2: from the home port, the sortie's ship starts quest 1: BtlStart sends the start
+		// request, builds the enemy side from the reply and opens the battle scene, whose BtlMain
+		// takes the start data. (The frame-by-frame battle after it needs the master tables, which
+		// nothing on the way loads yet.)
+		[Fact]
+		public void AQuestSortieFromTheHomePortOpensTheBattleWithBothSides()
+		{
+			Host.Reset();
+			gossoLoginTool.DeleteAccountData();
+			var game = typeof(SceneManager).Assembly;
+			var tapped = new System.Collections.Generic.HashSet<Component>();
+			Func<string, int, bool> runTo = (scene, frames) =>
+			{
+				for (int i = 0; i < frames && SceneManager.CurrentScene?.name != scene; i++)
+				{
+					Host.Frame();
+					Program.TapAll(game, tapped);
+				}
+				return SceneManager.CurrentScene?.name == scene;
+			};
+			Assert.NotNull(Program.SetUp(game));
+			Assert.True(runTo("boot", 6000));
+			for (int i = 0; i < 6000 && !TestServers.Server.PlayersByAccount.ContainsKey(gossoLoginTool.gossoGameAccount); i++)
+			{
+				Host.Frame();
+				Program.TapAll(game, tapped);
+			}
+			// the test's own call on the server's state: this player has ended the intro
+			TestServers.Server.PlayersByAccount[gossoLoginTool.gossoGameAccount].IntroTutorial = 15;
+			Host.Reset();
+			Assert.NotNull(Program.SetUp(game));
+			runTo("sim", 12000);
+			Assert.Equal("sim", SceneManager.CurrentScene?.name);
+
+			// as the sortie window leaves it: the quest chosen, the first ship sent out
+			// the quest master data, which nothing on the way loads yet, as the base data scene would set it
+			var quest = new SvQuestData { id = 1, time_limit = 180 };
+			var baseData = new BaseData { questList = new System.Collections.Generic.Dictionary<int, SvQuestData> { [1] = quest } };
+			foreach (var f in typeof(BaseData).GetFields())
+			{
+				if (f.GetValue(baseData) == null)
+				{
+					f.SetValue(baseData, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : f.FieldType == typeof(string) ? "" : Activator.CreateInstance(f.FieldType));
+				}
+			}
+			BaseDataManager.SetBaseData(baseData);
+			QuestUtil.SetLastQuest(1);
+			GameWork.s_btl_start_data = new BtlStartData();
+			GameWork.s_btl_start_data.Init();
+			SvShipAllData ship = UserDataManager.Ships.Values.First(s => s.level != 0);
+			if (ship.soldiers == null || ship.soldiers.Length == 0)
+			{
+				ship.soldiers = new[] { new SvSoldierTeamObj { hero = UserDataManager.Heroes.Values.First(), crew_list = new SvUserCrewData[0] } };
+			}
+			ship.sortie_index = 0;
+			BtlStart.SetPlayerData(out GameWork.s_btl_start_data.player_data[0], new[] { ship }, "me", Vector3.zero, 0.0f);
+			BtlStart.StartQuestBattle(1);
+
+			for (int i = 0; i < 3000 && BtlMain.GetBtlMain() == null; i++)
+			{
+				Host.Frame();
+			}
+			Assert.Equal("battle", SceneManager.CurrentScene?.name);
+			BtlStartData started = BtlMain.GetBtlMain().m_start_data;
+			Assert.Equal(BATTLE_ID.QUEST, started.battle_id);
+			Assert.True(GameWork.s_map_start_data.m_quest_battle_id > 0);
+			Assert.NotNull(Assert.Single(started.player_data[1].ship_data).ship_all_data);
+			Assert.Equal(AD_TYPE.DEFENSE, started.player_data[1].hero_ad_type);
+			Assert.Equal(ship.key, started.player_data[0].ship_data[0].ship_all_data.key);
+			Assert.Equal(180, started.time_limit);
+		}
+}
 }
