@@ -1,0 +1,48 @@
+using System.Collections.Generic;
+using System.Reflection;
+using net.caldeZa.sellaLin;
+using UnityEngine;
+using Xunit;
+
+namespace Studio.Tests
+{
+	/// <summary>
+	/// The program's start as the example host plays it: SceneManager driven by Host frames against
+	/// the stand-in servers, tapping what a player taps on the way.
+	/// </summary>
+	public static class TestBoot
+	{
+		// Runs frames until done says so; gives the scenes seen.
+		public static List<string> RunUntil(System.Func<List<string>, bool> done, int frames = 6000)
+		{
+			_ = TestServers.Server;
+			Assembly game = typeof(SceneManager).Assembly;
+			Assert.NotNull(Program.SetUp(game));
+			var seen = new List<string>();
+			var tapped = new HashSet<Component>();
+			for (int i = 0; i < frames && !done(seen); i++) {
+				Host.Frame();
+				string name = SceneManager.CurrentScene?.name;
+				if (name != null && (seen.Count == 0 || seen[seen.Count - 1] != name)) {
+					seen.Add(name);
+				}
+				Program.TapAll(game, tapped);
+			}
+			return seen;
+		}
+
+		// A new device logs in, its player is set past the intro on the stand-in server (the
+		// test's own call), and the restart boots into the home port; gives that player.
+		public static Servers.StandInServer.GamePlayer IntoHomePort()
+		{
+			Host.Reset();
+			gossoLoginTool.DeleteAccountData();
+			RunUntil(seen => seen.Contains("boot"));
+			var player = TestServers.Server.PlayersByAccount[gossoLoginTool.gossoGameAccount];
+			player.IntroTutorial = 15;
+			Host.Reset();
+			Assert.Contains("sim", RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone, 12000));
+			return player;
+		}
+	}
+}
