@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using LinqWrapper;
 
 // BaseDataアクセス用マネージャー
-public class BaseDataManager : SingletonBase<BaseDataManager>
+public partial class BaseDataManager : SingletonBase<BaseDataManager>
 {
 	private static Dictionary<string, float> m_define_data = new Dictionary<string, float>();				// 設定データリスト
 	private static Dictionary<int, Dictionary<int, SvHeroLevelData>> m_hero_level = new Dictionary<int, Dictionary<int, SvHeroLevelData>>();	// カテゴリ毎の経験値リスト(提督)

@@ -31,6 +31,7 @@ public sealed partial class StandInServer : IDisposable
         AddAccountRoutes();
         AddLoadingLogRoutes();
         AddPatchRoutes();
+        AddBaseDataRoutes();
         AddGameRoutes();
         AddArenaRoutes();
         AddShopRoutes();

@@ -57,6 +57,7 @@ namespace Studio.Tests
 			Assert.Equal("boot", scenes[0]);
 			Assert.Contains("sim", scenes);
 			Assert.True(SimMain.GetSimMain() != null);
+			Assert.NotEmpty(BaseDataManager.GetBaseData().heroList);
 		}
 	}
 }

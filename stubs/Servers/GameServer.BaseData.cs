@@ -1,0 +1,26 @@
+// Stand-in for the base data server (base_data_url of common/GetUrl.do): the game's master data,
+// BaseData, sent whole. Each list is one JSON array under basedata/ (the file is named after the
+// list), built into this program.
+using System.Reflection;
+using System.Text.Json.Nodes;
+
+namespace Servers;
+
+public sealed partial class StandInServer
+{
+	/// <summary>The base data server's path below BaseUrl (the base_data_url the game server hands out).</summary>
+	public const string BaseDataPath = "/basedata/";
+
+	void AddBaseDataRoutes()
+	{
+		var lists = new JsonObject();
+		Assembly self = typeof(StandInServer).Assembly;
+		foreach (string resource in self.GetManifestResourceNames().Where(r => r.StartsWith("Servers.basedata.")))
+		{
+			using var stream = self.GetManifestResourceStream(resource);
+			lists[resource.Substring("Servers.basedata.".Length).Replace(".json", "")] = JsonNode.Parse(stream);
+		}
+		string reply = new JsonObject { ["res_code"] = 0, ["res_msg"] = "", ["base_data"] = lists }.ToJsonString();
+		routes[BaseDataPath + "GetBaseData.do"] = form => reply;
+	}
+}
