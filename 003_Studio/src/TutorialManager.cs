@@ -429,9 +429,9 @@ public class TutorialManager : SingletonBase<TutorialManager>
 		isIntroDone = false;
 		isTutorial = true;
 		TutorialIntroDef next_phase;
-		// Phases from DataTransferConfirmation on run directly; phases between TutorialDownload
-		// and it first run the download and are resumed through s_waitPhase.
-		if(from >= (int)TutorialIntroDef.DataTransferConfirmation)
+		// DataTransferConfirmation and TutorialDownload run directly; a later phase first runs the
+		// download (which reads the tutorial's data) and is resumed through s_waitPhase.
+		if(from == (int)TutorialIntroDef.DataTransferConfirmation)
 		{
 			next_phase = (TutorialIntroDef)from;
 		}

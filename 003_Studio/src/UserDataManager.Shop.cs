@@ -59,10 +59,15 @@ public partial class UserDataManager
 	}
 
 	/// <summary>
-	/// Adds a hero, with the crew on board (or none), or replaces it.
+	/// Adds a hero, with the crew on board (or none), or replaces it; no hero (the intro's sample data
+	/// of a player who drew none) adds nothing.
 	/// </summary>
 	public static void InsertHero( SvUserHeroData hero, SvUserCrewData[] crew_list = null )
 	{
+		if ( hero == null )
+		{
+			return;
+		}
 		var soldier = new SvSoldierTeamObj();
 		soldier.hero = hero;
 		soldier.crew_list = crew_list ?? new SvUserCrewData[0];

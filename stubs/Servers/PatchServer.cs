@@ -1,7 +1,7 @@
 // Stand-in for the patch server (asset_bundle_url of common/GetUrl.do, the downloads that
 // AssetBundleData and AssetBundleDownload fetch): the file list AssetBundleFiles.dat and, for each
-// file in it, a small placeholder in place of the bundle, whose MD5 the list gives. Downloads are
-// counted.
+// file in it, its content under patch/ (built into this program) or else a small placeholder in
+// place of the bundle, whose MD5 the list gives. Downloads are counted.
 using System.Security.Cryptography;
 using System.Text;
 
@@ -21,6 +21,14 @@ public sealed partial class StandInServer
         new[] { "rawdata", "define", "txt", "Assets/Download/Tables/", "const", "const" },
         new[] { "assetbundle", "common_ui", "prefab", "Assets/Download/Prefabs/Common/", "common", "common" },
         new[] { "rawdata", "tutorial_text", "txt", "Assets/Download/Tables/", "tutorial", "tutorial_data" },
+        new[] { "assetbundle", "map_common", "prefab", "Assets/Download/Prefabs/Map/", "map", "map" },
+        new[] { "assetbundle", "map_first", "prefab", "Assets/Download/Prefabs/Map/", "map_first", "map" },
+        new[] { "assetbundle", "_op_data_", "prefab", "Assets/Download/Prefabs/Models/Opening/", "opening", "tutorial_data" },
+        new[] { "assetbundle", "UserData_RTS1", "json", "Assets/Download/Data/Tutorial/", "tutorial", "tutorial_data" },
+        new[] { "assetbundle", "UserData_Map1", "json", "Assets/Download/Data/Tutorial/", "tutorial", "tutorial_data" },
+        new[] { "assetbundle", "UserData_RTS2", "json", "Assets/Download/Data/Tutorial/", "tutorial", "tutorial_data" },
+        new[] { "assetbundle", "UserData_Map2", "json", "Assets/Download/Data/Tutorial/", "tutorial", "tutorial_data" },
+        new[] { "assetbundle", "UserData_Sim1", "json", "Assets/Download/Data/Tutorial/", "tutorial", "tutorial_data" },
     };
 
     /// <summary>Path (below PatchPath) of each file fetched, in order.</summary>
@@ -32,7 +40,8 @@ public sealed partial class StandInServer
         foreach (string[] f in PatchFiles)
         {
             string name = f[3] + f[1] + "." + f[2] + (f[0] == "rawdata" ? "" : ".unity3d");
-            string content = "placeholder " + name;
+            using var stream = typeof(StandInServer).Assembly.GetManifestResourceStream("Servers.patch." + (f[3] + f[1] + "." + f[2]).Replace('/', '.'));
+            string content = (stream != null) ? new StreamReader(stream).ReadToEnd() : "placeholder " + name;
             string md5 = Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(content))).ToLowerInvariant();
             list.Append(string.Join("|", f[0], f[1], f[2], f[3], f[4], md5, "0", f[5], Encoding.UTF8.GetByteCount(content))).Append('\n');
             routes[PatchPath + name] = form =>

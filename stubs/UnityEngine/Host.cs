@@ -21,6 +21,10 @@ namespace UnityEngine
 		static readonly Dictionary<string, GameObject> s_assets = new Dictionary<string, GameObject>();
 		static readonly Dictionary<(Type, string), MethodInfo> s_methods = new Dictionary<(Type, string), MethodInfo>();
 
+		/// <summary>The folder holding the project's Resources text assets (Unity's asset data): Resources/PATH loads as a text
+		/// asset the file PATH.* in it; null when the host has none.</summary>
+		public static string ResourcesFolder { get; set; }
+
 		/// <summary>True once the game called Application.Quit.</summary>
 		public static bool QuitRequested { get; internal set; }
 
@@ -422,6 +426,15 @@ namespace UnityEngine
 							}
 						}
 						f.SetValue(c, copy);
+					} else if (v != null && !(v is Delegate) && v.GetType().IsClass && v.GetType().IsSerializable && v.GetType().Assembly == c.GetType().Assembly) {
+						// a [Serializable] class of the game's is copied too, its objects pointed into the copy
+						object copy = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(v, null);
+						foreach (FieldInfo g in copy.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)) {
+							if (g.GetValue(copy) is Object go && map.TryGetValue(go, out Object n)) {
+								g.SetValue(copy, n);
+							}
+						}
+						f.SetValue(c, copy);
 					} else if (v is IList list && v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(List<>)) {
 						IList copy = (IList)Activator.CreateInstance(v.GetType());
 						foreach (object e in list) {
@@ -460,6 +473,10 @@ namespace UnityEngine
 				}
 				return go.GetComponent(type) ?? (type.IsAbstract ? null : go.AddComponent(type));
 			}
+			string file = (type == typeof(TextAsset)) ? ResourceFile(path) : null;
+			if (file != null) {
+				return new TextAsset(System.IO.File.ReadAllText(file)) { name = path.Substring(path.LastIndexOf('/') + 1) };
+			}
 			try {
 				ConstructorInfo blank = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
 				Object asset = (Object)(blank != null ? blank.Invoke(null) : type.GetConstructor(new[] { typeof(int), typeof(int) })?.Invoke(new object[] { 2, 2 }));
@@ -472,8 +489,18 @@ namespace UnityEngine
 			}
 		}
 
+		// The file standing for the Resources path (any extension), null when there is none.
+		static string ResourceFile(string path)
+		{
+			string dir = (ResourcesFolder == null) ? null : System.IO.Path.Combine(ResourcesFolder, System.IO.Path.GetDirectoryName(path));
+			if (dir == null || !System.IO.Directory.Exists(dir)) {
+				return null;
+			}
+			return System.IO.Directory.GetFiles(dir).FirstOrDefault(f => System.IO.Path.GetFileNameWithoutExtension(f) == System.IO.Path.GetFileName(path));
+		}
+
 		// An untyped load: a bundle's asset name may tell text or image by its extension; anything else is a prefab.
-		static Type GuessType(string path)
+		internal static Type GuessType(string path)
 		{
 			switch (System.IO.Path.GetExtension(path).ToLowerInvariant()) {
 			case ".txt":

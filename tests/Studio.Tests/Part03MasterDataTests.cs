@@ -15,7 +15,7 @@ namespace Studio.Tests
 			Assert.Equal((BTL_SHIP_TYPE)2, ship.ship_type);
 			Assert.Equal(120, ship.ship_caption_uid);
 
-			// no table asset is here: the placeholder gives an empty table, so no row
+			// the table asset (the example's Resources, or a blank placeholder) holds no ship 7
 			Assert.Null(DataTableManager.GetData<ClShipData>(7));
 		}
 	}

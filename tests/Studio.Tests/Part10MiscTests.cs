@@ -22,6 +22,40 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
+		// Job 1: a new player's boot runs the intro phases in order, each in its scene with its drama
+		// (battle, map, battle, map, home port, opening, then the name input window), the server
+		// told of each; a restart resumes at the phase the server holds.
+		[Fact]
+		public void ANewPlayersIntroRunsItsPhasesInOrderAndARestartResumesAtTheSavedPhase()
+		{
+			gossoLoginTool.DeleteAccountData();
+			TestBoot.RunUntil(seen => TestServers.Server.PlayersByAccount.ContainsKey(gossoLoginTool.gossoGameAccount));
+			StandInServer.GamePlayer player = TestServers.Server.PlayersByAccount[gossoLoginTool.gossoGameAccount];
+			// The test's own call on the stand-in server: this device's player has not begun the intro.
+			player.IntroTutorial = 0;
+			Host.Reset();
+			var dramas = new List<string>();
+			Application.LogCallback log = (text, trace, type) => { if (text.StartsWith("[Drama] ")) dramas.Add(text); };
+			Application.logMessageReceived += log;
+			List<string> scenes;
+			try {
+				scenes = TestBoot.RunUntil(seen => seen.Contains("user_name_input") && TutorialManager.IsIntroTutorialPlaying(TutorialIntroDef.InputName), 12000);
+			} finally {
+				Application.logMessageReceived -= log;
+			}
+			Assert.Equal(new[] { "boot", "battle", "map", "battle", "map", "sim", "opening", "user_name_input" }, scenes);
+			Assert.Equal(new[] { "[Drama] The tutorial data is ready.", "[Drama] The first battle begins.", "[Drama] Sink the enemy ships.", "[Drama] The battle is won.",
+				"[Drama] The sea chart shows the next port.", "[Drama] A second fleet blocks the way.", "[Drama] The second battle begins.", "[Drama] The way is open.",
+				"[Drama] The home port lies ahead.", "[Drama] This is your home port.", "[Drama] The voyage begins." }, dramas);
+			Assert.Equal((int)TutorialIntroDef.InputName, player.IntroTutorial);
+			Assert.Single(UnityEngine.Object.FindObjectsOfType<UserNameInputWindow>());
+			Assert.False(TutorialManager.IsIntroDone);
+
+			Host.Reset();
+			scenes = TestBoot.RunUntil(seen => seen.Contains("user_name_input") && TutorialManager.IsIntroTutorialPlaying(TutorialIntroDef.InputName));
+			Assert.Equal(new[] { "boot", "user_name_input" }, scenes);
+		}
+
 		static WebViewObject OpenPage<T>(string name, out T page) where T : ActionWebView
 		{
 			page = new GameObject(name).AddComponent<T>();
@@ -344,18 +378,6 @@ namespace Studio.Tests
 			Assert.False(TutorialManager.RequestTutorial_Ingame(TutorialIngameDef.MAP_EventArea));
 			Assert.True(TutorialManager.RequestTutorial_Ingame(TutorialIngameDef.MAP_EventArea, TutorialIngameDef.MAP_Resource));
 			Assert.True(TutorialManager.IsIngameTutorialPlaying(TutorialIngameDef.MAP_Resource));
-		}
-
-		// Job 1: an intro phase played in the current scene reports the next phase to the server.
-		[Fact]
-		public void AnIntroPhaseReportsTheNextPhaseToTheServer()
-		{
-			var player = LoginGame("p10-intro-" + Guid.NewGuid().ToString("N"));
-			new GameObject("tutorial").AddComponent<TutorialManager>();
-			TutorialManager.BeginTutorial_Intro((int)TutorialIntroDef.Drama_1_1b, null);
-			Assert.True(TutorialManager.IsIntroTutorialPlaying(TutorialIntroDef.Drama_1_1b));
-			Assert.False(TutorialManager.IsIntroDone);
-			FramesUntil(() => player.TutorialPhase == (int)TutorialIntroDef.MAP_1);
 		}
 	}
 }

@@ -16,6 +16,19 @@ namespace Studio.Tests
 		public static List<string> RunUntil(System.Func<List<string>, bool> done, int frames = 6000)
 		{
 			_ = TestServers.Server;
+			// A start is a new process: the tutorial, a scene change, a download, a battle under way,
+			// the file list and the master tables read before (kept in statics) are gone.
+			foreach (var (name, value) in new (string, object)[] { ("isTutorial", false), ("isIntroDone", true), ("s_reqNextPhase", TutorialIntroDef.None), ("s_waitPhase", TutorialIntroDef.None) }) {
+				typeof(TutorialManager).GetField(name, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, value);
+			}
+			typeof(SceneManager).GetField("m_NextScene", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+			AssetBundleManager.Complete();
+			GameWork.s_btl_start_data = null;
+			ABD.Clear();
+			foreach (string table in new[] { "m_tables", "m_table_owner", "m_texts" }) {
+				((System.Collections.IDictionary)typeof(DataTableManager).GetField(table, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
+			}
+			typeof(DataTableManager).GetField("m_text_loaded", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
 			Assembly game = typeof(SceneManager).Assembly;
 			Assert.NotNull(Program.SetUp(game));
 			var seen = new List<string>();
