@@ -426,8 +426,10 @@ namespace UnityEngine
 							}
 						}
 						f.SetValue(c, copy);
-					} else if (v != null && !(v is Delegate) && v.GetType().IsClass && v.GetType().IsSerializable && v.GetType().Assembly == c.GetType().Assembly) {
-						// a [Serializable] class of the game's is copied too, its objects pointed into the copy
+					} else if (v != null && !(v is Delegate) && v.GetType().IsClass && v.GetType().Assembly == c.GetType().Assembly
+						&& (v.GetType().IsSerializable || (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null))) {
+						// a [Serializable] class of the game's is copied too, its objects pointed into the copy; so is
+						// one that Unity does not serialize (each instance makes its own)
 						object copy = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(v, null);
 						foreach (FieldInfo g in copy.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)) {
 							if (g.GetValue(copy) is Object go && map.TryGetValue(go, out Object n)) {

@@ -24,7 +24,7 @@ namespace Studio.Tests
 
 		// Job 1: a new player's boot runs the intro phases in order, each in its scene with its drama
 		// (battle, map, battle, map, home port, opening, then the name input window), the server
-		// told of each; a restart resumes at the phase the server holds.
+		// told of each; a restart resumes at the phase the server holds and the intro runs to its end.
 		[Fact]
 		public void ANewPlayersIntroRunsItsPhasesInOrderAndARestartResumesAtTheSavedPhase()
 		{
@@ -51,9 +51,13 @@ namespace Studio.Tests
 			Assert.Single(UnityEngine.Object.FindObjectsOfType<UserNameInputWindow>());
 			Assert.False(TutorialManager.IsIntroDone);
 
+			// The restart goes on from the name input: its button and the confirm dialog's yes (the
+			// example taps them) register the name, and the intro goes on through the download in
+			// boot and the game summary on the map to its end.
 			Host.Reset();
-			scenes = TestBoot.RunUntil(seen => seen.Contains("user_name_input") && TutorialManager.IsIntroTutorialPlaying(TutorialIntroDef.InputName));
-			Assert.Equal(new[] { "boot", "user_name_input" }, scenes);
+			scenes = TestBoot.RunUntil(seen => player.IntroTutorial == (int)TutorialIntroDef.End && TutorialManager.IsIntroDone, 12000);
+			Assert.Equal(new[] { "boot", "user_name_input", "boot", "map" }, scenes);
+			Assert.Equal("Captain", player.Name);
 		}
 
 		static WebViewObject OpenPage<T>(string name, out T page) where T : ActionWebView
