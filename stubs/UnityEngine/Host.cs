@@ -395,6 +395,7 @@ namespace UnityEngine
 				if (k is MonoBehaviour mb) {
 					mb.m_awoken = false;
 					mb.m_started = false;
+					FreshUnserialized(mb);
 					s_behaviours.Add(mb);
 				}
 			}
@@ -428,10 +429,41 @@ namespace UnityEngine
 							copy.Add(e is Object eo && map.TryGetValue(eo, out Object n) ? n : e);
 						}
 						f.SetValue(c, copy);
+					} else if (v != null && !(v is string) && !(v is Delegate) && v.GetType().IsClass && v.GetType().IsSerializable
+						&& (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !v.GetType().Assembly.GetName().Name.StartsWith("System")) {
+						// A serializable class the component holds is copied by value, its references remapped.
+						object group = MemberwiseCloneOf(v);
+						foreach (FieldInfo g in group.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public)) {
+							if (g.GetValue(group) is Object o2 && map.TryGetValue(o2, out Object n2)) {
+								g.SetValue(group, n2);
+							}
+						}
+						f.SetValue(c, group);
 					}
 				}
 			}
 		}
+
+		// What Unity does not serialize (private fields without SerializeField) a copy holds as a new
+		// object holds it: plain objects, lists and delegates are its own, not the original's.
+		static void FreshUnserialized(MonoBehaviour mb)
+		{
+			object fresh = null;
+			for (Type t = mb.GetType(); t != typeof(MonoBehaviour) && t != null; t = t.BaseType) {
+				foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)) {
+					if ((f.IsPublic && !f.IsNotSerialized) || f.IsDefined(typeof(SerializeField)) || f.FieldType.IsValueType
+						|| typeof(Object).IsAssignableFrom(f.FieldType) || f.FieldType == typeof(string)) {
+						continue;
+					}
+					fresh = fresh ?? Activator.CreateInstance(mb.GetType(), true);
+					f.SetValue(mb, f.GetValue(fresh));
+				}
+			}
+		}
+
+		static readonly MethodInfo s_memberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
+
+		static object MemberwiseCloneOf(object v) => s_memberwiseClone.Invoke(v, null);
 
 		// ---- assets and scenes: a registered path gives its components, any other a blank placeholder ----
 

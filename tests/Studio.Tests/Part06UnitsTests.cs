@@ -76,20 +76,30 @@ namespace Studio.Tests
 			Assert.Equal(gold + 500, UserDataManager.Param.gold);
 		}
 
-		// Job 7: the name a new player enters is sent and comes back as the player's name; an empty
-		// name is refused.
+		// Job 7: from the home port the name input window opens (as the options' name button opens
+		// it); an empty name cannot be decided, a new one is confirmed in the dialog, sent, and
+		// becomes the player's name here and on the server, and the window closes.
 		[Fact]
-		public void ANewPlayersNameIsSentAndAnEmptyOneRefused()
+		public void ANameIsCheckedConfirmedAndSentFromTheHomePort()
 		{
-			Login("dev-part06-name");
-			Assert.True(Run(GameInputUserNameRequest.Create("Anne")).success);
-			TakeIn(Run(GameGetUserDataRequest.Create()).response);
-			Assert.Equal("Anne", UserDataManager.Param.name);
+			var player = TestBoot.IntoHomePort();
+			UserNameInputWindow window = UserNameInputWindow.CreateAndOpen();
+			var input = Field<UIInput>(window, "m_input");
+			var decide = Field<UIButton>(window, "m_button");
+			Assert.Equal(UserDataManager.Param.name, input.value);
+			Assert.False(decide.isEnabled);
+			input.value = "   ";
+			Assert.False(decide.isEnabled);
 
-			Assert.False(Run(GameInputUserNameRequest.Create("")).success);
-			Assert.False(Run(GameInputUserNameRequest.Create("   ")).success);
-			TakeIn(Run(GameGetUserDataRequest.Create()).response);
+			input.value = "Anne";
+			Assert.True(decide.isEnabled);
+			decide.gameObject.SendMessage("OnClick");
+			DialogBase confirm = null;
+			FramesUntil(() => (confirm = Array.Find(UnityEngine.Object.FindObjectsOfType<DialogBase>(), d => d.m_noYes.m_btn_accept.gameObject.activeInHierarchy)) != null);
+			confirm.m_noYes.m_btn_accept.gameObject.SendMessage("OnClick");
+			FramesUntil(() => window == null);
 			Assert.Equal("Anne", UserDataManager.Param.name);
+			Assert.Equal("Anne", player.Name);
 		}
 
 		// Job 2: the player's heroes are sorted by each key of the hero list; heroes that cannot be
@@ -217,13 +227,20 @@ namespace Studio.Tests
 			Assert.Equal(2, UserDataManager.GetOffer(InsertionPlaceDef.AFTER_PVP)[0].offer_id);
 		}
 	
-		// Runs Host frames until done says so.
-		static void FramesUntil(Func<bool> done, int frames = 300)
+		// Runs Host frames until done says so (the stand-in servers answer between frames).
+		static void FramesUntil(Func<bool> done, int frames = 3000)
 		{
 			for (int i = 0; i < frames && !done(); i++) {
 				Host.Frame();
+				Thread.Sleep(1);
 			}
 			Assert.True(done(), "not reached in " + frames + " frames");
+		}
+
+		// A reference the prefab sets on a component (a serialized field).
+		static T Field<T>(object owner, string name)
+		{
+			return (T)owner.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).GetValue(owner);
 		}
 
 		// Taps a dialog's button as the player does (the button object gets OnClick).
