@@ -51,8 +51,14 @@ public partial class SimMain : SceneObject
 		get { return m_seq; }
 	}
 
+	/// <summary>
+	/// What AssetBundleManager loads on the way into the home port: the landmarks' tap effects
+	/// (SimBuilding.SetTapEffect) come from the download.
+	/// </summary>
 	public static Dictionary<string, object> GetAssetBundleLoadList()
 	{
+		AddAssetBundle( "effect", "Assets/Download/Prefabs/Effects/eff_collect_coin_homeport.prefab" );
+		AddAssetBundle( "effect", "Assets/Download/Prefabs/Effects/eff_collect_food_homeport.prefab" );
 		return s_assetbundle_load_list;
 	}
 

@@ -21,6 +21,8 @@ public sealed partial class StandInServer
         new[] { "rawdata", "define", "txt", "Assets/Download/Tables/", "const", "const" },
         new[] { "assetbundle", "common_ui", "prefab", "Assets/Download/Prefabs/Common/", "common", "common" },
         new[] { "rawdata", "tutorial_text", "txt", "Assets/Download/Tables/", "tutorial", "tutorial_data" },
+        new[] { "assetbundle", "eff_collect_coin_homeport", "prefab", "Assets/Download/Prefabs/Effects/", "sim", "sim" },
+        new[] { "assetbundle", "eff_collect_food_homeport", "prefab", "Assets/Download/Prefabs/Effects/", "sim", "sim" },
     };
 
     /// <summary>Path (below PatchPath) of each file fetched, in order.</summary>

@@ -63,6 +63,14 @@ namespace Studio.Tests
 		}
 
 		[Fact]
+		public void TheHomePortPlacesTheLandmarksFromThePlayersData()
+		{
+			var player = TestBoot.IntoHomePort();
+			Assert.Equal(UserDataManager.Landmarks.Count, SimBuildingManager.m_sim_building.Count);
+			Assert.Equal(player.Home.Landmarks.Count, SimBuildingManager.m_sim_building.Count);
+		}
+
+		[Fact]
 		public void ALandmarkIsUpgradedFinishedAtOnceAndCancelled()
 		{
 			var player = Login("dev-part05-landmark");

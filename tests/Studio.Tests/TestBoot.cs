@@ -12,12 +12,14 @@ namespace Studio.Tests
 	/// </summary>
 	public static class TestBoot
 	{
-		// Runs frames until done says so; gives the scenes seen.
+		// Runs frames until done says so (the boot scene is made first when there is none); gives the scenes seen.
 		public static List<string> RunUntil(System.Func<List<string>, bool> done, int frames = 6000)
 		{
 			_ = TestServers.Server;
 			Assembly game = typeof(SceneManager).Assembly;
-			Assert.NotNull(Program.SetUp(game));
+			if (Object.FindObjectsOfType<SceneManager>().Length == 0) {
+				Assert.NotNull(Program.SetUp(game));
+			}
 			var seen = new List<string>();
 			var tapped = new HashSet<Component>();
 			for (int i = 0; i < frames && !done(seen); i++) {
@@ -37,11 +39,12 @@ namespace Studio.Tests
 		{
 			Host.Reset();
 			gossoLoginTool.DeleteAccountData();
-			RunUntil(seen => seen.Contains("boot"));
+			RunUntil(seen => seen.Contains("boot") && TestServers.Server.PlayersByAccount.ContainsKey(gossoLoginTool.gossoGameAccount ?? ""));
 			var player = TestServers.Server.PlayersByAccount[gossoLoginTool.gossoGameAccount];
 			player.IntroTutorial = 15;
 			Host.Reset();
-			Assert.Contains("sim", RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone, 12000));
+			Assert.Contains("sim", RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone
+				&& SimMain.GetSimMain().IsSceneLoadCompleted(), 12000));
 			return player;
 		}
 	}
