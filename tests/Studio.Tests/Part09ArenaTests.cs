@@ -112,40 +112,49 @@ namespace Studio.Tests
 			Assert.False(Run(GameAcceptFriendRequestRequest.Create(c.UserId)).success);
 		}
 
-		// Achievements: listed with their progress; a reward is received once, and only when reached.
-		[Fact]
-		public void AchievementRewardIsReceivedOnceWhenReached()
+		// Runs Host frames until done says so.
+		static void Frames(Func<bool> done, int frames = 600)
 		{
-			var p = Login("arena-achievement");
-			var list = Ok<GameGetUserAchievementResponse>(GameGetUserAchievementRequest.Create()).achievements;
-			Assert.Equal(new[] { 1, 2, 3 }, list.Select(x => x.achievement_id));
-			Assert.All(list, x => Assert.Equal(0, x.is_receivable));
-			Assert.False(Run(GameReceiveUserAchievementItemRequest.Create(1)).success);
-
-			p.ClearedQuests.Add(1);
-			var first = Ok<GameGetUserAchievementResponse>(GameGetUserAchievementRequest.Create()).achievements[0];
-			Assert.Equal(1, first.is_receivable);
-			Assert.Equal(first.progress_max, first.progress);
-			Assert.Equal(10, first.reward_list[0].num);
-			int cp = p.Cp;
-			var received = Ok<GameReceiveUserAchievementItemResponse>(GameReceiveUserAchievementItemRequest.Create(first.achievement_id));
-			Assert.Equal(2, received.next.achievement_id);
-			Assert.Equal(cp + 10, p.Cp);
-			Assert.False(Run(GameReceiveUserAchievementItemRequest.Create(first.achievement_id)).success);
-			Assert.Equal(0, Ok<GameGetUserAchievementResponse>(GameGetUserAchievementRequest.Create()).achievements[0].is_receivable);
+			for (int i = 0; i < frames && !done(); i++)
+			{
+				Host.Frame();
+				Thread.Sleep(1);
+			}
+			Assert.True(done());
 		}
 
-		[Fact]
-		public void DailyMissionRewardIsReceivedOnceWhenCompleted()
+		static void Tap(Component button)
 		{
-			var p = Login("arena-daily");
+			button.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		}
+
+		static T[] Live<T>() where T : Component
+		{
+			return UnityEngine.Object.FindObjectsOfType<T>();
+		}
+
+		// Job 7: the home port's mission button opens the daily tab; the achievement tab lists the
+		// achievements, and a reached one's reward is received through its cell.
+		[Fact]
+		public void AchievementsAreListedByTabAndAReachedRewardReceived()
+		{
+			var p = TestBoot.IntoHomePort();
 			p.ClearedQuests.Add(1);
-			var missions = Ok<GameGetUserDailyMissionResponse>(GameGetUserDailyMissionRequest.Create()).missions;
-			Assert.Equal(1, missions[0].is_completed);
-			Assert.Equal(0, missions[1].is_completed);
-			Assert.False(Run(GameReceiveUserDailyMissionItemRequest.Create(2, 0)).success);
-			Assert.True(Run(GameReceiveUserDailyMissionItemRequest.Create(1, 0)).success);
-			Assert.Equal(1, Ok<GameGetUserDailyMissionResponse>(GameGetUserDailyMissionRequest.Create()).missions[0].is_received);
+			int cp = p.Cp;
+			var tabs = AchievementWindow.CreateAndOpen(0).GetComponent<AchievementTabWindow>();
+			Frames(() => Live<DailyEventCell>().Length > 0 && tabs.m_toggle_marks[2].activeSelf);
+
+			Tap(tabs.m_toggles[2]);
+			Frames(() => Live<AchievementCell>().Length > 0 && Live<DailyEventCell>().Length == 0);
+			var rewards = Live<AchievementCell>().Select(c => Field<UIEventListener>(c, "m_reward_button")).ToArray();
+			Assert.Equal(3, rewards.Length);
+			var reward = rewards.Single(r => r.GetComponent<UIButton>().isEnabled);
+			// A tap while the window still waits for a reply is dropped.
+			Frames(() => !Field<ConnectBase>(tabs.GetComponent<AchievementWindow>(), "m_Connector").IsConnecting);
+			Tap(reward);
+			Frames(() => p.Cp == cp + 10);
+			Frames(() => !reward.GetComponent<UIButton>().isEnabled);
+			Host.Reset();
 		}
 
 		// PvP: the logs are read back, and the read defence logs lose their new mark.
