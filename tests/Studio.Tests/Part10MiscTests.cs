@@ -22,6 +22,116 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
+		static void Frames(int n = 10)
+		{
+			for (int i = 0; i < n; i++) Host.Frame();
+		}
+
+		// A tap on what the prefab's button carries (listener, toggle or button).
+		static void Tap(Component button)
+		{
+			Assert.True(button.gameObject.activeInHierarchy || button is UIEventListener, button.name + " is hidden");
+			button.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+			Frames();
+		}
+
+		static T Field<T>(object owner, string name)
+		{
+			return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(owner);
+		}
+
+		static T Only<T>() where T : UnityEngine.Object
+		{
+			return Assert.Single(UnityEngine.Object.FindObjectsOfType<T>());
+		}
+
+		// The home port's option button (SimMainUITab.OnClickOptionButton opens the window so),
+		// then the tab's toggle tapped; gives the tab's content.
+		static T OpenOptionTab<T>(int tab) where T : MonoBehaviour
+		{
+			OptionWindow option = OptionWindow.CreateAndOpen();
+			Frames();
+			Tap(option.GetComponent<ScrollListWithTabWindow>().m_toggles[tab]);
+			return Only<T>();
+		}
+
+		static bool[] Switches(OptionContents02 tab)
+		{
+			var buttons = Field<UIButton[]>(tab, "m_buttons");
+			var shown = new bool[(int)GameFunction.Type.MAX];
+			for (int i = 0; i < shown.Length; i++)
+			{
+				Assert.NotEqual(buttons[i * 2].GetComponent<UIToggle>().value, buttons[i * 2 + 1].GetComponent<UIToggle>().value);
+				shown[i] = buttons[i * 2].GetComponent<UIToggle>().value;
+			}
+			return shown;
+		}
+
+		// Job 2: the settings tab's switches, set from the home port's options window, are saved
+		// and shown again in the window after a restart of the program.
+		[Fact]
+		public void TheSettingsTabsSwitchesAreShownAgainAfterARestart()
+		{
+			TestBoot.IntoHomePort();
+			var tab = OpenOptionTab<OptionContents02>(1);
+			tab.OnClickBgmOn();
+			tab.OnClickSeOn();
+			tab.OnClickSkipOn();
+			tab.OnClickBgmOff();
+			tab.OnClickSkipOff();
+			tab.OnClickLangEn();
+			tab.OnClickAutoSkillOff();
+			tab.OnClickAutoSkillOn();
+
+			Host.Reset();
+			Assert.Contains("sim", TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone, 12000));
+			bool[] shown = Switches(OpenOptionTab<OptionContents02>(1));
+			Assert.False(shown[(int)GameFunction.Type.BGM]);
+			Assert.True(shown[(int)GameFunction.Type.SE]);
+			Assert.False(shown[(int)GameFunction.Type.SKIP]);
+			Assert.False(shown[(int)GameFunction.Type.LANG]);
+			Assert.True(shown[(int)GameFunction.Type.AUTO_SKILL]);
+			Assert.False(GameFunction.IsEnabled_BGM());
+			Assert.False(GameFunction.IsSkipDrama());
+		}
+
+		// Job 5: each page of the options window opens the address that get_url gave
+		// (NetworkContext) in the web view, and the page's close message clears it; the terms were
+		// consented to on the way in (the policy dialog of the start).
+		[Fact]
+		public void EachPageOfTheOptionsOpensItsAddressFromTheServerInTheWebView()
+		{
+			var player = TestBoot.IntoHomePort();
+			Assert.Equal(1, player.KiyakuConsent);
+			string server = TestServers.Server.BaseUrl;
+
+			var other = OpenOptionTab<OptionContents03>(2);
+			var pages = new (string button, Func<string> url)[]
+			{
+				("m_policy", () => NetworkContext.policyWebURL),
+				("m_eula", () => NetworkContext.eulaWebURL),
+				("m_privacy_policy", () => NetworkContext.privacy_policyWebURL),
+				("m_help", () => NetworkContext.helpWebURL),
+				("m_credit", () => NetworkContext.creditURL),
+			};
+			foreach (var page in pages)
+			{
+				Tap(Field<UIEventListener>(other, page.button));
+				WebViewObject view = Only<WebViewObject>();
+				Assert.StartsWith(server, page.url());
+				Assert.Equal(page.url(), view.Url);
+				Assert.True(view.GetVisibility());
+				view.SendMessageFromPage("close");
+				Frames();
+				Assert.Empty(UnityEngine.Object.FindObjectsOfType<WebViewObject>());
+			}
+
+			var profile = OpenOptionTab<OptionContents01>(0);
+			Tap(Field<UIEventListener>(profile, "m_picturebook_button"));
+			Assert.StartsWith(server, NetworkContext.pictureBookURL);
+			Assert.Equal(NetworkContext.pictureBookURL, Only<WebViewObject>().Url);
+		}
+
 		static WebViewObject OpenPage<T>(string name, out T page) where T : ActionWebView
 		{
 			page = new GameObject(name).AddComponent<T>();
@@ -29,24 +139,6 @@ namespace Studio.Tests
 			WebViewObject[] views = UnityEngine.Object.FindObjectsOfType<WebViewObject>();
 			Assert.Single(views);
 			return views[0];
-		}
-
-		[Fact]
-		public void EachPageOpensItsUrlFromNetworkContextInTheWebView()
-		{
-			NetworkContext.policyWebURL = "http://127.0.0.1/policy";
-			NetworkContext.helpWebURL = "http://127.0.0.1/help";
-			NetworkContext.creditURL = "http://127.0.0.1/credit";
-
-			Assert.Equal("http://127.0.0.1/policy", OpenPage<PolicyWebView>("policy", out _).Url);
-			Host.Reset();
-			Assert.Equal("http://127.0.0.1/help", OpenPage<HelpWebView>("help", out _).Url);
-			Host.Reset();
-			Assert.Equal("http://127.0.0.1/credit", OpenPage<CreditWebView>("credit", out _).Url);
-			Host.Reset();
-			Assert.Equal(NetworkContext.eulaWebURL, OpenPage<EulaWebView>("eula", out _).Url);
-			Host.Reset();
-			Assert.Equal(NetworkContext.privacy_policyWebURL, OpenPage<PrivacyPolicyWebView>("privacy", out _).Url);
 		}
 
 		[Fact]
@@ -148,56 +240,6 @@ namespace Studio.Tests
 				FB.StandInAccount = null;
 				FB.LogOut();
 			}
-		}
-
-		static OptionContents02 OpenSoundTab()
-		{
-			var go = new GameObject("option_02");
-			go.SetActive(false);
-			var tab = go.AddComponent<OptionContents02>();
-			var buttons = new UIButton[(int)GameFunction.Type.MAX * 2];
-			for (int i = 0; i < buttons.Length; i++)
-			{
-				var b = new GameObject("button" + i);
-				b.AddComponent<UIToggle>();
-				buttons[i] = b.AddComponent<UIButton>();
-			}
-			typeof(OptionContents02).GetField("m_buttons", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(tab, buttons);
-			go.SetActive(true);
-			return tab;
-		}
-
-		static bool Shown(OptionContents02 tab, GameFunction.Type type, bool on)
-		{
-			var buttons = (UIButton[])typeof(OptionContents02).GetField("m_buttons", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(tab);
-			return buttons[(int)type * 2 + (on ? 0 : 1)].GetComponent<UIToggle>().value;
-		}
-
-		// Job 2: each switch of the settings tab is saved and, after a restart, read back into the tab.
-		[Fact]
-		public void TheSettingsTabSavesEachSwitchAndShowsItAgainAfterARestart()
-		{
-			foreach (GameFunction.Type type in Enum.GetValues(typeof(GameFunction.Type)))
-				PlayerPrefs.DeleteKey("GameFunction_" + type);
-			OptionContents02 tab = OpenSoundTab();
-			Assert.True(Shown(tab, GameFunction.Type.BGM, true));
-
-			tab.OnClickBgmOff();
-			tab.OnClickSkipOff();
-			tab.OnClickLangEn();
-			tab.OnClickAutoSkillOff();
-			tab.OnClickAutoSkillOn();
-
-			Host.Reset();
-			tab = OpenSoundTab();
-			Assert.True(Shown(tab, GameFunction.Type.BGM, false));
-			Assert.False(Shown(tab, GameFunction.Type.BGM, true));
-			Assert.True(Shown(tab, GameFunction.Type.SKIP, false));
-			Assert.True(Shown(tab, GameFunction.Type.LANG, false));
-			Assert.True(Shown(tab, GameFunction.Type.AUTO_SKILL, true));
-			Assert.True(Shown(tab, GameFunction.Type.SE, true));
-			Assert.False(GameFunction.IsEnabled_BGM());
-			Assert.False(GameFunction.IsSkipDrama());
 		}
 
 		// Job 1: the sample user data that a tutorial phase plays with is read as the server's reply
