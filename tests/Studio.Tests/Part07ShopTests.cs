@@ -265,34 +265,35 @@ namespace Studio.Tests
 			Assert.False(Run(GameReceivePresentRequest.Create(present.user_present_id, 0)).success);
 		}
 
-		// Job 6: the home port's check fetches today's bonus, opens the calendar and the got window;
-		// the bonus lands in the presents once, and a second check that day asks nothing.
+		/// <summary>Runs the example's frames until done holds.</summary>
+		static void Until(Func<bool> done, string what, int frames = 3000)
+		{
+			TestBoot.RunUntil(_ => done(), frames);
+			Assert.True(done(), what);
+		}
+
+		static T Shown<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectsOfType<T>().SingleOrDefault();
+
+		// Job 6: in the home port the check fetches today's bonus, opens the calendar and the got
+		// window; the bonus lands in the presents once, and a second check that day asks nothing.
 		[Fact]
 		public void TheLoginBonusIsShownAndReceivedOnceADay()
 		{
-			Program.SetUp(typeof(SceneManager).Assembly);
-			var player = Login("dev-part07-bonus-" + Guid.NewGuid().ToString("N"));
-			int presents = player.Presents.Count;
-			UserDataManager.SetUserData(((GameGetUserDataResponse)Run(GameGetUserDataRequest.Create()).response).user_data, true);
+			var player = TestBoot.IntoHomePort();
+			int day = player.LoginBonusDay, presents = player.Presents.Count;
 			Assert.True(LoginBonus.Check());
-			var clock = Stopwatch.StartNew();
-			while (UnityEngine.Object.FindObjectsOfType<LoginBonusGotWindow>().Length == 0)
-			{
-				Assert.True(clock.Elapsed < TimeSpan.FromSeconds(30), "no bonus window");
-				Host.Frame(0.1f);
-				Thread.Sleep(1);
-			}
-			Assert.Equal(1, player.LoginBonusDay);
+			Until(() => Shown<LoginBonusGotWindow>() != null, "no bonus window");
+			Assert.Equal(day + 1, player.LoginBonusDay);
 			Assert.Equal(presents + 1, player.Presents.Count);
-			Assert.Equal(1, LoginBonus.received_bonus.seq_no);
+			Assert.Equal(day + 1, LoginBonus.received_bonus.seq_no);
 			Assert.False(LoginBonus.IsDone());
-			UnityEngine.Object.FindObjectsOfType<LoginBonusGotWindow>().Single().DestroyWindow();
-			UnityEngine.Object.FindObjectsOfType<LoginBonusWindow>().Single().DestroyWindow();
+			Shown<LoginBonusGotWindow>().DestroyWindow();
+			Shown<LoginBonusWindow>().DestroyWindow();
 			Assert.True(LoginBonus.IsDone());
 
 			Assert.False(LoginBonus.Check());
-			Host.Frame();
-			Assert.Equal(1, player.LoginBonusDay);
+			TestBoot.RunUntil(_ => false, 30);
+			Assert.Equal(day + 1, player.LoginBonusDay);
 			Assert.Equal(presents + 1, player.Presents.Count);
 		}
 
