@@ -274,12 +274,22 @@ namespace Studio.Tests
 
 		static T Shown<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectsOfType<T>().SingleOrDefault();
 
-		// Job 6: in the home port the check fetches today's bonus, opens the calendar and the got
-		// window; the bonus lands in the presents once, and a second check that day asks nothing.
+		/// <summary>The player starts the game again (the same day unless the stand-in server's clock says otherwise).</summary>
+		static void Restart()
+		{
+			Host.Reset();
+			TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone, 12000);
+			Assert.NotNull(SimMain.GetSimMain());
+		}
+
+		// Job 6: on a new day's start the home port's check fetches the bonus, opens the calendar
+		// and the got window, and the bonus lands in the presents; a start later that day asks nothing.
 		[Fact]
 		public void TheLoginBonusIsShownAndReceivedOnceADay()
 		{
 			var player = TestBoot.IntoHomePort();
+			player.LoginBonusShown = false;
+			Restart();
 			int day = player.LoginBonusDay, presents = player.Presents.Count;
 			Assert.True(LoginBonus.Check());
 			Until(() => Shown<LoginBonusGotWindow>() != null, "no bonus window");
@@ -291,8 +301,10 @@ namespace Studio.Tests
 			Shown<LoginBonusWindow>().DestroyWindow();
 			Assert.True(LoginBonus.IsDone());
 
+			Restart();
 			Assert.False(LoginBonus.Check());
 			TestBoot.RunUntil(_ => false, 30);
+			Assert.Null(Shown<LoginBonusWindow>());
 			Assert.Equal(day + 1, player.LoginBonusDay);
 			Assert.Equal(presents + 1, player.Presents.Count);
 		}

@@ -37,7 +37,8 @@ namespace Studio.Tests
 		{
 			Host.Reset();
 			gossoLoginTool.DeleteAccountData();
-			RunUntil(seen => seen.Contains("boot"));
+			// the game login (after boot) makes the player on the stand-in server
+			RunUntil(seen => seen.Contains("boot") && TestServers.Server.PlayersByAccount.ContainsKey(gossoLoginTool.gossoGameAccount ?? ""));
 			var player = TestServers.Server.PlayersByAccount[gossoLoginTool.gossoGameAccount];
 			player.IntroTutorial = 15;
 			Host.Reset();
