@@ -265,11 +265,16 @@ namespace Studio.Tests
 			Assert.False(Run(GameReceivePresentRequest.Create(present.user_present_id, 0)).success);
 		}
 
-		/// <summary>Runs the example's frames until done holds.</summary>
-		static void Until(Func<bool> done, string what, int frames = 3000)
+		/// <summary>Runs frames (the game already started) until done holds.</summary>
+		static void Until(Func<bool> done, string what)
 		{
-			TestBoot.RunUntil(_ => done(), frames);
-			Assert.True(done(), what);
+			var clock = Stopwatch.StartNew();
+			while (!done())
+			{
+				Assert.True(clock.Elapsed < TimeSpan.FromSeconds(30), what);
+				Host.Frame();
+				Thread.Sleep(1);
+			}
 		}
 
 		static T Shown<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectsOfType<T>().SingleOrDefault();
@@ -303,10 +308,41 @@ namespace Studio.Tests
 
 			Restart();
 			Assert.False(LoginBonus.Check());
-			TestBoot.RunUntil(_ => false, 30);
+			Host.Frame();
 			Assert.Null(Shown<LoginBonusWindow>());
 			Assert.Equal(day + 1, player.LoginBonusDay);
 			Assert.Equal(presents + 1, player.Presents.Count);
+		}
+
+		static T Field<T>(object target, string field) => (T)target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
+
+		// Job 3: from the home port (the store set up at boot with the game server's product list)
+		// a CP pack is bought as an offer buys it: the age is asked first and registered, the
+		// purchase goes to the store, which answers unpaid, so nothing is granted; only a purchase
+		// the store pays (the test's own call) brings the CP.
+		[Fact]
+		public void AnInAppPurchaseAsksTheAgeAndGrantsCpOnlyWhenTheStorePays()
+		{
+			var player = TestBoot.IntoHomePort();
+			Until(() => SingletonBase<InAppPurchaseControl>.Instance.IsPrepared(), "the store has no products");
+			long cp = player.Cp;
+			bool? bought = null;
+			new IapPurchaseFacade("cp_100", ok => bought = ok);
+			Until(() => Shown<RedistAgeWindow>() != null, "no age asked");
+			var age = Shown<RedistAgeWindow>();
+			Field<UIInput>(age, "m_input_year").value = (DateTime.UtcNow.Year - 30).ToString();
+			var ok = Field<UIEventListener>(age, "m_button");
+			ok.onClick(ok.gameObject);
+			Until(() => bought != null, "the purchase never ended");
+			Assert.False(bought);
+			Assert.Equal(cp, player.Cp);
+
+			bought = null;
+			InAppPurchase.PayNextPurchase();
+			new IapPurchaseFacade("cp_100", ok => bought = ok);
+			Until(() => bought != null, "the paid purchase never ended");
+			Assert.True(bought);
+			Assert.Equal(cp + 100, player.Cp);
 		}
 
 		[Fact]
