@@ -283,7 +283,8 @@ namespace Studio.Tests
 		static void Restart()
 		{
 			Host.Reset();
-			TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone, 12000);
+			TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone
+				&& SimMain.GetSimMain().IsSceneLoadCompleted(), 12000);
 			Assert.NotNull(SimMain.GetSimMain());
 		}
 
