@@ -62,6 +62,8 @@ public sealed partial class StandInServer
 		public readonly Dictionary<string, string> Options = new Dictionary<string, string>();
 		public readonly Dictionary<string, string> Formation = new Dictionary<string, string>();
 		public readonly HomePort Home = new HomePort();
+		/// <summary>The campaigns running for this player, in the shape of SvCampaignData (times in msec).</summary>
+		public readonly List<Dictionary<string, object>> Campaigns = new List<Dictionary<string, object>>();
 
 		public int Cp => CpFree + CpBuy;
 
@@ -500,6 +502,7 @@ public sealed partial class StandInServer
 		}).ToList(),
 		["soldiers"] = Soldiers(p),
 		["login_bonus"] = p.LoginBonusShown ? 0 : 1,
+		["campaign"] = p.Campaigns,
 		["landmarks"] = HomeLandmarks(p),
 		["products"] = HomeProducts(p),
 		["areas"] = p.Home.Areas,
@@ -535,7 +538,7 @@ public sealed partial class StandInServer
 
 	string Ok(Dictionary<string, object> fields = null)
 	{
-		var reply = new Dictionary<string, object> { ["res_code"] = 0, ["res_msg"] = "", ["server_time"] = Now() };
+		var reply = new Dictionary<string, object> { ["res_code"] = 0, ["res_msg"] = "", ["server_time"] = NowMsec() };
 		if (replyPlayer != null)
 		{
 			var userData = UserData(replyPlayer);
@@ -546,7 +549,7 @@ public sealed partial class StandInServer
 		return Json(reply);
 	}
 
-	static string Fail(int resCode, string msg) => Json(new Dictionary<string, object> { ["res_code"] = resCode, ["res_msg"] = msg, ["server_time"] = Now() });
+	static string Fail(int resCode, string msg) => Json(new Dictionary<string, object> { ["res_code"] = resCode, ["res_msg"] = msg, ["server_time"] = NowMsec() });
 
 	static long Now() => DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 

@@ -315,7 +315,14 @@ namespace Studio.Tests
 			Assert.Equal(presents + 1, player.Presents.Count);
 		}
 
-		static T Field<T>(object target, string field) => (T)target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
+		static T Field<T>(object target, string field)
+		{
+			for (Type t = target.GetType(); ; t = t.BaseType)
+			{
+				var f = t.GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+				if (f != null) return (T)f.GetValue(target);
+			}
+		}
 
 		// Job 3: from the home port (the store set up at boot with the game server's product list)
 		// a CP pack is bought as an offer buys it: the age is asked first and registered, the
@@ -344,6 +351,41 @@ namespace Studio.Tests
 			Until(() => bought != null, "the paid purchase never ended");
 			Assert.True(bought);
 			Assert.Equal(cp + 100, player.Cp);
+		}
+
+		/// <summary>Taps the icon of the home port's landmark of that type (handled in the next frame).</summary>
+		static void Tap(GameDefine.LandmarkType type)
+		{
+			SimBuildingManager.m_sim_building.First(b => b.m_sim_building_type == (int)type).Invoke("OnIconTapEvent", 0f);
+			Host.Frame();
+		}
+
+		// Job 7: a resource ship campaign running for the player comes with the player's data and
+		// multiplies the gold that the home port's gold ship gives when its icon is tapped.
+		[Fact]
+		public void AResourceShipCampaignMultipliesTheGoldTheShipGives()
+		{
+			var player = TestBoot.IntoHomePort();
+			long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+			player.Campaigns.Add(new System.Collections.Generic.Dictionary<string, object>
+			{
+				["campaign_id"] = 700, ["type"] = (int)CampaignTypeDef.SIM_RESOURCE_SHIP_RATE, ["start"] = now - 3600000, ["end"] = now + 3600000,
+				["param1"] = 3, ["is_display"] = 1, ["text"] = "gold x3",
+			});
+			try
+			{
+				Restart();
+				Assert.True(CampaignUtil.IsCampaignValid(CampaignTypeDef.SIM_RESOURCE_SHIP_RATE));
+				int gold = UserDataManager.Param.gold;
+				int stored = SimFunc.UpdateUserResource((int)RESOURCE_TYPE.GOLD);
+				Assert.True(stored > 0);
+				Tap(GameDefine.LandmarkType.ResourceGold);
+				Assert.Equal(gold + 3 * stored, UserDataManager.Param.gold);
+			}
+			finally
+			{
+				player.Campaigns.Clear();
+			}
 		}
 
 		[Fact]
