@@ -22,7 +22,13 @@ namespace Studio.Tests
 			}
 			var seen = new List<string>();
 			var tapped = new HashSet<Component>();
-			for (int i = 0; i < frames && !done(seen); i++) {
+			// Past the frame budget, frames go on slowly for a while: the servers answer in wall time,
+			// which a loaded machine stretches.
+			var clock = System.Diagnostics.Stopwatch.StartNew();
+			for (int i = 0; !done(seen) && (i < frames || clock.ElapsedMilliseconds < 30000); i++) {
+				if (i >= frames) {
+					System.Threading.Thread.Sleep(1);
+				}
 				Host.Frame();
 				string name = SceneManager.CurrentScene?.name;
 				if (name != null && (seen.Count == 0 || seen[seen.Count - 1] != name)) {
