@@ -1,3 +1,5 @@
+using UnityEngine;
+
 /// <summary>
 /// The home port's fleet: the ships placed on the sea (FleetSetManager) and the heroes on board.
 /// </summary>
@@ -21,5 +23,18 @@ public partial class SimMain
 	{
 		m_fleet_set_manager = Find( m_fleet_set_manager );
 		m_chara_manager = Find( m_chara_manager );
+		// The ships the player has placed (placement_id) stand where they were left on the sea.
+		foreach ( SvShipAllData data in UserDataManager.Ships.Values )
+		{
+			if ( data.placement_id <= 0 )
+			{
+				continue;
+			}
+			SimShip ship = new GameObject( "SimShip_" + data.key ).AddComponent<SimShip>();
+			ship.transform.parent = m_fleet_set_manager.transform;
+			ship.transform.position = new Vector3( data.pos_x, 0.0f, data.pos_y );
+			ship.Load( m_fleet_set_manager.m_ship_list.Count, data );
+			m_fleet_set_manager.m_ship_list.Add( ship );
+		}
 	}
 }

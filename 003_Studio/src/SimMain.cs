@@ -25,6 +25,7 @@ public partial class SimMain : SceneObject
 	public SimCommunication m_sim_com = new SimCommunication();
 
 	SIM_SEQ m_seq = SIM_SEQ.NONE;
+	bool m_wait_completed = false;
 
 	public static SimMain GetSimMain()
 	{
@@ -135,6 +136,13 @@ public partial class SimMain : SceneObject
 		return found != null ? found : gameObject.AddComponent<T>();
 	}
 
+	// SceneManager tells the scene that its requests (the user data asked for on the way in),
+	// tables and asset bundles are done.
+	void SendCompleteWait()
+	{
+		m_wait_completed = true;
+	}
+
 	void Start()
 	{
 		m_seq = SIM_SEQ.LOAD_TBL;
@@ -145,7 +153,7 @@ public partial class SimMain : SceneObject
 		switch ( m_seq )
 		{
 		case SIM_SEQ.LOAD_TBL:
-			if ( UserDataManager.IsReady )
+			if ( m_wait_completed && UserDataManager.IsReady )
 			{
 				m_seq = SIM_SEQ.LOAD;
 			}

@@ -535,7 +535,7 @@ public sealed partial class StandInServer
 
 	string Ok(Dictionary<string, object> fields = null)
 	{
-		var reply = new Dictionary<string, object> { ["res_code"] = 0, ["res_msg"] = "", ["server_time"] = Now() };
+		var reply = new Dictionary<string, object> { ["res_code"] = 0, ["res_msg"] = "", ["server_time"] = NowMsec() };
 		if (replyPlayer != null)
 		{
 			var userData = UserData(replyPlayer);
@@ -546,7 +546,7 @@ public sealed partial class StandInServer
 		return Json(reply);
 	}
 
-	static string Fail(int resCode, string msg) => Json(new Dictionary<string, object> { ["res_code"] = resCode, ["res_msg"] = msg, ["server_time"] = Now() });
+	static string Fail(int resCode, string msg) => Json(new Dictionary<string, object> { ["res_code"] = resCode, ["res_msg"] = msg, ["server_time"] = NowMsec() });
 
 	static long Now() => DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 

@@ -66,8 +66,41 @@ namespace Studio.Tests
 		public void TheHomePortPlacesTheLandmarksFromThePlayersData()
 		{
 			var player = TestBoot.IntoHomePort();
-			Assert.Equal(UserDataManager.Landmarks.Count, SimBuildingManager.m_sim_building.Count);
-			Assert.Equal(player.Home.Landmarks.Count, SimBuildingManager.m_sim_building.Count);
+			Assert.Equal(player.Home.Landmarks.Select(l => l.Id).OrderBy(i => i), SimBuildingManager.m_sim_building.Select(b => b.m_landmark_user_id));
+			// The ship of the dock is not on the sea; once placed, the home port shows it where it was left.
+			Assert.Empty(FleetSetManager.SimShipList);
+			player.Ships.Single()["placement_id"] = 1;
+			player.Ships.Single()["pos_x"] = 16.0;
+			// As the user data the home port asks for on the way in holds it (not asked for while a tutorial runs).
+			UserDataManager.Ships.Values.Single().placement_id = 1;
+			UserDataManager.Ships.Values.Single().pos_x = 16f;
+			SimMain left = SimMain.GetSimMain();
+			SceneManager.ChangeScene("sim", SceneManager.Type.Object, true);
+			TestBoot.RunUntil(seen => SimMain.GetSimMain() != left && SimMain.GetSimMain() != null && SimMain.GetSimMain().IsSceneLoadCompleted(), 600);
+			SimShip ship = Assert.Single(FleetSetManager.SimShipList);
+			Assert.Equal((long)player.Ships.Single()["key"], ship.m_user_ship_id);
+			Assert.Equal(16f, ship.transform.position.x);
+		}
+
+		/// <summary>The gold ship's icon shows what it holds; a tap takes it in, and leaving the home port sends it.</summary>
+		[Fact]
+		public void ProductionIsCollectedByTappingTheGoldShipAndSentWhenTheHomePortIsLeft()
+		{
+			var player = TestBoot.IntoHomePort();
+			SimBuilding gold_ship = SimBuildingManager.m_sim_building.Single(b => b.m_sim_building_type == (int)GameDefine.LandmarkType.ResourceGold);
+			SimIcon icon = null;
+			TestBoot.RunUntil(seen => (icon = UnityEngine.Object.FindObjectsOfType<SimIcon>().FirstOrDefault(i => i.m_target == gold_ship.gameObject)) != null, 600);
+			Assert.NotNull(icon);
+			long server_gold = player.Gold;
+			int gold = UserDataManager.Param.gold;
+			int held = SimFunc.UpdateUserResource((int)RESOURCE_TYPE.GOLD);
+			Assert.True(held > 0);
+
+			icon.SendMessage("OnClick");
+			Assert.Equal(gold + held, UserDataManager.Param.gold);
+			SimBuildingManager.m_sim_building.Single(b => b.m_sim_building_type == (int)GameDefine.LandmarkType.Dockyard).OnIconTapEvent();
+			Assert.Contains("dockyard", TestBoot.RunUntil(seen => seen.Contains("dockyard") && SceneManager.IsDone, 600));
+			Assert.Equal(server_gold + held, player.Gold);
 		}
 
 		[Fact]
@@ -111,25 +144,6 @@ namespace Studio.Tests
 			Assert.False(refused.success);
 			Assert.False(player.Home.Landmark(1).IsBuilding);
 			Assert.Equal(Servers.StandInServer.LandmarkGold(1) - 1, player.Gold);
-		}
-
-		[Fact]
-		public void ProductionIsCollectedIntoTheParametersAndSentToTheServer()
-		{
-			var player = Login("dev-part05-collect");
-			long server_gold = player.Gold;
-			int held = SimFunc.UpdateUserResource((int)RESOURCE_TYPE.GOLD);
-			Assert.Equal(UserDataManager.Products[(int)RESOURCE_TYPE.GOLD].max, held);
-
-			int gold = UserDataManager.Param.gold;
-			Assert.Equal(held, SimFunc.CorrectUserResource((int)RESOURCE_TYPE.GOLD, 1));
-			Assert.Equal(gold + held, UserDataManager.Param.gold);
-			Assert.Equal(0, SimFunc.UpdateUserResource((int)RESOURCE_TYPE.GOLD));
-
-			new SimCommunication().CollectResources();
-			Wait(() => player.Gold != server_gold);
-			Assert.Equal(server_gold + held, player.Gold);
-			Assert.Empty(SimFunc.CollectedResources);
 		}
 
 		[Fact]

@@ -38,6 +38,8 @@ namespace Studio.Tests
 		public static Servers.StandInServer.GamePlayer IntoHomePort()
 		{
 			Host.Reset();
+			// The device keeps its account: the game server forgets that account's player, so the login makes a new one.
+			TestServers.Server.PlayersByAccount.Remove(gossoLoginTool.gossoGameAccount ?? "");
 			gossoLoginTool.DeleteAccountData();
 			RunUntil(seen => seen.Contains("boot") && TestServers.Server.PlayersByAccount.ContainsKey(gossoLoginTool.gossoGameAccount ?? ""));
 			var player = TestServers.Server.PlayersByAccount[gossoLoginTool.gossoGameAccount];
