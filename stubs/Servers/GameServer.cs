@@ -62,6 +62,8 @@ public sealed partial class StandInServer
 		public readonly Dictionary<string, string> Options = new Dictionary<string, string>();
 		public readonly Dictionary<string, string> Formation = new Dictionary<string, string>();
 		public readonly HomePort Home = new HomePort();
+		/// <summary>The campaigns running for this player, in the shape of SvCampaignData (times in msec).</summary>
+		public readonly List<Dictionary<string, object>> Campaigns = new List<Dictionary<string, object>>();
 
 		public int Cp => CpFree + CpBuy;
 
@@ -500,6 +502,7 @@ public sealed partial class StandInServer
 		}).ToList(),
 		["soldiers"] = Soldiers(p),
 		["login_bonus"] = p.LoginBonusShown ? 0 : 1,
+		["campaign"] = p.Campaigns,
 		["landmarks"] = HomeLandmarks(p),
 		["products"] = HomeProducts(p),
 		["areas"] = p.Home.Areas,
