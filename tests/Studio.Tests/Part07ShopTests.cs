@@ -250,21 +250,6 @@ namespace Studio.Tests
 			Assert.Equal(-1, again.scout_items.Single(i => i.index == goldHero.index).lineup_id);
 		}
 
-		[Fact]
-		public void APresentIsReceivedIntoTheItemsAndLeavesTheList()
-		{
-			var player = Login("dev-part07-presents");
-			var present = ((GameGetUserPresentResponse)Run(GameGetUserPresentRequest.Create()).response).presents.Single();
-			SvItemData reward = present.reward_list.Single();
-			int held = player.ItemNum(reward.category, reward.id);
-
-			var received = Run(GameReceivePresentRequest.Create(present.user_present_id, 0));
-			Assert.True(received.success);
-			Assert.Empty(((GameReceivePresentResponse)received.response).presents);
-			Assert.Equal(held + reward.num, player.ItemNum(reward.category, reward.id));
-			Assert.False(Run(GameReceivePresentRequest.Create(present.user_present_id, 0)).success);
-		}
-
 		/// <summary>Runs frames (the game already started) until done holds.</summary>
 		static void Until(Func<bool> done, string what)
 		{
@@ -358,6 +343,32 @@ namespace Studio.Tests
 		{
 			SimBuildingManager.m_sim_building.First(b => b.m_sim_building_type == (int)type).Invoke("OnIconTapEvent", 0f);
 			Host.Frame();
+		}
+
+		// Job 5: the window the mail button opens lists the player's presents; one is received by
+		// its cell's button into the player's items and its button is disabled.
+		[Fact]
+		public void ThePresentBoxListsThePresentsAndACellReceivesItsPresent()
+		{
+			var player = TestBoot.IntoHomePort();
+			player.Presents.Clear();
+			player.Presents.Add(new Servers.StandInServer.GamePresent { Id = 900001, Title = "one", Reward = new Servers.StandInServer.GameItem { Category = 19, Id = 1, Num = 5 } });
+			player.Presents.Add(new Servers.StandInServer.GamePresent { Id = 900002, Title = "two", Reward = new Servers.StandInServer.GameItem { Category = 8, Id = 0, Num = 2 } });
+			int tickets = player.ItemNum(19, 1);
+			var window = PresentBoxWindow.CreateAndOpen();
+			// what the window prefab's list holds in Unity's inspector: its cell prefab, no scroll bar
+			var list = Field<UIDynamicContent>(window, "m_dynamic_list");
+			list.prefab = (GameObject)Resources.Load("Prefabs/Interfaces/Sim/present_cell");
+			list.mScrollBar = null;
+			Until(() => window.GetComponentsInChildren<PresentCell>().Count(c => Field<SvPresent>(c, "m_message") != null) == 2, "the presents are not listed");
+			var cells = window.GetComponentsInChildren<PresentCell>().Where(c => Field<SvPresent>(c, "m_message") != null).ToArray();
+			Assert.Equal(new[] { "one", "two" }, cells.Select(c => Field<UILabel>(c, "m_title").text));
+
+			var receive = Field<UIButton>(cells[0], "m_receive_btn");
+			receive.SendMessage("OnClick");
+			Until(() => player.Presents.Count == 1, "the present was not received");
+			Assert.Equal(tickets + 5, player.ItemNum(19, 1));
+			Assert.False(receive.isEnabled);
 		}
 
 		// Job 7: a resource ship campaign running for the player comes with the player's data and
