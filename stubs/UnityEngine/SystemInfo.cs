@@ -18,10 +18,16 @@ namespace UnityEngine
 			get { return Environment.MachineName; }
 		}
 
+		/// <summary>Stand-in only: the id of another device that the host plays (null: this machine).</summary>
+		public static string StandInDevice { get; set; }
+
 		/// <summary>A hash of the machine and user names: the same on every run on this machine.</summary>
 		public static string deviceUniqueIdentifier
 		{
 			get {
+				if (StandInDevice != null) {
+					return StandInDevice;
+				}
 				byte[] hash = SHA1.HashData(Encoding.UTF8.GetBytes(Environment.MachineName + "/" + Environment.UserName));
 				return Convert.ToHexString(hash).ToLowerInvariant();
 			}

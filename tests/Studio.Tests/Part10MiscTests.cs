@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Threading;
@@ -141,6 +142,52 @@ namespace Studio.Tests
 			return views[0];
 		}
 
+		static void FramesUntil(Func<bool> until, int frames)
+		{
+			for (int i = 0; i < frames && !until(); i++) Host.Frame();
+			Assert.True(until());
+		}
+
+		// Job 3: the options' SNS row binds the Facebook account (the stand-in's) to the player's
+		// account through the account server; on another device the login scene's Facebook button
+		// logs in with it to that same account and goes on to the game.
+		[Fact]
+		public void TheFacebookAccountBoundInTheOptionsLogsInOnAnotherDevice()
+		{
+			try
+			{
+				SystemInfo.StandInDevice = "p10-sns-" + Guid.NewGuid().ToString("N");
+				TestBoot.IntoHomePort();
+				string account = gossoLoginTool.gossoGameAccount;
+				FB.StandInAccount = new AccessToken("token", "fb-" + Guid.NewGuid().ToString("N"), DateTime.Now.AddDays(1), new[] { "public_profile" });
+				var other = OpenOptionTab<OptionContents03>(2);
+				var row = Field<UIEventListener>(other, "m_sns_loging");
+				string login = row.GetComponent<UILabel>().text;
+				Tap(row);
+				Tap(Field<UIEventListener>(Only<OptionSNSLogin>(), "m_btn_main"));
+				FramesUntil(() => gossoLoginTool.gossoGameIsBind == "1" && UnityEngine.Object.FindObjectsOfType<OptionSNSLogin>().Length == 0, 3000);
+				Assert.NotEqual(login, row.GetComponent<UILabel>().text);
+
+				// Another device: no saved account, the login scene's Facebook button.
+				Host.Reset();
+				SystemInfo.StandInDevice = "p10-sns-" + Guid.NewGuid().ToString("N");
+				gossoLoginTool.DeleteAccountData();
+				Program.SetUp(typeof(SceneManager).Assembly);
+				gossoGameLoginUI ui = null;
+				FramesUntil(() => (ui = UnityEngine.Object.FindObjectsOfType<gossoGameLoginUI>().FirstOrDefault()) != null && !ui.m_lockView.enabled, 3000);
+				Tap(ui.FB_btn);
+				FramesUntil(() => SceneManager.CurrentScene?.name == "boot", 3000);
+				Assert.Equal(account, gossoLoginTool.gossoGameAccount);
+				Assert.Equal("1", gossoLoginTool.gossoGameIsBind);
+			}
+			finally
+			{
+				SystemInfo.StandInDevice = null;
+				FB.StandInAccount = null;
+				FB.LogOut();
+			}
+		}
+
 		[Fact]
 		public void AMessageFromThePageClosesItAndHidesTheWebViewUntilItIsShownAgain()
 		{
@@ -197,49 +244,6 @@ namespace Studio.Tests
 			Assert.False(GooglePlayGameServiceUtil.IsSignIn());
 			Assert.Equal(0, PlayerPrefs.GetInt("GPGS_SingnedIn", -1));
 			Assert.Equal("ach_1;ach_2;", PlayerPrefs.GetString("GPGS_Achievement"));
-		}
-
-		// Job 3: the Facebook login that GoOpenID runs hands the open id that the account server
-		// binds to the device account and then logs in with, as gossoGameLoginMain does with it.
-		[Fact]
-		public void FacebookOpenIdIsBoundToTheAccountAndLogsInThroughTheAccountServer()
-		{
-			_ = TestServers.Server;
-			string device = "p10-" + Guid.NewGuid().ToString("N");
-			gossoLoginTool.SetUserDeviceInfo(DraritixServerRequest.StageType.Production, device, "WP", "uuid-" + device, "EN",
-				"{\"deviceId\":\"" + device + "\",\"platform\":\"Android\",\"device\":\"TestPhone\"}", 2, "1.0");
-			JsonData answer = null;
-			Action<bool, ServerResponse> keep = (ok, r) => { Assert.True(ok); answer = JsonMapper.ToObject(r.response); };
-
-			var openId = new GameObject("openid").AddComponent<GoOpenID>();
-			bool loggedIn = false;
-			openId.SetCallback(null, result => loggedIn = FB.IsLoggedIn, null);
-			openId.Init(OPENID_TYPE.FaceBook);
-			try
-			{
-				FB.StandInAccount = null;
-				openId.Login(OPENID_TYPE.FaceBook, "public_profile");
-				Assert.False(loggedIn);
-
-				FB.StandInAccount = new AccessToken("token", "fb-" + device, DateTime.Now.AddDays(1), new[] { "public_profile" });
-				openId.Login(OPENID_TYPE.FaceBook, "public_profile");
-				Assert.True(loggedIn);
-				string openIdValue = AccessToken.CurrentAccessToken.UserId;
-
-				gossoLoginTool.RegisterDeviceIdAsync(keep, false);
-				gossoLoginTool.gossoUserAccount = (string)answer["user_account"];
-				gossoLoginTool.BindOpenIdAsync(openIdValue, "facebook", keep, false);
-				Assert.Equal(0, (int)answer["ret_value"]);
-				gossoLoginTool.CheckOpenIdAsync(openIdValue, "facebook", keep, false);
-				Assert.Equal((int)gossoLoginTool.gossoUserValue.Is_Binding, (int)answer["ret_value"]);
-				gossoLoginTool.LoginOpenIdAsync(openIdValue, "facebook", keep, false);
-				Assert.Equal(gossoLoginTool.gossoUserAccount, (string)answer["user_account"]);
-			}
-			finally
-			{
-				FB.StandInAccount = null;
-				FB.LogOut();
-			}
 		}
 
 		// Job 1: the sample user data that a tutorial phase plays with is read as the server's reply
