@@ -70,21 +70,6 @@ namespace Studio.Tests
 		}
 
 		[Fact]
-		public void AccountTransferTakesTheAccountOverWithItsPasswordOnly()
-		{
-			string account = Login("dev-part10-transfer");
-			Assert.True(Run(CommonAccountTransferPasswordRegistRequest.Create(account, "uuid-old", "secret", "{}")).success);
-
-			ServerWebResponse refused = null;
-			var wrong = Run(CommonAccountTransferRequest.Create(account, "uuid-new", "guess", 2, "{}"), r => { refused = r; return true; });
-			Assert.False(wrong.success);
-			Assert.NotNull(refused);
-
-			Assert.True(Run(CommonAccountTransferRequest.Create(account, "uuid-new", "secret", 2, "{}")).success);
-			Assert.Equal("uuid-new", TestServers.Server.PlayersByAccount[account].Uuid);
-		}
-
-		[Fact]
 		public void RequestsAreSentInTurnAndTheirRepliesParsedIntoServerData()
 		{
 			Login("dev-part02-presents");

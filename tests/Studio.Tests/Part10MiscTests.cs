@@ -188,6 +188,46 @@ namespace Studio.Tests
 			}
 		}
 
+		// Job 4: a transfer password set in the options (the transfer code row) lets another
+		// device take the account over in the transfer window; a wrong password is refused.
+		[Fact]
+		public void AnotherDeviceTakesTheAccountOverWithItsTransferPasswordOnly()
+		{
+			try
+			{
+				SystemInfo.StandInDevice = "p10-transfer-" + Guid.NewGuid().ToString("N");
+				var owner = TestBoot.IntoHomePort();
+				Tap(Field<UIEventListener>(OpenOptionTab<OptionContents03>(2), "m_transfer_code"));
+				var code = Only<OptionTransfer>();
+				Assert.Equal(owner.Account, Field<UILabel>(code, "m_transfer_id").text);
+				Field<UIInput>(code, "m_password").value = "secret1";
+				Field<UIInput>(code, "m_password_confirm").value = "secret1";
+				Tap(Field<UIEventListener>(code, "m_ok_button"));
+				FramesUntil(() => !string.IsNullOrEmpty(owner.TransferPassword), 3000);
+
+				SystemInfo.StandInDevice = "p10-transfer-" + Guid.NewGuid().ToString("N");
+				var other = TestBoot.IntoHomePort();
+				Assert.NotEqual(owner, other);
+				Tap(Field<UIEventListener>(OpenOptionTab<OptionContents03>(2), "m_transfer"));
+				var transfer = Only<DataTransferWindow>();
+				Field<UIInput>(transfer, "m_account_id").value = owner.Account;
+				Field<UIInput>(transfer, "m_password").value = "secret2";
+				Tap(Field<UIEventListener>(transfer, "m_ok_button"));
+				Frames(300);
+				Assert.NotNull(owner.TransferPassword);
+				Assert.Equal(other.Account, PlayerPrefs.GetString("account_id"));
+
+				Field<UIInput>(transfer, "m_password").value = "secret1";
+				Tap(Field<UIEventListener>(transfer, "m_ok_button"));
+				FramesUntil(() => PlayerPrefs.GetString("account_id") == owner.Account, 3000);
+				Assert.Null(owner.TransferPassword);
+			}
+			finally
+			{
+				SystemInfo.StandInDevice = null;
+			}
+		}
+
 		[Fact]
 		public void AMessageFromThePageClosesItAndHidesTheWebViewUntilItIsShownAgain()
 		{
