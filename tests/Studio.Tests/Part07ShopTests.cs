@@ -265,6 +265,129 @@ namespace Studio.Tests
 			Assert.False(Run(GameReceivePresentRequest.Create(present.user_present_id, 0)).success);
 		}
 
+		/// <summary>Runs frames (the game already started) until done holds.</summary>
+		static void Until(Func<bool> done, string what)
+		{
+			var clock = Stopwatch.StartNew();
+			while (!done())
+			{
+				Assert.True(clock.Elapsed < TimeSpan.FromSeconds(30), what);
+				Host.Frame();
+				Thread.Sleep(1);
+			}
+		}
+
+		static T Shown<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectsOfType<T>().SingleOrDefault();
+
+		/// <summary>The player starts the game again (the same day unless the stand-in server's clock says otherwise).</summary>
+		static void Restart()
+		{
+			Host.Reset();
+			TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone
+				&& SimMain.GetSimMain().IsSceneLoadCompleted(), 12000);
+			Assert.NotNull(SimMain.GetSimMain());
+		}
+
+		// Job 6: on a new day's start the home port's check fetches the bonus, opens the calendar
+		// and the got window, and the bonus lands in the presents; a start later that day asks nothing.
+		[Fact]
+		public void TheLoginBonusIsShownAndReceivedOnceADay()
+		{
+			var player = TestBoot.IntoHomePort();
+			player.LoginBonusShown = false;
+			Restart();
+			int day = player.LoginBonusDay, presents = player.Presents.Count;
+			Assert.True(LoginBonus.Check());
+			Until(() => Shown<LoginBonusGotWindow>() != null, "no bonus window");
+			Assert.Equal(day + 1, player.LoginBonusDay);
+			Assert.Equal(presents + 1, player.Presents.Count);
+			Assert.Equal(day + 1, LoginBonus.received_bonus.seq_no);
+			Assert.False(LoginBonus.IsDone());
+			Shown<LoginBonusGotWindow>().DestroyWindow();
+			Shown<LoginBonusWindow>().DestroyWindow();
+			Assert.True(LoginBonus.IsDone());
+
+			Restart();
+			Assert.False(LoginBonus.Check());
+			Host.Frame();
+			Assert.Null(Shown<LoginBonusWindow>());
+			Assert.Equal(day + 1, player.LoginBonusDay);
+			Assert.Equal(presents + 1, player.Presents.Count);
+		}
+
+		static T Field<T>(object target, string field)
+		{
+			for (Type t = target.GetType(); ; t = t.BaseType)
+			{
+				var f = t.GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+				if (f != null) return (T)f.GetValue(target);
+			}
+		}
+
+		// Job 3: from the home port (the store set up at boot with the game server's product list)
+		// a CP pack is bought as an offer buys it: the age is asked first and registered, the
+		// purchase goes to the store, which answers unpaid, so nothing is granted; only a purchase
+		// the store pays (the test's own call) brings the CP.
+		[Fact]
+		public void AnInAppPurchaseAsksTheAgeAndGrantsCpOnlyWhenTheStorePays()
+		{
+			var player = TestBoot.IntoHomePort();
+			Until(() => SingletonBase<InAppPurchaseControl>.Instance.IsPrepared(), "the store has no products");
+			long cp = player.Cp;
+			bool? bought = null;
+			new IapPurchaseFacade("cp_100", ok => bought = ok);
+			Until(() => Shown<RedistAgeWindow>() != null, "no age asked");
+			var age = Shown<RedistAgeWindow>();
+			Field<UIInput>(age, "m_input_year").value = (DateTime.UtcNow.Year - 30).ToString();
+			var ok = Field<UIEventListener>(age, "m_button");
+			ok.onClick(ok.gameObject);
+			Until(() => bought != null, "the purchase never ended");
+			Assert.False(bought);
+			Assert.Equal(cp, player.Cp);
+
+			bought = null;
+			InAppPurchase.PayNextPurchase();
+			new IapPurchaseFacade("cp_100", ok => bought = ok);
+			Until(() => bought != null, "the paid purchase never ended");
+			Assert.True(bought);
+			Assert.Equal(cp + 100, player.Cp);
+		}
+
+		/// <summary>Taps the icon of the home port's landmark of that type (handled in the next frame).</summary>
+		static void Tap(GameDefine.LandmarkType type)
+		{
+			SimBuildingManager.m_sim_building.First(b => b.m_sim_building_type == (int)type).Invoke("OnIconTapEvent", 0f);
+			Host.Frame();
+		}
+
+		// Job 7: a resource ship campaign running for the player comes with the player's data and
+		// multiplies the gold that the home port's gold ship gives when its icon is tapped.
+		[Fact]
+		public void AResourceShipCampaignMultipliesTheGoldTheShipGives()
+		{
+			var player = TestBoot.IntoHomePort();
+			long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+			player.Campaigns.Add(new System.Collections.Generic.Dictionary<string, object>
+			{
+				["campaign_id"] = 700, ["type"] = (int)CampaignTypeDef.SIM_RESOURCE_SHIP_RATE, ["start"] = now - 3600000, ["end"] = now + 3600000,
+				["param1"] = 3, ["is_display"] = 1, ["text"] = "gold x3",
+			});
+			try
+			{
+				Restart();
+				Assert.True(CampaignUtil.IsCampaignValid(CampaignTypeDef.SIM_RESOURCE_SHIP_RATE));
+				int gold = UserDataManager.Param.gold;
+				int stored = SimFunc.UpdateUserResource((int)RESOURCE_TYPE.GOLD);
+				Assert.True(stored > 0);
+				Tap(GameDefine.LandmarkType.ResourceGold);
+				Assert.Equal(gold + 3 * stored, UserDataManager.Param.gold);
+			}
+			finally
+			{
+				player.Campaigns.Clear();
+			}
+		}
+
 		[Fact]
 		public void LuckyWheelFreeSpinTimerCountsDownWithTheFramesAndStopsAtZero()
 		{
