@@ -157,25 +157,30 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
-		// PvP: the logs are read back, and the read defence logs lose their new mark.
+		// Job 3: the PvP button's battle select shows the player's PvP league rank; its menu's log
+		// button lists the defence logs, and closing the log window marks them read.
 		[Fact]
-		public void PvPDefenceLogsAreListedAndMarkedRead()
+		public void PvPSelectShowsTheRankAndItsLogWindowListsTheDefenceLogs()
 		{
-			var p = Login("arena-pvp-log");
+			var p = TestBoot.IntoHomePort();
 			var state = TestServers.Server.ArenaOf(p);
-			foreach (long id in new long[] { 7, 8 })
-			{
-				state.PvPDefenceLogs.Add(new Dictionary<string, object> { ["defence_log_id"] = id, ["name"] = "raider", ["user_id"] = 1, ["level"] = 3, ["rank_point"] = 10, ["is_succeed"] = 1,
-					["gold"] = 5, ["food"] = 6, ["star"] = 1, ["rank_point_changed"] = 1, ["is_new"] = 1, ["battle_date"] = 100L, ["can_replay"] = 0, ["replay_cmd"] = "", ["revenge_type"] = 0 });
-			}
-			var logs = Ok<GameGetPvPLogResponse>(GameGetPvPLogRequest.Create());
-			Assert.Empty(logs.logs_attack);
-			Assert.Equal(new long[] { 7, 8 }, logs.logs_defence.Select(l => l.defence_log_id));
-			Assert.Equal("raider", logs.logs_defence[0].name);
+			state.LeaguePoint = 1000000;
+			state.PvPDefenceLogs.Clear();
+			state.PvPDefenceLogs.Add(new Dictionary<string, object> { ["defence_log_id"] = 7L, ["name"] = "raider", ["user_id"] = 1, ["level"] = 3, ["rank_point"] = 10, ["is_succeed"] = 1,
+				["gold"] = 5, ["food"] = 6, ["star"] = 1, ["rank_point_changed"] = 1, ["is_new"] = 1, ["battle_date"] = 100L, ["can_replay"] = 0, ["replay_cmd"] = "", ["revenge_type"] = 0 });
+			var window = PvPBattleSelectWindow.Open(null);
+			var cell = Field<LeagueTopCell>(window, "m_cell_pvp");
+			Frames(() => cell.m_info_parts[0].activeSelf);
+			Assert.Equal("1", cell.m_rank.text);
+			state.LeaguePoint = 0;
 
-			Ok<GameOpenPvPLogResponse>(GameOpenPvPLogRequest.Create(new long[] { 8 }));
-			var after = Ok<GameGetPvPLogResponse>(GameGetPvPLogRequest.Create()).logs_defence;
-			Assert.Equal(new[] { 1, 0 }, after.Select(l => l.is_new));
+			Host.Frame();
+			Tap(Field<UIEventListener>(window.PvPMenu, "m_log_button"));
+			Frames(() => Live<PvPLogCell>().Length == 1);
+			Assert.Equal("raider", Field<UILabel>(Live<PvPLogCell>()[0], "m_name").text);
+			PvPLogWindow.Instance.Close();
+			Frames(() => (int)state.PvPDefenceLogs[0]["is_new"] == 0);
+			Host.Reset();
 		}
 
 		// League and ranking: the menu gives the player's league and rank; the ranking lists by point.
