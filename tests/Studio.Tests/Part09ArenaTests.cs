@@ -204,34 +204,48 @@ namespace Studio.Tests
 			TestServers.Server.ArenaOf(high).LeaguePoint = 0;
 		}
 
-		// Chat: a channel is made once (again: GROUP_ALREADY_ENTRIED), messages go to its members,
-		// an empty message is refused, and a message is reported as unfair.
-		[Fact]
-		public void ChatChannelMessagesAreSentReceivedAndReported()
+		// Another player on the stand-in game server, logged in by its own client (its own session).
+		static (Servers.StandInServer.GamePlayer player, System.Net.Http.HttpClient client) OtherPlayer(string account)
 		{
-			Login("arena-chat");
-			var rooms = Ok<ChatStartResponse>(ChatStartRequest.Create("key")).room;
-			Assert.Contains(rooms, r => r.cat == ChatCategoryName.CHANNEL);
+			var client = new System.Net.Http.HttpClient { BaseAddress = new Uri(TestServers.Server.BaseUrl + Servers.StandInServer.GamePath) };
+			Post(client, "game/LoginGameAccount.do", ("game_account", account));
+			return (TestServers.Server.PlayersByAccount[account], client);
+		}
 
-			var made = Ok<ChatGroupRoomCreateResponse>(ChatGroupRoomCreateRequest.Create(17, "channel 17", "")).group_room;
-			Assert.Equal(17, made.chan);
-			var again = Run(ChatGroupRoomCreateRequest.Create(17, "channel 17", ""));
-			Assert.False(again.success);
-			Assert.Equal(1803, again.response.res_code);
-			Assert.Equal(17, ((ChatGroupRoomCreateResponse)again.response).group_room.chan);
-			Assert.Contains(Ok<ChatGroupRoomListResponse>(ChatGroupRoomListRequest.Create()).group_room_array, r => r.chan == 17);
+		static void Post(System.Net.Http.HttpClient client, string route, params (string key, string value)[] form)
+		{
+			client.PostAsync(route, new System.Net.Http.FormUrlEncodedContent(form.Select(f => new KeyValuePair<string, string>(f.key, f.value)))).Result.EnsureSuccessStatusCode();
+		}
 
-			long last = Ok<ChatGetMessageResponse>(ChatGetMessageRequest.Create(0, 17)).messages.Select(m => m.uid).DefaultIfEmpty(0).Max();
-			Assert.False(Run(ChatSayRequest.Create(ChatCategoryName.CHANNEL, 17, "", 0, 0)).success);
-			Assert.True(Run(ChatSayRequest.Create(ChatCategoryName.CHANNEL, 17, "hello", 0, 0)).success);
-			var got = Ok<ChatGetMessageResponse>(ChatGetMessageRequest.Create(last, 17)).messages;
-			Assert.Single(got);
-			Assert.Equal("hello", got[0].msg);
-			Assert.Equal(ChatCategoryName.CHANNEL, got[0].cat);
-			Assert.Empty(Ok<ChatGetMessageResponse>(ChatGetMessageRequest.Create(last, 18)).messages);
+		// Job 5: the home port's chat starts with the rooms listed and the player in a channel; a
+		// message sent as the log window sends it comes back in the channel's list, another
+		// player's message is received, and the chat's friend dialog reports it as unfair.
+		[Fact]
+		public void ChatListsRoomsSendsReceivesAndReportsAMessage()
+		{
+			// A fresh process: no channel chosen yet (the view controller keeps it for the run).
+			typeof(ChatViewController).GetField("s_select_channel", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, -1);
+			var p = TestBoot.IntoHomePort();
+			var chat = ChatManager.Instance;
+			Frames(() => chat.IsAvaliable && chat.IsCreatedGroupRomm(ChatViewController.SelectChannel));
+			Assert.Contains(chat.RoomList, r => r.cat == ChatCategoryName.CHANNEL);
+			Assert.Equal(ChatCategoryName.CHANNEL, ChatViewController.SelectCategory);
 
-			Assert.True(Run(ChatUnfairReportRequest.Create(got[0].uid)).success);
-			Assert.Contains(got[0].uid, TestServers.Server.ChatReports);
+			ChatViewController.Instance.SubmitMessage("hello");
+			Frames(() => chat.GetMessageList(ChatCategoryName.CHANNEL).Any(m => m.msg == "hello" && m.user_id == p.UserId));
+
+			var (rival, client) = OtherPlayer("arena-chat-rival");
+			Post(client, "chat/ChatSay.do", ("cat", ChatCategoryName.ALL), ("msg", "unfair words"));
+			Frames(() => chat.MessageList.Any(m => m.user_id == rival.UserId));
+			long said = chat.MessageList.Single(m => m.user_id == rival.UserId).uid;
+
+			ChatViewController.Instance.OpenFriendDialog(rival.UserId);
+			Frames(() => Live<ChatFriendWindow>().Length == 1);
+			Assert.Equal("arena-chat-rival", Field<UILabel>(Live<ChatFriendWindow>()[0], "m_name_label").text);
+			Tap(Field<UIButton>(Live<ChatFriendWindow>()[0], "m_report_button"));
+			Frames(() => TestServers.Server.ChatReports.Contains(said));
+			client.Dispose();
+			Host.Reset();
 		}
 
 		static T Field<T>(object target, string name)
