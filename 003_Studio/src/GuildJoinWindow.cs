@@ -24,6 +24,7 @@ public class GuildJoinWindow : FullWindowBase
 	{
 		GuildJoinWindow window = (GuildJoinWindow)CreateContentAndFullWindow(PREFAB_PATH, PANEL_TYPE.UI_DIALOG);
 		window.SetDelegate();
+		window.SetActiveFullWindow(true);
 		window.Open();
 		return window;
 	}
