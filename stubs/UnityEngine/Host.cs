@@ -472,9 +472,13 @@ namespace UnityEngine
 			}
 		}
 
-		// An untyped load: a bundle's asset name may tell text or image by its extension; anything else is a prefab.
+		// An untyped load: a bundle's asset name may tell text or image by its extension, a Resources path (which has none) by
+		// its Textures folder; anything else is a prefab.
 		static Type GuessType(string path)
 		{
+			if (path.StartsWith("Textures/") || path.Contains("/Textures/")) {
+				return typeof(Texture2D);
+			}
 			switch (System.IO.Path.GetExtension(path).ToLowerInvariant()) {
 			case ".txt":
 			case ".bytes":
