@@ -62,6 +62,8 @@ public sealed partial class StandInServer
 		public readonly Dictionary<string, string> Options = new Dictionary<string, string>();
 		public readonly Dictionary<string, string> Formation = new Dictionary<string, string>();
 		public readonly HomePort Home = new HomePort();
+		/// <summary>The campaigns running for this player, in the shape of SvCampaignData (times in msec).</summary>
+		public readonly List<Dictionary<string, object>> Campaigns = new List<Dictionary<string, object>>();
 
 		public int Cp => CpFree + CpBuy;
 
@@ -396,7 +398,6 @@ public sealed partial class StandInServer
 		player.Presents.Add(NewPresent("welcome", 1, 1, 3));
 		player.Ships.Add(new Dictionary<string, object> { ["key"] = nextUniqueId++, ["ship_id"] = 1, ["level"] = 1, ["sortie_index"] = 0, ["pos_x"] = 0.0, ["pos_y"] = 0.0, ["soldiers"] = new List<object>(), ["objdata"] = new List<object>() });
 		player.Heroes.Add(Hero(player, 1, 1, 1));
-		player.Heroes[0]["is_leader"] = 1;
 		PlayersByAccount[account] = player;
 		return player;
 	}
@@ -501,6 +502,7 @@ public sealed partial class StandInServer
 		}).ToList(),
 		["soldiers"] = Soldiers(p),
 		["login_bonus"] = p.LoginBonusShown ? 0 : 1,
+		["campaign"] = p.Campaigns,
 		["landmarks"] = HomeLandmarks(p),
 		["products"] = HomeProducts(p),
 		["areas"] = p.Home.Areas,
@@ -536,7 +538,7 @@ public sealed partial class StandInServer
 
 	string Ok(Dictionary<string, object> fields = null)
 	{
-		var reply = new Dictionary<string, object> { ["res_code"] = 0, ["res_msg"] = "", ["server_time"] = Now() };
+		var reply = new Dictionary<string, object> { ["res_code"] = 0, ["res_msg"] = "", ["server_time"] = NowMsec() };
 		if (replyPlayer != null)
 		{
 			var userData = UserData(replyPlayer);
@@ -547,7 +549,7 @@ public sealed partial class StandInServer
 		return Json(reply);
 	}
 
-	static string Fail(int resCode, string msg) => Json(new Dictionary<string, object> { ["res_code"] = resCode, ["res_msg"] = msg, ["server_time"] = Now() });
+	static string Fail(int resCode, string msg) => Json(new Dictionary<string, object> { ["res_code"] = resCode, ["res_msg"] = msg, ["server_time"] = NowMsec() });
 
 	static long Now() => DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 
