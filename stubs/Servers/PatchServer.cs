@@ -29,6 +29,8 @@ public sealed partial class StandInServer
         new[] { "assetbundle", "UserData_RTS2", "json", "Assets/Download/Data/Tutorial/", "tutorial", "tutorial_data" },
         new[] { "assetbundle", "UserData_Map2", "json", "Assets/Download/Data/Tutorial/", "tutorial", "tutorial_data" },
         new[] { "assetbundle", "UserData_Sim1", "json", "Assets/Download/Data/Tutorial/", "tutorial", "tutorial_data" },
+        new[] { "assetbundle", "eff_collect_coin_homeport", "prefab", "Assets/Download/Prefabs/Effects/", "sim", "sim" },
+        new[] { "assetbundle", "eff_collect_food_homeport", "prefab", "Assets/Download/Prefabs/Effects/", "sim", "sim" },
     };
 
     /// <summary>Path (below PatchPath) of each file fetched, in order.</summary>

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Threading;
@@ -39,7 +40,8 @@ namespace Studio.Tests
 			Application.logMessageReceived += log;
 			List<string> scenes;
 			try {
-				scenes = TestBoot.RunUntil(seen => seen.Contains("user_name_input") && TutorialManager.IsIntroTutorialPlaying(TutorialIntroDef.InputName), 12000);
+				scenes = TestBoot.RunUntil(seen => seen.Contains("user_name_input") && TutorialManager.IsIntroTutorialPlaying(TutorialIntroDef.InputName)
+					&& player.IntroTutorial == (int)TutorialIntroDef.InputName, 12000);
 			} finally {
 				Application.logMessageReceived -= log;
 			}
@@ -60,6 +62,116 @@ namespace Studio.Tests
 			Assert.Equal("Captain", player.Name);
 		}
 
+		static void Frames(int n = 10)
+		{
+			for (int i = 0; i < n; i++) Host.Frame();
+		}
+
+		// A tap on what the prefab's button carries (listener, toggle or button).
+		static void Tap(Component button)
+		{
+			Assert.True(button.gameObject.activeInHierarchy || button is UIEventListener, button.name + " is hidden");
+			button.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+			Frames();
+		}
+
+		static T Field<T>(object owner, string name)
+		{
+			return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(owner);
+		}
+
+		static T Only<T>() where T : UnityEngine.Object
+		{
+			return Assert.Single(UnityEngine.Object.FindObjectsOfType<T>());
+		}
+
+		// The home port's option button (SimMainUITab.OnClickOptionButton opens the window so),
+		// then the tab's toggle tapped; gives the tab's content.
+		static T OpenOptionTab<T>(int tab) where T : MonoBehaviour
+		{
+			OptionWindow option = OptionWindow.CreateAndOpen();
+			Frames();
+			Tap(option.GetComponent<ScrollListWithTabWindow>().m_toggles[tab]);
+			return Only<T>();
+		}
+
+		static bool[] Switches(OptionContents02 tab)
+		{
+			var buttons = Field<UIButton[]>(tab, "m_buttons");
+			var shown = new bool[(int)GameFunction.Type.MAX];
+			for (int i = 0; i < shown.Length; i++)
+			{
+				Assert.NotEqual(buttons[i * 2].GetComponent<UIToggle>().value, buttons[i * 2 + 1].GetComponent<UIToggle>().value);
+				shown[i] = buttons[i * 2].GetComponent<UIToggle>().value;
+			}
+			return shown;
+		}
+
+		// Job 2: the settings tab's switches, set from the home port's options window, are saved
+		// and shown again in the window after a restart of the program.
+		[Fact]
+		public void TheSettingsTabsSwitchesAreShownAgainAfterARestart()
+		{
+			TestBoot.IntoHomePort();
+			var tab = OpenOptionTab<OptionContents02>(1);
+			tab.OnClickBgmOn();
+			tab.OnClickSeOn();
+			tab.OnClickSkipOn();
+			tab.OnClickBgmOff();
+			tab.OnClickSkipOff();
+			tab.OnClickLangEn();
+			tab.OnClickAutoSkillOff();
+			tab.OnClickAutoSkillOn();
+
+			Host.Reset();
+			Assert.Contains("sim", TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone, 12000));
+			bool[] shown = Switches(OpenOptionTab<OptionContents02>(1));
+			Assert.False(shown[(int)GameFunction.Type.BGM]);
+			Assert.True(shown[(int)GameFunction.Type.SE]);
+			Assert.False(shown[(int)GameFunction.Type.SKIP]);
+			Assert.False(shown[(int)GameFunction.Type.LANG]);
+			Assert.True(shown[(int)GameFunction.Type.AUTO_SKILL]);
+			Assert.False(GameFunction.IsEnabled_BGM());
+			Assert.False(GameFunction.IsSkipDrama());
+		}
+
+		// Job 5: each page of the options window opens the address that get_url gave
+		// (NetworkContext) in the web view, and the page's close message clears it; the terms were
+		// consented to on the way in (the policy dialog of the start).
+		[Fact]
+		public void EachPageOfTheOptionsOpensItsAddressFromTheServerInTheWebView()
+		{
+			var player = TestBoot.IntoHomePort();
+			Assert.Equal(1, player.KiyakuConsent);
+			string server = TestServers.Server.BaseUrl;
+
+			var other = OpenOptionTab<OptionContents03>(2);
+			var pages = new (string button, Func<string> url)[]
+			{
+				("m_policy", () => NetworkContext.policyWebURL),
+				("m_eula", () => NetworkContext.eulaWebURL),
+				("m_privacy_policy", () => NetworkContext.privacy_policyWebURL),
+				("m_help", () => NetworkContext.helpWebURL),
+				("m_credit", () => NetworkContext.creditURL),
+			};
+			foreach (var page in pages)
+			{
+				Tap(Field<UIEventListener>(other, page.button));
+				WebViewObject view = Only<WebViewObject>();
+				Assert.StartsWith(server, page.url());
+				Assert.Equal(page.url(), view.Url);
+				Assert.True(view.GetVisibility());
+				view.SendMessageFromPage("close");
+				Frames();
+				Assert.Empty(UnityEngine.Object.FindObjectsOfType<WebViewObject>());
+			}
+
+			var profile = OpenOptionTab<OptionContents01>(0);
+			Tap(Field<UIEventListener>(profile, "m_picturebook_button"));
+			Assert.StartsWith(server, NetworkContext.pictureBookURL);
+			Assert.Equal(NetworkContext.pictureBookURL, Only<WebViewObject>().Url);
+		}
+
 		static WebViewObject OpenPage<T>(string name, out T page) where T : ActionWebView
 		{
 			page = new GameObject(name).AddComponent<T>();
@@ -69,22 +181,90 @@ namespace Studio.Tests
 			return views[0];
 		}
 
-		[Fact]
-		public void EachPageOpensItsUrlFromNetworkContextInTheWebView()
+		static void FramesUntil(Func<bool> until, int frames)
 		{
-			NetworkContext.policyWebURL = "http://127.0.0.1/policy";
-			NetworkContext.helpWebURL = "http://127.0.0.1/help";
-			NetworkContext.creditURL = "http://127.0.0.1/credit";
+			for (int i = 0; i < frames && !until(); i++) Host.Frame();
+			Assert.True(until());
+		}
 
-			Assert.Equal("http://127.0.0.1/policy", OpenPage<PolicyWebView>("policy", out _).Url);
-			Host.Reset();
-			Assert.Equal("http://127.0.0.1/help", OpenPage<HelpWebView>("help", out _).Url);
-			Host.Reset();
-			Assert.Equal("http://127.0.0.1/credit", OpenPage<CreditWebView>("credit", out _).Url);
-			Host.Reset();
-			Assert.Equal(NetworkContext.eulaWebURL, OpenPage<EulaWebView>("eula", out _).Url);
-			Host.Reset();
-			Assert.Equal(NetworkContext.privacy_policyWebURL, OpenPage<PrivacyPolicyWebView>("privacy", out _).Url);
+		// Job 3: the options' SNS row binds the Facebook account (the stand-in's) to the player's
+		// account through the account server; on another device the login scene's Facebook button
+		// logs in with it to that same account and goes on to the game.
+		[Fact]
+		public void TheFacebookAccountBoundInTheOptionsLogsInOnAnotherDevice()
+		{
+			try
+			{
+				SystemInfo.StandInDevice = "p10-sns-" + Guid.NewGuid().ToString("N");
+				TestBoot.IntoHomePort();
+				string account = gossoLoginTool.gossoGameAccount;
+				FB.StandInAccount = new AccessToken("token", "fb-" + Guid.NewGuid().ToString("N"), DateTime.Now.AddDays(1), new[] { "public_profile" });
+				var other = OpenOptionTab<OptionContents03>(2);
+				var row = Field<UIEventListener>(other, "m_sns_loging");
+				string login = row.GetComponent<UILabel>().text;
+				Tap(row);
+				Tap(Field<UIEventListener>(Only<OptionSNSLogin>(), "m_btn_main"));
+				FramesUntil(() => gossoLoginTool.gossoGameIsBind == "1" && UnityEngine.Object.FindObjectsOfType<OptionSNSLogin>().Length == 0, 3000);
+				Assert.NotEqual(login, row.GetComponent<UILabel>().text);
+
+				// Another device: no saved account, the login scene's Facebook button.
+				Host.Reset();
+				SystemInfo.StandInDevice = "p10-sns-" + Guid.NewGuid().ToString("N");
+				gossoLoginTool.DeleteAccountData();
+				Program.SetUp(typeof(SceneManager).Assembly);
+				gossoGameLoginUI ui = null;
+				FramesUntil(() => (ui = UnityEngine.Object.FindObjectsOfType<gossoGameLoginUI>().FirstOrDefault()) != null && !ui.m_lockView.enabled, 3000);
+				Tap(ui.FB_btn);
+				FramesUntil(() => SceneManager.CurrentScene?.name == "boot", 3000);
+				Assert.Equal(account, gossoLoginTool.gossoGameAccount);
+				Assert.Equal("1", gossoLoginTool.gossoGameIsBind);
+			}
+			finally
+			{
+				SystemInfo.StandInDevice = null;
+				FB.StandInAccount = null;
+				FB.LogOut();
+			}
+		}
+
+		// Job 4: a transfer password set in the options (the transfer code row) lets another
+		// device take the account over in the transfer window; a wrong password is refused.
+		[Fact]
+		public void AnotherDeviceTakesTheAccountOverWithItsTransferPasswordOnly()
+		{
+			try
+			{
+				SystemInfo.StandInDevice = "p10-transfer-" + Guid.NewGuid().ToString("N");
+				var owner = TestBoot.IntoHomePort();
+				Tap(Field<UIEventListener>(OpenOptionTab<OptionContents03>(2), "m_transfer_code"));
+				var code = Only<OptionTransfer>();
+				Assert.Equal(owner.Account, Field<UILabel>(code, "m_transfer_id").text);
+				Field<UIInput>(code, "m_password").value = "secret1";
+				Field<UIInput>(code, "m_password_confirm").value = "secret1";
+				Tap(Field<UIEventListener>(code, "m_ok_button"));
+				FramesUntil(() => !string.IsNullOrEmpty(owner.TransferPassword), 3000);
+
+				SystemInfo.StandInDevice = "p10-transfer-" + Guid.NewGuid().ToString("N");
+				var other = TestBoot.IntoHomePort();
+				Assert.NotEqual(owner, other);
+				Tap(Field<UIEventListener>(OpenOptionTab<OptionContents03>(2), "m_transfer"));
+				var transfer = Only<DataTransferWindow>();
+				Field<UIInput>(transfer, "m_account_id").value = owner.Account;
+				Field<UIInput>(transfer, "m_password").value = "secret2";
+				Tap(Field<UIEventListener>(transfer, "m_ok_button"));
+				Frames(300);
+				Assert.NotNull(owner.TransferPassword);
+				Assert.Equal(other.Account, PlayerPrefs.GetString("account_id"));
+
+				Field<UIInput>(transfer, "m_password").value = "secret1";
+				Tap(Field<UIEventListener>(transfer, "m_ok_button"));
+				FramesUntil(() => PlayerPrefs.GetString("account_id") == owner.Account, 3000);
+				Assert.Null(owner.TransferPassword);
+			}
+			finally
+			{
+				SystemInfo.StandInDevice = null;
+			}
 		}
 
 		[Fact]
@@ -143,99 +323,6 @@ namespace Studio.Tests
 			Assert.False(GooglePlayGameServiceUtil.IsSignIn());
 			Assert.Equal(0, PlayerPrefs.GetInt("GPGS_SingnedIn", -1));
 			Assert.Equal("ach_1;ach_2;", PlayerPrefs.GetString("GPGS_Achievement"));
-		}
-
-		// Job 3: the Facebook login that GoOpenID runs hands the open id that the account server
-		// binds to the device account and then logs in with, as gossoGameLoginMain does with it.
-		[Fact]
-		public void FacebookOpenIdIsBoundToTheAccountAndLogsInThroughTheAccountServer()
-		{
-			_ = TestServers.Server;
-			string device = "p10-" + Guid.NewGuid().ToString("N");
-			gossoLoginTool.SetUserDeviceInfo(DraritixServerRequest.StageType.Production, device, "WP", "uuid-" + device, "EN",
-				"{\"deviceId\":\"" + device + "\",\"platform\":\"Android\",\"device\":\"TestPhone\"}", 2, "1.0");
-			JsonData answer = null;
-			Action<bool, ServerResponse> keep = (ok, r) => { Assert.True(ok); answer = JsonMapper.ToObject(r.response); };
-
-			var openId = new GameObject("openid").AddComponent<GoOpenID>();
-			bool loggedIn = false;
-			openId.SetCallback(null, result => loggedIn = FB.IsLoggedIn, null);
-			openId.Init(OPENID_TYPE.FaceBook);
-			try
-			{
-				FB.StandInAccount = null;
-				openId.Login(OPENID_TYPE.FaceBook, "public_profile");
-				Assert.False(loggedIn);
-
-				FB.StandInAccount = new AccessToken("token", "fb-" + device, DateTime.Now.AddDays(1), new[] { "public_profile" });
-				openId.Login(OPENID_TYPE.FaceBook, "public_profile");
-				Assert.True(loggedIn);
-				string openIdValue = AccessToken.CurrentAccessToken.UserId;
-
-				gossoLoginTool.RegisterDeviceIdAsync(keep, false);
-				gossoLoginTool.gossoUserAccount = (string)answer["user_account"];
-				gossoLoginTool.BindOpenIdAsync(openIdValue, "facebook", keep, false);
-				Assert.Equal(0, (int)answer["ret_value"]);
-				gossoLoginTool.CheckOpenIdAsync(openIdValue, "facebook", keep, false);
-				Assert.Equal((int)gossoLoginTool.gossoUserValue.Is_Binding, (int)answer["ret_value"]);
-				gossoLoginTool.LoginOpenIdAsync(openIdValue, "facebook", keep, false);
-				Assert.Equal(gossoLoginTool.gossoUserAccount, (string)answer["user_account"]);
-			}
-			finally
-			{
-				FB.StandInAccount = null;
-				FB.LogOut();
-			}
-		}
-
-		static OptionContents02 OpenSoundTab()
-		{
-			var go = new GameObject("option_02");
-			go.SetActive(false);
-			var tab = go.AddComponent<OptionContents02>();
-			var buttons = new UIButton[(int)GameFunction.Type.MAX * 2];
-			for (int i = 0; i < buttons.Length; i++)
-			{
-				var b = new GameObject("button" + i);
-				b.AddComponent<UIToggle>();
-				buttons[i] = b.AddComponent<UIButton>();
-			}
-			typeof(OptionContents02).GetField("m_buttons", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(tab, buttons);
-			go.SetActive(true);
-			return tab;
-		}
-
-		static bool Shown(OptionContents02 tab, GameFunction.Type type, bool on)
-		{
-			var buttons = (UIButton[])typeof(OptionContents02).GetField("m_buttons", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(tab);
-			return buttons[(int)type * 2 + (on ? 0 : 1)].GetComponent<UIToggle>().value;
-		}
-
-		// Job 2: each switch of the settings tab is saved and, after a restart, read back into the tab.
-		[Fact]
-		public void TheSettingsTabSavesEachSwitchAndShowsItAgainAfterARestart()
-		{
-			foreach (GameFunction.Type type in Enum.GetValues(typeof(GameFunction.Type)))
-				PlayerPrefs.DeleteKey("GameFunction_" + type);
-			OptionContents02 tab = OpenSoundTab();
-			Assert.True(Shown(tab, GameFunction.Type.BGM, true));
-
-			tab.OnClickBgmOff();
-			tab.OnClickSkipOff();
-			tab.OnClickLangEn();
-			tab.OnClickAutoSkillOff();
-			tab.OnClickAutoSkillOn();
-
-			Host.Reset();
-			tab = OpenSoundTab();
-			Assert.True(Shown(tab, GameFunction.Type.BGM, false));
-			Assert.False(Shown(tab, GameFunction.Type.BGM, true));
-			Assert.True(Shown(tab, GameFunction.Type.SKIP, false));
-			Assert.True(Shown(tab, GameFunction.Type.LANG, false));
-			Assert.True(Shown(tab, GameFunction.Type.AUTO_SKILL, true));
-			Assert.True(Shown(tab, GameFunction.Type.SE, true));
-			Assert.False(GameFunction.IsEnabled_BGM());
-			Assert.False(GameFunction.IsSkipDrama());
 		}
 
 		// Job 1: the sample user data that a tutorial phase plays with is read as the server's reply

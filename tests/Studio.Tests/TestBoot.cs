@@ -12,28 +12,36 @@ namespace Studio.Tests
 	/// </summary>
 	public static class TestBoot
 	{
-		// Runs frames until done says so; gives the scenes seen.
+		// Runs frames until done says so (the boot scene is made first when there is none); gives the scenes seen.
 		public static List<string> RunUntil(System.Func<List<string>, bool> done, int frames = 6000)
 		{
 			_ = TestServers.Server;
-			// A start is a new process: the tutorial, a scene change, a download, a battle under way,
-			// the file list and the master tables read before (kept in statics) are gone.
-			foreach (var (name, value) in new (string, object)[] { ("isTutorial", false), ("isIntroDone", true), ("s_reqNextPhase", TutorialIntroDef.None), ("s_waitPhase", TutorialIntroDef.None) }) {
-				typeof(TutorialManager).GetField(name, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, value);
-			}
-			typeof(SceneManager).GetField("m_NextScene", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-			AssetBundleManager.Complete();
-			GameWork.s_btl_start_data = null;
-			ABD.Clear();
-			foreach (string table in new[] { "m_tables", "m_table_owner", "m_texts" }) {
-				((System.Collections.IDictionary)typeof(DataTableManager).GetField(table, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
-			}
-			typeof(DataTableManager).GetField("m_text_loaded", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
 			Assembly game = typeof(SceneManager).Assembly;
-			Assert.NotNull(Program.SetUp(game));
+			if (Object.FindObjectsOfType<SceneManager>().Length == 0) {
+				// A start is a new process: the tutorial, a scene change, a download, a battle under way,
+				// the file list and the master tables read before (kept in statics) are gone.
+				foreach (var (name, value) in new (string, object)[] { ("isTutorial", false), ("isIntroDone", true), ("s_reqNextPhase", TutorialIntroDef.None), ("s_waitPhase", TutorialIntroDef.None) }) {
+					typeof(TutorialManager).GetField(name, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, value);
+				}
+				typeof(SceneManager).GetField("m_NextScene", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+				AssetBundleManager.Complete();
+				GameWork.s_btl_start_data = null;
+				ABD.Clear();
+				foreach (string table in new[] { "m_tables", "m_table_owner", "m_texts" }) {
+					((System.Collections.IDictionary)typeof(DataTableManager).GetField(table, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
+				}
+				typeof(DataTableManager).GetField("m_text_loaded", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+				Assert.NotNull(Program.SetUp(game));
+			}
 			var seen = new List<string>();
 			var tapped = new HashSet<Component>();
-			for (int i = 0; i < frames && !done(seen); i++) {
+			// Past the frame budget, frames go on slowly for a while: the servers answer in wall time,
+			// which a loaded machine stretches.
+			var clock = System.Diagnostics.Stopwatch.StartNew();
+			for (int i = 0; !done(seen) && (i < frames || clock.ElapsedMilliseconds < 30000); i++) {
+				if (i >= frames) {
+					System.Threading.Thread.Sleep(1);
+				}
 				Host.Frame();
 				string name = SceneManager.CurrentScene?.name;
 				if (name != null && (seen.Count == 0 || seen[seen.Count - 1] != name)) {
@@ -49,12 +57,15 @@ namespace Studio.Tests
 		public static Servers.StandInServer.GamePlayer IntoHomePort()
 		{
 			Host.Reset();
+			// The device keeps its account: the game server forgets that account's player, so the login makes a new one.
+			TestServers.Server.PlayersByAccount.Remove(gossoLoginTool.gossoGameAccount ?? "");
 			gossoLoginTool.DeleteAccountData();
-			RunUntil(seen => seen.Contains("boot"));
+			RunUntil(seen => seen.Contains("boot") && TestServers.Server.PlayersByAccount.ContainsKey(gossoLoginTool.gossoGameAccount ?? ""));
 			var player = TestServers.Server.PlayersByAccount[gossoLoginTool.gossoGameAccount];
 			player.IntroTutorial = 15;
 			Host.Reset();
-			Assert.Contains("sim", RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone, 12000));
+			Assert.Contains("sim", RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone
+				&& SimMain.GetSimMain().IsSceneLoadCompleted(), 12000));
 			return player;
 		}
 	}
