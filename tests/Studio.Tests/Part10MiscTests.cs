@@ -142,9 +142,15 @@ namespace Studio.Tests
 			return views[0];
 		}
 
+		// Frames until the condition holds, in wall time (the servers answer so).
 		static void FramesUntil(Func<bool> until, int frames)
 		{
-			for (int i = 0; i < frames && !until(); i++) Host.Frame();
+			var clock = Stopwatch.StartNew();
+			for (int i = 0; (i < frames || clock.ElapsedMilliseconds < 30000) && !until(); i++)
+			{
+				Host.Frame();
+				if (i >= frames) Thread.Sleep(1);
+			}
 			Assert.True(until());
 		}
 
@@ -179,6 +185,7 @@ namespace Studio.Tests
 				FramesUntil(() => SceneManager.CurrentScene?.name == "boot", 3000);
 				Assert.Equal(account, gossoLoginTool.gossoGameAccount);
 				Assert.Equal("1", gossoLoginTool.gossoGameIsBind);
+				FramesUntil(() => SimMain.GetSimMain() != null && SceneManager.IsDone, 12000);
 			}
 			finally
 			{
@@ -221,10 +228,14 @@ namespace Studio.Tests
 				Tap(Field<UIEventListener>(transfer, "m_ok_button"));
 				FramesUntil(() => PlayerPrefs.GetString("account_id") == owner.Account, 3000);
 				Assert.Null(owner.TransferPassword);
+				// The game starts again (SceneManager.ReDownload) into the home port.
+				FramesUntil(() => SimMain.GetSimMain() != null && SceneManager.IsDone, 12000);
 			}
 			finally
 			{
+				// This machine's device is not the one that took the account over.
 				SystemInfo.StandInDevice = null;
+				PlayerPrefs.DeleteKey("account_hash");
 			}
 		}
 
