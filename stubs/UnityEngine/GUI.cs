@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.GUI (Unity engine API): immediate-mode GUI with no screen; nothing is drawn
-// and nothing is ever clicked.
+// Stand-in for UnityEngine.GUI (Unity engine API): immediate-mode GUI with no screen; nothing is drawn,
+// and a button is clicked only when the host taps its label (StandInTap).
 namespace UnityEngine
 {
 	public static class GUI
@@ -22,9 +22,21 @@ namespace UnityEngine
 		{
 		}
 
+		/// <summary>Stand-in only: the label of the button that the host taps (as a finger would); the next button drawn with it answers clicked.</summary>
+		public static string StandInTap;
+
+		internal static bool Tapped(string text)
+		{
+			if (StandInTap == null || StandInTap != text) {
+				return false;
+			}
+			StandInTap = null;
+			return true;
+		}
+
 		public static bool Button(Rect position, string text)
 		{
-			return false;
+			return Tapped(text);
 		}
 	}
 }

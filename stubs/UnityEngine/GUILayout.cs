@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.GUILayout (Unity engine API): automatic-layout GUI with no screen; nothing
-// is drawn, nothing is clicked, edited values come back unchanged.
+// Stand-in for UnityEngine.GUILayout (Unity engine API): automatic-layout GUI with no screen; a button
+// is clicked only when the host taps its label (GUI.StandInTap), edited values come back unchanged.
 namespace UnityEngine
 {
 	public static class GUILayout
@@ -26,8 +26,8 @@ namespace UnityEngine
 
 		public static void Label(string text, params GUILayoutOption[] options) { }
 		public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) { }
-		public static bool Button(string text, params GUILayoutOption[] options) { return false; }
-		public static bool Button(string text, GUIStyle style, params GUILayoutOption[] options) { return false; }
+		public static bool Button(string text, params GUILayoutOption[] options) { return GUI.Tapped(text); }
+		public static bool Button(string text, GUIStyle style, params GUILayoutOption[] options) { return GUI.Tapped(text); }
 		public static string TextField(string text, params GUILayoutOption[] options) { return text; }
 		public static string TextField(string text, GUIStyle style, params GUILayoutOption[] options) { return text; }
 		public static string TextArea(string text, GUIStyle style, params GUILayoutOption[] options) { return text; }

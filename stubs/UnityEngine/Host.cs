@@ -45,7 +45,7 @@ namespace UnityEngine
 
 		internal static bool BuildingAsset { get; private set; }
 
-		/// <summary>Runs one frame of the game.</summary>
+		/// <summary>Runs one frame of the game (OnGUI once, after LateUpdate).</summary>
 		public static void Frame(float deltaTime = 1f / 30f)
 		{
 			Time.Advance(deltaTime);
@@ -77,6 +77,7 @@ namespace UnityEngine
 			}
 			s_coroutines.RemoveAll(c => c.m_done);
 			CallAll("LateUpdate");
+			CallAll("OnGUI");
 			foreach (var d in s_destroys.ToArray()) {
 				if (d.time <= Time.time && s_destroys.Remove(d)) {
 					DestroyNow(d.obj);

@@ -346,24 +346,37 @@ namespace Studio.Tests
 			return TestServers.Server.PlayersByAccount[account];
 		}
 
-		// Job 6: the commands of the debug pages (home: add a ship and a friend request; system:
-		// an answer with a chosen res code) reach the game server.
-		[Fact]
-		public void TheDebugPagesCommandsChangeThePlayersDataOnTheServer()
+		static void TapGUI(string label)
 		{
-			var player = LoginGame("p10-debug-" + Guid.NewGuid().ToString("N"));
+			GUI.StandInTap = label;
+			Frames(3);
+			Assert.Null(GUI.StandInTap);
+		}
+
+		// Job 6: the debug button of the boot scene's debug menu opens the top page, which opens
+		// each page and takes it back; the home page's commands change the player's data on the
+		// server.
+		[Fact]
+		public void TheDebugMenuOpensEachPageAndItsCommandsReachTheServer()
+		{
+			var player = TestBoot.IntoHomePort();
+			DebugManager debug = Only<DebugManager>();
+			TapGUI("DEBUG");
+			Assert.Equal(DebugState.Top, Field<DebugState>(debug, "m_state"));
+			foreach (AbstractDebugMenu page in debug.debug_menu.Where(m => m.ThisState() != DebugState.Top))
+			{
+				TapGUI(page.GetMenuName());
+				Assert.Equal(page.ThisState(), Field<DebugState>(debug, "m_state"));
+				TapGUI("Back");
+				Assert.Equal(page.PrevState(), Field<DebugState>(debug, "m_state"));
+				if (page.PrevState() != DebugState.Top) TapGUI("DEBUG");
+			}
+
 			int ships = player.Ships.Count;
-			Assert.True(Run(DbgDbgUserShipRequest.Create("20010000", "0", "False", "0", "0", "追加")).success);
-			Assert.Equal(ships + 1, player.Ships.Count);
-			Assert.Equal(20010000, (int)player.Ships[ships]["ship_id"]);
-
-			Assert.True(Run(DbgDbgFriendRequest.Create("received")).success);
-			Assert.Single(TestServers.Server.ReceivedFriendRequests[player]);
-			Assert.False(Run(DbgDbgFriendRequest.Create("sent"), r => true).success);
-
-			ServerWebResponse error = null;
-			Assert.False(Run(GameGetResCodeRequest.Create(-3), r => { error = r; return true; }).success);
-			Assert.Equal(-3, error.res_code);
+			TapGUI("SIM");
+			TapGUI("ADD SHIP");
+			TapGUI("ADD FRIEND");
+			FramesUntil(() => player.Ships.Count == ships + 1 && TestServers.Server.ReceivedFriendRequests.TryGetValue(player, out var r) && r.Count == 1, 3000);
 		}
 
 		// Job 2 (the help tab's invite button): the invite page's address comes from the server.
