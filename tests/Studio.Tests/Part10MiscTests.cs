@@ -212,7 +212,9 @@ namespace Studio.Tests
 				Tap(Field<UIEventListener>(code, "m_ok_button"));
 				FramesUntil(() => !string.IsNullOrEmpty(owner.TransferPassword), 3000);
 
+				// Another device, which holds no account of its own yet.
 				SystemInfo.StandInDevice = "p10-transfer-" + Guid.NewGuid().ToString("N");
+				gossoLoginTool.DeleteAccountData();
 				var other = TestBoot.IntoHomePort();
 				Assert.NotEqual(owner, other);
 				Tap(Field<UIEventListener>(OpenOptionTab<OptionContents03>(2), "m_transfer"));
