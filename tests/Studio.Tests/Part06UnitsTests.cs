@@ -102,32 +102,38 @@ namespace Studio.Tests
 			Assert.Equal("Anne", player.Name);
 		}
 
-		// Job 2: the player's heroes are sorted by each key of the hero list; heroes that cannot be
-		// chosen go last.
+		// Job 2: from the home port the hero list opens on the player's heroes; each sort button
+		// orders them by its key, and a tapped hero's info shows its values and skills.
 		[Fact]
-		public void HeroesAreSortedByEachKeyUnselectableLast()
+		public void TheHeroListSortsByEachKeyAndShowsATappedHerosInfo()
 		{
-			Login("dev-part06-hero-sort");
-			foreach (var (hero, level, rarity) in new[] { (5, 10, 3), (3, 20, 3), (2, 5, 5) })
+			TestBoot.IntoHomePort();
+			foreach (var (hero, level, rarity) in new[] { (3, 20, 3), (2, 5, 5) })
 				Assert.True(Run(DbgDbgUserHeroRequest.Create(0, hero, 0, 0, level, rarity, 0, 0, 1, 0, "")).success);
 			TakeIn(Run(GameGetUserDataRequest.Create()).response);
-			var heroes = new System.Collections.Generic.List<SvUserHeroData>(UserDataManager.Heroes.Values);
-			Assert.Equal(4, heroes.Count);
 
-			var sort = new SortListHero();
-			int[] Sorted(SortListHero.HeroSortCondition condition)
+			HeroListWindowNew window = HeroListWindowNew.Create();
+			window.OpenWindow();
+			Host.Frame();
+			var sort = Field<FilterTypeButton[]>(Field<SortButton>(window.UseHeroList, "m_sort_button"), "m_filter_button_list");
+			int[] SortedBy(SortListHero.HeroSortCondition condition)
 			{
-				sort.SortContidition((int)condition);
-				heroes.Sort(sort.CompareFunc);
-				return heroes.ConvertAll(h => h.hero_id).ToArray();
+				sort[(int)condition].m_toggle.gameObject.SendMessage("OnClick");
+				return window.UseHeroList.ListingIcons.ConvertAll(h => h.UserData.hero_id).ToArray();
 			}
-			Assert.Equal(new[] { 3, 5, 2, 1 }, Sorted(SortListHero.HeroSortCondition.SORT_CONDITION_HERO_LEVEL));
-			Assert.Equal(new[] { 2, 3, 5, 1 }, Sorted(SortListHero.HeroSortCondition.SORT_CONDITION_HERO_RARITY));
-			Assert.Equal(new[] { 1, 2, 3, 5 }, Sorted(SortListHero.HeroSortCondition.SORT_CONDITION_HERO_ID));
-			Assert.Equal(new[] { 1, 5, 3, 2 }, Sorted(SortListHero.HeroSortCondition.SORT_CONDITION_HERO_GOT));
+			Assert.Equal(new[] { 3, 2, 1 }, SortedBy(SortListHero.HeroSortCondition.SORT_CONDITION_HERO_LEVEL));
+			Assert.Equal(new[] { 2, 3, 1 }, SortedBy(SortListHero.HeroSortCondition.SORT_CONDITION_HERO_RARITY));
+			Assert.Equal(new[] { 1, 2, 3 }, SortedBy(SortListHero.HeroSortCondition.SORT_CONDITION_HERO_ID));
+			Assert.Equal(new[] { 1, 3, 2 }, SortedBy(SortListHero.HeroSortCondition.SORT_CONDITION_HERO_GOT));
 
-			sort.UnableSelectCallback(h => h.hero_id == 3);
-			Assert.Equal(new[] { 5, 2, 1, 3 }, Sorted(SortListHero.HeroSortCondition.SORT_CONDITION_HERO_LEVEL));
+			var tapped = window.UseHeroList.ListingIcons.Find(h => h.UserData.hero_id == 3);
+			Field<UIButton>(tapped.icon, "m_ui_button").gameObject.SendMessage("OnClick");
+			SvUserHeroData shown = tapped.UserData;
+			Assert.Equal(HeroUtil.GetHeroHpText(shown.hp), Field<UILabel>(window.HeroInfo.Param, "m_hp").text);
+			Assert.Equal(HeroUtil.GetHeroLvText(20), Field<UILabel>(window.HeroInfo.Main, "m_level").text);
+			var skills = window.HeroInfo.Attachment.SkillList.GetComponentsInChildren<HeroInfoSkillCell>();
+			Assert.Contains(BaseDataManager.GetBaseData().heroSkillList[BaseDataManager.GetBaseData().heroList[3].skill_data[0].skill_id].name,
+				Array.ConvertAll(skills, c => Field<UILabel>(c, "m_name").text));
 		}
 
 		// Job 3: crew are set on board a hero (up to its slot count) and taken off again, each change
