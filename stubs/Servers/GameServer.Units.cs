@@ -47,6 +47,17 @@ public sealed partial class StandInServer
 	{
 		/// <summary>The player's crew (user_crew_id, user_hero_id: 0 while on no hero, crew_id, level ...).</summary>
 		public readonly List<Dictionary<string, object>> Crews = new List<Dictionary<string, object>>();
+
+		/// <summary>How many times other players borrowed this player's hero since its last login.</summary>
+		public int BorrowedNum;
+
+		/// <summary>The borrowings a login reports, once.</summary>
+		public int TakeBorrowedNum()
+		{
+			int num = BorrowedNum;
+			BorrowedNum = 0;
+			return num;
+		}
 	}
 
 	/// <summary>Each hero with the crew on board, then the crew on no hero (an entry without a hero).</summary>

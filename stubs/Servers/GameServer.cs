@@ -385,7 +385,7 @@ public sealed partial class StandInServer
 		{
 			["intro_tutorial"] = player.IntroTutorial,
 			["ingame_tutorial"] = player.IngameTutorial,
-			["borrowed_num"] = 0,
+			["borrowed_num"] = player.TakeBorrowedNum(),
 			["kiyaku_consent"] = player.KiyakuConsent,
 			["item_reward_list"] = new List<object>(),
 		});

@@ -257,6 +257,36 @@ namespace Studio.Tests
 			button.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		}
 
+		// Job 1: the home port's queued dialogs come one after another: a start that brings the
+		// day's login bonus and the borrowings of the player's hero shows the bonus first, and the
+		// notice of the borrowings only once the bonus windows have closed.
+		[Fact]
+		public void QueuedDialogsComeOneAfterAnother()
+		{
+			var player = TestBoot.IntoHomePort();
+			player.LoginBonusShown = false;
+			player.BorrowedNum = 2;
+			Host.Reset();
+			TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone && SimMain.GetSimMain().IsSceneLoadCompleted(), 12000);
+			DialogBase Notice() => Array.Find(UnityEngine.Object.FindObjectsOfType<DialogBase>(), d => d.m_confirm.m_btn_accept.gameObject.activeInHierarchy);
+			T Shown<T>() where T : UnityEngine.Object => Array.Find(UnityEngine.Object.FindObjectsOfType<T>(), _ => true);
+
+			var queue = SingletonBase<DialogInsertionManager>.Instance;
+			queue.EvalInsertion(InsertionPlaceDef.AGITO, InsertionDialogType.LoginBonus, InsertionDialogType.HelpedInfo);
+			FramesUntil(() => Shown<LoginBonusGotWindow>() != null);
+			Assert.True(queue.IsAnyDialogActive);
+			for (int i = 0; i < 30; i++) Host.Frame();
+			Assert.Null(Notice());
+
+			Shown<LoginBonusGotWindow>().DestroyWindow();
+			Shown<LoginBonusWindow>().DestroyWindow();
+			FramesUntil(() => Notice() != null);
+			Assert.True(queue.IsAnyDialogActive);
+			Notice().m_confirm.m_btn_accept.gameObject.SendMessage("OnClick");
+			FramesUntil(() => !queue.IsAnyDialogActive);
+			Assert.Equal(0, player.BorrowedNum);
+		}
+
 		// Job 1: a system dialog opened from its prefab (as the program has it) asks with two
 		// buttons; once its open tween ends it says so, a tap on accept hands the answer back
 		// and the dialog closes and goes away.
