@@ -126,9 +126,9 @@ public class ItemBoxWindow : MonoBehaviour
 			m_tabs[i].LoadItemData();
             if (m_tabs[i].CreateCell(m_cell, m_dynamic_content.transform) == false) {
                 string[] cationID = {
+                    "ITEM_BOX_EMPTY_TEXT_ITEM",
                     "ITEM_BOX_EMPTY_TEXT_WANTED_POSTER",
-                    "ITEM_BOX_EMPTY_TEXT_DRAWING",
-                    "ITEM_BOX_EMPTY_TEXT_ITEM" };
+                    "ITEM_BOX_EMPTY_TEXT_DRAWING" };
                 m_window.SetCenterLabelText(Localization.Get(cationID[i]));
             } else {
                 m_window.HideCenterLabel();

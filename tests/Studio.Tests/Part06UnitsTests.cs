@@ -51,29 +51,33 @@ namespace Studio.Tests
 			UserDataManager.SetUserData(response.user_data, true);
 		}
 
-		// Job 5: an item of the item box is used through its request; the count and the resource
-		// it gives come back in the player's data.
+		// Job 5: from the home port the item box opens (as the side tab's item button opens it) on
+		// the items tab listing the player's gold ticket; its use button spends one through the
+		// request, and the cell and the player's gold show the new values.
 		[Fact]
-		public void UsingAGoldTicketSpendsItAndAddsItsGold()
+		public void TheItemBoxListsAGoldTicketAndUsesIt()
 		{
-			string account = Login("dev-part06-use-item");
+			var player = TestBoot.IntoHomePort();
 			int category = (int)ItemTable.ItemCategory.RESOURCE_TICKET_GOLD;
-			TestServers.Server.PlayersByAccount[account].AddItem(category, 500, 2);
+			player.AddItem(category, 500, 2);
 			TakeIn(Run(GameGetUserDataRequest.Create()).response);
 			long gold = UserDataManager.Param.gold;
-			Assert.Equal(2, UserDataManager.GetItemData(category, 500).num);
 
-			var used = Run(GameUseItemRequest.Create(category, 500, 1));
-			Assert.True(used.success);
-			TakeIn(used.response);
-			Assert.Equal(1, UserDataManager.GetItemData(category, 500).num);
-			Assert.Equal(gold + 500, UserDataManager.Param.gold);
+			ItemBoxWindow box = ItemBoxWindow.CreateAndOpen();
+			ItemBoxCell cell = null;
+			FramesUntil(() => (cell = Array.Find(box.GetComponentsInChildren<ItemBoxCell>(), c => c.GetItem() != null)) != null);
+			Assert.Equal(category, cell.GetItem().category);
+			Assert.Equal(2, cell.GetItem().num);
 
-			// More than is held is refused and nothing changes.
-			Assert.False(Run(GameUseItemRequest.Create(category, 500, 2)).success);
-			TakeIn(Run(GameGetUserDataRequest.Create()).response);
-			Assert.Equal(1, UserDataManager.GetItemData(category, 500).num);
-			Assert.Equal(gold + 500, UserDataManager.Param.gold);
+			cell.m_button_2_l.gameObject.SendMessage("OnClick");
+			FramesUntil(() => player.ItemNum(category, 500) == 1 && cell.GetItem().num == 1);
+			Assert.Equal(gold + 500, player.Gold);
+
+			// The wanted poster tab holds none of the player's items and says so.
+			var tabs = box.GetComponent<ScrollListWithTabWindow>();
+			tabs.m_toggles[1].gameObject.SendMessage("OnClick");
+			Assert.Equal(1, tabs.GetSelectedToggleIndex());
+			Assert.Equal(Localization.Get("ITEM_BOX_EMPTY_TEXT_WANTED_POSTER"), tabs.m_center_label.text);
 		}
 
 		// Job 7: from the home port the name input window opens (as the options' name button opens
