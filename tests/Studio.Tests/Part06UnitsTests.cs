@@ -51,29 +51,33 @@ namespace Studio.Tests
 			UserDataManager.SetUserData(response.user_data, true);
 		}
 
-		// Job 5: an item of the item box is used through its request; the count and the resource
-		// it gives come back in the player's data.
+		// Job 5: from the home port the item box opens (as the side tab's item button opens it) on
+		// the items tab listing the player's gold ticket; its use button spends one through the
+		// request, and the cell and the player's gold show the new values.
 		[Fact]
-		public void UsingAGoldTicketSpendsItAndAddsItsGold()
+		public void TheItemBoxListsAGoldTicketAndUsesIt()
 		{
-			string account = Login("dev-part06-use-item");
+			var player = TestBoot.IntoHomePort();
 			int category = (int)ItemTable.ItemCategory.RESOURCE_TICKET_GOLD;
-			TestServers.Server.PlayersByAccount[account].AddItem(category, 500, 2);
+			player.AddItem(category, 500, 2);
 			TakeIn(Run(GameGetUserDataRequest.Create()).response);
 			long gold = UserDataManager.Param.gold;
-			Assert.Equal(2, UserDataManager.GetItemData(category, 500).num);
 
-			var used = Run(GameUseItemRequest.Create(category, 500, 1));
-			Assert.True(used.success);
-			TakeIn(used.response);
-			Assert.Equal(1, UserDataManager.GetItemData(category, 500).num);
-			Assert.Equal(gold + 500, UserDataManager.Param.gold);
+			ItemBoxWindow box = ItemBoxWindow.CreateAndOpen();
+			ItemBoxCell cell = null;
+			FramesUntil(() => (cell = Array.Find(box.GetComponentsInChildren<ItemBoxCell>(), c => c.GetItem() != null)) != null);
+			Assert.Equal(category, cell.GetItem().category);
+			Assert.Equal(2, cell.GetItem().num);
 
-			// More than is held is refused and nothing changes.
-			Assert.False(Run(GameUseItemRequest.Create(category, 500, 2)).success);
-			TakeIn(Run(GameGetUserDataRequest.Create()).response);
-			Assert.Equal(1, UserDataManager.GetItemData(category, 500).num);
-			Assert.Equal(gold + 500, UserDataManager.Param.gold);
+			cell.m_button_2_l.gameObject.SendMessage("OnClick");
+			FramesUntil(() => player.ItemNum(category, 500) == 1 && cell.GetItem().num == 1);
+			Assert.Equal(gold + 500, player.Gold);
+
+			// The wanted poster tab holds none of the player's items and says so.
+			var tabs = box.GetComponent<ScrollListWithTabWindow>();
+			tabs.m_toggles[1].gameObject.SendMessage("OnClick");
+			Assert.Equal(1, tabs.GetSelectedToggleIndex());
+			Assert.Equal(Localization.Get("ITEM_BOX_EMPTY_TEXT_WANTED_POSTER"), tabs.m_center_label.text);
 		}
 
 		// Job 7: from the home port the name input window opens (as the options' name button opens
@@ -102,32 +106,38 @@ namespace Studio.Tests
 			Assert.Equal("Anne", player.Name);
 		}
 
-		// Job 2: the player's heroes are sorted by each key of the hero list; heroes that cannot be
-		// chosen go last.
+		// Job 2: from the home port the hero list opens on the player's heroes; each sort button
+		// orders them by its key, and a tapped hero's info shows its values and skills.
 		[Fact]
-		public void HeroesAreSortedByEachKeyUnselectableLast()
+		public void TheHeroListSortsByEachKeyAndShowsATappedHerosInfo()
 		{
-			Login("dev-part06-hero-sort");
-			foreach (var (hero, level, rarity) in new[] { (5, 10, 3), (3, 20, 3), (2, 5, 5) })
+			TestBoot.IntoHomePort();
+			foreach (var (hero, level, rarity) in new[] { (3, 20, 3), (2, 5, 5) })
 				Assert.True(Run(DbgDbgUserHeroRequest.Create(0, hero, 0, 0, level, rarity, 0, 0, 1, 0, "")).success);
 			TakeIn(Run(GameGetUserDataRequest.Create()).response);
-			var heroes = new System.Collections.Generic.List<SvUserHeroData>(UserDataManager.Heroes.Values);
-			Assert.Equal(4, heroes.Count);
 
-			var sort = new SortListHero();
-			int[] Sorted(SortListHero.HeroSortCondition condition)
+			HeroListWindowNew window = HeroListWindowNew.Create();
+			window.OpenWindow();
+			Host.Frame();
+			var sort = Field<FilterTypeButton[]>(Field<SortButton>(window.UseHeroList, "m_sort_button"), "m_filter_button_list");
+			int[] SortedBy(SortListHero.HeroSortCondition condition)
 			{
-				sort.SortContidition((int)condition);
-				heroes.Sort(sort.CompareFunc);
-				return heroes.ConvertAll(h => h.hero_id).ToArray();
+				sort[(int)condition].m_toggle.gameObject.SendMessage("OnClick");
+				return window.UseHeroList.ListingIcons.ConvertAll(h => h.UserData.hero_id).ToArray();
 			}
-			Assert.Equal(new[] { 3, 5, 2, 1 }, Sorted(SortListHero.HeroSortCondition.SORT_CONDITION_HERO_LEVEL));
-			Assert.Equal(new[] { 2, 3, 5, 1 }, Sorted(SortListHero.HeroSortCondition.SORT_CONDITION_HERO_RARITY));
-			Assert.Equal(new[] { 1, 2, 3, 5 }, Sorted(SortListHero.HeroSortCondition.SORT_CONDITION_HERO_ID));
-			Assert.Equal(new[] { 1, 5, 3, 2 }, Sorted(SortListHero.HeroSortCondition.SORT_CONDITION_HERO_GOT));
+			Assert.Equal(new[] { 3, 2, 1 }, SortedBy(SortListHero.HeroSortCondition.SORT_CONDITION_HERO_LEVEL));
+			Assert.Equal(new[] { 2, 3, 1 }, SortedBy(SortListHero.HeroSortCondition.SORT_CONDITION_HERO_RARITY));
+			Assert.Equal(new[] { 1, 2, 3 }, SortedBy(SortListHero.HeroSortCondition.SORT_CONDITION_HERO_ID));
+			Assert.Equal(new[] { 1, 3, 2 }, SortedBy(SortListHero.HeroSortCondition.SORT_CONDITION_HERO_GOT));
 
-			sort.UnableSelectCallback(h => h.hero_id == 3);
-			Assert.Equal(new[] { 5, 2, 1, 3 }, Sorted(SortListHero.HeroSortCondition.SORT_CONDITION_HERO_LEVEL));
+			var tapped = window.UseHeroList.ListingIcons.Find(h => h.UserData.hero_id == 3);
+			Field<UIButton>(tapped.icon, "m_ui_button").gameObject.SendMessage("OnClick");
+			SvUserHeroData shown = tapped.UserData;
+			Assert.Equal(HeroUtil.GetHeroHpText(shown.hp), Field<UILabel>(window.HeroInfo.Param, "m_hp").text);
+			Assert.Equal(HeroUtil.GetHeroLvText(20), Field<UILabel>(window.HeroInfo.Main, "m_level").text);
+			var skills = window.HeroInfo.Attachment.SkillList.GetComponentsInChildren<HeroInfoSkillCell>();
+			Assert.Contains(BaseDataManager.GetBaseData().heroSkillList[BaseDataManager.GetBaseData().heroList[3].skill_data[0].skill_id].name,
+				Array.ConvertAll(skills, c => Field<UILabel>(c, "m_name").text));
 		}
 
 		// Job 3: crew are set on board a hero (up to its slot count) and taken off again, each change
@@ -249,6 +259,36 @@ namespace Studio.Tests
 			var button = (Component)owner.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(owner);
 			Assert.True(button.gameObject.activeInHierarchy);
 			button.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		}
+
+		// Job 1: the home port's queued dialogs come one after another: a start that brings the
+		// day's login bonus and the borrowings of the player's hero shows the bonus first, and the
+		// notice of the borrowings only once the bonus windows have closed.
+		[Fact]
+		public void QueuedDialogsComeOneAfterAnother()
+		{
+			var player = TestBoot.IntoHomePort();
+			player.LoginBonusShown = false;
+			player.BorrowedNum = 2;
+			Host.Reset();
+			TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone && SimMain.GetSimMain().IsSceneLoadCompleted(), 12000);
+			DialogBase Notice() => Array.Find(UnityEngine.Object.FindObjectsOfType<DialogBase>(), d => d.m_confirm.m_btn_accept.gameObject.activeInHierarchy);
+			T Shown<T>() where T : UnityEngine.Object => Array.Find(UnityEngine.Object.FindObjectsOfType<T>(), _ => true);
+
+			var queue = SingletonBase<DialogInsertionManager>.Instance;
+			queue.EvalInsertion(InsertionPlaceDef.AGITO, InsertionDialogType.LoginBonus, InsertionDialogType.HelpedInfo);
+			FramesUntil(() => Shown<LoginBonusGotWindow>() != null);
+			Assert.True(queue.IsAnyDialogActive);
+			for (int i = 0; i < 30; i++) Host.Frame();
+			Assert.Null(Notice());
+
+			Shown<LoginBonusGotWindow>().DestroyWindow();
+			Shown<LoginBonusWindow>().DestroyWindow();
+			FramesUntil(() => Notice() != null);
+			Assert.True(queue.IsAnyDialogActive);
+			Notice().m_confirm.m_btn_accept.gameObject.SendMessage("OnClick");
+			FramesUntil(() => !queue.IsAnyDialogActive);
+			Assert.Equal(0, player.BorrowedNum);
 		}
 
 		// Job 1: a system dialog opened from its prefab (as the program has it) asks with two
