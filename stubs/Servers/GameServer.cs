@@ -526,10 +526,10 @@ public sealed partial class StandInServer
 
 	static Dictionary<string, object> GachaPack() => new Dictionary<string, object>
 	{
-		["id"] = 1, ["name"] = "hero gacha", ["num"] = 0, ["message"] = "", ["term_message"] = "", ["gacha_type"] = 10, ["has_matome"] = 10,
-		["state_1"] = new Dictionary<string, object> { ["point_type"] = 1, ["multi_num"] = 1, ["point"] = GachaCost, ["discounted_point"] = GachaCost },
-		["state_2"] = new Dictionary<string, object> { ["point_type"] = 1, ["multi_num"] = 10, ["point"] = GachaCost * 10, ["discounted_point"] = GachaCost * 10 },
-		["lineup_list"] = new List<object>(), ["explanation"] = "", ["probability"] = "",
+		["id"] = 1, ["name"] = "hero gacha", ["num"] = 0, ["message"] = "", ["term_message"] = "", ["gacha_type"] = 3, ["direction_type"] = 1, ["has_matome"] = 10,
+		["state_1"] = new Dictionary<string, object> { ["point_type"] = 3, ["item_category"] = 3, ["multi_num"] = 1, ["point"] = GachaCost, ["discounted_point"] = GachaCost },
+		["state_2"] = new Dictionary<string, object> { ["point_type"] = 3, ["item_category"] = 3, ["multi_num"] = 10, ["point"] = GachaCost * 10, ["discounted_point"] = GachaCost * 10 },
+		["lineup_list"] = new List<object>(), ["explanation"] = "", ["probability"] = "", ["banner"] = new Dictionary<string, object> { ["banner_type"] = 0 },
 	};
 
 	static List<object> WheelBoard() => Enumerable.Range(1, 8).Select(i => (object)Item(new GameItem { Category = 1, Id = i, Num = 1 })).ToList();

@@ -371,6 +371,42 @@ namespace Studio.Tests
 			Assert.False(receive.isEnabled);
 		}
 
+		// Job 1: the pub landmark's icon opens the gacha scene; its premium page shows the pack the
+		// game server lists; a draw, confirmed in its dialog, is paid in CP through its request, its
+		// reveal plays and then the drawn hero is taken into the player's data.
+		[Fact]
+		public void ThePubOpensTheGachaAndADrawAddsTheHero()
+		{
+			var player = TestBoot.IntoHomePort();
+			// the player's home port has its pub (the test's own call on the stand-in server's state)
+			if (!player.Home.Landmarks.Any(l => l.Type == (int)GameDefine.LandmarkType.Gashapon))
+				player.Home.Landmarks.Add(new Servers.StandInServer.HomeLandmark { Id = 10, LandmarkId = 10, Type = (int)GameDefine.LandmarkType.Gashapon });
+			Restart();
+			Tap(GameDefine.LandmarkType.Gashapon);
+			Until(() => SceneManager.CurrentScene.name == "gacha" && Shown<GachaNewUI>() != null, "no gacha scene");
+			var ui = Shown<GachaNewUI>();
+			var premium = Field<GachaPage_Premium>(ui, "m_gacha_premium");
+			Until(() => premium.gameObject.activeSelf, "no packs shown");
+			var content = premium.Contents.Single();
+			Assert.Equal(1, content.GachaPack.Single().id);
+
+			// the draw's confirm dialog rows (client master data, which the host ships no asset for)
+			foreach (int id in new[] { 13, 14 })
+				DataTableManager.GetDatas<UIDialogData>()[new IdKey(id)] = new UIDialogData(id, "GACHA_TITLE", "GACHA_CONFIRM", DialogBase.Type.NoYes, "YES", "NO");
+			int cp = player.Cp, heroes = player.Heroes.Count;
+			Until(() => content.m_button_1.m_button.onClick != null, "the draw button does nothing");
+			content.m_button_1.m_button.onClick(content.m_button_1.m_button.gameObject);
+			DialogBase confirm = null;
+			Until(() => (confirm = Array.Find(UnityEngine.Object.FindObjectsOfType<DialogBase>(), d => d.m_noYes.m_btn_accept.gameObject.activeInHierarchy)) != null, "no confirm dialog");
+			confirm.m_noYes.m_btn_accept.onClick(confirm.m_noYes.m_btn_accept.gameObject);
+			Until(() => player.Heroes.Count == heroes + 1, "no draw");
+			Assert.Equal(cp - Servers.StandInServer.GachaCost, player.Cp);
+			long drawn = (long)player.Heroes.Last()["user_hero_id"];
+			Until(() => UserDataManager.Heroes.ContainsKey(drawn), "the hero is not the player's");
+			foreach (int id in new[] { 13, 14 })
+				DataTableManager.GetDatas<UIDialogData>().Remove(new IdKey(id));
+		}
+
 		// Job 7: a resource ship campaign running for the player comes with the player's data and
 		// multiplies the gold that the home port's gold ship gives when its icon is tapped.
 		[Fact]
