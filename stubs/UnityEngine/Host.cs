@@ -475,11 +475,13 @@ namespace UnityEngine
 			if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) {
 				if (!s_assets.TryGetValue(path, out GameObject go) || go.m_destroyed) {
 					if (s_prefabs.TryGetValue(path, out Func<GameObject> build)) {
+						// A prefab may load another while it is built (a cell it makes its rows from).
+						bool outer = BuildingAsset;
 						BuildingAsset = true;
 						try {
 							go = build();
 						} finally {
-							BuildingAsset = false;
+							BuildingAsset = outer;
 						}
 					} else {
 						go = new GameObject(path.Substring(path.LastIndexOf('/') + 1), true);

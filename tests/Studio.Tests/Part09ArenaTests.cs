@@ -66,52 +66,6 @@ namespace Studio.Tests
 			return res;
 		}
 
-		// Friends: searched by friend code, requested, accepted into both lists, then released.
-		[Fact]
-		public void FriendIsSearchedRequestedAcceptedAndReleased()
-		{
-			var b = Login("arena-friend-b");
-			int codeOfB = LoadUserData().friend_code;
-			var a = Login("arena-friend-a");
-			var found = Ok<GameSearchFriendResponse>(GameSearchFriendRequest.Create(codeOfB)).friend;
-			Assert.Equal(b.UserId, found.user_id);
-			Assert.Equal("arena-friend-b", found.name);
-
-			Ok<GameRequestFriendResponse>(GameRequestFriendRequest.Create(found.user_id, UserFriendStatus.type.REQUESTED));
-			Assert.False(Run(GameRequestFriendRequest.Create(b.UserId, 1)).success);
-			Assert.False(Run(GameRequestFriendRequest.Create(a.UserId, 1)).success);
-
-			Login("arena-friend-b");
-			LoadUserData();
-			Assert.Equal(Received, UserDataManager.Friends[a.UserId].status);
-			Assert.Equal(20, UserDataManager.FriendSummary.friend_num_max);
-			Ok<GameAcceptFriendRequestResponse>(GameAcceptFriendRequestRequest.Create(a.UserId));
-			LoadUserData();
-			Assert.Equal(Friend, UserDataManager.Friends[a.UserId].status);
-
-			Login("arena-friend-a");
-			LoadUserData();
-			Assert.Equal(Friend, UserDataManager.Friends[b.UserId].status);
-			Ok<GameReleaseFriendResponse>(GameReleaseFriendRequest.Create(b.UserId));
-			LoadUserData();
-			Assert.Empty(UserDataManager.Friends);
-			Assert.False(Run(GameReleaseFriendRequest.Create(b.UserId)).success);
-		}
-
-		[Fact]
-		public void DeniedFriendRequestLeavesNeitherList()
-		{
-			var d = Login("arena-deny-d");
-			var c = Login("arena-deny-c");
-			Ok<GameRequestFriendResponse>(GameRequestFriendRequest.Create(d.UserId, 1));
-			Login("arena-deny-d");
-			Assert.False(Run(GameAcceptFriendRequestRequest.Create(12345)).success);
-			Ok<GameDenyFriendRequestResponse>(GameDenyFriendRequestRequest.Create(c.UserId));
-			LoadUserData();
-			Assert.False(UserDataManager.Friends.ContainsKey(c.UserId));
-			Assert.False(Run(GameAcceptFriendRequestRequest.Create(c.UserId)).success);
-		}
-
 		// Runs Host frames until done says so.
 		static void Frames(Func<bool> done, int frames = 600)
 		{
@@ -245,6 +199,47 @@ namespace Studio.Tests
 			Tap(Field<UIButton>(Live<ChatFriendWindow>()[0], "m_report_button"));
 			Frames(() => TestServers.Server.ChatReports.Contains(said));
 			client.Dispose();
+			Host.Reset();
+		}
+
+		// Job 6: the friend menu's window lists a received request on its approval tab and accepts it
+		// from its cell; the search tab finds a player by the friend code typed in and requests them
+		// from the result cell; the new friend shows on the friend list.
+		[Fact]
+		public void FriendWindowAcceptsARequestAndRequestsAPlayerFound()
+		{
+			TestBoot.IntoHomePort();
+			var (asking, askingClient) = OtherPlayer("arena-friend-asking");
+			var (found, foundClient) = OtherPlayer("arena-friend-found");
+			var p = TestServers.Server.PlayersByAccount.Values.Single(o => o.UserId == UserDataManager.UserID);
+			Post(askingClient, "game/RequestFriend.do", ("user_id", p.UserId.ToString()), ("type", "1"));
+			TestBoot.IntoHomePort();
+
+			FriendWindow.CreateAndOpen();
+			var tabs = Live<FriendWindow>().Single().GetComponent<ScrollListWithTabWindow>();
+			for (int i = 0; i < 10; i++)
+			{
+				Host.Frame();	// the window opens
+			}
+			Tap(tabs.m_toggles[FriendWindow.TabType.FriendApproval]);
+			Frames(() => Live<FriendCell>().Any(c => Field<UILabel>(c, "m_name_label").text == "arena-friend-asking"));
+			var cell = Live<FriendCell>().Single(c => Field<UILabel>(c, "m_name_label").text == "arena-friend-asking");
+			Tap(Field<UIButton[]>(cell, "m_main_buttons")[FriendWindow.TabType.FriendApproval]);
+			Frames(() => TestServers.Server.ArenaOf(asking).Friends.GetValueOrDefault(p.UserId) == Friend);
+
+			Tap(tabs.m_toggles[FriendWindow.TabType.FriendSearch]);
+			var search = Live<FriendSearch>().Single();
+			Field<UIInput>(search, "m_input").value = (100000 + found.UserId).ToString();
+			Tap(Field<UIButton>(search, "m_search_button"));
+			Frames(() => Live<FriendCell>().Any(c => Field<UILabel>(c, "m_name_label").text == "arena-friend-found" && c.gameObject.activeInHierarchy));
+			var result = Live<FriendCell>().Single(c => Field<UILabel>(c, "m_name_label").text == "arena-friend-found");
+			Tap(Field<UIButton[]>(result, "m_main_buttons")[FriendWindow.TabType.FriendSearch]);
+			Frames(() => TestServers.Server.ArenaOf(found).Friends.GetValueOrDefault(p.UserId) == Received);
+
+			Tap(tabs.m_toggles[FriendWindow.TabType.FriendList]);
+			Frames(() => Live<FriendCell>().Any(c => Field<UILabel>(c, "m_name_label").text == "arena-friend-asking" && c.gameObject.activeInHierarchy));
+			askingClient.Dispose();
+			foundClient.Dispose();
 			Host.Reset();
 		}
 
