@@ -208,12 +208,12 @@ namespace Studio.Tests
 		[Fact]
 		public void FriendWindowAcceptsARequestAndRequestsAPlayerFound()
 		{
-			TestBoot.IntoHomePort();
+			var p = TestBoot.IntoHomePort();
 			var (asking, askingClient) = OtherPlayer("arena-friend-asking");
 			var (found, foundClient) = OtherPlayer("arena-friend-found");
-			var p = TestServers.Server.PlayersByAccount.Values.Single(o => o.UserId == UserDataManager.UserID);
 			Post(askingClient, "game/RequestFriend.do", ("user_id", p.UserId.ToString()), ("type", "1"));
-			TestBoot.IntoHomePort();
+			Host.Reset();	// a restart takes the request in with the player's data
+			TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone && SimMain.GetSimMain().IsSceneLoadCompleted());
 
 			FriendWindow.CreateAndOpen();
 			var tabs = Live<FriendWindow>().Single().GetComponent<ScrollListWithTabWindow>();
