@@ -492,6 +492,15 @@ namespace UnityEngine
 				}
 				return go.GetComponent(type) ?? (type.IsAbstract ? null : go.AddComponent(type));
 			}
+			if (type == typeof(TextAsset)) {
+				// a text asset shipped in the host's Resources folder (Unity's Assets/Resources)
+				foreach (string ext in new[] { ".txt", ".json", ".bytes" }) {
+					string file = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", path + ext);
+					if (System.IO.File.Exists(file)) {
+						return new TextAsset(System.IO.File.ReadAllText(file)) { name = path.Substring(path.LastIndexOf('/') + 1) };
+					}
+				}
+			}
 			try {
 				ConstructorInfo blank = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
 				Object asset = (Object)(blank != null ? blank.Invoke(null) : type.GetConstructor(new[] { typeof(int), typeof(int) })?.Invoke(new object[] { 2, 2 }));
@@ -504,11 +513,11 @@ namespace UnityEngine
 			}
 		}
 
-		// An untyped load: a bundle's asset name may tell text or image by its extension, a Resources path (which has none) by
-		// its Textures folder; anything else is a prefab.
+		// An untyped load: a bundle's asset name may tell text or image by its extension, a Resources path under
+		// Textures/ is an image; anything else is a prefab.
 		static Type GuessType(string path)
 		{
-			if (path.StartsWith("Textures/") || path.Contains("/Textures/")) {
+			if (path.StartsWith("Textures/")) {
 				return typeof(Texture2D);
 			}
 			switch (System.IO.Path.GetExtension(path).ToLowerInvariant()) {
