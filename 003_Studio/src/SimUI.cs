@@ -12,6 +12,15 @@ public partial class SimUI : MonoBehaviour
 
 	public void Load()
 	{
+		// The selected building's buttons and the build gauges are the home port's own parts.
+		if ( m_building_set_ui == null )
+		{
+			m_building_set_ui = gameObject.AddComponent<SimBuildingSetUI>();
+		}
+		if ( m_sim_build_product == null )
+		{
+			m_sim_build_product = gameObject.AddComponent<SimBuildProduct>();
+		}
 		if ( m_sim_main_ui != null )
 		{
 			m_sim_main_ui.Load();

@@ -472,6 +472,11 @@ namespace UnityEngine
 			if (type == null || type == typeof(Object)) {
 				type = GuessType(path);
 			}
+			// A text asset shipped beside the host program (Resources/<path>.txt) gives its text.
+			string text_file = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt");
+			if (type == typeof(TextAsset) && System.IO.File.Exists(text_file)) {
+				return new TextAsset(System.IO.File.ReadAllText(text_file)) { name = path.Substring(path.LastIndexOf('/') + 1) };
+			}
 			if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) {
 				if (!s_assets.TryGetValue(path, out GameObject go) || go.m_destroyed) {
 					if (s_prefabs.TryGetValue(path, out Func<GameObject> build)) {

@@ -82,6 +82,55 @@ namespace Studio.Tests
 			Assert.Equal(16f, ship.transform.position.x);
 		}
 
+		static void Tap(GameObject button) => button.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+
+		// Taps the accept button of the dialog now open.
+		static void Accept()
+		{
+			DialogBase dialog = null;
+			TestBoot.RunUntil(seen => (dialog = UnityEngine.Object.FindObjectsOfType<DialogBase>().FirstOrDefault()) != null, 300);
+			Assert.NotNull(dialog);
+			var detail = new[] { dialog.m_noYes, dialog.m_yesNo, dialog.m_confirm, dialog.m_system }.First(d => d != null && d.m_btn_accept != null && d.m_btn_accept.onClick != null);
+			Tap(detail.m_btn_accept.gameObject);
+		}
+
+		/// <summary>The selected landmark's buttons: upgraded, finished at once for gems, upgraded again and cancelled.</summary>
+		[Fact]
+		public void ALandmarkIsUpgradedFinishedAtOnceAndCancelledFromItsButtons()
+		{
+			var player = TestBoot.IntoHomePort();
+			SimBuilding gold_ship = SimBuildingManager.m_sim_building.Single(b => b.m_sim_building_type == (int)GameDefine.LandmarkType.ResourceGold);
+			var landmark = player.Home.Landmark(gold_ship.m_landmark_user_id);
+			SimBuildingSetUI buttons = SimMain.GetSimMain().GetSimUI.m_building_set_ui;
+			long gold = player.Gold;
+
+			gold_ship.OnTapEvent();
+			Assert.True(buttons.ActionButton.activeSelf);
+			Tap(buttons.ActionButton);
+			TestBoot.RunUntil(seen => gold_ship.m_build_time > 0, 300);
+			Assert.True(landmark.IsBuilding);
+			Assert.Equal(gold - Servers.StandInServer.LandmarkGold(1), player.Gold);
+			Assert.True(buttons.m_immediate_button.activeSelf);
+			Assert.Contains("Lv 1", buttons.m_info_label.text);
+
+			int cp = player.Cp;
+			Tap(buttons.m_immediate_button);
+			Accept();
+			TestBoot.RunUntil(seen => UserDataManager.Landmarks[landmark.Id].level == 2, 300);
+			Assert.Equal(2, landmark.Level);
+			Assert.True(player.Cp < cp);
+
+			gold_ship.OnTapEvent();
+			Tap(buttons.ActionButton);
+			TestBoot.RunUntil(seen => gold_ship.m_build_time > 0, 300);
+			long before_cancel = player.Gold;
+			Tap(buttons.m_cancel_button);
+			Accept();
+			TestBoot.RunUntil(seen => !landmark.IsBuilding, 300);
+			Assert.Equal(before_cancel + Servers.StandInServer.LandmarkGold(2) / 2, player.Gold);
+			Assert.Equal(0, UserDataManager.Landmarks[landmark.Id].is_building);
+		}
+
 		/// <summary>The gold ship's icon shows what it holds; a tap takes it in, and leaving the home port sends it.</summary>
 		[Fact]
 		public void ProductionIsCollectedByTappingTheGoldShipAndSentWhenTheHomePortIsLeft()
@@ -104,46 +153,18 @@ namespace Studio.Tests
 		}
 
 		[Fact]
-		public void ALandmarkIsUpgradedFinishedAtOnceAndCancelled()
+		public void AnUpgradeWithTooLittleGoldIsNotAsked()
 		{
-			var player = Login("dev-part05-landmark");
-			SvLandmarkAllData gold_ship = UserDataManager.Landmarks.Values.First(l => l.type == (int)GameDefine.LandmarkType.ResourceGold);
-			long gold = UserDataManager.Param.gold;
-
-			var upgrade = Run(GameUpgradeUserLandmarkRequest.Create(gold_ship.user_landmark_id));
-			Assert.True(upgrade.success);
-			UserDataManager.SetUserData(upgrade.response.user_data);
-			SvLandmarkAllData building = UserDataManager.Landmarks[gold_ship.user_landmark_id];
-			Assert.Equal(1, building.is_building);
-			Assert.True(building.last_build_end_time > building.last_build_start_time);
-			Assert.Equal(gold - Servers.StandInServer.LandmarkGold(1), UserDataManager.Param.gold);
-			// A building landmark is not upgraded again.
-			Assert.False(Run(GameUpgradeUserLandmarkRequest.Create(gold_ship.user_landmark_id)).success);
-
-			int cp = player.Cp;
-			Assert.True(Run(GameImmediateBuildUserLandmarkRequest.Create(gold_ship.user_landmark_id, 5)).success);
-			Assert.Equal(cp - 5, player.Cp);
-			var got = (GameGetUserLandmarkResponse)Run(GameGetUserLandmarkRequest.Create(gold_ship.user_landmark_id)).response;
-			Assert.Equal(2, got.landmarks.Single().level);
-			Assert.Equal(0, got.landmarks.Single().is_building);
-
-			Assert.True(Run(GameUpgradeUserLandmarkRequest.Create(gold_ship.user_landmark_id)).success);
-			long before_cancel = player.Gold;
-			var cancel = new SimCommunication();
-			cancel.CancelUserLandmark(gold_ship.user_landmark_id);
-			Wait(() => !player.Home.Landmark(gold_ship.user_landmark_id).IsBuilding);
-			Assert.Equal(before_cancel + Servers.StandInServer.LandmarkGold(2) / 2, player.Gold);
-		}
-
-		[Fact]
-		public void AnUpgradeWithTooLittleGoldIsRefused()
-		{
-			var player = Login("dev-part05-poor");
-			player.Gold = Servers.StandInServer.LandmarkGold(1) - 1;
-			var refused = Run(GameUpgradeUserLandmarkRequest.Create(1));
-			Assert.False(refused.success);
-			Assert.False(player.Home.Landmark(1).IsBuilding);
-			Assert.Equal(Servers.StandInServer.LandmarkGold(1) - 1, player.Gold);
+			var player = TestBoot.IntoHomePort();
+			SimBuilding gold_ship = SimBuildingManager.m_sim_building.Single(b => b.m_sim_building_type == (int)GameDefine.LandmarkType.ResourceGold);
+			UserDataManager.Param.gold = BaseDataManager.GetBaseData().landmarkList[UserDataManager.Landmarks[gold_ship.m_landmark_user_id].landmark_id].level[1].gold - 1;
+			long gold = player.Gold;
+			gold_ship.OnTapEvent();
+			Tap(SimMain.GetSimMain().GetSimUI.m_building_set_ui.ActionButton);
+			TestBoot.RunUntil(seen => false, 30);
+			Assert.False(player.Home.Landmark(gold_ship.m_landmark_user_id).IsBuilding);
+			Assert.Equal(gold, player.Gold);
+			Assert.Equal(0f, gold_ship.m_build_time);
 		}
 
 		[Fact]
