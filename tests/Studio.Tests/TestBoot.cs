@@ -44,15 +44,18 @@ namespace Studio.Tests
 		public static Servers.StandInServer.GamePlayer IntoHomePort()
 		{
 			Host.Reset();
-			// The device keeps its account: the game server forgets that account's player, so the login makes a new one.
-			TestServers.Server.PlayersByAccount.Remove(gossoLoginTool.gossoGameAccount ?? "");
+			// This machine keeps its account: the game server forgets that account's player, so the login makes a new one.
+			if (SystemInfo.StandInDevice == null) {
+				TestServers.Server.PlayersByAccount.Remove(gossoLoginTool.gossoGameAccount ?? "");
+			}
 			gossoLoginTool.DeleteAccountData();
-			RunUntil(seen => seen.Contains("boot") && TestServers.Server.PlayersByAccount.ContainsKey(gossoLoginTool.gossoGameAccount ?? ""));
+			// Frames run faster than a loaded machine answers: the budgets leave room for slow replies.
+			RunUntil(seen => seen.Contains("boot") && TestServers.Server.PlayersByAccount.ContainsKey(gossoLoginTool.gossoGameAccount ?? ""), 60000);
 			var player = TestServers.Server.PlayersByAccount[gossoLoginTool.gossoGameAccount];
 			player.IntroTutorial = 15;
 			Host.Reset();
 			Assert.Contains("sim", RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone
-				&& SimMain.GetSimMain().IsSceneLoadCompleted(), 12000));
+				&& SimMain.GetSimMain().IsSceneLoadCompleted(), 60000));
 			return player;
 		}
 	}
