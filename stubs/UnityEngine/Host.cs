@@ -404,34 +404,51 @@ namespace UnityEngine
 			return n;
 		}
 
-		// Points the copy's references into the copied tree, as Unity does; lists and arrays are copied, not shared.
+		// Points the copy's references into the copied tree, as Unity does; lists, arrays and serializable
+		// class values are copied, not shared.
 		static void Remap(Component c, Dictionary<Object, Object> map)
 		{
 			for (Type t = c.GetType(); t != typeof(Component) && t != null; t = t.BaseType) {
 				foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)) {
 					object v = f.GetValue(c);
-					if (v is Object o) {
-						if (map.TryGetValue(o, out Object n)) {
-							f.SetValue(c, n);
-						}
-					} else if (v is Array a) {
-						Array copy = (Array)a.Clone();
-						for (int i = 0; i < copy.Length; i++) {
-							if (copy.GetValue(i) is Object e && map.TryGetValue(e, out Object n)) {
-								copy.SetValue(n, i);
-							}
-						}
-						f.SetValue(c, copy);
-					} else if (v is IList list && v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(List<>)) {
-						IList copy = (IList)Activator.CreateInstance(v.GetType());
-						foreach (object e in list) {
-							copy.Add(e is Object eo && map.TryGetValue(eo, out Object n) ? n : e);
-						}
-						f.SetValue(c, copy);
+					object n = RemapValue(v, map);
+					if (!ReferenceEquals(n, v)) {
+						f.SetValue(c, n);
 					}
 				}
 			}
 		}
+
+		static object RemapValue(object v, Dictionary<Object, Object> map)
+		{
+			if (v is Object o) {
+				return map.TryGetValue(o, out Object n) ? n : o;
+			} else if (v is Array a) {
+				Array copy = (Array)a.Clone();
+				for (int i = 0; i < copy.Length; i++) {
+					copy.SetValue(RemapValue(copy.GetValue(i), map), i);
+				}
+				return copy;
+			} else if (v is IList list && v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(List<>)) {
+				IList copy = (IList)Activator.CreateInstance(v.GetType());
+				foreach (object e in list) {
+					copy.Add(RemapValue(e, map));
+				}
+				return copy;
+			} else if (v != null && v.GetType().IsClass && v.GetType().IsDefined(typeof(SerializableAttribute), false)
+				&& !v.GetType().FullName.StartsWith("System.") && !(v is Delegate)) {
+				object copy = s_memberwiseClone.Invoke(v, null);
+				for (Type t = v.GetType(); t != null && t != typeof(object); t = t.BaseType) {
+					foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)) {
+						f.SetValue(copy, RemapValue(f.GetValue(copy), map));
+					}
+				}
+				return copy;
+			}
+			return v;
+		}
+
+		static readonly MethodInfo s_memberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 
 		// ---- assets and scenes: a registered path gives its components, any other a blank placeholder ----
 
@@ -460,6 +477,15 @@ namespace UnityEngine
 				}
 				return go.GetComponent(type) ?? (type.IsAbstract ? null : go.AddComponent(type));
 			}
+			if (type == typeof(TextAsset)) {
+				// a text asset shipped in the host's Resources folder (Unity's Assets/Resources)
+				foreach (string ext in new[] { ".txt", ".json", ".bytes" }) {
+					string file = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", path + ext);
+					if (System.IO.File.Exists(file)) {
+						return new TextAsset(System.IO.File.ReadAllText(file)) { name = path.Substring(path.LastIndexOf('/') + 1) };
+					}
+				}
+			}
 			try {
 				ConstructorInfo blank = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
 				Object asset = (Object)(blank != null ? blank.Invoke(null) : type.GetConstructor(new[] { typeof(int), typeof(int) })?.Invoke(new object[] { 2, 2 }));
@@ -472,9 +498,13 @@ namespace UnityEngine
 			}
 		}
 
-		// An untyped load: a bundle's asset name may tell text or image by its extension; anything else is a prefab.
+		// An untyped load: a bundle's asset name may tell text or image by its extension, a Resources path under
+		// Textures/ is an image; anything else is a prefab.
 		static Type GuessType(string path)
 		{
+			if (path.StartsWith("Textures/")) {
+				return typeof(Texture2D);
+			}
 			switch (System.IO.Path.GetExtension(path).ToLowerInvariant()) {
 			case ".txt":
 			case ".bytes":

@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.Resources (Unity engine API): no asset data is here, so a load gives what Host has registered
-// for the path, else a blank placeholder; it never fails.
+// Stand-in for UnityEngine.Resources (Unity engine API): a load gives what Host has registered for the path, a text
+// asset the host ships in its Resources folder, else a blank placeholder; it never fails.
 using System;
 
 namespace UnityEngine

@@ -37,7 +37,7 @@ namespace Studio.Tests
 		{
 			Host.Reset();
 			gossoLoginTool.DeleteAccountData();
-			RunUntil(seen => seen.Contains("boot"));
+			RunUntil(seen => seen.Contains("boot") && TestServers.Server.PlayersByAccount.ContainsKey(gossoLoginTool.gossoGameAccount ?? ""));
 			var player = TestServers.Server.PlayersByAccount[gossoLoginTool.gossoGameAccount];
 			player.IntroTutorial = 15;
 			Host.Reset();
