@@ -36,6 +36,7 @@ public class CharaHero : CharaBase
 		common.transform.parent = transform;
 
 		base.Load(my_player, en_player, hero_data.hero_id, m_cl_hero_data.unit_type_id, m_cl_hero_data.unit_type_id, pl_idx, ship_idx, idx);
+		SetMotionSet(m_cl_unit_type_data, m_model_base.m_mdl);
 		m_name = HeroUtil.GetName(hero_data.hero_id);
 
 		SkillOneData[] skills = (m_sv_hero_data != null && m_sv_hero_data.skill_data != null) ? m_sv_hero_data.skill_data : new SkillOneData[0];

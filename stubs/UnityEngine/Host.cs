@@ -395,6 +395,7 @@ namespace UnityEngine
 				if (k is MonoBehaviour mb) {
 					mb.m_awoken = false;
 					mb.m_started = false;
+					FreshUnserialized(mb);
 					s_behaviours.Add(mb);
 				}
 			}
@@ -404,51 +405,65 @@ namespace UnityEngine
 			return n;
 		}
 
-		// Points the copy's references into the copied tree, as Unity does; lists, arrays and serializable
-		// class values are copied, not shared.
+		// Points the copy's references into the copied tree, as Unity does; lists and arrays are copied, not shared.
 		static void Remap(Component c, Dictionary<Object, Object> map)
 		{
 			for (Type t = c.GetType(); t != typeof(Component) && t != null; t = t.BaseType) {
 				foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)) {
 					object v = f.GetValue(c);
-					object n = RemapValue(v, map);
-					if (!ReferenceEquals(n, v)) {
-						f.SetValue(c, n);
+					if (v is Object o) {
+						if (map.TryGetValue(o, out Object n)) {
+							f.SetValue(c, n);
+						}
+					} else if (v is Array a) {
+						Array copy = (Array)a.Clone();
+						for (int i = 0; i < copy.Length; i++) {
+							if (copy.GetValue(i) is Object e && map.TryGetValue(e, out Object n)) {
+								copy.SetValue(n, i);
+							}
+						}
+						f.SetValue(c, copy);
+					} else if (v is IList list && v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(List<>)) {
+						IList copy = (IList)Activator.CreateInstance(v.GetType());
+						foreach (object e in list) {
+							copy.Add(e is Object eo && map.TryGetValue(eo, out Object n) ? n : e);
+						}
+						f.SetValue(c, copy);
+					} else if (v != null && !(v is string) && !(v is Delegate) && v.GetType().IsClass && v.GetType().IsSerializable
+						&& (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !v.GetType().Assembly.GetName().Name.StartsWith("System")) {
+						// A serializable class the component holds is copied by value, its references remapped.
+						object group = MemberwiseCloneOf(v);
+						foreach (FieldInfo g in group.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public)) {
+							if (g.GetValue(group) is Object o2 && map.TryGetValue(o2, out Object n2)) {
+								g.SetValue(group, n2);
+							}
+						}
+						f.SetValue(c, group);
 					}
 				}
 			}
 		}
 
-		static object RemapValue(object v, Dictionary<Object, Object> map)
+		// What Unity does not serialize (private fields without SerializeField) a copy holds as a new
+		// object holds it: plain objects, lists and delegates are its own, not the original's.
+		static void FreshUnserialized(MonoBehaviour mb)
 		{
-			if (v is Object o) {
-				return map.TryGetValue(o, out Object n) ? n : o;
-			} else if (v is Array a) {
-				Array copy = (Array)a.Clone();
-				for (int i = 0; i < copy.Length; i++) {
-					copy.SetValue(RemapValue(copy.GetValue(i), map), i);
-				}
-				return copy;
-			} else if (v is IList list && v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(List<>)) {
-				IList copy = (IList)Activator.CreateInstance(v.GetType());
-				foreach (object e in list) {
-					copy.Add(RemapValue(e, map));
-				}
-				return copy;
-			} else if (v != null && v.GetType().IsClass && v.GetType().IsDefined(typeof(SerializableAttribute), false)
-				&& !v.GetType().FullName.StartsWith("System.") && !(v is Delegate)) {
-				object copy = s_memberwiseClone.Invoke(v, null);
-				for (Type t = v.GetType(); t != null && t != typeof(object); t = t.BaseType) {
-					foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)) {
-						f.SetValue(copy, RemapValue(f.GetValue(copy), map));
+			object fresh = null;
+			for (Type t = mb.GetType(); t != typeof(MonoBehaviour) && t != null; t = t.BaseType) {
+				foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)) {
+					if ((f.IsPublic && !f.IsNotSerialized) || f.IsDefined(typeof(SerializeField)) || f.FieldType.IsValueType
+						|| typeof(Object).IsAssignableFrom(f.FieldType) || f.FieldType == typeof(string)) {
+						continue;
 					}
+					fresh = fresh ?? Activator.CreateInstance(mb.GetType(), true);
+					f.SetValue(mb, f.GetValue(fresh));
 				}
-				return copy;
 			}
-			return v;
 		}
 
 		static readonly MethodInfo s_memberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
+
+		static object MemberwiseCloneOf(object v) => s_memberwiseClone.Invoke(v, null);
 
 		// ---- assets and scenes: a registered path gives its components, any other a blank placeholder ----
 
