@@ -153,6 +153,10 @@ namespace UnityEngine
 			}
 			Quaternion q = new Quaternion(a.x * ka + b.x * kb, a.y * ka + b.y * kb, a.z * ka + b.z * kb, a.w * ka + b.w * kb);
 			float m = Mathf.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
+			if (m < 1e-6f)
+			{
+				return identity;	// as Unity normalizes a zero quaternion
+			}
 			return new Quaternion(q.x / m, q.y / m, q.z / m, q.w / m);
 		}
 

@@ -79,10 +79,12 @@ namespace Studio.Tests
 			button.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		}
 
-		static void FramesUntil(Func<bool> done, int frames = 600)
+		// Runs Host frames until done says so (a frame a millisecond at least: the requests' replies come in real time).
+		static void FramesUntil(Func<bool> done, int frames = 3000)
 		{
 			for (int i = 0; i < frames && !done(); i++) {
 				Host.Frame();
+				Thread.Sleep(1);
 			}
 			Assert.True(done(), "not reached in " + frames + " frames");
 		}
@@ -96,11 +98,15 @@ namespace Studio.Tests
 		{
 			Login("dev-part04-helper");	// another player, who helps
 			var player = TestBoot.IntoHomePort();
-			player.AcceptedQuests.Add(1);	// the test's own call: quest 1 is open on the chart
+			player.AcceptedQuests.Add(1);	// the test's own calls: quest 1 is open on the chart,
+			player.IngameTutorial = -1;		// and the in-game tutorials are done
 			Host.Reset();
 			TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone, 12000);
 
+			// a tutorial phase an earlier test left running (TutorialManager's static state) is ended
+			SingletonBase<TutorialManager>.Instance.ForceSuspendTutorial();
 			// as MapQuestList does once the quest's stamina is shown
+			GameWork.s_map_start_data.m_is_quest_raid = false;
 			QuestUtil.SetLastQuest(1);
 			GameWork.s_map_start_data.m_is_pvp_battle = false;
 			GameWork.s_map_start_data.m_is_ga_battle = false;
@@ -119,21 +125,31 @@ namespace Studio.Tests
 			SvShipAllData ship = UserDataManager.Ships.Values.Single(s => s.sortie_index != -1);
 			Assert.NotEqual(0, ship.soldiers[0].hero.hero_id);
 
+			long earlier_battle = GameWork.s_map_start_data.m_quest_battle_id;
 			Tap(window, "m_start_button");
 			FramesUntil(() => UnityEngine.Object.FindObjectsOfType<SortieHelperCell>().Length > 0);
+			for (int i = 0; i < 30; i++) {
+				Host.Frame();	// the helper window opens
+			}
 			SortieHelperCell cell = UnityEngine.Object.FindObjectsOfType<SortieHelperCell>().First(c => c.GetComponentInChildren<HeroIcon>() != null);
 			Tap(cell.GetComponentInChildren<HeroIcon>(), "m_ui_button");
-			FramesUntil(() => BtlMain.GetBtlMain() != null && BtlMain.GetBtlMain().m_mode == BATTLE_MODE.BATTLE, 3000);
+			FramesUntil(() => BtlMain.GetBtlMain() != null && BtlMain.GetBtlMain().m_mode == BATTLE_MODE.BATTLE);
 
 			Assert.Equal(ship.key + "_" + ship.sortie_index + "_" + ship.soldiers[0].hero.user_hero_id + "_", PlayerPrefs.GetString("SORTIE_QUEST_1"));
 			BtlMain battle = BtlMain.GetBtlMain();
 			Assert.Equal("battle", SceneManager.CurrentScene?.name);
-			Assert.True(GameWork.s_map_start_data.m_quest_battle_id > 0);
+			Assert.NotEqual(earlier_battle, GameWork.s_map_start_data.m_quest_battle_id);	// the start request's reply
 			Assert.Equal(ship.key, battle.m_start_data.player_data[0].ship_data.Single().ship_all_data.key);
 			Assert.NotNull(battle.m_start_data.player_data[0].helper_data);
 			Assert.Equal(1, battle.m_start_data.player_data[1].ship_data.Length);
 			Assert.Equal(1, battle.GetBtlPlayer(PLAYER_TYPE.ENEMY).m_ship.Length);
-			Assert.True(battle.GetBtlPlayer(PLAYER_TYPE.PLAYER).m_soldier_count > 0);
+			// each side's heroes stand on their own ship's deck
+			for (int side = 0; side < 2; side++) {
+				BtlPlayer fleet = battle.GetBtlPlayer(side);
+				Assert.True(fleet.m_soldier_count > 0);
+				CharaBase hero = fleet.m_soldier[0];
+				Assert.True(Vector3.Distance(hero.transform.position, fleet.m_ship[hero.m_my_ship_idx].transform.position) < 20f, hero.transform.position.ToString());
+			}
 			Assert.Equal(180, battle.m_start_data.time_limit);
 			Host.Reset();
 		}
