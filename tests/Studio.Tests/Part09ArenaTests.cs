@@ -157,25 +157,30 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
-		// PvP: the logs are read back, and the read defence logs lose their new mark.
+		// Job 3: the PvP button's battle select shows the player's PvP league rank; its menu's log
+		// button lists the defence logs, and closing the log window marks them read.
 		[Fact]
-		public void PvPDefenceLogsAreListedAndMarkedRead()
+		public void PvPSelectShowsTheRankAndItsLogWindowListsTheDefenceLogs()
 		{
-			var p = Login("arena-pvp-log");
+			var p = TestBoot.IntoHomePort();
 			var state = TestServers.Server.ArenaOf(p);
-			foreach (long id in new long[] { 7, 8 })
-			{
-				state.PvPDefenceLogs.Add(new Dictionary<string, object> { ["defence_log_id"] = id, ["name"] = "raider", ["user_id"] = 1, ["level"] = 3, ["rank_point"] = 10, ["is_succeed"] = 1,
-					["gold"] = 5, ["food"] = 6, ["star"] = 1, ["rank_point_changed"] = 1, ["is_new"] = 1, ["battle_date"] = 100L, ["can_replay"] = 0, ["replay_cmd"] = "", ["revenge_type"] = 0 });
-			}
-			var logs = Ok<GameGetPvPLogResponse>(GameGetPvPLogRequest.Create());
-			Assert.Empty(logs.logs_attack);
-			Assert.Equal(new long[] { 7, 8 }, logs.logs_defence.Select(l => l.defence_log_id));
-			Assert.Equal("raider", logs.logs_defence[0].name);
+			state.LeaguePoint = 1000000;
+			state.PvPDefenceLogs.Clear();
+			state.PvPDefenceLogs.Add(new Dictionary<string, object> { ["defence_log_id"] = 7L, ["name"] = "raider", ["user_id"] = 1, ["level"] = 3, ["rank_point"] = 10, ["is_succeed"] = 1,
+				["gold"] = 5, ["food"] = 6, ["star"] = 1, ["rank_point_changed"] = 1, ["is_new"] = 1, ["battle_date"] = 100L, ["can_replay"] = 0, ["replay_cmd"] = "", ["revenge_type"] = 0 });
+			var window = PvPBattleSelectWindow.Open(null);
+			var cell = Field<LeagueTopCell>(window, "m_cell_pvp");
+			Frames(() => cell.m_info_parts[0].activeSelf);
+			Assert.Equal("1", cell.m_rank.text);
+			state.LeaguePoint = 0;
 
-			Ok<GameOpenPvPLogResponse>(GameOpenPvPLogRequest.Create(new long[] { 8 }));
-			var after = Ok<GameGetPvPLogResponse>(GameGetPvPLogRequest.Create()).logs_defence;
-			Assert.Equal(new[] { 1, 0 }, after.Select(l => l.is_new));
+			Host.Frame();
+			Tap(Field<UIEventListener>(window.PvPMenu, "m_log_button"));
+			Frames(() => Live<PvPLogCell>().Length == 1);
+			Assert.Equal("raider", Field<UILabel>(Live<PvPLogCell>()[0], "m_name").text);
+			PvPLogWindow.Instance.Close();
+			Frames(() => (int)state.PvPDefenceLogs[0]["is_new"] == 0);
+			Host.Reset();
 		}
 
 		// League and ranking: the menu gives the player's league and rank; the ranking lists by point.
@@ -199,34 +204,48 @@ namespace Studio.Tests
 			TestServers.Server.ArenaOf(high).LeaguePoint = 0;
 		}
 
-		// Chat: a channel is made once (again: GROUP_ALREADY_ENTRIED), messages go to its members,
-		// an empty message is refused, and a message is reported as unfair.
-		[Fact]
-		public void ChatChannelMessagesAreSentReceivedAndReported()
+		// Another player on the stand-in game server, logged in by its own client (its own session).
+		static (Servers.StandInServer.GamePlayer player, System.Net.Http.HttpClient client) OtherPlayer(string account)
 		{
-			Login("arena-chat");
-			var rooms = Ok<ChatStartResponse>(ChatStartRequest.Create("key")).room;
-			Assert.Contains(rooms, r => r.cat == ChatCategoryName.CHANNEL);
+			var client = new System.Net.Http.HttpClient { BaseAddress = new Uri(TestServers.Server.BaseUrl + Servers.StandInServer.GamePath) };
+			Post(client, "game/LoginGameAccount.do", ("game_account", account));
+			return (TestServers.Server.PlayersByAccount[account], client);
+		}
 
-			var made = Ok<ChatGroupRoomCreateResponse>(ChatGroupRoomCreateRequest.Create(17, "channel 17", "")).group_room;
-			Assert.Equal(17, made.chan);
-			var again = Run(ChatGroupRoomCreateRequest.Create(17, "channel 17", ""));
-			Assert.False(again.success);
-			Assert.Equal(1803, again.response.res_code);
-			Assert.Equal(17, ((ChatGroupRoomCreateResponse)again.response).group_room.chan);
-			Assert.Contains(Ok<ChatGroupRoomListResponse>(ChatGroupRoomListRequest.Create()).group_room_array, r => r.chan == 17);
+		static void Post(System.Net.Http.HttpClient client, string route, params (string key, string value)[] form)
+		{
+			client.PostAsync(route, new System.Net.Http.FormUrlEncodedContent(form.Select(f => new KeyValuePair<string, string>(f.key, f.value)))).Result.EnsureSuccessStatusCode();
+		}
 
-			long last = Ok<ChatGetMessageResponse>(ChatGetMessageRequest.Create(0, 17)).messages.Select(m => m.uid).DefaultIfEmpty(0).Max();
-			Assert.False(Run(ChatSayRequest.Create(ChatCategoryName.CHANNEL, 17, "", 0, 0)).success);
-			Assert.True(Run(ChatSayRequest.Create(ChatCategoryName.CHANNEL, 17, "hello", 0, 0)).success);
-			var got = Ok<ChatGetMessageResponse>(ChatGetMessageRequest.Create(last, 17)).messages;
-			Assert.Single(got);
-			Assert.Equal("hello", got[0].msg);
-			Assert.Equal(ChatCategoryName.CHANNEL, got[0].cat);
-			Assert.Empty(Ok<ChatGetMessageResponse>(ChatGetMessageRequest.Create(last, 18)).messages);
+		// Job 5: the home port's chat starts with the rooms listed and the player in a channel; a
+		// message sent as the log window sends it comes back in the channel's list, another
+		// player's message is received, and the chat's friend dialog reports it as unfair.
+		[Fact]
+		public void ChatListsRoomsSendsReceivesAndReportsAMessage()
+		{
+			// A fresh process: no channel chosen yet (the view controller keeps it for the run).
+			typeof(ChatViewController).GetField("s_select_channel", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, -1);
+			var p = TestBoot.IntoHomePort();
+			var chat = ChatManager.Instance;
+			Frames(() => chat.IsAvaliable && chat.IsCreatedGroupRomm(ChatViewController.SelectChannel));
+			Assert.Contains(chat.RoomList, r => r.cat == ChatCategoryName.CHANNEL);
+			Assert.Equal(ChatCategoryName.CHANNEL, ChatViewController.SelectCategory);
 
-			Assert.True(Run(ChatUnfairReportRequest.Create(got[0].uid)).success);
-			Assert.Contains(got[0].uid, TestServers.Server.ChatReports);
+			ChatViewController.Instance.SubmitMessage("hello");
+			Frames(() => chat.GetMessageList(ChatCategoryName.CHANNEL).Any(m => m.msg == "hello" && m.user_id == p.UserId));
+
+			var (rival, client) = OtherPlayer("arena-chat-rival");
+			Post(client, "chat/ChatSay.do", ("cat", ChatCategoryName.ALL), ("msg", "unfair words"));
+			Frames(() => chat.MessageList.Any(m => m.user_id == rival.UserId));
+			long said = chat.MessageList.Single(m => m.user_id == rival.UserId).uid;
+
+			ChatViewController.Instance.OpenFriendDialog(rival.UserId);
+			Frames(() => Live<ChatFriendWindow>().Length == 1);
+			Assert.Equal("arena-chat-rival", Field<UILabel>(Live<ChatFriendWindow>()[0], "m_name_label").text);
+			Tap(Field<UIButton>(Live<ChatFriendWindow>()[0], "m_report_button"));
+			Frames(() => TestServers.Server.ChatReports.Contains(said));
+			client.Dispose();
+			Host.Reset();
 		}
 
 		static T Field<T>(object target, string name)
