@@ -21,6 +21,10 @@ namespace UnityEngine
 		static readonly Dictionary<string, GameObject> s_assets = new Dictionary<string, GameObject>();
 		static readonly Dictionary<(Type, string), MethodInfo> s_methods = new Dictionary<(Type, string), MethodInfo>();
 
+		/// <summary>The folder holding the project's Resources text assets (Unity's asset data): Resources/PATH loads as a text
+		/// asset the file PATH.* in it; null when the host has none.</summary>
+		public static string ResourcesFolder { get; set; }
+
 		/// <summary>True once the game called Application.Quit.</summary>
 		public static bool QuitRequested { get; internal set; }
 
@@ -45,7 +49,7 @@ namespace UnityEngine
 
 		internal static bool BuildingAsset { get; private set; }
 
-		/// <summary>Runs one frame of the game.</summary>
+		/// <summary>Runs one frame of the game (OnGUI once, after LateUpdate).</summary>
 		public static void Frame(float deltaTime = 1f / 30f)
 		{
 			Time.Advance(deltaTime);
@@ -77,6 +81,7 @@ namespace UnityEngine
 			}
 			s_coroutines.RemoveAll(c => c.m_done);
 			CallAll("LateUpdate");
+			CallAll("OnGUI");
 			foreach (var d in s_destroys.ToArray()) {
 				if (d.time <= Time.time && s_destroys.Remove(d)) {
 					DestroyNow(d.obj);
@@ -423,6 +428,20 @@ namespace UnityEngine
 							}
 						}
 						f.SetValue(c, copy);
+					} else if (v != null && !(v is Delegate) && v.GetType().IsClass && v.GetType().Assembly == c.GetType().Assembly && !v.GetType().IsSerializable
+						&& !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null && v.GetType().GetConstructor(Type.EmptyTypes) != null) {
+						// an object of the game's that Unity does not serialize is the copy's own, made anew as its field's
+						// initializer makes it
+						f.SetValue(c, Activator.CreateInstance(v.GetType()));
+					} else if (v != null && !(v is Delegate) && v.GetType().IsClass && v.GetType().IsSerializable && v.GetType().Assembly == c.GetType().Assembly) {
+						// a [Serializable] class of the game's is copied too, its objects pointed into the copy
+						object copy = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(v, null);
+						foreach (FieldInfo g in copy.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)) {
+							if (g.GetValue(copy) is Object go && map.TryGetValue(go, out Object n)) {
+								g.SetValue(copy, n);
+							}
+						}
+						f.SetValue(c, copy);
 					} else if (v is IList list && v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(List<>)) {
 						IList copy = (IList)Activator.CreateInstance(v.GetType());
 						foreach (object e in list) {
@@ -492,14 +511,9 @@ namespace UnityEngine
 				}
 				return go.GetComponent(type) ?? (type.IsAbstract ? null : go.AddComponent(type));
 			}
-			if (type == typeof(TextAsset)) {
-				// a text asset shipped in the host's Resources folder (Unity's Assets/Resources)
-				foreach (string ext in new[] { ".txt", ".json", ".bytes" }) {
-					string file = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", path + ext);
-					if (System.IO.File.Exists(file)) {
-						return new TextAsset(System.IO.File.ReadAllText(file)) { name = path.Substring(path.LastIndexOf('/') + 1) };
-					}
-				}
+			string file = (type == typeof(TextAsset)) ? ResourceFile(path) : null;
+			if (file != null) {
+				return new TextAsset(System.IO.File.ReadAllText(file)) { name = path.Substring(path.LastIndexOf('/') + 1) };
 			}
 			try {
 				ConstructorInfo blank = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
@@ -513,9 +527,19 @@ namespace UnityEngine
 			}
 		}
 
+		// The file standing for the Resources path (any extension), null when there is none.
+		static string ResourceFile(string path)
+		{
+			string dir = (ResourcesFolder == null) ? null : System.IO.Path.Combine(ResourcesFolder, System.IO.Path.GetDirectoryName(path));
+			if (dir == null || !System.IO.Directory.Exists(dir)) {
+				return null;
+			}
+			return System.IO.Directory.GetFiles(dir).FirstOrDefault(f => System.IO.Path.GetFileNameWithoutExtension(f) == System.IO.Path.GetFileName(path));
+		}
+
 		// An untyped load: a bundle's asset name may tell text or image by its extension, a Resources path (which has none) by
 		// its Textures folder; anything else is a prefab.
-		static Type GuessType(string path)
+		internal static Type GuessType(string path)
 		{
 			if (path.StartsWith("Textures/") || path.Contains("/Textures/")) {
 				return typeof(Texture2D);

@@ -23,6 +23,45 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
+		// Job 1: a new player's boot runs the intro phases in order, each in its scene with its drama
+		// (battle, map, battle, map, home port, opening, then the name input window), the server
+		// told of each; a restart resumes at the phase the server holds and the intro runs to its end.
+		[Fact]
+		public void ANewPlayersIntroRunsItsPhasesInOrderAndARestartResumesAtTheSavedPhase()
+		{
+			gossoLoginTool.DeleteAccountData();
+			TestBoot.RunUntil(seen => TestServers.Server.PlayersByAccount.ContainsKey(gossoLoginTool.gossoGameAccount));
+			StandInServer.GamePlayer player = TestServers.Server.PlayersByAccount[gossoLoginTool.gossoGameAccount];
+			// The test's own call on the stand-in server: this device's player has not begun the intro.
+			player.IntroTutorial = 0;
+			Host.Reset();
+			var dramas = new List<string>();
+			Application.LogCallback log = (text, trace, type) => { if (text.StartsWith("[Drama] ")) dramas.Add(text); };
+			Application.logMessageReceived += log;
+			List<string> scenes;
+			try {
+				scenes = TestBoot.RunUntil(seen => seen.Contains("user_name_input") && TutorialManager.IsIntroTutorialPlaying(TutorialIntroDef.InputName)
+					&& player.IntroTutorial == (int)TutorialIntroDef.InputName, 12000);
+			} finally {
+				Application.logMessageReceived -= log;
+			}
+			Assert.Equal(new[] { "boot", "battle", "map", "battle", "map", "sim", "opening", "user_name_input" }, scenes);
+			Assert.Equal(new[] { "[Drama] The tutorial data is ready.", "[Drama] The first battle begins.", "[Drama] Sink the enemy ships.", "[Drama] The battle is won.",
+				"[Drama] The sea chart shows the next port.", "[Drama] A second fleet blocks the way.", "[Drama] The second battle begins.", "[Drama] The way is open.",
+				"[Drama] The home port lies ahead.", "[Drama] This is your home port.", "[Drama] The voyage begins." }, dramas);
+			Assert.Equal((int)TutorialIntroDef.InputName, player.IntroTutorial);
+			Assert.Single(UnityEngine.Object.FindObjectsOfType<UserNameInputWindow>());
+			Assert.False(TutorialManager.IsIntroDone);
+
+			// The restart goes on from the name input: its button and the confirm dialog's yes (the
+			// example taps them) register the name, and the intro goes on through the download in
+			// boot and the game summary on the map to its end.
+			Host.Reset();
+			scenes = TestBoot.RunUntil(seen => player.IntroTutorial == (int)TutorialIntroDef.End && TutorialManager.IsIntroDone, 12000);
+			Assert.Equal(new[] { "boot", "user_name_input", "boot", "map" }, scenes);
+			Assert.Equal("Captain", player.Name);
+		}
+
 		static void Frames(int n = 10)
 		{
 			for (int i = 0; i < n; i++) Host.Frame();
@@ -142,9 +181,15 @@ namespace Studio.Tests
 			return views[0];
 		}
 
+		// Frames until the condition holds, in wall time (the servers answer so).
 		static void FramesUntil(Func<bool> until, int frames)
 		{
-			for (int i = 0; i < frames && !until(); i++) Host.Frame();
+			var clock = Stopwatch.StartNew();
+			for (int i = 0; (i < frames || clock.ElapsedMilliseconds < 30000) && !until(); i++)
+			{
+				Host.Frame();
+				if (i >= frames) Thread.Sleep(1);
+			}
 			Assert.True(until());
 		}
 
@@ -179,6 +224,7 @@ namespace Studio.Tests
 				FramesUntil(() => SceneManager.CurrentScene?.name == "boot", 3000);
 				Assert.Equal(account, gossoLoginTool.gossoGameAccount);
 				Assert.Equal("1", gossoLoginTool.gossoGameIsBind);
+				FramesUntil(() => SimMain.GetSimMain() != null && SceneManager.IsDone, 12000);
 			}
 			finally
 			{
@@ -205,7 +251,9 @@ namespace Studio.Tests
 				Tap(Field<UIEventListener>(code, "m_ok_button"));
 				FramesUntil(() => !string.IsNullOrEmpty(owner.TransferPassword), 3000);
 
+				// Another device, which holds no account of its own yet.
 				SystemInfo.StandInDevice = "p10-transfer-" + Guid.NewGuid().ToString("N");
+				gossoLoginTool.DeleteAccountData();
 				var other = TestBoot.IntoHomePort();
 				Assert.NotEqual(owner, other);
 				Tap(Field<UIEventListener>(OpenOptionTab<OptionContents03>(2), "m_transfer"));
@@ -221,10 +269,14 @@ namespace Studio.Tests
 				Tap(Field<UIEventListener>(transfer, "m_ok_button"));
 				FramesUntil(() => PlayerPrefs.GetString("account_id") == owner.Account, 3000);
 				Assert.Null(owner.TransferPassword);
+				// The game starts again (SceneManager.ReDownload) into the home port.
+				FramesUntil(() => SimMain.GetSimMain() != null && SceneManager.IsDone, 12000);
 			}
 			finally
 			{
+				// This machine's device is not the one that took the account over.
 				SystemInfo.StandInDevice = null;
+				PlayerPrefs.DeleteKey("account_hash");
 			}
 		}
 
@@ -335,24 +387,37 @@ namespace Studio.Tests
 			return TestServers.Server.PlayersByAccount[account];
 		}
 
-		// Job 6: the commands of the debug pages (home: add a ship and a friend request; system:
-		// an answer with a chosen res code) reach the game server.
-		[Fact]
-		public void TheDebugPagesCommandsChangeThePlayersDataOnTheServer()
+		static void TapGUI(string label)
 		{
-			var player = LoginGame("p10-debug-" + Guid.NewGuid().ToString("N"));
+			GUI.StandInTap = label;
+			Frames(3);
+			Assert.Null(GUI.StandInTap);
+		}
+
+		// Job 6: the debug button of the boot scene's debug menu opens the top page, which opens
+		// each page and takes it back; the home page's commands change the player's data on the
+		// server.
+		[Fact]
+		public void TheDebugMenuOpensEachPageAndItsCommandsReachTheServer()
+		{
+			var player = TestBoot.IntoHomePort();
+			DebugManager debug = Only<DebugManager>();
+			TapGUI("DEBUG");
+			Assert.Equal(DebugState.Top, Field<DebugState>(debug, "m_state"));
+			foreach (AbstractDebugMenu page in debug.debug_menu.Where(m => m.ThisState() != DebugState.Top))
+			{
+				TapGUI(page.GetMenuName());
+				Assert.Equal(page.ThisState(), Field<DebugState>(debug, "m_state"));
+				TapGUI("Back");
+				Assert.Equal(page.PrevState(), Field<DebugState>(debug, "m_state"));
+				if (page.PrevState() != DebugState.Top) TapGUI("DEBUG");
+			}
+
 			int ships = player.Ships.Count;
-			Assert.True(Run(DbgDbgUserShipRequest.Create("20010000", "0", "False", "0", "0", "追加")).success);
-			Assert.Equal(ships + 1, player.Ships.Count);
-			Assert.Equal(20010000, (int)player.Ships[ships]["ship_id"]);
-
-			Assert.True(Run(DbgDbgFriendRequest.Create("received")).success);
-			Assert.Single(TestServers.Server.ReceivedFriendRequests[player]);
-			Assert.False(Run(DbgDbgFriendRequest.Create("sent"), r => true).success);
-
-			ServerWebResponse error = null;
-			Assert.False(Run(GameGetResCodeRequest.Create(-3), r => { error = r; return true; }).success);
-			Assert.Equal(-3, error.res_code);
+			TapGUI("SIM");
+			TapGUI("ADD SHIP");
+			TapGUI("ADD FRIEND");
+			FramesUntil(() => player.Ships.Count == ships + 1 && TestServers.Server.ReceivedFriendRequests.TryGetValue(player, out var r) && r.Count == 1, 3000);
 		}
 
 		// Job 2 (the help tab's invite button): the invite page's address comes from the server.
@@ -430,18 +495,6 @@ namespace Studio.Tests
 			Assert.False(TutorialManager.RequestTutorial_Ingame(TutorialIngameDef.MAP_EventArea));
 			Assert.True(TutorialManager.RequestTutorial_Ingame(TutorialIngameDef.MAP_EventArea, TutorialIngameDef.MAP_Resource));
 			Assert.True(TutorialManager.IsIngameTutorialPlaying(TutorialIngameDef.MAP_Resource));
-		}
-
-		// Job 1: an intro phase played in the current scene reports the next phase to the server.
-		[Fact]
-		public void AnIntroPhaseReportsTheNextPhaseToTheServer()
-		{
-			var player = LoginGame("p10-intro-" + Guid.NewGuid().ToString("N"));
-			new GameObject("tutorial").AddComponent<TutorialManager>();
-			TutorialManager.BeginTutorial_Intro((int)TutorialIntroDef.Drama_1_1b, null);
-			Assert.True(TutorialManager.IsIntroTutorialPlaying(TutorialIntroDef.Drama_1_1b));
-			Assert.False(TutorialManager.IsIntroDone);
-			FramesUntil(() => player.TutorialPhase == (int)TutorialIntroDef.MAP_1);
 		}
 	}
 }
