@@ -39,13 +39,20 @@ public class BtlCamera : MonoBehaviour
 
 	public void SetInitCamera()
 	{
-		SetCamera(m_camera_type);
 		Exec();
 	}
 
+	/// <summary>
+	/// The camera goes to its place at once (nothing is drawn); at the battle-ready place (or after
+	/// the fade) the countdown to the battle's start runs, as the camera's move ends.
+	/// </summary>
 	public void SetCamera(BTL_CAMERA camera_type)
 	{
 		m_camera_type = camera_type;
+		if (camera_type != BTL_CAMERA.BATTLE_READY_PVP)
+		{
+			BtlMain.GetBtlMain().StartBattleWaitTimer();
+		}
 	}
 
 	Vector3 GetOffset()

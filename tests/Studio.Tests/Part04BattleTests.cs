@@ -71,25 +71,87 @@ namespace Studio.Tests
 
 		static long FirstShipKey(StandInServer.GamePlayer player) => Convert.ToInt64(player.Ships[0]["key"]);
 
-		[Fact]
-		public void SortieWindowAndBattleStartGetTheQuestsEnemyFleet()
+		// Taps a button of a window as the player does (its object gets OnClick).
+		static void Tap(Component owner, string field)
 		{
-			var player = Login("dev-part04-start");
-			var ready = Run(GameReadyQuestBattleRequest.Create(12));
-			Assert.True(ready.success);
-			var fleet = ((GameReadyQuestBattleResponse)ready.response).enemy_ships;
-			Assert.Equal(2, fleet.Length);
-			Assert.Equal(12, fleet[0].level);
+			var button = (Component)owner.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).GetValue(owner);
+			Assert.True(button.gameObject.activeInHierarchy, field);
+			button.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		}
 
-			var start = Run(GameStartQuestBattleRequest.Create(12, FirstShipKey(player).ToString(), "0", 0, new int[0]));
-			Assert.True(start.success);
-			var started = (GameStartQuestBattleResponse)start.response;
-			Assert.True(started.quest_battle_id > 0);
-			Assert.Equal(2, started.enemy_ships.Length);
-			Assert.Equal(2, started.enemy_ships[0].objdata.Length);
-			Assert.Equal(100 * 12, started.enemy_ships[0].soldiers[0].hero.hp);
-			Assert.Equal(-1, started.victory_conditions.Single().tgt_index);
-			Assert.Equal(60.0f, started.enemy_pos_y);
+		// Runs Host frames until done says so (a frame a millisecond at least: the requests' replies come in real time).
+		static void FramesUntil(Func<bool> done, int frames = 3000)
+		{
+			for (int i = 0; i < frames && !done(); i++) {
+				Host.Frame();
+				Thread.Sleep(1);
+			}
+			Assert.True(done(), "not reached in " + frames + " frames");
+		}
+
+		// Jobs 1 and 2 from the home port: the quest's sortie opens as the map's quest list opens
+		// it; the recommended (auto) deck fills the slots, a helper is picked, the formation is sent
+		// and kept for the quest; the start request's reply and the master rows build both sides and
+		// the battle scene plays its intro into the battle.
+		[Fact]
+		public void AQuestSortieFromTheHomePortFillsTheFleetTakesAHelperAndStartsTheBattle()
+		{
+			Login("dev-part04-helper");	// another player, who helps
+			var player = TestBoot.IntoHomePort();
+			player.AcceptedQuests.Add(1);	// the test's own calls: quest 1 is open on the chart,
+			player.IngameTutorial = -1;		// and the in-game tutorials are done
+			Host.Reset();
+			TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone, 12000);
+
+			// a tutorial phase an earlier test left running (TutorialManager's static state) is ended
+			SingletonBase<TutorialManager>.Instance.ForceSuspendTutorial();
+			// as MapQuestList does once the quest's stamina is shown
+			GameWork.s_map_start_data.m_is_quest_raid = false;
+			QuestUtil.SetLastQuest(1);
+			GameWork.s_map_start_data.m_is_pvp_battle = false;
+			GameWork.s_map_start_data.m_is_ga_battle = false;
+			GameWork.s_map_start_data.m_is_gvg_chain_battle = false;
+			BtlStart.SortieSelect(QuestUtil.GetLastBaseQuest().max_sortie, () => BtlStart.StartQuestBattle(QuestUtil.GetLastQuestId()));
+			FramesUntil(() => SortieSelectWindow.Instance != null);
+			SortieSelectWindow window = SortieSelectWindow.Instance;
+			// the window's ready request brings the quest's enemy fleet and the helpers
+			FramesUntil(() => typeof(SortieSelectWindow).GetField("m_friend", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(window) != null);
+
+			Tap(window, "m_auto_select_button");
+			var confirm = (DialogBase)typeof(SortieSelectWindow).GetField("m_auto_select_dialog", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(window);
+			Host.Frame();
+			confirm.m_noYes.m_btn_accept.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+			FramesUntil(() => UserDataManager.Ships.Values.Any(s => s.sortie_index != -1 && s.soldiers.Length > 0));
+			SvShipAllData ship = UserDataManager.Ships.Values.Single(s => s.sortie_index != -1);
+			Assert.NotEqual(0, ship.soldiers[0].hero.hero_id);
+
+			long earlier_battle = GameWork.s_map_start_data.m_quest_battle_id;
+			Tap(window, "m_start_button");
+			FramesUntil(() => UnityEngine.Object.FindObjectsOfType<SortieHelperCell>().Length > 0);
+			for (int i = 0; i < 30; i++) {
+				Host.Frame();	// the helper window opens
+			}
+			SortieHelperCell cell = UnityEngine.Object.FindObjectsOfType<SortieHelperCell>().First(c => c.GetComponentInChildren<HeroIcon>() != null);
+			Tap(cell.GetComponentInChildren<HeroIcon>(), "m_ui_button");
+			FramesUntil(() => BtlMain.GetBtlMain() != null && BtlMain.GetBtlMain().m_mode == BATTLE_MODE.BATTLE);
+
+			Assert.Equal(ship.key + "_" + ship.sortie_index + "_" + ship.soldiers[0].hero.user_hero_id + "_", PlayerPrefs.GetString("SORTIE_QUEST_1"));
+			BtlMain battle = BtlMain.GetBtlMain();
+			Assert.Equal("battle", SceneManager.CurrentScene?.name);
+			Assert.NotEqual(earlier_battle, GameWork.s_map_start_data.m_quest_battle_id);	// the start request's reply
+			Assert.Equal(ship.key, battle.m_start_data.player_data[0].ship_data.Single().ship_all_data.key);
+			Assert.NotNull(battle.m_start_data.player_data[0].helper_data);
+			Assert.Equal(1, battle.m_start_data.player_data[1].ship_data.Length);
+			Assert.Equal(1, battle.GetBtlPlayer(PLAYER_TYPE.ENEMY).m_ship.Length);
+			// each side's heroes stand on their own ship's deck
+			for (int side = 0; side < 2; side++) {
+				BtlPlayer fleet = battle.GetBtlPlayer(side);
+				Assert.True(fleet.m_soldier_count > 0);
+				CharaBase hero = fleet.m_soldier[0];
+				Assert.True(Vector3.Distance(hero.transform.position, fleet.m_ship[hero.m_my_ship_idx].transform.position) < 20f, hero.transform.position.ToString());
+			}
+			Assert.Equal(180, battle.m_start_data.time_limit);
+			Host.Reset();
 		}
 
 		[Fact]
