@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.Threading;
-using LitJson;
 using net.caldeZa.sellaLin;
 using UnityEngine;
 using Xunit;
@@ -34,15 +33,6 @@ namespace Studio.Tests
 				Thread.Sleep(1);
 			}
 			return (success.Value, response);
-		}
-
-		static string Login(string deviceId)
-		{
-			DraritixServerRequest.RequestRegisterDeviceId(DraritixServerRequest.StageType.Production, deviceId, "WP", "uuid-" + deviceId, "EN", 2,
-				"{\"deviceId\":\"" + deviceId + "\",\"platform\":\"Android\",\"device\":\"TestPhone\"}", out string answer, out _);
-			string account = (string)JsonMapper.ToObject(answer)["game_account"];
-			Assert.True(Run(GameLoginGameAccountRequest.Create(account, "uuid-" + deviceId, "", "EN", "Android", "TestPhone", "", 2, "", "", 0, "")).success);
-			return account;
 		}
 
 		/// <summary>The player's data as the game reads it after a call: the reply's user_data taken in whole.</summary>
@@ -140,39 +130,83 @@ namespace Studio.Tests
 				Array.ConvertAll(skills, c => Field<UILabel>(c, "m_name").text));
 		}
 
-		// Job 3: crew are set on board a hero (up to its slot count) and taken off again, each change
-		// sent by its request; the crew on board come back in the player's data.
+		// Job 3: from the home port the hero list's info opens the crew setting window on the tapped
+		// crew slots (as the game opens it); a crew tapped in the list is set on board through the
+		// dialog and its request, and with the slot tapped another crew takes its place: the first
+		// comes back to the list. The hero's slots show what the server holds.
 		[Fact]
-		public void CrewAreSetOnAHeroAndTakenOffThroughTheirRequests()
+		public void CrewAreSetIntoAHerosSlotAndTakenOutFromTheHomePort()
 		{
-			string account = Login("dev-part06-crew");
-			var player = TestServers.Server.PlayersByAccount[account];
+			var player = TestBoot.IntoHomePort();
 			foreach (long id in new long[] { 9001, 9002 })
 				player.Crews.Add(new System.Collections.Generic.Dictionary<string, object> { ["user_crew_id"] = id, ["user_hero_id"] = 0L, ["crew_id"] = 1, ["level"] = 1, ["rarity"] = 1, ["name"] = "crew" + id });
 			TakeIn(Run(GameGetUserDataRequest.Create()).response);
-			long hero = new System.Collections.Generic.List<long>(UserDataManager.Heroes.Keys)[0];
-			Assert.Equal(1, UserDataManager.Heroes[hero].slot_num);
-			Assert.Equal(0, UserDataManager.Crews[9001].user_hero_id);
+			HeroListWindowNew list = HeroListWindowNew.Create();
+			list.OpenWindow();
+			Host.Frame();
+			var hero = list.UseHeroList.ListingIcons[0];
+			Field<UIButton>(hero.icon, "m_ui_button").gameObject.SendMessage("OnClick");
+			list.HeroInfo.Attachment.CrewSlot.gameObject.SendMessage("OnClick");
+			CrewSettingWindow window = CrewSettingWindow.Instance;
+			Assert.True(window != null);
+			Assert.Equal(hero.UserData.user_hero_id, window.SelectedUserHeroID);
 
-			var set = Run(GameSetUserCrewRequest.Create(hero, new long[] { 9001 }));
-			Assert.True(set.success);
-			TakeIn(set.response);
-			Assert.Equal(new long[] { 9001 }, Array.ConvertAll(UserDataManager.Soldiers[hero].crew_list, c => c.user_crew_id));
-			Assert.Equal(hero, UserDataManager.Crews[9001].user_hero_id);
+			CrewIcon[] slots = Field<CrewIcon[]>(window.HeroPart, "m_slot_icons");
+			void TapIcon(IconBase icon) => Field<UIButton>(icon, "m_ui_button").gameObject.SendMessage("OnClick");
+			void TapListed(long crew) => TapIcon(window.CrewPart.CrewList.Crews.Find(c => c.UserData.user_crew_id == crew).icon);
+			void SetOnBoard(long crew)
+			{
+				Assert.True(window.CrewPart.GetSetButton().isEnabled);
+				FramesUntil(() => !Field<TweenPosition>(window.CrewPart, "m_tween_pos").enabled);	// the crew's info slides in
+				window.CrewPart.GetSetButton().gameObject.SendMessage("OnClick");
+				window.Dialog.GetTutorialSetOkBtn().SendMessage("OnClick");
+				FramesUntil(() => slots[0].gameObject.activeSelf && slots[0].UserData?.user_crew_id == crew
+					&& !window.CrewPart.CrewList.Crews.Exists(c => c.UserData.user_crew_id == crew));
+			}
+			TapListed(9001);
+			SetOnBoard(9001);
+			Assert.Equal(hero.UserData.user_hero_id, (long)player.Crews[0]["user_hero_id"]);
 
-			// More crew than the hero has slots is refused; the crew on board stay.
-			Assert.False(Run(GameSetUserCrewRequest.Create(hero, new long[] { 9001, 9002 })).success);
+			// The hero's one slot is full: a crew goes on board only into the tapped slot, in place of its crew.
+			TapListed(9002);
+			Assert.False(window.CrewPart.GetSetButton().isEnabled);
+			TapIcon(slots[0]);
+			SetOnBoard(9002);
+			Assert.Equal(0L, (long)player.Crews[0]["user_hero_id"]);
+			Assert.Contains(window.CrewPart.CrewList.Crews, c => c.UserData.user_crew_id == 9001);
+		}
 
-			var off = Run(GameSetUserCrewRequest.Create(hero, new long[0]));
-			Assert.True(off.success);
-			TakeIn(off.response);
-			Assert.Empty(UserDataManager.Soldiers[hero].crew_list);
-			Assert.Equal(0, UserDataManager.Crews[9001].user_hero_id);
+		// Job 4: from the home port the ship list opens (as the dockyard's exchange button opens it) on
+		// the drawings tab: a drawing is exchanged for dockyard points through the dialog and its
+		// request, and its cell shows one fewer; the ships tab shows one row a kind of ship, with how
+		// many the player has and the icon of the highest level.
+		[Fact]
+		public void TheShipListExchangesADrawingAndShowsTheShipsByKind()
+		{
+			var player = TestBoot.IntoHomePort();
+			foreach (var (key, ship, level) in new[] { (9101L, 2, 3), (9102L, 2, 1) })
+				player.Ships.Add(new System.Collections.Generic.Dictionary<string, object> { ["key"] = key, ["ship_id"] = ship, ["level"] = level, ["sortie_index"] = 0, ["pos_x"] = 0.0, ["pos_y"] = 0.0, ["soldiers"] = new System.Collections.Generic.List<object>(), ["objdata"] = new System.Collections.Generic.List<object>() });
+			player.AddItem(ItemDef.SHIP_DESIGN_DRAWING, 2, 3);
+			TakeIn(Run(GameGetUserDataRequest.Create()).response);
+			int point = player.Home.DockyardPoint;
 
-			var released = Run(GameReleaseUserCrewRequest.Create(new long[] { 9002 }));
-			Assert.True(released.success);
-			TakeIn(released.response);
-			Assert.False(UserDataManager.Crews.ContainsKey(9002));
+			ShipListWindow window = ShipListWindow.CreateAndOpen(ShipListWindow.TabType.Drawing, null);
+			ItemBoxCell cell = null;
+			FramesUntil(() => (cell = Array.Find(window.GetComponentsInChildren<ItemBoxCell>(), c => c.GetItem() != null)) != null);
+			Assert.Equal("ship2", cell.m_name.text);
+			cell.m_button_2_l.gameObject.SendMessage("OnClick");
+			DialogBase confirm = null;
+			FramesUntil(() => (confirm = Array.Find(UnityEngine.Object.FindObjectsOfType<DialogBase>(), d => d.m_yesNo.m_btn_accept.gameObject.activeInHierarchy)) != null);
+			confirm.m_yesNo.m_btn_accept.gameObject.SendMessage("OnClick");
+			FramesUntil(() => player.ItemNum(ItemDef.SHIP_DESIGN_DRAWING, 2) == 2 && cell.GetItem().num == 2);
+			Assert.Equal(point + 10, player.Home.DockyardPoint);
+
+			Field<UIToggle>(Field<ShipListWindow.Toggle[]>(window, "m_toggles")[(int)ShipListWindow.TabType.Ship], "m_toggle").gameObject.SendMessage("OnClick");
+			ShipListCell[] rows = null;
+			FramesUntil(() => (rows = Array.FindAll(window.GetComponentsInChildren<ShipListCell>(), r => Field<UILabel>(r, "m_name").text != "")).Length == 2);
+			Assert.Equal(new[] { "ship1", "ship2" }, Array.ConvertAll(rows, r => Field<UILabel>(r, "m_name").text));
+			Assert.Equal(Localization.Get("ITEM_BOX_BUTTON_NUM") + 2, Field<UILabel>(rows[1], "m_num").text);
+			Assert.Equal(3, Field<ShipIcon>(rows[1], "m_icon").m_sv_ship_all_data.level);
 		}
 
 		// Job 1: messages shown over the screens come one after another, each for its time.
