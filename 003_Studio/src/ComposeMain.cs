@@ -8,7 +8,7 @@ using Compose;
 public class ComposeMain : MonoBehaviour, IComposeSequenceManager
 {
 	[SerializeField] private ComposeTop m_top;
-	[SerializeField] private GameObject[] m_pages = new GameObject[0];
+	[SerializeField] private GameObject[] m_pages;
 
 	public ComposeTop Top
 	{

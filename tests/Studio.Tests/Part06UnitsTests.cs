@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Diagnostics;
 using System.Threading;
 using net.caldeZa.sellaLin;
@@ -209,6 +210,24 @@ namespace Studio.Tests
 			Assert.Equal(3, Field<ShipIcon>(rows[1], "m_icon").m_sv_ship_all_data.level);
 		}
 
+		// Job 6: from the home port the compose scene opens (as the training landmark's icon opens it)
+		// on its top page; the top's job change button goes on to the job change step, whose page
+		// alone is shown.
+		[Fact]
+		public void TheComposeSceneOpensFromTheHomePortAndGoesOnToItsJobChangeStep()
+		{
+			TestBoot.IntoHomePort();
+			SimMain.ChangeSceneFromSim("compose", SceneManager.Type.Object, false, false, false, true, true, true, ComposeAssets.GetPaths());
+			ComposeMain compose = null;
+			FramesUntil(() => SceneManager.CurrentScene.name == "compose" && SceneManager.IsDone && (compose = UnityEngine.Object.FindObjectsOfType<ComposeMain>().FirstOrDefault()) != null);
+			var pages = Field<GameObject[]>(compose, "m_pages");
+			FramesUntil(() => compose.Top.m_jobchange_button.onClick != null);
+			Assert.Contains(Field<UILabel>(compose.Top, "m_chara_serif").text, new[] { Localization.Get("COMPOSE_TOP_SERIF_0"), Localization.Get("COMPOSE_TOP_SERIF_1") });
+
+			compose.Top.m_jobchange_button.gameObject.SendMessage("OnClick");
+			Assert.Equal(new[] { false, false, false, true }, Array.ConvertAll(pages, p => p.activeSelf));
+		}
+
 		// Job 1: messages shown over the screens come one after another, each for its time.
 		[Fact]
 		public void InstantMessagesShowOneAfterAnother()
@@ -271,10 +290,12 @@ namespace Studio.Tests
 			Assert.Equal(2, UserDataManager.GetOffer(InsertionPlaceDef.AFTER_PVP)[0].offer_id);
 		}
 	
-		// Runs Host frames until done says so (the stand-in servers answer between frames).
+		// Runs Host frames until done says so (the stand-in servers answer between frames, in wall
+		// time, which a loaded machine stretches: past the frame budget frames go on for a while).
 		static void FramesUntil(Func<bool> done, int frames = 3000)
 		{
-			for (int i = 0; i < frames && !done(); i++) {
+			var clock = Stopwatch.StartNew();
+			for (int i = 0; (i < frames || clock.ElapsedMilliseconds < 30000) && !done(); i++) {
 				Host.Frame();
 				Thread.Sleep(1);
 			}
