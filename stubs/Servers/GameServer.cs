@@ -42,6 +42,8 @@ public sealed partial class StandInServer
 		public int IntroTutorial;
 		public long IngameTutorial;
 		public int TutorialPhase;
+		/// <summary>The story drama to show at the next login (none when empty); shown once.</summary>
+		public string LoginDrama;
 		public int KiyakuConsent;
 		public string TransferPassword;
 		public int CpFree = 300;
@@ -187,7 +189,12 @@ public sealed partial class StandInServer
 		});
 		Game("game/NotifyTutorialPhase.do", true, (form, p) => { p.TutorialPhase = Int(form, "phase"); p.IntroTutorial = p.TutorialPhase; return Ok(); });
 		Game("game/NotifyIngameTutorial.do", true, (form, p) => { p.IngameTutorial |= 1L << Math.Clamp(Int(form, "ingame_id"), 0, 62); return Ok(); });
-		Game("game/GetLoginDrama.do", true, (form, p) => Ok(new() { ["drama_name"] = p.TutorialPhase == 0 ? "drama_login_first" : "" }));
+		Game("game/GetLoginDrama.do", true, (form, p) =>
+		{
+			string name = p.LoginDrama ?? "";
+			p.LoginDrama = null;
+			return Ok(new() { ["drama_name"] = name });
+		});
 		Game("game/GetGoVipData.do", true, (form, p) => Ok(new() { ["vipLevel"] = p.CpBuy / 1000, ["totalPrice"] = p.CpBuy }));
 		Game("game/GetTagGaugeInfo.do", true, (form, p) => Ok(new() { ["tag_progress"] = new Dictionary<string, object> { ["progress"] = p.ClearedQuests.Count / (double)QuestCount, ["phase"] = 0, ["is_phase_changed"] = 0, ["change_drama_name"] = "" } }));
 
@@ -503,6 +510,7 @@ public sealed partial class StandInServer
 		}).ToList(),
 		["soldiers"] = Soldiers(p),
 		["login_bonus"] = p.LoginBonusShown ? 0 : 1,
+		["has_login_drama"] = string.IsNullOrEmpty(p.LoginDrama) ? 0 : 1,
 		["campaign"] = p.Campaigns,
 		["landmarks"] = HomeLandmarks(p),
 		["products"] = HomeProducts(p),

@@ -20,6 +20,7 @@ public sealed partial class StandInServer
     {
         new[] { "rawdata", "define", "txt", "Assets/Download/Tables/", "const", "const" },
         new[] { "assetbundle", "common_ui", "prefab", "Assets/Download/Prefabs/Common/", "common", "common" },
+        new[] { "assetbundle", "Localization_AssetBundle", "txt", "Assets/Download/Data/", "common", "common" },
         new[] { "rawdata", "tutorial_text", "txt", "Assets/Download/Tables/", "tutorial", "tutorial_data" },
         new[] { "assetbundle", "map_common", "prefab", "Assets/Download/Prefabs/Map/", "map", "map" },
         new[] { "assetbundle", "map_first", "prefab", "Assets/Download/Prefabs/Map/", "map_first", "map" },

@@ -59,5 +59,46 @@ namespace Studio.Tests
 			Assert.True(SimMain.GetSimMain() != null);
 			Assert.NotEmpty(BaseDataManager.GetBaseData().heroList);
 		}
+
+		// Job 4: the login chooses the language (English) and the boot reads the localized text
+		// from the table that the download brings; the game's text comes from it in that language.
+		[Fact]
+		public void BootReadsTheLocalizedTextOfTheChosenLanguage()
+		{
+			TestBoot.IntoHomePort();
+			Assert.Equal("EN", Localization.language);
+			Assert.Equal("Options", Localization.Get("SIM_UI_OPTION"));
+		}
+
+		// Job 5: a login drama that the server holds for the player plays on the home port to its
+		// last line, and the queue of the home port's dialogs goes on. Nothing in the code queues
+		// it on arrival: the test makes the home port's call.
+		[Fact]
+		public void ALoginDramaPlaysToItsEndOnTheHomePortAndTheQueueGoesOn()
+		{
+			var player = TestBoot.IntoHomePort();
+			// The test's own call on the stand-in server's state: a drama waits for this player's next login.
+			player.LoginDrama = "login_drama";
+			Host.Reset();
+			TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone && SimMain.GetSimMain().IsSceneLoadCompleted(), 12000);
+			Assert.True(LoginDrama.Check());
+
+			var dramas = new List<string>();
+			Application.LogCallback log = (text, trace, type) => { if (text.StartsWith("[Drama] ")) dramas.Add(text); };
+			var queue = SingletonBase<DialogInsertionManager>.Instance;
+			bool finished = false;
+			queue.eventFinished += (type, arg) => finished |= type == InsertionDialogType.LoginDrama;
+			Application.logMessageReceived += log;
+			try {
+				queue.EvalInsertion(InsertionPlaceDef.AGITO, InsertionDialogType.LoginDrama);
+				TestBoot.RunUntil(seen => finished && !queue.IsAnyDialogActive, 600);
+			} finally {
+				Application.logMessageReceived -= log;
+			}
+			Assert.True(finished);
+			Assert.False(queue.IsAnyDialogActive);
+			Assert.Equal(new[] { "[Drama] Welcome back to port, captain." }, dramas);
+			Assert.Null(player.LoginDrama);
+		}
 	}
 }
