@@ -148,7 +148,7 @@ namespace Studio.Tests
 			icon.SendMessage("OnClick");
 			Assert.Equal(gold + held, UserDataManager.Param.gold);
 			SimBuildingManager.m_sim_building.Single(b => b.m_sim_building_type == (int)GameDefine.LandmarkType.Dockyard).OnIconTapEvent();
-			Assert.Contains("dockyard", TestBoot.RunUntil(seen => seen.Contains("dockyard") && SceneManager.IsDone, 600));
+			Assert.Contains("dockyard", TestBoot.RunUntil(seen => seen.Contains("dockyard") && SceneManager.IsDone && player.Gold != server_gold, 600));
 			Assert.Equal(server_gold + held, player.Gold);
 		}
 

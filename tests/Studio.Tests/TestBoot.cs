@@ -24,6 +24,10 @@ namespace Studio.Tests
 					typeof(TutorialManager).GetField(name, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, value);
 				}
 				typeof(SceneManager).GetField("m_NextScene", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+				// The login scene's state: a reply handed on after the scene had gone, and a reboot's flags.
+				foreach (var (name, value) in new (string, object)[] { ("m_action", null), ("localAccount", false), ("switchAccount", false), ("createNewID", false), ("openLoadView", true) }) {
+					typeof(gossoGameLoginMain).GetField(name, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).SetValue(null, value);
+				}
 				AssetBundleManager.Complete();
 				GameWork.s_btl_start_data = null;
 				ABD.Clear();
