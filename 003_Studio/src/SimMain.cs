@@ -166,6 +166,13 @@ public partial class SimMain : SceneObject
 			break;
 		case SIM_SEQ.INIT:
 			RestoreView();
+			// The home port's insertion dialogs, as the guild's top page asks for its own; held back while a tutorial runs.
+			if ( !TutorialManager.IsTutorial )
+			{
+				SingletonBase<DialogInsertionManager>.Instance.EvalInsertion( InsertionPlaceDef.AGITO, InsertionDialogType.TodaysNews, InsertionDialogType.LoginBonus,
+					InsertionDialogType.ComebackLoginBonus, InsertionDialogType.HelpedInfo, InsertionDialogType.LeagueResult_PvP, InsertionDialogType.LeagueResult_GA,
+					InsertionDialogType.RentalInfo, InsertionDialogType.LoginDrama );
+			}
 			m_seq = SIM_SEQ.PLAY;
 			break;
 		case SIM_SEQ.PLAY:

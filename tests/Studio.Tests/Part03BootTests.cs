@@ -71,8 +71,7 @@ namespace Studio.Tests
 		}
 
 		// Job 5: a login drama that the server holds for the player plays on the home port to its
-		// last line, and the queue of the home port's dialogs goes on. Nothing in the code queues
-		// it on arrival: the test makes the home port's call.
+		// last line, and the queue of the home port's dialogs goes on.
 		[Fact]
 		public void ALoginDramaPlaysToItsEndOnTheHomePortAndTheQueueGoesOn()
 		{
@@ -80,23 +79,16 @@ namespace Studio.Tests
 			// The test's own call on the stand-in server's state: a drama waits for this player's next login.
 			player.LoginDrama = "login_drama";
 			Host.Reset();
-			TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone && SimMain.GetSimMain().IsSceneLoadCompleted(), 12000);
-			Assert.True(LoginDrama.Check());
-
 			var dramas = new List<string>();
 			Application.LogCallback log = (text, trace, type) => { if (text.StartsWith("[Drama] ")) dramas.Add(text); };
-			var queue = SingletonBase<DialogInsertionManager>.Instance;
-			bool finished = false;
-			queue.eventFinished += (type, arg) => finished |= type == InsertionDialogType.LoginDrama;
 			Application.logMessageReceived += log;
 			try {
-				queue.EvalInsertion(InsertionPlaceDef.AGITO, InsertionDialogType.LoginDrama);
-				TestBoot.RunUntil(seen => finished && !queue.IsAnyDialogActive, 600);
+				TestBoot.RunUntil(seen => SimMain.GetSimMain() != null && SimMain.GetSimMain().IsSceneLoadCompleted() && dramas.Count > 0
+					&& !SingletonBase<DialogInsertionManager>.Instance.IsAnyDialogActive, 12000);
 			} finally {
 				Application.logMessageReceived -= log;
 			}
-			Assert.True(finished);
-			Assert.False(queue.IsAnyDialogActive);
+			Assert.False(SingletonBase<DialogInsertionManager>.Instance.IsAnyDialogActive);
 			Assert.Equal(new[] { "[Drama] Welcome back to port, captain." }, dramas);
 			Assert.Null(player.LoginDrama);
 		}

@@ -276,7 +276,6 @@ namespace Studio.Tests
 			T Shown<T>() where T : UnityEngine.Object => Array.Find(UnityEngine.Object.FindObjectsOfType<T>(), _ => true);
 
 			var queue = SingletonBase<DialogInsertionManager>.Instance;
-			queue.EvalInsertion(InsertionPlaceDef.AGITO, InsertionDialogType.LoginBonus, InsertionDialogType.HelpedInfo);
 			FramesUntil(() => Shown<LoginBonusGotWindow>() != null);
 			Assert.True(queue.IsAnyDialogActive);
 			for (int i = 0; i < 30; i++) Host.Frame();

@@ -273,16 +273,15 @@ namespace Studio.Tests
 			Assert.NotNull(SimMain.GetSimMain());
 		}
 
-		// Job 6: on a new day's start the home port's check fetches the bonus, opens the calendar
+		// Job 6: on a new day's start the home port's queue fetches the bonus, opens the calendar
 		// and the got window, and the bonus lands in the presents; a start later that day asks nothing.
 		[Fact]
 		public void TheLoginBonusIsShownAndReceivedOnceADay()
 		{
 			var player = TestBoot.IntoHomePort();
 			player.LoginBonusShown = false;
-			Restart();
 			int day = player.LoginBonusDay, presents = player.Presents.Count;
-			Assert.True(LoginBonus.Check());
+			Restart();
 			Until(() => Shown<LoginBonusGotWindow>() != null, "no bonus window");
 			Assert.Equal(day + 1, player.LoginBonusDay);
 			Assert.Equal(presents + 1, player.Presents.Count);
@@ -293,8 +292,7 @@ namespace Studio.Tests
 			Assert.True(LoginBonus.IsDone());
 
 			Restart();
-			Assert.False(LoginBonus.Check());
-			Host.Frame();
+			Until(() => !SingletonBase<DialogInsertionManager>.Instance.IsAnyDialogActive, "the queue goes on");
 			Assert.Null(Shown<LoginBonusWindow>());
 			Assert.Equal(day + 1, player.LoginBonusDay);
 			Assert.Equal(presents + 1, player.Presents.Count);

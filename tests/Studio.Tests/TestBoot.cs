@@ -70,6 +70,8 @@ namespace Studio.Tests
 			RunUntil(seen => seen.Contains("boot") && TestServers.Server.PlayersByAccount.ContainsKey(gossoLoginTool.gossoGameAccount ?? ""), 60000);
 			var player = TestServers.Server.PlayersByAccount[gossoLoginTool.gossoGameAccount];
 			player.IntroTutorial = 15;
+			// ... and has had today's login bonus, so the home port opens with no dialog on it.
+			player.LoginBonusShown = true;
 			Host.Reset();
 			Assert.Contains("sim", RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone
 				&& SimMain.GetSimMain().IsSceneLoadCompleted(), 60000));
