@@ -36,6 +36,8 @@ public sealed partial class StandInServer
 		public readonly List<Dictionary<string, object>> PvPDefenceLogs = new List<Dictionary<string, object>>();
 		public readonly HashSet<int> ChatRooms = new HashSet<int>();
 		public int LeaguePoint;
+		/// <summary>The grand arena's three decks of each type (3 attack, 4 defence), as SetGADeck.do sent them.</summary>
+		public readonly Dictionary<int, IEnumerable<object>> GADecks = new Dictionary<int, IEnumerable<object>>();
 		public int GuildChatPoints;
 	}
 
@@ -50,6 +52,8 @@ public sealed partial class StandInServer
 		if (!Arena.TryGetValue(p.UserId, out var state)) Arena[p.UserId] = state = new ArenaState();
 		return state;
 	}
+
+	static IEnumerable<long> Ids(Dictionary<string, string> form, string key) => form.GetValueOrDefault(key, "").Split('_', StringSplitOptions.RemoveEmptyEntries).Select(long.Parse);
 
 	GamePlayer PlayerById(int userId) => PlayersByAccount.Values.FirstOrDefault(o => o.UserId == userId);
 
@@ -147,6 +151,23 @@ public sealed partial class StandInServer
 
 		// Leagues (PvP and grand arena alike): one league of every player, ranked by league point.
 		Game("game/GetLeagueMenu.do", true, (form, p) => Ok(new() { ["pvp"] = LeagueMenu(p), ["ga"] = LeagueMenu(p) }));
+		// The grand arena's decks: each of the three slots sends its ships, heroes and places joined by '_'.
+		Game("game/SetGADeck.do", true, (form, p) =>
+		{
+			int type = Int(form, "is_defense") == 1 ? 4 : 3;
+			ArenaOf(p).GADecks[type] = Enumerable.Range(1, 3).Select(i => (object)new Dictionary<string, object>
+			{
+				["type"] = type, ["index"] = i,
+				["deck"] = Ids(form, "user_ship_id_" + i).Zip(Ids(form, "user_hero_id_" + i), Ids(form, "sortie_index_" + i))
+					.Select(d => new Dictionary<string, object> { ["ship_id"] = d.First, ["hero_id"] = d.Second, ["sortie_index"] = d.Third }).ToList(),
+			}).ToList();
+			return Ok();
+		});
+		Game("game/GetLeagueTerm.do", true, (form, p) => Ok(new()
+		{
+			["terms"] = new[] { new Dictionary<string, object> { ["term_id"] = 1, ["name"] = "term 1", ["leagues"] = new[] { 1 }, ["reward_grant_time"] = (Now() + 24L * 3600) * 1000, ["league_data"] = League(p) } },
+			["ranking_players"] = LeaguePlayers().Select(o => (object)LeagueRankingPlayer(o)).ToList(), ["rank_info"] = "",
+		}));
 		Game("game/GetLeagueRanking.do", true, (form, p) => Ok(new() { ["ranking_players"] = LeaguePlayers().Select(o => (object)LeagueRankingPlayer(o)).ToList() }));
 		Game("game/GetLeagueRankingReward.do", true, (form, p) => Ok(new()
 		{
@@ -235,6 +256,11 @@ public sealed partial class StandInServer
 		var state = ArenaOf(p);
 		userData["friends"] = state.Friends.Select(f => PlayerById(f.Key)).Where(o => o != null).Select(o => (object)FriendProfile(p, o)).ToList();
 		userData["friend"] = new Dictionary<string, object> { ["friend_num_max"] = 20 };
+		// The player's place in each ranking (by what it counts, RankingCountTypeDef): every ranking goes by league point here.
+		userData["ranking"] = Enumerable.Range(0, 7).Select(id => (object)new Dictionary<string, object> { ["id"] = id, ["rank"] = LeagueRank(p), ["point"] = state.LeaguePoint }).ToList();
+		// Three decks of each type, with no ships until one is set.
+		userData["decks"] = new[] { 3, 4 }.SelectMany(type => state.GADecks.GetValueOrDefault(type)
+			?? Enumerable.Range(1, 3).Select(i => (object)new Dictionary<string, object> { ["type"] = type, ["index"] = i })).ToList();
 	}
 
 	void SetFriend(GamePlayer p, GamePlayer other, int mine, int theirs)

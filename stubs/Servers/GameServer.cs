@@ -308,7 +308,6 @@ public sealed partial class StandInServer
 		// Ships, heroes and formations.
 		Game("game/SetUserFormation.do", true, (form, p) => Formation(form, p));
 		Game("game/SetDefenseFormation.do", true, (form, p) => Formation(form, p));
-		Game("game/SetGADeck.do", true, (form, p) => Formation(form, p));
 		Game("game/MoveUserShip.do", true, (form, p) => Ok());
 		Game("game/MoveUserShipObj.do", true, (form, p) => Ok());
 		Game("game/NotifyShipDisplay.do", true, (form, p) => Ok());
@@ -331,7 +330,6 @@ public sealed partial class StandInServer
 		Game("game/EndGABattle.do", true, (form, p) => Ok(new() { ["result"] = new Dictionary<string, object> { ["my_rank"] = 0, ["my_rank_point"] = 0 } }));
 		Game("game/GetGALog.do", true, (form, p) => Ok(new() { ["logs_attack"] = new List<object>(), ["logs_defence"] = new List<object>() }));
 		Game("game/OpenGALog.do", true, (form, p) => Ok());
-		Game("game/GetLeagueTerm.do", true, (form, p) => Ok(new() { ["terms"] = new List<object>(), ["ranking_players"] = new List<object>(), ["rank_info"] = "" }));
 		Game("game/GetLeagueResult.do", true, (form, p) => Ok());
 		foreach (string path in new[] { "game/GuildChainStartQuestBattle.do", "game/GuildChainReadyQuestBattle.do", "game/GuildChainNextQuestBattle.do", "game/GvgStartBattle.do", "game/GvgNextBattle.do" })
 			Game(path, true, (form, p) => Ok(new() { ["enemy_ships"] = new List<object>(), ["round"] = 1, ["end_round"] = 1, ["attack_id"] = (int)nextUniqueId++, ["victory_conditions"] = new List<object>() }));

@@ -137,25 +137,71 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
-		// League and ranking: the menu gives the player's league and rank; the ranking lists by point.
+		// Job 1: the PvP menu's ranking button opens the league window, which takes the league's term
+		// and lists its players by point, the player first once on top.
 		[Fact]
-		public void LeagueMenuAndRankingOrderPlayersByPoint()
+		public void LeagueWindowFromThePvPMenuListsTheTermsPlayersByPoint()
 		{
-			var low = Login("arena-league-low");
-			var high = Login("arena-league-high");
-			TestServers.Server.ArenaOf(high).LeaguePoint = 1000000;
-			var menu = Ok<GameGetLeagueMenuResponse>(GameGetLeagueMenuRequest.Create());
-			Assert.Equal(1, menu.pvp.league.rank);
-			Assert.Equal(1000000, menu.ga.league.point);
+			var p = TestBoot.IntoHomePort();
+			TestServers.Server.ArenaOf(p).LeaguePoint = 1000000;
+			var window = PvPBattleSelectWindow.Open(null);
+			Host.Frame();
+			Tap(Field<UIEventListener>(window.PvPMenu, "m_ranking_button"));
+			Frames(() => Live<LeagueRankingCell>().Any(c => Field<int>(c, "m_index") == 0));
+			var top = Live<LeagueRankingCell>().Single(c => Field<int>(c, "m_index") == 0);
+			Assert.Equal(p.Account, Field<UILabel>(top, "m_name").text);
+			Assert.True(Field<GameObject>(top, "m_player_frame").activeSelf);
+			TestServers.Server.ArenaOf(p).LeaguePoint = 0;
+			Host.Reset();
+		}
 
-			var ranking = Ok<GameGetLeagueRankingResponse>(GameGetLeagueRankingRequest.Create(1, 1, 1, 0)).ranking_players;
-			Assert.Equal(high.UserId, ranking[0].user_id);
-			Assert.True(Array.FindIndex(ranking, r => r.user_id == low.UserId) > 0);
+		// Job 2: the home port's ranking window lists the players of its ranking by point, with the
+		// player's own row pinned, and its near tab lists the players around the player.
+		[Fact]
+		public void RankingWindowListsTheTopPlayersAndTheNearTab()
+		{
+			var p = TestBoot.IntoHomePort();
+			TestServers.Server.ArenaOf(p).LeaguePoint = 1000000;
+			var ranking = RankingWindow.OpenPlayerRanking(RankingCountTypeDef.NONE, 0);
+			var total = Field<UIDynamicContent>(ranking, "m_total_ranking_list");
+			Frames(() => total.GetComponentsInChildren<RankingCell>().Any(c => Field<int>(c, "m_index") == 0));
+			Assert.Equal(p.Account, Field<UILabel>(total.GetComponentsInChildren<RankingCell>().Single(c => Field<int>(c, "m_index") == 0), "m_name").text);
+			Assert.Equal(p.Account, Field<UILabel>(Field<Transform>(ranking, "m_player_node_total_ranking").GetComponentInChildren<RankingCell>(), "m_name").text);
 
-			var users = Ok<GameGetUserRankingResponse>(GameGetUserRankingRequest.Create(0, 3));
-			Assert.Equal(3, users.ranking_id);
-			Assert.Equal(high.UserId, users.top_players[0].user_id);
-			TestServers.Server.ArenaOf(high).LeaguePoint = 0;
+			Tap(ranking.GetComponent<RankingTabListWindow>().m_toggles[1]);
+			var near = Field<UIDynamicContent>(ranking, "m_player_ranking_list");
+			Frames(() => near.GetComponentsInChildren<RankingCell>().Any(c => Field<UILabel>(c, "m_name").text == p.Account));
+			TestServers.Server.ArenaOf(p).LeaguePoint = 0;
+			Host.Reset();
+		}
+
+		// Job 4: the grand arena menu's defence button opens the deck setting; the auto button fills
+		// the three decks, each led by the flagship, and the start button saves them on the server.
+		[Fact]
+		public void GrandArenaDefenceDecksAreSetAndSaved()
+		{
+			var p = TestBoot.IntoHomePort();
+			for (int i = 1; i <= 2; i++)
+			{
+				p.Heroes.Add(new Dictionary<string, object>(p.Heroes[0]) { ["user_hero_id"] = 900000L + p.UserId * 10 + i });
+			}
+			Host.Reset();	// a restart takes the new heroes in with the player's data
+			TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone && SimMain.GetSimMain().IsSceneLoadCompleted());
+
+			var window = PvPBattleSelectWindow.Open(null);
+			Host.Frame();
+			Tap(window.GAMenu.m_defense_button);
+			var setting = GrandAreanaSettingWindow.Instance;
+			Assert.True(setting.IsDefence);
+			Host.Frame();
+			Tap(Field<UIEventListener>(setting, "m_button_auto"));
+			Tap(Field<UIEventListener>(setting, "m_button_start"));
+			var decks = TestServers.Server.ArenaOf(p).GADecks;
+			Frames(() => decks.ContainsKey(GameDef.DECK_TYPE_GA_DEFENCE));
+			long flagship = (long)p.Ships[0]["key"];
+			Assert.All(decks[GameDef.DECK_TYPE_GA_DEFENCE].Cast<Dictionary<string, object>>(),
+				deck => Assert.Equal(flagship, ((List<Dictionary<string, object>>)deck["deck"]).Single()["ship_id"]));
+			Host.Reset();
 		}
 
 		// Another player on the stand-in game server, logged in by its own client (its own session).
