@@ -34,6 +34,8 @@ public sealed partial class StandInServer
 		public readonly HashSet<int> ReceivedDailyMissions = new HashSet<int>();
 		public readonly List<Dictionary<string, object>> PvPAttackLogs = new List<Dictionary<string, object>>();
 		public readonly List<Dictionary<string, object>> PvPDefenceLogs = new List<Dictionary<string, object>>();
+		public readonly List<Dictionary<string, object>> GAAttackLogs = new List<Dictionary<string, object>>();
+		public readonly List<Dictionary<string, object>> GADefenceLogs = new List<Dictionary<string, object>>();
 		public readonly HashSet<int> ChatRooms = new HashSet<int>();
 		public int LeaguePoint;
 		/// <summary>The grand arena's three decks of each type (3 attack, 4 defence), as SetGADeck.do sent them.</summary>
@@ -52,8 +54,6 @@ public sealed partial class StandInServer
 		if (!Arena.TryGetValue(p.UserId, out var state)) Arena[p.UserId] = state = new ArenaState();
 		return state;
 	}
-
-	static IEnumerable<long> Ids(Dictionary<string, string> form, string key) => form.GetValueOrDefault(key, "").Split('_', StringSplitOptions.RemoveEmptyEntries).Select(long.Parse);
 
 	GamePlayer PlayerById(int userId) => PlayersByAccount.Values.FirstOrDefault(o => o.UserId == userId);
 
@@ -151,6 +151,13 @@ public sealed partial class StandInServer
 
 		// Leagues (PvP and grand arena alike): one league of every player, ranked by league point.
 		Game("game/GetLeagueMenu.do", true, (form, p) => Ok(new() { ["pvp"] = LeagueMenu(p), ["ga"] = LeagueMenu(p) }));
+		Game("game/GetGALog.do", true, (form, p) => Ok(new() { ["logs_attack"] = ArenaOf(p).GAAttackLogs, ["logs_defence"] = ArenaOf(p).GADefenceLogs }));
+		Game("game/OpenGALog.do", true, (form, p) =>
+		{
+			var ids = Longs(form, "defence_log_ids");
+			foreach (var log in ArenaOf(p).GADefenceLogs.Where(l => ids.Contains((long)l["defence_log_id"]))) log["is_new"] = 0;
+			return Ok();
+		});
 		// The grand arena's decks: each of the three slots sends its ships, heroes and places joined by '_'.
 		Game("game/SetGADeck.do", true, (form, p) =>
 		{
@@ -158,7 +165,7 @@ public sealed partial class StandInServer
 			ArenaOf(p).GADecks[type] = Enumerable.Range(1, 3).Select(i => (object)new Dictionary<string, object>
 			{
 				["type"] = type, ["index"] = i,
-				["deck"] = Ids(form, "user_ship_id_" + i).Zip(Ids(form, "user_hero_id_" + i), Ids(form, "sortie_index_" + i))
+				["deck"] = Longs(form, "user_ship_id_" + i).Zip(Longs(form, "user_hero_id_" + i), Longs(form, "sortie_index_" + i))
 					.Select(d => new Dictionary<string, object> { ["ship_id"] = d.First, ["hero_id"] = d.Second, ["sortie_index"] = d.Third }).ToList(),
 			}).ToList();
 			return Ok();

@@ -335,8 +335,6 @@ public sealed partial class StandInServer
 		Game("game/StartGABattle.do", true, (form, p) => Ok(new() { ["ga_battle_id"] = nextUniqueId++ }));
 		Game("game/ReadyGABattle.do", true, (form, p) => Ok(new() { ["next_ready_req_cost"] = 0 }));
 		Game("game/EndGABattle.do", true, (form, p) => Ok(new() { ["result"] = new Dictionary<string, object> { ["my_rank"] = 0, ["my_rank_point"] = 0 } }));
-		Game("game/GetGALog.do", true, (form, p) => Ok(new() { ["logs_attack"] = new List<object>(), ["logs_defence"] = new List<object>() }));
-		Game("game/OpenGALog.do", true, (form, p) => Ok());
 		Game("game/GetLeagueResult.do", true, (form, p) => Ok());
 		foreach (string path in new[] { "game/GuildChainStartQuestBattle.do", "game/GuildChainReadyQuestBattle.do", "game/GuildChainNextQuestBattle.do", "game/GvgStartBattle.do", "game/GvgNextBattle.do" })
 			Game(path, true, (form, p) => Ok(new() { ["enemy_ships"] = new List<object>(), ["round"] = 1, ["end_round"] = 1, ["attack_id"] = (int)nextUniqueId++, ["victory_conditions"] = new List<object>() }));

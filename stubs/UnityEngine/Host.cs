@@ -421,13 +421,7 @@ namespace UnityEngine
 							f.SetValue(c, n);
 						}
 					} else if (v is Array a) {
-						Array copy = (Array)a.Clone();
-						for (int i = 0; i < copy.Length; i++) {
-							if (copy.GetValue(i) is Object e && map.TryGetValue(e, out Object n)) {
-								copy.SetValue(n, i);
-							}
-						}
-						f.SetValue(c, copy);
+						f.SetValue(c, CopyItems(a, map, 0));
 					} else if (v != null && !(v is Delegate) && v.GetType().IsClass && v.GetType().Assembly == c.GetType().Assembly && !v.GetType().IsSerializable
 						&& !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null && v.GetType().GetConstructor(Type.EmptyTypes) != null) {
 						// an object of the game's that Unity does not serialize is the copy's own, made anew as its field's
@@ -461,6 +455,33 @@ namespace UnityEngine
 					}
 				}
 			}
+		}
+
+		// An array of a copy is its own, its objects pointed into the copy; its items of a [Serializable]
+		// class are copies too, with their own objects and arrays (as deep as Unity serializes).
+		static Array CopyItems(Array a, Dictionary<Object, Object> map, int depth)
+		{
+			Array copy = (Array)a.Clone();
+			for (int i = 0; i < copy.Length; i++) {
+				object e = copy.GetValue(i);
+				if (e is Object o) {
+					if (map.TryGetValue(o, out Object n)) {
+						copy.SetValue(n, i);
+					}
+				} else if (e != null && !(e is string) && e.GetType().IsClass && e.GetType().IsSerializable && depth < 10
+					&& !e.GetType().Assembly.GetName().Name.StartsWith("System")) {
+					object item = MemberwiseCloneOf(e);
+					foreach (FieldInfo g in item.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)) {
+						if (g.GetValue(item) is Object go && map.TryGetValue(go, out Object n2)) {
+							g.SetValue(item, n2);
+						} else if (g.GetValue(item) is Array inner && (g.IsPublic || g.IsDefined(typeof(SerializeField)))) {
+							g.SetValue(item, CopyItems(inner, map, depth + 1));
+						}
+					}
+					copy.SetValue(item, i);
+				}
+			}
+			return copy;
 		}
 
 		// What Unity does not serialize (private fields without SerializeField) a copy holds as a new

@@ -138,12 +138,13 @@ namespace Studio.Tests
 		}
 
 		// Job 1: the PvP menu's ranking button opens the league window, which takes the league's term
-		// and lists its players by point, the player first once on top.
+		// and lists its players by point, the player first once on top; the league's reward button
+		// lists its rewards.
 		[Fact]
 		public void LeagueWindowFromThePvPMenuListsTheTermsPlayersByPoint()
 		{
 			var p = TestBoot.IntoHomePort();
-			TestServers.Server.ArenaOf(p).LeaguePoint = 1000000;
+			TestServers.Server.ArenaOf(p).LeaguePoint = 2000000;
 			var window = PvPBattleSelectWindow.Open(null);
 			Host.Frame();
 			Tap(Field<UIEventListener>(window.PvPMenu, "m_ranking_button"));
@@ -151,6 +152,12 @@ namespace Studio.Tests
 			var top = Live<LeagueRankingCell>().Single(c => Field<int>(c, "m_index") == 0);
 			Assert.Equal(p.Account, Field<UILabel>(top, "m_name").text);
 			Assert.True(Field<GameObject>(top, "m_player_frame").activeSelf);
+
+			// The league's reward button lists the league's rewards by rank.
+			var reward = Live<UILeagueButton>().Single(b => b.name == "m_button_reward");
+			Tap(Field<UIButton>(reward, "m_button"));
+			Frames(() => Live<RankingRewardCell>().Length == 1);
+			Assert.Equal("100", Live<RankingRewardCell>()[0].m_item_name1.text.Split('×')[1]);
 			TestServers.Server.ArenaOf(p).LeaguePoint = 0;
 			Host.Reset();
 		}
@@ -161,7 +168,7 @@ namespace Studio.Tests
 		public void RankingWindowListsTheTopPlayersAndTheNearTab()
 		{
 			var p = TestBoot.IntoHomePort();
-			TestServers.Server.ArenaOf(p).LeaguePoint = 1000000;
+			TestServers.Server.ArenaOf(p).LeaguePoint = 2000000;
 			var ranking = RankingWindow.OpenPlayerRanking(RankingCountTypeDef.NONE, 0);
 			var total = Field<UIDynamicContent>(ranking, "m_total_ranking_list");
 			Frames(() => total.GetComponentsInChildren<RankingCell>().Any(c => Field<int>(c, "m_index") == 0));
@@ -176,9 +183,10 @@ namespace Studio.Tests
 		}
 
 		// Job 4: the grand arena menu's defence button opens the deck setting; the auto button fills
-		// the three decks, each led by the flagship, and the start button saves them on the server.
+		// the three decks, each led by the flagship, and the start button saves them on the server;
+		// the menu's log button lists the defence logs.
 		[Fact]
-		public void GrandArenaDefenceDecksAreSetAndSaved()
+		public void GrandArenaDefenceDecksAreSavedAndItsLogsListed()
 		{
 			var p = TestBoot.IntoHomePort();
 			for (int i = 1; i <= 2; i++)
@@ -201,6 +209,16 @@ namespace Studio.Tests
 			long flagship = (long)p.Ships[0]["key"];
 			Assert.All(decks[GameDef.DECK_TYPE_GA_DEFENCE].Cast<Dictionary<string, object>>(),
 				deck => Assert.Equal(flagship, ((List<Dictionary<string, object>>)deck["deck"]).Single()["ship_id"]));
+
+			// The menu's log button lists the defence logs; closing the log window marks them read.
+			var logs = TestServers.Server.ArenaOf(p).GADefenceLogs;
+			logs.Add(new Dictionary<string, object> { ["defence_log_id"] = 8L, ["name"] = "challenger", ["user_id"] = 1, ["level"] = 3, ["rank_point"] = 10, ["is_succeed"] = 1,
+				["gold"] = 5, ["food"] = 6, ["rank_point_changed"] = 1, ["is_new"] = 1, ["battle_date"] = 100L, ["can_replay"] = 0, ["round_log_data"] = new List<object>(), ["revenge_type"] = 0 });
+			Tap(Field<UIEventListener>(window.GAMenu, "m_log_button"));
+			Frames(() => Live<GrandArenaLogCell>().Length == 1);
+			Assert.Equal("challenger", Field<UILabel>(Live<GrandArenaLogCell>()[0], "m_name").text);
+			GrandArenaLogWindow.Instance.Close();
+			Frames(() => (int)logs[0]["is_new"] == 0);
 			Host.Reset();
 		}
 
