@@ -193,7 +193,8 @@ public sealed partial class StandInServer
 		{
 			["ranking_id"] = Int(form, "ranking_id"), ["start_time"] = Now(), ["end_time"] = Now() + 7L * 24 * 3600, ["start_reward_time"] = 0, ["end_reward_time"] = 0,
 			["top_players"] = LeaguePlayers().Select(o => (object)RankingPlayer(o)).ToList(), ["near_players"] = new[] { RankingPlayer(p) },
-			["reward_list"] = new List<object>(), ["pre_top_players"] = new List<object>(),
+			["reward_list"] = new[] { new Dictionary<string, object> { ["start_rank"] = 1, ["end_rank"] = 3, ["items"] = new[] { Item(new GameItem { Category = 1, Id = 0, Num = 100 }) } } },
+			["pre_top_players"] = new List<object>(),
 		}));
 		Game("game/GetGuildRanking.do", true, (form, p) => Ok(new()
 		{

@@ -163,9 +163,10 @@ namespace Studio.Tests
 		}
 
 		// Job 2: the home port's ranking window lists the players of its ranking by point, with the
-		// player's own row pinned, and its near tab lists the players around the player.
+		// player's own row pinned; its near tab lists the players around the player, its reward tab
+		// the rewards, and its sort button changes the ranking.
 		[Fact]
-		public void RankingWindowListsTheTopPlayersAndTheNearTab()
+		public void RankingWindowListsItsTabsAndChangesTheRanking()
 		{
 			var p = TestBoot.IntoHomePort();
 			TestServers.Server.ArenaOf(p).LeaguePoint = 2000000;
@@ -178,6 +179,14 @@ namespace Studio.Tests
 			Tap(ranking.GetComponent<RankingTabListWindow>().m_toggles[1]);
 			var near = Field<UIDynamicContent>(ranking, "m_player_ranking_list");
 			Frames(() => near.GetComponentsInChildren<RankingCell>().Any(c => Field<UILabel>(c, "m_name").text == p.Account));
+
+			// The reward tab shows the ranking's rewards by rank; the sort button picks the next ranking, which is asked for.
+			Tap(ranking.GetComponent<RankingTabListWindow>().m_toggles[2]);
+			Frames(() => Live<RankingRewardCell>().Length == 1);
+			var rankings = Field<Dictionary<int, GameGetUserRankingResponse>>(ranking, "m_player_ranking_datas");
+			Assert.Equal(new[] { 1 }, rankings.Keys);
+			Tap(Field<FilterTypeButton[]>(Field<RankingSortButton>(ranking, "m_sort_button"), "m_filter_button_list")[1].m_toggle);
+			Frames(() => rankings.ContainsKey(2) && total.GetComponentsInChildren<RankingCell>().Any(c => Field<int>(c, "m_index") == 0));
 			TestServers.Server.ArenaOf(p).LeaguePoint = 0;
 			Host.Reset();
 		}
