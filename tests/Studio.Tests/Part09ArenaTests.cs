@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -10,66 +9,21 @@ using Xunit;
 namespace Studio.Tests
 {
 	/// <summary>
-	/// Part 09, league, ranking, PvP, grand arena, chat, friends, achievements, as far as it builds:
-	/// the ranking window's PvP line-up cache, the chat window's profile cache, the grand arena trophy,
-	/// and the part's requests against the stand-in game and chat servers.
+	/// Part 09, league, ranking, PvP, grand arena, chat, friends, achievements: each job from the home
+	/// port, then the rules they rest on (chat store, friend search input, GA deck on the fleet, opening
+	/// rows, league button lock, ranking line-up cache, chat profile cache, grand arena trophy).
 	/// </summary>
 	public class Part09ArenaTests
 	{
-		const string GameBase = "https://sim-server.example/socialsv/";
 		// SvFriendProfileData.status as FriendWindow.FriendStatus reads it.
 		const int Received = 2, Friend = 3;
 
-		public Part09ArenaTests()
-		{
-			_ = TestServers.Server;
-			NetworkContext.rootURL = GameBase;
-			NetworkContext.commonURL = GameBase;
-			NetworkContext.chatURL = GameBase + "chat/";
-		}
-
-		static (bool success, ServerWebResponse response) Run(ServerWebRequestFunctions funcs)
-		{
-			bool? success = null;
-			ServerWebResponse response = null;
-			new ConnectBase().Request(funcs, (ok, r) => { success = ok; response = r; }, true, false, r => true, r => true);
-			var clock = Stopwatch.StartNew();
-			while (success == null)
-			{
-				Assert.True(clock.Elapsed < TimeSpan.FromSeconds(30), "no answer");
-				Host.Frame();
-				Thread.Sleep(1);
-			}
-			return (success.Value, response);
-		}
-
-		static T Ok<T>(ServerWebRequestFunctions funcs) where T : ServerWebResponse
-		{
-			var answer = Run(funcs);
-			Assert.True(answer.success, answer.response?.res_msg);
-			return (T)answer.response;
-		}
-
-		/// <summary>Logs a game account in (a new one becomes a new player); later requests carry its session.</summary>
-		static Servers.StandInServer.GamePlayer Login(string account)
-		{
-			Ok<GameLoginGameAccountResponse>(GameLoginGameAccountRequest.Create(account, "uuid-" + account, "", "EN", "Android", "TestPhone", "", 2, "", "", 0, ""));
-			return TestServers.Server.PlayersByAccount[account];
-		}
-
-		/// <summary>The player's data as the program takes it in at start (UserDataConnectMain).</summary>
-		static GameGetUserDataResponse LoadUserData()
-		{
-			var res = Ok<GameGetUserDataResponse>(GameGetUserDataRequest.Create());
-			UserDataManager.SetUserData(res.user_data, true);
-			UserDataManager.FriendCode = res.friend_code;
-			return res;
-		}
-
-		// Runs Host frames until done says so.
+		// Runs Host frames until done says so; past the frame budget, frames go on for a while in wall
+		// time (the servers answer in wall time, which a loaded machine stretches).
 		static void Frames(Func<bool> done, int frames = 600)
 		{
-			for (int i = 0; i < frames && !done(); i++)
+			var clock = System.Diagnostics.Stopwatch.StartNew();
+			for (int i = 0; !done() && (i < frames || clock.ElapsedMilliseconds < 30000); i++)
 			{
 				Host.Frame();
 				Thread.Sleep(1);
