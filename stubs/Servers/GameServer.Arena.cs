@@ -34,8 +34,12 @@ public sealed partial class StandInServer
 		public readonly HashSet<int> ReceivedDailyMissions = new HashSet<int>();
 		public readonly List<Dictionary<string, object>> PvPAttackLogs = new List<Dictionary<string, object>>();
 		public readonly List<Dictionary<string, object>> PvPDefenceLogs = new List<Dictionary<string, object>>();
+		public readonly List<Dictionary<string, object>> GAAttackLogs = new List<Dictionary<string, object>>();
+		public readonly List<Dictionary<string, object>> GADefenceLogs = new List<Dictionary<string, object>>();
 		public readonly HashSet<int> ChatRooms = new HashSet<int>();
 		public int LeaguePoint;
+		/// <summary>The grand arena's three decks of each type (3 attack, 4 defence), as SetGADeck.do sent them.</summary>
+		public readonly Dictionary<int, IEnumerable<object>> GADecks = new Dictionary<int, IEnumerable<object>>();
 		public int GuildChatPoints;
 	}
 
@@ -147,6 +151,30 @@ public sealed partial class StandInServer
 
 		// Leagues (PvP and grand arena alike): one league of every player, ranked by league point.
 		Game("game/GetLeagueMenu.do", true, (form, p) => Ok(new() { ["pvp"] = LeagueMenu(p), ["ga"] = LeagueMenu(p) }));
+		Game("game/GetGALog.do", true, (form, p) => Ok(new() { ["logs_attack"] = ArenaOf(p).GAAttackLogs, ["logs_defence"] = ArenaOf(p).GADefenceLogs }));
+		Game("game/OpenGALog.do", true, (form, p) =>
+		{
+			var ids = Longs(form, "defence_log_ids");
+			foreach (var log in ArenaOf(p).GADefenceLogs.Where(l => ids.Contains((long)l["defence_log_id"]))) log["is_new"] = 0;
+			return Ok();
+		});
+		// The grand arena's decks: each of the three slots sends its ships, heroes and places joined by '_'.
+		Game("game/SetGADeck.do", true, (form, p) =>
+		{
+			int type = Int(form, "is_defense") == 1 ? 4 : 3;
+			ArenaOf(p).GADecks[type] = Enumerable.Range(1, 3).Select(i => (object)new Dictionary<string, object>
+			{
+				["type"] = type, ["index"] = i,
+				["deck"] = Longs(form, "user_ship_id_" + i).Zip(Longs(form, "user_hero_id_" + i), Longs(form, "sortie_index_" + i))
+					.Select(d => new Dictionary<string, object> { ["ship_id"] = d.First, ["hero_id"] = d.Second, ["sortie_index"] = d.Third }).ToList(),
+			}).ToList();
+			return Ok();
+		});
+		Game("game/GetLeagueTerm.do", true, (form, p) => Ok(new()
+		{
+			["terms"] = new[] { new Dictionary<string, object> { ["term_id"] = 1, ["name"] = "term 1", ["leagues"] = new[] { 1 }, ["reward_grant_time"] = (Now() + 24L * 3600) * 1000, ["league_data"] = League(p) } },
+			["ranking_players"] = LeaguePlayers().Select(o => (object)LeagueRankingPlayer(o)).ToList(), ["rank_info"] = "",
+		}));
 		Game("game/GetLeagueRanking.do", true, (form, p) => Ok(new() { ["ranking_players"] = LeaguePlayers().Select(o => (object)LeagueRankingPlayer(o)).ToList() }));
 		Game("game/GetLeagueRankingReward.do", true, (form, p) => Ok(new()
 		{
@@ -165,7 +193,8 @@ public sealed partial class StandInServer
 		{
 			["ranking_id"] = Int(form, "ranking_id"), ["start_time"] = Now(), ["end_time"] = Now() + 7L * 24 * 3600, ["start_reward_time"] = 0, ["end_reward_time"] = 0,
 			["top_players"] = LeaguePlayers().Select(o => (object)RankingPlayer(o)).ToList(), ["near_players"] = new[] { RankingPlayer(p) },
-			["reward_list"] = new List<object>(), ["pre_top_players"] = new List<object>(),
+			["reward_list"] = new[] { new Dictionary<string, object> { ["start_rank"] = 1, ["end_rank"] = 3, ["items"] = new[] { Item(new GameItem { Category = 1, Id = 0, Num = 100 }) } } },
+			["pre_top_players"] = new List<object>(),
 		}));
 		Game("game/GetGuildRanking.do", true, (form, p) => Ok(new()
 		{
@@ -235,6 +264,11 @@ public sealed partial class StandInServer
 		var state = ArenaOf(p);
 		userData["friends"] = state.Friends.Select(f => PlayerById(f.Key)).Where(o => o != null).Select(o => (object)FriendProfile(p, o)).ToList();
 		userData["friend"] = new Dictionary<string, object> { ["friend_num_max"] = 20 };
+		// The player's place in each ranking (by what it counts, RankingCountTypeDef): every ranking goes by league point here.
+		userData["ranking"] = Enumerable.Range(0, 7).Select(id => (object)new Dictionary<string, object> { ["id"] = id, ["rank"] = LeagueRank(p), ["point"] = state.LeaguePoint }).ToList();
+		// Three decks of each type, with no ships until one is set.
+		userData["decks"] = new[] { 3, 4 }.SelectMany(type => state.GADecks.GetValueOrDefault(type)
+			?? Enumerable.Range(1, 3).Select(i => (object)new Dictionary<string, object> { ["type"] = type, ["index"] = i })).ToList();
 	}
 
 	void SetFriend(GamePlayer p, GamePlayer other, int mine, int theirs)

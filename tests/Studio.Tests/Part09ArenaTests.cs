@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -10,66 +9,21 @@ using Xunit;
 namespace Studio.Tests
 {
 	/// <summary>
-	/// Part 09, league, ranking, PvP, grand arena, chat, friends, achievements, as far as it builds:
-	/// the ranking window's PvP line-up cache, the chat window's profile cache, the grand arena trophy,
-	/// and the part's requests against the stand-in game and chat servers.
+	/// Part 09, league, ranking, PvP, grand arena, chat, friends, achievements: each job from the home
+	/// port, then the rules they rest on (chat store, friend search input, GA deck on the fleet, opening
+	/// rows, league button lock, ranking line-up cache, chat profile cache, grand arena trophy).
 	/// </summary>
 	public class Part09ArenaTests
 	{
-		const string GameBase = "https://sim-server.example/socialsv/";
 		// SvFriendProfileData.status as FriendWindow.FriendStatus reads it.
 		const int Received = 2, Friend = 3;
 
-		public Part09ArenaTests()
-		{
-			_ = TestServers.Server;
-			NetworkContext.rootURL = GameBase;
-			NetworkContext.commonURL = GameBase;
-			NetworkContext.chatURL = GameBase + "chat/";
-		}
-
-		static (bool success, ServerWebResponse response) Run(ServerWebRequestFunctions funcs)
-		{
-			bool? success = null;
-			ServerWebResponse response = null;
-			new ConnectBase().Request(funcs, (ok, r) => { success = ok; response = r; }, true, false, r => true, r => true);
-			var clock = Stopwatch.StartNew();
-			while (success == null)
-			{
-				Assert.True(clock.Elapsed < TimeSpan.FromSeconds(30), "no answer");
-				Host.Frame();
-				Thread.Sleep(1);
-			}
-			return (success.Value, response);
-		}
-
-		static T Ok<T>(ServerWebRequestFunctions funcs) where T : ServerWebResponse
-		{
-			var answer = Run(funcs);
-			Assert.True(answer.success, answer.response?.res_msg);
-			return (T)answer.response;
-		}
-
-		/// <summary>Logs a game account in (a new one becomes a new player); later requests carry its session.</summary>
-		static Servers.StandInServer.GamePlayer Login(string account)
-		{
-			Ok<GameLoginGameAccountResponse>(GameLoginGameAccountRequest.Create(account, "uuid-" + account, "", "EN", "Android", "TestPhone", "", 2, "", "", 0, ""));
-			return TestServers.Server.PlayersByAccount[account];
-		}
-
-		/// <summary>The player's data as the program takes it in at start (UserDataConnectMain).</summary>
-		static GameGetUserDataResponse LoadUserData()
-		{
-			var res = Ok<GameGetUserDataResponse>(GameGetUserDataRequest.Create());
-			UserDataManager.SetUserData(res.user_data, true);
-			UserDataManager.FriendCode = res.friend_code;
-			return res;
-		}
-
-		// Runs Host frames until done says so.
+		// Runs Host frames until done says so; past the frame budget, frames go on for a while in wall
+		// time (the servers answer in wall time, which a loaded machine stretches).
 		static void Frames(Func<bool> done, int frames = 600)
 		{
-			for (int i = 0; i < frames && !done(); i++)
+			var clock = System.Diagnostics.Stopwatch.StartNew();
+			for (int i = 0; !done() && (i < frames || clock.ElapsedMilliseconds < 30000); i++)
 			{
 				Host.Frame();
 				Thread.Sleep(1);
@@ -137,25 +91,98 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
-		// League and ranking: the menu gives the player's league and rank; the ranking lists by point.
+		// Job 1: the PvP menu's ranking button opens the league window, which takes the league's term
+		// and lists its players by point, the player first once on top; the league's reward button
+		// lists its rewards.
 		[Fact]
-		public void LeagueMenuAndRankingOrderPlayersByPoint()
+		public void LeagueWindowFromThePvPMenuListsTheTermsPlayersByPoint()
 		{
-			var low = Login("arena-league-low");
-			var high = Login("arena-league-high");
-			TestServers.Server.ArenaOf(high).LeaguePoint = 1000000;
-			var menu = Ok<GameGetLeagueMenuResponse>(GameGetLeagueMenuRequest.Create());
-			Assert.Equal(1, menu.pvp.league.rank);
-			Assert.Equal(1000000, menu.ga.league.point);
+			var p = TestBoot.IntoHomePort();
+			TestServers.Server.ArenaOf(p).LeaguePoint = 2000000;
+			var window = PvPBattleSelectWindow.Open(null);
+			Host.Frame();
+			Tap(Field<UIEventListener>(window.PvPMenu, "m_ranking_button"));
+			Frames(() => Live<LeagueRankingCell>().Any(c => Field<int>(c, "m_index") == 0));
+			var top = Live<LeagueRankingCell>().Single(c => Field<int>(c, "m_index") == 0);
+			Assert.Equal(p.Account, Field<UILabel>(top, "m_name").text);
+			Assert.True(Field<GameObject>(top, "m_player_frame").activeSelf);
 
-			var ranking = Ok<GameGetLeagueRankingResponse>(GameGetLeagueRankingRequest.Create(1, 1, 1, 0)).ranking_players;
-			Assert.Equal(high.UserId, ranking[0].user_id);
-			Assert.True(Array.FindIndex(ranking, r => r.user_id == low.UserId) > 0);
+			// The league's reward button lists the league's rewards by rank.
+			var reward = Live<UILeagueButton>().Single(b => b.name == "m_button_reward");
+			Tap(Field<UIButton>(reward, "m_button"));
+			Frames(() => Live<RankingRewardCell>().Length == 1);
+			Assert.Equal("100", Live<RankingRewardCell>()[0].m_item_name1.text.Split('×')[1]);
+			TestServers.Server.ArenaOf(p).LeaguePoint = 0;
+			Host.Reset();
+		}
 
-			var users = Ok<GameGetUserRankingResponse>(GameGetUserRankingRequest.Create(0, 3));
-			Assert.Equal(3, users.ranking_id);
-			Assert.Equal(high.UserId, users.top_players[0].user_id);
-			TestServers.Server.ArenaOf(high).LeaguePoint = 0;
+		// Job 2: the home port's ranking window lists the players of its ranking by point, with the
+		// player's own row pinned; its near tab lists the players around the player, its reward tab
+		// the rewards, and its sort button changes the ranking.
+		[Fact]
+		public void RankingWindowListsItsTabsAndChangesTheRanking()
+		{
+			var p = TestBoot.IntoHomePort();
+			TestServers.Server.ArenaOf(p).LeaguePoint = 2000000;
+			var ranking = RankingWindow.OpenPlayerRanking(RankingCountTypeDef.NONE, 0);
+			var total = Field<UIDynamicContent>(ranking, "m_total_ranking_list");
+			Frames(() => total.GetComponentsInChildren<RankingCell>().Any(c => Field<int>(c, "m_index") == 0));
+			Assert.Equal(p.Account, Field<UILabel>(total.GetComponentsInChildren<RankingCell>().Single(c => Field<int>(c, "m_index") == 0), "m_name").text);
+			Assert.Equal(p.Account, Field<UILabel>(Field<Transform>(ranking, "m_player_node_total_ranking").GetComponentInChildren<RankingCell>(), "m_name").text);
+
+			Tap(ranking.GetComponent<RankingTabListWindow>().m_toggles[1]);
+			var near = Field<UIDynamicContent>(ranking, "m_player_ranking_list");
+			Frames(() => near.GetComponentsInChildren<RankingCell>().Any(c => Field<UILabel>(c, "m_name").text == p.Account));
+
+			// The reward tab shows the ranking's rewards by rank; the sort button picks the next ranking, which is asked for.
+			Tap(ranking.GetComponent<RankingTabListWindow>().m_toggles[2]);
+			Frames(() => Live<RankingRewardCell>().Length == 1);
+			var rankings = Field<Dictionary<int, GameGetUserRankingResponse>>(ranking, "m_player_ranking_datas");
+			Assert.Equal(new[] { 1 }, rankings.Keys);
+			Tap(Field<FilterTypeButton[]>(Field<RankingSortButton>(ranking, "m_sort_button"), "m_filter_button_list")[1].m_toggle);
+			Frames(() => rankings.ContainsKey(2) && total.GetComponentsInChildren<RankingCell>().Any(c => Field<int>(c, "m_index") == 0));
+			TestServers.Server.ArenaOf(p).LeaguePoint = 0;
+			Host.Reset();
+		}
+
+		// Job 4: the grand arena menu's defence button opens the deck setting; the auto button fills
+		// the three decks, each led by the flagship, and the start button saves them on the server;
+		// the menu's log button lists the defence logs.
+		[Fact]
+		public void GrandArenaDefenceDecksAreSavedAndItsLogsListed()
+		{
+			var p = TestBoot.IntoHomePort();
+			for (int i = 1; i <= 2; i++)
+			{
+				p.Heroes.Add(new Dictionary<string, object>(p.Heroes[0]) { ["user_hero_id"] = 900000L + p.UserId * 10 + i });
+			}
+			Host.Reset();	// a restart takes the new heroes in with the player's data
+			TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone && SimMain.GetSimMain().IsSceneLoadCompleted());
+
+			var window = PvPBattleSelectWindow.Open(null);
+			Host.Frame();
+			Tap(window.GAMenu.m_defense_button);
+			var setting = GrandAreanaSettingWindow.Instance;
+			Assert.True(setting.IsDefence);
+			Host.Frame();
+			Tap(Field<UIEventListener>(setting, "m_button_auto"));
+			Tap(Field<UIEventListener>(setting, "m_button_start"));
+			var decks = TestServers.Server.ArenaOf(p).GADecks;
+			Frames(() => decks.ContainsKey(GameDef.DECK_TYPE_GA_DEFENCE));
+			long flagship = (long)p.Ships[0]["key"];
+			Assert.All(decks[GameDef.DECK_TYPE_GA_DEFENCE].Cast<Dictionary<string, object>>(),
+				deck => Assert.Equal(flagship, ((List<Dictionary<string, object>>)deck["deck"]).Single()["ship_id"]));
+
+			// The menu's log button lists the defence logs; closing the log window marks them read.
+			var logs = TestServers.Server.ArenaOf(p).GADefenceLogs;
+			logs.Add(new Dictionary<string, object> { ["defence_log_id"] = 8L, ["name"] = "challenger", ["user_id"] = 1, ["level"] = 3, ["rank_point"] = 10, ["is_succeed"] = 1,
+				["gold"] = 5, ["food"] = 6, ["rank_point_changed"] = 1, ["is_new"] = 1, ["battle_date"] = 100L, ["can_replay"] = 0, ["round_log_data"] = new List<object>(), ["revenge_type"] = 0 });
+			Tap(Field<UIEventListener>(window.GAMenu, "m_log_button"));
+			Frames(() => Live<GrandArenaLogCell>().Length == 1);
+			Assert.Equal("challenger", Field<UILabel>(Live<GrandArenaLogCell>()[0], "m_name").text);
+			GrandArenaLogWindow.Instance.Close();
+			Frames(() => (int)logs[0]["is_new"] == 0);
+			Host.Reset();
 		}
 
 		// Another player on the stand-in game server, logged in by its own client (its own session).
