@@ -1918,6 +1918,7 @@ public class BtlMain : SceneObject
 		}
 
 		ChangeMode( BATTLE_MODE.BATTLE );
+		StartTimer();	// the time limit runs from here (nothing else sets its flag)
 		foreach( BtlPlayer player in m_player )
 		{
 			player.EndIntro();

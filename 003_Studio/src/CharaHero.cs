@@ -34,6 +34,7 @@ public class CharaHero : CharaBase
 
 		GameObject common = new GameObject("CommonAnimation");
 		common.transform.parent = transform;
+		common.AddComponent<Animation>();	// the damage motions every unit shares are played on it
 
 		base.Load(my_player, en_player, hero_data.hero_id, m_cl_hero_data.unit_type_id, m_cl_hero_data.unit_type_id, pl_idx, ship_idx, idx);
 		SetMotionSet(m_cl_unit_type_data, m_model_base.m_mdl);

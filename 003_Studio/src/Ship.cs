@@ -20,6 +20,7 @@ public class Ship : ShipBase
 	ShipObjectWeaponSkill[] m_weapon_skill = new ShipObjectWeaponSkill[0];
 	ShipCannonManager m_cannon_manager;
 	Transform m_mdl_node;
+	Vector3 m_keep_pos;
 
 	public System.Action<Vector3> eventMoveStart;
 	public System.Action eventStoped;
@@ -70,20 +71,23 @@ public class Ship : ShipBase
 
 		m_move_controller = USE_RIGIDBODY ? (ShipMoveController)gameObject.AddComponent<ShipMoveController_RigidBody>() : gameObject.AddComponent<ShipMoveController_Transform>();
 		m_move_controller.Load();
-		m_move_controller.eventStoped += () => { if (eventStoped != null) eventStoped(); };
+		m_move_controller.eventStoped += () => { m_keep_pos = transform.position; if (eventStoped != null) eventStoped(); };
 	}
 
 	public virtual void Init()
 	{
 		m_is_dead = false;
 		m_move_controller.Init();
+		if (m_sv_ship_data != null) m_move_controller.SetAccelration(m_sv_ship_data.speed);
+		m_keep_pos = transform.position;
 		foreach (ShipObject obj in m_ship_object) obj.Init();
 	}
 
 	public virtual void Exec()
 	{
 		if (m_is_dead) return;
-		m_move_controller.Exec();
+		// a ship that is not sailing anywhere holds its place
+		if (m_move_controller.IsMove) m_move_controller.Exec(); else m_move_controller.KeepPos(m_keep_pos);
 		foreach (ShipObject obj in m_ship_object) obj.Exec();
 		if (!IsLive()) ForceDead();
 	}

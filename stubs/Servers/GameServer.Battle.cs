@@ -29,6 +29,8 @@ public sealed partial class StandInServer
 
 	readonly Dictionary<GamePlayer, GameBattle> battles = new Dictionary<GamePlayer, GameBattle>();
 	readonly Dictionary<GamePlayer, int> pvpPoints = new Dictionary<GamePlayer, int>();
+	/// <summary>The cheat log of each player's last quest end: its object parameters and damage strings.</summary>
+	public readonly Dictionary<GamePlayer, (string ObjectParam, string Damage)> CheatLogs = new Dictionary<GamePlayer, (string, string)>();
 
 	void AddBattleRoutes()
 	{
@@ -177,6 +179,24 @@ public sealed partial class StandInServer
 			});
 		}
 		return fleet;
+	}
+
+	/// <summary>
+	/// The sortie formation goes on the player's ships: each ship named takes its sortie index and
+	/// its hero (0: none), so the user data sent later shows the fleet as it sailed.
+	/// </summary>
+	void Sortie(Dictionary<string, string> form, GamePlayer p)
+	{
+		string[] ships = form.GetValueOrDefault("user_ship_id", "").Split('_'), heroes = form.GetValueOrDefault("user_hero_id", "").Split('_'), sorties = form.GetValueOrDefault("sortie_index", "").Split('_');
+		for (int i = 0; i < ships.Length && i < heroes.Length && i < sorties.Length; i++)
+		{
+			var ship = p.Ships.FirstOrDefault(s => s["key"].ToString() == ships[i]);
+			if (ship == null) continue;
+			ship["sortie_index"] = int.Parse(sorties[i]);
+			var hero = p.Heroes.FirstOrDefault(h => h["user_hero_id"].ToString() == heroes[i]);
+			if (hero != null) hero["user_ship_id"] = ship["key"];
+			ship["soldiers"] = hero == null ? new List<object>() : new List<object> { new Dictionary<string, object> { ["hero"] = hero, ["crew_list"] = new List<object>() } };
+		}
 	}
 
 	List<object> Helpers(GamePlayer p) => PlayersByAccount.Values.Where(o => o != p).Take(10).Select(o => (object)Profile(o)).ToList();

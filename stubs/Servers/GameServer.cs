@@ -306,7 +306,7 @@ public sealed partial class StandInServer
 		});
 
 		// Ships, heroes and formations.
-		Game("game/SetUserFormation.do", true, (form, p) => Formation(form, p));
+		Game("game/SetUserFormation.do", true, (form, p) => { if (Int(form, "is_defense") == 0) Sortie(form, p); return Formation(form, p); });
 		Game("game/SetDefenseFormation.do", true, (form, p) => Formation(form, p));
 		Game("game/SetGADeck.do", true, (form, p) => Formation(form, p));
 		Game("game/MoveUserShip.do", true, (form, p) => Ok());
@@ -430,6 +430,7 @@ public sealed partial class StandInServer
 	string EndBattle(Dictionary<string, string> form, GamePlayer p, bool quest)
 	{
 		bool success = Int(form, "is_success") == 1;
+		if (quest) CheatLogs[p] = (form.GetValueOrDefault("object_param"), form.GetValueOrDefault("damage"));
 		int gold = success ? 100 + Int(form, "gold") : 0;
 		int food = success ? 100 + Int(form, "food") : 0;
 		p.Gold += gold;
@@ -490,7 +491,7 @@ public sealed partial class StandInServer
 	{
 		["param"] = new Dictionary<string, object>
 		{
-			["name"] = p.Name ?? p.Account, ["level"] = 1 + p.ClearedQuests.Count / 3, ["exp"] = 0, ["gold"] = p.Gold, ["food"] = p.Food,
+			["name"] = p.Name ?? p.Account, ["level"] = 1 + p.ClearedQuests.Count / 3, ["exp"] = 50 * p.ClearedQuests.Count, ["gold"] = p.Gold, ["food"] = p.Food,
 			["gold_max"] = 100000, ["food_max"] = 100000, ["stamina"] = p.Home.Stamina, ["stamina_max"] = p.Home.StaminaMax, ["hero_max"] = 100, ["crew_max"] = 100,
 			["dockyard_point"] = p.Home.DockyardPoint,
 		},
@@ -535,7 +536,7 @@ public sealed partial class StandInServer
 
 	static List<object> WheelBoard() => Enumerable.Range(1, 8).Select(i => (object)Item(new GameItem { Category = 1, Id = i, Num = 1 })).ToList();
 
-	static Dictionary<string, object> Functions() => new[] { "enable_chat", "enable_store", "enable_pvp", "enable_ranking", "enable_ga", "enable_guild", "enable_use_post" }.ToDictionary(f => f, f => (object)1);
+	static Dictionary<string, object> Functions() => new[] { "enable_chat", "enable_store", "enable_pvp", "enable_ranking", "enable_ga", "enable_guild", "enable_use_post", "enable_send_cheat_data_quest" }.ToDictionary(f => f, f => (object)1);
 
 	string Ok(Dictionary<string, object> fields = null)
 	{

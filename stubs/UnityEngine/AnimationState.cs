@@ -37,12 +37,13 @@ namespace UnityEngine
 		}
 
 		// Moves the time on by dt seconds of play; a clip that runs past either end stops and
-		// rewinds, as a clip played once does in Unity.
+		// rewinds, as a clip played once does in Unity (also one held at speed 0 whose time was
+		// set past its end).
 		internal void Advance(float dt)
 		{
 			if (!playing) return;
 			time += dt * speed;
-			if ((speed > 0f && time >= length) || (speed < 0f && time <= 0f))
+			if ((speed > 0f && time >= length) || (speed == 0f && time > length) || (speed < 0f && time <= 0f))
 			{
 				playing = false;
 				time = 0f;

@@ -89,17 +89,18 @@ namespace Studio.Tests
 			Assert.True(done(), "not reached in " + frames + " frames");
 		}
 
-		// Jobs 1 and 2 from the home port: the quest's sortie opens as the map's quest list opens
+		// Jobs 1 to 4 from the home port: the quest's sortie opens as the map's quest list opens
 		// it; the recommended (auto) deck fills the slots, a helper is picked, the formation is sent
 		// and kept for the quest; the start request's reply and the master rows build both sides and
-		// the battle scene plays its intro into the battle.
+		// the battle scene plays its intro into the battle, which is fought to its end and reported.
 		[Fact]
-		public void AQuestSortieFromTheHomePortFillsTheFleetTakesAHelperAndStartsTheBattle()
+		public void AQuestSortieFromTheHomePortFillsTheFleetTakesAHelperWinsTheBattleAndShowsTheResult()
 		{
 			Login("dev-part04-helper");	// another player, who helps
 			var player = TestBoot.IntoHomePort();
 			player.AcceptedQuests.Add(1);	// the test's own calls: quest 1 is open on the chart,
 			player.IngameTutorial = -1;		// and the in-game tutorials are done
+			PlayerPrefs.SetInt("btl_skill_auto", (int)AUTO_MODE.ON);	// the auto mode chosen in an earlier battle
 			Host.Reset();
 			TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone, 12000);
 
@@ -151,6 +152,28 @@ namespace Studio.Tests
 				Assert.True(Vector3.Distance(hero.transform.position, fleet.m_ship[hero.m_my_ship_idx].transform.position) < 20f, hero.transform.position.ToString());
 			}
 			Assert.Equal(180, battle.m_start_data.time_limit);
+
+			// Job 3: the battle runs frame by frame in auto mode (the player's saved choice, which
+			// quest 1 lets be made): the fleet sails up to the enemy, the heroes board and fight,
+			// and the enemy ship sinks under their blows before the time limit ends: a win.
+			BtlPlayer mine = battle.GetBtlPlayer(PLAYER_TYPE.PLAYER), enemy = battle.GetBtlPlayer(PLAYER_TYPE.ENEMY);
+			Assert.True(mine.m_auto_mode);
+			float gap = Vector3.Distance(mine.m_ship[0].GetShipPosition(), enemy.m_ship[0].GetShipPosition());
+			FramesUntil(() => battle.m_mode != BATTLE_MODE.BATTLE, 3000);
+			Assert.True(Vector3.Distance(mine.m_ship[0].GetShipPosition(), enemy.m_ship[0].GetShipPosition()) < gap / 2, "the fleet sailed up");
+			Assert.True(battle.m_game_param.IsWin());
+			Assert.False(enemy.m_ship[0].IsLive());
+			Assert.Equal(0, enemy.CalcLiveHeroCount());
+			Assert.InRange(battle.m_game_param.m_timer, 1f, 179.9f);
+
+			// Job 4: the result window sends the end request with the result strings and shows
+			// the reply's experience.
+			FramesUntil(() => battle.m_ui_result != null && battle.m_ui_result.m_contents01 != null && !string.IsNullOrEmpty(battle.m_ui_result.m_contents01.m_exp_label.text), 3000);
+			Assert.True(TestServers.Server.CheatLogs.TryGetValue(player, out var sent));
+			Assert.NotEmpty(sent.ObjectParam);
+			Assert.NotEmpty(sent.Damage);
+			Assert.Contains(1, player.ClearedQuests);
+			Assert.Equal("50", battle.m_ui_result.m_contents01.m_exp_label.text);
 			Host.Reset();
 		}
 
