@@ -177,6 +177,34 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
+		// Job 1's defence setting from the home port: the PvP window's menu opens the defence
+		// sortie window, the recommended deck fills it and the formation is saved on the server.
+		[Fact]
+		public void TheDefenceSettingFromThePvPMenuIsSavedOnTheServer()
+		{
+			var player = TestBoot.IntoHomePort();
+			player.IngameTutorial = -1;		// the test's own call: the in-game tutorials are done
+			SingletonBase<TutorialManager>.Instance.ForceSuspendTutorial();
+			var pvp = PvPBattleSelectWindow.Open(null);
+			Host.Frame();
+			Tap(pvp.PvPMenu, "m_defense_button");
+			FramesUntil(() => SortieSelectWindow.Instance != null && (bool)typeof(SortieSelectWindow).GetField("m_is_defence", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(SortieSelectWindow.Instance));
+			SortieSelectWindow window = SortieSelectWindow.Instance;
+			Host.Frame();
+
+			Tap(window, "m_auto_select_button");
+			var confirm = (DialogBase)typeof(SortieSelectWindow).GetField("m_auto_select_dialog", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(window);
+			Host.Frame();
+			confirm.m_noYes.m_btn_accept.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+			FramesUntil(() => UserDataManager.Ships.Values.Any(s => s.sortie_index != -1 && s.soldiers.Length > 0));
+			SvShipAllData ship = UserDataManager.Ships.Values.Single(s => s.sortie_index != -1);
+			Tap(window, "m_start_button");
+			FramesUntil(() => player.Formation.ContainsKey("user_hero_id") && UnityEngine.Object.FindObjectsOfType<DefenceSelect>().Length == 0);
+			Assert.Equal(ship.key.ToString(), player.Formation["user_ship_id"]);
+			Assert.Equal(ship.soldiers[0].hero.user_hero_id.ToString(), player.Formation["user_hero_id"]);
+			Host.Reset();
+		}
+
 		[Fact]
 		public void BattleStartRefusesShipsThatAreNotThePlayersAndARaidWithoutKey()
 		{
