@@ -7,7 +7,10 @@ using UnityEngine;
 /// </summary>
 public class BtlShipManager
 {
-	/// <summary>Ships stop this far short of the ship they sail to: the bow at its side (half a deck's width), so heroes can board.</summary>
+	/// <summary>
+	/// Ships stop this far short of the ship they sail to: the bow at its side (half a deck's
+	/// width), so that the heroes can board.
+	/// </summary>
 	public const float APPROACH_DISTANCE = ShipGrid.DEFAULT_WIDTH * BtlDef.CELL_SIZE * 0.5f;
 	public const float NEXT_BATTLE_DISTANCE = 40.0f;
 

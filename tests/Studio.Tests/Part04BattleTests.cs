@@ -11,10 +11,10 @@ using Xunit;
 namespace Studio.Tests
 {
 	/// <summary>
-	/// The battle part. The battle core (BtlMain, BtlObject, BtlStart, UIResult...) still waits for
-	/// classes of other parts, so the jobs are followed through what is in the build: the battle
-	/// requests against the stand-in game server (sortie window, start, chain rounds, continue, PvP
-	/// end, defence setting) and the player's data the sortie window changes; and the rules the
+	/// The battle part. A quest is followed from the home port through the sortie window, the
+	/// battle and its result, and the defence setting from the PvP menu; the battle requests the
+	/// start-level tests don't reach (start refusals, continue, PvP end) are run against the
+	/// stand-in game server, with the player's data the sortie window changes; and the rules the
 	/// damage computation rests on: BtlObject fills PassiveParam's per-target slots by PASSIVE_TYPE
 	/// order, BtlFunc reads them back by PASSIVE_INDEX_DAMAGE, and the status counts are indexed by
 	/// STATUS_CHANGE_TYPE.
