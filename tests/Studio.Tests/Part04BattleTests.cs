@@ -11,10 +11,10 @@ using Xunit;
 namespace Studio.Tests
 {
 	/// <summary>
-	/// The battle part. The battle core (BtlMain, BtlObject, BtlStart, UIResult...) still waits for
-	/// classes of other parts, so the jobs are followed through what is in the build: the battle
-	/// requests against the stand-in game server (sortie window, start, chain rounds, continue, PvP
-	/// end, defence setting) and the player's data the sortie window changes; and the rules the
+	/// The battle part. A quest is followed from the home port through the sortie window, the
+	/// battle and its result, and the defence setting from the PvP menu; the battle requests the
+	/// start-level tests don't reach (start refusals, continue, PvP end) are run against the
+	/// stand-in game server, with the player's data the sortie window changes; and the rules the
 	/// damage computation rests on: BtlObject fills PassiveParam's per-target slots by PASSIVE_TYPE
 	/// order, BtlFunc reads them back by PASSIVE_INDEX_DAMAGE, and the status counts are indexed by
 	/// STATUS_CHANGE_TYPE.
@@ -89,17 +89,18 @@ namespace Studio.Tests
 			Assert.True(done(), "not reached in " + frames + " frames");
 		}
 
-		// Jobs 1 and 2 from the home port: the quest's sortie opens as the map's quest list opens
+		// Jobs 1 to 4 from the home port: the quest's sortie opens as the map's quest list opens
 		// it; the recommended (auto) deck fills the slots, a helper is picked, the formation is sent
 		// and kept for the quest; the start request's reply and the master rows build both sides and
-		// the battle scene plays its intro into the battle.
+		// the battle scene plays its intro into the battle, which is fought to its end and reported.
 		[Fact]
-		public void AQuestSortieFromTheHomePortFillsTheFleetTakesAHelperAndStartsTheBattle()
+		public void AQuestSortieFromTheHomePortFillsTheFleetTakesAHelperWinsTheBattleAndShowsTheResult()
 		{
 			Login("dev-part04-helper");	// another player, who helps
 			var player = TestBoot.IntoHomePort();
 			player.AcceptedQuests.Add(1);	// the test's own calls: quest 1 is open on the chart,
 			player.IngameTutorial = -1;		// and the in-game tutorials are done
+			PlayerPrefs.SetInt("btl_skill_auto", (int)AUTO_MODE.ON);	// the auto mode chosen in an earlier battle
 			Host.Reset();
 			TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone, 12000);
 
@@ -151,6 +152,56 @@ namespace Studio.Tests
 				Assert.True(Vector3.Distance(hero.transform.position, fleet.m_ship[hero.m_my_ship_idx].transform.position) < 20f, hero.transform.position.ToString());
 			}
 			Assert.Equal(180, battle.m_start_data.time_limit);
+
+			// Job 3: the battle runs frame by frame in auto mode (the player's saved choice, which
+			// quest 1 lets be made): the fleet sails up to the enemy, the heroes board and fight,
+			// and the enemy ship sinks under their blows before the time limit ends: a win.
+			BtlPlayer mine = battle.GetBtlPlayer(PLAYER_TYPE.PLAYER), enemy = battle.GetBtlPlayer(PLAYER_TYPE.ENEMY);
+			Assert.True(mine.m_auto_mode);
+			float gap = Vector3.Distance(mine.m_ship[0].GetShipPosition(), enemy.m_ship[0].GetShipPosition());
+			FramesUntil(() => battle.m_mode != BATTLE_MODE.BATTLE, 3000);
+			Assert.True(Vector3.Distance(mine.m_ship[0].GetShipPosition(), enemy.m_ship[0].GetShipPosition()) < gap / 2, "the fleet sailed up");
+			Assert.True(battle.m_game_param.IsWin());
+			Assert.False(enemy.m_ship[0].IsLive());
+			Assert.Equal(0, enemy.CalcLiveHeroCount());
+			Assert.InRange(battle.m_game_param.m_timer, 1f, 179.9f);
+
+			// Job 4: the result window sends the end request with the result strings and shows
+			// the reply's experience.
+			FramesUntil(() => battle.m_ui_result != null && battle.m_ui_result.m_contents01 != null && !string.IsNullOrEmpty(battle.m_ui_result.m_contents01.m_exp_label.text), 3000);
+			Assert.True(TestServers.Server.CheatLogs.TryGetValue(player, out var sent));
+			Assert.NotEmpty(sent.ObjectParam);
+			Assert.NotEmpty(sent.Damage);
+			Assert.Contains(1, player.ClearedQuests);
+			Assert.Equal("50", battle.m_ui_result.m_contents01.m_exp_label.text);
+			Host.Reset();
+		}
+
+		// Job 1's defence setting from the home port: the PvP window's menu opens the defence
+		// sortie window, the recommended deck fills it and the formation is saved on the server.
+		[Fact]
+		public void TheDefenceSettingFromThePvPMenuIsSavedOnTheServer()
+		{
+			var player = TestBoot.IntoHomePort();
+			player.IngameTutorial = -1;		// the test's own call: the in-game tutorials are done
+			SingletonBase<TutorialManager>.Instance.ForceSuspendTutorial();
+			var pvp = PvPBattleSelectWindow.Open(null);
+			Host.Frame();
+			Tap(pvp.PvPMenu, "m_defense_button");
+			FramesUntil(() => SortieSelectWindow.Instance != null && (bool)typeof(SortieSelectWindow).GetField("m_is_defence", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(SortieSelectWindow.Instance));
+			SortieSelectWindow window = SortieSelectWindow.Instance;
+			Host.Frame();
+
+			Tap(window, "m_auto_select_button");
+			var confirm = (DialogBase)typeof(SortieSelectWindow).GetField("m_auto_select_dialog", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(window);
+			Host.Frame();
+			confirm.m_noYes.m_btn_accept.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+			FramesUntil(() => UserDataManager.Ships.Values.Any(s => s.sortie_index != -1 && s.soldiers.Length > 0));
+			SvShipAllData ship = UserDataManager.Ships.Values.Single(s => s.sortie_index != -1);
+			Tap(window, "m_start_button");
+			FramesUntil(() => player.Formation.ContainsKey("user_hero_id") && UnityEngine.Object.FindObjectsOfType<DefenceSelect>().Length == 0);
+			Assert.Equal(ship.key.ToString(), player.Formation["user_ship_id"]);
+			Assert.Equal(ship.soldiers[0].hero.user_hero_id.ToString(), player.Formation["user_hero_id"]);
 			Host.Reset();
 		}
 
