@@ -207,8 +207,9 @@ public sealed partial class StandInServer
 		});
 		Game("game/DeletePresent.do", true, (form, p) =>
 		{
+			// id 0 (the window's delete-all) deletes the messages, which hold nothing to receive.
 			var ids = Longs(form, "user_present_id");
-			return p.Presents.RemoveAll(x => ids.Contains(x.Id)) == 0 ? Fail(DataNotExist, "no such present") : Ok();
+			return p.Presents.RemoveAll(x => ids.Contains(x.Id) || (ids.Contains(0) && x.Reward == null)) == 0 ? Fail(DataNotExist, "no such present") : Ok();
 		});
 		Game("game/ReceiveItemInbox.do", true, (form, p) => Ok());
 		Game("game/GetUserPreDownloadBonus.do", true, (form, p) => Ok(new() { ["preIds"] = p.PreDownloadBonus.ToList() }));
@@ -294,16 +295,6 @@ public sealed partial class StandInServer
 		});
 		Game("game/GachaBoxResetPreparation.do", true, (form, p) => Ok(new() { ["before"] = new List<object>(), ["after"] = new List<object>(), ["message"] = "", ["webview_url"] = "" }));
 		Game("game/GachaBoxReset.do", true, (form, p) => Ok(new() { ["pack"] = GachaPack() }));
-		Game("game/LuckywheelInit.do", true, (form, p) => Ok(new() { ["result"] = 0, ["playOnceCost"] = GachaCost, ["playTenCost"] = GachaCost * 9, ["freeplayRemainCount"] = 0, ["freeplayMaxCount"] = 1, ["lwbList"] = WheelBoard() }));
-		Game("game/LuckywheelResultBoard.do", true, (form, p) => Ok(new() { ["result"] = 0, ["resultBoardNameList"] = new List<object>(), ["resultBoardList"] = WheelBoard() }));
-		Game("game/LuckywheelResult.do", true, (form, p) =>
-		{
-			int plays = Int(form, "playType") == 1 ? 10 : 1;
-			if (!PayCp(p, plays == 10 ? GachaCost * 9 : GachaCost)) return Fail(LessCp, "not enough CP");
-			var indexes = Enumerable.Range(0, plays).Select(i => (int)(nextUniqueId++ % 8)).ToList();
-			foreach (int i in indexes) p.AddItem(1, i + 1, 1);
-			return Ok(new() { ["resultIndex"] = indexes });
-		});
 
 		// Ships, heroes and formations.
 		Game("game/SetUserFormation.do", true, (form, p) => Formation(form, p));
@@ -514,7 +505,7 @@ public sealed partial class StandInServer
 
 	static Dictionary<string, object> Present(GamePresent present) => new Dictionary<string, object>
 	{
-		["user_present_id"] = present.Id, ["is_new"] = 1, ["reward_list"] = new[] { Item(present.Reward) }, ["is_received"] = 0,
+		["user_present_id"] = present.Id, ["is_new"] = 1, ["reward_list"] = present.Reward == null ? new object[0] : new[] { Item(present.Reward) }, ["is_received"] = 0,
 		["title"] = present.Title, ["body"] = "", ["received_time"] = Now(), ["limit_time"] = Now() + 30L * 24 * 3600,
 	};
 
@@ -533,7 +524,6 @@ public sealed partial class StandInServer
 		["lineup_list"] = new List<object>(), ["explanation"] = "", ["probability"] = "", ["banner"] = new Dictionary<string, object> { ["banner_type"] = 0 },
 	};
 
-	static List<object> WheelBoard() => Enumerable.Range(1, 8).Select(i => (object)Item(new GameItem { Category = 1, Id = i, Num = 1 })).ToList();
 
 	static Dictionary<string, object> Functions() => new[] { "enable_chat", "enable_store", "enable_pvp", "enable_ranking", "enable_ga", "enable_guild", "enable_use_post" }.ToDictionary(f => f, f => (object)1);
 

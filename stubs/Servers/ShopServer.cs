@@ -1,5 +1,5 @@
 // Stand-in for the game server's shop routes: the scout board (its lineup, reset and purchases, the
-// wanted poster trade), the point, premium and dockyard shop purchases, receiving presents, and the
+// wanted poster trade), the point, premium and dockyard shop purchases, the lucky wheel, receiving presents, and the
 // age registration that in-app purchases ask for, the CP packs and their purchase, granted only on
 // the store's receipt for a purchase the player started. Each answers from the player's in-memory state and
 // refuses a purchase that the player's gold, food, CP or points do not pay for.
@@ -60,10 +60,38 @@ public sealed partial class StandInServer
 		Game("game/PurchasePremiumItem.do", true, (form, p) => Fail(DataNotExist, "no premium item on sale"));
 		Game("game/PurchaseDockyardItem.do", true, (form, p) => Fail(DataNotExist, "no dockyard item on sale"));
 
+		// The lucky wheel: its prizes, costs and free spins; a spin (1 free, 2 once, 3 ten times)
+		// is paid, its prizes go to the player's items and onto the board of the last winners.
+		Game("game/LuckywheelInit.do", true, (form, p) => Ok(new()
+		{
+			["result"] = 0, ["playOnceCost"] = WheelOnceCp, ["playTenCost"] = WheelTenCp, ["freeplayRemainCount"] = FreeSpins(p), ["freeplayMaxCount"] = 1,
+			["luckywheelFreeNextRecTs"] = FreeSpins(p) > 0 ? 0 : Math.Max(1, 86400 - (Now() - wheelFreeSpun[p])),
+			["lwbList"] = Enumerable.Range(0, WheelPrizes).Select(i => Item(WheelPrize(i))).ToList(),
+		}));
+		Game("game/LuckywheelResult.do", true, (form, p) =>
+		{
+			int type = Int(form, "playType");
+			if (type == 1 && FreeSpins(p) <= 0) return Fail(IllegalArgument, "no free spin left");
+			if (type != 1 && !PayCp(p, type == 3 ? WheelTenCp : WheelOnceCp)) return Fail(LessCp, "not enough CP");
+			if (type == 1) wheelFreeSpun[p] = Now();
+			var won = Enumerable.Range(0, type == 3 ? 10 : 1).Select(_ => (int)(nextUniqueId++ % WheelPrizes)).ToList();
+			foreach (int i in won)
+			{
+				p.AddItem(WheelPrize(i).Category, WheelPrize(i).Id, WheelPrize(i).Num);
+				wheelBoard.Insert(0, (p.Name ?? p.Account, WheelPrize(i)));
+			}
+			if (wheelBoard.Count > 10) wheelBoard.RemoveRange(10, wheelBoard.Count - 10);
+			return Ok(new() { ["resultIndex"] = won });
+		});
+		Game("game/LuckywheelResultBoard.do", true, (form, p) => Ok(new()
+		{
+			["result"] = 0, ["resultBoardNameList"] = wheelBoard.Select(w => w.Name).ToList(), ["resultBoardList"] = wheelBoard.Select(w => Item(w.Prize)).ToList(),
+		}));
+
 		Game("game/ReceivePresent.do", true, (form, p) =>
 		{
 			long id = Long(form, "user_present_id");
-			var received = Int(form, "is_all") == 1 ? p.Presents.ToList() : p.Presents.Where(x => x.Id == id).ToList();
+			var received = Int(form, "is_all") == 1 ? p.Presents.Where(x => x.Reward != null).ToList() : p.Presents.Where(x => x.Id == id).ToList();
 			if (received.Count == 0) return Fail(DataNotExist, "no such present");
 			foreach (var present in received)
 			{
@@ -114,6 +142,13 @@ public sealed partial class StandInServer
 				return Ok(new() { ["cp"] = pack.CpBuy + pack.CpFree, ["cp_destination"] = 0, ["msg"] = "", ["stat"] = 0 });
 			});
 	}
+
+	public const int WheelOnceCp = 50, WheelTenCp = 500, WheelPrizes = 12;
+	static GameItem WheelPrize(int i) => new GameItem { Category = 19, Id = 1 + i, Num = 1 };
+	/// <summary>When the player last spun for free (Unix seconds): one free spin a day.</summary>
+	readonly Dictionary<GamePlayer, long> wheelFreeSpun = new Dictionary<GamePlayer, long>();
+	int FreeSpins(GamePlayer p) => wheelFreeSpun.TryGetValue(p, out long at) && Now() - at < 86400 ? 0 : 1;
+	readonly List<(string Name, GameItem Prize)> wheelBoard = new List<(string, GameItem)>();
 
 	static readonly (string Id, int CpBuy, int CpFree)[] CpPacks = { ("cp_100", 100, 0), ("cp_550", 500, 50) };
 

@@ -345,30 +345,47 @@ namespace Studio.Tests
 			Host.Frame();
 		}
 
+		/// <summary>Taps the window's all button once it offers what is named, and accepts the dialog it opens.</summary>
+		static void TapAllAndAccept(PresentBoxWindow window, string offered)
+		{
+			Until(() => Field<object>(window, "m_all_recieve_type").ToString() == offered && Field<DialogBase>(window, "m_currentOpenDialog") is null, "the button does not offer " + offered);
+			var all = Field<UIButton>(window, "m_all_recieve_btn");
+			Assert.True(all.isEnabled);
+			all.SendMessage("OnClick");
+			var confirm = Field<DialogBase>(window, "m_currentOpenDialog");
+			Until(() => confirm.m_noYes.m_btn_accept.gameObject.activeInHierarchy, "no confirm dialog");
+			confirm.m_noYes.m_btn_accept.onClick(confirm.m_noYes.m_btn_accept.gameObject);
+		}
+
 		// Job 5: the window the mail button opens lists the player's presents; one is received by
-		// its cell's button into the player's items and its button is disabled.
+		// its cell's button, the rest by the all button (its dialog accepted), which then deletes
+		// the message left.
 		[Fact]
-		public void ThePresentBoxListsThePresentsAndACellReceivesItsPresent()
+		public void ThePresentBoxReceivesOneThenAllAndDeletesTheMessagesLeft()
 		{
 			var player = TestBoot.IntoHomePort();
 			player.Presents.Clear();
 			player.Presents.Add(new Servers.StandInServer.GamePresent { Id = 900001, Title = "one", Reward = new Servers.StandInServer.GameItem { Category = 19, Id = 1, Num = 5 } });
-			player.Presents.Add(new Servers.StandInServer.GamePresent { Id = 900002, Title = "two", Reward = new Servers.StandInServer.GameItem { Category = 8, Id = 0, Num = 2 } });
-			int tickets = player.ItemNum(19, 1);
+			player.Presents.Add(new Servers.StandInServer.GamePresent { Id = 900002, Title = "two", Reward = new Servers.StandInServer.GameItem { Category = 19, Id = 2, Num = 2 } });
+			player.Presents.Add(new Servers.StandInServer.GamePresent { Id = 900003, Title = "news" });
+			int tickets = player.ItemNum(19, 1), others = player.ItemNum(19, 2);
 			var window = PresentBoxWindow.CreateAndOpen();
-			// what the window prefab's list holds in Unity's inspector: its cell prefab, no scroll bar
-			var list = Field<UIDynamicContent>(window, "m_dynamic_list");
-			list.prefab = (GameObject)Resources.Load("Prefabs/Interfaces/Sim/present_cell");
-			list.mScrollBar = null;
-			Until(() => window.GetComponentsInChildren<PresentCell>().Count(c => Field<SvPresent>(c, "m_message") != null) == 2, "the presents are not listed");
+			Until(() => window.GetComponentsInChildren<PresentCell>().Count(c => Field<SvPresent>(c, "m_message") != null) == 3, "the presents are not listed");
 			var cells = window.GetComponentsInChildren<PresentCell>().Where(c => Field<SvPresent>(c, "m_message") != null).ToArray();
-			Assert.Equal(new[] { "one", "two" }, cells.Select(c => Field<UILabel>(c, "m_title").text));
+			Assert.Equal(new[] { "one", "two", "news" }, cells.Select(c => Field<UILabel>(c, "m_title").text));
 
 			var receive = Field<UIButton>(cells[0], "m_receive_btn");
 			receive.SendMessage("OnClick");
-			Until(() => player.Presents.Count == 1, "the present was not received");
+			Until(() => player.Presents.Count == 2, "the present was not received");
 			Assert.Equal(tickets + 5, player.ItemNum(19, 1));
 			Assert.False(receive.isEnabled);
+
+			TapAllAndAccept(window, "ALL_RECIEVE");
+			Until(() => player.Presents.Count == 1, "the presents were not all received");
+			Assert.Equal(others + 2, player.ItemNum(19, 2));
+			TapAllAndAccept(window, "ALL_DELETE");
+			Until(() => player.Presents.Count == 0, "the message was not deleted");
+			Assert.False(Field<UIButton>(window, "m_all_recieve_btn").isEnabled);
 		}
 
 		// Job 1: the pub landmark's icon opens the gacha scene; its premium page shows the pack the
@@ -378,21 +395,12 @@ namespace Studio.Tests
 		public void ThePubOpensTheGachaAndADrawAddsTheHero()
 		{
 			var player = TestBoot.IntoHomePort();
-			// the player's home port has its pub (the test's own call on the stand-in server's state)
-			if (!player.Home.Landmarks.Any(l => l.Type == (int)GameDefine.LandmarkType.Gashapon))
-				player.Home.Landmarks.Add(new Servers.StandInServer.HomeLandmark { Id = 10, LandmarkId = 10, Type = (int)GameDefine.LandmarkType.Gashapon });
-			Restart();
-			Tap(GameDefine.LandmarkType.Gashapon);
-			Until(() => SceneManager.CurrentScene.name == "gacha" && Shown<GachaNewUI>() != null, "no gacha scene");
-			var ui = Shown<GachaNewUI>();
+			var ui = IntoThePub(player);
 			var premium = Field<GachaPage_Premium>(ui, "m_gacha_premium");
-			Until(() => premium.gameObject.activeSelf, "no packs shown");
+			Assert.True(premium.gameObject.activeSelf);
 			var content = premium.Contents.Single();
 			Assert.Equal(1, content.GachaPack.Single().id);
 
-			// the draw's confirm dialog rows (client master data, which the host ships no asset for)
-			foreach (int id in new[] { 13, 14 })
-				DataTableManager.GetDatas<UIDialogData>()[new IdKey(id)] = new UIDialogData(id, "GACHA_TITLE", "GACHA_CONFIRM", DialogBase.Type.NoYes, "YES", "NO");
 			int cp = player.Cp, heroes = player.Heroes.Count;
 			Until(() => content.m_button_1.m_button.onClick != null, "the draw button does nothing");
 			content.m_button_1.m_button.onClick(content.m_button_1.m_button.gameObject);
@@ -403,8 +411,6 @@ namespace Studio.Tests
 			Assert.Equal(cp - Servers.StandInServer.GachaCost, player.Cp);
 			long drawn = (long)player.Heroes.Last()["user_hero_id"];
 			Until(() => UserDataManager.Heroes.ContainsKey(drawn), "the hero is not the player's");
-			foreach (int id in new[] { 13, 14 })
-				DataTableManager.GetDatas<UIDialogData>().Remove(new IdKey(id));
 		}
 
 		// Job 7: a resource ship campaign running for the player comes with the player's data and
@@ -435,19 +441,61 @@ namespace Studio.Tests
 			}
 		}
 
-		[Fact]
-		public void LuckyWheelFreeSpinTimerCountsDownWithTheFramesAndStopsAtZero()
+		/// <summary>The home port's pub (given to the player on the stand-in server), tapped: the gacha scene's UI once its packs show.</summary>
+		static GachaNewUI IntoThePub(Servers.StandInServer.GamePlayer player)
 		{
-			LuckyWheelFreeTimeCounter.renewTimer = 1f;
-			new GameObject("lucky_wheel").AddComponent<LuckyWheelFreeTimeCounter>();
-			Host.Frame(0.25f);
-			Host.Frame(0.25f);
-			Assert.Equal(0.5f, LuckyWheelFreeTimeCounter.renewTimer, 3);
-			for (int i = 0; i < 6; i++)
-			{
-				Host.Frame(0.25f);
-			}
-			Assert.Equal(0f, LuckyWheelFreeTimeCounter.renewTimer);
+			if (!player.Home.Landmarks.Any(l => l.Type == (int)GameDefine.LandmarkType.Gashapon))
+				player.Home.Landmarks.Add(new Servers.StandInServer.HomeLandmark { Id = 10, LandmarkId = 10, Type = (int)GameDefine.LandmarkType.Gashapon });
+			Restart();
+			Tap(GameDefine.LandmarkType.Gashapon);
+			Until(() => SceneManager.CurrentScene.name == "gacha" && Shown<GachaNewUI>() != null, "no gacha scene");
+			var ui = Shown<GachaNewUI>();
+			Until(() => ui.m_gacha_luckyWheel.activeSelf, "no packs shown");
+			return ui;
+		}
+
+		static PelbeNex.WarPirates.LuckyWheelManager.GameState State(PelbeNex.WarPirates.LuckyWheelManager wheel) => Field<PelbeNex.WarPirates.LuckyWheelManager.GameState>(wheel, "gameState");
+
+		// Job 4: the gacha scene's wheel button opens the lucky wheel with the server's prizes and
+		// costs and the day's free spin; a free spin (skipping its play) shows its prize, which the
+		// player gets; the wheel starts again with the winner on the result board, no free spin
+		// left and the counter to the next one running down.
+		[Fact]
+		public void TheLuckyWheelSpinsForFreeOnceAndShowsThePrizeOnTheBoard()
+		{
+			var player = TestBoot.IntoHomePort();
+			var ui = IntoThePub(player);
+			ui.m_gacha_luckyWheel_Btn.onClick(ui.m_gacha_luckyWheel_Btn.gameObject);
+			var wheel = PelbeNex.WarPirates.LuckyWheelManager.instance;
+			Assert.True(wheel.gameObject.activeSelf);
+			Until(() => State(wheel) == PelbeNex.WarPirates.LuckyWheelManager.GameState.WaitingBegin, "the wheel never got its prizes");
+			var info = Field<PelbeNex.WarPirates.LuckyWheelInfoCell>(wheel, "gameInfoUI");
+			Assert.Equal(Servers.StandInServer.WheelOnceCp.ToString(), info.playOnceCostText.text);
+			Host.Frame();
+			Assert.True(info.freePlayButton.activeSelf);
+			Assert.False(info.freeTimeCounter.activeSelf);
+
+			var held = Enumerable.Range(1, Servers.StandInServer.WheelPrizes).ToDictionary(id => id, id => player.ItemNum(19, id));
+			int cp = player.Cp;
+			wheel.SkipPlay(true);
+			wheel.FreePlay();
+			var result = Field<PelbeNex.WarPirates.LuckyWheelResultWindow>(wheel, "resultUI");
+			Until(() => Field<GameObject>(result, "rootObject").activeSelf, "no result shown");
+			Assert.True(result.transform.Find("Windows_One").gameObject.activeSelf);
+			var won = Field<System.Collections.Generic.List<PelbeNex.WarPirates.LuckyWheelItemCell>>(wheel, "itemList")[Field<System.Collections.Generic.List<int>>(wheel, "endItemList").Single()];
+			Assert.Equal(held[won.GetItem_ItemId()] + 1, player.ItemNum(19, won.GetItem_ItemId()));
+			Assert.Equal(cp, player.Cp);
+
+			Until(() => State(wheel) == PelbeNex.WarPirates.LuckyWheelManager.GameState.WaitingBegin && info.resultBoardGameObjectList[0].activeSelf, "the wheel did not start again");
+			Assert.Equal(player.Name ?? player.Account, info.resultBoardNameLableList[0].text);
+			Assert.Equal(0, LuckyWheelFreeTimeCounter.freeCount);
+			Host.Frame();
+			Assert.False(info.freePlayButton.activeSelf);
+			Assert.True(info.freeTimeCounter.activeSelf);
+			float left = LuckyWheelFreeTimeCounter.renewTimer;
+			Assert.True(left > 0);
+			Host.Frame(1f);
+			Assert.Equal(left - 1f, LuckyWheelFreeTimeCounter.renewTimer, 3);
 		}
 
 		[Fact]
