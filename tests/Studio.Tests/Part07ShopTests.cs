@@ -225,31 +225,6 @@ namespace Studio.Tests
 			Assert.Equal(string.Empty, missing.m_message.text);
 		}
 
-		[Fact]
-		public void ScoutLineupIsBoughtWithItsCurrencyAndTooLittleIsRefused()
-		{
-			var player = Login("dev-part07-scout");
-			var lineup = (GameGetUserScoutLineupResponse)Run(GameGetUserScoutLineupRequest.Create()).response;
-			var goldHero = lineup.scout_items.First(i => i.resource_type == (int)Scout.ReqResource.Gold && i.scout_category_type == (int)ScoutCategoryDef.Hero);
-			var gemHero = lineup.scout_items.First(i => i.resource_type == (int)Scout.ReqResource.Gem);
-
-			long gold = player.Gold;
-			var bought = Run(GameScoutUserHeroRequest.Create(goldHero.index, 0));
-			Assert.True(bought.success);
-			Assert.Equal(goldHero.param_id, ((GameScoutUserHeroResponse)bought.response).hero.hero_id);
-			Assert.Equal(gold - goldHero.price, player.Gold);
-
-			player.CpFree = gemHero.price - 1;
-			player.CpBuy = 0;
-			var refused = Run(GameScoutUserHeroRequest.Create(gemHero.index, 0));
-			Assert.False(refused.success);
-			Assert.Equal(Servers.StandInServer.LessCp, refused.response.res_code);
-			Assert.Equal(gemHero.price - 1, player.Cp);
-
-			var again = (GameGetUserScoutLineupResponse)Run(GameGetUserScoutLineupRequest.Create()).response;
-			Assert.Equal(-1, again.scout_items.Single(i => i.index == goldHero.index).lineup_id);
-		}
-
 		/// <summary>Runs frames (the game already started) until done holds.</summary>
 		static void Until(Func<bool> done, string what)
 		{
@@ -450,11 +425,54 @@ namespace Studio.Tests
 			Tap(GameDefine.LandmarkType.Gashapon);
 			Until(() => SceneManager.CurrentScene.name == "gacha" && Shown<GachaNewUI>() != null, "no gacha scene");
 			var ui = Shown<GachaNewUI>();
-			Until(() => ui.m_gacha_luckyWheel.activeSelf, "no packs shown");
+			Until(() => ui.m_gacha_luckyWheel.activeSelf && SceneManager.IsDone, "no packs shown");
 			return ui;
 		}
 
 		static PelbeNex.WarPirates.LuckyWheelManager.GameState State(PelbeNex.WarPirates.LuckyWheelManager wheel) => Field<PelbeNex.WarPirates.LuckyWheelManager.GameState>(wheel, "gameState");
+
+		/// <summary>Taps a scout board's card and the buy button of the info window it opens.</summary>
+		static void Buy(ScoutUI board, ScoutCell card)
+		{
+			var button = Field<UIEventListener>(card, "m_btn_property");
+			button.onClick(button.gameObject);
+			var window = Field<DataContainerWindowBase>(board, "m_current_opening_window");
+			Assert.Same(card, window.Data);
+			window.m_button.onClick(window.m_button.gameObject);
+		}
+
+		// Job 2: the gacha scene's scout button opens the scout board with the server's lineup; a
+		// hero card bought with gold, its info window's button tapped, costs its price and brings
+		// the hero, and the card shows sold; a card the player's food cannot pay for is not bought.
+		[Fact]
+		public void TheScoutBoardSellsAHeroForGoldAndNotAnItemForFoodThePlayerLacks()
+		{
+			var player = TestBoot.IntoHomePort();
+			player.Food = 100;
+			var gacha = IntoThePub(player);
+			gacha.m_btn_scout.onClick(gacha.m_btn_scout.gameObject);
+			Until(() => SceneManager.CurrentScene.name == "scout" && Shown<ScoutUI>() != null && Shown<ScoutUI>().GetComponentsInChildren<ScoutCell>().Count(c => c.data != null) == 3, "no scout board");
+			var board = Shown<ScoutUI>();
+			var cards = board.GetComponentsInChildren<ScoutCell>().Where(c => c.data != null).ToArray();
+			var hero = cards.Single(c => c.data is Scout.ScoutItem_Lineup l && l.Resource == Scout.ReqResource.Gold);
+			var potion = cards.Single(c => c.data is Scout.ScoutItem_Lineup l && l.Resource == Scout.ReqResource.Food);
+			var heroItem = (Scout.ScoutItem_Lineup)hero.data;
+			long gold = player.Gold;
+			int heroes = player.Heroes.Count;
+
+			Buy(board, hero);
+			Until(() => player.Heroes.Count == heroes + 1 && !hero.IsUsing, "the hero was not bought");
+			Assert.Equal(gold - heroItem.Price, player.Gold);
+			Assert.Equal(heroItem.ParamId, (long)(int)player.Heroes.Last()["hero_id"]);
+
+			var items = player.Items.Count;
+			Buy(board, potion);
+			Until(() => Shown<DialogPossessResource>() != null, "the missing food is not offered for gems");
+			for (int i = 0; i < 30; i++) Host.Frame();
+			Assert.True(potion.IsUsing);
+			Assert.Equal(100, player.Food);
+			Assert.Equal(items, player.Items.Count);
+		}
 
 		// Job 4: the gacha scene's wheel button opens the lucky wheel with the server's prizes and
 		// costs and the day's free spin; a free spin (skipping its play) shows its prize, which the
