@@ -123,7 +123,7 @@ public sealed partial class StandInServer
 	static List<object> Lineup(GamePlayer p) => p.Home.Lineup.Select(s => (object)new Dictionary<string, object>
 	{
 		["index"] = s.Index, ["lineup_id"] = s.Sold ? -1 : s.Index + 1, ["item_type"] = s.Category, ["param_id"] = s.ItemId,
-		["num"] = s.Num, ["level"] = 0, ["price"] = s.Price, ["group_id"] = 0, ["resource_type"] = 0, ["dockyard_category_type"] = 0,
+		["num"] = s.Num, ["level"] = 0, ["price"] = s.Price, ["group_id"] = 0, ["resource_type"] = ResourceDockyardPoint, ["dockyard_category_type"] = 0,
 	}).ToList();
 
 	void AddHomeRoutes()

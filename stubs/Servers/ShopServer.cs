@@ -1,5 +1,5 @@
 // Stand-in for the game server's shop routes: the scout board (its lineup, reset and purchases, the
-// wanted poster trade), the point, premium and dockyard shop purchases, the lucky wheel, receiving presents, and the
+// wanted poster trade), the point and premium shop purchases, the lucky wheel, receiving presents, and the
 // age registration that in-app purchases ask for, the CP packs and their purchase, granted only on
 // the store's receipt for a purchase the player started. Each answers from the player's in-memory state and
 // refuses a purchase that the player's gold, food, CP or points do not pay for.
@@ -12,8 +12,8 @@ public sealed partial class StandInServer
 	/// <summary>The reply when the age asked for by a purchase is not registered yet.</summary>
 	public const int AgeNotRegistered = 50208;
 
-	// resource_type of a scout lineup entry: gold, food, gem (CP), as Scout.ReqResource numbers them.
-	const int ResourceGold = 0, ResourceFood = 1, ResourceGem = 2;
+	// resource_type of a scout or dockyard lineup entry: gold, food, gem (CP), dockyard points, as Scout.ReqResource numbers them.
+	const int ResourceGold = 0, ResourceFood = 1, ResourceGem = 2, ResourceDockyardPoint = 7;
 	// scout_category_type: hero, crew, item (ScoutCategoryDef).
 	const int ScoutHero = 1, ScoutItem = 3;
 	// item categories (ItemDef): hero, stamina potion, decoration and peridot points, wanted poster.
@@ -58,7 +58,6 @@ public sealed partial class StandInServer
 		Game("game/PurchaseDecorationPointShopItem.do", true, (form, p) => BuyWithPoints(p, ItemDecoPoint));
 		Game("game/PurchaseGaShopItem.do", true, (form, p) => BuyWithPoints(p, ItemPeridotPoint));
 		Game("game/PurchasePremiumItem.do", true, (form, p) => Fail(DataNotExist, "no premium item on sale"));
-		Game("game/PurchaseDockyardItem.do", true, (form, p) => Fail(DataNotExist, "no dockyard item on sale"));
 
 		// The lucky wheel: its prizes, costs and free spins; a spin (1 free, 2 once, 3 ten times)
 		// is paid, its prizes go to the player's items and onto the board of the last winners.

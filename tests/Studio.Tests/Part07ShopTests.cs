@@ -429,12 +429,12 @@ namespace Studio.Tests
 
 		static PelbeNex.WarPirates.LuckyWheelManager.GameState State(PelbeNex.WarPirates.LuckyWheelManager wheel) => Field<PelbeNex.WarPirates.LuckyWheelManager.GameState>(wheel, "gameState");
 
-		/// <summary>Taps a scout board's card and the buy button of the info window it opens.</summary>
-		static void Buy(ScoutUI board, ScoutCell card)
+		/// <summary>Taps a shop board's card and the buy button of the info window it opens (the board's field).</summary>
+		static void Buy(PubShopUIBase board, ScoutCell card, string window_field = "m_current_opening_window")
 		{
 			var button = Field<UIEventListener>(card, "m_btn_property");
 			button.onClick(button.gameObject);
-			var window = Field<DataContainerWindowBase>(board, "m_current_opening_window");
+			var window = Field<DataContainerWindowBase>(board, window_field);
 			Assert.Same(card, window.Data);
 			window.m_button.onClick(window.m_button.gameObject);
 		}
@@ -470,6 +470,33 @@ namespace Studio.Tests
 			Assert.True(potion.IsUsing);
 			Assert.Equal(100, player.Food);
 			Assert.Equal(items, player.Items.Count);
+		}
+
+		// Job 2: the home port's dockyard opens its board with the server's lineup; a blueprint
+		// bought, its info window's button tapped, costs its dockyard points and comes to the
+		// player's items; one that costs more than the points left is not bought.
+		[Fact]
+		public void TheDockyardSellsABlueprintForItsPointsAndNotOneThePointsLeftDoNotPay()
+		{
+			var player = TestBoot.IntoHomePort();
+			player.Home.DockyardPoint = 15;
+			Restart();
+			Tap(GameDefine.LandmarkType.Dockyard);
+			Until(() => SceneManager.CurrentScene.name == "dockyard" && Shown<DockyardUI>() != null && Shown<DockyardUI>().GetComponentsInChildren<ScoutCell>().Count(c => c.data != null) == 4, "no dockyard board");
+			var board = Shown<DockyardUI>();
+			var cards = board.GetComponentsInChildren<ScoutCell>().Where(c => c.data is Scout.DockyardItem d && d.ItemType == ItemDef.SHIP_DESIGN_DRAWING).OrderBy(c => ((Scout.DockyardItem)c.data).Price).ToArray();
+			var cheap = (Scout.DockyardItem)cards[0].data;
+			int drawings = player.ItemNum(ItemDef.SHIP_DESIGN_DRAWING, (int)cheap.ItemId);
+
+			Buy(board, cards[0], "m_item_window");
+			Until(() => player.Home.DockyardPoint == 15 - cheap.Price && !cards[0].IsUsing, "the blueprint was not bought");
+			Assert.Equal(drawings + cheap.Num, player.ItemNum(ItemDef.SHIP_DESIGN_DRAWING, (int)cheap.ItemId));
+
+			Assert.True(((Scout.DockyardItem)cards[1].data).Price > player.Home.DockyardPoint);
+			Buy(board, cards[1], "m_item_window");
+			for (int i = 0; i < 30; i++) Host.Frame();
+			Assert.True(cards[1].IsUsing);
+			Assert.Equal(15 - cheap.Price, player.Home.DockyardPoint);
 		}
 
 		// Job 4: the gacha scene's wheel button opens the lucky wheel with the server's prizes and
