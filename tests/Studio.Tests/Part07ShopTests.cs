@@ -225,31 +225,6 @@ namespace Studio.Tests
 			Assert.Equal(string.Empty, missing.m_message.text);
 		}
 
-		[Fact]
-		public void ScoutLineupIsBoughtWithItsCurrencyAndTooLittleIsRefused()
-		{
-			var player = Login("dev-part07-scout");
-			var lineup = (GameGetUserScoutLineupResponse)Run(GameGetUserScoutLineupRequest.Create()).response;
-			var goldHero = lineup.scout_items.First(i => i.resource_type == (int)Scout.ReqResource.Gold && i.scout_category_type == (int)ScoutCategoryDef.Hero);
-			var gemHero = lineup.scout_items.First(i => i.resource_type == (int)Scout.ReqResource.Gem);
-
-			long gold = player.Gold;
-			var bought = Run(GameScoutUserHeroRequest.Create(goldHero.index, 0));
-			Assert.True(bought.success);
-			Assert.Equal(goldHero.param_id, ((GameScoutUserHeroResponse)bought.response).hero.hero_id);
-			Assert.Equal(gold - goldHero.price, player.Gold);
-
-			player.CpFree = gemHero.price - 1;
-			player.CpBuy = 0;
-			var refused = Run(GameScoutUserHeroRequest.Create(gemHero.index, 0));
-			Assert.False(refused.success);
-			Assert.Equal(Servers.StandInServer.LessCp, refused.response.res_code);
-			Assert.Equal(gemHero.price - 1, player.Cp);
-
-			var again = (GameGetUserScoutLineupResponse)Run(GameGetUserScoutLineupRequest.Create()).response;
-			Assert.Equal(-1, again.scout_items.Single(i => i.index == goldHero.index).lineup_id);
-		}
-
 		/// <summary>Runs frames (the game already started) until done holds.</summary>
 		static void Until(Func<bool> done, string what)
 		{
@@ -343,30 +318,47 @@ namespace Studio.Tests
 			Host.Frame();
 		}
 
+		/// <summary>Taps the window's all button once it offers what is named, and accepts the dialog it opens.</summary>
+		static void TapAllAndAccept(PresentBoxWindow window, string offered)
+		{
+			Until(() => Field<object>(window, "m_all_recieve_type").ToString() == offered && Field<DialogBase>(window, "m_currentOpenDialog") is null, "the button does not offer " + offered);
+			var all = Field<UIButton>(window, "m_all_recieve_btn");
+			Assert.True(all.isEnabled);
+			all.SendMessage("OnClick");
+			var confirm = Field<DialogBase>(window, "m_currentOpenDialog");
+			Until(() => confirm.m_noYes.m_btn_accept.gameObject.activeInHierarchy, "no confirm dialog");
+			confirm.m_noYes.m_btn_accept.onClick(confirm.m_noYes.m_btn_accept.gameObject);
+		}
+
 		// Job 5: the window the mail button opens lists the player's presents; one is received by
-		// its cell's button into the player's items and its button is disabled.
+		// its cell's button, the rest by the all button (its dialog accepted), which then deletes
+		// the message left.
 		[Fact]
-		public void ThePresentBoxListsThePresentsAndACellReceivesItsPresent()
+		public void ThePresentBoxReceivesOneThenAllAndDeletesTheMessagesLeft()
 		{
 			var player = TestBoot.IntoHomePort();
 			player.Presents.Clear();
 			player.Presents.Add(new Servers.StandInServer.GamePresent { Id = 900001, Title = "one", Reward = new Servers.StandInServer.GameItem { Category = 19, Id = 1, Num = 5 } });
-			player.Presents.Add(new Servers.StandInServer.GamePresent { Id = 900002, Title = "two", Reward = new Servers.StandInServer.GameItem { Category = 8, Id = 0, Num = 2 } });
-			int tickets = player.ItemNum(19, 1);
+			player.Presents.Add(new Servers.StandInServer.GamePresent { Id = 900002, Title = "two", Reward = new Servers.StandInServer.GameItem { Category = 19, Id = 2, Num = 2 } });
+			player.Presents.Add(new Servers.StandInServer.GamePresent { Id = 900003, Title = "news" });
+			int tickets = player.ItemNum(19, 1), others = player.ItemNum(19, 2);
 			var window = PresentBoxWindow.CreateAndOpen();
-			// what the window prefab's list holds in Unity's inspector: its cell prefab, no scroll bar
-			var list = Field<UIDynamicContent>(window, "m_dynamic_list");
-			list.prefab = (GameObject)Resources.Load("Prefabs/Interfaces/Sim/present_cell");
-			list.mScrollBar = null;
-			Until(() => window.GetComponentsInChildren<PresentCell>().Count(c => Field<SvPresent>(c, "m_message") != null) == 2, "the presents are not listed");
+			Until(() => window.GetComponentsInChildren<PresentCell>().Count(c => Field<SvPresent>(c, "m_message") != null) == 3, "the presents are not listed");
 			var cells = window.GetComponentsInChildren<PresentCell>().Where(c => Field<SvPresent>(c, "m_message") != null).ToArray();
-			Assert.Equal(new[] { "one", "two" }, cells.Select(c => Field<UILabel>(c, "m_title").text));
+			Assert.Equal(new[] { "one", "two", "news" }, cells.Select(c => Field<UILabel>(c, "m_title").text));
 
 			var receive = Field<UIButton>(cells[0], "m_receive_btn");
 			receive.SendMessage("OnClick");
-			Until(() => player.Presents.Count == 1, "the present was not received");
+			Until(() => player.Presents.Count == 2, "the present was not received");
 			Assert.Equal(tickets + 5, player.ItemNum(19, 1));
 			Assert.False(receive.isEnabled);
+
+			TapAllAndAccept(window, "ALL_RECIEVE");
+			Until(() => player.Presents.Count == 1, "the presents were not all received");
+			Assert.Equal(others + 2, player.ItemNum(19, 2));
+			TapAllAndAccept(window, "ALL_DELETE");
+			Until(() => player.Presents.Count == 0, "the message was not deleted");
+			Assert.False(Field<UIButton>(window, "m_all_recieve_btn").isEnabled);
 		}
 
 		// Job 1: the pub landmark's icon opens the gacha scene; its premium page shows the pack the
@@ -376,21 +368,12 @@ namespace Studio.Tests
 		public void ThePubOpensTheGachaAndADrawAddsTheHero()
 		{
 			var player = TestBoot.IntoHomePort();
-			// the player's home port has its pub (the test's own call on the stand-in server's state)
-			if (!player.Home.Landmarks.Any(l => l.Type == (int)GameDefine.LandmarkType.Gashapon))
-				player.Home.Landmarks.Add(new Servers.StandInServer.HomeLandmark { Id = 10, LandmarkId = 10, Type = (int)GameDefine.LandmarkType.Gashapon });
-			Restart();
-			Tap(GameDefine.LandmarkType.Gashapon);
-			Until(() => SceneManager.CurrentScene.name == "gacha" && Shown<GachaNewUI>() != null, "no gacha scene");
-			var ui = Shown<GachaNewUI>();
+			var ui = IntoThePub(player);
 			var premium = Field<GachaPage_Premium>(ui, "m_gacha_premium");
-			Until(() => premium.gameObject.activeSelf, "no packs shown");
+			Assert.True(premium.gameObject.activeSelf);
 			var content = premium.Contents.Single();
 			Assert.Equal(1, content.GachaPack.Single().id);
 
-			// the draw's confirm dialog rows (client master data, which the host ships no asset for)
-			foreach (int id in new[] { 13, 14 })
-				DataTableManager.GetDatas<UIDialogData>()[new IdKey(id)] = new UIDialogData(id, "GACHA_TITLE", "GACHA_CONFIRM", DialogBase.Type.NoYes, "YES", "NO");
 			int cp = player.Cp, heroes = player.Heroes.Count;
 			Until(() => content.m_button_1.m_button.onClick != null, "the draw button does nothing");
 			content.m_button_1.m_button.onClick(content.m_button_1.m_button.gameObject);
@@ -401,8 +384,6 @@ namespace Studio.Tests
 			Assert.Equal(cp - Servers.StandInServer.GachaCost, player.Cp);
 			long drawn = (long)player.Heroes.Last()["user_hero_id"];
 			Until(() => UserDataManager.Heroes.ContainsKey(drawn), "the hero is not the player's");
-			foreach (int id in new[] { 13, 14 })
-				DataTableManager.GetDatas<UIDialogData>().Remove(new IdKey(id));
 		}
 
 		// Job 7: a resource ship campaign running for the player comes with the player's data and
@@ -433,19 +414,131 @@ namespace Studio.Tests
 			}
 		}
 
-		[Fact]
-		public void LuckyWheelFreeSpinTimerCountsDownWithTheFramesAndStopsAtZero()
+		/// <summary>The home port's pub (given to the player on the stand-in server), tapped: the gacha scene's UI once its packs show.</summary>
+		static GachaNewUI IntoThePub(Servers.StandInServer.GamePlayer player)
 		{
-			LuckyWheelFreeTimeCounter.renewTimer = 1f;
-			new GameObject("lucky_wheel").AddComponent<LuckyWheelFreeTimeCounter>();
-			Host.Frame(0.25f);
-			Host.Frame(0.25f);
-			Assert.Equal(0.5f, LuckyWheelFreeTimeCounter.renewTimer, 3);
-			for (int i = 0; i < 6; i++)
-			{
-				Host.Frame(0.25f);
-			}
-			Assert.Equal(0f, LuckyWheelFreeTimeCounter.renewTimer);
+			if (!player.Home.Landmarks.Any(l => l.Type == (int)GameDefine.LandmarkType.Gashapon))
+				player.Home.Landmarks.Add(new Servers.StandInServer.HomeLandmark { Id = 10, LandmarkId = 10, Type = (int)GameDefine.LandmarkType.Gashapon });
+			Restart();
+			Tap(GameDefine.LandmarkType.Gashapon);
+			Until(() => SceneManager.CurrentScene.name == "gacha" && Shown<GachaNewUI>() != null, "no gacha scene");
+			var ui = Shown<GachaNewUI>();
+			Until(() => ui.m_gacha_luckyWheel.activeSelf && SceneManager.IsDone, "no packs shown");
+			return ui;
+		}
+
+		static PelbeNex.WarPirates.LuckyWheelManager.GameState State(PelbeNex.WarPirates.LuckyWheelManager wheel) => Field<PelbeNex.WarPirates.LuckyWheelManager.GameState>(wheel, "gameState");
+
+		/// <summary>Taps a shop board's card and the buy button of the info window it opens (the board's field).</summary>
+		static void Buy(PubShopUIBase board, ScoutCell card, string window_field = "m_current_opening_window")
+		{
+			var button = Field<UIEventListener>(card, "m_btn_property");
+			button.onClick(button.gameObject);
+			var window = Field<DataContainerWindowBase>(board, window_field);
+			Assert.Same(card, window.Data);
+			window.m_button.onClick(window.m_button.gameObject);
+		}
+
+		// Job 2: the gacha scene's scout button opens the scout board with the server's lineup; a
+		// hero card bought with gold, its info window's button tapped, costs its price and brings
+		// the hero, and the card shows sold; a card the player's food cannot pay for is not bought.
+		[Fact]
+		public void TheScoutBoardSellsAHeroForGoldAndNotAnItemForFoodThePlayerLacks()
+		{
+			var player = TestBoot.IntoHomePort();
+			player.Food = 100;
+			var gacha = IntoThePub(player);
+			gacha.m_btn_scout.onClick(gacha.m_btn_scout.gameObject);
+			Until(() => SceneManager.CurrentScene.name == "scout" && Shown<ScoutUI>() != null && Shown<ScoutUI>().GetComponentsInChildren<ScoutCell>().Count(c => c.data != null) == 3, "no scout board");
+			var board = Shown<ScoutUI>();
+			var cards = board.GetComponentsInChildren<ScoutCell>().Where(c => c.data != null).ToArray();
+			var hero = cards.Single(c => c.data is Scout.ScoutItem_Lineup l && l.Resource == Scout.ReqResource.Gold);
+			var potion = cards.Single(c => c.data is Scout.ScoutItem_Lineup l && l.Resource == Scout.ReqResource.Food);
+			var heroItem = (Scout.ScoutItem_Lineup)hero.data;
+			long gold = player.Gold;
+			int heroes = player.Heroes.Count;
+
+			Buy(board, hero);
+			Until(() => player.Heroes.Count == heroes + 1 && !hero.IsUsing, "the hero was not bought");
+			Assert.Equal(gold - heroItem.Price, player.Gold);
+			Assert.Equal(heroItem.ParamId, (long)(int)player.Heroes.Last()["hero_id"]);
+
+			var items = player.Items.Count;
+			Buy(board, potion);
+			Until(() => Shown<DialogPossessResource>() != null, "the missing food is not offered for gems");
+			for (int i = 0; i < 30; i++) Host.Frame();
+			Assert.True(potion.IsUsing);
+			Assert.Equal(100, player.Food);
+			Assert.Equal(items, player.Items.Count);
+		}
+
+		// Job 2: the home port's dockyard opens its board with the server's lineup; a blueprint
+		// bought, its info window's button tapped, costs its dockyard points and comes to the
+		// player's items; one that costs more than the points left is not bought.
+		[Fact]
+		public void TheDockyardSellsABlueprintForItsPointsAndNotOneThePointsLeftDoNotPay()
+		{
+			var player = TestBoot.IntoHomePort();
+			player.Home.DockyardPoint = 15;
+			Restart();
+			Tap(GameDefine.LandmarkType.Dockyard);
+			Until(() => SceneManager.CurrentScene.name == "dockyard" && Shown<DockyardUI>() != null && Shown<DockyardUI>().GetComponentsInChildren<ScoutCell>().Count(c => c.data != null) == 4, "no dockyard board");
+			var board = Shown<DockyardUI>();
+			var cards = board.GetComponentsInChildren<ScoutCell>().Where(c => c.data is Scout.DockyardItem d && d.ItemType == ItemDef.SHIP_DESIGN_DRAWING).OrderBy(c => ((Scout.DockyardItem)c.data).Price).ToArray();
+			var cheap = (Scout.DockyardItem)cards[0].data;
+			int drawings = player.ItemNum(ItemDef.SHIP_DESIGN_DRAWING, (int)cheap.ItemId);
+
+			Buy(board, cards[0], "m_item_window");
+			Until(() => player.Home.DockyardPoint == 15 - cheap.Price && !cards[0].IsUsing, "the blueprint was not bought");
+			Assert.Equal(drawings + cheap.Num, player.ItemNum(ItemDef.SHIP_DESIGN_DRAWING, (int)cheap.ItemId));
+
+			Assert.True(((Scout.DockyardItem)cards[1].data).Price > player.Home.DockyardPoint);
+			Buy(board, cards[1], "m_item_window");
+			for (int i = 0; i < 30; i++) Host.Frame();
+			Assert.True(cards[1].IsUsing);
+			Assert.Equal(15 - cheap.Price, player.Home.DockyardPoint);
+		}
+
+		// Job 4: the gacha scene's wheel button opens the lucky wheel with the server's prizes and
+		// costs and the day's free spin; a free spin (skipping its play) shows its prize, which the
+		// player gets; the wheel starts again with the winner on the result board, no free spin
+		// left and the counter to the next one running down.
+		[Fact]
+		public void TheLuckyWheelSpinsForFreeOnceAndShowsThePrizeOnTheBoard()
+		{
+			var player = TestBoot.IntoHomePort();
+			var ui = IntoThePub(player);
+			ui.m_gacha_luckyWheel_Btn.onClick(ui.m_gacha_luckyWheel_Btn.gameObject);
+			var wheel = PelbeNex.WarPirates.LuckyWheelManager.instance;
+			Assert.True(wheel.gameObject.activeSelf);
+			Until(() => State(wheel) == PelbeNex.WarPirates.LuckyWheelManager.GameState.WaitingBegin, "the wheel never got its prizes");
+			var info = Field<PelbeNex.WarPirates.LuckyWheelInfoCell>(wheel, "gameInfoUI");
+			Assert.Equal(Servers.StandInServer.WheelOnceCp.ToString(), info.playOnceCostText.text);
+			Host.Frame();
+			Assert.True(info.freePlayButton.activeSelf);
+			Assert.False(info.freeTimeCounter.activeSelf);
+
+			var held = Enumerable.Range(1, Servers.StandInServer.WheelPrizes).ToDictionary(id => id, id => player.ItemNum(19, id));
+			int cp = player.Cp;
+			wheel.SkipPlay(true);
+			wheel.FreePlay();
+			var result = Field<PelbeNex.WarPirates.LuckyWheelResultWindow>(wheel, "resultUI");
+			Until(() => Field<GameObject>(result, "rootObject").activeSelf, "no result shown");
+			Assert.True(result.transform.Find("Windows_One").gameObject.activeSelf);
+			var won = Field<System.Collections.Generic.List<PelbeNex.WarPirates.LuckyWheelItemCell>>(wheel, "itemList")[Field<System.Collections.Generic.List<int>>(wheel, "endItemList").Single()];
+			Assert.Equal(held[won.GetItem_ItemId()] + 1, player.ItemNum(19, won.GetItem_ItemId()));
+			Assert.Equal(cp, player.Cp);
+
+			Until(() => State(wheel) == PelbeNex.WarPirates.LuckyWheelManager.GameState.WaitingBegin && info.resultBoardGameObjectList[0].activeSelf, "the wheel did not start again");
+			Assert.Equal(player.Name ?? player.Account, info.resultBoardNameLableList[0].text);
+			Assert.Equal(0, LuckyWheelFreeTimeCounter.freeCount);
+			Host.Frame();
+			Assert.False(info.freePlayButton.activeSelf);
+			Assert.True(info.freeTimeCounter.activeSelf);
+			float left = LuckyWheelFreeTimeCounter.renewTimer;
+			Assert.True(left > 0);
+			Host.Frame(1f);
+			Assert.Equal(left - 1f, LuckyWheelFreeTimeCounter.renewTimer, 3);
 		}
 
 		[Fact]
