@@ -44,11 +44,18 @@ public sealed partial class StandInServer
 
 	public GameGuildGvg GvgOf(GameGuild guild) => gvg.TryGetValue(guild.Id, out var g) ? g : gvg[guild.Id] = new GameGuildGvg();
 
-	static IEnumerable<int> Locations(GameGuild guild) => Enumerable.Range(1, GvgLocationsPerGuild).Select(n => guild.Id * 10 + n);
+	// Two rival guilds hold a map each, whose points are their locations: the guild founded first
+	// has map A with locations 1-3, its rival map B with locations 4-6.
+	bool FirstOfPair(GameGuild guild) => Rival(guild) == null || guild.Id < Rival(guild).Id;
+
+	IEnumerable<int> Locations(GameGuild guild) => Enumerable.Range(FirstOfPair(guild) ? 1 : 1 + GvgLocationsPerGuild, GvgLocationsPerGuild);
+
+	string MapOf(GameGuild guild) => guild == null || FirstOfPair(guild) ? "gvg_map_a.prefab" : "gvg_map_b.prefab";
 
 	GameGuild Rival(GameGuild guild) => guild == null ? null : Guilds.Values.FirstOrDefault(g => g != guild);
 
-	GameGuild LocationOwner(int locationId) => Guilds.GetValueOrDefault(locationId / 10);
+	// The location of the player's guild or of its rival.
+	GameGuild LocationOwner(GamePlayer p, int locationId) => new[] { GuildOf(p), Rival(GuildOf(p)) }.FirstOrDefault(g => g != null && Locations(g).Contains(locationId));
 
 	void AddGvgRoutes()
 	{
@@ -59,13 +66,13 @@ public sealed partial class StandInServer
 			{
 				["phase_id"] = GvgPhase, ["start_time"] = Now() - 3600, ["end_time"] = Now() + 3600,
 				["my_guild"] = GvgGuild(guild, p), ["enmy_guild"] = GvgGuild(Rival(guild), null),
-				["map_data"] = new Dictionary<string, object> { ["defence_map_tex"] = "gvg_defence", ["attack_map_tex"] = "gvg_attack", ["provision_bgm"] = "gvg_provision", ["battle_bgm"] = "gvg_battle", ["result_bgm"] = "gvg_result" },
+				["map_data"] = new Dictionary<string, object> { ["defence_map_tex"] = MapOf(guild), ["attack_map_tex"] = Rival(guild) == null ? "gvg_map_b.prefab" : MapOf(Rival(guild)), ["provision_bgm"] = "gvg_provision", ["battle_bgm"] = "gvg_battle", ["result_bgm"] = "gvg_result" },
 				["last_gvg_access"] = Now(), ["help_url"] = "", ["map_logs"] = new List<object>(),
 			});
 		});
 		Game("game/GvgLocation.do", true, (form, p) =>
 		{
-			var owner = LocationOwner(Int(form, "location_id"));
+			var owner = LocationOwner(p, Int(form, "location_id"));
 			if (owner == null) return Fail(DataNotExist, "no such location");
 			var decks = GvgOf(owner).Decks.Where(d => d.LocationId == Int(form, "location_id"));
 			return Ok(new()
@@ -108,7 +115,7 @@ public sealed partial class StandInServer
 		{
 			var guild = GuildOf(p);
 			int location = Int(form, "location_id");
-			if (guild == null || LocationOwner(location) != Rival(guild)) return Fail(NotGuildMember, "not a location of the rival guild");
+			if (guild == null || LocationOwner(p, location) != Rival(guild)) return Fail(NotGuildMember, "not a location of the rival guild");
 			if (GvgPhase != 2) return Fail(GvgWrongPhase, "the battle has not begun");
 			var defenders = GvgOf(Rival(guild)).Decks.Where(d => d.LocationId == location).ToList();
 			return Ok(new()
@@ -125,7 +132,7 @@ public sealed partial class StandInServer
 			var guild = GuildOf(p);
 			int location = Int(form, "location_id");
 			var rival = Rival(guild);
-			if (guild == null || LocationOwner(location) != rival) return Fail(NotGuildMember, "not a location of the rival guild");
+			if (guild == null || LocationOwner(p, location) != rival) return Fail(NotGuildMember, "not a location of the rival guild");
 			if (GvgPhase != 2) return Fail(GvgWrongPhase, "the battle has ended");
 			bool success = Int(form, "is_success") == 1;
 			var robbed = GvgOf(rival).PointRobbed;

@@ -31,6 +31,8 @@ public sealed partial class StandInServer
         new[] { "assetbundle", "UserData_Sim1", "json", "Assets/Download/Data/Tutorial/", "tutorial", "tutorial_data" },
         new[] { "assetbundle", "eff_collect_coin_homeport", "prefab", "Assets/Download/Prefabs/Effects/", "sim", "sim" },
         new[] { "assetbundle", "eff_collect_food_homeport", "prefab", "Assets/Download/Prefabs/Effects/", "sim", "sim" },
+        new[] { "assetbundle", "gvg_map_a", "prefab", "Assets/Download/Prefabs/Models/GvG/", "gvg", "gvg" },
+        new[] { "assetbundle", "gvg_map_b", "prefab", "Assets/Download/Prefabs/Models/GvG/", "gvg", "gvg" },
     };
 
     /// <summary>Path (below PatchPath) of each file fetched, in order.</summary>
