@@ -1,6 +1,8 @@
 /// <summary>
-/// The WaitDownload phase of the intro tutorial: it plays its drama, and a command in it is
-/// warned about and counts as done at once.
+/// The WaitDownload phase of the intro tutorial, played in the boot scene while BootMain downloads
+/// and loads the common data: it plays its drama, and a command in it is warned about and counts as
+/// done at once. It does not end with its drama: BootMain begins the game summary once its loads
+/// are done.
 /// </summary>
 public class TutorialFirstDownload : TutorialPhaseSequenceBase
 {
@@ -20,5 +22,9 @@ public class TutorialFirstDownload : TutorialPhaseSequenceBase
 	protected override bool IsTutorialCommandDone()
 	{
 		return true;
+	}
+
+	public override void End()
+	{
 	}
 }

@@ -60,6 +60,8 @@ namespace Studio.Tests
 			scenes = TestBoot.RunUntil(seen => player.IntroTutorial == (int)TutorialIntroDef.End && TutorialManager.IsIntroDone, 12000);
 			Assert.Equal(new[] { "boot", "user_name_input", "boot", "map" }, scenes);
 			Assert.Equal("Captain", player.Name);
+			// The boot's download and common load (the localized text among them) ran in the wait phase, before the summary.
+			Assert.Equal("Options", Localization.Get("SIM_UI_OPTION"));
 		}
 
 		static void Frames(int n = 10)
@@ -217,7 +219,7 @@ namespace Studio.Tests
 				Host.Reset();
 				SystemInfo.StandInDevice = "p10-sns-" + Guid.NewGuid().ToString("N");
 				gossoLoginTool.DeleteAccountData();
-				Program.SetUp(typeof(SceneManager).Assembly);
+				TestBoot.NewProcess();
 				gossoGameLoginUI ui = null;
 				FramesUntil(() => (ui = UnityEngine.Object.FindObjectsOfType<gossoGameLoginUI>().FirstOrDefault()) != null && !ui.m_lockView.enabled, 3000);
 				Tap(ui.FB_btn);

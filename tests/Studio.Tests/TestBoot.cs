@@ -18,24 +18,7 @@ namespace Studio.Tests
 			_ = TestServers.Server;
 			Assembly game = typeof(SceneManager).Assembly;
 			if (Object.FindObjectsOfType<SceneManager>().Length == 0) {
-				// A start is a new process: the tutorial, a scene change, a download, a battle under way,
-				// the file list and the master tables read before (kept in statics) are gone.
-				foreach (var (name, value) in new (string, object)[] { ("isTutorial", false), ("isIntroDone", true), ("s_reqNextPhase", TutorialIntroDef.None), ("s_waitPhase", TutorialIntroDef.None) }) {
-					typeof(TutorialManager).GetField(name, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, value);
-				}
-				typeof(SceneManager).GetField("m_NextScene", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-				// The login scene's state: a reply handed on after the scene had gone, and a reboot's flags.
-				foreach (var (name, value) in new (string, object)[] { ("m_action", null), ("localAccount", false), ("switchAccount", false), ("createNewID", false), ("openLoadView", true) }) {
-					typeof(gossoGameLoginMain).GetField(name, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).SetValue(null, value);
-				}
-				AssetBundleManager.Complete();
-				GameWork.s_btl_start_data = null;
-				ABD.Clear();
-				foreach (string table in new[] { "m_tables", "m_table_owner", "m_texts" }) {
-					((System.Collections.IDictionary)typeof(DataTableManager).GetField(table, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
-				}
-				typeof(DataTableManager).GetField("m_text_loaded", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
-				Assert.NotNull(Program.SetUp(game));
+				NewProcess();
 			}
 			var seen = new List<string>();
 			var tapped = new HashSet<Component>();
@@ -54,6 +37,35 @@ namespace Studio.Tests
 				Program.TapAll(game, tapped);
 			}
 			return seen;
+		}
+
+		// The boot scene made as a new process makes it: the tutorial, a scene change, a download, a
+		// battle under way, the file list and the master tables read before (kept in statics) are gone.
+		public static void NewProcess()
+		{
+			foreach (var (name, value) in new (string, object)[] { ("isTutorial", false), ("isIntroDone", true), ("s_reqNextPhase", TutorialIntroDef.None), ("s_waitPhase", TutorialIntroDef.None) }) {
+				typeof(TutorialManager).GetField(name, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, value);
+			}
+			typeof(SceneManager).GetField("m_NextScene", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+			// The login scene's state: a reply handed on after the scene had gone, and a reboot's flags.
+			foreach (var (name, value) in new (string, object)[] { ("m_action", null), ("localAccount", false), ("switchAccount", false), ("createNewID", false), ("openLoadView", true) }) {
+				typeof(gossoGameLoginMain).GetField(name, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).SetValue(null, value);
+			}
+			AssetBundleManager.Complete();
+			GameWork.s_btl_start_data = null;
+			ABD.Clear();
+			foreach (string table in new[] { "m_tables", "m_table_owner", "m_texts" }) {
+				((System.Collections.IDictionary)typeof(DataTableManager).GetField(table, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
+			}
+			typeof(DataTableManager).GetField("m_text_loaded", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+			((System.Collections.IDictionary)typeof(Localization).GetField("mDictionary", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
+			// A loading cover or fade under way when the last one stopped.
+			foreach (System.Type cover in new[] { typeof(Loading), typeof(Fade) }) {
+				cover.GetField("m_End", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, true);
+			}
+			typeof(Loading).GetField("m_Start", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+			typeof(Fade).GetField("m_FadeStart", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+			Assert.NotNull(Program.SetUp(typeof(SceneManager).Assembly));
 		}
 
 		// A new device logs in, its player is set past the intro on the stand-in server (the
