@@ -120,10 +120,11 @@ public sealed partial class StandInServer
 		["last_build_start_time"] = l.Start, ["last_build_end_time"] = l.End, ["type"] = l.Type,
 	};
 
+	// Paid in dockyard points (resource_type as the client's Scout.ReqResource: 7).
 	static List<object> Lineup(GamePlayer p) => p.Home.Lineup.Select(s => (object)new Dictionary<string, object>
 	{
 		["index"] = s.Index, ["lineup_id"] = s.Sold ? -1 : s.Index + 1, ["item_type"] = s.Category, ["param_id"] = s.ItemId,
-		["num"] = s.Num, ["level"] = 0, ["price"] = s.Price, ["group_id"] = 0, ["resource_type"] = 0, ["dockyard_category_type"] = 0,
+		["num"] = s.Num, ["level"] = 0, ["price"] = s.Price, ["group_id"] = 0, ["resource_type"] = 7, ["dockyard_category_type"] = 0,
 	}).ToList();
 
 	void AddHomeRoutes()
@@ -161,7 +162,10 @@ public sealed partial class StandInServer
 			landmark.IsBuilding = false;
 			landmark.Level++;
 			landmark.End = NowMsec();
-			return Ok();
+			// The reply's player data holds no landmarks: the client raises the level itself.
+			var userData = UserData(p);
+			userData.Remove("landmarks");
+			return Ok(new() { ["user_data"] = userData });
 		});
 		Game("game/CancelUserLandmark.do", true, (form, p) =>
 		{

@@ -425,6 +425,15 @@ namespace UnityEngine
 						for (int i = 0; i < copy.Length; i++) {
 							if (copy.GetValue(i) is Object e && map.TryGetValue(e, out Object n)) {
 								copy.SetValue(n, i);
+							} else if (copy.GetValue(i) is object item && !(item is Object) && item.GetType().IsClass && item.GetType().IsSerializable && item.GetType().Assembly == c.GetType().Assembly) {
+								// a [Serializable] item of the game's is copied too, its objects pointed into the copy
+								object itemCopy = MemberwiseCloneOf(item);
+								foreach (FieldInfo g in itemCopy.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)) {
+									if (g.GetValue(itemCopy) is Object go && map.TryGetValue(go, out Object gn)) {
+										g.SetValue(itemCopy, gn);
+									}
+								}
+								copy.SetValue(itemCopy, i);
 							}
 						}
 						f.SetValue(c, copy);

@@ -230,29 +230,52 @@ namespace Studio.Tests
 			Assert.Equal(0, player.ItemNum(eItemType.EL_STAMINA_POTION, 0));
 		}
 
+		/// <summary>The dockyard, opened from its icon: the lineup shown, a card bought with dockyard points, the lineup reset for gems, blueprints exchanged.</summary>
 		[Fact]
-		public void TheDockyardLineupIsBoughtResetAndPointsExchanged()
+		public void TheDockyardShowsItsLineupSellsForPointsResetsAndExchanges()
 		{
-			var player = Login("dev-part05-dockyard");
-			var lineup = (GameGetDockyardLineupResponse)Run(GameGetDockyardLineupRequest.Create()).response;
-			SvUserDockyardItemData item = lineup.dockyard_items.First();
+			var player = TestBoot.IntoHomePort();
+			SimBuilding dockyard = SimBuildingManager.m_sim_building.Single(b => b.m_sim_building_type == (int)GameDefine.LandmarkType.Dockyard);
+			SimIcon icon = null;
+			TestBoot.RunUntil(seen => (icon = UnityEngine.Object.FindObjectsOfType<SimIcon>().FirstOrDefault(i => i.m_target == dockyard.gameObject)) != null, 600);
+			Assert.NotNull(icon);
+			icon.SendMessage("OnClick");
+			DockyardUI ui = null;
+			TestBoot.RunUntil(seen => (ui = UnityEngine.Object.FindObjectsOfType<DockyardUI>().FirstOrDefault()) != null && UnityEngine.Object.FindObjectsOfType<ScoutCell>().Any(c => c.data != null), 3000);
+			Assert.NotNull(ui);
+
+			// A blueprint's card: its window says the price, its button buys it for dockyard points.
+			var slot = player.Home.Lineup.First(s => s.Category == 17);
+			ScoutCell card = UnityEngine.Object.FindObjectsOfType<ScoutCell>().Single(c => c.data is Scout.DockyardItem item && item.Index == slot.Index);
 			int points = player.Home.DockyardPoint;
+			Tap(card.gameObject);
+			ItemInfoWindow window = UnityEngine.Object.FindObjectsOfType<ItemInfoWindow>().Single(w => w.Data == card);
+			Assert.Contains(slot.Price.ToString(), window.m_button_label.text);
+			Tap(window.m_button.gameObject);
+			TestBoot.RunUntil(seen => !card.IsUsing, 600);
+			Assert.Equal(points - slot.Price, player.Home.DockyardPoint);
+			Assert.Equal(slot.Num, player.ItemNum(17, slot.ItemId));
+			// The screen's points are the server's (the reply's player data is taken in).
+			Assert.Equal(player.Home.DockyardPoint, UserDataManager.Param.dockyard_point);
 
-			Assert.True(Run(GamePurchaseDockyardItemRequest.Create(item.index, 0)).success);
-			Assert.Equal(points - item.price, player.Home.DockyardPoint);
-			Assert.Equal(item.num, player.ItemNum(item.item_type, item.param_id));
-			Assert.False(Run(GamePurchaseDockyardItemRequest.Create(item.index, 0)).success);
+			// The reset, confirmed, spends its gems and shows a new lineup.
+			int cp = player.Cp;
+			Tap(ui.transform.Find("m_reset_button").gameObject);
+			Accept();
+			TestBoot.RunUntil(seen => UnityEngine.Object.FindObjectsOfType<ScoutCell>().Count(c => c.data != null) == player.Home.Lineup.Count && card == null, 600);
+			Assert.Equal(cp - Servers.StandInServer.DockyardResetCp, player.Cp);
+			Assert.All(UnityEngine.Object.FindObjectsOfType<ScoutCell>(), c => Assert.True(c.IsUsing));
 
-			var reset = (GameResetUserDockyardLineupResponse)Run(GameResetUserDockyardLineupRequest.Create(0)).response;
-			Assert.True(reset.dockyard_items.All(i => i.lineup_id > 0));
-			Assert.Equal(lineup.reset_cp, reset.reset_cp);
-
-			// Blueprints go for dockyard points; more than are held is refused.
-			int drawings = player.ItemNum(17, item.param_id);
-			int before = player.Home.DockyardPoint;
-			Assert.False(Run(GameExchageDockyardPointRequest.Create(item.param_id, drawings + 1)).success);
-			Assert.True(Run(GameExchageDockyardPointRequest.Create(item.param_id, drawings)).success);
-			Assert.Equal(before + Servers.StandInServer.DockyardPointPerDrawing * drawings, player.Home.DockyardPoint);
+			// The blueprint bought is exchanged for dockyard points from the exchange list.
+			points = player.Home.DockyardPoint;
+			Tap(ui.ExchangeButton);
+			ItemBoxCell row = null;
+			TestBoot.RunUntil(seen => (row = UnityEngine.Object.FindObjectsOfType<ItemBoxCell>().FirstOrDefault(c => c.m_button_2_l.gameObject.activeSelf)) != null, 300);
+			Assert.NotNull(row);
+			Tap(row.m_button_2_l.gameObject);
+			Accept();
+			TestBoot.RunUntil(seen => player.ItemNum(17, slot.ItemId) == slot.Num - 1, 600);
+			Assert.Equal(points + Servers.StandInServer.DockyardPointPerDrawing, player.Home.DockyardPoint);
 		}
 
 		[Fact]
