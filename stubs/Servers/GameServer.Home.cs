@@ -14,6 +14,7 @@ public sealed partial class StandInServer
 	public const int LandmarkMaxLevel = 5;
 	/// <summary>Gems that refill stamina (the shop product of category 19), and what a dockyard reset costs.</summary>
 	public const int StaminaRefillCp = 30;
+	public const int StaminaRecoverySec = 300;
 	public const int DockyardResetCp = 20;
 	public const int DockyardPointPerDrawing = 10;
 	/// <summary>The gold in a treasure box, and the travel points of the travel event's next reward.</summary>
@@ -76,8 +77,14 @@ public sealed partial class StandInServer
 		public int ExpeditionResets = 1;
 		public int TravelPoint;
 		public int DockyardPoint = 100;
-		public int Stamina = 10;
 		public int StaminaMax = 30;
+		/// <summary>When stamina is full again: it recovers one point every StaminaRecoverySec.</summary>
+		public long StaminaMaxTime = NowMsec() + 20 * StaminaRecoverySec * 1000L;
+		public int Stamina
+		{
+			get => StaminaMax - (int)((Math.Max(0, StaminaMaxTime - NowMsec()) + StaminaRecoverySec * 1000L - 1) / (StaminaRecoverySec * 1000L));
+			set => StaminaMaxTime = NowMsec() + (long)(StaminaMax - value) * StaminaRecoverySec * 1000L;
+		}
 		public int DockyardResets;
 		public readonly List<DockyardSlot> Lineup = NewLineup(0);
 

@@ -207,27 +207,46 @@ namespace Studio.Tests
 			Assert.Equal(0, SimFunc.UpdateUserResource((int)RESOURCE_TYPE.GOLD));
 		}
 
+		/// <summary>Stamina on the home port recovers a point an interval as the clock moves on; short of a quest's
+		/// stamina, the recovery dialog says its gem price and spends it, or spends the potion it counts.</summary>
 		[Fact]
-		public void StaminaIsRefilledByGemsOrByAPotionAndRefusedWithoutThem()
+		public void StaminaRecoversWithTimeAndTheRecoveryDialogSpendsGemsOrAPotion()
 		{
-			var player = Login("dev-part05-stamina");
-			Assert.Equal(player.Home.Stamina, UserDataManager.Param.stamina);
-			int cp = player.Cp;
-			var bought = Run(GamePurchaseProductRequest.Create(1, 0));
-			Assert.True(bought.success);
-			UserDataManager.SetUserData(bought.response.user_data);
-			Assert.Equal(UserDataManager.Param.stamina_max, UserDataManager.Param.stamina);
-			Assert.Equal(cp - Servers.StandInServer.StaminaRefillCp, player.Cp);
+			var player = TestBoot.IntoHomePort();
+			int stamina = UserDataManager.Param.stamina;
+			Assert.True(stamina + 2 < UserDataManager.Param.stamina_max);
+			// Two intervals pass: two points more, and the time to the next one is shown.
+			TimeManager.ServerTime = TimeManager.CurrentTime + 2 * Servers.StandInServer.StaminaRecoverySec * 1000L;
+			TestBoot.RunUntil(seen => UserDataManager.Param.stamina == stamina + 2, 60);
+			Assert.Equal(stamina + 2, UserDataManager.Param.stamina);
+			Assert.NotEmpty(StaminaManager.s_stamina_remain_text);
 
-			player.Home.Stamina = 0;
-			player.CpFree = 0;
-			player.CpBuy = 0;
-			Assert.False(Run(GamePurchaseProductRequest.Create(1, 0)).success);
-			Assert.False(Run(GameUseItemRequest.Create(eItemType.EL_STAMINA_POTION, 0, 1)).success);
+			// A quest asks for more than is held, as a quest's start asks: the dialog's gems refill it.
 			player.AddItem(eItemType.EL_STAMINA_POTION, 0, 1);
-			Assert.True(Run(GameUseItemRequest.Create((int)ServerItem.IdType.STAMINA_POTION, 0, 1)).success);
+			int cp = player.Cp;
+			bool? done = null;
+			ResourceConsumeManager.PlayInstruction(ConsumeType.Stamina, UserDataManager.Param.stamina_max, b => done = b);
+			StaminaRecoveryDialog dialog = UnityEngine.Object.FindObjectsOfType<StaminaRecoveryDialog>().Single();
+			Assert.Contains(Servers.StandInServer.StaminaRefillCp.ToString(), dialog.m_campain_stamina.m_number_label.text);
+			Assert.False(dialog.m_potion_button.GetComponent<UIButton>().isEnabled);
+			Tap(dialog.m_cp_button.gameObject);
+			TestBoot.RunUntil(seen => done != null, 600);
+			Assert.Equal(cp - Servers.StandInServer.StaminaRefillCp, player.Cp);
+			Assert.Equal(UserDataManager.Param.stamina_max, UserDataManager.Param.stamina);
+
+			// Spent on quests again (the server's state, as the client last heard it): the potion the refill's reply counted is used.
+			player.Home.Stamina = 0;
+			UserDataManager.Param.stamina = 0;
+			UserDataManager.Param.stamina_max_time = player.Home.StaminaMaxTime;
+			done = null;
+			ResourceConsumeManager.PlayInstruction(ConsumeType.Stamina, UserDataManager.Param.stamina_max, b => done = b);
+			dialog = UnityEngine.Object.FindObjectsOfType<StaminaRecoveryDialog>().Single(d => d.m_potion_button.GetComponent<UIButton>().isEnabled);
+			Assert.EndsWith("1", dialog.m_potion_button_text.text);
+			Tap(dialog.m_potion_button.gameObject);
+			TestBoot.RunUntil(seen => done != null, 600);
 			Assert.Equal(player.Home.StaminaMax, player.Home.Stamina);
 			Assert.Equal(0, player.ItemNum(eItemType.EL_STAMINA_POTION, 0));
+			Assert.Equal(0, UserDataManager.GetItemData(eItemType.EL_STAMINA_POTION, 0).num);
 		}
 
 		/// <summary>The dockyard, opened from its icon: the lineup shown, a card bought with dockyard points, the lineup reset for gems, blueprints exchanged.</summary>
