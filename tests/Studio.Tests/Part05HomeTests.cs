@@ -249,6 +249,30 @@ namespace Studio.Tests
 			Assert.Equal(0, UserDataManager.GetItemData(eItemType.EL_STAMINA_POTION, 0).num);
 		}
 
+		/// <summary>The sea chart, opened as the home port's map button opens it: the series' areas, their hubs
+		/// and courses drawn from the map tables, the areas the player holds open.</summary>
+		[Fact]
+		public void TheMapDrawsTheSeriesAreasHubsAndCoursesFromTheData()
+		{
+			TestBoot.IntoHomePort();
+			// As SimMainUI's map button does with no series saved.
+			SimMain.ChangeSceneFromSim("map", SceneManager.Type.Object, true, true, true, true, true, true);
+			MapMain map = null;
+			TestBoot.RunUntil(seen => seen.Contains("map") && SceneManager.IsDone && (map = SingletonBase<MapMain>.Instance) != null && map.m_map_ui != null, 3000);
+			Assert.NotNull(map?.m_map_ui);
+			MapBase chart = map.m_map_func;
+			Assert.Equal(new[] { 1 }, chart.GetSeries().GetIds());
+			Assert.Equal(1, chart.GetAreaMax());
+			// Both hubs of area 1 have their icons, on the chart where the table puts them.
+			Assert.NotNull(chart.GetHubIconObject(1, 1));
+			Assert.NotNull(chart.GetHubIconObject(1, 2));
+			Assert.Equal(100f, chart.GetHubPosition(1, 2).x - chart.GetHubPosition(1, 1).x, 3);
+			// The course between them follows the table's curve.
+			MapCourseContainer course = UnityEngine.Object.FindObjectsOfType<MapCourseContainer>().Single();
+			Assert.Equal(new Vector2(100, 0), course.m_line_bezier.m_end_v);
+			Assert.Equal(new Vector2(50, 50), course.m_line_bezier.m_controll_v);
+		}
+
 		/// <summary>The dockyard, opened from its icon: the lineup shown, a card bought with dockyard points, the lineup reset for gems, blueprints exchanged.</summary>
 		[Fact]
 		public void TheDockyardShowsItsLineupSellsForPointsResetsAndExchanges()
@@ -305,8 +329,8 @@ namespace Studio.Tests
 			var opened = Run(GameOpenAreaRequest.Create(2));
 			Assert.True(opened.success);
 			UserDataManager.SetUserData(opened.response.user_data);
-			// Opened, not yet seen.
-			Assert.False(UserDataManager.Areas[2]);
+			// Open on the chart (QuestUtil.IsAreaOpened).
+			Assert.True(QuestUtil.IsAreaOpened(2));
 
 			var accepted = Run(GameAcceptUserQuestRequest.Create("5"));
 			Assert.True(accepted.success);
@@ -346,21 +370,18 @@ namespace Studio.Tests
 		}
 
 		[Fact]
-		public void AreasKeepWhetherTheyWereSeenAndBadgesAreBits()
+		public void TheServersAreasAreOpenAndBadgesAreBits()
 		{
 			UserDataManager.SetUserData(new UserData { param = new SvUserParam(), areas = new[] { 1, 2 }, new_badge_flags = (int)(NewBadgeFlags.NewMailBox | NewBadgeFlags.Shop) }, true);
-			Assert.False(UserDataManager.Areas[1]);
-			UserDataManager.Areas[1] = true;
-			UserDataManager.SetUserData(new UserData { areas = new[] { 1, 2, 3 } });
-			Assert.True(UserDataManager.Areas[1]);
-			Assert.False(UserDataManager.Areas[3]);
+			Assert.True(QuestUtil.IsAreaOpened(2));
+			Assert.False(QuestUtil.IsAreaOpened(3));
 			Assert.True(UserDataManager.IsBadgeValid(SimBadge.MAIL_BOX));
 			Assert.True(UserDataManager.IsBadgeValid(NewBadgeFlags.Shop));
 			Assert.False(UserDataManager.IsBadgeValid(NewBadgeFlags.NewPVP));
-			// The whole data keeps only the areas it holds, each with its seen state.
+			// The whole data keeps only the areas it holds.
 			UserDataManager.SetUserData(new UserData { param = new SvUserParam(), areas = new[] { 1, 3 } }, true);
-			Assert.False(UserDataManager.Areas.ContainsKey(2));
-			Assert.True(UserDataManager.Areas[1]);
+			Assert.False(QuestUtil.IsAreaOpened(2));
+			Assert.True(QuestUtil.IsAreaOpened(3));
 		}
 	}
 }
