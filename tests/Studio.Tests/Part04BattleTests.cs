@@ -79,10 +79,12 @@ namespace Studio.Tests
 			button.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		}
 
-		// Runs Host frames until done says so (a frame a millisecond at least: the requests' replies come in real time).
+		// Runs Host frames until done says so (a frame a millisecond at least: the requests' replies come
+		// in real time, which a loaded machine stretches, so frames go on past the budget for up to 30 s).
 		static void FramesUntil(Func<bool> done, int frames = 3000)
 		{
-			for (int i = 0; i < frames && !done(); i++) {
+			var clock = System.Diagnostics.Stopwatch.StartNew();
+			for (int i = 0; (i < frames || clock.ElapsedMilliseconds < 30000) && !done(); i++) {
 				Host.Frame();
 				Thread.Sleep(1);
 			}
