@@ -58,6 +58,9 @@ namespace Studio.Tests
 				((System.Collections.IDictionary)typeof(DataTableManager).GetField(table, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
 			}
 			typeof(DataTableManager).GetField("m_text_loaded", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+			// A table load or a scene change's request under way when the last one stopped.
+			typeof(DataTableManager).GetField("m_loading", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0);
+			typeof(SceneManager).GetField("m_Connector", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, new ConnectBase());
 			((System.Collections.IDictionary)typeof(Localization).GetField("mDictionary", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
 			// A loading cover or fade under way when the last one stopped.
 			foreach (System.Type cover in new[] { typeof(Loading), typeof(Fade) }) {
