@@ -28,16 +28,10 @@ public class GameCamera : MonoBehaviour
 
 	IEnumerator			m_move				= null;
 
-	// The camera and its transform are at hand before any Start: a scene's main class places the
-	// camera in its own Start.
-	void Awake()
+	public virtual void Start()
 	{
 		m_camera	= GetComponent<Camera>();
 		m_transform	= transform;
-	}
-
-	public virtual void Start()
-	{
 		m_root		= NGUITools.FindInParents<UIRoot>( gameObject );
 		m_camera.orthographicSize = m_init_camera_size;
 	}
