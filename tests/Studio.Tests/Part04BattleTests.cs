@@ -91,6 +91,17 @@ namespace Studio.Tests
 			Assert.True(done(), "not reached in " + frames + " frames");
 		}
 
+		// The window's auto button and its confirm dialog's yes: the recommended deck fills the slots; gives the ship sent out.
+		static SvShipAllData AutoSelect(SortieSelectWindow window)
+		{
+			Tap(window, "m_auto_select_button");
+			var confirm = (DialogBase)typeof(SortieSelectWindow).GetField("m_auto_select_dialog", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(window);
+			Host.Frame();
+			confirm.m_noYes.m_btn_accept.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+			FramesUntil(() => UserDataManager.Ships.Values.Any(s => s.sortie_index != -1 && s.soldiers.Length > 0));
+			return UserDataManager.Ships.Values.Single(s => s.sortie_index != -1);
+		}
+
 		// Jobs 1 to 4 from the home port: the quest's sortie opens as the map's quest list opens
 		// it; the recommended (auto) deck fills the slots, a helper is picked, the formation is sent
 		// and kept for the quest; the start request's reply and the master rows build both sides and
@@ -120,12 +131,7 @@ namespace Studio.Tests
 			// the window's ready request brings the quest's enemy fleet and the helpers
 			FramesUntil(() => typeof(SortieSelectWindow).GetField("m_friend", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(window) != null);
 
-			Tap(window, "m_auto_select_button");
-			var confirm = (DialogBase)typeof(SortieSelectWindow).GetField("m_auto_select_dialog", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(window);
-			Host.Frame();
-			confirm.m_noYes.m_btn_accept.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-			FramesUntil(() => UserDataManager.Ships.Values.Any(s => s.sortie_index != -1 && s.soldiers.Length > 0));
-			SvShipAllData ship = UserDataManager.Ships.Values.Single(s => s.sortie_index != -1);
+			SvShipAllData ship = AutoSelect(window);
 			Assert.NotEqual(0, ship.soldiers[0].hero.hero_id);
 
 			long earlier_battle = GameWork.s_map_start_data.m_quest_battle_id;
@@ -194,12 +200,7 @@ namespace Studio.Tests
 			SortieSelectWindow window = SortieSelectWindow.Instance;
 			Host.Frame();
 
-			Tap(window, "m_auto_select_button");
-			var confirm = (DialogBase)typeof(SortieSelectWindow).GetField("m_auto_select_dialog", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(window);
-			Host.Frame();
-			confirm.m_noYes.m_btn_accept.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-			FramesUntil(() => UserDataManager.Ships.Values.Any(s => s.sortie_index != -1 && s.soldiers.Length > 0));
-			SvShipAllData ship = UserDataManager.Ships.Values.Single(s => s.sortie_index != -1);
+			SvShipAllData ship = AutoSelect(window);
 			Tap(window, "m_start_button");
 			FramesUntil(() => player.Formation.ContainsKey("user_hero_id") && UnityEngine.Object.FindObjectsOfType<DefenceSelect>().Length == 0);
 			Assert.Equal(ship.key.ToString(), player.Formation["user_ship_id"]);
