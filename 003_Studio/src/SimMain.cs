@@ -26,6 +26,7 @@ public partial class SimMain : SceneObject
 
 	SIM_SEQ m_seq = SIM_SEQ.NONE;
 	bool m_wait_completed = false;
+	bool m_insertion_asked = false;
 
 	public static SimMain GetSimMain()
 	{
@@ -166,16 +167,19 @@ public partial class SimMain : SceneObject
 			break;
 		case SIM_SEQ.INIT:
 			RestoreView();
+			// The home port's in-game tutorial first (the first of TutorialManager's list whose condition holds), as the guild's top page asks for its own.
+			TutorialManager.RequestIngameTutorial_SIM();
+			m_seq = SIM_SEQ.PLAY;
+			break;
+		case SIM_SEQ.PLAY:
 			// The home port's insertion dialogs, as the guild's top page asks for its own; held back while a tutorial runs.
-			if ( !TutorialManager.IsTutorial )
+			if ( !m_insertion_asked && !TutorialManager.IsTutorial )
 			{
+				m_insertion_asked = true;
 				SingletonBase<DialogInsertionManager>.Instance.EvalInsertion( InsertionPlaceDef.AGITO, InsertionDialogType.TodaysNews, InsertionDialogType.LoginBonus,
 					InsertionDialogType.ComebackLoginBonus, InsertionDialogType.HelpedInfo, InsertionDialogType.LeagueResult_PvP, InsertionDialogType.LeagueResult_GA,
 					InsertionDialogType.RentalInfo, InsertionDialogType.LoginDrama );
 			}
-			m_seq = SIM_SEQ.PLAY;
-			break;
-		case SIM_SEQ.PLAY:
 			ExecBuildings();
 			break;
 		}

@@ -472,31 +472,32 @@ namespace Studio.Tests
 			}
 		}
 
-		// Job 1: an in-game tutorial whose condition holds is played once, the server hears of it,
-		// and after a restart the saved progress keeps it from playing again.
+		// Job 1, the in-game phases: once the intro is done, the home port starts the first of its
+		// tutorials whose condition holds (the market's, as the new player's market stands), and the
+		// server hears of it; a restart goes on past it (the server's progress) to the crew's, which
+		// goes on into its second half, each with its drama and reported.
 		[Fact]
-		public void AnIngameTutorialPlaysOnceIsReportedAndStaysDoneAfterARestart()
+		public void TheHomePortPlaysItsIngameTutorialsInTurnAndARestartGoesOnPastTheDoneOnes()
 		{
-			var player = LoginGame("p10-tutorial-" + Guid.NewGuid().ToString("N"));
-			Host.Reset();
-			// A tutorial left running by another test's start is ended as a suspended start ends it.
-			new GameObject("tutorial").AddComponent<TutorialManager>().ForceSuspendTutorial();
-			TutorialManager.SetProgress_Ingame(0);
+			long Bit(TutorialIngameDef phase) => 1L << (int)phase;
+			var player = TestBoot.IntoHomePort();
+			FramesUntil(() => player.IngameTutorial == Bit(TutorialIngameDef.SIM_Landmark) && !TutorialManager.IsTutorial);
 
-			Assert.True(TutorialManager.RequestTutorial_Ingame(TutorialIngameDef.MAP_EventArea));
-			Assert.True(TutorialManager.IsIngameTutorialPlaying(TutorialIngameDef.MAP_EventArea));
-			Assert.False(TutorialManager.RequestTutorial_Ingame(TutorialIngameDef.MAP_Resource));
-			FramesUntil(() => (player.IngameTutorial & (1L << (int)TutorialIngameDef.MAP_EventArea)) != 0);
-			Assert.False(TutorialManager.IsTutorial);
-			Assert.True(TutorialManager.IsIngameTutorialDone(TutorialIngameDef.MAP_EventArea));
-			Assert.False(TutorialManager.RequestTutorial_Ingame(TutorialIngameDef.MAP_EventArea));
-
+			// The test's own call on the stand-in server: a crew of the player's that no hero carries.
+			player.Crews.Add(new Dictionary<string, object> { ["user_crew_id"] = 9101L, ["user_hero_id"] = 0L, ["crew_id"] = 1, ["level"] = 1, ["rarity"] = 1, ["name"] = "crew" });
 			Host.Reset();
-			new GameObject("tutorial").AddComponent<TutorialManager>();
-			TutorialManager.SetProgress_Ingame(player.IngameTutorial);
-			Assert.False(TutorialManager.RequestTutorial_Ingame(TutorialIngameDef.MAP_EventArea));
-			Assert.True(TutorialManager.RequestTutorial_Ingame(TutorialIngameDef.MAP_EventArea, TutorialIngameDef.MAP_Resource));
-			Assert.True(TutorialManager.IsIngameTutorialPlaying(TutorialIngameDef.MAP_Resource));
+			var dramas = new List<string>();
+			Application.LogCallback log = (text, trace, type) => { if (text.StartsWith("[Drama] ")) dramas.Add(text); };
+			Application.logMessageReceived += log;
+			try {
+				TestBoot.RunUntil(seen => SimMain.GetSimMain() != null && SimMain.GetSimMain().IsSceneLoadCompleted(), 12000);
+				FramesUntil(() => player.IngameTutorial == (Bit(TutorialIngameDef.SIM_Landmark) | Bit(TutorialIngameDef.SIM_TreatCrew) | Bit(TutorialIngameDef.SIM_TreatCrew2))
+					&& !TutorialManager.IsTutorial);
+			} finally {
+				Application.logMessageReceived -= log;
+			}
+			Assert.Equal(new[] { "[Drama] Your crew wait for a captain.", "[Drama] Train your crew to make them stronger." }, dramas);
+			Assert.True(TutorialManager.IsIngameTutorialDone(TutorialIngameDef.SIM_Landmark));
 		}
 	}
 }
