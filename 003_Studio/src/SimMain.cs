@@ -163,12 +163,12 @@ public partial class SimMain : SceneObject
 			LoadUI();
 			LoadBuildings();
 			LoadFleet();
+			// The home port's in-game tutorial once its parts are loaded (the first of TutorialManager's list whose condition holds), before its insertion dialogs, as the guild's top page asks for its own.
+			TutorialManager.RequestIngameTutorial_SIM();
 			m_seq = SIM_SEQ.INIT;
 			break;
 		case SIM_SEQ.INIT:
 			RestoreView();
-			// The home port's in-game tutorial first (the first of TutorialManager's list whose condition holds), as the guild's top page asks for its own.
-			TutorialManager.RequestIngameTutorial_SIM();
 			m_seq = SIM_SEQ.PLAY;
 			break;
 		case SIM_SEQ.PLAY:

@@ -480,24 +480,33 @@ namespace Studio.Tests
 		public void TheHomePortPlaysItsIngameTutorialsInTurnAndARestartGoesOnPastTheDoneOnes()
 		{
 			long Bit(TutorialIngameDef phase) => 1L << (int)phase;
-			var player = TestBoot.IntoHomePort();
-			FramesUntil(() => player.IngameTutorial == Bit(TutorialIngameDef.SIM_Landmark) && !TutorialManager.IsTutorial);
+			try
+			{
+				// A device of its own: a new player, whose market stands.
+				SystemInfo.StandInDevice = "p10-ingame-" + Guid.NewGuid().ToString("N");
+				var player = TestBoot.IntoHomePort();
+				FramesUntil(() => player.IngameTutorial == Bit(TutorialIngameDef.SIM_Landmark) && !TutorialManager.IsTutorial);
 
-			// The test's own call on the stand-in server: a crew of the player's that no hero carries.
-			player.Crews.Add(new Dictionary<string, object> { ["user_crew_id"] = 9101L, ["user_hero_id"] = 0L, ["crew_id"] = 1, ["level"] = 1, ["rarity"] = 1, ["name"] = "crew" });
-			Host.Reset();
-			var dramas = new List<string>();
-			Application.LogCallback log = (text, trace, type) => { if (text.StartsWith("[Drama] ")) dramas.Add(text); };
-			Application.logMessageReceived += log;
-			try {
-				TestBoot.RunUntil(seen => SimMain.GetSimMain() != null && SimMain.GetSimMain().IsSceneLoadCompleted(), 12000);
-				FramesUntil(() => player.IngameTutorial == (Bit(TutorialIngameDef.SIM_Landmark) | Bit(TutorialIngameDef.SIM_TreatCrew) | Bit(TutorialIngameDef.SIM_TreatCrew2))
-					&& !TutorialManager.IsTutorial);
-			} finally {
-				Application.logMessageReceived -= log;
+				// The test's own call on the stand-in server: a crew of the player's that no hero carries.
+				player.Crews.Add(new Dictionary<string, object> { ["user_crew_id"] = 9101L, ["user_hero_id"] = 0L, ["crew_id"] = 1, ["level"] = 1, ["rarity"] = 1, ["name"] = "crew" });
+				Host.Reset();
+				var dramas = new List<string>();
+				Application.LogCallback log = (text, trace, type) => { if (text.StartsWith("[Drama] ")) dramas.Add(text); };
+				Application.logMessageReceived += log;
+				try {
+					TestBoot.RunUntil(seen => SimMain.GetSimMain() != null && SimMain.GetSimMain().IsSceneLoadCompleted(), 12000);
+					FramesUntil(() => player.IngameTutorial == (Bit(TutorialIngameDef.SIM_Landmark) | Bit(TutorialIngameDef.SIM_TreatCrew) | Bit(TutorialIngameDef.SIM_TreatCrew2))
+						&& !TutorialManager.IsTutorial);
+				} finally {
+					Application.logMessageReceived -= log;
+				}
+				Assert.Equal(new[] { "[Drama] Your crew wait for a captain.", "[Drama] Train your crew to make them stronger." }, dramas);
+				Assert.True(TutorialManager.IsIngameTutorialDone(TutorialIngameDef.SIM_Landmark));
 			}
-			Assert.Equal(new[] { "[Drama] Your crew wait for a captain.", "[Drama] Train your crew to make them stronger." }, dramas);
-			Assert.True(TutorialManager.IsIngameTutorialDone(TutorialIngameDef.SIM_Landmark));
+			finally
+			{
+				SystemInfo.StandInDevice = null;
+			}
 		}
 	}
 }
