@@ -474,8 +474,9 @@ namespace Studio.Tests
 
 		// Job 1, the in-game phases: once the intro is done, the home port starts the first of its
 		// tutorials whose condition holds (the market's, as the new player's market stands), and the
-		// server hears of it; a restart goes on past it (the server's progress) to the crew's, which
-		// goes on into its second half, each with its drama and reported.
+		// server hears of it; a restart goes on past the phases the server holds done to the next
+		// one whose condition holds (the job change's, once its quest is cleared), and then to the
+		// crew's, which goes on into its second half, each with its drama and reported.
 		[Fact]
 		public void TheHomePortPlaysItsIngameTutorialsInTurnAndARestartGoesOnPastTheDoneOnes()
 		{
@@ -485,23 +486,30 @@ namespace Studio.Tests
 				// A device of its own: a new player, whose market stands.
 				SystemInfo.StandInDevice = "p10-ingame-" + Guid.NewGuid().ToString("N");
 				var player = TestBoot.IntoHomePort();
-				FramesUntil(() => player.IngameTutorial == Bit(TutorialIngameDef.SIM_Landmark) && !TutorialManager.IsTutorial);
+				long done = Bit(TutorialIngameDef.SIM_Landmark);
+				FramesUntil(() => player.IngameTutorial == done && !TutorialManager.IsTutorial);
 
-				// The test's own call on the stand-in server: a crew of the player's that no hero carries.
-				player.Crews.Add(new Dictionary<string, object> { ["user_crew_id"] = 9101L, ["user_hero_id"] = 0L, ["crew_id"] = 1, ["level"] = 1, ["rarity"] = 1, ["name"] = "crew" });
-				Host.Reset();
+				// The test's own calls on the stand-in server: the quest that opens the job change is
+				// cleared; then a crew of the player's that no hero carries.
 				var dramas = new List<string>();
 				Application.LogCallback log = (text, trace, type) => { if (text.StartsWith("[Drama] ")) dramas.Add(text); };
 				Application.logMessageReceived += log;
 				try {
-					TestBoot.RunUntil(seen => SimMain.GetSimMain() != null && SimMain.GetSimMain().IsSceneLoadCompleted(), 12000);
-					FramesUntil(() => player.IngameTutorial == (Bit(TutorialIngameDef.SIM_Landmark) | Bit(TutorialIngameDef.SIM_TreatCrew) | Bit(TutorialIngameDef.SIM_TreatCrew2))
-						&& !TutorialManager.IsTutorial);
+					foreach (var (step, phases) in new (Action, TutorialIngameDef[])[] {
+						(() => player.ClearedQuests.Add((int)BaseDataManager.GetDefineData(DefineDataType.JOB_CHANGE_OPEN_QUEST_ID)), new[] { TutorialIngameDef.SIM_JobChange }),
+						(() => player.Crews.Add(new Dictionary<string, object> { ["user_crew_id"] = 9101L, ["user_hero_id"] = 0L, ["crew_id"] = 1, ["level"] = 1, ["rarity"] = 1, ["name"] = "crew" }),
+							new[] { TutorialIngameDef.SIM_TreatCrew, TutorialIngameDef.SIM_TreatCrew2 }) })
+					{
+						step();
+						Host.Reset();
+						TestBoot.RunUntil(seen => SimMain.GetSimMain() != null && SimMain.GetSimMain().IsSceneLoadCompleted(), 12000);
+						foreach (var phase in phases) done |= Bit(phase);
+						FramesUntil(() => player.IngameTutorial == done && !TutorialManager.IsTutorial);
+					}
 				} finally {
 					Application.logMessageReceived -= log;
 				}
 				Assert.Equal(new[] { "[Drama] Your crew wait for a captain.", "[Drama] Train your crew to make them stronger." }, dramas);
-				Assert.True(TutorialManager.IsIngameTutorialDone(TutorialIngameDef.SIM_Landmark));
 			}
 			finally
 			{
