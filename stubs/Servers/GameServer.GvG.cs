@@ -120,11 +120,27 @@ public sealed partial class StandInServer
 			var defenders = GvgOf(Rival(guild)).Decks.Where(d => d.LocationId == location).ToList();
 			return Ok(new()
 			{
-				["first_ships"] = new Dictionary<string, object> { ["round"] = 1, ["is_boss"] = 0, ["party"] = defenders.Count == 0 ? new List<Dictionary<string, object>>() : defenders[0].Player.Ships.Where(s => defenders[0].Ships.Contains((long)s["key"])).ToList() },
+				["first_ships"] = new Dictionary<string, object> { ["round"] = 1, ["is_boss"] = 0, ["party"] = GvgEnemyFleet(Rival(guild), location) },
 				["enemy_pos_x"] = 0, ["enemy_pos_y"] = 0, ["enemy_dir"] = 0, ["round"] = 1, ["end_round"] = Math.Max(1, defenders.Count), ["attack_id"] = (int)nextUniqueId++,
 				["used_hero_id_list"] = new List<object>(), ["used_ship_id_list"] = new List<object>(),
 				["save_data"] = new Dictionary<string, object> { ["enemy_ships"] = new List<object>(), ["enemy_heroes"] = new List<object>() },
 				["follow_ships"] = new List<object>(), ["gvg_stamina"] = 1, ["gvg_stamina_max"] = 1, ["bonus_color"] = 0, ["bonus_value"] = 0,
+			});
+		});
+		Game("game/GvgStartBattle.do", true, (form, p) =>
+		{
+			var guild = GuildOf(p);
+			int location = Int(form, "location_id");
+			if (guild == null || LocationOwner(p, location) != Rival(guild)) return Fail(NotGuildMember, "not a location of the rival guild");
+			if (GvgPhase != 2) return Fail(GvgWrongPhase, "the battle has not begun");
+			var ships = Longs(form, "user_ship_id_list");
+			if (ships.Count == 0 || ships.Any(id => !p.Ships.Any(s => (long)s["key"] == id))) return Fail(DataNotExist, "not the player's ship");
+			return Ok(new()
+			{
+				["enemy_ships"] = GvgEnemyFleet(Rival(guild), location), ["enemy_pos_x"] = 0.0, ["enemy_pos_y"] = 60.0, ["enemy_dir"] = 180.0, ["enemy_name"] = Rival(guild).Name,
+				["is_boss"] = 0, ["round"] = 1, ["end_round"] = Math.Max(1, GvgOf(Rival(guild)).Decks.Count(d => d.LocationId == location)), ["attack_id"] = Int(form, "attack_id"),
+				["victory_conditions"] = new List<object> { new Dictionary<string, object> { ["cond_tgt"] = 0, ["ship_index"] = 0, ["tgt_index"] = -1 } },
+				["save_data"] = new Dictionary<string, object> { ["enemy_ships"] = new List<object>(), ["enemy_heroes"] = new List<object>() }, ["bonus_color"] = 0, ["bonus_value"] = 0,
 			});
 		});
 		Game("game/GvgEndBattle.do", true, (form, p) =>
@@ -253,6 +269,14 @@ public sealed partial class StandInServer
 			["members"] = guild.Members.Select(m => (object)GvgMember(m.Player, guild.Id)).ToList(),
 			["point_denominator"] = GvgLocationPoint * GvgLocationsPerGuild, ["point_numerator"] = state.Point, ["repeat_count"] = 0,
 		};
+	}
+
+	// The first defence deck on the location; a location nobody defends is held by its guard fleet
+	// (the first quest's).
+	List<object> GvgEnemyFleet(GameGuild owner, int location)
+	{
+		var deck = GvgOf(owner).Decks.FirstOrDefault(d => d.LocationId == location);
+		return deck == null ? EnemyFleet(1, 0) : deck.Player.Ships.Where(s => deck.Ships.Contains((long)s["key"])).ToList<object>();
 	}
 
 	static Dictionary<string, object> GvgMember(GamePlayer p, int guildId) => new Dictionary<string, object>
