@@ -186,7 +186,8 @@ public class GameParam
 
 		if (m_is_end) return;
 
-		if (m_is_timer_start)
+		// a battle with no time limit (0: PvP, grand arena, GvG) is not timed out
+		if (m_is_timer_start && m_time_limit > 0)
 		{
 			m_timer -= dt;
 			if (m_timer <= 0.0f)

@@ -9,7 +9,10 @@ public sealed partial class StandInServer
 {
 	public const int GvgLocationsPerGuild = 3;
 	public const int GvgDeckLimit = 3;
-	public const int GvgLocationPoint = 100;
+	/// <summary>The treasure boxes a location holds: each taken box is a point.</summary>
+	public const int GvgLocationPoint = 3;
+	/// <summary>The ship object that is a treasure box (ClShipObjectData row).</summary>
+	public const int GvgTreasureObject = 3;
 	public const int GvgWrongPhase = 2301;
 
 	public int GvgPhase = 1;
@@ -272,11 +275,16 @@ public sealed partial class StandInServer
 	}
 
 	// The first defence deck on the location; a location nobody defends is held by its guard fleet
-	// (the first quest's).
+	// (the first quest's), whose first ship carries the treasure boxes the location has left.
 	List<object> GvgEnemyFleet(GameGuild owner, int location)
 	{
 		var deck = GvgOf(owner).Decks.FirstOrDefault(d => d.LocationId == location);
-		return deck == null ? EnemyFleet(1, 0) : deck.Player.Ships.Where(s => deck.Ships.Contains((long)s["key"])).ToList<object>();
+		if (deck != null) return deck.Player.Ships.Where(s => deck.Ships.Contains((long)s["key"])).ToList<object>();
+		var fleet = EnemyFleet(1, 0);
+		var objects = (List<object>)((Dictionary<string, object>)fleet[0])["objdata"];
+		for (int i = GvgOf(owner).PointRobbed.GetValueOrDefault(location); i < GvgLocationPoint; i++)
+			objects.Add(new Dictionary<string, object> { ["index"] = objects.Count, ["obj_id"] = GvgTreasureObject, ["level"] = 1, ["hp"] = 50, ["atk"] = 0 });
+		return fleet;
 	}
 
 	static Dictionary<string, object> GvgMember(GamePlayer p, int guildId) => new Dictionary<string, object>
