@@ -231,7 +231,7 @@ public class BtlPlayer
 		if (!m_auto_mode || m_ai_stop) return;
 		for (int i = 0; i < m_soldier_count; i++)
 		{
-			if (m_soldier[i].IsLive()) m_soldier[i].ExecSkillAuto();
+			m_soldier[i].ExecAuto();
 		}
 	}
 

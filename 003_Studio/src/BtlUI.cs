@@ -787,6 +787,7 @@ public class BtlUI : MonoBehaviour
 
         m_skill_play_button.gameObject.SetActive(false);
         m_skill_play_button.onClick = OnClickSkillPlayButton;
+        UIEventListener.Get(m_auto_button.gameObject).onClick = OnAutoButtonClicked;
 
         m_round_label.gameObject.SetActive(false);
 

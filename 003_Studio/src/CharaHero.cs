@@ -97,6 +97,23 @@ public class CharaHero : CharaBase
 		return IsLive() && m_skill_controller.IsSkillReady() && m_skill_controller.CheckSkillTarget() == CharaSkillController.CHECK_SKILL_TARGET_TYPE.OK;
 	}
 
+	/// <summary>
+	/// Auto mode: the hero uses its active skill as soon as it can. A hero of the player's taps it
+	/// as the player does (the tap is recorded for the replay); the other side's uses it at once.
+	/// </summary>
+	public override void ExecSkillAuto()
+	{
+		if (!IsSkillConditionOK()) return;
+		if (BtlFunc.IsPlayer(m_pl_idx))
+		{
+			BtlUI.Instance.touchOperator.TapChara(this, false);
+		}
+		else
+		{
+			m_skill_controller.SetSkillReq();
+		}
+	}
+
 	public static SvHeroData GetSvHeroData(int hero_id)
 	{
 		Dictionary<int, SvHeroData> list = BaseDataManager.GetBaseData().heroList;

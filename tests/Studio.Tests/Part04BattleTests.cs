@@ -102,18 +102,19 @@ namespace Studio.Tests
 			return UserDataManager.Ships.Values.Single(s => s.sortie_index != -1);
 		}
 
-		// Jobs 1 to 4 from the home port: the quest's sortie opens as the map's quest list opens
+		// Jobs 1 and 2 from the home port: the quest's sortie opens as the map's quest list opens
 		// it; the recommended (auto) deck fills the slots, a helper is picked, the formation is sent
-		// and kept for the quest; the start request's reply and the master rows build both sides and
-		// the battle scene plays its intro into the battle, which is fought to its end and reported.
-		[Fact]
-		public void AQuestSortieFromTheHomePortFillsTheFleetTakesAHelperWinsTheBattleAndShowsTheResult()
+		// and the start request's reply builds the battle, which plays its intro into the fight.
+		// prepare is the test's own call on the player before the boot; auto the auto mode chosen
+		// in an earlier battle. Gives the player and the ship sent out.
+		static (StandInServer.GamePlayer player, SvShipAllData ship) IntoQuestBattle(AUTO_MODE auto, Action<StandInServer.GamePlayer> prepare = null)
 		{
 			Login("dev-part04-helper");	// another player, who helps
 			var player = TestBoot.IntoHomePort();
 			player.AcceptedQuests.Add(1);	// the test's own calls: quest 1 is open on the chart,
 			player.IngameTutorial = -1;		// and the in-game tutorials are done
-			PlayerPrefs.SetInt("btl_skill_auto", (int)AUTO_MODE.ON);	// the auto mode chosen in an earlier battle
+			prepare?.Invoke(player);
+			PlayerPrefs.SetInt("btl_skill_auto", (int)auto);
 			Host.Reset();
 			TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone, 12000);
 
@@ -143,11 +144,20 @@ namespace Studio.Tests
 			SortieHelperCell cell = UnityEngine.Object.FindObjectsOfType<SortieHelperCell>().First(c => c.GetComponentInChildren<HeroIcon>() != null);
 			Tap(cell.GetComponentInChildren<HeroIcon>(), "m_ui_button");
 			FramesUntil(() => BtlMain.GetBtlMain() != null && BtlMain.GetBtlMain().m_mode == BATTLE_MODE.BATTLE);
+			Assert.Equal("battle", SceneManager.CurrentScene?.name);
+			Assert.NotEqual(earlier_battle, GameWork.s_map_start_data.m_quest_battle_id);	// the start request's reply
+			return (player, ship);
+		}
+
+		// Jobs 1 to 4: the formation is kept for the quest and both sides are built from the start
+		// reply and the master rows; the battle is fought to its end and reported.
+		[Fact]
+		public void AQuestSortieFromTheHomePortFillsTheFleetTakesAHelperWinsTheBattleAndShowsTheResult()
+		{
+			var (player, ship) = IntoQuestBattle(AUTO_MODE.ON);	// the auto mode chosen in an earlier battle
 
 			Assert.Equal(ship.key + "_" + ship.sortie_index + "_" + ship.soldiers[0].hero.user_hero_id + "_", PlayerPrefs.GetString("SORTIE_QUEST_1"));
 			BtlMain battle = BtlMain.GetBtlMain();
-			Assert.Equal("battle", SceneManager.CurrentScene?.name);
-			Assert.NotEqual(earlier_battle, GameWork.s_map_start_data.m_quest_battle_id);	// the start request's reply
 			Assert.Equal(ship.key, battle.m_start_data.player_data[0].ship_data.Single().ship_all_data.key);
 			Assert.NotNull(battle.m_start_data.player_data[0].helper_data);
 			Assert.Equal(1, battle.m_start_data.player_data[1].ship_data.Length);
@@ -182,6 +192,50 @@ namespace Studio.Tests
 			Assert.NotEmpty(sent.Damage);
 			Assert.Contains(1, player.ClearedQuests);
 			Assert.Equal("50", battle.m_ui_result.m_contents01.m_exp_label.text);
+			Host.Reset();
+		}
+
+		// Job 3's auto mode: the battle starts with auto off (the player's saved choice); a hero's
+		// active skill that is ready waits for the player's tap, until the battle UI's auto button
+		// is tapped: then the hero uses it by itself.
+		[Fact]
+		public void TheAutoButtonMakesTheHeroesUseTheirSkillsByThemselves()
+		{
+			IntoQuestBattle(AUTO_MODE.OFF);
+			BtlPlayer mine = BtlMain.GetBtlMain().GetBtlPlayer(PLAYER_TYPE.PLAYER);
+			Assert.False(mine.m_auto_mode);
+			FramesUntil(() => mine.m_hero.Any(h => h.IsLive() && h.m_skill_controller.IsSkillReady()));
+			CharaHero hero = mine.m_hero.First(h => h.m_skill_controller.IsSkillReady());
+			for (int i = 0; i < 10; i++) {
+				Host.Frame();
+			}
+			Assert.True(hero.m_skill_controller.IsSkillReady(), "not used without the player");
+
+			Tap(BtlUI.Instance, "m_auto_button");
+			Assert.True(mine.m_auto_mode);
+			FramesUntil(() => !hero.m_skill_controller.IsSkillReady());
+			Assert.True(hero.m_skill_controller.m_skill_timer > 0f, "the skill reloads");
+			Host.Reset();
+		}
+
+		// Job 3's loss and job 4's result of it: the player's hero falls at once (the test's own
+		// call: its row on the server has 1 HP) and the enemy ship stands until the time limit: the
+		// battle is lost on time, the end request reports the loss and the result window shows it.
+		[Fact]
+		public void AFleetThatCannotSinkTheEnemyInTimeLosesAndTheResultShowsTheLoss()
+		{
+			var (player, _) = IntoQuestBattle(AUTO_MODE.OFF, p => p.Heroes[0]["hp"] = 1);
+			BtlMain battle = BtlMain.GetBtlMain();
+			FramesUntil(() => battle.m_mode != BATTLE_MODE.BATTLE, 30000);
+			Assert.False(battle.m_game_param.IsWin());
+			Assert.True(battle.m_game_param.m_is_timeup_end);
+			Assert.Equal(0, battle.GetBtlPlayer(PLAYER_TYPE.PLAYER).CalcLiveHeroCount());
+
+			FramesUntil(() => TestServers.Server.CheatLogs.ContainsKey(player) && battle.m_ui_result?.m_contents01 != null
+				&& battle.m_ui_result.m_contents01.m_title_lose_label.gameObject.activeSelf, 3000);
+			Assert.False(battle.m_ui_result.m_contents01.m_title_win_label.gameObject.activeSelf);
+			Assert.DoesNotContain(1, player.ClearedQuests);	// reported as lost
+			Assert.Contains(1, player.AcceptedQuests);
 			Host.Reset();
 		}
 
