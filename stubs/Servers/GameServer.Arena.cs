@@ -41,12 +41,16 @@ public sealed partial class StandInServer
 		/// <summary>The grand arena's three decks of each type (3 attack, 4 defence), as SetGADeck.do sent them.</summary>
 		public readonly Dictionary<int, IEnumerable<object>> GADecks = new Dictionary<int, IEnumerable<object>>();
 		public int GuildChatPoints;
+		/// <summary>The result of a league term ended (before, after, reward, start, end), until GetLeagueResult.do hands it over.</summary>
+		public Dictionary<string, object> LeagueResult;
 	}
 
 	public readonly Dictionary<int, ArenaState> Arena = new Dictionary<int, ArenaState>();
 	public readonly Dictionary<int, string> ChatGroupRooms = new Dictionary<int, string>();
 	public readonly List<ChatMessage> ChatMessages = new List<ChatMessage>();
 	public readonly List<long> ChatReports = new List<long>();
+	/// <summary>The battles fought in the league, as its replay log lists them.</summary>
+	public readonly List<Dictionary<string, object>> LeagueReplayLogs = new List<Dictionary<string, object>>();
 	long nextChatUid = 1;
 
 	public ArenaState ArenaOf(GamePlayer p)
@@ -186,9 +190,15 @@ public sealed partial class StandInServer
 			if (other == null) return Fail(DataNotExist, "no such user");
 			return Ok(new() { ["last_attack_time"] = 0, ["history"] = new[] { League(other) }, ["party1"] = other.Ships, ["party2"] = new List<object>(), ["party3"] = new List<object>() });
 		});
-		Game("game/GetLeagueReplayLog.do", true, (form, p) => Ok(new() { ["replay_logs"] = new List<object>() }));
+		Game("game/GetLeagueReplayLog.do", true, (form, p) => Ok(new() { ["replay_logs"] = LeagueReplayLogs }));
+		Game("game/GetLeagueResult.do", true, (form, p) =>
+		{
+			var result = ArenaOf(p).LeagueResult;
+			ArenaOf(p).LeagueResult = null;
+			return Ok(new() { ["result"] = result });
+		});
 
-		// Rankings: every player by league point; guilds are not kept here, so their board is empty.
+		// Rankings: every player by league point.
 		Game("game/GetUserRanking.do", true, (form, p) => Ok(new()
 		{
 			["ranking_id"] = Int(form, "ranking_id"), ["start_time"] = Now(), ["end_time"] = Now() + 7L * 24 * 3600, ["start_reward_time"] = 0, ["end_reward_time"] = 0,
@@ -196,10 +206,13 @@ public sealed partial class StandInServer
 			["reward_list"] = new[] { new Dictionary<string, object> { ["start_rank"] = 1, ["end_rank"] = 3, ["items"] = new[] { Item(new GameItem { Category = 1, Id = 0, Num = 100 }) } } },
 			["pre_top_players"] = new List<object>(),
 		}));
+		// Guilds by guild point; the player's guild stands among the near ones.
 		Game("game/GetGuildRanking.do", true, (form, p) => Ok(new()
 		{
 			["ranking_id"] = Int(form, "ranking_id"), ["start_time"] = Now(), ["end_time"] = Now() + 7L * 24 * 3600, ["start_reward_time"] = 0, ["end_reward_time"] = 0,
-			["top_guilds"] = new List<object>(), ["near_guilds"] = new List<object>(), ["reward_guilds"] = new List<object>(), ["pre_top_guilds"] = new List<object>(),
+			["top_guilds"] = RankedGuilds().Select(g => (object)RankingGuild(g)).ToList(),
+			["near_guilds"] = RankedGuilds().Where(g => g == GuildOf(p)).Select(g => (object)RankingGuild(g)).ToList(),
+			["reward_guilds"] = new List<object>(), ["pre_top_guilds"] = new List<object>(),
 		}));
 		Game("game/GuildGainPointByChat.do", true, (form, p) => { ArenaOf(p).GuildChatPoints++; return Ok(); });
 
@@ -320,7 +333,7 @@ public sealed partial class StandInServer
 	Dictionary<string, object> League(GamePlayer p) => new Dictionary<string, object>
 	{
 		["term_id"] = 1, ["league_id"] = 1, ["block_name"] = "A", ["rank"] = LeagueRank(p), ["point"] = ArenaOf(p).LeaguePoint, ["rankup_point"] = 0,
-		["check_result"] = 0, ["open_state"] = 1, ["capacity"] = PlayersByAccount.Count, ["rank_status"] = 0,
+		["check_result"] = ArenaOf(p).LeagueResult != null ? 1 : 0, ["open_state"] = 1, ["capacity"] = PlayersByAccount.Count, ["rank_status"] = 0,
 	};
 
 	Dictionary<string, object> LeagueMenu(GamePlayer p) => new Dictionary<string, object> { ["open_state"] = 1, ["league"] = League(p), ["caption"] = "", ["rank_up_num"] = 1, ["rank_down_num"] = 1 };
@@ -340,6 +353,14 @@ public sealed partial class StandInServer
 		player["ga"] = League(o);
 		return player;
 	}
+
+	List<GameGuild> RankedGuilds() => Guilds.Values.OrderByDescending(g => g.GuildPoint).ThenBy(g => g.Id).ToList();
+
+	Dictionary<string, object> RankingGuild(GameGuild g) => new Dictionary<string, object>
+	{
+		["guild_id"] = g.Id, ["name"] = g.Name, ["level"] = 1, ["point"] = g.GuildPoint, ["time"] = Now(), ["rank"] = RankedGuilds().IndexOf(g) + 1,
+		["hero_id"] = 1, ["hero_rarity"] = 1, ["hero_level"] = 1, ["hero_awakening"] = 0,
+	};
 
 	Dictionary<string, object> GroupRoom(int chan) => new Dictionary<string, object>
 	{

@@ -326,7 +326,6 @@ public sealed partial class StandInServer
 		Game("game/StartGABattle.do", true, (form, p) => Ok(new() { ["ga_battle_id"] = nextUniqueId++ }));
 		Game("game/ReadyGABattle.do", true, (form, p) => Ok(new() { ["next_ready_req_cost"] = 0 }));
 		Game("game/EndGABattle.do", true, (form, p) => Ok(new() { ["result"] = new Dictionary<string, object> { ["my_rank"] = 0, ["my_rank_point"] = 0 } }));
-		Game("game/GetLeagueResult.do", true, (form, p) => Ok());
 		foreach (string path in new[] { "game/GuildChainStartQuestBattle.do", "game/GuildChainReadyQuestBattle.do", "game/GuildChainNextQuestBattle.do", "game/GvgStartBattle.do", "game/GvgNextBattle.do" })
 			Game(path, true, (form, p) => Ok(new() { ["enemy_ships"] = new List<object>(), ["round"] = 1, ["end_round"] = 1, ["attack_id"] = (int)nextUniqueId++, ["victory_conditions"] = new List<object>() }));
 
@@ -530,7 +529,7 @@ public sealed partial class StandInServer
 	};
 
 
-	static Dictionary<string, object> Functions() => new[] { "enable_chat", "enable_store", "enable_pvp", "enable_ranking", "enable_ga", "enable_guild", "enable_use_post", "enable_send_cheat_data_quest" }.ToDictionary(f => f, f => (object)1);
+	static Dictionary<string, object> Functions() => new[] { "enable_chat", "enable_store", "enable_pvp", "enable_ranking", "enable_ga", "enable_guild", "enable_use_post", "enable_send_cheat_data_quest", "enable_ga_replay", "enable_league_pvp", "enable_league_ga" }.ToDictionary(f => f, f => (object)1);
 
 	string Ok(Dictionary<string, object> fields = null)
 	{

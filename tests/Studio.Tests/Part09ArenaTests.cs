@@ -65,8 +65,9 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
-		// Job 3: the PvP button's battle select shows the player's PvP league rank; its menu's log
-		// button lists the defence logs, and closing the log window marks them read.
+		// Job 3: the PvP button's battle select shows the player's PvP league rank; its PvP button
+		// finds an opponent and the points a win or a loss brings, and opens the sortie; its menu's
+		// log button lists the defence logs, and closing the log window marks them read.
 		[Fact]
 		public void PvPSelectShowsTheRankAndItsLogWindowListsTheDefenceLogs()
 		{
@@ -82,6 +83,13 @@ namespace Studio.Tests
 			Assert.Equal("1", cell.m_rank.text);
 			state.LeaguePoint = 0;
 
+			OtherPlayer("arena-pvp-rival").client.Dispose();
+			var opponent = TestServers.Server.PlayersByAccount.Values.Where(o => o != p).OrderBy(o => o.UserId).First();
+			Tap(Field<UIEventListener>(window, "m_button_pvp"));
+			Frames(() => SortieSelectWindow.Instance != null);
+			Assert.Equal(opponent.UserId, GameWork.s_btl_start_data.pvp_oponent_param.user_id);
+			Assert.True(GameWork.s_btl_start_data.pvp_point_data.win_my_rank_point > GameWork.s_btl_start_data.pvp_point_data.lose_my_rank_point);
+
 			Host.Frame();
 			Tap(Field<UIEventListener>(window.PvPMenu, "m_log_button"));
 			Frames(() => Live<PvPLogCell>().Length == 1);
@@ -93,7 +101,7 @@ namespace Studio.Tests
 
 		// Job 1: the PvP menu's ranking button opens the league window, which takes the league's term
 		// and lists its players by point, the player first once on top; the league's reward button
-		// lists its rewards.
+		// lists its rewards, its replay log button the league's battles, one replayed from its log.
 		[Fact]
 		public void LeagueWindowFromThePvPMenuListsTheTermsPlayersByPoint()
 		{
@@ -112,13 +120,55 @@ namespace Studio.Tests
 			Tap(Field<UIButton>(reward, "m_button"));
 			Frames(() => Live<RankingRewardCell>().Length == 1);
 			Assert.Equal("100", Live<RankingRewardCell>()[0].m_item_name1.text.Split('×')[1]);
+
+			var logs = TestServers.Server.LeagueReplayLogs;
+			logs.Clear();
+			logs.Add(new Dictionary<string, object> { ["log_id"] = 1L, ["can_replay"] = 1, ["battle_date"] = 100L,
+				["atk_player"] = new Dictionary<string, object> { ["user_id"] = p.UserId, ["name"] = p.Account, ["level"] = 1, ["is_win"] = 1, ["rank"] = 1 },
+				["def_player"] = new Dictionary<string, object> { ["user_id"] = 1, ["name"] = "defender", ["level"] = 1, ["is_win"] = 0, ["rank"] = 2 },
+				["pvp_log"] = new Dictionary<string, object> { ["replay_cmd"] = "league battle", ["atk_party"] = p.Ships, ["def_party"] = p.Ships } });
+			Tap(Field<UIButton>(Live<UILeagueButton>().Single(b => b.name == "m_button_replaylog"), "m_button"));
+			Frames(() => Live<LeagueReplayLogCell>().Length == 1);
+			Tap(Field<UIButton>(Live<LeagueReplayLogCell>()[0], "m_button_replay"));
+			Assert.Equal("league battle", GameWork.s_btl_start_data.replay_cmd);
+			logs.Clear();
 			TestServers.Server.ArenaOf(p).LeaguePoint = 0;
+			Host.Reset();
+		}
+
+		// Job 1, the result: a league term has ended with the player moved up a league; once the
+		// battle select has read the league (its menu marks the result unseen), the way back into
+		// the home port plays the result direction, whose OK button leads to the next term's
+		// dialog, whose button shows the league's rewards.
+		[Fact]
+		public void LeagueResultIsPlayedOnTheWayBackIntoTheHomePort()
+		{
+			var p = TestBoot.IntoHomePort();
+			p.IngameTutorial |= 1L << (int)TutorialIngameDef.MAP_PvP;
+			var before = new Dictionary<string, object> { ["term_id"] = 1, ["league_id"] = 2, ["rank"] = 7, ["point"] = 30 };
+			TestServers.Server.ArenaOf(p).LeagueResult = new Dictionary<string, object> { ["before"] = before,
+				["after"] = new Dictionary<string, object>(before) { ["league_id"] = 1 }, ["start"] = 0L, ["end"] = 0L };
+			Host.Reset();	// a restart takes the tutorial's progress in with the player's data
+			TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone && SimMain.GetSimMain().IsSceneLoadCompleted());
+
+			PvPBattleSelectWindow.Open(null);
+			Frames(() => UserDataManager.LeaguePvP != null && UserDataManager.LeaguePvP.check_result == 1);
+			// Into the home port as the title goes there.
+			SceneManager.ChangeScene("sim", SceneManager.Type.Object, false, true, false, true, true, true, new KeyValuePair<string, object>[0]);
+			Frames(() => Live<LeagueRankingResultDirection>().Length == 1);
+			var direction = Live<LeagueRankingResultDirection>()[0];
+			Assert.Equal(LeagueUtil.GetRankText(7), Field<UILabel>(direction, "m_rank").text);
+			Assert.Null(TestServers.Server.ArenaOf(p).LeagueResult);
+			Tap(Field<UIButton>(direction, "m_button_ok"));
+			Frames(() => Live<DialogBase>().Length == 1);
+			Tap(Live<DialogBase>()[0].m_confirm.m_btn_accept);
+			Frames(() => Live<LeagueRankingWindow>().Length == 1);
 			Host.Reset();
 		}
 
 		// Job 2: the home port's ranking window lists the players of its ranking by point, with the
 		// player's own row pinned; its near tab lists the players around the player, its reward tab
-		// the rewards, and its sort button changes the ranking.
+		// the rewards, and its sort button changes the ranking; the guild's ranking lists the guilds.
 		[Fact]
 		public void RankingWindowListsItsTabsAndChangesTheRanking()
 		{
@@ -142,12 +192,22 @@ namespace Studio.Tests
 			Tap(Field<FilterTypeButton[]>(Field<RankingSortButton>(ranking, "m_sort_button"), "m_filter_button_list")[1].m_toggle);
 			Frames(() => rankings.ContainsKey(2) && total.GetComponentsInChildren<RankingCell>().Any(c => Field<int>(c, "m_index") == 0));
 			TestServers.Server.ArenaOf(p).LeaguePoint = 0;
+
+			// As the guild top's ranking button (GuildUI_Top.OnRankingButton) opens it: the guild first by guild point.
+			var guilds = TestServers.Server.Guilds;
+			int id = guilds.Keys.DefaultIfEmpty(0).Max() + 1;
+			guilds[id] = new Servers.StandInServer.GameGuild { Id = id, Name = "arena-ranked", GuildPoint = int.MaxValue };
+			var guildRanking = RankingWindow.OpenGuildRanking(GuildRankingCountTypeDef.GUILD_POINT, 0);
+			var top = Field<UIDynamicContent>(guildRanking, "m_total_ranking_list");
+			Frames(() => top.GetComponentsInChildren<RankingCell>().Any(c => Field<int>(c, "m_index") == 0 && Field<UILabel>(c, "m_guild_name").text == "arena-ranked"));
+			guilds.Remove(id);
 			Host.Reset();
 		}
 
 		// Job 4: the grand arena menu's defence button opens the deck setting; the auto button fills
 		// the three decks, each led by the flagship, and the start button saves them on the server;
-		// the menu's log button lists the defence logs.
+		// the menu's log button lists the defence logs, and a log's replay button shows each round's
+		// trophy as the defender saw it.
 		[Fact]
 		public void GrandArenaDefenceDecksAreSavedAndItsLogsListed()
 		{
@@ -175,11 +235,20 @@ namespace Studio.Tests
 
 			// The menu's log button lists the defence logs; closing the log window marks them read.
 			var logs = TestServers.Server.ArenaOf(p).GADefenceLogs;
+			var rounds = new[] { 1, 0, -1 }.Select(result => (object)new Dictionary<string, object> { ["rand_seed"] = 1, ["start_frame"] = 0, ["end_frame"] = 10, ["result"] = result,
+				["attack_party"] = p.Ships, ["defence_party"] = p.Ships }).ToList();
 			logs.Add(new Dictionary<string, object> { ["defence_log_id"] = 8L, ["name"] = "challenger", ["user_id"] = 1, ["level"] = 3, ["rank_point"] = 10, ["is_succeed"] = 1,
-				["gold"] = 5, ["food"] = 6, ["rank_point_changed"] = 1, ["is_new"] = 1, ["battle_date"] = 100L, ["can_replay"] = 0, ["round_log_data"] = new List<object>(), ["revenge_type"] = 0 });
+				["gold"] = 5, ["food"] = 6, ["rank_point_changed"] = 1, ["is_new"] = 1, ["battle_date"] = 100L, ["can_replay"] = 1, ["round_log_data"] = rounds, ["revenge_type"] = 0 });
 			Tap(Field<UIEventListener>(window.GAMenu, "m_log_button"));
 			Frames(() => Live<GrandArenaLogCell>().Length == 1);
 			Assert.Equal("challenger", Field<UILabel>(Live<GrandArenaLogCell>()[0], "m_name").text);
+			Tap(Field<UIButton>(Live<GrandArenaLogCell>()[0], "m_button_replay"));
+			var replay = Live<GrandArenaReplayWindow>().Single();
+			// The attacker won round 1, which the defender lost; round 3 was not fought.
+			var trophies = Field<Array>(replay, "m_rounds").Cast<object>().Select(r => Field<GameObject[]>(Field<UIGrandArenaTrophy>(r, "m_trophy"), "m_states")).ToArray();
+			Assert.Equal(new[] { (false, true), (true, false), (false, false) }, trophies.Select(states => (states[1].activeSelf, states[2].activeSelf)));
+			Assert.False(Field<UIEventListener>(Field<Array>(replay, "m_rounds").GetValue(2), "m_button_replay").GetComponent<UIButton>().isEnabled);
+			replay.Close();
 			GrandArenaLogWindow.Instance.Close();
 			Frames(() => (int)logs[0]["is_new"] == 0);
 			Host.Reset();
@@ -198,9 +267,10 @@ namespace Studio.Tests
 			client.PostAsync(route, new System.Net.Http.FormUrlEncodedContent(form.Select(f => new KeyValuePair<string, string>(f.key, f.value)))).Result.EnsureSuccessStatusCode();
 		}
 
-		// Job 5: the home port's chat starts with the rooms listed and the player in a channel; a
-		// message sent as the log window sends it comes back in the channel's list, another
-		// player's message is received, and the chat's friend dialog reports it as unfair.
+		// Job 5: the home port's chat starts with the rooms listed and the player in a channel; the
+		// chat button's log window keeps its send button off while only blanks are typed, and a
+		// message sent from it comes back in its list; another player's message is received, and
+		// the chat's friend dialog reports it as unfair.
 		[Fact]
 		public void ChatListsRoomsSendsReceivesAndReportsAMessage()
 		{
@@ -212,8 +282,17 @@ namespace Studio.Tests
 			Assert.Contains(chat.RoomList, r => r.cat == ChatCategoryName.CHANNEL);
 			Assert.Equal(ChatCategoryName.CHANNEL, ChatViewController.SelectCategory);
 
-			ChatViewController.Instance.SubmitMessage("hello");
-			Frames(() => chat.GetMessageList(ChatCategoryName.CHANNEL).Any(m => m.msg == "hello" && m.user_id == p.UserId));
+			// As SimMainUI.OnClickChatButton opens it.
+			var log = ChatViewController.Instance.OpenChatLogWindow(ChatCategory.Channel);
+			var input = Field<UIInput>(log, "m_input");
+			var send = Field<UIButton>(log, "m_send_button");
+			input.value = "   ";
+			Assert.False(send.isEnabled);
+			input.value = "hello";
+			Assert.True(send.isEnabled);
+			Tap(send);
+			Frames(() => Live<ChatLogCell>().Any(c => c.ChatMessage?.msg == "hello" && c.ChatMessage.user_id == p.UserId));
+			Assert.Equal("", input.value);
 
 			var (rival, client) = OtherPlayer("arena-chat-rival");
 			Post(client, "chat/ChatSay.do", ("cat", ChatCategoryName.ALL), ("msg", "unfair words"));
@@ -229,30 +308,38 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
-		// Job 6: the friend menu's window lists a received request on its approval tab and accepts it
-		// from its cell; the search tab finds a player by the friend code typed in and requests them
-		// from the result cell; the new friend shows on the friend list.
+		// Job 6: the friend menu's window lists the received requests on its approval tab, denies one
+		// and accepts another from their cells; the search tab finds a player by the friend code
+		// typed in and requests them from the result cell; the new friend shows on the friend list
+		// and is released from there.
 		[Fact]
 		public void FriendWindowAcceptsARequestAndRequestsAPlayerFound()
 		{
 			var p = TestBoot.IntoHomePort();
 			var (asking, askingClient) = OtherPlayer("arena-friend-asking");
 			var (found, foundClient) = OtherPlayer("arena-friend-found");
+			var (denied, deniedClient) = OtherPlayer("arena-friend-denied");
 			Post(askingClient, "game/RequestFriend.do", ("user_id", p.UserId.ToString()), ("type", "1"));
+			Post(deniedClient, "game/RequestFriend.do", ("user_id", p.UserId.ToString()), ("type", "1"));
 			Host.Reset();	// a restart takes the request in with the player's data
 			TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone && SimMain.GetSimMain().IsSceneLoadCompleted());
 
 			FriendWindow.CreateAndOpen();
 			var tabs = Live<FriendWindow>().Single().GetComponent<ScrollListWithTabWindow>();
+			// A tap while the window still waits for a reply is dropped.
+			var connector = Field<ConnectBase>(Live<FriendWindow>().Single(), "m_Connector");
 			for (int i = 0; i < 10; i++)
 			{
 				Host.Frame();	// the window opens
 			}
 			Tap(tabs.m_toggles[FriendWindow.TabType.FriendApproval]);
-			Frames(() => Live<FriendCell>().Any(c => Field<UILabel>(c, "m_name_label").text == "arena-friend-asking"));
+			Frames(() => Live<FriendCell>().Any(c => Field<UILabel>(c, "m_name_label").text == "arena-friend-asking")
+				&& Live<FriendCell>().Any(c => Field<UILabel>(c, "m_name_label").text == "arena-friend-denied") && !connector.IsConnecting);
+			Tap(Field<UIButton[]>(Live<FriendCell>().Single(c => Field<UILabel>(c, "m_name_label").text == "arena-friend-denied"), "m_sub_buttons")[FriendWindow.TabType.FriendApproval]);
+			Frames(() => !TestServers.Server.ArenaOf(denied).Friends.ContainsKey(p.UserId) && !connector.IsConnecting);
 			var cell = Live<FriendCell>().Single(c => Field<UILabel>(c, "m_name_label").text == "arena-friend-asking");
 			Tap(Field<UIButton[]>(cell, "m_main_buttons")[FriendWindow.TabType.FriendApproval]);
-			Frames(() => TestServers.Server.ArenaOf(asking).Friends.GetValueOrDefault(p.UserId) == Friend);
+			Frames(() => TestServers.Server.ArenaOf(asking).Friends.GetValueOrDefault(p.UserId) == Friend && !connector.IsConnecting);
 
 			Tap(tabs.m_toggles[FriendWindow.TabType.FriendSearch]);
 			var search = Live<FriendSearch>().Single();
@@ -261,10 +348,15 @@ namespace Studio.Tests
 			Frames(() => Live<FriendCell>().Any(c => Field<UILabel>(c, "m_name_label").text == "arena-friend-found" && c.gameObject.activeInHierarchy));
 			var result = Live<FriendCell>().Single(c => Field<UILabel>(c, "m_name_label").text == "arena-friend-found");
 			Tap(Field<UIButton[]>(result, "m_main_buttons")[FriendWindow.TabType.FriendSearch]);
-			Frames(() => TestServers.Server.ArenaOf(found).Friends.GetValueOrDefault(p.UserId) == Received);
+			Frames(() => TestServers.Server.ArenaOf(found).Friends.GetValueOrDefault(p.UserId) == Received && !connector.IsConnecting);
 
 			Tap(tabs.m_toggles[FriendWindow.TabType.FriendList]);
 			Frames(() => Live<FriendCell>().Any(c => Field<UILabel>(c, "m_name_label").text == "arena-friend-asking" && c.gameObject.activeInHierarchy));
+			var friend = Live<FriendCell>().Single(c => Field<UILabel>(c, "m_name_label").text == "arena-friend-asking" && c.gameObject.activeInHierarchy);
+			Frames(() => !connector.IsConnecting);
+			Tap(Field<UIButton[]>(friend, "m_main_buttons")[FriendWindow.TabType.FriendList]);
+			Frames(() => !TestServers.Server.ArenaOf(asking).Friends.ContainsKey(p.UserId));
+			deniedClient.Dispose();
 			askingClient.Dispose();
 			foundClient.Dispose();
 			Host.Reset();

@@ -53,6 +53,8 @@ namespace Studio.Tests
 			}
 			AssetBundleManager.Complete();
 			GameWork.s_btl_start_data = null;
+			// The leagues read from the battle select's menu.
+			UserDataManager.SetUserLeagueData(null, null);
 			ABD.Clear();
 			foreach (string table in new[] { "m_tables", "m_table_owner", "m_texts" }) {
 				((System.Collections.IDictionary)typeof(DataTableManager).GetField(table, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
