@@ -197,12 +197,14 @@ namespace Studio.Tests
 
 		// Job 3's auto mode: the battle starts with auto off (the player's saved choice); a hero's
 		// active skill that is ready waits for the player's tap, until the battle UI's auto button
-		// is tapped: then the hero uses it by itself.
+		// is tapped: then the hero uses it by itself. (The test's own call: the hero's row on the
+		// server has 1 attack, so the battle is still on when the skill is ready.)
 		[Fact]
 		public void TheAutoButtonMakesTheHeroesUseTheirSkillsByThemselves()
 		{
-			IntoQuestBattle(AUTO_MODE.OFF);
-			BtlPlayer mine = BtlMain.GetBtlMain().GetBtlPlayer(PLAYER_TYPE.PLAYER);
+			IntoQuestBattle(AUTO_MODE.OFF, p => { p.Heroes[0]["hp"] = 100; p.Heroes[0]["atk"] = 1; });
+			BtlMain battle = BtlMain.GetBtlMain();
+			BtlPlayer mine = battle.GetBtlPlayer(PLAYER_TYPE.PLAYER);
 			Assert.False(mine.m_auto_mode);
 			FramesUntil(() => mine.m_hero.Any(h => h.IsLive() && h.m_skill_controller.IsSkillReady()));
 			CharaHero hero = mine.m_hero.First(h => h.m_skill_controller.IsSkillReady());
@@ -210,6 +212,7 @@ namespace Studio.Tests
 				Host.Frame();
 			}
 			Assert.True(hero.m_skill_controller.IsSkillReady(), "not used without the player");
+			Assert.Equal(BATTLE_MODE.BATTLE, battle.m_mode);
 
 			Tap(BtlUI.Instance, "m_auto_button");
 			Assert.True(mine.m_auto_mode);
