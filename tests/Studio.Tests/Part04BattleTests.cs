@@ -109,8 +109,10 @@ namespace Studio.Tests
 		// in an earlier battle. Gives the player and the ship sent out.
 		static (StandInServer.GamePlayer player, SvShipAllData ship) IntoQuestBattle(AUTO_MODE auto, Action<StandInServer.GamePlayer> prepare = null)
 		{
-			Login("dev-part04-helper");	// another player, who helps
 			var player = TestBoot.IntoHomePort();
+			// another player, who helps (logged in after the boot, which drops the account this
+			// machine saved in an earlier run: a new server may have handed that id to this player)
+			Login("dev-part04-helper");
 			player.AcceptedQuests.Add(1);	// the test's own calls: quest 1 is open on the chart,
 			player.IngameTutorial = -1;		// and the in-game tutorials are done
 			prepare?.Invoke(player);
