@@ -78,10 +78,9 @@ namespace Studio.Tests
 		public static Servers.StandInServer.GamePlayer IntoHomePort()
 		{
 			Host.Reset();
-			// This machine keeps its account: the game server forgets that account's player, so the login makes a new one.
-			if (SystemInfo.StandInDevice == null) {
-				TestServers.Server.PlayersByAccount.Remove(gossoLoginTool.gossoGameAccount ?? "");
-			}
+			// A device of its own: an account saved on this machine (by an earlier run, whose servers
+			// gave its id out again) is not taken.
+			SystemInfo.StandInDevice = "home-" + System.Guid.NewGuid().ToString("N");
 			gossoLoginTool.DeleteAccountData();
 			// Frames run faster than a loaded machine answers: the budgets leave room for slow replies.
 			RunUntil(seen => seen.Contains("boot") && TestServers.Server.PlayersByAccount.ContainsKey(gossoLoginTool.gossoGameAccount ?? ""), 60000);
