@@ -53,6 +53,11 @@ public class SimIconManager : MonoBehaviour
 		GameObject obj = new GameObject( ( is_resource ? "sim_resource_icon_" : "sim_icon_" ) + type );
 		obj.transform.parent = transform;
 		SimIcon icon = obj.AddComponent<SimIcon>();
+		// The training and vortex icons carry the lock that their in-game tutorial lifts.
+		if ( !is_resource && ( type == (int)SIM_ICON_TYPE.TRAINING || type == (int)SIM_ICON_TYPE.VORTEX ) )
+		{
+			obj.AddComponent<UIButtonLock_Tutorial>();
+		}
 		icon.Set( target, height, type, is_resource );
 		m_icons[target] = icon;
 		return icon;

@@ -21,6 +21,11 @@ public partial class SimUI : MonoBehaviour
 		{
 			m_sim_build_product = gameObject.AddComponent<SimBuildProduct>();
 		}
+		// The hero list that the hero list landmark opens, hidden until then.
+		if ( m_hero_list_new == null )
+		{
+			m_hero_list_new = HeroListWindowNew.Create();
+		}
 		if ( m_sim_main_ui != null )
 		{
 			m_sim_main_ui.Load();

@@ -42,21 +42,25 @@ namespace Studio.Tests
 			UserDataManager.SetUserData(response.user_data, true);
 		}
 
-		// Job 5: from the home port the item box opens (as the side tab's item button opens it) on
-		// the items tab listing the player's gold ticket; its use button spends one through the
-		// request, and the cell and the player's gold show the new values.
+		// Job 5: from the home port the item box opens (as the side tab's item button's handler
+		// opens it) on the items tab listing the player's gold ticket; its use button spends one
+		// through the request: the cell shows one fewer, the server the player's new gold. Each other
+		// tab lists only its own kind: the wanted poster tab the player's poster, the drawings tab
+		// none (and says so).
 		[Fact]
-		public void TheItemBoxListsAGoldTicketAndUsesIt()
+		public void TheItemBoxListsItemsByTabAndUsesAGoldTicket()
 		{
 			var player = TestBoot.IntoHomePort();
 			int category = (int)ItemTable.ItemCategory.RESOURCE_TICKET_GOLD;
 			player.AddItem(category, 500, 2);
+			player.AddItem(ItemDef.HERO_WANTED_POSTER, 1, 1);
 			TakeIn(Run(GameGetUserDataRequest.Create()).response);
 			long gold = UserDataManager.Param.gold;
 
 			ItemBoxWindow box = ItemBoxWindow.CreateAndOpen();
-			ItemBoxCell cell = null;
-			FramesUntil(() => (cell = Array.Find(box.GetComponentsInChildren<ItemBoxCell>(), c => c.GetItem() != null)) != null);
+			ItemBoxCell[] Listed() => Array.FindAll(box.GetComponentsInChildren<ItemBoxCell>(), c => c.GetItem() != null);
+			FramesUntil(() => Listed().Length > 0);
+			ItemBoxCell cell = Assert.Single(Listed());
 			Assert.Equal(category, cell.GetItem().category);
 			Assert.Equal(2, cell.GetItem().num);
 
@@ -64,11 +68,14 @@ namespace Studio.Tests
 			FramesUntil(() => player.ItemNum(category, 500) == 1 && cell.GetItem().num == 1);
 			Assert.Equal(gold + 500, player.Gold);
 
-			// The wanted poster tab holds none of the player's items and says so.
 			var tabs = box.GetComponent<ScrollListWithTabWindow>();
 			tabs.m_toggles[1].gameObject.SendMessage("OnClick");
-			Assert.Equal(1, tabs.GetSelectedToggleIndex());
-			Assert.Equal(Localization.Get("ITEM_BOX_EMPTY_TEXT_WANTED_POSTER"), tabs.m_center_label.text);
+			FramesUntil(() => Listed().Length > 0 && Listed()[0].GetItem().category == ItemDef.HERO_WANTED_POSTER);
+			Assert.Equal(1, Assert.Single(Listed()).GetItem().id);
+
+			tabs.m_toggles[2].gameObject.SendMessage("OnClick");
+			Assert.Equal(2, tabs.GetSelectedToggleIndex());
+			Assert.Equal(Localization.Get("ITEM_BOX_EMPTY_TEXT_DRAWING"), tabs.m_center_label.text);
 		}
 
 		// Job 7: from the home port the name input window opens (as the options' name button opens
@@ -97,38 +104,63 @@ namespace Studio.Tests
 			Assert.Equal("Anne", player.Name);
 		}
 
-		// Job 2: from the home port the hero list opens on the player's heroes; each sort button
-		// orders them by its key, and a tapped hero's info shows its values and skills.
+		// Job 2: the home port's hero list landmark, tapped, opens the list on the player's heroes;
+		// each sort button orders them by its key (a key the list doesn't compare by falls to the
+		// heroes' colours), and a tapped hero's info shows its values and skills.
 		[Fact]
 		public void TheHeroListSortsByEachKeyAndShowsATappedHerosInfo()
 		{
-			TestBoot.IntoHomePort();
-			foreach (var (hero, level, rarity) in new[] { (3, 20, 3), (2, 5, 5) })
+			var player = TestBoot.IntoHomePort();
+			foreach (var (hero, level, rarity) in new[] { (3, 20, 3), (2, 30, 5) })
 				Assert.True(Run(DbgDbgUserHeroRequest.Create(0, hero, 0, 0, level, rarity, 0, 0, 1, 0, "")).success);
-			TakeIn(Run(GameGetUserDataRequest.Create()).response);
-
-			HeroListWindowNew window = HeroListWindowNew.Create();
-			window.OpenWindow();
+			// hp, atk, cannon skill and interval of the heroes 1, 3 and 2 (as the server holds them).
+			foreach (var (h, values) in player.Heroes.Zip(new[] { new[] { 200, 20, 3, 3 }, new[] { 100, 30, 1, 2 }, new[] { 300, 10, 2, 1 } }))
+				foreach (var (key, value) in new[] { "hp", "atk", "cannon_skill", "cannon_interval" }.Zip(values))
+					h[key] = value;
+			HomePortWith(player, GameDefine.LandmarkType.HeroList).OnIconTapEvent();
+			HeroListWindowNew window = SimMain.GetSimMain().GetSimUI.m_hero_list_new;
+			Assert.True(window.m_full_window.gameObject.activeSelf);
 			Host.Frame();
+
 			var sort = Field<FilterTypeButton[]>(Field<SortButton>(window.UseHeroList, "m_sort_button"), "m_filter_button_list");
 			int[] SortedBy(SortListHero.HeroSortCondition condition)
 			{
 				sort[(int)condition].m_toggle.gameObject.SendMessage("OnClick");
 				return window.UseHeroList.ListingIcons.ConvertAll(h => h.UserData.hero_id).ToArray();
 			}
-			Assert.Equal(new[] { 3, 2, 1 }, SortedBy(SortListHero.HeroSortCondition.SORT_CONDITION_HERO_LEVEL));
-			Assert.Equal(new[] { 2, 3, 1 }, SortedBy(SortListHero.HeroSortCondition.SORT_CONDITION_HERO_RARITY));
-			Assert.Equal(new[] { 1, 2, 3 }, SortedBy(SortListHero.HeroSortCondition.SORT_CONDITION_HERO_ID));
-			Assert.Equal(new[] { 1, 3, 2 }, SortedBy(SortListHero.HeroSortCondition.SORT_CONDITION_HERO_GOT));
+			var expected = new System.Collections.Generic.Dictionary<SortListHero.HeroSortCondition, int[]>
+			{
+				[SortListHero.HeroSortCondition.SORT_CONDITION_HERO_LEVEL] = new[] { 2, 3, 1 },
+				[SortListHero.HeroSortCondition.SORT_CONDITION_HERO_RARITY] = new[] { 2, 3, 1 },
+				[SortListHero.HeroSortCondition.SORT_CONDITION_HERO_ID] = new[] { 1, 2, 3 },
+				[SortListHero.HeroSortCondition.SORT_CONDITION_HERO_GOT] = new[] { 1, 3, 2 },
+				[SortListHero.HeroSortCondition.SORT_CONDITION_HERO_TYPE] = new[] { 3, 2, 1 },
+				[SortListHero.HeroSortCondition.SORT_CONDITION_HERO_HP] = new[] { 2, 1, 3 },
+				[SortListHero.HeroSortCondition.SORT_CONDITION_HERO_ATTACK] = new[] { 3, 1, 2 },
+				[SortListHero.HeroSortCondition.SORT_CONDITION_HERO_FIRE_SKILL] = new[] { 1, 2, 3 },
+				[SortListHero.HeroSortCondition.SORT_CONDITION_HERO_FIRE_INTERVAL] = new[] { 1, 3, 2 },
+			};
+			Assert.Equal(Enum.GetValues<SortListHero.HeroSortCondition>().Length, expected.Count);
+			foreach (var (condition, order) in expected)
+				Assert.Equal(condition + ": " + string.Join(",", order), condition + ": " + string.Join(",", SortedBy(condition)));
 
 			var tapped = window.UseHeroList.ListingIcons.Find(h => h.UserData.hero_id == 3);
 			Field<UIButton>(tapped.icon, "m_ui_button").gameObject.SendMessage("OnClick");
-			SvUserHeroData shown = tapped.UserData;
-			Assert.Equal(HeroUtil.GetHeroHpText(shown.hp), Field<UILabel>(window.HeroInfo.Param, "m_hp").text);
+			Assert.Equal(HeroUtil.GetHeroHpText(100), Field<UILabel>(window.HeroInfo.Param, "m_hp").text);
 			Assert.Equal(HeroUtil.GetHeroLvText(20), Field<UILabel>(window.HeroInfo.Main, "m_level").text);
 			var skills = window.HeroInfo.Attachment.SkillList.GetComponentsInChildren<HeroInfoSkillCell>();
 			Assert.Contains(BaseDataManager.GetBaseData().heroSkillList[BaseDataManager.GetBaseData().heroList[3].skill_data[0].skill_id].name,
 				Array.ConvertAll(skills, c => Field<UILabel>(c, "m_name").text));
+		}
+
+		// The home port started again (as a new process starts it) once the player has a landmark of
+		// the type (given on the stand-in server); gives that landmark as the home port shows it.
+		static SimBuilding HomePortWith(Servers.StandInServer.GamePlayer player, GameDefine.LandmarkType type)
+		{
+			player.Home.Landmarks.Add(new Servers.StandInServer.HomeLandmark { Id = 20 + (int)type, LandmarkId = 20 + (int)type, Type = (int)type });
+			Host.Reset();
+			TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone && SimMain.GetSimMain().IsSceneLoadCompleted(), 12000);
+			return SimBuildingManager.m_sim_building.Single(b => b.m_sim_building_type == (int)type);
 		}
 
 		// Job 3: from the home port the hero list's info opens the crew setting window on the tapped
@@ -210,14 +242,13 @@ namespace Studio.Tests
 			Assert.Equal(3, Field<ShipIcon>(rows[1], "m_icon").m_sv_ship_all_data.level);
 		}
 
-		// Job 6: from the home port the compose scene opens (as the training landmark's icon opens it)
+		// Job 6: the home port's training landmark, tapped, opens the compose scene
 		// on its top page; the top's job change button goes on to the job change step, whose page
 		// alone is shown.
 		[Fact]
 		public void TheComposeSceneOpensFromTheHomePortAndGoesOnToItsJobChangeStep()
 		{
-			TestBoot.IntoHomePort();
-			SimMain.ChangeSceneFromSim("compose", SceneManager.Type.Object, false, false, false, true, true, true, ComposeAssets.GetPaths());
+			HomePortWith(TestBoot.IntoHomePort(), GameDefine.LandmarkType.Training).OnIconTapEvent();
 			ComposeMain compose = null;
 			FramesUntil(() => SceneManager.CurrentScene.name == "compose" && SceneManager.IsDone && (compose = UnityEngine.Object.FindObjectsOfType<ComposeMain>().FirstOrDefault()) != null);
 			var pages = Field<GameObject[]>(compose, "m_pages");
