@@ -209,7 +209,7 @@ namespace Studio.Tests
 			Assert.Contains(window.CrewPart.CrewList.Crews, c => c.UserData.user_crew_id == 9001);
 		}
 
-		// Job 4: from the home port the ship list opens (as the dockyard's exchange button opens it) on
+		// Job 4: from the home port's dockyard landmark the dockyard opens, and its exchange button the ship list, on
 		// the drawings tab: a drawing is exchanged for dockyard points through the dialog and its
 		// request, and its cell shows one fewer; the ships tab shows one row a kind of ship, with how
 		// many the player has and the icon of the highest level.
@@ -223,7 +223,12 @@ namespace Studio.Tests
 			TakeIn(Run(GameGetUserDataRequest.Create()).response);
 			int point = player.Home.DockyardPoint;
 
-			ShipListWindow window = ShipListWindow.CreateAndOpen(ShipListWindow.TabType.Drawing, null);
+			SimBuildingManager.m_sim_building.Single(b => b.m_sim_building_type == (int)GameDefine.LandmarkType.Dockyard).OnIconTapEvent();
+			DockyardUI dockyard = null;
+			FramesUntil(() => SceneManager.CurrentScene.name == "dockyard" && SceneManager.IsDone
+				&& (dockyard = UnityEngine.Object.FindObjectsOfType<DockyardUI>().FirstOrDefault()) != null && Field<UIEventListener>(dockyard, "m_exchange_button").onClick != null);
+			Field<UIEventListener>(dockyard, "m_exchange_button").gameObject.SendMessage("OnClick");
+			ShipListWindow window = Field<ShipListWindow>(dockyard, "m_ship_list_window");
 			ItemBoxCell cell = null;
 			FramesUntil(() => (cell = Array.Find(window.GetComponentsInChildren<ItemBoxCell>(), c => c.GetItem() != null)) != null);
 			Assert.Equal("ship2", cell.m_name.text);
