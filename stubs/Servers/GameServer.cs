@@ -231,7 +231,7 @@ public sealed partial class StandInServer
 		// Login bonus: one day a session; the day's reward goes into the presents.
 		Game("game/GetLoginBonus.do", true, (form, p) => LoginBonus(p, true));
 		Game("game/ShowLoginBonus.do", true, (form, p) => LoginBonus(p, false));
-		Game("game/GetLoginBonusSpecial.do", true, (form, p) => Ok(new() { ["bonus"] = new List<object>() }));
+		Game("game/GetLoginBonusSpecial.do", true, (form, p) => EventLoginBonus(p));
 		Game("game/ShowLoginBonusSpecial.do", true, (form, p) => Ok(new() { ["bonus"] = new List<object>() }));
 
 		// Weekly missions: one a cleared quest; received once.
@@ -498,6 +498,7 @@ public sealed partial class StandInServer
 		}).ToList(),
 		["soldiers"] = Soldiers(p),
 		["login_bonus"] = p.LoginBonusShown ? 0 : 1,
+		["special_login_bonus"] = p.EventLoginBonusDue ? 1 : 0,
 		["has_login_drama"] = string.IsNullOrEmpty(p.LoginDrama) ? 0 : 1,
 		["campaign"] = p.Campaigns,
 		["landmarks"] = HomeLandmarks(p),

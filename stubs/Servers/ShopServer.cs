@@ -1,8 +1,9 @@
-// Stand-in for the game server's shop routes: the scout board (its lineup, reset and purchases, the
-// wanted poster trade), the point and premium shop purchases, the lucky wheel, receiving presents, and the
-// age registration that in-app purchases ask for, the CP packs and their purchase, granted only on
-// the store's receipt for a purchase the player started. Each answers from the player's in-memory state and
-// refuses a purchase that the player's gold, food, CP or points do not pay for.
+// Stand-in for the game server's shop routes: the scout board (its lineup, premium items, reset and
+// purchases, the wanted poster trade for the posters the hero asks for), the point shop purchases, the
+// event login bonus, the lucky wheel, receiving presents, and the age registration that in-app
+// purchases ask for, the CP packs and their purchase, granted only on the store's receipt for a
+// purchase the player started. Each answers from the player's in-memory state and refuses a purchase
+// that the player's gold, food, CP or points do not pay for.
 namespace Servers;
 
 public sealed partial class StandInServer
@@ -16,6 +17,8 @@ public sealed partial class StandInServer
 	const int ResourceGold = 0, ResourceFood = 1, ResourceGem = 2, ResourceDockyardPoint = 7;
 	// scout_category_type: hero, crew, item (ScoutCategoryDef).
 	const int ScoutHero = 1, ScoutItem = 3;
+	// point_type of a premium item: CP (ItemDef).
+	const int PointCp = 3;
 	// item categories (ItemDef): hero, stamina potion, decoration and peridot points, wanted poster.
 	const int ItemHero = 6, ItemStaminaPotion = 8, ItemDecoPoint = 27, ItemPeridotPoint = 29, ItemWantedPoster = 18;
 
@@ -34,7 +37,7 @@ public sealed partial class StandInServer
 		Game("game/GetUserScoutLineup.do", true, (form, p) => Ok(new()
 		{
 			["refresh_unix_time"] = Now() + 3600, ["scout_items"] = ScoutBoard(p).Select(ScoutEntry).ToList(), ["scout_crew_datas"] = new List<object>(),
-			["premium_items"] = new List<object>(), ["is_renewed"] = 0, ["reset_cp"] = ScoutResetCp,
+			["premium_items"] = PremiumBoard(p).Select(PremiumEntry).ToList(), ["is_renewed"] = 0, ["reset_cp"] = ScoutResetCp,
 		}));
 		Game("game/ResetUserScoutLineup.do", true, (form, p) =>
 		{
@@ -48,16 +51,25 @@ public sealed partial class StandInServer
 		Game("game/ScoutUseWantedPoster.do", true, (form, p) =>
 		{
 			int heroId = Int(form, "item_id");
-			int held = p.ItemNum(ItemWantedPoster, heroId);
-			if (held <= 0) return Fail(LessItem, "no wanted poster");
-			p.AddItem(ItemWantedPoster, heroId, -held);
+			int needed = PostersNeeded(heroId);
+			if (p.ItemNum(ItemWantedPoster, heroId) < Math.Max(1, needed)) return Fail(LessItem, "not enough wanted posters");
+			p.AddItem(ItemWantedPoster, heroId, -needed);
 			var hero = Hero(p, heroId, 1, 1);
 			p.Heroes.Add(hero);
-			return Ok(new() { ["hero"] = hero, ["used_item"] = Item(new GameItem { Category = ItemWantedPoster, Id = heroId, Num = 0 }) });
+			return Ok(new() { ["hero"] = hero, ["used_item"] = Item(new GameItem { Category = ItemWantedPoster, Id = heroId, Num = p.ItemNum(ItemWantedPoster, heroId) }) });
 		});
 		Game("game/PurchaseDecorationPointShopItem.do", true, (form, p) => BuyWithPoints(p, ItemDecoPoint));
 		Game("game/PurchaseGaShopItem.do", true, (form, p) => BuyWithPoints(p, ItemPeridotPoint));
-		Game("game/PurchasePremiumItem.do", true, (form, p) => Fail(DataNotExist, "no premium item on sale"));
+		Game("game/PurchasePremiumItem.do", true, (form, p) =>
+		{
+			var slot = PremiumBoard(p).FirstOrDefault(s => s.LineupId == Int(form, "lineup_id", -1));
+			if (slot == null) return Fail(DataNotExist, "no such premium item");
+			if (slot.RestockAt > NowMsec()) return Fail(IllegalArgument, "sold out");
+			if (!PayCp(p, slot.Price)) return Fail(LessCp, "not enough CP");
+			p.AddItem(slot.ItemType, (int)slot.ParamId, 1);
+			slot.RestockAt = NowMsec() + 86400000;
+			return Ok(new() { ["result"] = PremiumEntry(slot) });
+		});
 
 		// The lucky wheel: its prizes, costs and free spins; a spin (1 free, 2 once, 3 ten times)
 		// is paid, its prizes go to the player's items and onto the board of the last winners.
@@ -171,6 +183,65 @@ public sealed partial class StandInServer
 		{
 			return null;
 		}
+	}
+
+	/// <summary>The premium items of the scout board, priced in CP (one a player can pay, one too dear); each sold out for a day once bought.</summary>
+	sealed class PremiumSlot
+	{
+		public int LineupId, ItemType, Price;
+		public long ParamId, RestockAt;
+	}
+
+	readonly Dictionary<GamePlayer, List<PremiumSlot>> premiumBoards = new Dictionary<GamePlayer, List<PremiumSlot>>();
+
+	List<PremiumSlot> PremiumBoard(GamePlayer p)
+	{
+		if (!premiumBoards.TryGetValue(p, out var board))
+			premiumBoards[p] = board = new List<PremiumSlot>
+			{
+				new PremiumSlot { LineupId = 11, ItemType = ItemStaminaPotion, ParamId = 0, Price = 100 },
+				new PremiumSlot { LineupId = 12, ItemType = ItemStaminaPotion, ParamId = 0, Price = 1000 },
+			};
+		return board;
+	}
+
+	static Dictionary<string, object> PremiumEntry(PremiumSlot s) => new Dictionary<string, object>
+	{
+		["lineup_id"] = s.LineupId, ["item_type"] = s.ItemType, ["item_id"] = s.ParamId, ["item_num"] = 1, ["point_type"] = PointCp, ["price"] = s.Price,
+		["shop_type"] = 0, ["tm_restock"] = s.RestockAt, ["level"] = 1,
+	};
+
+	/// <summary>The wanted posters that the hero's row in the base data asks for.</summary>
+	static int PostersNeeded(int heroId)
+	{
+		using var stream = typeof(StandInServer).Assembly.GetManifestResourceStream("Servers.basedata.heroList.json");
+		foreach (var hero in System.Text.Json.Nodes.JsonNode.Parse(stream).AsArray())
+			if ((int)hero["id"] == heroId) return (int)hero["wanted_poster"];
+		return 0;
+	}
+
+	public sealed partial class GamePlayer
+	{
+		/// <summary>An event's login bonus waits for the player's next start (it comes with user_data); received once.</summary>
+		public bool EventLoginBonusDue;
+	}
+
+	/// <summary>The event login bonus due: its calendar and today's reward, which goes into the presents.</summary>
+	string EventLoginBonus(GamePlayer p)
+	{
+		var bonus = new List<object>();
+		if (p.EventLoginBonusDue)
+		{
+			p.EventLoginBonusDue = false;
+			p.Presents.Add(NewPresent("event login bonus", 1, 1, 1));
+			var calendar = Enumerable.Range(1, 3).Select(day => new Dictionary<string, object>
+			{
+				["seq_no"] = day, ["month"] = 1, ["type"] = 1, ["reward_list"] = new[] { Item(new GameItem { Category = 1, Id = 1, Num = 1 }) },
+				["is_received"] = day == 1 ? 1 : 0, ["is_featured"] = day == 3 ? 1 : 0,
+			}).ToList();
+			bonus.Add(new Dictionary<string, object> { ["banner"] = "event", ["period"] = "3 days", ["received_bonus"] = calendar[0], ["bonus_calendar"] = calendar });
+		}
+		return Ok(new() { ["bonus"] = bonus });
 	}
 
 	bool IsUnderAge(GamePlayer p) => DateTime.UtcNow.Year - birthYears[p] < 20;

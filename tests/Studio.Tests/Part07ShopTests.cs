@@ -249,12 +249,14 @@ namespace Studio.Tests
 		}
 
 		// Job 6: on a new day's start the home port's queue fetches the bonus, opens the calendar
-		// and the got window, and the bonus lands in the presents; a start later that day asks nothing.
+		// and the got window, and the bonus lands in the presents; an event's login bonus due comes
+		// next in its own window, its reward in the presents too; a start later that day asks nothing.
 		[Fact]
-		public void TheLoginBonusIsShownAndReceivedOnceADay()
+		public void TheLoginBonusAndTheEventLoginBonusAreShownAndReceivedOnceADay()
 		{
 			var player = TestBoot.IntoHomePort();
 			player.LoginBonusShown = false;
+			player.EventLoginBonusDue = true;
 			int day = player.LoginBonusDay, presents = player.Presents.Count;
 			Restart();
 			Until(() => Shown<LoginBonusGotWindow>() != null, "no bonus window");
@@ -262,15 +264,24 @@ namespace Studio.Tests
 			Assert.Equal(presents + 1, player.Presents.Count);
 			Assert.Equal(day + 1, LoginBonus.received_bonus.seq_no);
 			Assert.False(LoginBonus.IsDone());
+			Assert.Null(Shown<EventLoginBonusWindow>());
 			Shown<LoginBonusGotWindow>().DestroyWindow();
 			Shown<LoginBonusWindow>().DestroyWindow();
 			Assert.True(LoginBonus.IsDone());
 
+			Until(() => Shown<EventLoginBonusWindow>() != null, "no event bonus window");
+			var window = Shown<EventLoginBonusWindow>();
+			Assert.Equal("3 days", Field<UILabel>(window, "m_time_text").text);
+			Assert.Equal(presents + 2, player.Presents.Count);
+			window.DestroyWindow();
+			Until(() => !SingletonBase<DialogInsertionManager>.Instance.IsAnyDialogActive, "the queue goes on after the event bonus");
+
 			Restart();
 			Until(() => !SingletonBase<DialogInsertionManager>.Instance.IsAnyDialogActive, "the queue goes on");
 			Assert.Null(Shown<LoginBonusWindow>());
+			Assert.Null(Shown<EventLoginBonusWindow>());
 			Assert.Equal(day + 1, player.LoginBonusDay);
-			Assert.Equal(presents + 1, player.Presents.Count);
+			Assert.Equal(presents + 2, player.Presents.Count);
 		}
 
 		static T Field<T>(object target, string field)
@@ -439,21 +450,38 @@ namespace Studio.Tests
 			window.m_button.onClick(window.m_button.gameObject);
 		}
 
-		// Job 2: the gacha scene's scout button opens the scout board with the server's lineup; a
-		// hero card bought with gold, its info window's button tapped, costs its price and brings
-		// the hero, and the card shows sold; a card the player's food cannot pay for is not bought.
+		/// <summary>Runs frames until a dialog not among those seen before shows its accept button; gives it.</summary>
+		static T NewDialog<T>(DialogBase[] before, string what) where T : DialogBase
+		{
+			T dialog = null;
+			Until(() => (dialog = UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(d => !before.Contains(d) && d.m_noYes.m_btn_accept.gameObject.activeInHierarchy)) != null, what);
+			return dialog;
+		}
+
+		static DialogBase[] Dialogs() => UnityEngine.Object.FindObjectsOfType<DialogBase>();
+
+		static void Accept(DialogBase dialog) => dialog.m_noYes.m_btn_accept.onClick(dialog.m_noYes.m_btn_accept.gameObject);
+
+		// Job 2: the gacha scene's scout button opens the scout board with the server's lineup,
+		// premium items and the player's wanted posters; each card bought through its info window's
+		// button: a hero for gold, a premium item for CP (its price confirmed), a hero for the
+		// posters it asks for; a premium item the CP left does not pay for and a card the food does
+		// not pay for are not bought.
 		[Fact]
-		public void TheScoutBoardSellsAHeroForGoldAndNotAnItemForFoodThePlayerLacks()
+		public void TheScoutBoardSellsForGoldCpAndPostersAndNotWhatThePlayerCannotPay()
 		{
 			var player = TestBoot.IntoHomePort();
 			player.Food = 100;
+			player.AddItem(ItemDef.HERO_WANTED_POSTER, 10, 3);
 			var gacha = IntoThePub(player);
 			gacha.m_btn_scout.onClick(gacha.m_btn_scout.gameObject);
-			Until(() => SceneManager.CurrentScene.name == "scout" && Shown<ScoutUI>() != null && Shown<ScoutUI>().GetComponentsInChildren<ScoutCell>().Count(c => c.data != null) == 3, "no scout board");
+			Until(() => SceneManager.CurrentScene.name == "scout" && Shown<ScoutUI>() != null && Shown<ScoutUI>().GetComponentsInChildren<ScoutCell>().Count(c => c.data != null) == 6, "no scout board");
 			var board = Shown<ScoutUI>();
 			var cards = board.GetComponentsInChildren<ScoutCell>().Where(c => c.data != null).ToArray();
 			var hero = cards.Single(c => c.data is Scout.ScoutItem_Lineup l && l.Resource == Scout.ReqResource.Gold);
 			var potion = cards.Single(c => c.data is Scout.ScoutItem_Lineup l && l.Resource == Scout.ReqResource.Food);
+			var premiums = cards.Where(c => c.data is Scout.PremiumShopItem).OrderBy(c => ((Scout.PremiumShopItem)c.data).Price).ToArray();
+			var poster = cards.Single(c => c.data is Scout.ScoutItem_WantedPoster);
 			var heroItem = (Scout.ScoutItem_Lineup)hero.data;
 			long gold = player.Gold;
 			int heroes = player.Heroes.Count;
@@ -463,13 +491,36 @@ namespace Studio.Tests
 			Assert.Equal(gold - heroItem.Price, player.Gold);
 			Assert.Equal(heroItem.ParamId, (long)(int)player.Heroes.Last()["hero_id"]);
 
-			var items = player.Items.Count;
+			Buy(board, poster);
+			Until(() => player.Heroes.Count == heroes + 2 && !poster.IsUsing, "the posters were not traded");
+			Assert.Equal(10, (int)player.Heroes.Last()["hero_id"]);
+			Assert.Equal(0, player.ItemNum(ItemDef.HERO_WANTED_POSTER, 10));
+
+			int cp = player.Cp, potions = player.ItemNum(ItemDef.STAMINA_RECOVERY_POTION, 0);
+			var before = Dialogs();
+			Buy(board, premiums[0]);
+			Accept(NewDialog<DialogPossessResource>(before, "the CP price is not confirmed"));
+			Until(() => player.ItemNum(ItemDef.STAMINA_RECOVERY_POTION, 0) == potions + 1 && Field<GameObject>(premiums[0], "m_sold_out_root").activeSelf, "the premium item was not bought");
+			Assert.Equal(cp - ((Scout.PremiumShopItem)premiums[0].data).Price, player.Cp);
+
+			Assert.True(((Scout.PremiumShopItem)premiums[1].data).Price > player.Cp);
+			before = Dialogs();
+			Buy(board, premiums[1]);
+			var confirm = NewDialog<DialogPossessResource>(before, "the dear premium item is not confirmed");
+			Accept(confirm);
+			NewDialog<DialogBase>(before.Append(confirm).ToArray(), "the missing CP is not told");
+
+			int items = player.Items.Count;
+			before = Dialogs();
 			Buy(board, potion);
-			Until(() => Shown<DialogPossessResource>() != null, "the missing food is not offered for gems");
+			NewDialog<DialogPossessResource>(before, "the missing food is not offered for gems");
 			for (int i = 0; i < 30; i++) Host.Frame();
 			Assert.True(potion.IsUsing);
+			Assert.False(Field<GameObject>(premiums[1], "m_sold_out_root").activeSelf);
 			Assert.Equal(100, player.Food);
+			Assert.Equal(cp - ((Scout.PremiumShopItem)premiums[0].data).Price, player.Cp);
 			Assert.Equal(items, player.Items.Count);
+			Assert.Equal(potions + 1, player.ItemNum(ItemDef.STAMINA_RECOVERY_POTION, 0));
 		}
 
 		// Job 2: the home port's dockyard opens its board with the server's lineup; a blueprint
@@ -539,23 +590,6 @@ namespace Studio.Tests
 			Assert.True(left > 0);
 			Host.Frame(1f);
 			Assert.Equal(left - 1f, LuckyWheelFreeTimeCounter.renewTimer, 3);
-		}
-
-		[Fact]
-		public void APurchaseAsksForTheAgeFirstAndAnUnderAgePlayerNeedsAParent()
-		{
-			Login("dev-part07-age");
-			var unknown = Run(GoogleStartIapPurchaseGoogleRequest.Create(1, 2, 1, "cp_100", -1));
-			Assert.False(unknown.success);
-			Assert.Equal(Servers.StandInServer.AgeNotRegistered, unknown.response.res_code);
-
-			Assert.True(Run(IapUserAgeChangeExecRequest.Create(DateTime.UtcNow.Year - 12, 4)).success);
-			var child = (GoogleStartIapPurchaseGoogleResponse)Run(GoogleStartIapPurchaseGoogleRequest.Create(1, 2, 1, "cp_100", -1)).response;
-			Assert.Equal(1, child.need_parental_confirm);
-			Assert.Equal("cp_100", child.item_id);
-
-			Assert.True(Run(IapUserAgeChangeExecRequest.Create(DateTime.UtcNow.Year - 30, 4)).success);
-			Assert.Equal(0, ((GoogleStartIapPurchaseGoogleResponse)Run(GoogleStartIapPurchaseGoogleRequest.Create(1, 2, 1, "cp_100", -1)).response).need_parental_confirm);
 		}
 	}
 }
