@@ -52,6 +52,12 @@ namespace UnityEngine
 		/// <summary>Runs one frame of the game (OnGUI once, after LateUpdate).</summary>
 		public static void Frame(float deltaTime = 1f / 30f)
 		{
+			// A frame in Unity takes wall time: while a request is under way a frame takes a
+			// millisecond at least, so a time-out counted in game time (the file list's 15 s) is
+			// not over before the server can answer.
+			if (WWW.AnyPending) {
+				System.Threading.Thread.Sleep(1);
+			}
 			Time.Advance(deltaTime);
 			LoadLevels();
 			foreach (MonoBehaviour mb in s_behaviours.ToArray()) {

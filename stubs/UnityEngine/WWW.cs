@@ -32,7 +32,16 @@ namespace UnityEngine
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
 			m_url = url;
+			System.Threading.Interlocked.Increment(ref s_pending);
 			Task.Run(() => Run(postData, headers));
+		}
+
+		static int s_pending;
+
+		/// <summary>True while a request is under way (Host.Frame then lets wall time pass).</summary>
+		internal static bool AnyPending
+		{
+			get { return System.Threading.Volatile.Read(ref s_pending) > 0; }
 		}
 
 		async Task Run(byte[] postData, Dictionary<string, string> headers)
@@ -77,6 +86,7 @@ namespace UnityEngine
 				m_error = (e.InnerException ?? e).Message;
 			} finally {
 				m_done = true;
+				System.Threading.Interlocked.Decrement(ref s_pending);
 			}
 		}
 
