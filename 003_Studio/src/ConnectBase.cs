@@ -48,7 +48,7 @@ public class ConnectBase
 	}
 
 	/// <param name="userdata_pool">True holds the reply's player data back in UserDataManager's pool
-	/// (a draw's direction shows it before it is taken in).</param>
+	/// (a draw's direction shows it before it is taken in); false takes it in at once.</param>
 	/// <param name="is_sync">True waits for the reply with the connecting indicator up.</param>
 	/// <param name="err_handler">Told of an error code from the server.</param>
 	public void Request(
@@ -63,6 +63,10 @@ public class ConnectBase
 			if (success && userdata_pool && response != null && response.user_data != null)
 			{
 				UserDataManager.AddUserDataPool(response.user_data);
+			}
+			else if (success && response != null)
+			{
+				UserDataManager.SetUserData(response.user_data);
 			}
 			if (callback != null) callback(success, response);
 		}, !is_sync, true, err_handler, null);

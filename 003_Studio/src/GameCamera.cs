@@ -28,10 +28,16 @@ public class GameCamera : MonoBehaviour
 
 	IEnumerator			m_move				= null;
 
-	public virtual void Start()
+	// The camera and its transform are at hand before any Start: a scene's main class places the
+	// camera in its own Start.
+	void Awake()
 	{
 		m_camera	= GetComponent<Camera>();
 		m_transform	= transform;
+	}
+
+	public virtual void Start()
+	{
 		m_root		= NGUITools.FindInParents<UIRoot>( gameObject );
 		m_camera.orthographicSize = m_init_camera_size;
 	}

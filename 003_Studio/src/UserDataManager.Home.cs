@@ -31,8 +31,8 @@ public partial class UserDataManager
 	}
 
 	/// <summary>
-	/// The sea areas opened, by area id: true once the player has seen the area open, false while
-	/// it is opened but not yet seen (the server's areas).
+	/// The sea areas, by area id: true when opened (the server's areas), false when listed but
+	/// closed.
 	/// </summary>
 	public static Dictionary<int, bool> Areas
 	{
@@ -115,8 +115,8 @@ public partial class UserDataManager
 		}
 		if ( user_data.areas != null )
 		{
-			// The areas the server sends are open and not yet seen; those already known keep
-			// their state, and the whole data drops the areas it no longer holds.
+			// The areas the server sends are open; the whole data drops the areas it no longer
+			// holds.
 			if ( all )
 			{
 				foreach ( int area in new List<int>( s_areas.Keys ) )
@@ -129,10 +129,7 @@ public partial class UserDataManager
 			}
 			foreach ( int area in user_data.areas )
 			{
-				if ( !s_areas.ContainsKey( area ) )
-				{
-					s_areas.Add( area, false );
-				}
+				s_areas[area] = true;
 			}
 		}
 		if ( user_data.ranking != null )

@@ -14,6 +14,7 @@ public sealed partial class StandInServer
 	public const int LandmarkMaxLevel = 5;
 	/// <summary>Gems that refill stamina (the shop product of category 19), and what a dockyard reset costs.</summary>
 	public const int StaminaRefillCp = 30;
+	public const int StaminaRecoverySec = 300;
 	public const int DockyardResetCp = 20;
 	public const int DockyardPointPerDrawing = 10;
 	/// <summary>The gold in a treasure box, and the travel points of the travel event's next reward.</summary>
@@ -76,8 +77,14 @@ public sealed partial class StandInServer
 		public int ExpeditionResets = 1;
 		public int TravelPoint;
 		public int DockyardPoint = 100;
-		public int Stamina = 10;
 		public int StaminaMax = 30;
+		/// <summary>When stamina is full again: it recovers one point every StaminaRecoverySec.</summary>
+		public long StaminaMaxTime = NowMsec() + 20 * StaminaRecoverySec * 1000L;
+		public int Stamina
+		{
+			get => StaminaMax - (int)((Math.Max(0, StaminaMaxTime - NowMsec()) + StaminaRecoverySec * 1000L - 1) / (StaminaRecoverySec * 1000L));
+			set => StaminaMaxTime = NowMsec() + (long)(StaminaMax - value) * StaminaRecoverySec * 1000L;
+		}
 		public int DockyardResets;
 		public readonly List<DockyardSlot> Lineup = NewLineup(0);
 
@@ -120,6 +127,7 @@ public sealed partial class StandInServer
 		["last_build_start_time"] = l.Start, ["last_build_end_time"] = l.End, ["type"] = l.Type,
 	};
 
+	// Paid in dockyard points (resource_type as the client's Scout.ReqResource: 7).
 	static List<object> Lineup(GamePlayer p) => p.Home.Lineup.Select(s => (object)new Dictionary<string, object>
 	{
 		["index"] = s.Index, ["lineup_id"] = s.Sold ? -1 : s.Index + 1, ["item_type"] = s.Category, ["param_id"] = s.ItemId,
@@ -161,7 +169,10 @@ public sealed partial class StandInServer
 			landmark.IsBuilding = false;
 			landmark.Level++;
 			landmark.End = NowMsec();
-			return Ok();
+			// The reply's player data holds no landmarks: the client raises the level itself.
+			var userData = UserData(p);
+			userData.Remove("landmarks");
+			return Ok(new() { ["user_data"] = userData });
 		});
 		Game("game/CancelUserLandmark.do", true, (form, p) =>
 		{

@@ -488,6 +488,7 @@ public sealed partial class StandInServer
 			["name"] = p.Name ?? p.Account, ["level"] = 1 + p.ClearedQuests.Count / 3, ["exp"] = 50 * p.ClearedQuests.Count, ["gold"] = p.Gold, ["food"] = p.Food,
 			["gold_max"] = 100000, ["food_max"] = 100000, ["stamina"] = p.Home.Stamina, ["stamina_max"] = p.Home.StaminaMax, ["hero_max"] = 100, ["crew_max"] = 100,
 			["dockyard_point"] = p.Home.DockyardPoint,
+			["stamina_max_time"] = p.Home.StaminaMaxTime, ["stamina_recovery_sec"] = StaminaRecoverySec,
 		},
 		["cp"] = Cp(p),
 		["items"] = p.Items.Where(i => i.Num > 0).Select(Item).ToList(),

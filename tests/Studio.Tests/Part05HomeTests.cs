@@ -207,52 +207,118 @@ namespace Studio.Tests
 			Assert.Equal(0, SimFunc.UpdateUserResource((int)RESOURCE_TYPE.GOLD));
 		}
 
+		/// <summary>Stamina on the home port recovers a point an interval as the clock moves on; short of a quest's
+		/// stamina, the recovery dialog says its gem price and spends it, or spends the potion it counts.</summary>
 		[Fact]
-		public void StaminaIsRefilledByGemsOrByAPotionAndRefusedWithoutThem()
+		public void StaminaRecoversWithTimeAndTheRecoveryDialogSpendsGemsOrAPotion()
 		{
-			var player = Login("dev-part05-stamina");
-			Assert.Equal(player.Home.Stamina, UserDataManager.Param.stamina);
-			int cp = player.Cp;
-			var bought = Run(GamePurchaseProductRequest.Create(1, 0));
-			Assert.True(bought.success);
-			UserDataManager.SetUserData(bought.response.user_data);
-			Assert.Equal(UserDataManager.Param.stamina_max, UserDataManager.Param.stamina);
-			Assert.Equal(cp - Servers.StandInServer.StaminaRefillCp, player.Cp);
+			var player = TestBoot.IntoHomePort();
+			int stamina = UserDataManager.Param.stamina;
+			Assert.True(stamina + 2 < UserDataManager.Param.stamina_max);
+			// Two intervals pass: two points more, and the time to the next one is shown.
+			TimeManager.ServerTime = TimeManager.CurrentTime + 2 * Servers.StandInServer.StaminaRecoverySec * 1000L;
+			TestBoot.RunUntil(seen => UserDataManager.Param.stamina == stamina + 2, 60);
+			Assert.Equal(stamina + 2, UserDataManager.Param.stamina);
+			Assert.NotEmpty(StaminaManager.s_stamina_remain_text);
 
-			player.Home.Stamina = 0;
-			player.CpFree = 0;
-			player.CpBuy = 0;
-			Assert.False(Run(GamePurchaseProductRequest.Create(1, 0)).success);
-			Assert.False(Run(GameUseItemRequest.Create(eItemType.EL_STAMINA_POTION, 0, 1)).success);
+			// A quest asks for more than is held, as a quest's start asks: the dialog's gems refill it.
 			player.AddItem(eItemType.EL_STAMINA_POTION, 0, 1);
-			Assert.True(Run(GameUseItemRequest.Create((int)ServerItem.IdType.STAMINA_POTION, 0, 1)).success);
+			int cp = player.Cp;
+			bool? done = null;
+			ResourceConsumeManager.PlayInstruction(ConsumeType.Stamina, UserDataManager.Param.stamina_max, b => done = b);
+			StaminaRecoveryDialog dialog = UnityEngine.Object.FindObjectsOfType<StaminaRecoveryDialog>().Single();
+			Assert.Contains(Servers.StandInServer.StaminaRefillCp.ToString(), dialog.m_campain_stamina.m_number_label.text);
+			Assert.False(dialog.m_potion_button.GetComponent<UIButton>().isEnabled);
+			Tap(dialog.m_cp_button.gameObject);
+			TestBoot.RunUntil(seen => done != null, 600);
+			Assert.Equal(cp - Servers.StandInServer.StaminaRefillCp, player.Cp);
+			Assert.Equal(UserDataManager.Param.stamina_max, UserDataManager.Param.stamina);
+
+			// Spent on quests again (the server's state, as the client last heard it): the potion the refill's reply counted is used.
+			player.Home.Stamina = 0;
+			UserDataManager.Param.stamina = 0;
+			UserDataManager.Param.stamina_max_time = player.Home.StaminaMaxTime;
+			done = null;
+			ResourceConsumeManager.PlayInstruction(ConsumeType.Stamina, UserDataManager.Param.stamina_max, b => done = b);
+			dialog = UnityEngine.Object.FindObjectsOfType<StaminaRecoveryDialog>().Single(d => d.m_potion_button.GetComponent<UIButton>().isEnabled);
+			Assert.EndsWith("1", dialog.m_potion_button_text.text);
+			Tap(dialog.m_potion_button.gameObject);
+			TestBoot.RunUntil(seen => done != null, 600);
 			Assert.Equal(player.Home.StaminaMax, player.Home.Stamina);
 			Assert.Equal(0, player.ItemNum(eItemType.EL_STAMINA_POTION, 0));
+			Assert.Equal(0, UserDataManager.GetItemData(eItemType.EL_STAMINA_POTION, 0).num);
 		}
 
+		/// <summary>The sea chart, opened as the home port's map button opens it: the series' areas, their hubs
+		/// and courses drawn from the map tables, the areas the player holds open.</summary>
 		[Fact]
-		public void TheDockyardLineupIsBoughtResetAndPointsExchanged()
+		public void TheMapDrawsTheSeriesAreasHubsAndCoursesFromTheData()
 		{
-			var player = Login("dev-part05-dockyard");
-			var lineup = (GameGetDockyardLineupResponse)Run(GameGetDockyardLineupRequest.Create()).response;
-			SvUserDockyardItemData item = lineup.dockyard_items.First();
+			TestBoot.IntoHomePort();
+			// As SimMainUI's map button does with no series saved.
+			SimMain.ChangeSceneFromSim("map", SceneManager.Type.Object, true, true, true, true, true, true);
+			MapMain map = null;
+			TestBoot.RunUntil(seen => seen.Contains("map") && SceneManager.IsDone && (map = SingletonBase<MapMain>.Instance) != null && map.m_map_ui != null, 3000);
+			Assert.NotNull(map?.m_map_ui);
+			MapBase chart = map.m_map_func;
+			Assert.Equal(new[] { 1 }, chart.GetSeries().GetIds());
+			Assert.Equal(1, chart.GetAreaMax());
+			// Both hubs of area 1 have their icons, on the chart where the table puts them.
+			Assert.NotNull(chart.GetHubIconObject(1, 1));
+			Assert.NotNull(chart.GetHubIconObject(1, 2));
+			Assert.Equal(100f, chart.GetHubPosition(1, 2).x - chart.GetHubPosition(1, 1).x, 3);
+			// The course between them follows the table's curve.
+			MapCourseContainer course = UnityEngine.Object.FindObjectsOfType<MapCourseContainer>().Single();
+			Assert.Equal(new Vector2(100, 0), course.m_line_bezier.m_end_v);
+			Assert.Equal(new Vector2(50, 50), course.m_line_bezier.m_controll_v);
+		}
+
+		/// <summary>The dockyard, opened from its icon: the lineup shown, a card bought with dockyard points, the lineup reset for gems, blueprints exchanged.</summary>
+		[Fact]
+		public void TheDockyardShowsItsLineupSellsForPointsResetsAndExchanges()
+		{
+			var player = TestBoot.IntoHomePort();
+			SimBuilding dockyard = SimBuildingManager.m_sim_building.Single(b => b.m_sim_building_type == (int)GameDefine.LandmarkType.Dockyard);
+			SimIcon icon = null;
+			TestBoot.RunUntil(seen => (icon = UnityEngine.Object.FindObjectsOfType<SimIcon>().FirstOrDefault(i => i.m_target == dockyard.gameObject)) != null, 600);
+			Assert.NotNull(icon);
+			icon.SendMessage("OnClick");
+			DockyardUI ui = null;
+			TestBoot.RunUntil(seen => (ui = UnityEngine.Object.FindObjectsOfType<DockyardUI>().FirstOrDefault()) != null && UnityEngine.Object.FindObjectsOfType<ScoutCell>().Any(c => c.data != null), 3000);
+			Assert.NotNull(ui);
+
+			// A blueprint's card: its window says the price, its button buys it for dockyard points.
+			var slot = player.Home.Lineup.First(s => s.Category == 17);
+			ScoutCell card = UnityEngine.Object.FindObjectsOfType<ScoutCell>().Single(c => c.data is Scout.DockyardItem item && item.Index == slot.Index);
 			int points = player.Home.DockyardPoint;
+			Tap(card.gameObject);
+			ItemInfoWindow window = UnityEngine.Object.FindObjectsOfType<ItemInfoWindow>().Single(w => w.Data == card);
+			Assert.Contains(slot.Price.ToString(), window.m_button_label.text);
+			Tap(window.m_button.gameObject);
+			TestBoot.RunUntil(seen => !card.IsUsing, 600);
+			Assert.Equal(points - slot.Price, player.Home.DockyardPoint);
+			Assert.Equal(slot.Num, player.ItemNum(17, slot.ItemId));
+			// The screen's points are the server's (the reply's player data is taken in).
+			Assert.Equal(player.Home.DockyardPoint, UserDataManager.Param.dockyard_point);
 
-			Assert.True(Run(GamePurchaseDockyardItemRequest.Create(item.index, 0)).success);
-			Assert.Equal(points - item.price, player.Home.DockyardPoint);
-			Assert.Equal(item.num, player.ItemNum(item.item_type, item.param_id));
-			Assert.False(Run(GamePurchaseDockyardItemRequest.Create(item.index, 0)).success);
+			// The reset, confirmed, spends its gems and shows a new lineup.
+			int cp = player.Cp;
+			Tap(ui.transform.Find("m_reset_button").gameObject);
+			Accept();
+			TestBoot.RunUntil(seen => UnityEngine.Object.FindObjectsOfType<ScoutCell>().Count(c => c.data != null) == player.Home.Lineup.Count && card == null, 600);
+			Assert.Equal(cp - Servers.StandInServer.DockyardResetCp, player.Cp);
+			Assert.All(UnityEngine.Object.FindObjectsOfType<ScoutCell>(), c => Assert.True(c.IsUsing));
 
-			var reset = (GameResetUserDockyardLineupResponse)Run(GameResetUserDockyardLineupRequest.Create(0)).response;
-			Assert.True(reset.dockyard_items.All(i => i.lineup_id > 0));
-			Assert.Equal(lineup.reset_cp, reset.reset_cp);
-
-			// Blueprints go for dockyard points; more than are held is refused.
-			int drawings = player.ItemNum(17, item.param_id);
-			int before = player.Home.DockyardPoint;
-			Assert.False(Run(GameExchageDockyardPointRequest.Create(item.param_id, drawings + 1)).success);
-			Assert.True(Run(GameExchageDockyardPointRequest.Create(item.param_id, drawings)).success);
-			Assert.Equal(before + Servers.StandInServer.DockyardPointPerDrawing * drawings, player.Home.DockyardPoint);
+			// The blueprint bought is exchanged for dockyard points from the exchange list.
+			points = player.Home.DockyardPoint;
+			Tap(ui.ExchangeButton);
+			ItemBoxCell row = null;
+			TestBoot.RunUntil(seen => (row = UnityEngine.Object.FindObjectsOfType<ItemBoxCell>().FirstOrDefault(c => c.m_button_2_l.gameObject.activeSelf)) != null, 300);
+			Assert.NotNull(row);
+			Tap(row.m_button_2_l.gameObject);
+			Accept();
+			TestBoot.RunUntil(seen => player.ItemNum(17, slot.ItemId) == slot.Num - 1, 600);
+			Assert.Equal(points + Servers.StandInServer.DockyardPointPerDrawing, player.Home.DockyardPoint);
 		}
 
 		[Fact]
@@ -263,8 +329,8 @@ namespace Studio.Tests
 			var opened = Run(GameOpenAreaRequest.Create(2));
 			Assert.True(opened.success);
 			UserDataManager.SetUserData(opened.response.user_data);
-			// Opened, not yet seen.
-			Assert.False(UserDataManager.Areas[2]);
+			// Open on the chart (QuestUtil.IsAreaOpened).
+			Assert.True(QuestUtil.IsAreaOpened(2));
 
 			var accepted = Run(GameAcceptUserQuestRequest.Create("5"));
 			Assert.True(accepted.success);
@@ -304,21 +370,18 @@ namespace Studio.Tests
 		}
 
 		[Fact]
-		public void AreasKeepWhetherTheyWereSeenAndBadgesAreBits()
+		public void TheServersAreasAreOpenAndBadgesAreBits()
 		{
 			UserDataManager.SetUserData(new UserData { param = new SvUserParam(), areas = new[] { 1, 2 }, new_badge_flags = (int)(NewBadgeFlags.NewMailBox | NewBadgeFlags.Shop) }, true);
-			Assert.False(UserDataManager.Areas[1]);
-			UserDataManager.Areas[1] = true;
-			UserDataManager.SetUserData(new UserData { areas = new[] { 1, 2, 3 } });
-			Assert.True(UserDataManager.Areas[1]);
-			Assert.False(UserDataManager.Areas[3]);
+			Assert.True(QuestUtil.IsAreaOpened(2));
+			Assert.False(QuestUtil.IsAreaOpened(3));
 			Assert.True(UserDataManager.IsBadgeValid(SimBadge.MAIL_BOX));
 			Assert.True(UserDataManager.IsBadgeValid(NewBadgeFlags.Shop));
 			Assert.False(UserDataManager.IsBadgeValid(NewBadgeFlags.NewPVP));
-			// The whole data keeps only the areas it holds, each with its seen state.
+			// The whole data keeps only the areas it holds.
 			UserDataManager.SetUserData(new UserData { param = new SvUserParam(), areas = new[] { 1, 3 } }, true);
-			Assert.False(UserDataManager.Areas.ContainsKey(2));
-			Assert.True(UserDataManager.Areas[1]);
+			Assert.False(QuestUtil.IsAreaOpened(2));
+			Assert.True(QuestUtil.IsAreaOpened(3));
 		}
 	}
 }
