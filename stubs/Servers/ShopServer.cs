@@ -118,16 +118,22 @@ public sealed partial class StandInServer
 
 		// The CP packs on sale; a purchase is granted only on the store's receipt for a purchase that
 		// this player started (the receipt's order names its uniq_id as developer payload). The
-		// billing stand-in gives no receipt unless a test pays the purchase.
-		Game("iap/CpProductList.do", true, (form, p) => Ok(new()
+		// billing stand-in gives no receipt unless a test pays the purchase. The list is the store's,
+		// without the player's data: the boot asks for it without waiting, and the game takes a
+		// reply's player data in whenever it comes.
+		Game("iap/CpProductList.do", true, (form, p) =>
 		{
-			["product_list"] = CpPacks.Select(c => (object)new Dictionary<string, object>
+			replyPlayer = null;
+			return Ok(new()
 			{
-				["product_id"] = c.Id, ["item_name"] = c.Id, ["add_cp"] = 1, ["cp_buy"] = c.CpBuy, ["cp_free"] = c.CpFree,
-				["img_name"] = "", ["shopitem_type"] = 0, ["priority"] = c.CpBuy, ["group_id"] = 0,
-			}).ToList(),
-			["monthly_card_deadline"] = 0,
-		}));
+				["product_list"] = CpPacks.Select(c => (object)new Dictionary<string, object>
+				{
+					["product_id"] = c.Id, ["item_name"] = c.Id, ["add_cp"] = 1, ["cp_buy"] = c.CpBuy, ["cp_free"] = c.CpFree,
+					["img_name"] = "", ["shopitem_type"] = 0, ["priority"] = c.CpBuy, ["group_id"] = 0,
+				}).ToList(),
+				["monthly_card_deadline"] = 0,
+			});
+		});
 		foreach (string store in new[] { "apple/CompleteIapPurchaseApple.do", "google/CompleteIapPurchaseGoogle.do" })
 			Game(store, true, (form, p) =>
 			{
