@@ -38,8 +38,8 @@ namespace UnityEngine
 
 		static int s_pending;
 
-		/// <summary>True while a request is under way (Host.Frame then lets wall time pass).</summary>
-		internal static bool AnyPending
+		/// <summary>Stand-in only: true while a request is under way (Host.Frame then lets wall time pass).</summary>
+		public static bool AnyPending
 		{
 			get { return System.Threading.Volatile.Read(ref s_pending) > 0; }
 		}

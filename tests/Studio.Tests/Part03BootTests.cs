@@ -47,7 +47,7 @@ namespace Studio.Tests
 		{
 			Host.Reset();
 			gossoLoginTool.DeleteAccountData();
-			TestBoot.RunUntil(seen => seen.Contains("boot") && TestServers.Server.PlayersByAccount.ContainsKey(gossoLoginTool.gossoGameAccount ?? ""));
+			TestBoot.RunUntil(seen => seen.Contains("boot") && TestServers.Server.PlayersByAccount.ContainsKey(gossoLoginTool.gossoGameAccount ?? "") && !WWW.AnyPending);
 			string account = gossoLoginTool.gossoGameAccount;
 			// The test's own call on the stand-in server's state: this player has ended the intro.
 			TestServers.Server.PlayersByAccount[account].IntroTutorial = 15;

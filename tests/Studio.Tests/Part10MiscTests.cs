@@ -30,7 +30,7 @@ namespace Studio.Tests
 		public void ANewPlayersIntroRunsItsPhasesInOrderAndARestartResumesAtTheSavedPhase()
 		{
 			gossoLoginTool.DeleteAccountData();
-			TestBoot.RunUntil(seen => TestServers.Server.PlayersByAccount.ContainsKey(gossoLoginTool.gossoGameAccount));
+			TestBoot.RunUntil(seen => TestServers.Server.PlayersByAccount.ContainsKey(gossoLoginTool.gossoGameAccount) && !WWW.AnyPending);
 			StandInServer.GamePlayer player = TestServers.Server.PlayersByAccount[gossoLoginTool.gossoGameAccount];
 			// The test's own call on the stand-in server: this device's player has not begun the intro.
 			player.IntroTutorial = 0;

@@ -83,7 +83,8 @@ namespace Studio.Tests
 			SystemInfo.StandInDevice = "home-" + System.Guid.NewGuid().ToString("N");
 			gossoLoginTool.DeleteAccountData();
 			// Frames run faster than a loaded machine answers: the budgets leave room for slow replies.
-			RunUntil(seen => seen.Contains("boot") && TestServers.Server.PlayersByAccount.ContainsKey(gossoLoginTool.gossoGameAccount ?? ""), 60000);
+			// No request under way, so no late phase notice of this boot's intro overwrites the phase set below.
+			RunUntil(seen => seen.Contains("boot") && TestServers.Server.PlayersByAccount.ContainsKey(gossoLoginTool.gossoGameAccount ?? "") && !WWW.AnyPending, 60000);
 			var player = TestServers.Server.PlayersByAccount[gossoLoginTool.gossoGameAccount];
 			player.IntroTutorial = 15;
 			// ... and has had today's login bonus, so the home port opens with no dialog on it.
