@@ -788,6 +788,7 @@ public class BtlUI : MonoBehaviour
         m_skill_play_button.gameObject.SetActive(false);
         m_skill_play_button.onClick = OnClickSkillPlayButton;
         UIEventListener.Get(m_auto_button.gameObject).onClick = OnAutoButtonClicked;
+        UIEventListener.Get(m_speed_button.gameObject).onClick = OnSpeedButtonClicked;
 
         m_round_label.gameObject.SetActive(false);
 

@@ -216,6 +216,11 @@ namespace Studio.Tests
 			Assert.True(hero.m_skill_controller.IsSkillReady(), "not used without the player");
 			Assert.Equal(BATTLE_MODE.BATTLE, battle.m_mode);
 
+			// the speed button goes round 2x, 3x and back to 1x
+			foreach (int speed in new[] { 2, 3, 1 }) {
+				Tap(BtlUI.Instance, "m_speed_button");
+				Assert.Equal(speed, BtlDef.TIME_SPEED);
+			}
 			Tap(BtlUI.Instance, "m_auto_button");
 			Assert.True(mine.m_auto_mode);
 			FramesUntil(() => !hero.m_skill_controller.IsSkillReady());
