@@ -7,6 +7,7 @@ using System.IO;
 using System.Net;
 using System.Net.Http;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace UnityEngine
@@ -32,7 +33,7 @@ namespace UnityEngine
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
 			m_url = url;
-			System.Threading.Interlocked.Increment(ref s_pending);
+			Interlocked.Increment(ref s_pending);
 			Task.Run(() => Run(postData, headers));
 		}
 
@@ -41,7 +42,7 @@ namespace UnityEngine
 		/// <summary>Stand-in only: true while a request is under way (Host.Frame then lets wall time pass).</summary>
 		public static bool AnyPending
 		{
-			get { return System.Threading.Volatile.Read(ref s_pending) > 0; }
+			get { return Volatile.Read(ref s_pending) > 0; }
 		}
 
 		async Task Run(byte[] postData, Dictionary<string, string> headers)
@@ -86,7 +87,7 @@ namespace UnityEngine
 				m_error = (e.InnerException ?? e).Message;
 			} finally {
 				m_done = true;
-				System.Threading.Interlocked.Decrement(ref s_pending);
+				Interlocked.Decrement(ref s_pending);
 			}
 		}
 

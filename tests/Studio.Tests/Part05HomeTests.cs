@@ -131,15 +131,22 @@ namespace Studio.Tests
 			Assert.Equal(0, UserDataManager.Landmarks[landmark.Id].is_building);
 		}
 
+		// The home port's landmark of that type, and its icon once it is up.
+		static (SimBuilding building, SimIcon icon) LandmarkIcon(GameDefine.LandmarkType type)
+		{
+			SimBuilding building = SimBuildingManager.m_sim_building.Single(b => b.m_sim_building_type == (int)type);
+			SimIcon icon = null;
+			TestBoot.RunUntil(seen => (icon = UnityEngine.Object.FindObjectsOfType<SimIcon>().FirstOrDefault(i => i.m_target == building.gameObject)) != null, 600);
+			Assert.NotNull(icon);
+			return (building, icon);
+		}
+
 		/// <summary>The gold ship's icon shows what it holds; a tap takes it in, and leaving the home port sends it.</summary>
 		[Fact]
 		public void ProductionIsCollectedByTappingTheGoldShipAndSentWhenTheHomePortIsLeft()
 		{
 			var player = TestBoot.IntoHomePort();
-			SimBuilding gold_ship = SimBuildingManager.m_sim_building.Single(b => b.m_sim_building_type == (int)GameDefine.LandmarkType.ResourceGold);
-			SimIcon icon = null;
-			TestBoot.RunUntil(seen => (icon = UnityEngine.Object.FindObjectsOfType<SimIcon>().FirstOrDefault(i => i.m_target == gold_ship.gameObject)) != null, 600);
-			Assert.NotNull(icon);
+			var (gold_ship, icon) = LandmarkIcon(GameDefine.LandmarkType.ResourceGold);
 			long server_gold = player.Gold;
 			int gold = UserDataManager.Param.gold;
 			int held = SimFunc.UpdateUserResource((int)RESOURCE_TYPE.GOLD);
@@ -278,10 +285,7 @@ namespace Studio.Tests
 		public void TheDockyardShowsItsLineupSellsForPointsResetsAndExchanges()
 		{
 			var player = TestBoot.IntoHomePort();
-			SimBuilding dockyard = SimBuildingManager.m_sim_building.Single(b => b.m_sim_building_type == (int)GameDefine.LandmarkType.Dockyard);
-			SimIcon icon = null;
-			TestBoot.RunUntil(seen => (icon = UnityEngine.Object.FindObjectsOfType<SimIcon>().FirstOrDefault(i => i.m_target == dockyard.gameObject)) != null, 600);
-			Assert.NotNull(icon);
+			var (dockyard, icon) = LandmarkIcon(GameDefine.LandmarkType.Dockyard);
 			icon.SendMessage("OnClick");
 			DockyardUI ui = null;
 			TestBoot.RunUntil(seen => (ui = UnityEngine.Object.FindObjectsOfType<DockyardUI>().FirstOrDefault()) != null && UnityEngine.Object.FindObjectsOfType<ScoutCell>().Any(c => c.data != null), 3000);

@@ -203,7 +203,6 @@ namespace Studio.Tests
 		{
 			try
 			{
-				SystemInfo.StandInDevice = "p10-sns-" + Guid.NewGuid().ToString("N");
 				TestBoot.IntoHomePort();
 				string account = gossoLoginTool.gossoGameAccount;
 				FB.StandInAccount = new AccessToken("token", "fb-" + Guid.NewGuid().ToString("N"), DateTime.Now.AddDays(1), new[] { "public_profile" });
@@ -243,7 +242,6 @@ namespace Studio.Tests
 		{
 			try
 			{
-				SystemInfo.StandInDevice = "p10-transfer-" + Guid.NewGuid().ToString("N");
 				var owner = TestBoot.IntoHomePort();
 				Tap(Field<UIEventListener>(OpenOptionTab<OptionContents03>(2), "m_transfer_code"));
 				var code = Only<OptionTransfer>();
@@ -254,8 +252,6 @@ namespace Studio.Tests
 				FramesUntil(() => !string.IsNullOrEmpty(owner.TransferPassword), 3000);
 
 				// Another device, which holds no account of its own yet.
-				SystemInfo.StandInDevice = "p10-transfer-" + Guid.NewGuid().ToString("N");
-				gossoLoginTool.DeleteAccountData();
 				var other = TestBoot.IntoHomePort();
 				Assert.NotEqual(owner, other);
 				Tap(Field<UIEventListener>(OpenOptionTab<OptionContents03>(2), "m_transfer"));
@@ -483,8 +479,7 @@ namespace Studio.Tests
 			long Bit(TutorialIngameDef phase) => 1L << (int)phase;
 			try
 			{
-				// A device of its own: a new player, whose market stands.
-				SystemInfo.StandInDevice = "p10-ingame-" + Guid.NewGuid().ToString("N");
+				// A new player, whose market stands.
 				var player = TestBoot.IntoHomePort();
 				long done = Bit(TutorialIngameDef.SIM_Landmark);
 				FramesUntil(() => player.IngameTutorial == done && !TutorialManager.IsTutorial);
