@@ -262,12 +262,7 @@ namespace Studio.Tests
 		public void TheMapDrawsTheSeriesAreasHubsAndCoursesFromTheData()
 		{
 			TestBoot.IntoHomePort();
-			// As SimMainUI's map button does with no series saved.
-			SimMain.ChangeSceneFromSim("map", SceneManager.Type.Object, true, true, true, true, true, true);
-			MapMain map = null;
-			TestBoot.RunUntil(seen => seen.Contains("map") && SceneManager.IsDone && (map = SingletonBase<MapMain>.Instance) != null && map.m_map_ui != null, 3000);
-			Assert.NotNull(map?.m_map_ui);
-			MapBase chart = map.m_map_func;
+			MapBase chart = IntoMap("map").m_map_func;
 			Assert.Equal(new[] { 1 }, chart.GetSeries().GetIds());
 			Assert.Equal(1, chart.GetAreaMax());
 			// Both hubs of area 1 have their icons, on the chart where the table puts them.
@@ -278,6 +273,45 @@ namespace Studio.Tests
 			MapCourseContainer course = UnityEngine.Object.FindObjectsOfType<MapCourseContainer>().Single();
 			Assert.Equal(new Vector2(100, 0), course.m_line_bezier.m_end_v);
 			Assert.Equal(new Vector2(50, 50), course.m_line_bezier.m_controll_v);
+		}
+
+		// The home port's map button opened (as SimMainUI's with no series saved), or a tap already
+		// made that leads to the scene: the chart of that scene, once drawn.
+		static MapMain IntoMap(string scene)
+		{
+			if (scene == "map") SimMain.ChangeSceneFromSim("map", SceneManager.Type.Object, true, true, true, true, true, true);
+			MapMain map = null;
+			TestBoot.RunUntil(seen => seen.Contains(scene) && SceneManager.IsDone && (map = SingletonBase<MapMain>.Instance) != null && map.m_map_ui != null, 3000);
+			Assert.NotNull(map?.m_map_ui);
+			return map;
+		}
+
+		/// <summary>The regular event map, opened from the chart's event button and the event area window: its
+		/// area drawn from the tables, its hub open for the quest the player holds there, the hub's tap listing it.</summary>
+		[Fact]
+		public void TheRegularEventMapOpensFromTheChartsEventButtonAndListsItsQuest()
+		{
+			var player = TestBoot.IntoHomePort();
+			// The test's own calls: the event area is open to the player, its quest 4 accepted, the in-game tutorials done.
+			player.Home.Areas.Add(100);
+			player.AcceptedQuests.Add(4);
+			player.IngameTutorial = -1;
+			MapMain map = IntoMap("map");
+			// The event button listens once the map UI has started.
+			GameObject events = map.m_map_ui.m_obj_event_button;
+			TestBoot.RunUntil(seen => UIEventListener.Get(events).onClick != null, 60);
+			Tap(events);
+			MapRegularEventAreaCell cell = UnityEngine.Object.FindObjectsOfType<MapRegularEventAreaCell>().Single();
+			Tap(cell.gameObject);
+			map = IntoMap("event_map");
+			MapBase chart = Assert.IsType<MapEvent>(map.m_map_func);
+			Assert.Equal(new[] { 100 }, chart.GetSeries().GetIds());
+			Assert.True(chart.IsHubEnable(100, 1));
+			Tap(chart.GetHubIconObject(100, 1).GetComponent<MapHubContainer>().m_icon_button_object);
+			QuestCell quest = UnityEngine.Object.FindObjectsOfType<QuestCell>().Single();
+			Assert.Equal("event quest", quest.m_title_text.text);
+			// Its start button listens, as the window hands its taps to the quest list.
+			Assert.NotNull(UIEventListener.Get(quest.m_button_start).onClick);
 		}
 
 		/// <summary>The dockyard, opened from its icon: the lineup shown, a card bought with dockyard points, the lineup reset for gems, blueprints exchanged.</summary>
