@@ -26,6 +26,7 @@ public sealed partial class StandInServer
         new[] { "assetbundle", "map_first", "prefab", "Assets/Download/Prefabs/Map/", "map_first", "map" },
         new[] { "assetbundle", "map_01", "prefab", "Assets/Download/Prefabs/Models/Map/", "map_first", "map" },
         new[] { "assetbundle", "map_event_01", "prefab", "Assets/Download/Prefabs/Models/Map/", "map_event", "map" },
+        new[] { "assetbundle", "map_travel_01", "prefab", "Assets/Download/Prefabs/Models/Map/", "map_special", "map" },
         new[] { "assetbundle", "_op_data_", "prefab", "Assets/Download/Prefabs/Models/Opening/", "opening", "tutorial_data" },
         new[] { "assetbundle", "UserData_RTS1", "json", "Assets/Download/Data/Tutorial/", "tutorial", "tutorial_data" },
         new[] { "assetbundle", "UserData_Map1", "json", "Assets/Download/Data/Tutorial/", "tutorial", "tutorial_data" },

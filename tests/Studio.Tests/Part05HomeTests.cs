@@ -286,6 +286,82 @@ namespace Studio.Tests
 			return map;
 		}
 
+		// The chart's event button, then the event area window's one cell (the one area the player holds
+		// of them): the chart of the scene it leads to.
+		static MapMain IntoEventArea(string scene)
+		{
+			MapMain map = IntoMap("map");
+			// The event button listens once the map UI has started.
+			GameObject events = map.m_map_ui.m_obj_event_button;
+			TestBoot.RunUntil(seen => UIEventListener.Get(events).onClick != null, 60);
+			Tap(events);
+			Tap(UnityEngine.Object.FindObjectsOfType<MapRegularEventAreaCell>().Concat<Component>(UnityEngine.Object.FindObjectsOfType<MapSpecialEventAreaCell>()).Single().gameObject);
+			return IntoMap(scene);
+		}
+
+		/// <summary>The travel map, opened from the event area window while its campaign runs: its panel shows
+		/// the player's travel points and what is left to the next reward, as the server has them.</summary>
+		[Fact]
+		public void TheTravelMapOpensWhileItsCampaignRunsAndShowsThePlayersStanding()
+		{
+			var player = TestBoot.IntoHomePort();
+			// The test's own calls: the travel area is open to the player, its campaign runs (series 5), the in-game tutorials done.
+			player.Home.Areas.Add(300);
+			player.Home.TravelPoint = 30;
+			player.IngameTutorial = -1;
+			long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+			player.Campaigns.Add(new System.Collections.Generic.Dictionary<string, object>
+			{
+				["campaign_id"] = 500, ["type"] = (int)CampaignTypeDef.AREA_TRAVEL_OPEN, ["start"] = now - 3600000, ["end"] = now + 3600000, ["param1"] = 5, ["is_display"] = 1, ["text"] = "travel",
+			});
+			try
+			{
+				MapMain map = IntoEventArea("travel_map");
+				Assert.IsType<MapTravel>(map.m_map_func);
+				Assert.True(map.m_map_func.IsHubEnable(300, 1));
+				Transform info = map.m_map_ui.m_travel_info.transform;
+				TestBoot.RunUntil(seen => info.Find("m_next_reward_point_label").GetComponent<UILabel>().text != "", 600);
+				Assert.Contains((Servers.StandInServer.TravelRewardPoint - 30).ToString(), info.Find("m_next_reward_point_label").GetComponent<UILabel>().text);
+				Assert.Contains("30", info.Find("m_my_point_label").GetComponent<UILabel>().text);
+			}
+			finally
+			{
+				player.Campaigns.Clear();
+			}
+		}
+
+		/// <summary>The expedition map, opened from the event area window: started over from its reset button
+		/// while resets are left (then the button is off), its first hub's tap opening the sortie for its quest.</summary>
+		[Fact]
+		public void TheExpeditionMapIsResetFromItsButtonAndItsHubOpensTheSortie()
+		{
+			var player = TestBoot.IntoHomePort();
+			// The test's own calls: the expedition area is open to the player, its quest 6 accepted, the in-game tutorials done.
+			player.Home.Areas.Add(200);
+			player.AcceptedQuests.Add(6);
+			player.IngameTutorial = -1;
+			MapMain map = IntoEventArea("expedition_map");
+			Assert.IsType<MapExpedition>(map.m_map_func);
+			Assert.True(map.m_map_func.IsHubEnable(200, 1));
+
+			GameObject reset = map.m_map_ui.m_obj_expedition_reset_button;
+			TestBoot.RunUntil(seen => UIEventListener.Get(reset).onClick != null, 60);
+			Tap(reset);
+			Accept();
+			MapMain left = map;
+			TestBoot.RunUntil(seen => SceneManager.IsDone && (map = SingletonBase<MapMain>.Instance) != left && map != null && map.m_map_ui != null, 3000);
+			Assert.Equal(0, player.Home.ExpeditionResets);
+			Assert.Equal(0, UserDataManager.Expedition.available_reset_num);
+			reset = map.m_map_ui.m_obj_expedition_reset_button;
+			TestBoot.RunUntil(seen => UIEventListener.Get(reset).onClick != null, 60);
+			Assert.False(reset.GetComponent<UIButton>().isEnabled);
+
+			Tap(map.m_map_func.GetHubIconObject(200, 1).GetComponent<MapHubContainer>().m_icon_button_object);
+			TestBoot.RunUntil(seen => SortieSelectWindow.Instance != null, 600);
+			Assert.NotNull(SortieSelectWindow.Instance);
+			Assert.Equal(6, QuestUtil.GetLastQuestId());
+		}
+
 		/// <summary>The regular event map, opened from the chart's event button and the event area window: its
 		/// area drawn from the tables, its hub open for the quest the player holds there, the hub's tap listing it.</summary>
 		[Fact]
@@ -296,14 +372,7 @@ namespace Studio.Tests
 			player.Home.Areas.Add(100);
 			player.AcceptedQuests.Add(4);
 			player.IngameTutorial = -1;
-			MapMain map = IntoMap("map");
-			// The event button listens once the map UI has started.
-			GameObject events = map.m_map_ui.m_obj_event_button;
-			TestBoot.RunUntil(seen => UIEventListener.Get(events).onClick != null, 60);
-			Tap(events);
-			MapRegularEventAreaCell cell = UnityEngine.Object.FindObjectsOfType<MapRegularEventAreaCell>().Single();
-			Tap(cell.gameObject);
-			map = IntoMap("event_map");
+			MapMain map = IntoEventArea("event_map");
 			MapBase chart = Assert.IsType<MapEvent>(map.m_map_func);
 			Assert.Equal(new[] { 100 }, chart.GetSeries().GetIds());
 			Assert.True(chart.IsHubEnable(100, 1));
@@ -386,25 +455,11 @@ namespace Studio.Tests
 		}
 
 		[Fact]
-		public void TheExpeditionIsResetWhileResetsAreLeftAndASpecialQuestOpens()
+		public void ASpecialQuestOpensOnTheServer()
 		{
-			Login("dev-part05-expedition");
-			int resets = UserDataManager.Expedition.available_reset_num;
-			Assert.True(resets > 0);
-			for (int i = 0; i < resets; i++)
-			{
-				var reset = Run(GameResetUserExpeditionRequest.Create());
-				Assert.True(reset.success);
-				UserDataManager.SetUserData(reset.response.user_data);
-			}
-			Assert.Equal(0, UserDataManager.Expedition.available_reset_num);
-			Assert.False(Run(GameResetUserExpeditionRequest.Create()).success);
-
+			Login("dev-part05-special");
 			var special = (GameOpenSpecialQuestResponse)Run(GameOpenSpecialQuestRequest.Create(7)).response;
 			Assert.Equal(7, special.quest_id);
-			var travel = (GameGetUserTravelEventDataResponse)Run(GameGetUserTravelEventDataRequest.Create()).response;
-			Assert.Equal(1, travel.is_info_enable);
-			Assert.Equal(Servers.StandInServer.TravelRewardPoint, travel.next_reward.remain_point);
 		}
 
 		[Fact]
