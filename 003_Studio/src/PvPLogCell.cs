@@ -18,6 +18,7 @@ public class PvPLogCell : OpenAjustCell
 	[SerializeField] private GameObject m_new_mark;
 	[SerializeField] private UIButton m_button_visit;
 	[SerializeField] private UIButton m_button_friend;
+	[SerializeField] private UIButton m_button_revenge;
 
 	private PVP_LOG_TYPE m_log_type;
 	private SvPvPBattleDefenceLog m_log_defence;
@@ -30,6 +31,7 @@ public class PvPLogCell : OpenAjustCell
 
 		if (m_button_visit != null) UIEventListener.Get(m_button_visit.gameObject).onClick += OnClickVisitButton;
 		if (m_button_friend != null) UIEventListener.Get(m_button_friend.gameObject).onClick += OnClickFriendButton;
+		if (m_button_revenge != null) UIEventListener.Get(m_button_revenge.gameObject).onClick += OnClickRevengeButton;
 	}
 
 	public void SetLogData(PVP_LOG_TYPE log_type, SvPvPBattleDefenceLog log_defence, SvPvPBattleAttackLog log_attack, PvPLogWindow window)
@@ -66,6 +68,21 @@ public class PvPLogCell : OpenAjustCell
 		m_resource_food.SetTagText("<icon=font_food_icon_20> " + food.ToString());
 		m_resource_rank.SetTagText("<icon=font_rank_arena_20> " + string.Format(Localization.Get("LOG_POINT"), rank_point_changed));
 		if (m_new_mark != null) m_new_mark.SetActive(is_new);
+		// Only a defence can be avenged, and only once (revenge_type 0), as the grand arena's log cell offers it.
+		if (m_button_revenge != null)
+		{
+			m_button_revenge.gameObject.SetActive(m_log_type == PVP_LOG_TYPE.DEFENCE);
+			m_button_revenge.isEnabled = m_log_type == PVP_LOG_TYPE.DEFENCE && m_log_defence.revenge_type == 0;
+		}
+	}
+
+	private void OnClickRevengeButton(GameObject go)
+	{
+		SeManager.PlaySelect();
+
+		m_parent_window.UpdateNewLog();
+
+		BtlStart.StartPvPRevenge(m_log_defence.defence_log_id, m_log_defence.user_id, m_log_defence.name);
 	}
 
 	private void OnClickFriendButton(GameObject go)

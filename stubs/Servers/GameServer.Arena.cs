@@ -16,6 +16,9 @@ public sealed partial class StandInServer
 	/// <summary>The achievements that exist: clear 1, 3, 5 ... quests (the id's count), each paying 10 CP.</summary>
 	public static readonly int[] AchievementQuests = { 1, 3, 5 };
 
+	/// <summary>The PvP cost a player holds at most (and starts with).</summary>
+	public const int PvPCostMax = 5;
+
 	public sealed class ChatMessage
 	{
 		public long Uid;
@@ -38,6 +41,8 @@ public sealed partial class StandInServer
 		public readonly List<Dictionary<string, object>> GADefenceLogs = new List<Dictionary<string, object>>();
 		public readonly HashSet<int> ChatRooms = new HashSet<int>();
 		public int LeaguePoint;
+		/// <summary>The PvP battles the player may still start (ConsumePvPCost.do takes one).</summary>
+		public int PvPCost = PvPCostMax;
 		/// <summary>The grand arena's three decks of each type (3 attack, 4 defence), as SetGADeck.do sent them.</summary>
 		public readonly Dictionary<int, IEnumerable<object>> GADecks = new Dictionary<int, IEnumerable<object>>();
 		public int GuildChatPoints;
@@ -60,6 +65,13 @@ public sealed partial class StandInServer
 	}
 
 	GamePlayer PlayerById(int userId) => PlayersByAccount.Values.FirstOrDefault(o => o.UserId == userId);
+
+	/// <summary>A revenge's opponent: the attacker of the player's defence log that it names, or null (no such log).</summary>
+	GamePlayer RevengeOpponent(GamePlayer p, long logId)
+	{
+		var log = ArenaOf(p).PvPDefenceLogs.FirstOrDefault(l => Convert.ToInt64(l["defence_log_id"]) == logId);
+		return log == null ? null : PlayerById(Convert.ToInt32(log["user_id"]));
+	}
 
 	partial void AddArenaUserData(GamePlayer p, Dictionary<string, object> userData);
 
@@ -277,6 +289,9 @@ public sealed partial class StandInServer
 		var state = ArenaOf(p);
 		userData["friends"] = state.Friends.Select(f => PlayerById(f.Key)).Where(o => o != null).Select(o => (object)FriendProfile(p, o)).ToList();
 		userData["friend"] = new Dictionary<string, object> { ["friend_num_max"] = 20 };
+		var param = (Dictionary<string, object>)userData["param"];
+		param["pvp_cost"] = state.PvPCost;
+		param["pvp_cost_max"] = PvPCostMax;
 		// The player's place in each ranking (by what it counts, RankingCountTypeDef): every ranking goes by league point here.
 		userData["ranking"] = Enumerable.Range(0, 7).Select(id => (object)new Dictionary<string, object> { ["id"] = id, ["rank"] = LeagueRank(p), ["point"] = state.LeaguePoint }).ToList();
 		// Three decks of each type, with no ships until one is set.

@@ -2,8 +2,9 @@
 // game/NextQuestBattle.do, game/EndPvPBattle.do, game/GetDefenseUserShip.do,
 // game/NotifyBattleRecovery.do, game/ConsumePvPCost.do): a started battle is kept per player
 // (its id, its quest, its round), the enemy fleet of a quest is made from the quest id, and a PvP
-// opponent is another player of this server. PvP points: a win gives PvPWinPoint, a loss takes
-// PvPLosePoint; a continue costs ContinueCp, a PvP battle PvPCostGold.
+// opponent is another player of this server (a revenge's is the raider of its defence log). PvP
+// points: a win gives PvPWinPoint, a loss takes PvPLosePoint; a continue costs ContinueCp, a PvP
+// battle PvPCostGold and one of the player's PvP cost.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -65,7 +66,7 @@ public sealed partial class StandInServer
 		});
 		Game("game/ReadyPvPBattle.do", true, (form, p) =>
 		{
-			GamePlayer opponent = PlayersByAccount.Values.Where(o => o != p).OrderBy(o => o.UserId).FirstOrDefault();
+			GamePlayer opponent = RevengeOpponent(p, Long(form, "revenge_log_id")) ?? PlayersByAccount.Values.Where(o => o != p).OrderBy(o => o.UserId).FirstOrDefault();
 			if (opponent == null) return Fail(DataNotExist, "no opponent");
 			int point = PvPPoint(p);
 			return Ok(new()
@@ -82,8 +83,9 @@ public sealed partial class StandInServer
 		});
 		Game("game/ConsumePvPCost.do", true, (form, p) =>
 		{
-			if (p.Gold < PvPCostGold) return Fail(IllegalArgument, "not enough gold");
+			if (p.Gold < PvPCostGold || ArenaOf(p).PvPCost < 1) return Fail(IllegalArgument, "not enough gold or pvp cost");
 			p.Gold -= PvPCostGold;
+			ArenaOf(p).PvPCost--;
 			battles[p] = new GameBattle { Id = nextUniqueId++, PvP = true };
 			return Ok();
 		});

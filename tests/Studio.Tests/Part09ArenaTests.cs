@@ -67,15 +67,19 @@ namespace Studio.Tests
 
 		// Job 3: the PvP button's battle select shows the player's PvP league rank; its PvP button
 		// finds an opponent and the points a win or a loss brings, and opens the sortie; its menu's
-		// log button lists the defence logs, and closing the log window marks them read.
+		// log button lists the defence logs, and a defence's revenge button marks them read and opens
+		// the sortie against that raider, whose fleet is fought in a revenge battle.
 		[Fact]
-		public void PvPSelectShowsTheRankAndItsLogWindowListsTheDefenceLogs()
+		public void PvPSelectShowsTheRankAndItsLogWindowTakesRevengeOnARaider()
 		{
 			var p = TestBoot.IntoHomePort();
+			OtherPlayer("arena-pvp-rival").client.Dispose();
+			var raider = OtherPlayer("arena-pvp-raider");
+			raider.client.Dispose();
 			var state = TestServers.Server.ArenaOf(p);
 			state.LeaguePoint = 1000000;
 			state.PvPDefenceLogs.Clear();
-			state.PvPDefenceLogs.Add(new Dictionary<string, object> { ["defence_log_id"] = 7L, ["name"] = "raider", ["user_id"] = 1, ["level"] = 3, ["rank_point"] = 10, ["is_succeed"] = 1,
+			state.PvPDefenceLogs.Add(new Dictionary<string, object> { ["defence_log_id"] = 7L, ["name"] = "raider", ["user_id"] = raider.player.UserId, ["level"] = 3, ["rank_point"] = 10, ["is_succeed"] = 1,
 				["gold"] = 5, ["food"] = 6, ["star"] = 1, ["rank_point_changed"] = 1, ["is_new"] = 1, ["battle_date"] = 100L, ["can_replay"] = 0, ["replay_cmd"] = "", ["revenge_type"] = 0 });
 			var window = PvPBattleSelectWindow.Open(null);
 			var cell = Field<LeagueTopCell>(window, "m_cell_pvp");
@@ -83,8 +87,8 @@ namespace Studio.Tests
 			Assert.Equal("1", cell.m_rank.text);
 			state.LeaguePoint = 0;
 
-			OtherPlayer("arena-pvp-rival").client.Dispose();
 			var opponent = TestServers.Server.PlayersByAccount.Values.Where(o => o != p).OrderBy(o => o.UserId).First();
+			Assert.NotEqual(raider.player, opponent);
 			Tap(Field<UIEventListener>(window, "m_button_pvp"));
 			Frames(() => SortieSelectWindow.Instance != null);
 			Assert.Equal(opponent.UserId, GameWork.s_btl_start_data.pvp_oponent_param.user_id);
@@ -93,9 +97,25 @@ namespace Studio.Tests
 			Host.Frame();
 			Tap(Field<UIEventListener>(window.PvPMenu, "m_log_button"));
 			Frames(() => Live<PvPLogCell>().Length == 1);
-			Assert.Equal("raider", Field<UILabel>(Live<PvPLogCell>()[0], "m_name").text);
-			PvPLogWindow.Instance.Close();
+			var log = Live<PvPLogCell>()[0];
+			Assert.Equal("raider", Field<UILabel>(log, "m_name").text);
+			var sortie = SortieSelectWindow.Instance;
+			Tap(Field<UIButton>(log, "m_button_revenge"));
 			Frames(() => (int)state.PvPDefenceLogs[0]["is_new"] == 0);
+			Frames(() => SortieSelectWindow.Instance != null && SortieSelectWindow.Instance != sortie);
+			Assert.Equal(raider.player.UserId, GameWork.s_btl_start_data.pvp_oponent_param.user_id);
+
+			sortie = SortieSelectWindow.Instance;
+			long gold = p.Gold;
+			Tap(Field<UIEventListener>(sortie, "m_auto_select_button"));
+			Host.Frame();
+			Tap(Field<DialogBase>(sortie, "m_auto_select_dialog").m_noYes.m_btn_accept);
+			Frames(() => UserDataManager.Ships.Values.Any(s => s.sortie_index != -1 && s.soldiers.Length > 0));
+			Tap(sortie.m_start_button);
+			Frames(() => BtlMain.GetBtlMain() != null && BtlMain.GetBtlMain().m_mode == BATTLE_MODE.BATTLE, 3000);
+			Assert.True(BtlMain.GetBtlMain().IsRevengeBattle());
+			Assert.Equal(gold - Servers.StandInServer.PvPCostGold, p.Gold);
+			Assert.Equal(Servers.StandInServer.PvPCostMax - 1, TestServers.Server.ArenaOf(p).PvPCost);
 			Host.Reset();
 		}
 
@@ -311,9 +331,9 @@ namespace Studio.Tests
 		// Job 6: the friend menu's window lists the received requests on its approval tab, denies one
 		// and accepts another from their cells; the search tab finds a player by the friend code
 		// typed in and requests them from the result cell; the new friend shows on the friend list
-		// and is released from there.
+		// and is released from there; the player found is visited from the result cell.
 		[Fact]
-		public void FriendWindowAcceptsARequestAndRequestsAPlayerFound()
+		public void FriendWindowAcceptsARequestAndRequestsAndVisitsAPlayerFound()
 		{
 			var p = TestBoot.IntoHomePort();
 			var (asking, askingClient) = OtherPlayer("arena-friend-asking");
@@ -355,7 +375,14 @@ namespace Studio.Tests
 			var friend = Live<FriendCell>().Single(c => Field<UILabel>(c, "m_name_label").text == "arena-friend-asking" && c.gameObject.activeInHierarchy);
 			Frames(() => !connector.IsConnecting);
 			Tap(Field<UIButton[]>(friend, "m_main_buttons")[FriendWindow.TabType.FriendList]);
-			Frames(() => !TestServers.Server.ArenaOf(asking).Friends.ContainsKey(p.UserId));
+			Frames(() => !TestServers.Server.ArenaOf(asking).Friends.ContainsKey(p.UserId) && !connector.IsConnecting);
+
+			// The visit goes to the friend's home port (the sim_friend scene) with the friend's data.
+			Tap(tabs.m_toggles[FriendWindow.TabType.FriendSearch]);
+			Frames(() => result.gameObject.activeInHierarchy);
+			Tap(Field<UIButton>(result, "m_visit_button"));
+			Frames(() => SceneManager.CurrentScene?.name == "sim_friend" && FriendSimMain.GetFriendSimMain != null && SceneManager.IsDone);
+			Assert.Equal("arena-friend-found", UserDataManager.Param.name);
 			deniedClient.Dispose();
 			askingClient.Dispose();
 			foundClient.Dispose();
