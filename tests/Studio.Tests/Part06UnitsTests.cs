@@ -78,14 +78,21 @@ namespace Studio.Tests
 			Assert.Equal(Localization.Get("ITEM_BOX_EMPTY_TEXT_DRAWING"), tabs.m_center_label.text);
 		}
 
-		// Job 7: from the home port the name input window opens (as the options' name button opens
-		// it); an empty name cannot be decided, a new one is confirmed in the dialog, sent, and
-		// becomes the player's name here and on the server, and the window closes.
+		// Job 7: from the home port's options (opened as the side tab's option button opens them)
+		// the profile tab's name button opens the name input window; an empty name cannot be
+		// decided, a new one is confirmed in the dialog, sent, and becomes the player's name here,
+		// on the server and in the profile tab, and the window closes.
 		[Fact]
 		public void ANameIsCheckedConfirmedAndSentFromTheHomePort()
 		{
 			var player = TestBoot.IntoHomePort();
-			UserNameInputWindow window = UserNameInputWindow.CreateAndOpen();
+			OptionWindow options = OptionWindow.CreateAndOpen();
+			Host.Frame();
+			options.GetComponent<ScrollListWithTabWindow>().m_toggles[0].gameObject.SendMessage("OnClick");
+			OptionContents01 profile = null;
+			FramesUntil(() => (profile = UnityEngine.Object.FindObjectsOfType<OptionContents01>().FirstOrDefault()) != null);
+			Field<UIEventListener>(profile, "m_username_button").gameObject.SendMessage("OnClick");
+			UserNameInputWindow window = Assert.Single(UnityEngine.Object.FindObjectsOfType<UserNameInputWindow>());
 			var input = Field<UIInput>(window, "m_input");
 			var decide = Field<UIButton>(window, "m_button");
 			Assert.Equal(UserDataManager.Param.name, input.value);
@@ -102,6 +109,7 @@ namespace Studio.Tests
 			FramesUntil(() => window == null);
 			Assert.Equal("Anne", UserDataManager.Param.name);
 			Assert.Equal("Anne", player.Name);
+			Assert.Equal("Anne", Field<UILabel>(profile, "m_player_name").text);
 		}
 
 		// Job 2: the home port's hero list landmark, tapped, opens the list on the player's heroes;
