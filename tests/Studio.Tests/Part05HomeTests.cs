@@ -305,8 +305,10 @@ namespace Studio.Tests
 		public void TheTravelMapOpensWhileItsCampaignRunsAndShowsThePlayersStanding()
 		{
 			var player = TestBoot.IntoHomePort();
-			// The test's own calls: the travel area is open to the player, its campaign runs (series 5), the in-game tutorials done.
+			// The test's own calls: the travel area is open to the player, its campaign runs (series 5), the quest that
+			// triggers its special quest 7 is cleared, the in-game tutorials done.
 			player.Home.Areas.Add(300);
+			player.ClearedQuests.Add(1);
 			player.Home.TravelPoint = 30;
 			player.IngameTutorial = -1;
 			long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
@@ -323,6 +325,11 @@ namespace Studio.Tests
 				TestBoot.RunUntil(seen => info.Find("m_next_reward_point_label").GetComponent<UILabel>().text != "", 600);
 				Assert.Contains((Servers.StandInServer.TravelRewardPoint - 30).ToString(), info.Find("m_next_reward_point_label").GetComponent<UILabel>().text);
 				Assert.Contains("30", info.Find("m_my_point_label").GetComponent<UILabel>().text);
+
+				// Coming from the chart, the special quest's notice shows; once closed, the quest is opened on the server.
+				Accept();
+				TestBoot.RunUntil(seen => player.AcceptedQuests.Contains(7), 600);
+				Assert.Contains(7, player.AcceptedQuests);
 			}
 			finally
 			{
@@ -360,6 +367,38 @@ namespace Studio.Tests
 			TestBoot.RunUntil(seen => SortieSelectWindow.Instance != null, 600);
 			Assert.NotNull(SortieSelectWindow.Instance);
 			Assert.Equal(6, QuestUtil.GetLastQuestId());
+		}
+
+		/// <summary>The treasure chest map, opened from the event area window while its campaign runs: today's boss
+		/// hub is placed from its quest, and the shared gauge polled from the server is shown.</summary>
+		[Fact]
+		public void TheChestMapOpensWhileItsCampaignRunsAndShowsTheSharedGauge()
+		{
+			var player = TestBoot.IntoHomePort();
+			// The test's own calls: the chest area is open to the player, its campaign runs (series 10), 3 of the 30
+			// quests are cleared, the in-game tutorials done.
+			player.Home.Areas.Add(400);
+			player.ClearedQuests.UnionWith(new[] { 1, 2, 3 });
+			player.IngameTutorial = -1;
+			long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+			player.Campaigns.Add(new System.Collections.Generic.Dictionary<string, object>
+			{
+				["campaign_id"] = 501, ["type"] = (int)CampaignTypeDef.AREA_CHEST_EVENT_OPEN, ["start"] = now - 3600000, ["end"] = now + 3600000, ["param1"] = 10, ["is_display"] = 1, ["text"] = "chest",
+			});
+			try
+			{
+				MapMain map = IntoEventArea("chest_map");
+				MapChestEvent chest = Assert.IsType<MapChestEvent>(map.m_map_func);
+				Assert.True(chest.IsHubEnable(400, 1));
+				TestBoot.RunUntil(seen => !string.IsNullOrEmpty(chest.m_parts.m_tag_phase.text), 600);
+				Assert.True(chest.m_parts.chest_gauge_root.activeSelf);
+				Assert.Equal(0.1f, chest.m_parts.m_tag_gauge.fillAmount, 3);
+				Assert.Equal("0", chest.m_parts.m_tag_phase.text);
+			}
+			finally
+			{
+				player.Campaigns.Clear();
+			}
 		}
 
 		/// <summary>The regular event map, opened from the chart's event button and the event area window: its
@@ -452,14 +491,6 @@ namespace Studio.Tests
 			Assert.Equal(1, UserDataManager.Quests[5].is_cleared);
 			// A box whose quest is not accepted is not opened.
 			Assert.False(Run(GameOpenTreasureBoxRequest.Create(5)).success);
-		}
-
-		[Fact]
-		public void ASpecialQuestOpensOnTheServer()
-		{
-			Login("dev-part05-special");
-			var special = (GameOpenSpecialQuestResponse)Run(GameOpenSpecialQuestRequest.Create(7)).response;
-			Assert.Equal(7, special.quest_id);
 		}
 
 		[Fact]
