@@ -55,6 +55,8 @@ public class MapMain : SingletonBase<MapMain>
 
 	void Update()
 	{
+		// The ship on the chart sails its course a step each frame.
+		m_map_func.m_map_ship.Exec();
 		if ( m_proc != null )
 		{
 			m_proc();

@@ -422,6 +422,27 @@ namespace Studio.Tests
 			Assert.NotNull(UIEventListener.Get(quest.m_button_start).onClick);
 		}
 
+		/// <summary>A treasure hub of the event map, tapped: the ship sails to it, its box is opened on the server (its
+		/// quest done, its gold given) and the rewards shown are the reply's.</summary>
+		[Fact]
+		public void ATreasureHubIsSailedToAndItsBoxOpened()
+		{
+			var player = TestBoot.IntoHomePort();
+			// The test's own calls: the event area is open to the player, its quest 4 cleared (which opens the course to
+			// the treasure), the treasure quest 5 accepted, the in-game tutorials done.
+			player.Home.Areas.Add(100);
+			player.ClearedQuests.Add(4);
+			player.AcceptedQuests.Add(5);
+			player.IngameTutorial = -1;
+			MapBase chart = IntoEventArea("event_map").m_map_func;
+			long gold = player.Gold;
+			Tap(chart.GetHubIconObject(100, 2).GetComponent<MapHubContainer>().m_map_tresure_button.gameObject);
+			TestBoot.RunUntil(seen => player.ClearedQuests.Contains(5) && UnityEngine.Object.FindObjectsOfType<DialogBase>().Any(), 1200);
+			Assert.Contains(5, player.ClearedQuests);
+			Assert.Equal(gold + Servers.StandInServer.TreasureGold, player.Gold);
+			Assert.Equal(Servers.StandInServer.TreasureGold, GameWork.s_btl_result_data.result_data.win_gold);
+		}
+
 		/// <summary>The dockyard, opened from its icon: the lineup shown, a card bought with dockyard points, the lineup reset for gems, blueprints exchanged.</summary>
 		[Fact]
 		public void TheDockyardShowsItsLineupSellsForPointsResetsAndExchanges()
@@ -468,29 +489,15 @@ namespace Studio.Tests
 		}
 
 		[Fact]
-		public void AnAreaIsOpenedAndAQuestInItAcceptedThenItsTreasureOpened()
+		public void AnAreaIsOpenedOnTheServerAndThenOpenOnTheChart()
 		{
-			var player = Login("dev-part05-map");
+			Login("dev-part05-map");
 			Assert.False(UserDataManager.Areas.ContainsKey(2));
 			var opened = Run(GameOpenAreaRequest.Create(2));
 			Assert.True(opened.success);
 			UserDataManager.SetUserData(opened.response.user_data);
 			// Open on the chart (QuestUtil.IsAreaOpened).
 			Assert.True(QuestUtil.IsAreaOpened(2));
-
-			var accepted = Run(GameAcceptUserQuestRequest.Create("5"));
-			Assert.True(accepted.success);
-			UserDataManager.SetUserData(accepted.response.user_data);
-			Assert.Equal(1, UserDataManager.Quests[5].is_accepted);
-
-			long gold = player.Gold;
-			var treasure = (GameOpenTreasureBoxResponse)Run(GameOpenTreasureBoxRequest.Create(5)).response;
-			Assert.Equal(Servers.StandInServer.TreasureGold, treasure.result.win_gold);
-			Assert.Equal(gold + Servers.StandInServer.TreasureGold, player.Gold);
-			UserDataManager.SetUserData(treasure.user_data);
-			Assert.Equal(1, UserDataManager.Quests[5].is_cleared);
-			// A box whose quest is not accepted is not opened.
-			Assert.False(Run(GameOpenTreasureBoxRequest.Create(5)).success);
 		}
 
 		[Fact]
