@@ -376,9 +376,9 @@ namespace Studio.Tests
 		{
 			var player = TestBoot.IntoHomePort();
 			// The test's own calls: the chest area is open to the player, its campaign runs (series 10), 3 of the 30
-			// quests are cleared, the in-game tutorials done.
+			// quests are cleared (not quest 1, whose special quest would be told of first), the in-game tutorials done.
 			player.Home.Areas.Add(400);
-			player.ClearedQuests.UnionWith(new[] { 1, 2, 3 });
+			player.ClearedQuests.UnionWith(new[] { 2, 3, 4 });
 			player.IngameTutorial = -1;
 			long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
 			player.Campaigns.Add(new System.Collections.Generic.Dictionary<string, object>
@@ -402,7 +402,8 @@ namespace Studio.Tests
 		}
 
 		/// <summary>The regular event map, opened from the chart's event button and the event area window: its
-		/// area drawn from the tables, its hub open for the quest the player holds there, the hub's tap listing it.</summary>
+		/// area drawn from the tables, its hub open for the quest the player holds there, the hub's tap listing it, its start
+		/// button opening the sortie.</summary>
 		[Fact]
 		public void TheRegularEventMapOpensFromTheChartsEventButtonAndListsItsQuest()
 		{
@@ -418,8 +419,12 @@ namespace Studio.Tests
 			Tap(chart.GetHubIconObject(100, 1).GetComponent<MapHubContainer>().m_icon_button_object);
 			QuestCell quest = UnityEngine.Object.FindObjectsOfType<QuestCell>().Single();
 			Assert.Equal("event quest", quest.m_title_text.text);
-			// Its start button listens, as the window hands its taps to the quest list.
-			Assert.NotNull(UIEventListener.Get(quest.m_button_start).onClick);
+			// Its start button: the quest's stamina is enough, so the list closes and the sortie opens for it.
+			Tap(quest.m_button_start);
+			TestBoot.RunUntil(seen => SortieSelectWindow.Instance != null, 600);
+			Assert.NotNull(SortieSelectWindow.Instance);
+			Assert.Equal(4, QuestUtil.GetLastQuestId());
+			Assert.False(map.m_map_quest_list.IsOpen());
 		}
 
 		/// <summary>A treasure hub of the event map, tapped: the ship sails to it, its box is opened on the server (its

@@ -53,6 +53,8 @@ namespace Studio.Tests
 			}
 			AssetBundleManager.Complete();
 			GameWork.s_btl_start_data = null;
+			// The quest last chosen on the chart (a sortie left open keeps it).
+			QuestUtil.ClearLastQuest();
 			// The leagues read from the battle select's menu.
 			UserDataManager.SetUserLeagueData(null, null);
 			ABD.Clear();
