@@ -117,10 +117,12 @@ public class ShipObject : BtlObject
 		return new ShipObjectWeaponSkillPsv(this, DataTableManager.GetData<ShipObjectWeaponData>(ids[idx]));
 	}
 
+	/// <summary>The object breaks with its sinking ship: the battle UI takes what it held (ammo, treasure).</summary>
 	public void SetDeadForce()
 	{
 		m_param.hp = 0;
 		m_param.shield_hp = 0;
+		BtlUI.Instance.OnShipObjBroken(this);
 	}
 
 	public override Vector3 GetPosition() { return transform.position; }
@@ -171,6 +173,7 @@ public class ShipObject : BtlObject
 		{
 			atk_object.Defeat(this, hit_data, fly_object != null ? fly_object.m_motion_uniq : -1);
 			if (eventDead != null) eventDead();
+			BtlUI.Instance.OnShipObjBroken(this);
 		}
 	}
 }

@@ -2,7 +2,8 @@
 // game/GuildChain*.do): each guild holds three locations, its members' defence decks on them, its
 // GvG points and its battle logs. The rival on the map is the first other guild. GvgPhase is the
 // phase that every map is in: 1 preparation (decks are set), 2 battle (rival locations are
-// attacked), 3 results.
+// attacked), 3 results. An attack on a location is fought in rounds: one a defence deck set there,
+// in the order they were set, then the location's guard fleet with its treasure boxes.
 namespace Servers;
 
 public sealed partial class StandInServer
@@ -44,6 +45,16 @@ public sealed partial class StandInServer
 	}
 
 	readonly Dictionary<int, GameGuildGvg> gvg = new Dictionary<int, GameGuildGvg>();
+
+	/// <summary>An attack readied on a location: its attacker and the round it is in.</summary>
+	sealed class GvgAttack
+	{
+		public GamePlayer Player;
+		public int LocationId;
+		public int Round = 1;
+	}
+
+	readonly Dictionary<int, GvgAttack> gvgAttacks = new Dictionary<int, GvgAttack>();
 
 	public GameGuildGvg GvgOf(GameGuild guild) => gvg.TryGetValue(guild.Id, out var g) ? g : gvg[guild.Id] = new GameGuildGvg();
 
@@ -120,14 +131,16 @@ public sealed partial class StandInServer
 			int location = Int(form, "location_id");
 			if (guild == null || LocationOwner(p, location) != Rival(guild)) return Fail(NotGuildMember, "not a location of the rival guild");
 			if (GvgPhase != 2) return Fail(GvgWrongPhase, "the battle has not begun");
-			var defenders = GvgOf(Rival(guild)).Decks.Where(d => d.LocationId == location).ToList();
+			int attack = (int)nextUniqueId++, rounds = GvgRounds(Rival(guild), location);
+			gvgAttacks[attack] = new GvgAttack { Player = p, LocationId = location };
+			var waves = Enumerable.Range(1, rounds).Select(r => (object)new Dictionary<string, object> { ["round"] = r, ["is_boss"] = 0, ["party"] = GvgEnemyFleet(Rival(guild), location, r) }).ToList();
 			return Ok(new()
 			{
-				["first_ships"] = new Dictionary<string, object> { ["round"] = 1, ["is_boss"] = 0, ["party"] = GvgEnemyFleet(Rival(guild), location) },
-				["enemy_pos_x"] = 0, ["enemy_pos_y"] = 0, ["enemy_dir"] = 0, ["round"] = 1, ["end_round"] = Math.Max(1, defenders.Count), ["attack_id"] = (int)nextUniqueId++,
+				["first_ships"] = waves[0],
+				["enemy_pos_x"] = 0, ["enemy_pos_y"] = 0, ["enemy_dir"] = 0, ["round"] = 1, ["end_round"] = rounds, ["attack_id"] = attack,
 				["used_hero_id_list"] = new List<object>(), ["used_ship_id_list"] = new List<object>(),
 				["save_data"] = new Dictionary<string, object> { ["enemy_ships"] = new List<object>(), ["enemy_heroes"] = new List<object>() },
-				["follow_ships"] = new List<object>(), ["gvg_stamina"] = 1, ["gvg_stamina_max"] = 1, ["bonus_color"] = 0, ["bonus_value"] = 0,
+				["follow_ships"] = waves.Skip(1).ToList(), ["gvg_stamina"] = 1, ["gvg_stamina_max"] = 1, ["bonus_color"] = 0, ["bonus_value"] = 0,
 			});
 		});
 		Game("game/GvgStartBattle.do", true, (form, p) =>
@@ -138,13 +151,23 @@ public sealed partial class StandInServer
 			if (GvgPhase != 2) return Fail(GvgWrongPhase, "the battle has not begun");
 			var ships = Longs(form, "user_ship_id_list");
 			if (ships.Count == 0 || ships.Any(id => !p.Ships.Any(s => (long)s["key"] == id))) return Fail(DataNotExist, "not the player's ship");
-			return Ok(new()
-			{
-				["enemy_ships"] = GvgEnemyFleet(Rival(guild), location), ["enemy_pos_x"] = 0.0, ["enemy_pos_y"] = 60.0, ["enemy_dir"] = 180.0, ["enemy_name"] = Rival(guild).Name,
-				["is_boss"] = 0, ["round"] = 1, ["end_round"] = Math.Max(1, GvgOf(Rival(guild)).Decks.Count(d => d.LocationId == location)), ["attack_id"] = Int(form, "attack_id"),
-				["victory_conditions"] = new List<object> { new Dictionary<string, object> { ["cond_tgt"] = 0, ["ship_index"] = 0, ["tgt_index"] = -1 } },
-				["save_data"] = new Dictionary<string, object> { ["enemy_ships"] = new List<object>(), ["enemy_heroes"] = new List<object>() }, ["bonus_color"] = 0, ["bonus_value"] = 0,
-			});
+			if (gvgAttacks.TryGetValue(Int(form, "attack_id"), out var attack)) attack.Round = 1;
+			var reply = GvgRoundReply(Rival(guild), location, 1, Int(form, "attack_id"));
+			reply["end_round"] = GvgRounds(Rival(guild), location);
+			reply["save_data"] = new Dictionary<string, object> { ["enemy_ships"] = new List<object>(), ["enemy_heroes"] = new List<object>() };
+			reply["bonus_color"] = 0;
+			reply["bonus_value"] = 0;
+			return Ok(reply);
+		});
+		Game("game/GvgNextBattle.do", true, (form, p) =>
+		{
+			int location = Int(form, "location_id");
+			if (!gvgAttacks.TryGetValue(Int(form, "attack_id"), out var attack) || attack.Player != p || attack.LocationId != location) return Fail(NoBattle, "no such attack");
+			if (GvgPhase != 2) return Fail(GvgWrongPhase, "the battle has ended");
+			var owner = LocationOwner(p, location);
+			if (attack.Round >= GvgRounds(owner, location)) return Fail(IllegalArgument, "the last round has been fought");
+			attack.Round++;
+			return Ok(GvgRoundReply(owner, location, attack.Round, Int(form, "attack_id")));
 		});
 		Game("game/GvgEndBattle.do", true, (form, p) =>
 		{
@@ -153,6 +176,7 @@ public sealed partial class StandInServer
 			var rival = Rival(guild);
 			if (guild == null || LocationOwner(p, location) != rival) return Fail(NotGuildMember, "not a location of the rival guild");
 			if (GvgPhase != 2) return Fail(GvgWrongPhase, "the battle has ended");
+			gvgAttacks.Remove(Int(form, "attack_id"));
 			bool success = Int(form, "is_success") == 1;
 			var robbed = GvgOf(rival).PointRobbed;
 			int point = success ? Math.Min(Int(form, "get_point"), GvgLocationPoint - robbed.GetValueOrDefault(location)) : 0;
@@ -274,12 +298,37 @@ public sealed partial class StandInServer
 		};
 	}
 
-	// The first defence deck on the location; a location nobody defends is held by its guard fleet
-	// (the first quest's), whose first ship carries the treasure boxes the location has left.
-	List<object> GvgEnemyFleet(GameGuild owner, int location)
+	// The rounds of an attack on a location: its defence decks, then its guard fleet.
+	int GvgRounds(GameGuild owner, int location) => GvgOf(owner).Decks.Count(d => d.LocationId == location) + 1;
+
+	// The reply that starts a round: its fleet, the location's guild as the enemy, the first ship to sink.
+	Dictionary<string, object> GvgRoundReply(GameGuild owner, int location, int round, int attack) => new Dictionary<string, object>
 	{
-		var deck = GvgOf(owner).Decks.FirstOrDefault(d => d.LocationId == location);
-		if (deck != null) return deck.Player.Ships.Where(s => deck.Ships.Contains((long)s["key"])).ToList<object>();
+		["enemy_ships"] = GvgEnemyFleet(owner, location, round), ["enemy_pos_x"] = 0.0, ["enemy_pos_y"] = 60.0, ["enemy_dir"] = 180.0, ["enemy_name"] = owner.Name,
+		["is_boss"] = 0, ["round"] = round, ["attack_id"] = attack,
+		["victory_conditions"] = new List<object> { new Dictionary<string, object> { ["cond_tgt"] = 0, ["ship_index"] = 0, ["tgt_index"] = -1 } },
+	};
+
+	// A round's fleet: the round's defence deck, its ships with their heroes (each ship with the
+	// hull and cannon that the stand-in's ships carry, as it keeps no ship objects); past the decks
+	// the location's guard fleet (the first quest's), whose first ship carries the treasure boxes
+	// the location has left.
+	List<object> GvgEnemyFleet(GameGuild owner, int location, int round)
+	{
+		var deck = GvgOf(owner).Decks.Where(d => d.LocationId == location).Skip(round - 1).FirstOrDefault();
+		if (deck != null) return deck.Ships.Select((id, i) =>
+		{
+			var ship = new Dictionary<string, object>(deck.Player.Ships.First(s => (long)s["key"] == id)) { ["sortie_index"] = i };
+			var hero = i < deck.Heroes.Count ? deck.Player.Heroes.FirstOrDefault(h => (long)h["user_hero_id"] == deck.Heroes[i]) : null;
+			ship["soldiers"] = hero == null ? new List<object>() : new List<object> { new Dictionary<string, object> { ["hero"] = hero, ["crew_list"] = new List<object>() } };
+			int level = (int)ship["level"];
+			ship["objdata"] = new List<object>
+			{
+				new Dictionary<string, object> { ["index"] = 0, ["obj_id"] = 1, ["level"] = level, ["hp"] = 200 * level, ["atk"] = 0 },
+				new Dictionary<string, object> { ["index"] = 1, ["obj_id"] = 2, ["level"] = level, ["hp"] = 100 * level, ["atk"] = 15 * level },
+			};
+			return (object)ship;
+		}).ToList();
 		var fleet = EnemyFleet(1, 0);
 		var objects = (List<object>)((Dictionary<string, object>)fleet[0])["objdata"];
 		for (int i = GvgOf(owner).PointRobbed.GetValueOrDefault(location); i < GvgLocationPoint; i++)
