@@ -15,6 +15,8 @@ public sealed partial class StandInServer
 	/// <summary>The ship object that is a treasure box (ClShipObjectData row).</summary>
 	public const int GvgTreasureObject = 3;
 	public const int GvgWrongPhase = 2301;
+	/// <summary>The guild ranking (guildRankingList row) that counts guild chain points.</summary>
+	public const int GuildChainRankingId = 4;
 
 	public int GvgPhase = 1;
 
@@ -228,7 +230,7 @@ public sealed partial class StandInServer
 			var ranked = Guilds.Values.Where(g => GvgOf(g).ChainPoint > 0).OrderByDescending(g => GvgOf(g).ChainPoint).ToList();
 			for (int i = 0; i < ranked.Count; i++)
 			{
-				var reward = new GameItem { Category = 1, Id = 1, Num = Math.Max(1, 3 - i) };
+				var reward = ChainRankReward(i + 1);
 				var state = GvgOf(ranked[i]);
 				state.ChainReward = new Dictionary<string, object> { ["rank"] = i + 1, ["reward"] = new Dictionary<string, object> { ["start_rank"] = i + 1, ["end_rank"] = i + 1, ["items"] = new[] { Item(reward) } } };
 				foreach (var member in ranked[i].Members) member.Player.Presents.Add(NewPresent("guild chain rank " + (i + 1), reward.Category, reward.Id, reward.Num));
@@ -239,6 +241,29 @@ public sealed partial class StandInServer
 				GvgOf(guild).MemberChainPoint.Clear();
 			}
 		}
+	}
+
+	// A guild chain rank's reward: 3 of item 1 for the first, 2 for the second, 1 for the others.
+	static GameItem ChainRankReward(int rank) => new GameItem { Category = 1, Id = 1, Num = Math.Max(1, 4 - rank) };
+
+	/// <summary>
+	/// The guild chain ranking: the guilds that scored, by their chain points, the player's guild
+	/// among the near ones, and the rewards that the term's end hands out by rank.
+	/// </summary>
+	Dictionary<string, object> GuildChainRanking(GamePlayer p)
+	{
+		var ranked = Guilds.Values.Where(g => GvgOf(g).ChainPoint > 0).OrderByDescending(g => GvgOf(g).ChainPoint).ThenBy(g => g.Id).ToList();
+		var rows = ranked.Select((g, i) => new Dictionary<string, object>(RankingGuild(g)) { ["point"] = GvgOf(g).ChainPoint, ["rank"] = i + 1 }).ToList();
+		return new Dictionary<string, object>
+		{
+			["ranking_id"] = GuildChainRankingId, ["start_time"] = Now(), ["end_time"] = Now() + 7L * 24 * 3600, ["start_reward_time"] = 0, ["end_reward_time"] = 0,
+			["top_guilds"] = rows.ToList<object>(), ["near_guilds"] = rows.Where(r => (int)r["guild_id"] == GuildOf(p)?.Id).ToList<object>(),
+			["reward_guilds"] = new[] { (1, 1), (2, 2), (3, Math.Max(3, Guilds.Count)) }.Select(r => (object)new Dictionary<string, object>
+			{
+				["start_rank"] = r.Item1, ["end_rank"] = r.Item2, ["items"] = new[] { Item(ChainRankReward(r.Item1)) },
+			}).ToList(),
+			["pre_top_guilds"] = new List<object>(),
+		};
 	}
 
 	/// <summary>
