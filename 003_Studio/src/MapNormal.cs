@@ -4,4 +4,9 @@
 /// </summary>
 public class MapNormal : MapBase
 {
+	// The sea chart's in-game tutorial once the chart is set up (the first of TutorialManager's map list whose condition holds), as the home port asks for its own; the event and travel charts keep theirs empty.
+	public override void CheckIngameTutorial()
+	{
+		TutorialManager.RequestIngameTutorial_MAP();
+	}
 }

@@ -511,5 +511,31 @@ namespace Studio.Tests
 				SystemInfo.StandInDevice = null;
 			}
 		}
+
+		// Job 1, the sea chart's in-game phase: once the player holds the hard chart's first area,
+		// the sea chart (opened as the home port's map button opens it) starts the hard mode's
+		// tutorial, and the server hears of it.
+		[Fact]
+		public void TheSeaChartPlaysItsIngameTutorialOnceTheHardChartIsOpen()
+		{
+			long Bit(TutorialIngameDef phase) => 1L << (int)phase;
+			try
+			{
+				var player = TestBoot.IntoHomePort();
+				FramesUntil(() => player.IngameTutorial == Bit(TutorialIngameDef.SIM_Landmark) && !TutorialManager.IsTutorial);
+				// The test's own call on the stand-in server: the hard chart's first area is open.
+				player.Home.Areas.Add(DataTableManager.GetData<MapSeries>(6).GetIds()[0]);
+				Host.Reset();
+				TestBoot.RunUntil(seen => SimMain.GetSimMain() != null && SimMain.GetSimMain().IsSceneLoadCompleted(), 12000);
+				Assert.False(TutorialManager.IsTutorial);
+				SimMain.ChangeSceneFromSim("map", SceneManager.Type.Object, true, true, true, true, true, true);
+				TestBoot.RunUntil(seen => seen.Contains("map") && player.IngameTutorial == (Bit(TutorialIngameDef.SIM_Landmark) | Bit(TutorialIngameDef.MAP_Hard)) && !TutorialManager.IsTutorial, 3000);
+				Assert.Equal(Bit(TutorialIngameDef.SIM_Landmark) | Bit(TutorialIngameDef.MAP_Hard), player.IngameTutorial);
+			}
+			finally
+			{
+				SystemInfo.StandInDevice = null;
+			}
+		}
 	}
 }
