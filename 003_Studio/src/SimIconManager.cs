@@ -53,6 +53,8 @@ public class SimIconManager : MonoBehaviour
 		GameObject obj = new GameObject( ( is_resource ? "sim_resource_icon_" : "sim_icon_" ) + type );
 		obj.transform.parent = transform;
 		SimIcon icon = obj.AddComponent<SimIcon>();
+		// The collider that takes its taps (the job change tutorial switches it off).
+		obj.AddComponent<BoxCollider>();
 		// The training and vortex icons carry the lock that their in-game tutorial lifts.
 		if ( !is_resource && ( type == (int)SIM_ICON_TYPE.TRAINING || type == (int)SIM_ICON_TYPE.VORTEX ) )
 		{

@@ -485,19 +485,25 @@ namespace Studio.Tests
 				FramesUntil(() => player.IngameTutorial == done && !TutorialManager.IsTutorial);
 
 				// The test's own calls on the stand-in server: the quest that opens the job change is
-				// cleared; then a crew of the player's that no hero carries.
+				// cleared, and the player holds the training camp and the job change's vortex; then a
+				// crew of the player's that no hero carries.
 				var dramas = new List<string>();
 				Application.LogCallback log = (text, trace, type) => { if (text.StartsWith("[Drama] ")) dramas.Add(text); };
 				Application.logMessageReceived += log;
 				try {
-					foreach (var (step, phases) in new (Action, TutorialIngameDef[])[] {
-						(() => player.ClearedQuests.Add((int)BaseDataManager.GetDefineData(DefineDataType.JOB_CHANGE_OPEN_QUEST_ID)), new[] { TutorialIngameDef.SIM_JobChange }),
+					foreach (var (step, phases, walk) in new (Action, TutorialIngameDef[], Action)[] {
+						(() => {
+							player.ClearedQuests.Add((int)BaseDataManager.GetDefineData(DefineDataType.JOB_CHANGE_OPEN_QUEST_ID));
+							foreach (var type in new[] { GameDefine.LandmarkType.Training, GameDefine.LandmarkType.Transform })
+								player.Home.Landmarks.Add(new StandInServer.HomeLandmark { Id = 20 + (int)type, LandmarkId = 20 + (int)type, Type = (int)type });
+						}, new[] { TutorialIngameDef.SIM_JobChange }, WalkThroughTheJobChange),
 						(() => player.Crews.Add(new Dictionary<string, object> { ["user_crew_id"] = 9101L, ["user_hero_id"] = 0L, ["crew_id"] = 1, ["level"] = 1, ["rarity"] = 1, ["name"] = "crew" }),
-							new[] { TutorialIngameDef.SIM_TreatCrew, TutorialIngameDef.SIM_TreatCrew2 }) })
+							new[] { TutorialIngameDef.SIM_TreatCrew, TutorialIngameDef.SIM_TreatCrew2 }, null) })
 					{
 						step();
 						Host.Reset();
 						TestBoot.RunUntil(seen => SimMain.GetSimMain() != null && SimMain.GetSimMain().IsSceneLoadCompleted(), 12000);
+						walk?.Invoke();
 						foreach (var phase in phases) done |= Bit(phase);
 						FramesUntil(() => player.IngameTutorial == done && !TutorialManager.IsTutorial);
 					}
@@ -510,6 +516,23 @@ namespace Studio.Tests
 			{
 				SystemInfo.StandInDevice = null;
 			}
+		}
+
+		// The job change's walk-through, as its drama's steps go: the camera goes to the vortex and
+		// then to the training camp, whose icon the ring marks; the player's tap on the ring opens
+		// the compose scene, where the ring marks the job change button, and a tap there opens the
+		// job change step.
+		static void WalkThroughTheJobChange()
+		{
+			FocusCircle Ring() => UnityEngine.Object.FindObjectsOfType<FocusCircle>().SingleOrDefault(c => c.eventTouched != null);
+			FramesUntil(() => Ring() != null);
+			Assert.Equal(SimMain.GetSimMain().GetIconManager.GetIcon(SIM_ICON_TYPE.TRAINING).gameObject, Field<GameObject>(Ring(), "m_target"));
+			Ring().circle.gameObject.SendMessage("OnClick");
+			ComposeMain compose = null;
+			FramesUntil(() => (compose = UnityEngine.Object.FindObjectsOfType<ComposeMain>().FirstOrDefault()) != null && Ring() != null);
+			Assert.Equal(compose.Top.m_jobchange_button.gameObject, Field<GameObject>(Ring(), "m_target"));
+			Ring().circle.gameObject.SendMessage("OnClick");
+			Assert.Equal(new[] { false, false, false, true }, Array.ConvertAll(Field<GameObject[]>(compose, "m_pages"), p => p.activeSelf));
 		}
 
 		// Job 1, the sea chart's in-game phase: once the player holds the hard chart's first area,
