@@ -1,6 +1,6 @@
 // Stand-in for the game server's shop routes: the scout board (its lineup, premium items, reset and
 // purchases, the wanted poster trade for the posters the hero asks for), the point shop purchases, the
-// event login bonus, the lucky wheel, receiving presents, and the age registration that in-app
+// event login bonus, the lucky wheel, the rotation banners' images, receiving presents, and the age registration that in-app
 // purchases ask for, the CP packs and their purchase, granted only on the store's receipt for a
 // purchase the player started. Each answers from the player's in-memory state and refuses a purchase
 // that the player's gold, food, CP or points do not pay for.
@@ -34,6 +34,9 @@ public sealed partial class StandInServer
 
 	void AddShopRoutes()
 	{
+		// The images of the home port's rotation banners (basedata/bannerList.json) under banner_asset_url.
+		foreach (string banner in new[] { "home_a", "home_b" })
+			routes["/banner/assets/" + banner + ".png"] = form => banner;
 		Game("game/GetUserScoutLineup.do", true, (form, p) => Ok(new()
 		{
 			["refresh_unix_time"] = Now() + 3600, ["scout_items"] = ScoutBoard(p).Select(ScoutEntry).ToList(), ["scout_crew_datas"] = new List<object>(),

@@ -94,19 +94,6 @@ namespace Studio.Tests
 			target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
 		}
 
-		/// <summary>Master data with no rows but the rotation banners given.</summary>
-		static void SetBanners(params SvRotationBanner[] banners)
-		{
-			var data = new BaseData();
-			foreach (FieldInfo f in typeof(BaseData).GetFields())
-			{
-				if (f.FieldType.IsArray) f.SetValue(data, Array.CreateInstance(f.FieldType.GetElementType(), 0));
-				else if (f.FieldType.IsGenericType) f.SetValue(data, Activator.CreateInstance(f.FieldType));
-			}
-			data.bannerList = banners;
-			BaseDataManager.SetBaseData(data);
-		}
-
 		/// <summary>Clicks the banner and reads the page that the notice window opens; a message from the page closes it.</summary>
 		static string ClickBanner(UIEventListener banner)
 		{
@@ -120,56 +107,28 @@ namespace Studio.Tests
 			return url;
 		}
 
+		// Job 7: the home port's banner (the base data's rotation banners of the home port's group)
+		// shows each banner in turn with its image from the banner server, holds while pressed, and
+		// a click opens the banner's page in the notice window.
 		[Fact]
-		public void TheRotationBannerShowsEachBannerInTurnAndOpensItsPage()
+		public void TheHomePortsRotationBannerShowsEachBannerInTurnAndOpensItsPage()
 		{
-			NetworkContext.bannerAssetURL = TestServers.Server.BaseUrl + "/banner/";
-			NetworkContext.bannerWebURL = "http://banner.test/";
-			SetBanners(
-				new SvRotationBanner { group_id = 1, timer = 2f, banner_file_name = "first", action_url = "a.html" },
-				new SvRotationBanner { group_id = 2, timer = 2f, banner_file_name = "other", action_url = "other.html" },
-				new SvRotationBanner { group_id = 1, timer = 2f, banner_file_name = "second", action_url = "b.html" });
-			var go = new GameObject("rotation_banner");
-			go.SetActive(false);
-			var rotation = go.AddComponent<RotationBanner>();
-			var tmp = new GameObject("banner_tmp");
-			var animation = tmp.AddComponent<Animation>();
-			animation.clip = new AnimationClip { name = "banner_change", length = 0.5f };
-			var listener = UIEventListener.Get(go);
-			Set(rotation, "m_texture", go.AddComponent<UITexture>());
-			Set(rotation, "m_texture_tmp", tmp.AddComponent<UITexture>());
-			Set(rotation, "m_tmp_object", tmp);
-			Set(rotation, "m_animation", animation);
-			Set(rotation, "m_event", listener);
-			Set(rotation, "m_collider", go.AddComponent<BoxCollider>());
-			go.SetActive(true);
-
-			void Run(float seconds)
-			{
-				for (float t = 0; t < seconds; t += 0.1f)
-				{
-					Host.Frame(0.1f);
-					Thread.Sleep(5);
-				}
-			}
-
-			try
-			{
-				Run(1f);
-				Assert.Equal("http://banner.test/a.html", ClickBanner(listener));
-				Run(3f);
-				Assert.Equal("http://banner.test/b.html", ClickBanner(listener));
-				listener.onPress(go, true);
-				Run(5f);
-				Assert.Equal("http://banner.test/b.html", ClickBanner(listener));
-				listener.onPress(go, false);
-				Run(3f);
-				Assert.Equal("http://banner.test/a.html", ClickBanner(listener));
-			}
-			finally
-			{
-				BaseDataManager.SetBaseData(null);
-			}
+			TestBoot.IntoHomePort();
+			var rotation = Shown<RotationBanner>();
+			var listener = Field<UIEventListener>(rotation, "m_event");
+			var texture = Field<UITexture>(rotation, "m_texture");
+			string page = NetworkContext.bannerWebURL;
+			Until(() => texture.mainTexture != null, "no banner shown");
+			var first = texture.mainTexture;
+			Assert.Equal(page + "home_a.html", ClickBanner(listener));
+			Until(() => texture.mainTexture != first && texture.mainTexture != null, "the second banner never came");
+			Assert.Equal(page + "home_b.html", ClickBanner(listener));
+			listener.onPress(listener.gameObject, true);
+			for (int i = 0; i < 50; i++) Host.Frame(0.1f);
+			Assert.Equal(page + "home_b.html", ClickBanner(listener));
+			listener.onPress(listener.gameObject, false);
+			Until(() => texture.mainTexture == first, "the first banner did not come again");
+			Assert.Equal(page + "home_a.html", ClickBanner(listener));
 		}
 
 		static ShopOfferItemCell NewOfferCell()
