@@ -434,16 +434,16 @@ namespace Studio.Tests
 		{
 			var player = TestBoot.IntoHomePort();
 			// The test's own calls: the event area is open to the player, its quest 4 cleared (which opens the course to
-			// the treasure), the treasure quest 5 accepted, the in-game tutorials done.
+			// the treasure), the treasure quest 9 accepted, the in-game tutorials done.
 			player.Home.Areas.Add(100);
 			player.ClearedQuests.Add(4);
-			player.AcceptedQuests.Add(5);
+			player.AcceptedQuests.Add(9);
 			player.IngameTutorial = -1;
 			MapBase chart = IntoEventArea("event_map").m_map_func;
 			long gold = player.Gold;
 			Tap(chart.GetHubIconObject(100, 2).GetComponent<MapHubContainer>().m_map_tresure_button.gameObject);
-			TestBoot.RunUntil(seen => player.ClearedQuests.Contains(5) && UnityEngine.Object.FindObjectsOfType<DialogBase>().Any(), 1200);
-			Assert.Contains(5, player.ClearedQuests);
+			TestBoot.RunUntil(seen => player.ClearedQuests.Contains(9) && UnityEngine.Object.FindObjectsOfType<DialogBase>().Any(), 1200);
+			Assert.Contains(9, player.ClearedQuests);
 			Assert.Equal(gold + Servers.StandInServer.TreasureGold, player.Gold);
 			Assert.Equal(Servers.StandInServer.TreasureGold, GameWork.s_btl_result_data.result_data.win_gold);
 		}
