@@ -370,7 +370,7 @@ namespace Studio.Tests
 		}
 
 		/// <summary>The treasure chest map, opened from the event area window while its campaign runs: today's boss
-		/// hub is placed from its quest, and the shared gauge polled from the server is shown.</summary>
+		/// hub is placed from its quest, the shared gauge polled from the server is shown, and its fever's banner.</summary>
 		[Fact]
 		public void TheChestMapOpensWhileItsCampaignRunsAndShowsTheSharedGauge()
 		{
@@ -385,6 +385,11 @@ namespace Studio.Tests
 			{
 				["campaign_id"] = 501, ["type"] = (int)CampaignTypeDef.AREA_CHEST_EVENT_OPEN, ["start"] = now - 3600000, ["end"] = now + 3600000, ["param1"] = 10, ["is_display"] = 1, ["text"] = "chest",
 			});
+			// ... and its fever (series 10).
+			player.Campaigns.Add(new System.Collections.Generic.Dictionary<string, object>
+			{
+				["campaign_id"] = 502, ["type"] = (int)CampaignTypeDef.CHEST_EVENT_FEVER, ["start"] = now - 3600000, ["end"] = now + 3600000, ["param2"] = 10, ["is_display"] = 1, ["text"] = "fever",
+			});
 			try
 			{
 				MapMain map = IntoEventArea("chest_map");
@@ -394,6 +399,11 @@ namespace Studio.Tests
 				Assert.True(chest.m_parts.chest_gauge_root.activeSelf);
 				Assert.Equal(0.1f, chest.m_parts.m_tag_gauge.fillAmount, 3);
 				Assert.Equal("0", chest.m_parts.m_tag_phase.text);
+				// The fever's banner slides in and loops its effect.
+				MapEventCampaign fever = map.m_map_ui.m_chest_fever;
+				TestBoot.RunUntil(seen => fever.m_animation.IsPlaying("KoraBonusEff01"), 600);
+				Assert.True(fever.m_animation.IsPlaying("KoraBonusEff01"));
+				Assert.Equal("fever", fever.m_caption.text);
 			}
 			finally
 			{
