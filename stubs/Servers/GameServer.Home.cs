@@ -56,6 +56,12 @@ public sealed partial class StandInServer
 	}
 
 	/// <summary>The home port of a player.</summary>
+	public sealed partial class GamePlayer
+	{
+		/// <summary>The best medal points (0 to 3) of each quest the player has ended, as its battles' ends sent them.</summary>
+		public readonly Dictionary<int, int> BestPoints = new Dictionary<int, int>();
+	}
+
 	public sealed class HomePort
 	{
 		// Types as GameDefine.LandmarkType: the gold ship, the food ship, the coin ship, the dockyard.

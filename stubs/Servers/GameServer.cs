@@ -431,6 +431,7 @@ public sealed partial class StandInServer
 		if (success && p.AcceptedQuests.Count > 0)
 		{
 			p.ClearedQuests.Add(p.AcceptedQuests[0]);
+			p.BestPoints[p.AcceptedQuests[0]] = Math.Max(p.BestPoints.GetValueOrDefault(p.AcceptedQuests[0]), Int(form, "point"));
 			p.AcceptedQuests.RemoveAt(0);
 		}
 		var reply = new Dictionary<string, object> { ["result"] = QuestResult(gold, food, success ? 1 : 0) };
@@ -495,6 +496,7 @@ public sealed partial class StandInServer
 		["quests"] = Enumerable.Range(1, QuestCount).Where(q => p.AcceptedQuests.Contains(q) || p.ClearedQuests.Contains(q)).Select(q => (object)new Dictionary<string, object>
 		{
 			["quest_id"] = q, ["is_accepted"] = p.AcceptedQuests.Contains(q) ? 1 : 0, ["is_cleared"] = p.ClearedQuests.Contains(q) ? 1 : 0, ["is_new"] = 0,
+			["best_point"] = p.BestPoints.GetValueOrDefault(q),
 		}).ToList(),
 		["soldiers"] = Soldiers(p),
 		["login_bonus"] = p.LoginBonusShown ? 0 : 1,

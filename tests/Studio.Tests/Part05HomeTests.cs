@@ -437,6 +437,33 @@ namespace Studio.Tests
 			Assert.False(map.m_map_quest_list.IsOpen());
 		}
 
+		/// <summary>The event quest's raid, from its cell's raid button (the quest cleared with three medals): the keys short
+		/// of its cost are offered for gems, bought on the server, and the sortie opens as a raid.</summary>
+		[Fact]
+		public void AQuestsRaidBuysTheMissingKeysForGemsAndOpensTheRaidSortie()
+		{
+			var player = TestBoot.IntoHomePort();
+			// The test's own calls: the event area is open to the player, its quest 4 (a raid of 2 keys) cleared with three
+			// medals, one key held, the in-game tutorials done.
+			player.Home.Areas.Add(100);
+			player.ClearedQuests.Add(4);
+			player.BestPoints[4] = 3;
+			player.AddItem(90, 0, 1);
+			player.IngameTutorial = -1;
+			MapMain map = IntoEventArea("event_map");
+			Tap(map.m_map_func.GetHubIconObject(100, 1).GetComponent<MapHubContainer>().m_icon_button_object);
+			QuestCell quest = UnityEngine.Object.FindObjectsOfType<QuestCell>().Single();
+			int cp = player.Cp;
+			Tap(quest.m_button_raid);
+			Accept();
+			TestBoot.RunUntil(seen => SortieSelectWindow.Instance != null, 600);
+			Assert.NotNull(SortieSelectWindow.Instance);
+			Assert.True(GameWork.s_map_start_data.m_is_quest_raid);
+			// The one key short is bought at the server's key price.
+			Assert.Equal(2, player.ItemNum(90, 0));
+			Assert.Equal(cp - 10, player.Cp);
+		}
+
 		/// <summary>A treasure hub of the event map, tapped: the ship sails to it, its box is opened on the server (its
 		/// quest done, its gold given) and the rewards shown are the reply's.</summary>
 		[Fact]
