@@ -1,0 +1,97 @@
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+namespace Studio.Tests
+{
+	/// <summary>Part 05: the home port's main buttons (SimMainUI) and its side tab (SimMainUITab), tapped as the player taps them.</summary>
+	[Collection("Host")]
+	public class Part05HomePortUiTests
+	{
+		static void FramesUntil(Func<bool> done, int frames = 3000)
+		{
+			var clock = Stopwatch.StartNew();
+			for (int i = 0; (i < frames || clock.ElapsedMilliseconds < 30000) && !done(); i++) {
+				Host.Frame();
+				Thread.Sleep(1);
+			}
+			Assert.True(done(), "not reached in " + frames + " frames");
+		}
+
+		static object Field(object owner, string name)
+		{
+			return owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+		}
+
+		// The button as the player taps it, once the buttons have slid in (the build button ignores taps while it slides).
+		static void Tap(SimMainUI ui, object button)
+		{
+			var slide = (TweenPosition)Field(ui, "m_build_tween");
+			FramesUntil(() => !slide.enabled);
+			GameObject go = (button is UIEventListener[] several) ? several[0].gameObject : (button is PvPButton pvp) ? pvp.m_pvp_button.gameObject : ((Component)button).gameObject;
+			Assert.True(go.activeInHierarchy);
+			go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		}
+
+		static void Shown(Type window)
+		{
+			FramesUntil(() => UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().Any(m => window.IsInstanceOfType(m) && m.gameObject.activeInHierarchy));
+		}
+
+		// The home port as the sim scene's UI prefab holds it: its main UI loaded with the scene.
+		static SimMainUI IntoHomePort()
+		{
+			TestBoot.IntoHomePort();
+			return SimMain.GetSimMain().GetSimUI.m_sim_main_ui;
+		}
+
+		// The side tab slides open on its tab button; its item box button closes it and opens the item box.
+		[Fact]
+		public void TheSideTabOpensTheItemBox()
+		{
+			SimMainUI ui = IntoHomePort();
+			Tap(ui, ui.TabUI.TabButton.GetComponent<UIEventListener>());
+			Assert.True(ui.TabUI.m_is_open);
+			Tap(ui, Field(ui.TabUI, "m_item_box_button"));
+			Assert.False(ui.TabUI.m_is_open);
+			Shown(typeof(ItemBoxWindow));
+		}
+
+		[Fact]
+		public void TheSideTabOpensTheOptions()
+		{
+			SimMainUI ui = IntoHomePort();
+			Tap(ui, ui.TabUI.TabButton.GetComponent<UIEventListener>());
+			Tap(ui, Field(ui.TabUI, "m_option_button"));
+			Shown(typeof(OptionWindow));
+		}
+
+		// With no map series saved the map button opens the default sea chart.
+		[Fact]
+		public void TheMapButtonGoesToTheMap()
+		{
+			SimMainUI ui = IntoHomePort();
+			Tap(ui, ui.MapButton.GetComponent<UIEventListener>());
+			Assert.Contains("map", TestBoot.RunUntil(seen => seen.Contains("map") && SceneManager.IsDone, 3000));
+		}
+
+		// Each main button opens its screen: the missions, the guild (a player in none is asked to
+		// join one), PvP's battle select, the chat log, and the build menu of the ships not placed.
+		[Theory]
+		[InlineData("m_mission_button", typeof(AchievementTabWindow))]
+		[InlineData("m_guild_button", typeof(GuildJoinWindow))]
+		[InlineData("m_pvp_button", typeof(PvPBattleSelectWindow))]
+		[InlineData("m_chat_button", typeof(ChatLogWindow))]
+		[InlineData("m_build_button", typeof(SelectTabMenu))]
+		public void EachMainButtonOpensItsScreen(string button, Type window)
+		{
+			SimMainUI ui = IntoHomePort();
+			Tap(ui, Field(ui, button));
+			Shown(window);
+		}
+	}
+}
