@@ -461,7 +461,8 @@ public sealed partial class StandInServer
 			["is_received"] = day <= p.LoginBonusDay ? 1 : 0, ["is_featured"] = day == 7 ? 1 : 0,
 		}).ToList();
 		var reply = new Dictionary<string, object> { ["bonus_calendar"] = calendar };
-		if (received) reply["received_bonus"] = calendar[p.LoginBonusDay - 1];
+		// The calendar shown again (ShowLoginBonus.do) holds the day last received.
+		if (received || (!receive && p.LoginBonusDay > 0)) reply["received_bonus"] = calendar[p.LoginBonusDay - 1];
 		return Ok(reply);
 	}
 

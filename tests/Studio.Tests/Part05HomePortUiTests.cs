@@ -70,6 +70,16 @@ namespace Studio.Tests
 			Shown(typeof(OptionWindow));
 		}
 
+		// The login bonus button shows the calendar of the days received (the player has had day 1).
+		[Fact]
+		public void TheLoginBonusButtonShowsTheCalendar()
+		{
+			TestBoot.IntoHomePort().LoginBonusDay = 1;
+			SimMainUI ui = SimMain.GetSimMain().GetSimUI.m_sim_main_ui;
+			Tap(ui, Field(ui, "m_login_bonus_button"));
+			Shown(typeof(LoginBonusWindow));
+		}
+
 		// With no map series saved the map button opens the default sea chart.
 		[Fact]
 		public void TheMapButtonGoesToTheMap()

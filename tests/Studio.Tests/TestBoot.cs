@@ -55,6 +55,8 @@ namespace Studio.Tests
 			GameWork.s_btl_start_data = null;
 			// The leagues read from the battle select's menu.
 			UserDataManager.SetUserLeagueData(null, null);
+			// The special login bonuses the boot's event login bonus got, which the home port's calendar button shows first.
+			SimMainUI.m_login_bonus_data_list = null;
 			ABD.Clear();
 			foreach (string table in new[] { "m_tables", "m_table_owner", "m_texts" }) {
 				((System.Collections.IDictionary)typeof(DataTableManager).GetField(table, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
