@@ -32,7 +32,8 @@ namespace Studio.Tests
 		{
 			var slide = (TweenPosition)Field(ui, "m_build_tween");
 			FramesUntil(() => !slide.enabled);
-			GameObject go = (button is UIEventListener[] several) ? several[0].gameObject : (button is PvPButton pvp) ? pvp.m_pvp_button.gameObject : ((Component)button).gameObject;
+			GameObject go = (button is UIEventListener[] several) ? several[0].gameObject : (button is PvPButton pvp) ? pvp.m_pvp_button.gameObject
+				: (((Component)button).GetComponent<ShopButton>() is ShopButton shop) ? ((Component)Field(shop, "m_button")).gameObject : ((Component)button).gameObject;
 			Assert.True(go.activeInHierarchy);
 			go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		}
@@ -97,6 +98,7 @@ namespace Studio.Tests
 		[InlineData("m_pvp_button", typeof(PvPBattleSelectWindow))]
 		[InlineData("m_chat_button", typeof(ChatLogWindow))]
 		[InlineData("m_build_button", typeof(SelectTabMenu))]
+		[InlineData("m_shop_button", typeof(ShopWindow))]
 		public void EachMainButtonOpensItsScreen(string button, Type window)
 		{
 			SimMainUI ui = IntoHomePort();
