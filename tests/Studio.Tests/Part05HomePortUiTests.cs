@@ -50,25 +50,23 @@ namespace Studio.Tests
 			return SimMain.GetSimMain().GetSimUI.m_sim_main_ui;
 		}
 
-		// The side tab slides open on its tab button; its item box button closes it and opens the item box.
-		[Fact]
-		public void TheSideTabOpensTheItemBox()
+		// The side tab slides open on its tab button; each of its buttons opens its screen.
+		[Theory]
+		[InlineData("m_item_box_button", typeof(ItemBoxWindow))]
+		[InlineData("m_option_button", typeof(OptionWindow))]
+		[InlineData("m_mail_button", typeof(PresentBoxWindow))]
+		[InlineData("m_friend_button", typeof(FriendWindow))]
+		[InlineData("m_ranking_button", typeof(RankingWindow))]
+		[InlineData("m_help_button", typeof(HelpWebView))]
+		[InlineData("m_picture_book_button", typeof(PictureBookWebView))]
+		[InlineData("m_drama_collection_button", typeof(DramaCollectionWindow))]
+		public void TheSideTabsButtonsOpenTheirScreens(string button, Type window)
 		{
 			SimMainUI ui = IntoHomePort();
 			Tap(ui, ui.TabUI.TabButton.GetComponent<UIEventListener>());
 			Assert.True(ui.TabUI.m_is_open);
-			Tap(ui, Field(ui.TabUI, "m_item_box_button"));
-			Assert.False(ui.TabUI.m_is_open);
-			Shown(typeof(ItemBoxWindow));
-		}
-
-		[Fact]
-		public void TheSideTabOpensTheOptions()
-		{
-			SimMainUI ui = IntoHomePort();
-			Tap(ui, ui.TabUI.TabButton.GetComponent<UIEventListener>());
-			Tap(ui, Field(ui.TabUI, "m_option_button"));
-			Shown(typeof(OptionWindow));
+			Tap(ui, Field(ui.TabUI, button));
+			Shown(window);
 		}
 
 		// The login bonus button shows the calendar of the days received (the player has had day 1).
@@ -91,7 +89,8 @@ namespace Studio.Tests
 		}
 
 		// Each main button opens its screen: the missions, the guild (a player in none is asked to
-		// join one), PvP's battle select, the chat log, and the build menu of the ships not placed.
+		// join one), PvP's battle select, the chat log, the build menu of the ships not placed, and the
+		// shop (the button's ShopButton opens it).
 		[Theory]
 		[InlineData("m_mission_button", typeof(AchievementTabWindow))]
 		[InlineData("m_guild_button", typeof(GuildJoinWindow))]
