@@ -8,7 +8,7 @@ public class SimFleetSetUI : MonoBehaviour
 {
 	public UIButton m_upgrade_button;
 
-	void Awake()
+	void Start()
 	{
 		UIEventListener.Get(m_upgrade_button.gameObject).onClick = OnClickUpgrade;
 	}

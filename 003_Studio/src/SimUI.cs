@@ -29,6 +29,8 @@ public partial class SimUI : MonoBehaviour
 		if ( m_sim_main_ui != null )
 		{
 			m_sim_main_ui.Load();
+			// The chat line over the main buttons shows the newest chat, as the guild screen's does.
+			SingletonBase<ChatViewController>.Instance.SetOneLineMessage( m_sim_main_ui.ChatOneLineMessage );
 		}
 		if ( m_sim_build_product != null )
 		{

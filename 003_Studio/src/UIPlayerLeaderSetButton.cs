@@ -15,7 +15,7 @@ public class UIPlayerLeaderSetButton : MonoBehaviour
 		get { return m_leader_button; }
 	}
 
-	void Awake()
+	void Start()
 	{
 		UIEventListener.Get(m_leader_button.gameObject).onClick = OnLeader;
 	}

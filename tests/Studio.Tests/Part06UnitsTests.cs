@@ -360,6 +360,17 @@ namespace Studio.Tests
 			button.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		}
 
+		// Job 3: the header's leader button, tapped in the home port, lists the heroes who can board the mother ship.
+		[Fact]
+		public void TheLeaderButtonListsTheHeroesWhoCanBoardTheMotherShip()
+		{
+			TestBoot.IntoHomePort();
+			var leader = SingletonBase<UIPlayerParameter>.Instance.GetLeaderSetButton;
+			Host.Frame();
+			leader.GetLeaderButton.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+			Assert.Contains(UnityEngine.Object.FindObjectsOfType<SelectTabMenu>(), m => m.name == leader.name + "_tab_menu" && m.gameObject.activeSelf);
+		}
+
 		// Job 1: the home port's queued dialogs come one after another: a start that brings the
 		// day's login bonus and the borrowings of the player's hero shows the bonus first, and the
 		// notice of the borrowings only once the bonus windows have closed.

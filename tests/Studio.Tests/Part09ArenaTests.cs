@@ -328,6 +328,23 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
+		// Job 5: the home port's chat line shows another player's message as it comes in.
+		[Fact]
+		public void TheHomePortsChatLineShowsAnotherPlayersMessage()
+		{
+			typeof(ChatViewController).GetField("s_select_channel", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, -1);
+			TestBoot.IntoHomePort();
+			var chat = ChatManager.Instance;
+			Frames(() => chat.IsAvaliable && chat.IsCreatedGroupRomm(ChatViewController.SelectChannel));
+			var line = Field<UICustomLabel>(SimMain.GetSimMain().GetSimUI.m_sim_main_ui.ChatOneLineMessage, "m_chat_label");
+
+			var (rival, client) = OtherPlayer("arena-chat-line");
+			Post(client, "chat/ChatSay.do", ("cat", ChatCategoryName.ALL), ("msg", "ahoy all"));
+			Frames(() => line.text != null && line.text.Contains("ahoy all"));
+			client.Dispose();
+			Host.Reset();
+		}
+
 		// Job 6: the friend menu's window lists the received requests on its approval tab, denies one
 		// and accepts another from their cells; the search tab finds a player by the friend code
 		// typed in and requests them from the result cell; the new friend shows on the friend list
