@@ -171,7 +171,12 @@ public class AssetBundleDownload : SingletonBase<AssetBundleDownload>
 			Directory.CreateDirectory(Path.GetDirectoryName(file));
 			File.WriteAllBytes(file, www.bytes);
 			if (m_record) {
-				File.AppendAllText(ABD.GetAssetDownloadPath() + VERSION_FILE, data.id + ":" + data.md5 + ":" + data.revision + "\n");
+				// The file's line replaces the one it had: the version check reads the first line of each file.
+				string version_file = ABD.GetAssetDownloadPath() + VERSION_FILE;
+				List<string> lines = File.Exists(version_file) ? new List<string>(File.ReadAllLines(version_file)) : new List<string>();
+				lines.RemoveAll(line => line.StartsWith(data.id + ":"));
+				lines.Add(data.id + ":" + data.md5 + ":" + data.revision);
+				File.WriteAllLines(version_file, lines);
 			}
 		} catch (IOException e) {
 			data.state = DownloadData.STATE.DL_ERROR;

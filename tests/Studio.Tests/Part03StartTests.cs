@@ -1,10 +1,12 @@
+using System.Collections.Generic;
+using net.caldeZa.sellaLin;
 using UnityEngine;
 using Xunit;
 
 namespace Studio.Tests
 {
 	/// <summary>
-	/// Part 03, the program's start: the saved settings.
+	/// Part 03, the program's start: the saved settings, the intro's sea chart.
 	/// </summary>
 	public class Part03StartTests
 	{
@@ -26,6 +28,28 @@ namespace Studio.Tests
 			Assert.Equal(0, SaveContext.language);
 			Assert.Equal(33, OptionContext.volumeBGM);
 			Assert.False(OptionContext.enableSE);
+		}
+
+		// Job 5: a new player's intro shows its sea chart in both map phases: the sample user data
+		// opens the first area, so the chart sets its camera on a hub and bounds its scroll.
+		[Fact]
+		public void TheIntrosMapPhasesSetUpTheirSeaChart()
+		{
+			Host.Reset();
+			gossoLoginTool.DeleteAccountData();
+			TestBoot.RunUntil(seen => TestServers.Server.PlayersByAccount.ContainsKey(gossoLoginTool.gossoGameAccount) && !WWW.AnyPending);
+			// The test's own call on the stand-in server: this device's player has not begun the intro.
+			TestServers.Server.PlayersByAccount[gossoLoginTool.gossoGameAccount].IntroTutorial = 0;
+			Host.Reset();
+			var errors = new List<string>();
+			Application.LogCallback log = (text, trace, type) => { if (type == LogType.Exception && text.Contains(" Map")) errors.Add(text); };
+			Application.logMessageReceived += log;
+			try {
+				TestBoot.RunUntil(seen => seen.Contains("sim"), 12000);
+			} finally {
+				Application.logMessageReceived -= log;
+			}
+			Assert.Empty(errors);
 		}
 	}
 }
