@@ -560,5 +560,103 @@ namespace Studio.Tests
 				SystemInfo.StandInDevice = null;
 			}
 		}
+
+		// Job 1, the resource ship's phase: once the sea chart's phase for it is done and the player
+		// holds a gold resource ship, the home port's ring marks the build button, then the gold
+		// ship in the build menu, then the fleet bar's upgrade button, whose tap opens the ship's
+		// upgrade window; the server hears of the phase, and the window's upgrade raises the ship.
+		[Fact]
+		public void TheHomePortWalksTheResourceShipTutorialFromTheBuildButtonToTheUpgrade()
+		{
+			long Bit(TutorialIngameDef phase) => 1L << (int)phase;
+			FocusCircle Ring() => UnityEngine.Object.FindObjectsOfType<FocusCircle>().SingleOrDefault(c => c.eventTouched != null && c.gameObject.activeInHierarchy);
+			GameObject Marked() => Ring() == null ? null : Field<GameObject>(Ring(), "m_target");
+			try
+			{
+				var player = TestBoot.IntoHomePort();
+				long done = Bit(TutorialIngameDef.SIM_Landmark);
+				FramesUntil(() => player.IngameTutorial == done && !TutorialManager.IsTutorial);
+				// The test's own calls on the stand-in server: the sea chart's resource ship phase is
+				// done, and the player holds a gold resource ship, not yet built.
+				done |= Bit(TutorialIngameDef.MAP_ResourceShip);
+				player.IngameTutorial = done;
+				var gold = new Dictionary<string, object> { ["key"] = 9201L, ["ship_id"] = 6, ["level"] = 0, ["sortie_index"] = 0, ["pos_x"] = 0.0, ["pos_y"] = 0.0, ["soldiers"] = new List<object>(), ["objdata"] = new List<object>() };
+				player.Ships.Add(gold);
+				Host.Reset();
+				TestBoot.RunUntil(seen => SimMain.GetSimMain() != null && SimMain.GetSimMain().IsSceneLoadCompleted(), 12000);
+				SimUI ui = SimMain.GetSimMain().GetSimUI;
+				FramesUntil(() => Marked() == ui.m_sim_main_ui.BuildButton && !Field<TweenPosition>(ui.m_sim_main_ui, "m_build_tween").enabled);
+				Ring().circle.gameObject.SendMessage("OnClick");
+				FramesUntil(() => Marked() != null && Marked() != ui.m_sim_main_ui.BuildButton);
+				Assert.Equal(9201L, Marked().GetComponent<SelectTabItemPart>().m_tab_item_data.personal_id);
+				Ring().circle.gameObject.SendMessage("OnClick");
+				FramesUntil(() => Marked() == ui.m_fleet_set_ui.m_upgrade_button.gameObject);
+				Ring().circle.gameObject.SendMessage("OnClick");
+				FramesUntil(() => ShipUpgradeInfoWindow.Instance != null && player.IngameTutorial == (done | Bit(TutorialIngameDef.SIM_ResourceShip)) && !TutorialManager.IsTutorial);
+				ShipUpgradeInfoWindow.Instance.UpgradeButton.SendMessage("OnClick");
+				FramesUntil(() => (int)gold["level"] == 1 && ShipUpgradeInfoWindow.Instance == null);
+				// The ship built stands on the sea (the test's own call: its placing is no step of
+				// the phase); after a restart the second phase marks it, then the fleet bar's upgrade
+				// button, then the upgrade window's button, and the ship is raised again.
+				done |= Bit(TutorialIngameDef.SIM_ResourceShip);
+				gold["placement_id"] = 1;
+				Host.Reset();
+				TestBoot.RunUntil(seen => SimMain.GetSimMain() != null && SimMain.GetSimMain().IsSceneLoadCompleted(), 12000);
+				ui = SimMain.GetSimMain().GetSimUI;
+				FramesUntil(() => Marked() != null);
+				Assert.Equal(9201L, Marked().GetComponent<SimShip>().m_user_ship_id);
+				Ring().circle.gameObject.SendMessage("OnClick");
+				FramesUntil(() => Marked() == ui.m_fleet_set_ui.m_upgrade_button.gameObject);
+				Ring().circle.gameObject.SendMessage("OnClick");
+				FramesUntil(() => ShipUpgradeInfoWindow.Instance != null && Marked() == ShipUpgradeInfoWindow.Instance.UpgradeButton);
+				Ring().circle.gameObject.SendMessage("OnClick");
+				FramesUntil(() => (int)gold["level"] == 2 && player.IngameTutorial == (done | Bit(TutorialIngameDef.SIM_ResourceShip2)) && !TutorialManager.IsTutorial);
+			}
+			finally
+			{
+				SystemInfo.StandInDevice = null;
+			}
+		}
+
+		// Job 1, the grand arena's defence phase: once the player holds ten ships and ten captains
+		// to fight with (and the phases before it are done), the ring marks the home port's PvP
+		// button, then the grand arena menu's defence button, then the deck setting's auto button
+		// and its start button; the defence decks are saved and the server hears of the phase.
+		[Fact]
+		public void TheHomePortWalksTheDefenceSettingTutorialFromThePvPButton()
+		{
+			long Bit(TutorialIngameDef phase) => 1L << (int)phase;
+			FocusCircle Ring() => UnityEngine.Object.FindObjectsOfType<FocusCircle>().SingleOrDefault(c => c.eventTouched != null && c.gameObject.activeInHierarchy);
+			GameObject Marked() => Ring() == null ? null : Field<GameObject>(Ring(), "m_target");
+			try
+			{
+				var player = TestBoot.IntoHomePort();
+				FramesUntil(() => player.IngameTutorial == Bit(TutorialIngameDef.SIM_Landmark) && !TutorialManager.IsTutorial);
+				// The test's own calls on the stand-in server: every other phase is done, and the
+				// player holds ten ships and ten captains.
+				long done = ~Bit(TutorialIngameDef.SIM_GADefenseSetting);
+				player.IngameTutorial = done;
+				for (int i = 1; i < 10; i++)
+				{
+					player.Ships.Add(new Dictionary<string, object>(player.Ships[0]) { ["key"] = 9300L + i, ["placement_id"] = 0 });
+					player.Heroes.Add(new Dictionary<string, object>(player.Heroes[0]) { ["user_hero_id"] = 9400L + i });
+				}
+				Host.Reset();
+				TestBoot.RunUntil(seen => SimMain.GetSimMain() != null && SimMain.GetSimMain().IsSceneLoadCompleted(), 12000);
+				FramesUntil(() => Marked() == SimMain.GetSimMain().GetSimUI.m_sim_main_ui.PvPButton);
+				Ring().circle.gameObject.SendMessage("OnClick");
+				FramesUntil(() => PvPBattleSelectWindow.Instance != null && Marked() == PvPBattleSelectWindow.Instance.GAMenu.m_defense_button.gameObject);
+				Ring().circle.gameObject.SendMessage("OnClick");
+				FramesUntil(() => GrandAreanaSettingWindow.Instance != null && Marked() == GrandAreanaSettingWindow.Instance.AutoSelectButton);
+				Ring().circle.gameObject.SendMessage("OnClick");
+				FramesUntil(() => Marked() == GrandAreanaSettingWindow.Instance.StartButton);
+				Ring().circle.gameObject.SendMessage("OnClick");
+				FramesUntil(() => TestServers.Server.ArenaOf(player).GADecks.ContainsKey(GameDef.DECK_TYPE_GA_DEFENCE) && player.IngameTutorial == -1L && !TutorialManager.IsTutorial);
+			}
+			finally
+			{
+				SystemInfo.StandInDevice = null;
+			}
+		}
 	}
 }
