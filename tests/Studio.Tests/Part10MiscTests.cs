@@ -610,7 +610,7 @@ namespace Studio.Tests
 				Ring().circle.gameObject.SendMessage("OnClick");
 				FramesUntil(() => ShipUpgradeInfoWindow.Instance != null && Marked() == ShipUpgradeInfoWindow.Instance.UpgradeButton);
 				Ring().circle.gameObject.SendMessage("OnClick");
-				FramesUntil(() => (int)gold["level"] == 2 && player.IngameTutorial == (done | Bit(TutorialIngameDef.SIM_ResourceShip2)) && !TutorialManager.IsTutorial);
+				FramesUntil(() => (int)gold["level"] == 2 && ShipUpgradeInfoWindow.Instance == null && player.IngameTutorial == (done | Bit(TutorialIngameDef.SIM_ResourceShip2)) && !TutorialManager.IsTutorial);
 			}
 			finally
 			{
