@@ -326,7 +326,18 @@ public sealed partial class StandInServer
 		Game("game/StartGABattle.do", true, (form, p) => Ok(new() { ["ga_battle_id"] = nextUniqueId++ }));
 		Game("game/ReadyGABattle.do", true, (form, p) => Ok(new() { ["next_ready_req_cost"] = 0 }));
 		Game("game/EndGABattle.do", true, (form, p) => Ok(new() { ["result"] = new Dictionary<string, object> { ["my_rank"] = 0, ["my_rank_point"] = 0 } }));
-		foreach (string path in new[] { "game/GuildChainStartQuestBattle.do", "game/GuildChainReadyQuestBattle.do", "game/GuildChainNextQuestBattle.do" })
+		Game("game/GuildChainReadyQuestBattle.do", true, (form, p) =>
+		{
+			int quest = Int(form, "quest_id");
+			if (quest < 1 || quest > QuestCount) return Fail(DataNotExist, "no such quest");
+			return Ok(new()
+			{
+				["first_ships"] = new Dictionary<string, object> { ["round"] = 1, ["is_boss"] = 0, ["party"] = EnemyFleet(quest, 0) },
+				["round"] = 1, ["end_round"] = 1, ["attack_id"] = (int)nextUniqueId++, ["used_hero_id_list"] = new List<object>(), ["helper_list"] = Helpers(p),
+				["save_data"] = new Dictionary<string, object> { ["enemy_ships"] = new List<object>(), ["enemy_heroes"] = new List<object>() }, ["follow_ships"] = new List<object>(),
+			});
+		});
+		foreach (string path in new[] { "game/GuildChainStartQuestBattle.do", "game/GuildChainNextQuestBattle.do" })
 			Game(path, true, (form, p) => Ok(new() { ["enemy_ships"] = new List<object>(), ["round"] = 1, ["end_round"] = 1, ["attack_id"] = (int)nextUniqueId++, ["victory_conditions"] = new List<object>() }));
 
 		// Purchases: the stores answer unpaid; the app-store ones are ShopServer.cs's.
