@@ -658,5 +658,60 @@ namespace Studio.Tests
 				SystemInfo.StandInDevice = null;
 			}
 		}
+
+		// Job 1, the guild chain sortie's phase: from the event map's guild chain quest, its start
+		// button opens the sortie on the chain's first round; the phase scrolls to the second
+		// fleet, rings the enemy wave button and lets it go, and the server hears of the phase.
+		[Fact]
+		public void TheGuildChainSortiePlaysItsIngameTutorialFromTheEventMapsStartButton()
+		{
+			long Bit(TutorialIngameDef phase) => 1L << (int)phase;
+			var p = TestBoot.IntoHomePort();
+			FramesUntil(() => p.IngameTutorial == Bit(TutorialIngameDef.SIM_Landmark) && !TutorialManager.IsTutorial);
+			Assert.True(Run(GameGuildCreateRequest.Create(p.UserId, (long)p.Heroes[0]["user_hero_id"], (long)p.Ships[0]["key"], "Chainlink", p.UserId, 1, 1, 1, 1, "hi")).success);
+			int guildId = TestServers.Server.GuildOf(p).Id;
+			// Each step's fault (a part the prefab lacks) is logged, as Unity does, and the phase goes on.
+			var faults = new List<string>();
+			Application.LogCallback log = (text, trace, type) => { if (type == LogType.Exception) faults.Add(text + trace); };
+			try
+			{
+				Assert.True(Run(GameGuildChainEndQuestBattleRequest.Create(5, guildId, 1, 1, "", "", "", 60, "", "", "")).success);
+				// The test's own calls: the event area is open, the guild chain quest 5 accepted, the
+				// guild chain's campaign running, every other in-game phase done.
+				long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+				p.Campaigns.Add(new Dictionary<string, object> { ["campaign_id"] = 701, ["type"] = (int)CampaignTypeDef.GUILD_CHAIN, ["start"] = now - 3600000, ["end"] = now + 3600000 });
+				p.Home.Areas.Add(100);
+				p.AcceptedQuests.Add(5);
+				long done = ~Bit(TutorialIngameDef.GUILD_CHAIN_Sortie);
+				p.IngameTutorial = done;
+				Host.Reset();
+				TestBoot.RunUntil(seen => SimMain.GetSimMain() != null && SimMain.GetSimMain().IsSceneLoadCompleted(), 12000);
+				SimMain.ChangeSceneFromSim("map", SceneManager.Type.Object, true, true, true, true, true, true);
+				MapMain map = null;
+				TestBoot.RunUntil(seen => seen.Contains("map") && SceneManager.IsDone && (map = SingletonBase<MapMain>.Instance) != null && map.m_map_ui != null, 3000);
+				GameObject events = map.m_map_ui.m_obj_event_button;
+				TestBoot.RunUntil(seen => UIEventListener.Get(events).onClick != null, 60);
+				Tap(events.transform);
+				Tap(UnityEngine.Object.FindObjectsOfType<MapRegularEventAreaCell>().Single());
+				TestBoot.RunUntil(seen => seen.Contains("event_map") && SceneManager.IsDone && (map = SingletonBase<MapMain>.Instance) != null && map.m_map_ui != null, 3000);
+				// As Part 08's walk does: the hub icon's button is sent its tap as it stands.
+				map.m_map_func.GetHubIconObject(100, 1).GetComponent<MapHubContainer>().m_icon_button_object.SendMessage("OnClick");
+				Frames(30);
+				Application.logMessageReceived += log;
+				Tap(UnityEngine.Object.FindObjectsOfType<QuestCell>().Single().m_button_start.transform);
+				FramesUntil(() => SortieSelectWindow.Instance != null && TutorialManager.IsIngameTutorialPlaying(TutorialIngameDef.GUILD_CHAIN_Sortie));
+				FramesUntil(() => p.IngameTutorial == -1L && !TutorialManager.IsTutorial);
+				Assert.Equal(1, Field<int>(SortieSelectWindow.Instance, "m_current_sortie"));
+				Assert.Empty(faults);
+				Assert.Empty(UnityEngine.Object.FindObjectsOfType<FocusCircle>().Where(c => c.gameObject.activeInHierarchy));
+			}
+			finally
+			{
+				Application.logMessageReceived -= log;
+				TestServers.Server.EndGuildChainTerm();
+				p.Campaigns.Clear();
+				SystemInfo.StandInDevice = null;
+			}
+		}
 	}
 }
