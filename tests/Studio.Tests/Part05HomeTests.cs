@@ -277,7 +277,7 @@ namespace Studio.Tests
 
 		// The home port's map button opened (as SimMainUI's with no series saved), or a tap already
 		// made that leads to the scene: the chart of that scene, once drawn.
-		static MapMain IntoMap(string scene)
+		internal static MapMain IntoMap(string scene)
 		{
 			if (scene == "map") SimMain.ChangeSceneFromSim("map", SceneManager.Type.Object, true, true, true, true, true, true);
 			MapMain map = null;
@@ -288,7 +288,7 @@ namespace Studio.Tests
 
 		// The chart's event button, then the event area window's one cell (the one area the player holds
 		// of them): the chart of the scene it leads to.
-		static MapMain IntoEventArea(string scene)
+		internal static MapMain IntoEventArea(string scene)
 		{
 			MapMain map = IntoMap("map");
 			// The event button listens once the map UI has started.

@@ -686,14 +686,7 @@ namespace Studio.Tests
 				p.IngameTutorial = done;
 				Host.Reset();
 				TestBoot.RunUntil(seen => SimMain.GetSimMain() != null && SimMain.GetSimMain().IsSceneLoadCompleted(), 12000);
-				SimMain.ChangeSceneFromSim("map", SceneManager.Type.Object, true, true, true, true, true, true);
-				MapMain map = null;
-				TestBoot.RunUntil(seen => seen.Contains("map") && SceneManager.IsDone && (map = SingletonBase<MapMain>.Instance) != null && map.m_map_ui != null, 3000);
-				GameObject events = map.m_map_ui.m_obj_event_button;
-				TestBoot.RunUntil(seen => UIEventListener.Get(events).onClick != null, 60);
-				Tap(events.transform);
-				Tap(UnityEngine.Object.FindObjectsOfType<MapRegularEventAreaCell>().Single());
-				TestBoot.RunUntil(seen => seen.Contains("event_map") && SceneManager.IsDone && (map = SingletonBase<MapMain>.Instance) != null && map.m_map_ui != null, 3000);
+				MapMain map = Part05HomeTests.IntoEventArea("event_map");
 				// As Part 08's walk does: the hub icon's button is sent its tap as it stands.
 				map.m_map_func.GetHubIconObject(100, 1).GetComponent<MapHubContainer>().m_icon_button_object.SendMessage("OnClick");
 				Frames(30);
