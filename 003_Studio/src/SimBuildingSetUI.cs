@@ -31,6 +31,8 @@ public class SimBuildingSetUI : MonoBehaviour
 			GameObject label = new GameObject( "info_label" );
 			label.transform.parent = transform;
 			m_info_label = label.AddComponent<UILabel>();
+			// Hidden until an info button shows it.
+			label.SetActive( false );
 		}
 		SetActiveButtonObj( null, 0, 0 );
 	}
@@ -41,6 +43,8 @@ public class SimBuildingSetUI : MonoBehaviour
 		{
 			button = new GameObject( name );
 			button.transform.parent = transform;
+			// The button's art (the market's phase sizes its ring from it).
+			button.AddComponent<UISprite>();
 		}
 		UIEventListener.Get( button ).onClick = on_click;
 		return button;

@@ -468,52 +468,100 @@ namespace Studio.Tests
 			}
 		}
 
-		// Job 1, the in-game phases: once the intro is done, the home port starts the first of its
-		// tutorials whose condition holds (the market's, as the new player's market stands), and the
-		// server hears of it; a restart goes on past the phases the server holds done to the next
-		// one whose condition holds (the job change's, once its quest is cleared), and then to the
-		// crew's, which goes on into its second half, each with its drama and reported.
+		// Job 1, the in-game phases: a restart goes on past the phases the server holds done (the
+		// market's) to the next one whose condition holds (the job change's, once its quest is
+		// cleared), which is walked through and reported.
 		[Fact]
 		public void TheHomePortPlaysItsIngameTutorialsInTurnAndARestartGoesOnPastTheDoneOnes()
 		{
 			long Bit(TutorialIngameDef phase) => 1L << (int)phase;
 			try
 			{
-				// A new player, whose market stands.
 				var player = TestBoot.IntoHomePort();
-				long done = Bit(TutorialIngameDef.SIM_Landmark);
-				FramesUntil(() => player.IngameTutorial == done && !TutorialManager.IsTutorial);
-
+				FramesUntil(() => !TutorialManager.IsTutorial);
+				Assert.Equal(Bit(TutorialIngameDef.SIM_Landmark), player.IngameTutorial);
 				// The test's own calls on the stand-in server: the quest that opens the job change is
-				// cleared, and the player holds the training camp and the job change's vortex; then a
-				// crew of the player's that no hero carries.
-				var dramas = new List<string>();
-				Application.LogCallback log = (text, trace, type) => { if (text.StartsWith("[Drama] ")) dramas.Add(text); };
-				Application.logMessageReceived += log;
-				try {
-					foreach (var (step, phases, walk) in new (Action, TutorialIngameDef[], Action)[] {
-						(() => {
-							player.ClearedQuests.Add((int)BaseDataManager.GetDefineData(DefineDataType.JOB_CHANGE_OPEN_QUEST_ID));
-							foreach (var type in new[] { GameDefine.LandmarkType.Training, GameDefine.LandmarkType.Transform })
-								player.Home.Landmarks.Add(new StandInServer.HomeLandmark { Id = 20 + (int)type, LandmarkId = 20 + (int)type, Type = (int)type });
-						}, new[] { TutorialIngameDef.SIM_JobChange }, WalkThroughTheJobChange),
-						(() => player.Crews.Add(new Dictionary<string, object> { ["user_crew_id"] = 9101L, ["user_hero_id"] = 0L, ["crew_id"] = 1, ["level"] = 1, ["rarity"] = 1, ["name"] = "crew" }),
-							new[] { TutorialIngameDef.SIM_TreatCrew, TutorialIngameDef.SIM_TreatCrew2 }, null) })
-					{
-						step();
-						Host.Reset();
-						TestBoot.RunUntil(seen => SimMain.GetSimMain() != null && SimMain.GetSimMain().IsSceneLoadCompleted(), 12000);
-						walk?.Invoke();
-						foreach (var phase in phases) done |= Bit(phase);
-						FramesUntil(() => player.IngameTutorial == done && !TutorialManager.IsTutorial);
-					}
-				} finally {
-					Application.logMessageReceived -= log;
-				}
-				Assert.Equal(new[] { "[Drama] Your crew wait for a captain.", "[Drama] Train your crew to make them stronger." }, dramas);
+				// cleared, and the player holds the training camp and the job change's vortex.
+				player.ClearedQuests.Add((int)BaseDataManager.GetDefineData(DefineDataType.JOB_CHANGE_OPEN_QUEST_ID));
+				foreach (var type in new[] { GameDefine.LandmarkType.Training, GameDefine.LandmarkType.Transform })
+					player.Home.Landmarks.Add(new StandInServer.HomeLandmark { Id = 20 + (int)type, LandmarkId = 20 + (int)type, Type = (int)type });
+				Host.Reset();
+				TestBoot.RunUntil(seen => SimMain.GetSimMain() != null && SimMain.GetSimMain().IsSceneLoadCompleted(), 12000);
+				WalkThroughTheJobChange();
+				FramesUntil(() => player.IngameTutorial == (Bit(TutorialIngameDef.SIM_Landmark) | Bit(TutorialIngameDef.SIM_JobChange)) && !TutorialManager.IsTutorial);
 			}
 			finally
 			{
+				SystemInfo.StandInDevice = null;
+			}
+		}
+
+		// Job 1, the crew phases: once the player holds a crew that no hero carries (and the inn),
+		// the ring marks the inn's hero list icon, whose tap opens the hero list; a hero tapped
+		// there, the ring marks its crew slot, which opens the crew setting, then the hero's empty
+		// slot, the crew in the list, the set button and the dialog's OK: the crew goes on board.
+		// The second phase follows at once: the ring marks the crew on board, the reinforce button
+		// and the dialog's OK, and the crew is raised; the server hears of both phases.
+		[Fact]
+		public void TheHomePortWalksTheCrewTutorialsFromTheInnToTheCrewsReinforcement()
+		{
+			long Bit(TutorialIngameDef phase) => 1L << (int)phase;
+			FocusCircle Ring() => UnityEngine.Object.FindObjectsOfType<FocusCircle>().SingleOrDefault(c => c.eventTouched != null && c.gameObject.activeInHierarchy);
+			GameObject Marked() => Ring() == null ? null : Field<GameObject>(Ring(), "m_target");
+			var faults = new List<string>();
+			Application.LogCallback log = (text, trace, type) => { if (type == LogType.Exception) lock (faults) faults.Add(text + trace); };
+			void Until(Func<bool> until)
+			{
+				try { FramesUntil(until); }
+				catch (Exception e) { throw new Exception("ring on " + Marked()?.name + "; faults: " + string.Join("\n", faults.Distinct().Take(3)), e); }
+			}
+			try
+			{
+				var player = TestBoot.IntoHomePort();
+				// The test's own calls on the stand-in server: a crew on no hero, and the inn.
+				var crew = new Dictionary<string, object> { ["user_crew_id"] = 9101L, ["user_hero_id"] = 0L, ["crew_id"] = 1, ["level"] = 1, ["rarity"] = 1, ["name"] = "crew" };
+				player.Crews.Add(crew);
+				var inn = GameDefine.LandmarkType.HeroList;
+				player.Home.Landmarks.Add(new StandInServer.HomeLandmark { Id = 20 + (int)inn, LandmarkId = 20 + (int)inn, Type = (int)inn });
+				Application.logMessageReceived += log;
+				Host.Reset();
+				TestBoot.RunUntil(seen => SimMain.GetSimMain() != null && SimMain.GetSimMain().IsSceneLoadCompleted(), 12000);
+				SimMain sim = SimMain.GetSimMain();
+				Until(() => UnityEngine.Object.FindObjectsOfType<PointingArrow>().Any());
+				Assert.Equal(sim.GetIconManager.GetIcon(SIM_ICON_TYPE.HERO_LIST).gameObject, Marked());
+				Ring().circle.gameObject.SendMessage("OnClick");
+				HeroListWindowNew list = sim.GetSimUI.m_hero_list_new;
+				// The hero list's close button is held until a hero is tapped.
+				Until(() => !list.m_full_window.m_close_button.GetComponent<UIButton>().isEnabled && !list.HeroInfo.Param.IsPreviewFading);
+				var hero = list.UseHeroList.ListingIcons[0];
+				Field<UIButton>(hero.icon, "m_ui_button").gameObject.SendMessage("OnClick");
+				Until(() => Marked() == list.HeroInfo.Attachment.CrewSlot.gameObject);
+				Ring().circle.gameObject.SendMessage("OnClick");
+				Until(() => CrewSettingWindow.Instance != null && Marked() == CrewSettingWindow.Instance.HeroPart.GetTutorialEmptyCrewIcon()?.gameObject);
+				CrewSettingWindow window = CrewSettingWindow.Instance;
+				// The player taps each ring once the crew's info has slid in.
+				foreach (Func<GameObject> next in new Func<GameObject>[] { () => window.CrewPart.GetTutorialCrewIcon().gameObject, () => window.CrewPart.GetSetButton().gameObject, () => window.Dialog.GetTutorialSetOkBtn() })
+				{
+					Ring().circle.gameObject.SendMessage("OnClick");
+					Until(() => Marked() == next() && !Field<TweenPosition>(window.CrewPart, "m_tween_pos").enabled);
+				}
+				Ring().circle.gameObject.SendMessage("OnClick");
+				Until(() => (long)crew["user_hero_id"] == hero.UserData.user_hero_id && Marked() != null && Marked() == window.HeroPart.GetTutorialUpgradableCrewIcon()?.gameObject);
+				foreach (Func<GameObject> next in new Func<GameObject>[] { () => window.HeroPart.GetTutorialReinforceButton(), () => window.Dialog.GetTutorialReinforceOkBtn() })
+				{
+					Ring().circle.gameObject.SendMessage("OnClick");
+					Until(() => Marked() == next());
+				}
+				Ring().circle.gameObject.SendMessage("OnClick");
+				long done = Bit(TutorialIngameDef.SIM_Landmark) | Bit(TutorialIngameDef.SIM_TreatCrew) | Bit(TutorialIngameDef.SIM_TreatCrew2);
+				Until(() => (int)crew["level"] == 2 && player.IngameTutorial == done && !TutorialManager.IsTutorial);
+				// The second phase's first step is tried again each frame (its fault logged, as Unity
+				// does) until the reply that set the crew on board has come; no other step faults.
+				Assert.All(faults, f => Assert.Contains("TutorialTreatCrew2.Init_tap_crew", f));
+			}
+			finally
+			{
+				Application.logMessageReceived -= log;
 				SystemInfo.StandInDevice = null;
 			}
 		}
@@ -533,6 +581,40 @@ namespace Studio.Tests
 			Assert.Equal(compose.Top.m_jobchange_button.gameObject, Field<GameObject>(Ring(), "m_target"));
 			Ring().circle.gameObject.SendMessage("OnClick");
 			Assert.Equal(new[] { false, false, false, true }, Array.ConvertAll(Field<GameObject[]>(compose, "m_pages"), p => p.activeSelf));
+		}
+
+		// Job 1, the market's phase, which every new player gets first: the home port's ring marks
+		// the market, whose tap (once the camera is there) selects it, then the building's info
+		// button, whose tap shows the market's level; the server hears of the phase.
+		[Fact]
+		public void TheHomePortWalksTheMarketTutorialFromTheMarketToItsInfoButton()
+		{
+			FocusCircle Ring() => UnityEngine.Object.FindObjectsOfType<FocusCircle>().SingleOrDefault(c => c.eventTouched != null && c.gameObject.activeInHierarchy);
+			GameObject Marked() => Ring() == null ? null : Field<GameObject>(Ring(), "m_target");
+			try
+			{
+				var player = TestBoot.IntoHomePort();
+				// The test's own call on the stand-in server: the phase that IntoHomePort set done is not.
+				player.IngameTutorial = 0;
+				Host.Reset();
+				TestBoot.RunUntil(seen => SimMain.GetSimMain() != null && SimMain.GetSimMain().IsSceneLoadCompleted(), 12000);
+				FramesUntil(() => UnityEngine.Object.FindObjectsOfType<PointingArrow>().Any());
+				SimBuilding market = Marked().GetComponent<SimBuilding>();
+				Assert.Equal(TutorialLandmark_1.MARKET_ID, UserDataManager.Landmarks[market.m_landmark_user_id].landmark_id);
+				Ring().circle.gameObject.SendMessage("OnClick");
+				SimBuildingSetUI buttons = SimMain.GetSimMain().GetSimUI.m_building_set_ui;
+				FramesUntil(() => Marked() == buttons.InfoButton1);
+				Assert.False(buttons.m_info_label.gameObject.activeSelf);
+				Ring().circle.gameObject.SendMessage("OnClick");
+				FramesUntil(() => player.IngameTutorial == 1L << (int)TutorialIngameDef.SIM_Landmark && !TutorialManager.IsTutorial);
+				Assert.True(buttons.m_info_label.gameObject.activeSelf);
+				Assert.Equal("Lv " + UserDataManager.Landmarks[market.m_landmark_user_id].level, buttons.m_info_label.text);
+				Assert.Empty(UnityEngine.Object.FindObjectsOfType<FocusCircle>().Where(c => c.gameObject.activeInHierarchy));
+			}
+			finally
+			{
+				SystemInfo.StandInDevice = null;
+			}
 		}
 
 		// Job 1, the sea chart's in-game phase: once the player holds the hard chart's first area,

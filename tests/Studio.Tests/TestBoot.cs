@@ -91,6 +91,8 @@ namespace Studio.Tests
 			RunUntil(seen => seen.Contains("boot") && TestServers.Server.PlayersByAccount.ContainsKey(gossoLoginTool.gossoGameAccount ?? "") && !WWW.AnyPending, 60000);
 			var player = TestServers.Server.PlayersByAccount[gossoLoginTool.gossoGameAccount];
 			player.IntroTutorial = 15;
+			// ... and past the market's phase, which every new player gets first (its own test walks it).
+			player.IngameTutorial |= 1L << (int)TutorialIngameDef.SIM_Landmark;
 			// ... and has had today's login bonus, so the home port opens with no dialog on it.
 			player.LoginBonusShown = true;
 			Host.Reset();

@@ -7,9 +7,10 @@ namespace GameDefine
 	public enum LandmarkType
 	{
 		Gashapon,
-		HeroList,
-		Training,
 		Transform,
+		Training,
+		// The inn, whose icon opens the hero list (the crew phase looks for the inn as type 3).
+		HeroList,
 		ResourceGold,
 		ResourceMagic,
 		ResourceShipDarkGold,
