@@ -47,7 +47,8 @@ public class UIPlayerLeaderSetButton : MonoBehaviour
 		}
 		foreach (SvUserHeroData hero in UserDataManager.Heroes.Values)
 		{
-			if (hero.personal_id == personal_id)
+			// The leader list's items carry the hero's user_hero_id as their personal_id.
+			if (hero.user_hero_id == personal_id)
 			{
 				m_connect.Request(GameSetUserFormationRequest.Create(mother.key.ToString(), hero.user_hero_id.ToString(), mother.sortie_index.ToString(), 0), null);
 				return;

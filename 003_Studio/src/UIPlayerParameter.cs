@@ -1,12 +1,13 @@
 using UnityEngine;
 
 /// <summary>
-/// The player's header (name and parameters) of the home port: shown in the home scene only, hidden
-/// on every other scene change and when the player leaves to visit a friend's port.
+/// The player's header (name and parameters): shown in the home port and on the sea chart (where the
+/// intro's game summary rings its leader button), hidden on every other scene change and when the
+/// player leaves to visit a friend's port.
 /// </summary>
 public partial class UIPlayerParameter : SingletonBase<UIPlayerParameter>
 {
-	private const string SHOW_SCENE = "sim";
+	private static readonly string[] SHOW_SCENES = { "sim", "map" };
 
 	public UILabel m_name;
 
@@ -20,7 +21,7 @@ public partial class UIPlayerParameter : SingletonBase<UIPlayerParameter>
 	/// </summary>
 	public static void SetActivePlayerParameter(string scene)
 	{
-		SetActive(scene == SHOW_SCENE);
+		SetActive(System.Array.IndexOf(SHOW_SCENES, scene) >= 0);
 	}
 
 	public static void SetActive(bool active)

@@ -55,10 +55,20 @@ namespace Studio.Tests
 
 			// The restart goes on from the name input: its button and the confirm dialog's yes (the
 			// example taps them) register the name, and the intro goes on through the download in
-			// boot and the game summary on the map to its end.
+			// boot to the game summary on the map, whose ring marks the header's leader button, then
+			// the first hero of the leader list: that hero becomes the leader and the intro ends.
 			Host.Reset();
-			scenes = TestBoot.RunUntil(seen => player.IntroTutorial == (int)TutorialIntroDef.End && TutorialManager.IsIntroDone, 12000);
+			FocusCircle Ring() => UnityEngine.Object.FindObjectsOfType<FocusCircle>().SingleOrDefault(c => c.eventTouched != null && c.gameObject.activeInHierarchy);
+			scenes = TestBoot.RunUntil(seen => Ring() != null, 12000);
 			Assert.Equal(new[] { "boot", "user_name_input", "boot", "map" }, scenes);
+			Assert.True(TutorialManager.IsIntroTutorialPlaying(TutorialIntroDef.GameSummary));
+			GameObject button = SingletonBase<UIPlayerParameter>.Instance.GetLeaderSetButton.GetLeaderButton.gameObject;
+			Assert.Equal(button, Field<GameObject>(Ring(), "m_target"));
+			Ring().circle.gameObject.SendMessage("OnClick");
+			FramesUntil(() => Ring() != null && Field<GameObject>(Ring(), "m_target") == SelectTabMenu.s_select_tab_menu.m_list.m_items[0].icon.gameObject);
+			string hero = SelectTabMenu.s_select_tab_menu.m_list.m_items[0].ItemData.personal_id.ToString();
+			Ring().circle.gameObject.SendMessage("OnClick");
+			FramesUntil(() => player.IntroTutorial == (int)TutorialIntroDef.End && TutorialManager.IsIntroDone && player.Formation.GetValueOrDefault("user_hero_id") == hero);
 			Assert.Equal("Captain", player.Name);
 			// The boot's download and common load (the localized text among them) ran in the wait phase, before the summary.
 			Assert.Equal("Options", Localization.Get("SIM_UI_OPTION"));
