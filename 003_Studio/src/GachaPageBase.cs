@@ -220,6 +220,13 @@ public abstract class GachaPageBase : MonoBehaviour
 			// Every new content uses the same root node component, so later calls on this page may
 			// add it to m_contents more than once.
 			content = obj.GetComponent<GachaContentBase>();
+			// A pack of another type than the root's content (a box on the paid page) gets a content
+			// of its own, made from its type's prefab under the root.
+			if( content.GachaContentType != (GachaTypeDef)pack.gacha_type ) {
+				obj = (GameObject)Instantiate(ResourceLoader.Load(s_prefab_def[(GachaTypeDef)pack.gacha_type]));
+				obj.transform.parent = m_content_root_node.transform;
+				content = obj.GetComponent<GachaContentBase>();
+			}
 			content.Setup( this, exec );
 			m_contents.Add(content);
 		}

@@ -154,9 +154,9 @@ public class GachaUI : MonoBehaviour
 			return;
 		}
 		
-		// Only paid and normal-type packs are rebuilt here; ticket packs keep their old state and
-		// only their badge is refreshed.
-		var packs_premium = Array.FindAll(gacha_list, i=>i.gacha_type == (int)GachaTypeDef.Premium);
+		// Only paid (with the box packs that share their page) and normal-type packs are rebuilt
+		// here; ticket packs keep their old state and only their badge is refreshed.
+		var packs_premium = Array.FindAll(gacha_list, i=>i.gacha_type == (int)GachaTypeDef.Premium || i.gacha_type == (int)GachaTypeDef.Box);
 		var packs_free = Array.FindAll(gacha_list, i=>i.gacha_type == (int)GachaTypeDef.Normal);
 
 		SortListByPriorityAndId(ref packs_premium);

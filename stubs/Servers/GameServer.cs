@@ -278,10 +278,11 @@ public sealed partial class StandInServer
 		});
 		Game("game/GetBattleHelperList.do", true, (form, p) => Ok(new() { ["helper_list"] = PlayersByAccount.Values.Where(o => o != p).Take(10).Select(Profile).ToList() }));
 
-		// Gacha: listed, pulled for CP into the heroes.
-		Game("game/Gacha.do", true, (form, p) => Ok(new() { ["packs"] = new[] { GachaPack() }, ["cp_num"] = p.Cp, ["ticket_num"] = p.ItemNum(19, 1), ["lineup_explanation"] = "", ["daily_count"] = 0 }));
+		// Gacha: listed, pulled for CP into the heroes; the box gacha draws its box's prizes (ShopServer.cs).
+		Game("game/Gacha.do", true, (form, p) => Ok(new() { ["packs"] = GachaPacks(p), ["cp_num"] = p.Cp, ["ticket_num"] = p.ItemNum(19, 1), ["lineup_explanation"] = "", ["daily_count"] = 0 }));
 		Game("game/GachaExec.do", true, (form, p) =>
 		{
+			if (Int(form, "gacha_id") == BoxGachaId) return DrawBox(p);
 			if (Int(form, "gacha_id") != 1) return Fail(DataNotExist, "no such gacha");
 			int count = Math.Max(1, Int(form, "c", 1));
 			if (!PayCp(p, GachaCost * count)) return Fail(LessCp, "not enough CP");
@@ -292,7 +293,7 @@ public sealed partial class StandInServer
 				p.Heroes.Add(hero);
 				heroes.Add(hero);
 			}
-			return Ok(new() { ["used_item"] = Item(new GameItem { Category = 1, Id = 0, Num = GachaCost * count }), ["is_present_box"] = 0, ["got_bonus"] = 0, ["items"] = new List<object>(), ["heroes"] = heroes, ["packs"] = new[] { GachaPack() }, ["daily_count"] = 0 });
+			return Ok(new() { ["used_item"] = Item(new GameItem { Category = 1, Id = 0, Num = GachaCost * count }), ["is_present_box"] = 0, ["got_bonus"] = 0, ["items"] = new List<object>(), ["heroes"] = heroes, ["packs"] = GachaPacks(p), ["daily_count"] = 0 });
 		});
 		Game("game/GachaTutorial.do", true, (form, p) =>
 		{
@@ -300,8 +301,8 @@ public sealed partial class StandInServer
 			p.Heroes.Add(hero);
 			return Ok(new() { ["heroes"] = new[] { hero } });
 		});
-		Game("game/GachaBoxResetPreparation.do", true, (form, p) => Ok(new() { ["before"] = new List<object>(), ["after"] = new List<object>(), ["message"] = "", ["webview_url"] = "" }));
-		Game("game/GachaBoxReset.do", true, (form, p) => Ok(new() { ["pack"] = GachaPack() }));
+		Game("game/GachaBoxResetPreparation.do", true, (form, p) => Ok(new() { ["before_box_gacha"] = Box(p.BoxDrawn), ["before"] = BoxLineup(p.BoxDrawn), ["after_box_gacha"] = Box(0), ["after"] = BoxLineup(0), ["message"] = "the box is filled again", ["webview_url"] = "" }));
+		Game("game/GachaBoxReset.do", true, (form, p) => { p.BoxDrawn = 0; return Ok(new() { ["pack"] = BoxPack(p) }); });
 
 		// Ships, heroes and formations.
 		Game("game/SetUserFormation.do", true, (form, p) => { if (Int(form, "is_defense") == 0) Sortie(form, p); return Formation(form, p); });

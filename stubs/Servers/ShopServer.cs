@@ -1,6 +1,6 @@
 // Stand-in for the game server's shop routes: the scout board (its lineup, premium items, reset and
 // purchases, the wanted poster trade for the posters the hero asks for), the point shop purchases, the
-// event login bonus, the lucky wheel, the rotation banners' images, receiving presents, and the age registration that in-app
+// box gacha (its draws and refills), the event login bonus, the lucky wheel, the rotation banners' images, receiving presents, and the age registration that in-app
 // purchases ask for, the CP packs and their purchase, granted only on the store's receipt for a
 // purchase the player started. Each answers from the player's in-memory state and refuses a purchase
 // that the player's gold, food, CP or points do not pay for.
@@ -12,6 +12,8 @@ public sealed partial class StandInServer
 	public const int ScoutResetCp = 10;
 	/// <summary>The reply when the age asked for by a purchase is not registered yet.</summary>
 	public const int AgeNotRegistered = 50208;
+	/// <summary>The reply when the box gacha's box holds no prize (ResCode.GACHA_BOX_EMPTY).</summary>
+	public const int GachaBoxEmpty = 1501;
 
 	// resource_type of a scout or dockyard lineup entry: gold, food, gem (CP), dockyard points, as Scout.ReqResource numbers them.
 	const int ResourceGold = 0, ResourceFood = 1, ResourceGem = 2, ResourceDockyardPoint = 7;
@@ -306,6 +308,49 @@ public sealed partial class StandInServer
 		var hero = Hero(p, (int)slot.ParamId, 1, 1);
 		p.Heroes.Add(hero);
 		return Ok(new() { ["hero"] = hero });
+	}
+
+	/// <summary>The box gacha's pack id; its box holds one of each of these heroes, drawn in turn.</summary>
+	public const int BoxGachaId = 2;
+	static readonly int[] BoxHeroes = { 2, 3, 4 };
+
+	public sealed partial class GamePlayer
+	{
+		/// <summary>How many prizes the player has drawn from the box gacha's box since it was last filled.</summary>
+		public int BoxDrawn;
+	}
+
+	static Dictionary<string, object>[] GachaPacks(GamePlayer p) => new[] { GachaPack(), BoxPack(p) };
+
+	/// <summary>The box gacha: one draw a press for CP, on the paid page; its box is filled again for free once a prize is drawn.</summary>
+	static Dictionary<string, object> BoxPack(GamePlayer p) => new Dictionary<string, object>
+	{
+		["id"] = BoxGachaId, ["name"] = "hero box", ["num"] = 1, ["message"] = "", ["term_message"] = "", ["gacha_type"] = 7, ["direction_type"] = 1, ["has_matome"] = 0,
+		["state_1"] = new Dictionary<string, object> { ["point_type"] = 3, ["item_category"] = 3, ["multi_num"] = 1, ["point"] = GachaCost, ["discounted_point"] = GachaCost },
+		["state_2"] = new Dictionary<string, object> { ["point_type"] = 0, ["item_category"] = 0 },
+		["lineup_list"] = BoxLineup(p.BoxDrawn), ["explanation"] = "", ["probability"] = "", ["banner"] = new Dictionary<string, object> { ["banner_type"] = 0 }, ["box_gacha"] = Box(p.BoxDrawn),
+	};
+
+	static Dictionary<string, object> Box(int drawn) => new Dictionary<string, object>
+	{
+		["left_num"] = BoxHeroes.Length - drawn, ["message"] = "", ["webview_url"] = "", ["sub_boxes"] = new[] { new Dictionary<string, object> { ["name"] = "heroes", ["priority"] = 1 } },
+		["reset_state"] = new Dictionary<string, object> { ["enable"] = drawn > 0 ? 1 : 0, ["item_category"] = 0, ["item_id"] = 0, ["item_num"] = 0 },
+	};
+
+	static List<object> BoxLineup(int drawn) => BoxHeroes.Select((hero, i) => (object)new Dictionary<string, object>
+	{
+		["uniq_id"] = i + 1, ["is_pickup"] = 0, ["is_semi_pickup"] = 0, ["num_max"] = 1, ["num_crnt"] = i < drawn ? 0 : 1, ["sub_box_index"] = 0,
+		["hero_data"] = new Dictionary<string, object> { ["hero_id"] = hero, ["rarity"] = 1, ["level"] = 1, ["atk"] = 0, ["hp"] = 0, ["cannon_skill"] = 0, ["cannon_interval"] = 0 },
+	}).ToList();
+
+	/// <summary>A box draw: the next hero of the box for its CP; an empty box is refused.</summary>
+	string DrawBox(GamePlayer p)
+	{
+		if (p.BoxDrawn >= BoxHeroes.Length) return Fail(GachaBoxEmpty, "the box is empty");
+		if (!PayCp(p, GachaCost)) return Fail(LessCp, "not enough CP");
+		var hero = Hero(p, BoxHeroes[p.BoxDrawn++], 1, 1);
+		p.Heroes.Add(hero);
+		return Ok(new() { ["used_item"] = Item(new GameItem { Category = 1, Id = 0, Num = GachaCost }), ["is_present_box"] = 0, ["got_bonus"] = 0, ["items"] = new List<object>(), ["heroes"] = new[] { hero }, ["packs"] = GachaPacks(p), ["daily_count"] = 0 });
 	}
 
 	/// <summary>The point shops sell nothing here: a purchase is refused for the points it lacks, or as no such item.</summary>

@@ -341,7 +341,7 @@ namespace Studio.Tests
 			var ui = IntoThePub(player);
 			var premium = Field<GachaPage_Premium>(ui, "m_gacha_premium");
 			Assert.True(premium.gameObject.activeSelf);
-			var content = premium.Contents.Single();
+			var content = premium.Contents.OfType<GachaContent_Rare>().Single();
 			Assert.Equal(1, content.GachaPack.Single().id);
 
 			int cp = player.Cp, heroes = player.Heroes.Count;
@@ -354,6 +354,39 @@ namespace Studio.Tests
 			Assert.Equal(cp - Servers.StandInServer.GachaCost, player.Cp);
 			long drawn = (long)player.Heroes.Last()["user_hero_id"];
 			Until(() => UserDataManager.Heroes.ContainsKey(drawn), "the hero is not the player's");
+		}
+
+		// Job 1: the paid page shows the box gacha the game server lists in a content of its own; a
+		// draw, confirmed, takes the box's next hero; its lineup window shows the prize drawn as
+		// gone, and its reset, confirmed, fills the box again through its two requests.
+		[Fact]
+		public void TheBoxGachaDrawsFromItsBoxShowsItsLineupAndIsReset()
+		{
+			var player = TestBoot.IntoHomePort();
+			var ui = IntoThePub(player);
+			var box = Field<GachaPage_Premium>(ui, "m_gacha_premium").Contents.OfType<GachaContent_Box>().Single();
+			Until(() => box.m_button_ticket.m_button.onClick != null, "the box draw button does nothing");
+			int heroes = player.Heroes.Count;
+			box.m_button_ticket.m_button.onClick(box.m_button_ticket.m_button.gameObject);
+			Accept(NewDialog<DialogBase>(new DialogBase[0], "no confirm dialog"));
+			Until(() => player.Heroes.Count == heroes + 1 && box.GachaPack[0].box_gacha.left_num == 2, "no box draw");
+			Assert.Equal(2, Convert.ToInt32(player.Heroes.Last()["hero_id"]));
+
+			var lineup_button = Field<UIEventListener>(box, "m_button_box_lineup");
+			lineup_button.onClick(lineup_button.gameObject);
+			var lineup = Shown<GachaBoxLineupWindow>();
+			string[] left = lineup.GetComponentsInChildren<GachaBoxLineupIcon>().Select(i => i.leftLabel.text).ToArray();
+			Assert.Equal(new[] { "GACHA_BOX_LEFT_HERO_ZERO", "GACHA_BOX_LEFT_HERO", "GACHA_BOX_LEFT_HERO" }, left);
+			Until(() => Field<UIEventListener>(lineup, "reset_button").onClick != null, "the reset button does nothing");
+			var reset_button = Field<UIEventListener>(lineup, "reset_button");
+			reset_button.onClick(reset_button.gameObject);
+			var reset = Shown<GachaBoxResetWindow>();
+			var confirm_reset = Field<UIButton>(reset, "m_button_reset");
+			Until(() => confirm_reset.gameObject.activeSelf, "no reset preview");
+			var before = Dialogs();
+			UIEventListener.Get(confirm_reset.gameObject).onClick(confirm_reset.gameObject);
+			Accept(NewDialog<DialogBase>(before, "no reset confirm dialog"));
+			Until(() => player.BoxDrawn == 0 && box.GachaPack[0].box_gacha.left_num == 3, "the box is not filled again");
 		}
 
 		// Job 7: a resource ship campaign running for the player comes with the player's data and

@@ -274,6 +274,7 @@ public class GachaNewUI : GachaUI
 		{
 			switch ((GachaTypeDef)d.gacha_type)
 			{
+			case GachaTypeDef.Box:
 			case GachaTypeDef.Premium:
 				m_gacha_premium.RegistGachaPack(d, m_exec);
 				break;
