@@ -3,8 +3,9 @@ using System.Collections.Generic;
 using System.Text;
 
 /// <summary>
-/// A screen's link to the servers: sends one request through the access manager and hands its
-/// response to the callback, true when the call succeeded.
+/// A screen's link to the servers: sends one request through the access manager, takes the reply's
+/// player data into UserDataManager and hands the response to the callback, true when the call
+/// succeeded.
 /// </summary>
 public class ConnectBase
 {
@@ -27,10 +28,20 @@ public class ConnectBase
 		ServerWebAccessManager.ErrorMessageHandler connect_error_handler = null,
 		ServerWebAccessManager.ErrorMessageHandler connect_error_handler_fatal = null)
 	{
+		Send(request, callback, false, connect_error_handler, connect_error_handler_fatal);
+	}
+
+	void Send(
+		ServerWebRequestFunctions request,
+		Action<bool, ServerWebResponse> callback,
+		bool userdata_pool,
+		ServerWebAccessManager.ErrorMessageHandler connect_error_handler,
+		ServerWebAccessManager.ErrorMessageHandler connect_error_handler_fatal)
+	{
 		ServerWebRequest web_request = null;
 		web_request = request.ReqFactoryDelegate(
-			serverType => End(web_request, callback, true),
-			serverType => End(web_request, callback, false),
+			serverType => End(web_request, callback, true, userdata_pool),
+			serverType => End(web_request, callback, false, userdata_pool),
 			connect_error_handler, connect_error_handler_fatal, request);
 		m_request = web_request;
 		ServerWebAccessManager.Instance.Request(web_request);
@@ -58,18 +69,7 @@ public class ConnectBase
 		bool is_sync,
 		ServerWebAccessManager.ErrorMessageHandler err_handler)
 	{
-		Request(request, (success, response) =>
-		{
-			if (success && userdata_pool && response != null && response.user_data != null)
-			{
-				UserDataManager.AddUserDataPool(response.user_data);
-			}
-			else if (success && response != null)
-			{
-				UserDataManager.SetUserData(response.user_data);
-			}
-			if (callback != null) callback(success, response);
-		}, !is_sync, true, err_handler, null);
+		Send(request, callback, userdata_pool, err_handler, null);
 	}
 
 	public void Abort()
@@ -92,9 +92,17 @@ public class ConnectBase
 		return sb.ToString();
 	}
 
-	void End(ServerWebRequest request, Action<bool, ServerWebResponse> callback, bool success)
+	void End(ServerWebRequest request, Action<bool, ServerWebResponse> callback, bool success, bool userdata_pool)
 	{
 		if (m_request == request) m_request = null;
+		if (success && userdata_pool && request.response != null && request.response.user_data != null)
+		{
+			UserDataManager.AddUserDataPool(request.response.user_data);
+		}
+		else if (success && request.response != null)
+		{
+			UserDataManager.SetUserData(request.response.user_data);
+		}
 		if (callback != null) callback(success, request.response);
 	}
 }

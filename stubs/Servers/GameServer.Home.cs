@@ -280,7 +280,10 @@ public sealed partial class StandInServer
 			if (num <= 0 || p.ItemNum(17, drawing) < num) return Fail(LessItem, "not enough blueprints");
 			p.AddItem(17, drawing, -num);
 			p.Home.DockyardPoint += DockyardPointPerDrawing * num;
-			return Ok();
+			// The reply's player data holds no items: the client lowers the blueprint's count itself.
+			var userData = UserData(p);
+			userData.Remove("items");
+			return Ok(new() { ["user_data"] = userData });
 		});
 		Game("game/ResetUserDockyardLineup.do", true, (form, p) =>
 		{

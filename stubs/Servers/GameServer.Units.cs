@@ -25,7 +25,10 @@ public sealed partial class StandInServer
 			if (kind == GoldResourceTicket) p.Gold += (long)id * num;
 			if (kind == FoodResourceTicket) p.Food += (long)id * num;
 			if (kind == ItemStaminaPotion) p.Home.Stamina = p.Home.StaminaMax;
-			return Ok();
+			// The reply's player data holds no items: the client lowers the count it used itself.
+			var userData = UserData(p);
+			userData.Remove("items");
+			return Ok(new() { ["user_data"] = userData });
 		});
 		// Registers the player's name; an empty or over-long name is refused.
 		Game("game/InputUserName.do", true, (form, p) =>

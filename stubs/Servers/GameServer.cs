@@ -360,7 +360,8 @@ public sealed partial class StandInServer
 			foreach (string part in cookie.Split(';', StringSplitOptions.TrimEntries))
 				if (part.StartsWith(SessionCookie + "=")) Sessions.TryGetValue(part.Substring(SessionCookie.Length + 1), out player);
 			if (session && player == null) return Fail(ForceRelogin, "no session");
-			replyPlayer = player;
+			// The chat server's replies bring no player data along.
+			replyPlayer = path.StartsWith("chat/") ? null : player;
 			try { return route(form, player); }
 			finally { replyPlayer = null; }
 		};

@@ -300,7 +300,8 @@ namespace Studio.Tests
 		}
 
 		/// <summary>The travel map, opened from the event area window while its campaign runs: its panel shows
-		/// the player's travel points and what is left to the next reward, as the server has them.</summary>
+		/// the player's travel points and what is left to the next reward, as the server has them; its special
+		/// quest, opened, marks its hub next.</summary>
 		[Fact]
 		public void TheTravelMapOpensWhileItsCampaignRunsAndShowsThePlayersStanding()
 		{
@@ -326,10 +327,14 @@ namespace Studio.Tests
 				Assert.Contains((Servers.StandInServer.TravelRewardPoint - 30).ToString(), info.Find("m_next_reward_point_label").GetComponent<UILabel>().text);
 				Assert.Contains("30", info.Find("m_my_point_label").GetComponent<UILabel>().text);
 
-				// Coming from the chart, the special quest's notice shows; once closed, the quest is opened on the server.
+				// Coming from the chart, the special quest's notice shows; once closed, the quest is opened on the server,
+				// and the hub it stands at is marked next from the reply's player data.
+				GameObject next = map.m_map_func.GetHubIconObject(300, 1).GetComponent<MapHubContainer>().m_icon_next;
+				Assert.False(next.activeSelf);
 				Accept();
-				TestBoot.RunUntil(seen => player.AcceptedQuests.Contains(7), 600);
+				TestBoot.RunUntil(seen => next.activeSelf, 600);
 				Assert.Contains(7, player.AcceptedQuests);
+				Assert.True(next.activeSelf);
 			}
 			finally
 			{
