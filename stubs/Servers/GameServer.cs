@@ -187,15 +187,18 @@ public sealed partial class StandInServer
 				if (form.ContainsKey(key)) p.Options[key] = form[key];
 			return Ok();
 		});
-		Game("game/NotifyTutorialPhase.do", true, (form, p) => { p.TutorialPhase = Int(form, "phase"); p.IntroTutorial = p.TutorialPhase; return Ok(); });
-		Game("game/NotifyIngameTutorial.do", true, (form, p) => { p.IngameTutorial |= 1L << Math.Clamp(Int(form, "ingame_id"), 0, 62); return Ok(); });
+		// The tutorials' notices are sent without waiting and the game takes a reply's player data in whenever
+		// it comes (the intro shows sample data): their replies bring none.
+		Game("game/NotifyTutorialPhase.do", true, (form, p) => { p.TutorialPhase = Int(form, "phase"); p.IntroTutorial = p.TutorialPhase; replyPlayer = null; return Ok(); });
+		Game("game/NotifyIngameTutorial.do", true, (form, p) => { p.IngameTutorial |= 1L << Math.Clamp(Int(form, "ingame_id"), 0, 62); replyPlayer = null; return Ok(); });
 		Game("game/GetLoginDrama.do", true, (form, p) =>
 		{
 			string name = p.LoginDrama ?? "";
 			p.LoginDrama = null;
 			return Ok(new() { ["drama_name"] = name });
 		});
-		Game("game/GetGoVipData.do", true, (form, p) => Ok(new() { ["vipLevel"] = p.CpBuy / 1000, ["totalPrice"] = p.CpBuy }));
+		// The boot asks for it without waiting (as for the CP product list): no player data.
+		Game("game/GetGoVipData.do", true, (form, p) => { replyPlayer = null; return Ok(new() { ["vipLevel"] = p.CpBuy / 1000, ["totalPrice"] = p.CpBuy }); });
 		Game("game/GetTagGaugeInfo.do", true, (form, p) => Ok(new() { ["tag_progress"] = new Dictionary<string, object> { ["progress"] = p.ClearedQuests.Count / (double)QuestCount, ["phase"] = 0, ["is_phase_changed"] = 0, ["change_drama_name"] = "" } }));
 
 		// Presents: listed, opened into the items, deleted.
