@@ -27,6 +27,8 @@ public class ConnectBase
 		ServerWebAccessManager.ErrorMessageHandler connect_error_handler = null,
 		ServerWebAccessManager.ErrorMessageHandler connect_error_handler_fatal = null)
 	{
+		// A running tutorial phase may answer the request itself.
+		if (TutorialManager.Instance != null && TutorialManager.DummyCommunication(request, callback)) return;
 		ServerWebRequest web_request = null;
 		web_request = request.ReqFactoryDelegate(
 			serverType => End(web_request, callback, true),

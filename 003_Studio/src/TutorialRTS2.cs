@@ -1,24 +1,17 @@
 /// <summary>
-/// The RTS_2 phase of the intro tutorial: it plays its drama, and a command in it is
-/// warned about and counts as done at once.
+/// The RTS_2 phase of the intro tutorial: the second battle, started as RTS_1 starts the first,
+/// from its own sample data and quest.
 /// </summary>
-public class TutorialRTS2 : TutorialPhaseSequenceBase
+public class TutorialRTS2 : TutorialRTS1
 {
 	protected override string DramaFilePath
 	{
 		get { return "Tutorial/intro/rts_2"; }
 	}
 
+	protected override string SampleReply { get { return "UserData_RTS2"; } }
+
+	protected override int QuestId { get { return 2; } }
+
 	public override int PhaseNumber { get { return (int)TutorialIntroDef.RTS_2; } }
-	public override TutorialType TutorialType { get { return TutorialType.Intro; } }
-
-	protected override void OnTutorialCommand(string param)
-	{
-		TutorialCommandWarning(param);
-	}
-
-	protected override bool IsTutorialCommandDone()
-	{
-		return true;
-	}
 }

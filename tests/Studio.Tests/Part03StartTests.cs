@@ -31,9 +31,11 @@ namespace Studio.Tests
 		}
 
 		// Job 5: a new player's intro shows its sea chart in both map phases: the sample user data
-		// opens the first area, so the chart sets its camera on a hub and bounds its scroll.
+		// opens the first area, so the chart sets its camera on a hub and bounds its scroll. Its two
+		// battles start from the sample fleet and the sample start reply, and are fought to their
+		// end without a fault in the battle scene.
 		[Fact]
-		public void TheIntrosMapPhasesSetUpTheirSeaChart()
+		public void TheIntrosMapPhasesSetUpTheirSeaChartAndItsBattlesAreFoughtToTheirEnd()
 		{
 			Host.Reset();
 			gossoLoginTool.DeleteAccountData();
@@ -42,7 +44,9 @@ namespace Studio.Tests
 			TestServers.Server.PlayersByAccount[gossoLoginTool.gossoGameAccount].IntroTutorial = 0;
 			Host.Reset();
 			var errors = new List<string>();
-			Application.LogCallback log = (text, trace, type) => { if (type == LogType.Exception && text.Contains(" Map")) errors.Add(text); };
+			Application.LogCallback log = (text, trace, type) => {
+				if (type == LogType.Exception && text.Contains(" Map") || (type == LogType.Exception || type == LogType.Error) && SceneManager.IsCurrentScene("battle")) errors.Add(text);
+			};
 			Application.logMessageReceived += log;
 			try {
 				TestBoot.RunUntil(seen => seen.Contains("sim"), 12000);
@@ -50,6 +54,7 @@ namespace Studio.Tests
 				Application.logMessageReceived -= log;
 			}
 			Assert.Empty(errors);
+			Assert.True(BtlMain.GetBtlMain().m_game_param.IsWin());
 		}
 	}
 }
