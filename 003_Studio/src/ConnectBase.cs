@@ -38,6 +38,8 @@ public class ConnectBase
 		ServerWebAccessManager.ErrorMessageHandler connect_error_handler,
 		ServerWebAccessManager.ErrorMessageHandler connect_error_handler_fatal)
 	{
+		// A running tutorial phase may answer the request itself.
+		if (TutorialManager.Instance != null && TutorialManager.DummyCommunication(request, callback)) return;
 		ServerWebRequest web_request = null;
 		web_request = request.ReqFactoryDelegate(
 			serverType => End(web_request, callback, true, userdata_pool),
