@@ -255,6 +255,31 @@ namespace Studio.Tests
 			Assert.Equal(3, Field<ShipIcon>(rows[1], "m_icon").m_sv_ship_all_data.level);
 		}
 
+		// Job 4, ship info: in the sortie window (the PvP menu's defence button opens it, as the game
+		// does) a held press on one of the player's ships shows its name, level and hit points in the
+		// info window; the release closes it.
+		[Fact]
+		public void AHeldPressOnAShipOfTheSortieWindowShowsItsInfo()
+		{
+			var player = TestBoot.IntoHomePort();
+			player.IngameTutorial = -1;		// the test's own call: the in-game tutorials are done
+			SingletonBase<TutorialManager>.Instance.ForceSuspendTutorial();
+			var pvp = PvPBattleSelectWindow.Open(null);
+			Host.Frame();
+			pvp.PvPMenu.m_defense_button.gameObject.SendMessage("OnClick");
+			ShipIcon icon = null;
+			FramesUntil(() => (icon = UnityEngine.Object.FindObjectsOfType<ShipIcon>().FirstOrDefault(i => i.GetComponent<IconExtend_TouchInfoFrame>() != null)) != null);
+			icon.m_touch_listenter.onPress(icon.m_touch_listenter.gameObject, true);
+			SimpleInfoWindow info = null;
+			FramesUntil(() => (info = UnityEngine.Object.FindObjectsOfType<SimpleInfoWindow>().FirstOrDefault()) != null);
+			SvShipAllData ship = icon.m_sv_ship_all_data;
+			Assert.Equal(BaseDataManager.GetBaseData().shipList[ship.ship_id].ship_name, Field<UILabel>(info, "m_name").text);
+			Assert.Equal("Lv." + ship.level + "\n" + Localization.Get("SHIP_INFO_SHIP_TOTAL_HP") + ":" + ShipUtil.CalcHP(ship), Field<UILabel>(info, "m_level").text);
+			icon.m_touch_listenter.onPress(icon.m_touch_listenter.gameObject, false);
+			Assert.False(info.gameObject.activeSelf);
+			Host.Reset();
+		}
+
 		// Job 6: the home port's training landmark, tapped, opens the compose scene
 		// on its top page; the top's job change button goes on to the job change step, whose page
 		// alone is shown.
