@@ -207,6 +207,8 @@ public class BootMain : SingletonBase<BootMain>
 		}
 		else {
 			TutorialManager.SetProgress_Ingame(SingletonBase<LoginMain>.Instance.tutorialData.ingame_progress);
+			// The debug tutorial page shows this progress and puts it back when it is left.
+			if(SingletonBase<DebugTutorial>.Instance != null) SingletonBase<DebugTutorial>.Instance.ingame.server_progress = SingletonBase<LoginMain>.Instance.tutorialData.ingame_progress;
 
 			//ベースデータのダウンロードを開始
 			SceneManager.LoadAdditive( "userdata" );

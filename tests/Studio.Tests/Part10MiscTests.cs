@@ -403,8 +403,8 @@ namespace Studio.Tests
 		}
 
 		// Job 6: the debug button of the boot scene's debug menu opens the top page, which opens
-		// each page and takes it back; the home page's commands change the player's data on the
-		// server.
+		// each page and takes it back (leaving the tutorial page puts back the in-game progress the
+		// server gave); the home page's commands change the player's data on the server.
 		[Fact]
 		public void TheDebugMenuOpensEachPageAndItsCommandsReachTheServer()
 		{
@@ -420,6 +420,7 @@ namespace Studio.Tests
 				Assert.Equal(page.PrevState(), Field<DebugState>(debug, "m_state"));
 				if (page.PrevState() != DebugState.Top) TapGUI("DEBUG");
 			}
+			Assert.True(TutorialManager.IsIngameTutorialDone(TutorialIngameDef.SIM_Landmark));
 
 			int ships = player.Ships.Count;
 			TapGUI("SIM");
