@@ -427,6 +427,18 @@ namespace Studio.Tests
 			TapGUI("ADD SHIP");
 			TapGUI("ADD FRIEND");
 			FramesUntil(() => player.Ships.Count == ships + 1 && TestServers.Server.ReceivedFriendRequests.TryGetValue(player, out var r) && r.Count == 1, 3000);
+
+			// With the crew window open on a hero, RELEASE ALL takes its crew off on the server.
+			long hero = (long)player.Heroes[0]["user_hero_id"];
+			var crew = new Dictionary<string, object> { ["user_crew_id"] = 9201L, ["user_hero_id"] = hero, ["crew_id"] = 1, ["level"] = 1, ["rarity"] = 1, ["name"] = "crew" };
+			player.Crews.Add(crew);
+			TapGUI("Back");
+			TapGUI("GetUserData");
+			FramesUntil(() => UserDataManager.Crews.ContainsKey(9201L), 3000);
+			CrewSettingWindow.Create().OpenWindow(hero, null);
+			TapGUI("SIM");
+			TapGUI("RELEASE ALL");
+			FramesUntil(() => (long)crew["user_hero_id"] == 0, 3000);
 		}
 
 		// Job 2 (the help tab's invite button): the invite page's address comes from the server.
