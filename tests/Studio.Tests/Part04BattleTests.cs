@@ -249,10 +249,8 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
-		// Job 1's defence setting from the home port: the PvP window's menu opens the defence
-		// sortie window, the recommended deck fills it and the formation is saved on the server.
-		[Fact]
-		public void TheDefenceSettingFromThePvPMenuIsSavedOnTheServer()
+		// From the home port, the PvP window's menu opens the defence sortie window (as the game opens it).
+		internal static (StandInServer.GamePlayer player, SortieSelectWindow window) IntoDefenceSetting()
 		{
 			var player = TestBoot.IntoHomePort();
 			player.IngameTutorial = -1;		// the test's own call: the in-game tutorials are done
@@ -261,9 +259,16 @@ namespace Studio.Tests
 			Host.Frame();
 			Tap(pvp.PvPMenu, "m_defense_button");
 			FramesUntil(() => SortieSelectWindow.Instance != null && (bool)typeof(SortieSelectWindow).GetField("m_is_defence", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(SortieSelectWindow.Instance));
-			SortieSelectWindow window = SortieSelectWindow.Instance;
 			Host.Frame();
+			return (player, SortieSelectWindow.Instance);
+		}
 
+		// Job 1's defence setting from the home port: the PvP window's menu opens the defence
+		// sortie window, the recommended deck fills it and the formation is saved on the server.
+		[Fact]
+		public void TheDefenceSettingFromThePvPMenuIsSavedOnTheServer()
+		{
+			var (player, window) = IntoDefenceSetting();
 			SvShipAllData ship = AutoSelect(window);
 			Tap(window, "m_start_button");
 			FramesUntil(() => player.Formation.ContainsKey("user_hero_id") && UnityEngine.Object.FindObjectsOfType<DefenceSelect>().Length == 0);

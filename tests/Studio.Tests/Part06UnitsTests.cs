@@ -261,14 +261,8 @@ namespace Studio.Tests
 		[Fact]
 		public void AHeldPressOnAShipOfTheSortieWindowShowsItsInfo()
 		{
-			var player = TestBoot.IntoHomePort();
-			player.IngameTutorial = -1;		// the test's own call: the in-game tutorials are done
-			SingletonBase<TutorialManager>.Instance.ForceSuspendTutorial();
-			var pvp = PvPBattleSelectWindow.Open(null);
-			Host.Frame();
-			pvp.PvPMenu.m_defense_button.gameObject.SendMessage("OnClick");
-			ShipIcon icon = null;
-			FramesUntil(() => (icon = UnityEngine.Object.FindObjectsOfType<ShipIcon>().FirstOrDefault(i => i.GetComponent<IconExtend_TouchInfoFrame>() != null)) != null);
+			Part04BattleTests.IntoDefenceSetting();
+			ShipIcon icon = UnityEngine.Object.FindObjectsOfType<ShipIcon>().First(i => i.GetComponent<IconExtend_TouchInfoFrame>() != null);
 			icon.m_touch_listenter.onPress(icon.m_touch_listenter.gameObject, true);
 			SimpleInfoWindow info = null;
 			FramesUntil(() => (info = UnityEngine.Object.FindObjectsOfType<SimpleInfoWindow>().FirstOrDefault()) != null);

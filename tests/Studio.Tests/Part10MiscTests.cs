@@ -58,7 +58,6 @@ namespace Studio.Tests
 			// boot to the game summary on the map, whose ring marks the header's leader button, then
 			// the first hero of the leader list: that hero becomes the leader and the intro ends.
 			Host.Reset();
-			FocusCircle Ring() => UnityEngine.Object.FindObjectsOfType<FocusCircle>().SingleOrDefault(c => c.eventTouched != null && c.gameObject.activeInHierarchy);
 			scenes = TestBoot.RunUntil(seen => Ring() != null, 12000);
 			Assert.Equal(new[] { "boot", "user_name_input", "boot", "map" }, scenes);
 			Assert.True(TutorialManager.IsIntroTutorialPlaying(TutorialIntroDef.GameSummary));
@@ -86,6 +85,13 @@ namespace Studio.Tests
 			button.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 			Frames();
 		}
+
+		// A phase's bit in the in-game tutorial progress.
+		static long Bit(TutorialIngameDef phase) => 1L << (int)phase;
+
+		// The tutorial's ring that waits for a tap, and what it marks.
+		static FocusCircle Ring() => UnityEngine.Object.FindObjectsOfType<FocusCircle>().SingleOrDefault(c => c.eventTouched != null && c.gameObject.activeInHierarchy);
+		static GameObject Marked() => Ring() == null ? null : Field<GameObject>(Ring(), "m_target");
 
 		static T Field<T>(object owner, string name)
 		{
@@ -497,7 +503,6 @@ namespace Studio.Tests
 		[Fact]
 		public void TheHomePortPlaysItsIngameTutorialsInTurnAndARestartGoesOnPastTheDoneOnes()
 		{
-			long Bit(TutorialIngameDef phase) => 1L << (int)phase;
 			try
 			{
 				var player = TestBoot.IntoHomePort();
@@ -528,9 +533,6 @@ namespace Studio.Tests
 		[Fact]
 		public void TheHomePortWalksTheCrewTutorialsFromTheInnToTheCrewsReinforcement()
 		{
-			long Bit(TutorialIngameDef phase) => 1L << (int)phase;
-			FocusCircle Ring() => UnityEngine.Object.FindObjectsOfType<FocusCircle>().SingleOrDefault(c => c.eventTouched != null && c.gameObject.activeInHierarchy);
-			GameObject Marked() => Ring() == null ? null : Field<GameObject>(Ring(), "m_target");
 			var faults = new List<string>();
 			Application.LogCallback log = (text, trace, type) => { if (type == LogType.Exception) lock (faults) faults.Add(text + trace); };
 			void Until(Func<bool> until)
@@ -612,8 +614,6 @@ namespace Studio.Tests
 		[Fact]
 		public void TheHomePortWalksTheMarketTutorialFromTheMarketToItsInfoButton()
 		{
-			FocusCircle Ring() => UnityEngine.Object.FindObjectsOfType<FocusCircle>().SingleOrDefault(c => c.eventTouched != null && c.gameObject.activeInHierarchy);
-			GameObject Marked() => Ring() == null ? null : Field<GameObject>(Ring(), "m_target");
 			try
 			{
 				var player = TestBoot.IntoHomePort();
@@ -646,7 +646,6 @@ namespace Studio.Tests
 		[Fact]
 		public void TheSeaChartPlaysItsIngameTutorialOnceTheHardChartIsOpen()
 		{
-			long Bit(TutorialIngameDef phase) => 1L << (int)phase;
 			try
 			{
 				var player = TestBoot.IntoHomePort();
@@ -673,9 +672,6 @@ namespace Studio.Tests
 		[Fact]
 		public void TheHomePortWalksTheResourceShipTutorialFromTheBuildButtonToTheUpgrade()
 		{
-			long Bit(TutorialIngameDef phase) => 1L << (int)phase;
-			FocusCircle Ring() => UnityEngine.Object.FindObjectsOfType<FocusCircle>().SingleOrDefault(c => c.eventTouched != null && c.gameObject.activeInHierarchy);
-			GameObject Marked() => Ring() == null ? null : Field<GameObject>(Ring(), "m_target");
 			try
 			{
 				var player = TestBoot.IntoHomePort();
@@ -730,9 +726,6 @@ namespace Studio.Tests
 		[Fact]
 		public void TheHomePortWalksTheDefenceSettingTutorialFromThePvPButton()
 		{
-			long Bit(TutorialIngameDef phase) => 1L << (int)phase;
-			FocusCircle Ring() => UnityEngine.Object.FindObjectsOfType<FocusCircle>().SingleOrDefault(c => c.eventTouched != null && c.gameObject.activeInHierarchy);
-			GameObject Marked() => Ring() == null ? null : Field<GameObject>(Ring(), "m_target");
 			try
 			{
 				var player = TestBoot.IntoHomePort();
@@ -770,7 +763,6 @@ namespace Studio.Tests
 		[Fact]
 		public void TheGuildChainSortiePlaysItsIngameTutorialFromTheEventMapsStartButton()
 		{
-			long Bit(TutorialIngameDef phase) => 1L << (int)phase;
 			var p = TestBoot.IntoHomePort();
 			FramesUntil(() => p.IngameTutorial == Bit(TutorialIngameDef.SIM_Landmark) && !TutorialManager.IsTutorial);
 			Assert.True(Run(GameGuildCreateRequest.Create(p.UserId, (long)p.Heroes[0]["user_hero_id"], (long)p.Ships[0]["key"], "Chainlink", p.UserId, 1, 1, 1, 1, "hi")).success);
