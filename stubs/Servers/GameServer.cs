@@ -281,14 +281,17 @@ public sealed partial class StandInServer
 		});
 		Game("game/GetBattleHelperList.do", true, (form, p) => Ok(new() { ["helper_list"] = PlayersByAccount.Values.Where(o => o != p).Take(10).Select(Profile).ToList() }));
 
-		// Gacha: listed, pulled for CP into the heroes; the box gacha draws its box's prizes (ShopServer.cs).
-		Game("game/Gacha.do", true, (form, p) => Ok(new() { ["packs"] = GachaPacks(p), ["cp_num"] = p.Cp, ["ticket_num"] = p.ItemNum(19, 1), ["lineup_explanation"] = "", ["daily_count"] = 0 }));
+		// Gacha: listed, pulled for a gacha ticket or CP into the heroes; the box and free gachas draw their prizes (ShopServer.cs).
+		Game("game/Gacha.do", true, (form, p) => Ok(new() { ["packs"] = GachaPacks(p), ["cp_num"] = p.Cp, ["ticket_num"] = p.ItemNum(GachaTicket, 1), ["lineup_explanation"] = "", ["daily_count"] = 0 }));
 		Game("game/GachaExec.do", true, (form, p) =>
 		{
 			if (Int(form, "gacha_id") == BoxGachaId) return DrawBox(p);
+			if (Int(form, "gacha_id") == FreeGachaId) return DrawFree(p);
 			if (Int(form, "gacha_id") != 1) return Fail(DataNotExist, "no such gacha");
 			int count = Math.Max(1, Int(form, "c", 1));
-			if (!PayCp(p, GachaCost * count)) return Fail(LessCp, "not enough CP");
+			bool ticket = p.ItemNum(GachaTicket, 1) >= count;
+			if (ticket) p.AddItem(GachaTicket, 1, -count);
+			else if (!PayCp(p, GachaCost * count)) return Fail(LessCp, "not enough CP");
 			var heroes = new List<object>();
 			for (int i = 0; i < count; i++)
 			{
@@ -296,7 +299,7 @@ public sealed partial class StandInServer
 				p.Heroes.Add(hero);
 				heroes.Add(hero);
 			}
-			return Ok(new() { ["used_item"] = Item(new GameItem { Category = 1, Id = 0, Num = GachaCost * count }), ["is_present_box"] = 0, ["got_bonus"] = 0, ["items"] = new List<object>(), ["heroes"] = heroes, ["packs"] = GachaPacks(p), ["daily_count"] = 0 });
+			return Ok(new() { ["used_item"] = Item(ticket ? new GameItem { Category = GachaTicket, Id = 1, Num = p.ItemNum(GachaTicket, 1) } : new GameItem { Category = 1, Id = 0, Num = GachaCost * count }), ["is_present_box"] = 0, ["got_bonus"] = 0, ["items"] = new List<object>(), ["heroes"] = heroes, ["packs"] = GachaPacks(p), ["daily_count"] = 0 });
 		});
 		Game("game/GachaTutorial.do", true, (form, p) =>
 		{
@@ -505,7 +508,7 @@ public sealed partial class StandInServer
 			["name"] = p.Name ?? p.Account, ["level"] = 1 + p.ClearedQuests.Count / 3, ["exp"] = 50 * p.ClearedQuests.Count, ["gold"] = p.Gold, ["food"] = p.Food,
 			["gold_max"] = 100000, ["food_max"] = 100000, ["stamina"] = p.Home.Stamina, ["stamina_max"] = p.Home.StaminaMax, ["hero_max"] = 100, ["crew_max"] = 100,
 			["dockyard_point"] = p.Home.DockyardPoint,
-			["stamina_max_time"] = p.Home.StaminaMaxTime, ["stamina_recovery_sec"] = StaminaRecoverySec,
+			["free_gacha_point"] = p.FreeGachaPoint, ["stamina_max_time"] = p.Home.StaminaMaxTime, ["stamina_recovery_sec"] = StaminaRecoverySec,
 		},
 		["cp"] = Cp(p),
 		["items"] = p.Items.Where(i => i.Num > 0).Select(Item).ToList(),
@@ -545,7 +548,7 @@ public sealed partial class StandInServer
 	{
 		["id"] = 1, ["name"] = "hero gacha", ["num"] = 0, ["message"] = "", ["term_message"] = "", ["gacha_type"] = 3, ["direction_type"] = 1, ["has_matome"] = 10,
 		["state_1"] = new Dictionary<string, object> { ["point_type"] = 3, ["item_category"] = 3, ["multi_num"] = 1, ["point"] = GachaCost, ["discounted_point"] = GachaCost },
-		["state_2"] = new Dictionary<string, object> { ["point_type"] = 3, ["item_category"] = 3, ["multi_num"] = 10, ["point"] = GachaCost * 10, ["discounted_point"] = GachaCost * 10 },
+		["state_2"] = new Dictionary<string, object> { ["point_type"] = 5, ["item_category"] = GachaTicket, ["item_id"] = 1, ["multi_num"] = 1, ["point"] = 1, ["discounted_point"] = 1 },
 		["lineup_list"] = new List<object>(), ["explanation"] = "", ["probability"] = "", ["banner"] = new Dictionary<string, object> { ["banner_type"] = 0 },
 	};
 

@@ -320,7 +320,37 @@ public sealed partial class StandInServer
 		public int BoxDrawn;
 	}
 
-	static Dictionary<string, object>[] GachaPacks(GamePlayer p) => new[] { GachaPack(), BoxPack(p) };
+	static Dictionary<string, object>[] GachaPacks(GamePlayer p) => new[] { GachaPack(), BoxPack(p), FreePack() };
+
+	/// <summary>The gacha ticket (ItemDef.GACHA_TICKET, id 1): the hero gacha's second way to pay, one a draw, used while the player holds one.</summary>
+	public const int GachaTicket = 10;
+
+	/// <summary>The free gacha's pack id and what one draw costs in free gacha points; a draw gives this item (a hero wanted poster).</summary>
+	public const int FreeGachaId = 3, FreeGachaCost = 10;
+	public static readonly GameItem FreeGachaPrize = new GameItem { Category = 18, Id = 10, Num = 1 };
+
+	public sealed partial class GamePlayer
+	{
+		public int FreeGachaPoint;
+	}
+
+	/// <summary>The free gacha (gacha_type Normal, on the free page): one draw a press for free gacha points, shown by the free reveal.</summary>
+	static Dictionary<string, object> FreePack() => new Dictionary<string, object>
+	{
+		["id"] = FreeGachaId, ["name"] = "free gacha", ["num"] = 1, ["message"] = "", ["term_message"] = "", ["gacha_type"] = 2, ["direction_type"] = 0, ["has_matome"] = 0,
+		["state_1"] = new Dictionary<string, object> { ["point_type"] = 2, ["item_category"] = 26, ["multi_num"] = 1, ["point"] = FreeGachaCost, ["discounted_point"] = FreeGachaCost },
+		["state_2"] = new Dictionary<string, object> { ["point_type"] = 0, ["item_category"] = 0 },
+		["lineup_list"] = new List<object>(), ["explanation"] = "", ["probability"] = "", ["banner"] = new Dictionary<string, object> { ["banner_type"] = 0 },
+	};
+
+	/// <summary>A free draw: the free prize for its free gacha points.</summary>
+	string DrawFree(GamePlayer p)
+	{
+		if (p.FreeGachaPoint < FreeGachaCost) return Fail(LessItem, "not enough free gacha points");
+		p.FreeGachaPoint -= FreeGachaCost;
+		p.AddItem(FreeGachaPrize.Category, FreeGachaPrize.Id, FreeGachaPrize.Num);
+		return Ok(new() { ["used_item"] = Item(new GameItem { Category = 26, Id = 0, Num = FreeGachaCost }), ["is_present_box"] = 0, ["got_bonus"] = 0, ["items"] = new[] { Item(FreeGachaPrize) }, ["heroes"] = new List<object>(), ["packs"] = GachaPacks(p), ["daily_count"] = 0 });
+	}
 
 	/// <summary>The box gacha: one draw a press for CP, on the paid page; its box is filled again for free once a prize is drawn.</summary>
 	static Dictionary<string, object> BoxPack(GamePlayer p) => new Dictionary<string, object>

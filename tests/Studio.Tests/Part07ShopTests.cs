@@ -332,12 +332,14 @@ namespace Studio.Tests
 		}
 
 		// Job 1: the pub landmark's icon opens the gacha scene; its premium page shows the pack the
-		// game server lists; a draw, confirmed in its dialog, is paid in CP through its request, its
-		// reveal plays and then the drawn hero is taken into the player's data.
+		// game server lists; while the player holds a gacha ticket (the pack's second way to pay) its
+		// ticket button draws for the ticket; then a draw, confirmed in its dialog, is paid in CP
+		// through its request, its reveal plays and then the drawn hero is taken into the player's data.
 		[Fact]
 		public void ThePubOpensTheGachaAndADrawAddsTheHero()
 		{
 			var player = TestBoot.IntoHomePort();
+			player.AddItem(Servers.StandInServer.GachaTicket, 1, 1);
 			var ui = IntoThePub(player);
 			var premium = Field<GachaPage_Premium>(ui, "m_gacha_premium");
 			Assert.True(premium.gameObject.activeSelf);
@@ -345,15 +347,48 @@ namespace Studio.Tests
 			Assert.Equal(1, content.GachaPack.Single().id);
 
 			int cp = player.Cp, heroes = player.Heroes.Count;
-			Until(() => content.m_button_1.m_button.onClick != null, "the draw button does nothing");
+			Until(() => content.m_button_ticket.m_button.gameObject.activeSelf && content.m_button_ticket.m_button.onClick != null, "no ticket button");
+			content.m_button_ticket.m_button.onClick(content.m_button_ticket.m_button.gameObject);
+			Accept(NewDialog<DialogBase>(new DialogBase[0], "no ticket confirm dialog"));
+			Until(() => player.Heroes.Count == heroes + 1, "no ticket draw");
+			Assert.Equal(0, player.ItemNum(Servers.StandInServer.GachaTicket, 1));
+			Assert.Equal(cp, player.Cp);
+			var executor = Field<GachaExecutor>(ui, "m_exec");
+			Until(() => !executor.IsExecuting && content.m_button_1.m_button.gameObject.activeSelf && UserDataManager.GetItemData(Servers.StandInServer.GachaTicket, 1).num == 0, "the ticket is still offered");
+
+			heroes = player.Heroes.Count;
+			var before = Dialogs();
 			content.m_button_1.m_button.onClick(content.m_button_1.m_button.gameObject);
-			DialogBase confirm = null;
-			Until(() => (confirm = Array.Find(UnityEngine.Object.FindObjectsOfType<DialogBase>(), d => d.m_noYes.m_btn_accept.gameObject.activeInHierarchy)) != null, "no confirm dialog");
-			confirm.m_noYes.m_btn_accept.onClick(confirm.m_noYes.m_btn_accept.gameObject);
+			Accept(NewDialog<DialogBase>(before, "no confirm dialog"));
 			Until(() => player.Heroes.Count == heroes + 1, "no draw");
 			Assert.Equal(cp - Servers.StandInServer.GachaCost, player.Cp);
 			long drawn = (long)player.Heroes.Last()["user_hero_id"];
 			Until(() => UserDataManager.Heroes.ContainsKey(drawn), "the hero is not the player's");
+		}
+
+		// Job 1: the free page shows the free gacha the game server lists; a draw, confirmed, is
+		// paid in free gacha points through its request, its reveal shows the prize and the prize
+		// is the player's.
+		[Fact]
+		public void TheFreePageDrawsForFreeGachaPointsAndAddsThePrize()
+		{
+			var player = TestBoot.IntoHomePort();
+			player.FreeGachaPoint = Servers.StandInServer.FreeGachaCost;
+			var prize = Servers.StandInServer.FreeGachaPrize;
+			int held = player.ItemNum(prize.Category, prize.Id);
+			var free = Field<GachaPage_Free>(IntoThePub(player), "m_gacha_free");
+			Assert.True(free.gameObject.activeSelf);
+			var content = free.Contents.OfType<GachaContent_Free>().Single();
+			Assert.Equal(Servers.StandInServer.FreeGachaId, content.GachaPack.Single().id);
+			Until(() => content.m_button_single.m_button.onClick != null, "the free draw button does nothing");
+			Assert.Equal("free gacha", content.m_title.text);
+
+			content.m_button_single.m_button.onClick(content.m_button_single.m_button.gameObject);
+			Accept(NewDialog<DialogBase>(new DialogBase[0], "no confirm dialog"));
+			Until(() => player.FreeGachaPoint == 0 && Shown<GachaDirection_Free>() != null, "no free draw");
+			Assert.Equal(held + prize.Num, player.ItemNum(prize.Category, prize.Id));
+			Until(() => Shown<GachaDirection_Free>() == null, "the reveal does not end");
+			Until(() => UserDataManager.GetItemData(prize.Category, prize.Id)?.num == held + prize.Num && UserDataManager.Param.free_gacha_point == 0, "the prize is not the player's");
 		}
 
 		// Job 1: the paid page shows the box gacha the game server lists in a content of its own; a
