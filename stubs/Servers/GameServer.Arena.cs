@@ -18,6 +18,7 @@ public sealed partial class StandInServer
 
 	/// <summary>The PvP cost a player holds at most (and starts with).</summary>
 	public const int PvPCostMax = 5;
+	public const int PvPCostRecoverySec = 600;
 
 	public sealed class ChatMessage
 	{
@@ -41,8 +42,14 @@ public sealed partial class StandInServer
 		public readonly List<Dictionary<string, object>> GADefenceLogs = new List<Dictionary<string, object>>();
 		public readonly HashSet<int> ChatRooms = new HashSet<int>();
 		public int LeaguePoint;
+		/// <summary>When the PvP cost is full again: it recovers one battle every PvPCostRecoverySec.</summary>
+		public long PvPCostMaxTime = NowMsec();
 		/// <summary>The PvP battles the player may still start (ConsumePvPCost.do takes one).</summary>
-		public int PvPCost = PvPCostMax;
+		public int PvPCost
+		{
+			get => PvPCostMax - (int)((Math.Max(0, PvPCostMaxTime - NowMsec()) + PvPCostRecoverySec * 1000L - 1) / (PvPCostRecoverySec * 1000L));
+			set => PvPCostMaxTime = NowMsec() + (long)(PvPCostMax - value) * PvPCostRecoverySec * 1000L;
+		}
 		/// <summary>The grand arena's three decks of each type (3 attack, 4 defence), as SetGADeck.do sent them.</summary>
 		public readonly Dictionary<int, IEnumerable<object>> GADecks = new Dictionary<int, IEnumerable<object>>();
 		public int GuildChatPoints;
@@ -292,6 +299,8 @@ public sealed partial class StandInServer
 		var param = (Dictionary<string, object>)userData["param"];
 		param["pvp_cost"] = state.PvPCost;
 		param["pvp_cost_max"] = PvPCostMax;
+		param["pvp_cost_max_time"] = state.PvPCostMaxTime;
+		param["pvp_cost_recovery_sec"] = PvPCostRecoverySec;
 		// The player's place in each ranking (by what it counts, RankingCountTypeDef): every ranking goes by league point here.
 		userData["ranking"] = Enumerable.Range(0, 7).Select(id => (object)new Dictionary<string, object> { ["id"] = id, ["rank"] = LeagueRank(p), ["point"] = state.LeaguePoint }).ToList();
 		// Three decks of each type, with no ships until one is set.

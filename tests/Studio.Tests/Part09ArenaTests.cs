@@ -289,7 +289,7 @@ namespace Studio.Tests
 
 		// Job 5: the home port's chat starts with the rooms listed and the player in a channel; the
 		// chat button's log window keeps its send button off while only blanks are typed, and a
-		// message sent from it comes back in its list; another player's message is received, and
+		// message sent from it comes back in its list, its cell showing it; another player's message is received, and
 		// the chat's friend dialog reports it as unfair.
 		[Fact]
 		public void ChatListsRoomsSendsReceivesAndReportsAMessage()
@@ -311,7 +311,7 @@ namespace Studio.Tests
 			input.value = "hello";
 			Assert.True(send.isEnabled);
 			Tap(send);
-			Frames(() => Live<ChatLogCell>().Any(c => c.ChatMessage?.msg == "hello" && c.ChatMessage.user_id == p.UserId));
+			Frames(() => Live<ChatLogCell>().Any(c => c.ChatMessage?.msg == "hello" && c.ChatMessage.user_id == p.UserId && c.Label.text.Contains("hello")));
 			Assert.Equal("", input.value);
 
 			var (rival, client) = OtherPlayer("arena-chat-rival");
