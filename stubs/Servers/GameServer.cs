@@ -299,7 +299,7 @@ public sealed partial class StandInServer
 				p.Heroes.Add(hero);
 				heroes.Add(hero);
 			}
-			return Ok(new() { ["used_item"] = Item(ticket ? new GameItem { Category = GachaTicket, Id = 1, Num = p.ItemNum(GachaTicket, 1) } : new GameItem { Category = 1, Id = 0, Num = GachaCost * count }), ["is_present_box"] = 0, ["got_bonus"] = 0, ["items"] = new List<object>(), ["heroes"] = heroes, ["packs"] = GachaPacks(p), ["daily_count"] = 0 });
+			return Ok(DrawReply(p, ticket ? new GameItem { Category = GachaTicket, Id = 1, Num = p.ItemNum(GachaTicket, 1) } : new GameItem { Category = 1, Id = 0, Num = GachaCost * count }, new List<object>(), heroes));
 		});
 		Game("game/GachaTutorial.do", true, (form, p) =>
 		{

@@ -318,9 +318,16 @@ public sealed partial class StandInServer
 	{
 		/// <summary>How many prizes the player has drawn from the box gacha's box since it was last filled.</summary>
 		public int BoxDrawn;
+		public int FreeGachaPoint;
 	}
 
 	static Dictionary<string, object>[] GachaPacks(GamePlayer p) => new[] { GachaPack(), BoxPack(p), FreePack() };
+
+	/// <summary>A draw's reply: what it used and gave, and the packs as they stand after it.</summary>
+	static Dictionary<string, object> DrawReply(GamePlayer p, GameItem used, List<object> items, List<object> heroes) => new Dictionary<string, object>
+	{
+		["used_item"] = Item(used), ["is_present_box"] = 0, ["got_bonus"] = 0, ["items"] = items, ["heroes"] = heroes, ["packs"] = GachaPacks(p), ["daily_count"] = 0,
+	};
 
 	/// <summary>The gacha ticket (ItemDef.GACHA_TICKET, id 1): the hero gacha's second way to pay, one a draw, used while the player holds one.</summary>
 	public const int GachaTicket = 10;
@@ -328,11 +335,6 @@ public sealed partial class StandInServer
 	/// <summary>The free gacha's pack id and what one draw costs in free gacha points; a draw gives this item (a hero wanted poster).</summary>
 	public const int FreeGachaId = 3, FreeGachaCost = 10;
 	public static readonly GameItem FreeGachaPrize = new GameItem { Category = 18, Id = 10, Num = 1 };
-
-	public sealed partial class GamePlayer
-	{
-		public int FreeGachaPoint;
-	}
 
 	/// <summary>The free gacha (gacha_type Normal, on the free page): one draw a press for free gacha points, shown by the free reveal.</summary>
 	static Dictionary<string, object> FreePack() => new Dictionary<string, object>
@@ -349,7 +351,7 @@ public sealed partial class StandInServer
 		if (p.FreeGachaPoint < FreeGachaCost) return Fail(LessItem, "not enough free gacha points");
 		p.FreeGachaPoint -= FreeGachaCost;
 		p.AddItem(FreeGachaPrize.Category, FreeGachaPrize.Id, FreeGachaPrize.Num);
-		return Ok(new() { ["used_item"] = Item(new GameItem { Category = 26, Id = 0, Num = FreeGachaCost }), ["is_present_box"] = 0, ["got_bonus"] = 0, ["items"] = new[] { Item(FreeGachaPrize) }, ["heroes"] = new List<object>(), ["packs"] = GachaPacks(p), ["daily_count"] = 0 });
+		return Ok(DrawReply(p, new GameItem { Category = 26, Id = 0, Num = FreeGachaCost }, new List<object> { Item(FreeGachaPrize) }, new List<object>()));
 	}
 
 	/// <summary>The box gacha: one draw a press for CP, on the paid page; its box is filled again for free once a prize is drawn.</summary>
@@ -380,7 +382,7 @@ public sealed partial class StandInServer
 		if (!PayCp(p, GachaCost)) return Fail(LessCp, "not enough CP");
 		var hero = Hero(p, BoxHeroes[p.BoxDrawn++], 1, 1);
 		p.Heroes.Add(hero);
-		return Ok(new() { ["used_item"] = Item(new GameItem { Category = 1, Id = 0, Num = GachaCost }), ["is_present_box"] = 0, ["got_bonus"] = 0, ["items"] = new List<object>(), ["heroes"] = new[] { hero }, ["packs"] = GachaPacks(p), ["daily_count"] = 0 });
+		return Ok(DrawReply(p, new GameItem { Category = 1, Id = 0, Num = GachaCost }, new List<object>(), new List<object> { hero }));
 	}
 
 	/// <summary>The point shops sell nothing here: a purchase is refused for the points it lacks, or as no such item.</summary>

@@ -7,6 +7,7 @@ using net.caldeZa.sellaLin;
 using Servers;
 using UnityEngine;
 using Xunit;
+using static Studio.Tests.TestBoot;
 
 namespace Studio.Tests
 {
@@ -77,18 +78,6 @@ namespace Studio.Tests
 			var button = (Component)owner.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).GetValue(owner);
 			Assert.True(button.gameObject.activeInHierarchy, field);
 			button.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-		}
-
-		// Runs Host frames until done says so (a frame a millisecond at least: the requests' replies come
-		// in real time, which a loaded machine stretches, so frames go on past the budget for up to 30 s).
-		static void FramesUntil(Func<bool> done, int frames = 3000)
-		{
-			var clock = System.Diagnostics.Stopwatch.StartNew();
-			for (int i = 0; (i < frames || clock.ElapsedMilliseconds < 30000) && !done(); i++) {
-				Host.Frame();
-				Thread.Sleep(1);
-			}
-			Assert.True(done(), "not reached in " + frames + " frames");
 		}
 
 		// The window's auto button and its confirm dialog's yes: the recommended deck fills the slots; gives the ship sent out.

@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Threading;
 using UnityEngine;
 using Xunit;
+using static Studio.Tests.TestBoot;
 
 namespace Studio.Tests
 {
@@ -12,16 +13,6 @@ namespace Studio.Tests
 	[Collection("Host")]
 	public class Part05HomePortUiTests
 	{
-		static void FramesUntil(Func<bool> done, int frames = 3000)
-		{
-			var clock = Stopwatch.StartNew();
-			for (int i = 0; (i < frames || clock.ElapsedMilliseconds < 30000) && !done(); i++) {
-				Host.Frame();
-				Thread.Sleep(1);
-			}
-			Assert.True(done(), "not reached in " + frames + " frames");
-		}
-
 		static object Field(object owner, string name)
 		{
 			return owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);

@@ -5,6 +5,7 @@ using System.Threading;
 using net.caldeZa.sellaLin;
 using UnityEngine;
 using Xunit;
+using static Studio.Tests.TestBoot;
 
 namespace Studio.Tests
 {
@@ -353,18 +354,6 @@ namespace Studio.Tests
 			Assert.Equal(2, UserDataManager.GetOffer(InsertionPlaceDef.AFTER_PVP)[0].offer_id);
 		}
 	
-		// Runs Host frames until done says so (the stand-in servers answer between frames, in wall
-		// time, which a loaded machine stretches: past the frame budget frames go on for a while).
-		static void FramesUntil(Func<bool> done, int frames = 3000)
-		{
-			var clock = Stopwatch.StartNew();
-			for (int i = 0; (i < frames || clock.ElapsedMilliseconds < 30000) && !done(); i++) {
-				Host.Frame();
-				Thread.Sleep(1);
-			}
-			Assert.True(done(), "not reached in " + frames + " frames");
-		}
-
 		// A reference the prefab sets on a component (a serialized field).
 		static T Field<T>(object owner, string name)
 		{

@@ -12,6 +12,18 @@ namespace Studio.Tests
 	/// </summary>
 	public static class TestBoot
 	{
+		// Runs Host frames until done says so (a frame a millisecond at least: the requests' replies come
+		// in real time, which a loaded machine stretches, so frames go on past the budget for up to 30 s).
+		public static void FramesUntil(System.Func<bool> done, int frames = 3000)
+		{
+			var clock = System.Diagnostics.Stopwatch.StartNew();
+			for (int i = 0; (i < frames || clock.ElapsedMilliseconds < 30000) && !done(); i++) {
+				Host.Frame();
+				System.Threading.Thread.Sleep(1);
+			}
+			Assert.True(done(), "not reached in " + frames + " frames");
+		}
+
 		// Runs frames until done says so (the boot scene is made first when there is none); gives the scenes seen.
 		public static List<string> RunUntil(System.Func<List<string>, bool> done, int frames = 6000)
 		{
