@@ -19,6 +19,8 @@ public sealed partial class StandInServer
 	/// <summary>The PvP cost a player holds at most (and starts with).</summary>
 	public const int PvPCostMax = 5;
 	public const int PvPCostRecoverySec = 600;
+	/// <summary>The shop product (basedata shopProductList, item category 25) that fills the PvP cost for its gems.</summary>
+	public const int PvPCostProductId = 3, PvPCostRefillCp = 10;
 
 	public sealed class ChatMessage
 	{
@@ -306,6 +308,13 @@ public sealed partial class StandInServer
 		// Three decks of each type, with no ships until one is set.
 		userData["decks"] = new[] { 3, 4 }.SelectMany(type => state.GADecks.GetValueOrDefault(type)
 			?? Enumerable.Range(1, 3).Select(i => (object)new Dictionary<string, object> { ["type"] = type, ["index"] = i })).ToList();
+	}
+
+	string RefillPvPCost(GamePlayer p)
+	{
+		if (!PayCp(p, PvPCostRefillCp)) return Fail(LessCp, "not enough cp");
+		ArenaOf(p).PvPCost = PvPCostMax;
+		return Ok();
 	}
 
 	void SetFriend(GamePlayer p, GamePlayer other, int mine, int theirs)

@@ -340,8 +340,8 @@ public sealed partial class StandInServer
 
 	Dictionary<string, object> GuildData(GameGuild guild, GamePlayer viewer)
 	{
-		var sent = guild.Members.First(m => m.Player == viewer).PresentSentTo;
-		var leader = guild.Members.First(m => m.Roll == GuildLeader);
+		var self = guild.Members.First(m => m.Player == viewer);
+		var sent = self.PresentSentTo;
 		return new Dictionary<string, object>
 		{
 			["guild_id"] = guild.Id,
@@ -351,8 +351,9 @@ public sealed partial class StandInServer
 			["guild_status"] = 0,
 			["event_list"] = new List<object>(),
 			["sent_user_ids"] = sent.Concat(Enumerable.Repeat(0, GuildPresentSlots - sent.Count)).ToList(),
-			["uniq_hero_id"] = leader.UserHeroId,
-			["uniq_ship_id"] = leader.UserShipId,
+			// The viewer's own hero and ship shown for the guild (GuildUI_Top reads the hero from the viewer's heroes).
+			["uniq_hero_id"] = self.UserHeroId,
+			["uniq_ship_id"] = self.UserShipId,
 		};
 	}
 

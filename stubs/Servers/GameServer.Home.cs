@@ -211,9 +211,10 @@ public sealed partial class StandInServer
 			return Ok();
 		});
 
-		// A refill bought with gems (the stamina product).
+		// A refill bought with gems (the stamina product; the PvP cost's: GameServer.Arena.cs).
 		Game("game/PurchaseProduct.do", true, (form, p) =>
 		{
+			if (Int(form, "product_id") == PvPCostProductId) return RefillPvPCost(p);
 			if (p.Cp < StaminaRefillCp) return Fail(LessCp, "not enough cp");
 			SpendCp(p, StaminaRefillCp);
 			p.Home.Stamina = p.Home.StaminaMax;

@@ -42,7 +42,8 @@ namespace Studio.Tests
 		}
 
 		// Job 7: the home port's mission button opens the daily tab; the achievement tab lists the
-		// achievements, and a reached one's reward is received through its cell.
+		// achievements, and a reached one's reward is received through its cell; so is a weekly
+		// mission's on the weekly tab.
 		[Fact]
 		public void AchievementsAreListedByTabAndAReachedRewardReceived()
 		{
@@ -62,13 +63,22 @@ namespace Studio.Tests
 			Tap(reward);
 			Frames(() => p.Cp == cp + 10);
 			Frames(() => !reward.GetComponent<UIButton>().isEnabled);
+
+			// The weekly tab lists the weekly missions in their own cells, whose reward goes to the weekly route.
+			Tap(tabs.m_toggles[1]);
+			Frames(() => Live<WeeklyEventCell>().Length == 3);
+			Host.Frame();	// the cells start
+			var weekly = Live<WeeklyEventCell>().Single(c => Field<SvDailyMission>(c, "m_mission").is_completed == 1);
+			Tap((UIEventListener)typeof(DailyEventCell).GetField("m_reward_button", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(weekly));
+			Frames(() => p.ReceivedMissions.Contains(1) && p.Cp == cp + 20);
 			Host.Reset();
 		}
 
 		// Job 3: the PvP button's battle select shows the player's PvP league rank; its PvP button
 		// finds an opponent and the points a win or a loss brings, and opens the sortie; its menu's
 		// log button lists the defence logs, and a defence's revenge button marks them read and opens
-		// the sortie against that raider, whose fleet is fought in a revenge battle.
+		// the sortie against that raider, whose fleet is fought in a revenge battle once the PvP cost,
+		// run out, is refilled for gems.
 		[Fact]
 		public void PvPSelectShowsTheRankAndItsLogWindowTakesRevengeOnARaider()
 		{
@@ -111,6 +121,15 @@ namespace Studio.Tests
 			Host.Frame();
 			Tap(Field<DialogBase>(sortie, "m_auto_select_dialog").m_noYes.m_btn_accept);
 			Frames(() => UserDataManager.Ships.Values.Any(s => s.sortie_index != -1 && s.soldiers.Length > 0));
+			// With no PvP cost left, the start offers the cost's refill for gems; once bought, the start goes on.
+			state.PvPCost = 0;
+			UserDataManager.Param.pvp_cost = 0;
+			int cp = p.Cp;
+			Tap(sortie.m_start_button);
+			Frames(() => Live<StaminaRecoveryDialog>().Length == 1);
+			Tap(Live<StaminaRecoveryDialog>()[0].m_cp_button);
+			Frames(() => UserDataManager.Param.pvp_cost == Servers.StandInServer.PvPCostMax && !WWW.AnyPending);
+			Assert.Equal(cp - Servers.StandInServer.PvPCostRefillCp, p.Cp);
 			Tap(sortie.m_start_button);
 			Frames(() => BtlMain.GetBtlMain() != null && BtlMain.GetBtlMain().m_mode == BATTLE_MODE.BATTLE, 3000);
 			Assert.True(BtlMain.GetBtlMain().IsRevengeBattle());
