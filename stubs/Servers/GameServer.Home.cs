@@ -12,7 +12,7 @@ public sealed partial class StandInServer
 	public static int LandmarkGold(int level) => 500 * (level + 1);
 	public static long LandmarkBuildMsec(int level) => 60_000L * (level + 1);
 	public const int LandmarkMaxLevel = 5;
-	/// <summary>Gems that refill stamina (the shop product of category 19), and what a dockyard reset costs.</summary>
+	/// <summary>Gems that refill stamina or the PvP cost (the shop products of category 19 and 25), and what a dockyard reset costs.</summary>
 	public const int StaminaRefillCp = 30;
 	public const int StaminaRecoverySec = 300;
 	public const int DockyardResetCp = 20;
@@ -149,6 +149,8 @@ public sealed partial class StandInServer
 			p.Home.FinishBuilds(NowMsec());
 			var landmark = p.Home.Landmark(Long(form, "user_landmark_id"));
 			if (landmark == null) return Fail(DataNotExist, "no such landmark");
+			// No player data along: the client raises the level of a build done itself.
+			replyPlayer = null;
 			return Ok(new() { ["landmarks"] = new[] { Landmark(landmark) } });
 		});
 		Game("game/UpgradeUserLandmark.do", true, (form, p) =>
@@ -211,12 +213,13 @@ public sealed partial class StandInServer
 			return Ok();
 		});
 
-		// A refill bought with gems (the stamina product).
+		// A refill bought with gems: the stamina product, or the PvP cost's (product 3).
 		Game("game/PurchaseProduct.do", true, (form, p) =>
 		{
 			if (p.Cp < StaminaRefillCp) return Fail(LessCp, "not enough cp");
 			SpendCp(p, StaminaRefillCp);
-			p.Home.Stamina = p.Home.StaminaMax;
+			if (Int(form, "product_id") == 3) ArenaOf(p).PvPCost = PvPCostMax;
+			else p.Home.Stamina = p.Home.StaminaMax;
 			return Ok();
 		});
 

@@ -131,6 +131,23 @@ namespace Studio.Tests
 			Assert.Equal(0, UserDataManager.Landmarks[landmark.Id].is_building);
 		}
 
+		/// <summary>The food ship's build, left to run out: it ends one level up, on the screen as on the server.</summary>
+		[Fact]
+		public void ALandmarksBuildThatRunsOutEndsOneLevelUp()
+		{
+			var player = TestBoot.IntoHomePort();
+			SimBuilding food_ship = SimBuildingManager.m_sim_building.Single(b => b.m_sim_building_type == (int)GameDefine.LandmarkType.ResourceMagic);
+			var landmark = player.Home.Landmark(food_ship.m_landmark_user_id);
+			food_ship.OnTapEvent();
+			Tap(SimMain.GetSimMain().GetSimUI.m_building_set_ui.ActionButton);
+			TestBoot.RunUntil(seen => food_ship.m_build_time > 0, 300);
+			// The build's time runs out, on the server and on the building's clock.
+			landmark.End = food_ship.m_last_build_end_time = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - 1;
+			TestBoot.RunUntil(seen => UserDataManager.Landmarks[landmark.Id].is_building == 0, 600);
+			Assert.Equal(2, landmark.Level);
+			Assert.Equal(2, UserDataManager.Landmarks[landmark.Id].level);
+		}
+
 		// The home port's landmark of that type, and its icon once it is up.
 		static (SimBuilding building, SimIcon icon) LandmarkIcon(GameDefine.LandmarkType type)
 		{
@@ -254,6 +271,28 @@ namespace Studio.Tests
 			Assert.Equal(player.Home.StaminaMax, player.Home.Stamina);
 			Assert.Equal(0, player.ItemNum(eItemType.EL_STAMINA_POTION, 0));
 			Assert.Equal(0, UserDataManager.GetItemData(eItemType.EL_STAMINA_POTION, 0).num);
+		}
+
+		/// <summary>Short of PvP cost, as a PvP sortie's start asks: the recovery dialog says the gems of the PvP cost's
+		/// product, which refill it on the server and on the screen.</summary>
+		[Fact]
+		public void ShortOfPvPCostTheRecoveryDialogsGemsRefillIt()
+		{
+			var player = TestBoot.IntoHomePort();
+			var arena = TestServers.Server.ArenaOf(player);
+			arena.PvPCost = 0;
+			UserDataManager.Param.pvp_cost = 0;
+			UserDataManager.Param.pvp_cost_max_time = arena.PvPCostMaxTime;
+			int cp = player.Cp;
+			bool? done = null;
+			ResourceConsumeManager.PlayInstruction(ConsumeType.PvPCost, 1, b => done = b);
+			StaminaRecoveryDialog dialog = UnityEngine.Object.FindObjectsOfType<StaminaRecoveryDialog>().Single();
+			Assert.Contains(Servers.StandInServer.StaminaRefillCp.ToString(), dialog.m_campain_pvpcost.m_number_label.text);
+			Tap(dialog.m_cp_button.gameObject);
+			TestBoot.RunUntil(seen => done != null, 600);
+			Assert.Equal(cp - Servers.StandInServer.StaminaRefillCp, player.Cp);
+			Assert.Equal(Servers.StandInServer.PvPCostMax, arena.PvPCost);
+			Assert.Equal(Servers.StandInServer.PvPCostMax, UserDataManager.Param.pvp_cost);
 		}
 
 		/// <summary>The sea chart, opened as the home port's map button opens it: the series' areas, their hubs
