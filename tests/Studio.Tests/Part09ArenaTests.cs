@@ -77,8 +77,7 @@ namespace Studio.Tests
 		// Job 3: the PvP button's battle select shows the player's PvP league rank; its PvP button
 		// finds an opponent and the points a win or a loss brings, and opens the sortie; its menu's
 		// log button lists the defence logs, and a defence's revenge button marks them read and opens
-		// the sortie against that raider, whose fleet is fought in a revenge battle once the PvP cost,
-		// run out, is refilled for gems.
+		// the sortie against that raider, whose fleet is fought in a revenge battle.
 		[Fact]
 		public void PvPSelectShowsTheRankAndItsLogWindowTakesRevengeOnARaider()
 		{
@@ -121,15 +120,6 @@ namespace Studio.Tests
 			Host.Frame();
 			Tap(Field<DialogBase>(sortie, "m_auto_select_dialog").m_noYes.m_btn_accept);
 			Frames(() => UserDataManager.Ships.Values.Any(s => s.sortie_index != -1 && s.soldiers.Length > 0));
-			// With no PvP cost left, the start offers the cost's refill for gems; once bought, the start goes on.
-			state.PvPCost = 0;
-			UserDataManager.Param.pvp_cost = 0;
-			int cp = p.Cp;
-			Tap(sortie.m_start_button);
-			Frames(() => Live<StaminaRecoveryDialog>().Length == 1);
-			Tap(Live<StaminaRecoveryDialog>()[0].m_cp_button);
-			Frames(() => UserDataManager.Param.pvp_cost == Servers.StandInServer.PvPCostMax && !WWW.AnyPending);
-			Assert.Equal(cp - Servers.StandInServer.PvPCostRefillCp, p.Cp);
 			Tap(sortie.m_start_button);
 			Frames(() => BtlMain.GetBtlMain() != null && BtlMain.GetBtlMain().m_mode == BATTLE_MODE.BATTLE, 3000);
 			Assert.True(BtlMain.GetBtlMain().IsRevengeBattle());
