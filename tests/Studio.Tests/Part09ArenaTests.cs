@@ -129,20 +129,29 @@ namespace Studio.Tests
 		}
 
 		// Job 1: the PvP menu's ranking button opens the league window, which takes the league's term
-		// and lists its players by point, the player first once on top; the league's reward button
-		// lists its rewards, its replay log button the league's battles, one replayed from its log.
+		// and lists its players by point, the player first once on top, another's row opening that
+		// player's info; the league's reward button lists its rewards, its replay log button the
+		// league's battles, one replayed from its log.
 		[Fact]
 		public void LeagueWindowFromThePvPMenuListsTheTermsPlayersByPoint()
 		{
 			var p = TestBoot.IntoHomePort();
 			TestServers.Server.ArenaOf(p).LeaguePoint = 2000000;
+			var (second, client) = OtherPlayer("arena-league-second");
+			client.Dispose();
+			TestServers.Server.ArenaOf(second).LeaguePoint = 1000000;
 			var window = PvPBattleSelectWindow.Open(null);
 			Host.Frame();
 			Tap(Field<UIEventListener>(window.PvPMenu, "m_ranking_button"));
-			Frames(() => Live<LeagueRankingCell>().Any(c => Field<int>(c, "m_index") == 0));
+			Frames(() => Live<LeagueRankingCell>().Any(c => Field<int>(c, "m_index") == 1));
 			var top = Live<LeagueRankingCell>().Single(c => Field<int>(c, "m_index") == 0);
 			Assert.Equal(p.Account, Field<UILabel>(top, "m_name").text);
 			Assert.True(Field<GameObject>(top, "m_player_frame").activeSelf);
+
+			// Another player's row opens that player's info.
+			Tap(Field<UIButton>(Live<LeagueRankingCell>().Single(c => Field<int>(c, "m_index") == 1), "m_cell_button"));
+			Frames(() => Live<LeagueRankingPlayerInfo>().Length == 1);
+			Assert.Equal("arena-league-second", Field<UILabel>(Live<LeagueRankingPlayerInfo>()[0], "m_name").text);
 
 			// The league's reward button lists the league's rewards by rank.
 			var reward = Live<UILeagueButton>().Single(b => b.name == "m_button_reward");
@@ -162,6 +171,7 @@ namespace Studio.Tests
 			Assert.Equal("league battle", GameWork.s_btl_start_data.replay_cmd);
 			logs.Clear();
 			TestServers.Server.ArenaOf(p).LeaguePoint = 0;
+			TestServers.Server.ArenaOf(second).LeaguePoint = 0;
 			Host.Reset();
 		}
 
