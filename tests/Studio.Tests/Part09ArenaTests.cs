@@ -246,7 +246,7 @@ namespace Studio.Tests
 		// Job 4: the grand arena menu's defence button opens the deck setting; the auto button fills
 		// the three decks, each led by the flagship, and the start button saves them on the server;
 		// the menu's log button lists the defence logs, and a log's replay button shows each round's
-		// trophy as the defender saw it.
+		// trophy as the defender saw it; a round is replayed in the battle scene.
 		[Fact]
 		public void GrandArenaDefenceDecksAreSavedAndItsLogsListed()
 		{
@@ -289,7 +289,15 @@ namespace Studio.Tests
 			Assert.False(Field<UIEventListener>(Field<Array>(replay, "m_rounds").GetValue(2), "m_button_replay").GetComponent<UIButton>().isEnabled);
 			replay.Close();
 			GrandArenaLogWindow.Instance.Close();
-			Frames(() => (int)logs[0]["is_new"] == 0);
+			Frames(() => (int)logs[0]["is_new"] == 0 && Live<GrandArenaReplayWindow>().Length == 0 && Live<GrandArenaLogCell>().Length == 0);
+
+			// From the log opened again, a fought round's replay button replays the round in the battle scene, which shows its round.
+			Tap(Field<UIEventListener>(window.GAMenu, "m_log_button"));
+			Frames(() => Live<GrandArenaLogCell>().Length == 1);
+			Tap(Field<UIButton>(Live<GrandArenaLogCell>()[0], "m_button_replay"));
+			Tap(Field<UIEventListener>(Field<Array>(Live<GrandArenaReplayWindow>().Single(), "m_rounds").GetValue(0), "m_button_replay"));
+			Frames(() => BtlMain.GetBtlMain() != null && BtlMain.GetBtlMain().m_mode == BATTLE_MODE.BATTLE, 3000);
+			Assert.NotNull(BtlUI.Instance.m_round_start_obj.GetComponent<UIRoundStart>());
 			Host.Reset();
 		}
 
