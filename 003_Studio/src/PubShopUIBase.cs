@@ -98,7 +98,7 @@ public abstract class PubShopUIBase : MonoBehaviour
 	/// </summary>
 	protected void SetRefreshTime(UILabel label, long refresh_unix_time)
 	{
-		label.text = TimeUtil.Date2String(TimeUtil.GetDateTime(refresh_unix_time, false), TimeUtil.DATE_TYPE.DATETIME);
+		label.text = TimeUtil.Date2String(TimeUtil.GetDateTime(refresh_unix_time * 1000L, false), TimeUtil.DATE_TYPE.DATETIME);
 	}
 
 	protected void SetHeroInfoWindow(SvHeroData hero)

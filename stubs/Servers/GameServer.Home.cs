@@ -109,8 +109,8 @@ public sealed partial class StandInServer
 
 	static List<DockyardSlot> NewLineup(int draw) => Enumerable.Range(0, 4).Select(i => new DockyardSlot
 	{
-		// Blueprints (17) and stamina potions (8), the draw turning which ship's blueprint is offered.
-		Index = i, Category = i % 2 == 0 ? 17 : 8, ItemId = i % 2 == 0 ? 1 + (i + draw) % 5 : 0, Num = 1 + i, Price = 10 * (i + 1),
+		// Blueprints (17), which a dockyard card sells as ships are sold, the draw turning which ship's blueprint is offered.
+		Index = i, Category = 17, ItemId = 1 + (i + draw) % 5, Num = 1 + i, Price = 10 * (i + 1),
 	}).ToList();
 
 	static long NowMsec() => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();

@@ -539,9 +539,11 @@ namespace Studio.Tests
 			DockyardUI ui = null;
 			TestBoot.RunUntil(seen => (ui = UnityEngine.Object.FindObjectsOfType<DockyardUI>().FirstOrDefault()) != null && UnityEngine.Object.FindObjectsOfType<ScoutCell>().Any(c => c.data != null), 3000);
 			Assert.NotNull(ui);
+			// The lineup is renewed at the reply's time (sent in seconds): in an hour.
+			Assert.Equal(TimeUtil.Date2String(DateTime.Now.AddHours(1), TimeUtil.DATE_TYPE.DATE), ui.transform.Find("m_refresh_time").GetComponent<UILabel>().text.Split(' ')[0]);
 
 			// A blueprint's card: its window says the price, its button buys it for dockyard points.
-			var slot = player.Home.Lineup.First(s => s.Category == 17);
+			var slot = player.Home.Lineup[0];
 			ScoutCell card = UnityEngine.Object.FindObjectsOfType<ScoutCell>().Single(c => c.data is Scout.DockyardItem item && item.Index == slot.Index);
 			int points = player.Home.DockyardPoint;
 			Tap(card.gameObject);
@@ -553,6 +555,13 @@ namespace Studio.Tests
 			Assert.Equal(slot.Num, player.ItemNum(17, slot.ItemId));
 			// The screen's points are the server's (the reply's player data is taken in).
 			Assert.Equal(player.Home.DockyardPoint, UserDataManager.Param.dockyard_point);
+			// ... and the next card, for the points left.
+			var next = player.Home.Lineup[1];
+			ScoutCell next_card = UnityEngine.Object.FindObjectsOfType<ScoutCell>().Single(c => c.data is Scout.DockyardItem item && item.Index == next.Index);
+			Tap(next_card.gameObject);
+			Tap(UnityEngine.Object.FindObjectsOfType<ItemInfoWindow>().Single(w => w.Data == next_card).m_button.gameObject);
+			TestBoot.RunUntil(seen => !next_card.IsUsing, 600);
+			Assert.Equal(points - slot.Price - next.Price, player.Home.DockyardPoint);
 
 			// The reset, confirmed, spends its gems and shows a new lineup.
 			int cp = player.Cp;
@@ -562,16 +571,18 @@ namespace Studio.Tests
 			Assert.Equal(cp - Servers.StandInServer.DockyardResetCp, player.Cp);
 			Assert.All(UnityEngine.Object.FindObjectsOfType<ScoutCell>(), c => Assert.True(c.IsUsing));
 
-			// The blueprint bought is exchanged for dockyard points from the exchange list.
+			// A blueprint bought is exchanged for dockyard points from the exchange list.
 			points = player.Home.DockyardPoint;
+			int drawings = Enumerable.Range(1, 5).Sum(id => player.ItemNum(17, id));
 			Tap(ui.ExchangeButton);
 			ItemBoxCell row = null;
 			TestBoot.RunUntil(seen => (row = UnityEngine.Object.FindObjectsOfType<ItemBoxCell>().FirstOrDefault(c => c.m_button_2_l.gameObject.activeSelf)) != null, 300);
 			Assert.NotNull(row);
 			Tap(row.m_button_2_l.gameObject);
 			Accept();
-			TestBoot.RunUntil(seen => player.ItemNum(17, slot.ItemId) == slot.Num - 1, 600);
+			TestBoot.RunUntil(seen => player.Home.DockyardPoint != points, 600);
 			Assert.Equal(points + Servers.StandInServer.DockyardPointPerDrawing, player.Home.DockyardPoint);
+			Assert.Equal(drawings - 1, Enumerable.Range(1, 5).Sum(id => player.ItemNum(17, id)));
 		}
 
 		[Fact]
