@@ -314,6 +314,26 @@ namespace Studio.Tests
 			Assert.Equal(new Vector2(50, 50), course.m_line_bezier.m_controll_v);
 		}
 
+		/// <summary>On the sea chart, the hub that the cleared quest 1 leads to is open: its tap lists the quest the player
+		/// holds there, whose start button opens the sortie for it.</summary>
+		[Fact]
+		public void TheChartsHubOpenedByAClearedQuestListsItsQuestAndStartsIt()
+		{
+			var player = TestBoot.IntoHomePort();
+			// The test's own calls: quest 1 cleared, quest 2 accepted, the in-game tutorials done.
+			player.ClearedQuests.Add(1);
+			player.AcceptedQuests.Add(2);
+			player.IngameTutorial = -1;
+			MapBase chart = IntoMap("map").m_map_func;
+			Assert.True(chart.IsHubEnable(1, 2));
+			Tap(chart.GetHubIconObject(1, 2).GetComponent<MapHubContainer>().m_icon_button_object);
+			QuestCell quest = UnityEngine.Object.FindObjectsOfType<QuestCell>().Single();
+			Assert.Equal("quest2", quest.m_title_text.text);
+			Tap(quest.m_button_start);
+			TestBoot.RunUntil(seen => SortieSelectWindow.Instance != null, 600);
+			Assert.Equal(2, QuestUtil.GetLastQuestId());
+		}
+
 		// The home port's map button opened (as SimMainUI's with no series saved), or a tap already
 		// made that leads to the scene: the chart of that scene, once drawn.
 		internal static MapMain IntoMap(string scene)
