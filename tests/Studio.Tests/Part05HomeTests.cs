@@ -301,7 +301,8 @@ namespace Studio.Tests
 		public void TheMapDrawsTheSeriesAreasHubsAndCoursesFromTheData()
 		{
 			TestBoot.IntoHomePort();
-			MapBase chart = IntoMap("map").m_map_func;
+			MapMain map = IntoMap("map");
+			MapBase chart = map.m_map_func;
 			Assert.Equal(new[] { 1 }, chart.GetSeries().GetIds());
 			Assert.Equal(1, chart.GetAreaMax());
 			// Both hubs of area 1 have their icons, on the chart where the table puts them.
@@ -312,6 +313,11 @@ namespace Studio.Tests
 			MapCourseContainer course = UnityEngine.Object.FindObjectsOfType<MapCourseContainer>().Single();
 			Assert.Equal(new Vector2(100, 0), course.m_line_bezier.m_end_v);
 			Assert.Equal(new Vector2(50, 50), course.m_line_bezier.m_controll_v);
+			// Its area button opens the area window, the second chapter's paging hidden while its first area is not open.
+			GameObject area_button = map.m_map_ui.m_obj_area_button;
+			TestBoot.RunUntil(seen => UIEventListener.Get(area_button).onClick != null, 60);
+			Tap(area_button);
+			Assert.False(UnityEngine.Object.FindObjectsOfType<MapAreaSelectWindow>().Single().m_chapter_select_root.activeSelf);
 		}
 
 		/// <summary>On the sea chart, the hub that the cleared quest 1 leads to is open: its tap lists the quest the player
