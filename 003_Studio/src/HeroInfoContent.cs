@@ -82,9 +82,17 @@ public class HeroInfoContent : MonoBehaviour
 		Setup(user_hero_id, start_voice, false, false, null);
 	}
 
+	/// <summary>
+	/// The arrows step through the list: the hero stepped to is shown, then changed_hero is told.
+	/// </summary>
 	public void SetArrowButton(HeroList list, Action<HeroList.HeroListIcon> changed_hero)
 	{
-		m_arrow_button.Setup(m_param, list, changed_hero);
+		m_arrow_button.Setup(m_param, list, (HeroList.HeroListIcon hero) => {
+			Setup(hero.UserData.user_hero_id, true, false, false, null);
+			if (changed_hero != null) {
+				changed_hero(hero);
+			}
+		});
 	}
 
 	/// <summary>

@@ -8,8 +8,14 @@ public class UIResultFriend : MonoBehaviour
 {
 	public UILabel m_name_label;
 	public UILabel m_level_label;
+	public UIEventListener m_close_button;
 	public bool m_end;
 	public SvFriendProfileData m_helper;
+
+	void Awake()
+	{
+		m_close_button.onClick = OnClickClose;
+	}
 
 	public void Open(SvFriendProfileData helper)
 	{

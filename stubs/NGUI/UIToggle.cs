@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UIToggle (NGUI widget kit): keeps its value, turns the others of its group off and runs onChange on a change.
+// Stand-in for NGUI's UIToggle (NGUI widget kit): keeps its value, turns the others of its group off (a grouped one stays on when tapped again) and runs onChange on a change.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -19,7 +19,8 @@ public class UIToggle : UIWidgetContainer
 	public bool value
 	{
 		get { return mStarted ? mIsActive : startsActive; }
-		set { Set(value); }
+		// A toggle of a group is turned off only by another of its group turning on.
+		set { if (group == 0 || value || !mStarted) Set(value); }
 	}
 
 	protected void OnEnable() { list.Add(this); }

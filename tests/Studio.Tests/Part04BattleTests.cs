@@ -219,7 +219,8 @@ namespace Studio.Tests
 
 		// Job 3's loss and job 4's result of it: the player's hero falls at once (the test's own
 		// call: its row on the server has 1 HP) and the enemy ship stands until the time limit: the
-		// battle is lost on time, the end request reports the loss and the result window shows it.
+		// battle is lost on time, the end request reports the loss and the result window shows it;
+		// the player goes on past the helper's friend request back to the home port.
 		[Fact]
 		public void AFleetThatCannotSinkTheEnemyInTimeLosesAndTheResultShowsTheLoss()
 		{
@@ -235,6 +236,19 @@ namespace Studio.Tests
 			Assert.False(battle.m_ui_result.m_contents01.m_title_win_label.gameObject.activeSelf);
 			Assert.DoesNotContain(1, player.ClearedQuests);	// reported as lost
 			Assert.Contains(1, player.AcceptedQuests);
+
+			// Next goes on to the offer of a friend request to the helper; its close button goes
+			// back to the home port, where the quest can be tried again.
+			FramesUntil(() => {
+				if (battle.m_ui_result.m_next_button.gameObject.activeInHierarchy) {
+					Tap(battle.m_ui_result, "m_next_button");
+				}
+				return battle.m_mode == BATTLE_MODE.FRIEND_REQUEST;
+			});
+			UIResultFriend friend = UnityEngine.Object.FindObjectsOfType<UIResultFriend>().Single();
+			Assert.Equal(battle.m_start_data.player_data[0].helper_data.name, friend.m_name_label.text);
+			Tap(friend, "m_close_button");
+			FramesUntil(() => SceneManager.CurrentScene.name == "sim" && SceneManager.IsDone);
 			Host.Reset();
 		}
 

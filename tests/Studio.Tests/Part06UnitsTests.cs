@@ -44,35 +44,41 @@ namespace Studio.Tests
 		}
 
 		// Job 5: from the home port the item box opens (as the side tab's item button's handler
-		// opens it) on the items tab listing the player's gold ticket; its use button spends one
-		// through the request: the cell shows one fewer, the server the player's new gold. Each other
-		// tab lists only its own kind: the wanted poster tab the player's poster, the drawings tab
-		// none (and says so).
+		// opens it) on the items tab listing each item the player holds: the stamina potion the
+		// shop sells ahead of the gold ticket. The items tab tapped again stays the one shown, and
+		// the gold ticket's use button spends the last one through the request: the server adds
+		// its gold and the list shows the potion alone. The wanted poster tab lists the player's
+		// poster, too few for its hero, with where to get more; the drawings tab none (and says so).
 		[Fact]
 		public void TheItemBoxListsItemsByTabAndUsesAGoldTicket()
 		{
 			var player = TestBoot.IntoHomePort();
 			int category = (int)ItemTable.ItemCategory.RESOURCE_TICKET_GOLD;
-			player.AddItem(category, 500, 2);
-			player.AddItem(ItemDef.HERO_WANTED_POSTER, 1, 1);
+			player.AddItem(category, 500, 1);
+			player.AddItem(ItemDef.STAMINA_RECOVERY_POTION, 0, 1);
+			player.AddItem(ItemDef.HERO_WANTED_POSTER, 10, 1);	// hero 10 asks 3
 			TakeIn(Run(GameGetUserDataRequest.Create()).response);
 			long gold = UserDataManager.Param.gold;
 
 			ItemBoxWindow box = ItemBoxWindow.CreateAndOpen();
 			ItemBoxCell[] Listed() => Array.FindAll(box.GetComponentsInChildren<ItemBoxCell>(), c => c.GetItem() != null);
 			FramesUntil(() => Listed().Length > 0);
-			ItemBoxCell cell = Assert.Single(Listed());
-			Assert.Equal(category, cell.GetItem().category);
-			Assert.Equal(2, cell.GetItem().num);
-
-			cell.m_button_2_l.gameObject.SendMessage("OnClick");
-			FramesUntil(() => player.ItemNum(category, 500) == 1 && cell.GetItem().num == 1);
-			Assert.Equal(gold + 500, player.Gold);
-
+			Assert.Equal(new[] { ItemDef.STAMINA_RECOVERY_POTION, category }, Array.ConvertAll(Listed(), c => c.GetItem().category));
 			var tabs = box.GetComponent<ScrollListWithTabWindow>();
+			tabs.m_toggles[0].gameObject.SendMessage("OnClick");
+			Assert.Equal(0, tabs.GetSelectedToggleIndex());
+
+			Array.Find(Listed(), c => c.GetItem().category == category).m_button_2_l.gameObject.SendMessage("OnClick");
+			FramesUntil(() => player.ItemNum(category, 500) == 0 && Listed().Length == 1);
+			Assert.Equal(gold + 500, player.Gold);
+			Assert.Equal(ItemDef.STAMINA_RECOVERY_POTION, Listed()[0].GetItem().category);
+
 			tabs.m_toggles[1].gameObject.SendMessage("OnClick");
 			FramesUntil(() => Listed().Length > 0 && Listed()[0].GetItem().category == ItemDef.HERO_WANTED_POSTER);
-			Assert.Equal(1, Assert.Single(Listed()).GetItem().id);
+			ItemBoxCell poster = Assert.Single(Listed());
+			Assert.Equal(10, poster.GetItem().id);
+			Assert.False(poster.m_button.isEnabled);
+			Assert.StartsWith(Localization.Get("ITEM_BOX_BUTTON_GET_METHOD"), poster.m_button_text.text);
 
 			tabs.m_toggles[2].gameObject.SendMessage("OnClick");
 			Assert.Equal(2, tabs.GetSelectedToggleIndex());
@@ -115,7 +121,8 @@ namespace Studio.Tests
 
 		// Job 2: the home port's hero list landmark, tapped, opens the list on the player's heroes;
 		// each sort button orders them by its key (a key the list doesn't compare by falls to the
-		// heroes' colours), and a tapped hero's info shows its values and skills.
+		// heroes' colours), a tapped hero's info shows its values and skills, and the info's arrows
+		// show the heroes before and after it in the list.
 		[Fact]
 		public void TheHeroListSortsByEachKeyAndShowsATappedHerosInfo()
 		{
@@ -153,13 +160,24 @@ namespace Studio.Tests
 			foreach (var (condition, order) in expected)
 				Assert.Equal(condition + ": " + string.Join(",", order), condition + ": " + string.Join(",", SortedBy(condition)));
 
+			// Taps wait for the hero's picture to fade in, as the window does.
+			FramesUntil(() => !window.HeroInfo.Param.IsPreviewFading);
 			var tapped = window.UseHeroList.ListingIcons.Find(h => h.UserData.hero_id == 3);
 			Field<UIButton>(tapped.icon, "m_ui_button").gameObject.SendMessage("OnClick");
+			Assert.Equal(tapped.UserData.user_hero_id, window.HeroInfo.SelectedUserHeroID);
 			Assert.Equal(HeroUtil.GetHeroHpText(100), Field<UILabel>(window.HeroInfo.Param, "m_hp").text);
 			Assert.Equal(HeroUtil.GetHeroLvText(20), Field<UILabel>(window.HeroInfo.Main, "m_level").text);
 			var skills = window.HeroInfo.Attachment.SkillList.GetComponentsInChildren<HeroInfoSkillCell>();
 			Assert.Contains(BaseDataManager.GetBaseData().heroSkillList[BaseDataManager.GetBaseData().heroList[3].skill_data[0].skill_id].name,
 				Array.ConvertAll(skills, c => Field<UILabel>(c, "m_name").text));
+
+			// The info's arrows step through the list in its order (fire interval: 1, 3, 2), round
+			// from the last to the first; the info shows the hero stepped to.
+			var arrows = Field<HeroInfoArrowButton>(window.HeroInfo, "m_arrow_button");
+			foreach (var (button, hero) in new[] { ("m_right_button", 2), ("m_right_button", 1), ("m_left_button", 2) }) {
+				Field<GameObject>(arrows, button).SendMessage("OnClick");
+				Assert.Equal(window.UseHeroList.ListingIcons.Find(h => h.UserData.hero_id == hero).UserData.user_hero_id, window.HeroInfo.SelectedUserHeroID);
+			}
 		}
 
 		// The home port started again (as a new process starts it) once the player has a landmark of
@@ -381,7 +399,7 @@ namespace Studio.Tests
 
 		// Job 1: the home port's queued dialogs come one after another: a start that brings the
 		// day's login bonus and the borrowings of the player's hero shows the bonus first, and the
-		// notice of the borrowings only once the bonus windows have closed.
+		// notice of the borrowings only once the player has closed the bonus windows.
 		[Fact]
 		public void QueuedDialogsComeOneAfterAnother()
 		{
@@ -399,9 +417,19 @@ namespace Studio.Tests
 			for (int i = 0; i < 30; i++) Host.Frame();
 			Assert.Null(Notice());
 
-			Shown<LoginBonusGotWindow>().DestroyWindow();
-			Shown<LoginBonusWindow>().DestroyWindow();
+			// The calendar's close button is refused while today's bonus is shown over it; once that
+			// is closed with its OK, the calendar closes with its close button.
+			LoginBonusWindow calendar = Shown<LoginBonusWindow>();
+			void TapClose() => calendar.m_window.m_CloseButtons[0].gameObject.SendMessage("OnClick");
+			TapClose();
+			Host.Frame();
+			Assert.False(calendar.m_window.IsClosing);
+			Field<UIEventListener>(Shown<LoginBonusGotWindow>(), "m_ok_button").gameObject.SendMessage("OnClick");
+			FramesUntil(() => Shown<LoginBonusGotWindow>() == null && calendar.m_window.EnableCloseButton);
+			Assert.Null(Notice());
+			TapClose();
 			FramesUntil(() => Notice() != null);
+			Assert.True(calendar == null);
 			Assert.True(queue.IsAnyDialogActive);
 			Notice().m_confirm.m_btn_accept.gameObject.SendMessage("OnClick");
 			FramesUntil(() => !queue.IsAnyDialogActive);
