@@ -386,15 +386,30 @@ namespace Studio.Tests
 			button.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		}
 
-		// Job 3: the header's leader button, tapped in the home port, lists the heroes who can board the mother ship.
+		// Job 3: the header's leader button, tapped in the home port, lists the heroes who can board
+		// the mother ship; the list's sort button lays them out in the order of the key tapped.
 		[Fact]
 		public void TheLeaderButtonListsTheHeroesWhoCanBoardTheMotherShip()
 		{
 			TestBoot.IntoHomePort();
+			foreach (var (hero, level, rarity) in new[] { (3, 20, 3), (2, 30, 5) })
+				Assert.True(Run(DbgDbgUserHeroRequest.Create(0, hero, 0, 0, level, rarity, 0, 0, 1, 0, "")).success);
+			TakeIn(Run(GameGetUserDataRequest.Create()).response);
 			var leader = SingletonBase<UIPlayerParameter>.Instance.GetLeaderSetButton;
 			Host.Frame();
 			leader.GetLeaderButton.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-			Assert.Contains(UnityEngine.Object.FindObjectsOfType<SelectTabMenu>(), m => m.name == leader.name + "_tab_menu" && m.gameObject.activeSelf);
+			SelectTabMenu menu = Array.Find(UnityEngine.Object.FindObjectsOfType<SelectTabMenu>(), m => m.name == leader.name + "_tab_menu" && m.gameObject.activeSelf);
+			Assert.NotNull(menu);
+
+			int[] Shown() => Array.ConvertAll(Field<SelectTabMenuList>(menu, "m_list").GetComponentsInChildren<SelectTabItemPart>().OrderBy(p => p.transform.localPosition.x).ToArray(), p => p.m_tab_item_data.id);
+			var sort = Field<FilterTypeButton[]>(Field<SortButton>(menu, "m_sort_button"), "m_filter_button_list");
+			Host.Frame();	// the menu's buttons start
+			Assert.Equal(new[] { 2, 3, 1 }, Shown());	// the first key: rarity
+			foreach (var (condition, order) in new[] { (SortListHero.HeroSortCondition.SORT_CONDITION_HERO_ID, new[] { 1, 2, 3 }), (SortListHero.HeroSortCondition.SORT_CONDITION_HERO_LEVEL, new[] { 2, 3, 1 }) }) {
+				sort[(int)condition].m_toggle.gameObject.SendMessage("OnClick");
+				Host.Frame();
+				Assert.Equal(order, Shown());
+			}
 		}
 
 		// Job 1: the home port's queued dialogs come one after another: a start that brings the
