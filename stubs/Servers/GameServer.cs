@@ -31,6 +31,8 @@ public sealed partial class StandInServer
 		public long Id;
 		public string Title;
 		public GameItem Reward;
+		/// <summary>Seen in the present box (sent back through OpenPresent.do): no longer new.</summary>
+		public bool Read;
 	}
 
 	public sealed partial class GamePlayer
@@ -201,18 +203,14 @@ public sealed partial class StandInServer
 		Game("game/GetGoVipData.do", true, (form, p) => { replyPlayer = null; return Ok(new() { ["vipLevel"] = p.CpBuy / 1000, ["totalPrice"] = p.CpBuy }); });
 		Game("game/GetTagGaugeInfo.do", true, (form, p) => Ok(new() { ["tag_progress"] = new Dictionary<string, object> { ["progress"] = p.ClearedQuests.Count / (double)QuestCount, ["phase"] = 0, ["is_phase_changed"] = 0, ["change_drama_name"] = "" } }));
 
-		// Presents: listed, opened into the items, deleted.
+		// Presents: listed, marked read once seen (opened), received into the items, deleted.
 		Game("game/GetUserPresent.do", true, (form, p) => Ok(new() { ["presents"] = p.Presents.Select(Present).ToList() }));
 		Game("game/OpenPresent.do", true, (form, p) =>
 		{
+			// The window sends the ids it has shown since the game started, some maybe received or deleted since.
 			var ids = Longs(form, "user_present_id");
-			var opened = p.Presents.Where(x => ids.Contains(x.Id)).ToList();
-			if (opened.Count == 0) return Fail(DataNotExist, "no such present");
-			foreach (var present in opened)
-			{
-				p.AddItem(present.Reward.Category, present.Reward.Id, present.Reward.Num);
-				p.Presents.Remove(present);
-			}
+			foreach (var present in p.Presents.Where(x => ids.Contains(x.Id)))
+				present.Read = true;
 			return Ok();
 		});
 		Game("game/DeletePresent.do", true, (form, p) =>
@@ -533,7 +531,7 @@ public sealed partial class StandInServer
 
 	static Dictionary<string, object> Present(GamePresent present) => new Dictionary<string, object>
 	{
-		["user_present_id"] = present.Id, ["is_new"] = 1, ["reward_list"] = present.Reward == null ? new object[0] : new[] { Item(present.Reward) }, ["is_received"] = 0,
+		["user_present_id"] = present.Id, ["is_new"] = present.Read ? 0 : 1, ["reward_list"] = present.Reward == null ? new object[0] : new[] { Item(present.Reward) }, ["is_received"] = 0,
 		["title"] = present.Title, ["body"] = "", ["received_time"] = Now(), ["limit_time"] = Now() + 30L * 24 * 3600,
 	};
 
@@ -577,5 +575,5 @@ public sealed partial class StandInServer
 	static long Long(Dictionary<string, string> form, string key) => long.TryParse(form.GetValueOrDefault(key), NumberStyles.Integer, CultureInfo.InvariantCulture, out long value) ? value : 0;
 
 	/// <summary>A list sent in one field, its values joined by "_" or ",".</summary>
-	static List<long> Longs(Dictionary<string, string> form, string key) => form.GetValueOrDefault(key, "").Split('_', ',', StringSplitOptions.RemoveEmptyEntries).Select(v => long.Parse(v, CultureInfo.InvariantCulture)).ToList();
+	static List<long> Longs(Dictionary<string, string> form, string key) => form.GetValueOrDefault(key, "").Split(new[] { '_', ',' }, StringSplitOptions.RemoveEmptyEntries).Select(v => long.Parse(v, CultureInfo.InvariantCulture)).ToList();
 }

@@ -331,6 +331,31 @@ namespace Studio.Tests
 			Assert.False(Field<UIButton>(window, "m_all_recieve_btn").isEnabled);
 		}
 
+		// Job 5: the presents a window showed are sent back as read when its close button is
+		// tapped (all of them as one list); they stay in the box, unreceived, and show as no longer
+		// new when it opens again.
+		[Fact]
+		public void ThePresentBoxClosedMarksThePresentsShownReadAndReceivesNothing()
+		{
+			var player = TestBoot.IntoHomePort();
+			player.Presents.Clear();
+			player.Presents.Add(new Servers.StandInServer.GamePresent { Id = 910001, Title = "one", Reward = new Servers.StandInServer.GameItem { Category = 19, Id = 1, Num = 5 } });
+			player.Presents.Add(new Servers.StandInServer.GamePresent { Id = 910002, Title = "news" });
+			int tickets = player.ItemNum(19, 1);
+			System.Collections.Generic.List<SvPresent> Listed(PresentBoxWindow w) => w.GetComponentsInChildren<PresentCell>().Select(c => Field<SvPresent>(c, "m_message")).Where(m => m != null).ToList();
+			var window = PresentBoxWindow.CreateAndOpen();
+			Until(() => Listed(window).Count == 2, "the presents are not listed");
+			var close = Field<FullWindow>(window, "m_full_window").m_close_button;
+			close.onClick(close.gameObject);
+			Until(() => player.Presents.All(x => x.Read), "the presents shown are not marked read");
+			Assert.Equal(2, player.Presents.Count);
+			Assert.Equal(tickets, player.ItemNum(19, 1));
+
+			window = PresentBoxWindow.CreateAndOpen();
+			Until(() => Listed(window).Count == 2, "the presents are not listed again");
+			Assert.All(Listed(window), m => Assert.Equal(0, m.is_new));
+		}
+
 		// Job 1: the pub landmark's icon opens the gacha scene; its premium page shows the pack the
 		// game server lists; while the player holds a gacha ticket (the pack's second way to pay) its
 		// ticket button draws for the ticket; then a draw, confirmed in its dialog, is paid in CP
@@ -422,6 +447,20 @@ namespace Studio.Tests
 			UIEventListener.Get(confirm_reset.gameObject).onClick(confirm_reset.gameObject);
 			Accept(NewDialog<DialogBase>(before, "no reset confirm dialog"));
 			Until(() => player.BoxDrawn == 0 && box.GachaPack[0].box_gacha.left_num == 3, "the box is not filled again");
+		}
+
+		// Job 1: once its box is empty, the box gacha's draw button is disabled (the server
+		// refuses an empty box's draw too).
+		[Fact]
+		public void TheBoxGachasDrawButtonIsDisabledOnceItsBoxIsEmpty()
+		{
+			var player = TestBoot.IntoHomePort();
+			player.BoxDrawn = 3;
+			var box = Field<GachaPage_Premium>(IntoThePub(player), "m_gacha_premium").Contents.OfType<GachaContent_Box>().Single();
+			Until(() => box.m_button_ticket.m_button.onClick != null, "the box's buttons are not set");
+			Assert.Equal(0, box.GachaPack[0].box_gacha.left_num);
+			Assert.True(box.m_button_ticket.m_button.gameObject.activeInHierarchy);
+			Assert.False(box.m_button_ticket.m_button.GetComponent<UIButton>().isEnabled);
 		}
 
 		// Job 7: a resource ship campaign running for the player comes with the player's data and
