@@ -77,10 +77,10 @@ namespace Studio.Tests
 			SvPresent present = presents.presents.Single();
 			SvItemData reward = present.reward_list.Single();
 
-			// Both sent at once: the item list is asked for only after the present was opened.
+			// Both sent at once: the item list is asked for only after the present was received.
 			GameGetUserItemResponse items = null;
 			ServerWebResponse opened = null;
-			new ConnectBase().Request(GameOpenPresentRequest.Create(new[] { present.user_present_id }), (ok, r) => opened = ok ? r : null);
+			new ConnectBase().Request(GameReceivePresentRequest.Create(present.user_present_id, 0), (ok, r) => opened = ok ? r : null);
 			new ConnectBase().Request(GameGetUserItemRequest.Create(), (ok, r) => items = (GameGetUserItemResponse)r);
 			Frames(() => items != null);
 
