@@ -146,7 +146,8 @@ public sealed partial class StandInServer
 				["product_list"] = CpPacks.Select(c => (object)new Dictionary<string, object>
 				{
 					["product_id"] = c.Id, ["item_name"] = c.Id, ["add_cp"] = 1, ["cp_buy"] = c.CpBuy, ["cp_free"] = c.CpFree,
-					["img_name"] = "", ["shopitem_type"] = 0, ["priority"] = c.CpBuy, ["group_id"] = 0,
+					["img_name"] = "", ["shopitem_type"] = 0, ["priority"] = c.CpBuy, ["group_id"] = 0, ["display_shop"] = 1,
+					["limited_item"] = new Dictionary<string, object> { ["is_first_only"] = 0, ["message"] = "" }, ["prizes"] = new List<object>(),
 				}).ToList(),
 				["monthly_card_deadline"] = 0,
 			});

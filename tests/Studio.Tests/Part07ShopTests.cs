@@ -281,6 +281,37 @@ namespace Studio.Tests
 			Assert.Equal(cp + 100, player.Cp);
 		}
 
+		// Job 3: the home port's shop button opens the shop with the store's CP packs; a pack
+		// tapped and confirmed asks the age and goes to the store, which answers unpaid: the player
+		// is told the purchase did not complete and gets nothing; a purchase the store pays (the
+		// test's own call) brings the pack's CP and closes the shop.
+		[Fact]
+		public void TheShopButtonsPackBringsItsCpOnlyWhenTheStorePays()
+		{
+			var player = TestBoot.IntoHomePort();
+			Until(() => SingletonBase<InAppPurchaseControl>.Instance.IsPrepared(), "the store has no products");
+			var open = Field<UIEventListener>(Shown<ShopButton>(), "m_button");
+			open.onClick(open.gameObject);
+			Until(() => UnityEngine.Object.FindObjectsOfType<ShopItemCell>().Length == 2, "the packs are not listed");
+			var pack = Field<UIEventListener>(UnityEngine.Object.FindObjectsOfType<ShopItemCell>().Single(c => Field<Shop.ShopItem>(c, "m_item").product_id == "cp_100"), "m_button");
+			int cp = player.Cp;
+			var before = Dialogs();
+			pack.onClick(pack.gameObject);
+			Accept(NewDialog<DialogBase>(before, "the pack is not confirmed"));
+			Until(() => Shown<RedistAgeWindow>() != null, "no age asked");
+			var age = Field<UIEventListener>(Shown<RedistAgeWindow>(), "m_button");
+			age.onClick(age.gameObject);
+			Until(() => Dialogs().Any(d => d.m_text.text == "SHOP_PURCHASE_UNCOMPLETE"), "the unpaid purchase is not told");
+			Assert.Equal(cp, player.Cp);
+
+			InAppPurchase.PayNextPurchase();
+			before = Dialogs();
+			pack.onClick(pack.gameObject);
+			Accept(NewDialog<DialogBase>(before, "the pack is not confirmed again"));
+			Until(() => Shown<ShopWindow>() == null, "the shop does not close");
+			Assert.Equal(cp + 100, player.Cp);
+		}
+
 		/// <summary>Taps the icon of the home port's landmark of that type (handled in the next frame).</summary>
 		static void Tap(GameDefine.LandmarkType type)
 		{
