@@ -2,8 +2,9 @@
 // purchases, the wanted poster trade for the posters the hero asks for), the point shop purchases, the
 // box gacha (its draws and refills), the event login bonus, the lucky wheel, the rotation banners' images, receiving presents, and the age registration that in-app
 // purchases ask for, the CP packs and their purchase, granted only on the store's receipt for a
-// purchase the player started. Each answers from the player's in-memory state and refuses a purchase
-// that the player's gold, food, CP or points do not pay for.
+// purchase the player started. Each answers from the player's in-memory state, charges the cost that a
+// scout campaign running for the player lowers, and refuses a purchase that the player's gold, food,
+// CP or points do not pay for.
 namespace Servers;
 
 public sealed partial class StandInServer
@@ -46,7 +47,7 @@ public sealed partial class StandInServer
 		}));
 		Game("game/ResetUserScoutLineup.do", true, (form, p) =>
 		{
-			if (!PayCp(p, ScoutResetCp)) return Fail(LessCp, "not enough CP");
+			if (!PayCp(p, CampaignCost(p, ScoutResetCp, CampaignScoutResetDiscount))) return Fail(LessCp, "not enough CP");
 			scoutBoards[p] = NewScoutBoard();
 			return Ok(new() { ["scout_items"] = ScoutBoard(p).Select(ScoutEntry).ToList(), ["scout_crew_datas"] = new List<object>(), ["reset_cp"] = ScoutResetCp });
 		});
@@ -70,7 +71,7 @@ public sealed partial class StandInServer
 			var slot = PremiumBoard(p).FirstOrDefault(s => s.LineupId == Int(form, "lineup_id", -1));
 			if (slot == null) return Fail(DataNotExist, "no such premium item");
 			if (slot.RestockAt > NowMsec()) return Fail(IllegalArgument, "sold out");
-			if (!PayCp(p, slot.Price)) return Fail(LessCp, "not enough CP");
+			if (!PayCp(p, CampaignCost(p, slot.Price, CampaignScout))) return Fail(LessCp, "not enough CP");
 			p.AddItem(slot.ItemType, (int)slot.ParamId, 1);
 			slot.RestockAt = NowMsec() + 86400000;
 			return Ok(new() { ["result"] = PremiumEntry(slot) });
@@ -286,18 +287,19 @@ public sealed partial class StandInServer
 		var slot = ScoutBoard(p).FirstOrDefault(s => s.Index == Int(form, "index", -1));
 		if (slot == null || slot.Category != category) return Fail(DataNotExist, "no such lineup");
 		if (slot.Bought) return Fail(IllegalArgument, "already bought");
+		int price = CampaignCost(p, slot.Price, CampaignScout);
 		switch (slot.Resource)
 		{
 			case ResourceGold:
-				if (p.Gold < slot.Price) return Fail(LessItem, "not enough gold");
-				p.Gold -= slot.Price;
+				if (p.Gold < price) return Fail(LessItem, "not enough gold");
+				p.Gold -= price;
 				break;
 			case ResourceFood:
-				if (p.Food < slot.Price) return Fail(LessItem, "not enough food");
-				p.Food -= slot.Price;
+				if (p.Food < price) return Fail(LessItem, "not enough food");
+				p.Food -= price;
 				break;
 			default:
-				if (!PayCp(p, slot.Price)) return Fail(LessCp, "not enough CP");
+				if (!PayCp(p, price)) return Fail(LessCp, "not enough CP");
 				break;
 		}
 		slot.Bought = true;
@@ -309,6 +311,17 @@ public sealed partial class StandInServer
 		var hero = Hero(p, (int)slot.ParamId, 1, 1);
 		p.Heroes.Add(hero);
 		return Ok(new() { ["hero"] = hero });
+	}
+
+	// Campaign types (CampaignTypeDef): the scout reset's discount and the scout's purchases' rate.
+	const int CampaignScoutResetDiscount = 8, CampaignScout = 17;
+
+	/// <summary>The cost under the player's campaign of that type running now (its param1, a percent of the cost), as the game counts it.</summary>
+	static int CampaignCost(GamePlayer p, int cost, int type)
+	{
+		long now = NowMsec();
+		var campaign = p.Campaigns.FirstOrDefault(c => Convert.ToInt32(c["type"]) == type && Convert.ToInt64(c["start"]) <= now && now < Convert.ToInt64(c["end"]));
+		return campaign == null ? cost : cost * Convert.ToInt32(campaign["param1"]) / 100;
 	}
 
 	/// <summary>The box gacha's pack id; its box holds one of each of these heroes, drawn in turn.</summary>

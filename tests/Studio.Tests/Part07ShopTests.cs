@@ -388,7 +388,7 @@ namespace Studio.Tests
 		}
 
 		// Job 1: the pub landmark's icon opens the gacha scene; its premium page shows the pack the
-		// game server lists; while the player holds a gacha ticket (the pack's second way to pay) its
+		// game server lists, and its lineup button the pack's lineup; while the player holds a gacha ticket (the pack's second way to pay) its
 		// ticket button draws for the ticket; then a draw, confirmed in its dialog, is paid in CP
 		// through its request, its reveal plays and then the drawn hero is taken into the player's data.
 		[Fact]
@@ -404,6 +404,11 @@ namespace Studio.Tests
 
 			int cp = player.Cp, heroes = player.Heroes.Count;
 			Until(() => content.m_button_ticket.m_button.gameObject.activeSelf && content.m_button_ticket.m_button.onClick != null, "no ticket button");
+			var lineup = Field<UIEventListener>(content, "m_preview_list_btn");
+			lineup.onClick(lineup.gameObject);
+			var preview = Shown<GachaItemPreviewWindow>();
+			Until(() => Field<UITable>(preview.list, "table").enabled, "the pack's lineup is not laid out");
+			preview.DestroyWindow();
 			content.m_button_ticket.m_button.onClick(content.m_button_ticket.m_button.gameObject);
 			Accept(NewDialog<DialogBase>(new DialogBase[0], "no ticket confirm dialog"));
 			Until(() => player.Heroes.Count == heroes + 1, "no ticket draw");
@@ -618,6 +623,39 @@ namespace Studio.Tests
 			Assert.Equal(cp - ((Scout.PremiumShopItem)premiums[0].data).Price, player.Cp);
 			Assert.Equal(items, player.Items.Count);
 			Assert.Equal(potions + 1, player.ItemNum(ItemDef.STAMINA_RECOVERY_POTION, 0));
+		}
+
+		// Job 7: a scout campaign and a scout reset discount running for the player lower what the
+		// scout's purchases and its reset cost, as the board counts them; the server charges that.
+		[Fact]
+		public void RunningScoutCampaignsLowerWhatTheScoutCharges()
+		{
+			var player = TestBoot.IntoHomePort();
+			long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+			foreach (var (id, type) in new[] { (705, CampaignTypeDef.SCOUT_RATE), (706, CampaignTypeDef.SCOUT_RESET_DISCOUNT_RATE) })
+				player.Campaigns.Add(new System.Collections.Generic.Dictionary<string, object>
+				{
+					["campaign_id"] = id, ["type"] = (int)type, ["start"] = now - 3600000, ["end"] = now + 3600000, ["param1"] = 50, ["is_display"] = 1, ["text"] = "half",
+				});
+			var gacha = IntoThePub(player);
+			gacha.m_btn_scout.onClick(gacha.m_btn_scout.gameObject);
+			Until(() => SceneManager.CurrentScene.name == "scout" && Shown<ScoutUI>() != null && Shown<ScoutUI>().GetComponentsInChildren<ScoutCell>().Count(c => c.data != null) == 5, "no scout board");
+			var board = Shown<ScoutUI>();
+			var hero = board.GetComponentsInChildren<ScoutCell>().Single(c => c.data is Scout.ScoutItem_Lineup l && l.Resource == Scout.ReqResource.Gold);
+			long gold = player.Gold;
+			Buy(board, hero);
+			Until(() => player.Gold != gold && !hero.IsUsing, "the hero was not bought");
+			Assert.Equal(gold - ((Scout.ScoutItem_Lineup)hero.data).Price / 2, player.Gold);
+
+			int cp = player.Cp;
+			var before = Dialogs();
+			var reset = Field<UIEventListener>(board, "m_reset_btn");
+			reset.onClick(reset.gameObject);
+			DialogBase confirm = null;
+			Until(() => (confirm = Dialogs().Except(before).FirstOrDefault()) != null, "no reset dialog");
+			confirm.m_confirm.m_btn_accept.onClick(confirm.m_confirm.m_btn_accept.gameObject);
+			Until(() => player.Cp != cp, "the board was not reset");
+			Assert.Equal(cp - Servers.StandInServer.ScoutResetCp / 2, player.Cp);
 		}
 
 		// Job 2: the home port's dockyard opens its board with the server's lineup; a blueprint
