@@ -1,6 +1,6 @@
 // Stand-in for the account server (the paths of DraritixServerConfig): accounts made by device id or
 // open id, kept in memory. Answers carry ret_value as the login screen reads it: 0 done, 1 no user,
-// 2 bound to an open id, 3 not bound, negative an error with its msg.
+// 2 bound to an open id, 3 not bound (the open id check: 1 free, 3 bound), negative an error with its msg.
 using System.Text.Json;
 
 namespace Servers;
@@ -54,7 +54,8 @@ public sealed partial class StandInServer
         routes[Api + "GSSystemCheckOpenIdInfo.php"] = form =>
         {
             if (!Has(form, "openId")) return Error(-1, "openId is empty");
-            return accountsByOpenId.TryGetValue(Key(form), out var account) ? Result(2, account, "0") : Result(1, null, "0");
+            // The open id check's own codes (OptionSNSLogin): 1 free to bind, 3 already bound.
+            return accountsByOpenId.TryGetValue(Key(form), out var account) ? Result(3, account, "0") : Result(1, null, "0");
         };
         routes[Api + "GSSystemGameAccountOpenIdLogin.php"] = form =>
         {

@@ -100,7 +100,7 @@ namespace Studio.Tests
 			Assert.Equal((string)Body(first.response)["game_account"], (string)Body(second)["game_account"]);
 
 			var after = Wait(cb => DraritixServerRequest.RequestCheckOpenIdAsync(Stage, "oid-login", "facebook", Game, cb));
-			Assert.Equal(2, (int)Body(after.response)["ret_value"]);
+			Assert.Equal(3, (int)Body(after.response)["ret_value"]);
 		}
 
 		[Fact]

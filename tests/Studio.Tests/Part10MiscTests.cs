@@ -251,6 +251,54 @@ namespace Studio.Tests
 			}
 		}
 
+		// Job 3: a Facebook account already bound to another player, chosen in this player's SNS
+		// row, is offered as a switch (the open id check answers "bound"); its yes goes back to the
+		// login scene, whose Facebook button logs in to the player that the account is bound to.
+		[Fact]
+		public void AFacebookAccountBoundToAnotherPlayerIsOfferedAsASwitchToThatPlayer()
+		{
+			try
+			{
+				TestBoot.IntoHomePort();
+				string bound = gossoLoginTool.gossoGameAccount;
+				FB.StandInAccount = new AccessToken("token", "fb-" + Guid.NewGuid().ToString("N"), DateTime.Now.AddDays(1), new[] { "public_profile" });
+				// The test's own call on the account server: the Facebook account is bound to that player.
+				gossoLoginTool.BindOpenIdAsync(FB.StandInAccount.UserId, "facebook", (ok, r) => Assert.True(ok), false);
+
+				TestBoot.IntoHomePort();
+				Assert.NotEqual(bound, gossoLoginTool.gossoGameAccount);
+				Tap(Field<UIEventListener>(OpenOptionTab<OptionContents03>(2), "m_sns_loging"));
+				Tap(Field<UIEventListener>(Only<OptionSNSLogin>(), "m_btn_main"));
+				DialogBase dialog = null;
+				FramesUntil(() => (dialog = UnityEngine.Object.FindObjectsOfType<DialogBase>().SingleOrDefault()) != null, 3000);
+				Assert.Equal("OPTION_SNS_BIND_SWTICH", dialog.m_text.text);
+				Tap(dialog.m_noYes.m_btn_accept);
+				gossoGameLoginUI ui = null;
+				FramesUntil(() => (ui = UnityEngine.Object.FindObjectsOfType<gossoGameLoginUI>().FirstOrDefault()) != null && SceneManager.IsDone && ui.FB_btn.onClick.Count > 0, 3000);
+				Tap(ui.FB_btn);
+				FramesUntil(() => SimMain.GetSimMain() != null && SceneManager.IsDone, 12000);
+				Assert.Equal(bound, gossoLoginTool.gossoGameAccount);
+			}
+			finally
+			{
+				SystemInfo.StandInDevice = null;
+				FB.StandInAccount = null;
+				FB.LogOut();
+			}
+		}
+
+		// Job 2: the profile tab shows the player's transfer id; the other tab's copyright dialog
+		// opens and its close button closes it.
+		[Fact]
+		public void TheProfileShowsTheTransferIdAndTheCopyrightDialogClosesWithItsButton()
+		{
+			var player = TestBoot.IntoHomePort();
+			Assert.EndsWith(player.Account, Field<UILabel>(OpenOptionTab<OptionContents01>(0), "m_transfer_id").text);
+			Tap(Field<UIEventListener>(OpenOptionTab<OptionContents03>(2), "m_copyright"));
+			Tap(Field<UIEventListener>(Only<CopyRightDialog>(), "m_close_button"));
+			FramesUntil(() => UnityEngine.Object.FindObjectsOfType<CopyRightDialog>().Length == 0, 3000);
+		}
+
 		// Job 4: a transfer password set in the options (the transfer code row) lets another
 		// device take the account over in the transfer window; a wrong password is refused.
 		[Fact]
