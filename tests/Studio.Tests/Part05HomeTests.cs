@@ -356,9 +356,9 @@ namespace Studio.Tests
 		internal static MapMain IntoEventArea(string scene)
 		{
 			MapMain map = IntoMap("map");
-			// The event button listens once the map UI has started.
+			// The event button listens once the map UI has started, and takes taps once no step of the chart runs.
 			GameObject events = map.m_map_ui.m_obj_event_button;
-			TestBoot.RunUntil(seen => UIEventListener.Get(events).onClick != null, 60);
+			TestBoot.RunUntil(seen => UIEventListener.Get(events).onClick != null && !map.IsProcExec(), 600);
 			Tap(events);
 			Tap(UnityEngine.Object.FindObjectsOfType<MapRegularEventAreaCell>().Concat<Component>(UnityEngine.Object.FindObjectsOfType<MapSpecialEventAreaCell>()).Single().gameObject);
 			return IntoMap(scene);
