@@ -301,7 +301,8 @@ namespace Studio.Tests
 		public void TheMapDrawsTheSeriesAreasHubsAndCoursesFromTheData()
 		{
 			TestBoot.IntoHomePort();
-			MapBase chart = IntoMap("map").m_map_func;
+			MapMain map = IntoMap("map");
+			MapBase chart = map.m_map_func;
 			Assert.Equal(new[] { 1 }, chart.GetSeries().GetIds());
 			Assert.Equal(1, chart.GetAreaMax());
 			// Both hubs of area 1 have their icons, on the chart where the table puts them.
@@ -312,6 +313,31 @@ namespace Studio.Tests
 			MapCourseContainer course = UnityEngine.Object.FindObjectsOfType<MapCourseContainer>().Single();
 			Assert.Equal(new Vector2(100, 0), course.m_line_bezier.m_end_v);
 			Assert.Equal(new Vector2(50, 50), course.m_line_bezier.m_controll_v);
+			// Its area button opens the area window, the second chapter's paging hidden while its first area is not open.
+			GameObject area_button = map.m_map_ui.m_obj_area_button;
+			TestBoot.RunUntil(seen => UIEventListener.Get(area_button).onClick != null, 60);
+			Tap(area_button);
+			Assert.False(UnityEngine.Object.FindObjectsOfType<MapAreaSelectWindow>().Single().m_chapter_select_root.activeSelf);
+		}
+
+		/// <summary>On the sea chart, the hub that the cleared quest 1 leads to is open: its tap lists the quest the player
+		/// holds there, whose start button opens the sortie for it.</summary>
+		[Fact]
+		public void TheChartsHubOpenedByAClearedQuestListsItsQuestAndStartsIt()
+		{
+			var player = TestBoot.IntoHomePort();
+			// The test's own calls: quest 1 cleared, quest 2 accepted, the in-game tutorials done.
+			player.ClearedQuests.Add(1);
+			player.AcceptedQuests.Add(2);
+			player.IngameTutorial = -1;
+			MapBase chart = IntoMap("map").m_map_func;
+			Assert.True(chart.IsHubEnable(1, 2));
+			Tap(chart.GetHubIconObject(1, 2).GetComponent<MapHubContainer>().m_icon_button_object);
+			QuestCell quest = UnityEngine.Object.FindObjectsOfType<QuestCell>().Single();
+			Assert.Equal("quest2", quest.m_title_text.text);
+			Tap(quest.m_button_start);
+			TestBoot.RunUntil(seen => SortieSelectWindow.Instance != null, 600);
+			Assert.Equal(2, QuestUtil.GetLastQuestId());
 		}
 
 		// The home port's map button opened (as SimMainUI's with no series saved), or a tap already
@@ -330,9 +356,9 @@ namespace Studio.Tests
 		internal static MapMain IntoEventArea(string scene)
 		{
 			MapMain map = IntoMap("map");
-			// The event button listens once the map UI has started.
+			// The event button listens once the map UI has started, and takes taps once no step of the chart runs.
 			GameObject events = map.m_map_ui.m_obj_event_button;
-			TestBoot.RunUntil(seen => UIEventListener.Get(events).onClick != null, 60);
+			TestBoot.RunUntil(seen => UIEventListener.Get(events).onClick != null && !map.IsProcExec(), 600);
 			Tap(events);
 			Tap(UnityEngine.Object.FindObjectsOfType<MapRegularEventAreaCell>().Concat<Component>(UnityEngine.Object.FindObjectsOfType<MapSpecialEventAreaCell>()).Single().gameObject);
 			return IntoMap(scene);
@@ -539,9 +565,11 @@ namespace Studio.Tests
 			DockyardUI ui = null;
 			TestBoot.RunUntil(seen => (ui = UnityEngine.Object.FindObjectsOfType<DockyardUI>().FirstOrDefault()) != null && UnityEngine.Object.FindObjectsOfType<ScoutCell>().Any(c => c.data != null), 3000);
 			Assert.NotNull(ui);
+			// The lineup is renewed at the reply's time (sent in seconds): in an hour.
+			Assert.Equal(TimeUtil.Date2String(DateTime.Now.AddHours(1), TimeUtil.DATE_TYPE.DATE), ui.transform.Find("m_refresh_time").GetComponent<UILabel>().text.Split(' ')[0]);
 
 			// A blueprint's card: its window says the price, its button buys it for dockyard points.
-			var slot = player.Home.Lineup.First(s => s.Category == 17);
+			var slot = player.Home.Lineup[0];
 			ScoutCell card = UnityEngine.Object.FindObjectsOfType<ScoutCell>().Single(c => c.data is Scout.DockyardItem item && item.Index == slot.Index);
 			int points = player.Home.DockyardPoint;
 			Tap(card.gameObject);
@@ -553,6 +581,13 @@ namespace Studio.Tests
 			Assert.Equal(slot.Num, player.ItemNum(17, slot.ItemId));
 			// The screen's points are the server's (the reply's player data is taken in).
 			Assert.Equal(player.Home.DockyardPoint, UserDataManager.Param.dockyard_point);
+			// ... and the next card, for the points left.
+			var next = player.Home.Lineup[1];
+			ScoutCell next_card = UnityEngine.Object.FindObjectsOfType<ScoutCell>().Single(c => c.data is Scout.DockyardItem item && item.Index == next.Index);
+			Tap(next_card.gameObject);
+			Tap(UnityEngine.Object.FindObjectsOfType<ItemInfoWindow>().Single(w => w.Data == next_card).m_button.gameObject);
+			TestBoot.RunUntil(seen => !next_card.IsUsing, 600);
+			Assert.Equal(points - slot.Price - next.Price, player.Home.DockyardPoint);
 
 			// The reset, confirmed, spends its gems and shows a new lineup.
 			int cp = player.Cp;
@@ -562,16 +597,18 @@ namespace Studio.Tests
 			Assert.Equal(cp - Servers.StandInServer.DockyardResetCp, player.Cp);
 			Assert.All(UnityEngine.Object.FindObjectsOfType<ScoutCell>(), c => Assert.True(c.IsUsing));
 
-			// The blueprint bought is exchanged for dockyard points from the exchange list.
+			// A blueprint bought is exchanged for dockyard points from the exchange list.
 			points = player.Home.DockyardPoint;
+			int drawings = Enumerable.Range(1, 5).Sum(id => player.ItemNum(17, id));
 			Tap(ui.ExchangeButton);
 			ItemBoxCell row = null;
 			TestBoot.RunUntil(seen => (row = UnityEngine.Object.FindObjectsOfType<ItemBoxCell>().FirstOrDefault(c => c.m_button_2_l.gameObject.activeSelf)) != null, 300);
 			Assert.NotNull(row);
 			Tap(row.m_button_2_l.gameObject);
 			Accept();
-			TestBoot.RunUntil(seen => player.ItemNum(17, slot.ItemId) == slot.Num - 1, 600);
+			TestBoot.RunUntil(seen => player.Home.DockyardPoint != points, 600);
 			Assert.Equal(points + Servers.StandInServer.DockyardPointPerDrawing, player.Home.DockyardPoint);
+			Assert.Equal(drawings - 1, Enumerable.Range(1, 5).Sum(id => player.ItemNum(17, id)));
 		}
 
 		[Fact]

@@ -281,6 +281,37 @@ namespace Studio.Tests
 			Assert.Equal(cp + 100, player.Cp);
 		}
 
+		// Job 3: the home port's shop button opens the shop with the store's CP packs; a pack
+		// tapped and confirmed asks the age and goes to the store, which answers unpaid: the player
+		// is told the purchase did not complete and gets nothing; a purchase the store pays (the
+		// test's own call) brings the pack's CP and closes the shop.
+		[Fact]
+		public void TheShopButtonsPackBringsItsCpOnlyWhenTheStorePays()
+		{
+			var player = TestBoot.IntoHomePort();
+			Until(() => SingletonBase<InAppPurchaseControl>.Instance.IsPrepared(), "the store has no products");
+			var open = Field<UIEventListener>(Shown<ShopButton>(), "m_button");
+			open.onClick(open.gameObject);
+			Until(() => UnityEngine.Object.FindObjectsOfType<ShopItemCell>().Length == 2, "the packs are not listed");
+			var pack = Field<UIEventListener>(UnityEngine.Object.FindObjectsOfType<ShopItemCell>().Single(c => Field<Shop.ShopItem>(c, "m_item").product_id == "cp_100"), "m_button");
+			int cp = player.Cp;
+			var before = Dialogs();
+			pack.onClick(pack.gameObject);
+			Accept(NewDialog<DialogBase>(before, "the pack is not confirmed"));
+			Until(() => Shown<RedistAgeWindow>() != null, "no age asked");
+			var age = Field<UIEventListener>(Shown<RedistAgeWindow>(), "m_button");
+			age.onClick(age.gameObject);
+			Until(() => Dialogs().Any(d => d.m_text.text == "SHOP_PURCHASE_UNCOMPLETE"), "the unpaid purchase is not told");
+			Assert.Equal(cp, player.Cp);
+
+			InAppPurchase.PayNextPurchase();
+			before = Dialogs();
+			pack.onClick(pack.gameObject);
+			Accept(NewDialog<DialogBase>(before, "the pack is not confirmed again"));
+			Until(() => Shown<ShopWindow>() == null, "the shop does not close");
+			Assert.Equal(cp + 100, player.Cp);
+		}
+
 		/// <summary>Taps the icon of the home port's landmark of that type (handled in the next frame).</summary>
 		static void Tap(GameDefine.LandmarkType type)
 		{
@@ -331,8 +362,33 @@ namespace Studio.Tests
 			Assert.False(Field<UIButton>(window, "m_all_recieve_btn").isEnabled);
 		}
 
+		// Job 5: the presents a window showed are sent back as read when its close button is
+		// tapped (all of them as one list); they stay in the box, unreceived, and show as no longer
+		// new when it opens again.
+		[Fact]
+		public void ThePresentBoxClosedMarksThePresentsShownReadAndReceivesNothing()
+		{
+			var player = TestBoot.IntoHomePort();
+			player.Presents.Clear();
+			player.Presents.Add(new Servers.StandInServer.GamePresent { Id = 910001, Title = "one", Reward = new Servers.StandInServer.GameItem { Category = 19, Id = 1, Num = 5 } });
+			player.Presents.Add(new Servers.StandInServer.GamePresent { Id = 910002, Title = "news" });
+			int tickets = player.ItemNum(19, 1);
+			System.Collections.Generic.List<SvPresent> Listed(PresentBoxWindow w) => w.GetComponentsInChildren<PresentCell>().Select(c => Field<SvPresent>(c, "m_message")).Where(m => m != null).ToList();
+			var window = PresentBoxWindow.CreateAndOpen();
+			Until(() => Listed(window).Count == 2, "the presents are not listed");
+			var close = Field<FullWindow>(window, "m_full_window").m_close_button;
+			close.onClick(close.gameObject);
+			Until(() => player.Presents.All(x => x.Read), "the presents shown are not marked read");
+			Assert.Equal(2, player.Presents.Count);
+			Assert.Equal(tickets, player.ItemNum(19, 1));
+
+			window = PresentBoxWindow.CreateAndOpen();
+			Until(() => Listed(window).Count == 2, "the presents are not listed again");
+			Assert.All(Listed(window), m => Assert.Equal(0, m.is_new));
+		}
+
 		// Job 1: the pub landmark's icon opens the gacha scene; its premium page shows the pack the
-		// game server lists; while the player holds a gacha ticket (the pack's second way to pay) its
+		// game server lists, and its lineup button the pack's lineup; while the player holds a gacha ticket (the pack's second way to pay) its
 		// ticket button draws for the ticket; then a draw, confirmed in its dialog, is paid in CP
 		// through its request, its reveal plays and then the drawn hero is taken into the player's data.
 		[Fact]
@@ -348,6 +404,11 @@ namespace Studio.Tests
 
 			int cp = player.Cp, heroes = player.Heroes.Count;
 			Until(() => content.m_button_ticket.m_button.gameObject.activeSelf && content.m_button_ticket.m_button.onClick != null, "no ticket button");
+			var lineup = Field<UIEventListener>(content, "m_preview_list_btn");
+			lineup.onClick(lineup.gameObject);
+			var preview = Shown<GachaItemPreviewWindow>();
+			Until(() => Field<UITable>(preview.list, "table").enabled, "the pack's lineup is not laid out");
+			preview.DestroyWindow();
 			content.m_button_ticket.m_button.onClick(content.m_button_ticket.m_button.gameObject);
 			Accept(NewDialog<DialogBase>(new DialogBase[0], "no ticket confirm dialog"));
 			Until(() => player.Heroes.Count == heroes + 1, "no ticket draw");
@@ -422,6 +483,20 @@ namespace Studio.Tests
 			UIEventListener.Get(confirm_reset.gameObject).onClick(confirm_reset.gameObject);
 			Accept(NewDialog<DialogBase>(before, "no reset confirm dialog"));
 			Until(() => player.BoxDrawn == 0 && box.GachaPack[0].box_gacha.left_num == 3, "the box is not filled again");
+		}
+
+		// Job 1: once its box is empty, the box gacha's draw button is disabled (the server
+		// refuses an empty box's draw too).
+		[Fact]
+		public void TheBoxGachasDrawButtonIsDisabledOnceItsBoxIsEmpty()
+		{
+			var player = TestBoot.IntoHomePort();
+			player.BoxDrawn = 3;
+			var box = Field<GachaPage_Premium>(IntoThePub(player), "m_gacha_premium").Contents.OfType<GachaContent_Box>().Single();
+			Until(() => box.m_button_ticket.m_button.onClick != null, "the box's buttons are not set");
+			Assert.Equal(0, box.GachaPack[0].box_gacha.left_num);
+			Assert.True(box.m_button_ticket.m_button.gameObject.activeInHierarchy);
+			Assert.False(box.m_button_ticket.m_button.GetComponent<UIButton>().isEnabled);
 		}
 
 		// Job 7: a resource ship campaign running for the player comes with the player's data and
@@ -548,6 +623,39 @@ namespace Studio.Tests
 			Assert.Equal(cp - ((Scout.PremiumShopItem)premiums[0].data).Price, player.Cp);
 			Assert.Equal(items, player.Items.Count);
 			Assert.Equal(potions + 1, player.ItemNum(ItemDef.STAMINA_RECOVERY_POTION, 0));
+		}
+
+		// Job 7: a scout campaign and a scout reset discount running for the player lower what the
+		// scout's purchases and its reset cost, as the board counts them; the server charges that.
+		[Fact]
+		public void RunningScoutCampaignsLowerWhatTheScoutCharges()
+		{
+			var player = TestBoot.IntoHomePort();
+			long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+			foreach (var (id, type) in new[] { (705, CampaignTypeDef.SCOUT_RATE), (706, CampaignTypeDef.SCOUT_RESET_DISCOUNT_RATE) })
+				player.Campaigns.Add(new System.Collections.Generic.Dictionary<string, object>
+				{
+					["campaign_id"] = id, ["type"] = (int)type, ["start"] = now - 3600000, ["end"] = now + 3600000, ["param1"] = 50, ["is_display"] = 1, ["text"] = "half",
+				});
+			var gacha = IntoThePub(player);
+			gacha.m_btn_scout.onClick(gacha.m_btn_scout.gameObject);
+			Until(() => SceneManager.CurrentScene.name == "scout" && Shown<ScoutUI>() != null && Shown<ScoutUI>().GetComponentsInChildren<ScoutCell>().Count(c => c.data != null) == 5, "no scout board");
+			var board = Shown<ScoutUI>();
+			var hero = board.GetComponentsInChildren<ScoutCell>().Single(c => c.data is Scout.ScoutItem_Lineup l && l.Resource == Scout.ReqResource.Gold);
+			long gold = player.Gold;
+			Buy(board, hero);
+			Until(() => player.Gold != gold && !hero.IsUsing, "the hero was not bought");
+			Assert.Equal(gold - ((Scout.ScoutItem_Lineup)hero.data).Price / 2, player.Gold);
+
+			int cp = player.Cp;
+			var before = Dialogs();
+			var reset = Field<UIEventListener>(board, "m_reset_btn");
+			reset.onClick(reset.gameObject);
+			DialogBase confirm = null;
+			Until(() => (confirm = Dialogs().Except(before).FirstOrDefault()) != null, "no reset dialog");
+			confirm.m_confirm.m_btn_accept.onClick(confirm.m_confirm.m_btn_accept.gameObject);
+			Until(() => player.Cp != cp, "the board was not reset");
+			Assert.Equal(cp - Servers.StandInServer.ScoutResetCp / 2, player.Cp);
 		}
 
 		// Job 2: the home port's dockyard opens its board with the server's lineup; a blueprint
