@@ -148,6 +148,10 @@ public sealed partial class StandInServer
 				return Fail(DataNotExist, "wrong account id or transfer password");
 			owner.Uuid = form.GetValueOrDefault("uuid", "");
 			owner.TransferPassword = null;
+			// From now on this device logs in to the owner's account at the account server too.
+			var device = System.Text.Json.JsonDocument.Parse(form.GetValueOrDefault("deviceInfo", "{}")).RootElement;
+			var ownerAccount = accountsByUser.Values.FirstOrDefault(a => a.GameAccount == owner.Account);
+			if (ownerAccount != null && device.TryGetProperty("deviceId", out var deviceId)) accountsByDevice[deviceId.GetString()] = ownerAccount;
 			return Ok();
 		});
 

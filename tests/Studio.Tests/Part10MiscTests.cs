@@ -331,8 +331,10 @@ namespace Studio.Tests
 				Tap(Field<UIEventListener>(transfer, "m_ok_button"));
 				FramesUntil(() => PlayerPrefs.GetString("account_id") == owner.Account, 3000);
 				Assert.Null(owner.TransferPassword);
-				// The game starts again (SceneManager.ReDownload) into the home port.
-				FramesUntil(() => SimMain.GetSimMain() != null && SceneManager.IsDone, 12000);
+				// The game starts again (SceneManager.ReDownload) into the home port, logged in to the owner's account.
+				Assert.Contains("boot", TestBoot.RunUntil(seen => seen.Contains("boot"), 12000));
+				TestBoot.RunUntil(seen => SimMain.GetSimMain() != null && SceneManager.IsDone, 12000);
+				Assert.Equal(owner.Account, PlayerPrefs.GetString("account_id"));
 			}
 			finally
 			{
