@@ -131,15 +131,20 @@ namespace Studio.Tests
 		public void TheSettingsTabsSwitchesAreShownAgainAfterARestart()
 		{
 			TestBoot.IntoHomePort();
-			var tab = OpenOptionTab<OptionContents02>(1);
-			tab.OnClickBgmOn();
-			tab.OnClickSeOn();
-			tab.OnClickSkipOn();
-			tab.OnClickBgmOff();
-			tab.OnClickSkipOff();
-			tab.OnClickLangEn();
-			tab.OnClickAutoSkillOff();
-			tab.OnClickAutoSkillOn();
+			// The switches start the other way round from where the taps leave them (the test's own calls).
+			foreach (var type in new[] { GameFunction.Type.BGM, GameFunction.Type.SKIP, GameFunction.Type.LANG })
+			{
+				GameFunction.SetFunctionEnable(type, true);
+			}
+			GameFunction.SetFunctionEnable(GameFunction.Type.SE, false);
+			GameFunction.SetFunctionEnable(GameFunction.Type.AUTO_SKILL, false);
+			// Function i's on button is button 2·i, its off button 2·i+1: BGM, SE and skip on, BGM and skip off,
+			// English, auto skill off and on again.
+			var buttons = Field<UIButton[]>(OpenOptionTab<OptionContents02>(1), "m_buttons");
+			foreach (int button in new[] { 0, 2, 6, 1, 7, 9, 13, 12 })
+			{
+				Tap(buttons[button]);
+			}
 
 			Host.Reset();
 			Assert.Contains("sim", TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone, 12000));
