@@ -295,6 +295,20 @@ namespace Studio.Tests
 			Assert.Equal(Servers.StandInServer.PvPCostMax, UserDataManager.Param.pvp_cost);
 		}
 
+		/// <summary>Short of free gacha points, as a lineup paid in them asks: the notice shows, and once closed the
+		/// sequence reports that nothing was spent.</summary>
+		[Fact]
+		public void ShortOfGachaPointsTheNoticeShowsAndNothingIsSpent()
+		{
+			TestBoot.IntoHomePort();
+			UserDataManager.Param.free_gacha_point = 0;
+			bool? done = null;
+			ResourceConsumeManager.Consume(ConsumeType.GachaPoint, 1, b => done = b, true, null);
+			Accept();
+			TestBoot.RunUntil(seen => done != null, 300);
+			Assert.False(done);
+		}
+
 		/// <summary>The sea chart, opened as the home port's map button opens it: the series' areas, their hubs
 		/// and courses drawn from the map tables, the areas the player holds open.</summary>
 		[Fact]
@@ -330,6 +344,8 @@ namespace Studio.Tests
 			player.ClearedQuests.Add(1);
 			player.AcceptedQuests.Add(2);
 			player.IngameTutorial = -1;
+			// ... taken in before the chart is drawn from them.
+			Refresh();
 			MapBase chart = IntoMap("map").m_map_func;
 			Assert.True(chart.IsHubEnable(1, 2));
 			Tap(chart.GetHubIconObject(1, 2).GetComponent<MapHubContainer>().m_icon_button_object);
