@@ -12,7 +12,7 @@ public class BtlDef
 	public const int SHIP_MAX = 19;							// 母艦と前中後の各列(SortieSelect.SORTIE_LINE_MAX)
 	public const int HERO_MAX = SHIP_MAX;					// 一隻に一人
 	public const int NEED_SHIP_NUM = 1;
-	public const int GA_ROUND_MAX = 5;						// 三回負けるまで
+	public const int GA_ROUND_MAX = 3;						// 攻撃デッキ三つ (GA_DECK1..3)
 
 	// フレーム
 	public const int BASE_FRAME_RATE = 30;

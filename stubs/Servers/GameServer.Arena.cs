@@ -19,6 +19,9 @@ public sealed partial class StandInServer
 	/// <summary>The PvP cost a player holds at most (and starts with).</summary>
 	public const int PvPCostMax = 5;
 	public const int PvPCostRecoverySec = 600;
+	/// <summary>The grand arena's cost a player holds at most (and starts with).</summary>
+	public const int GACostMax = 5;
+	public const int GACostRecoverySec = 600;
 
 	public sealed class ChatMessage
 	{
@@ -49,6 +52,14 @@ public sealed partial class StandInServer
 		{
 			get => PvPCostMax - (int)((Math.Max(0, PvPCostMaxTime - NowMsec()) + PvPCostRecoverySec * 1000L - 1) / (PvPCostRecoverySec * 1000L));
 			set => PvPCostMaxTime = NowMsec() + (long)(PvPCostMax - value) * PvPCostRecoverySec * 1000L;
+		}
+		/// <summary>When the grand arena's cost is full again: it recovers one battle every GACostRecoverySec.</summary>
+		public long GACostMaxTime = NowMsec();
+		/// <summary>The grand arena battles the player may still start (StartGABattle.do takes one).</summary>
+		public int GACost
+		{
+			get => GACostMax - (int)((Math.Max(0, GACostMaxTime - NowMsec()) + GACostRecoverySec * 1000L - 1) / (GACostRecoverySec * 1000L));
+			set => GACostMaxTime = NowMsec() + (long)(GACostMax - value) * GACostRecoverySec * 1000L;
 		}
 		/// <summary>The grand arena's three decks of each type (3 attack, 4 defence), as SetGADeck.do sent them.</summary>
 		public readonly Dictionary<int, IEnumerable<object>> GADecks = new Dictionary<int, IEnumerable<object>>();
@@ -301,6 +312,10 @@ public sealed partial class StandInServer
 		param["pvp_cost_max"] = PvPCostMax;
 		param["pvp_cost_max_time"] = state.PvPCostMaxTime;
 		param["pvp_cost_recovery_sec"] = PvPCostRecoverySec;
+		param["ga_cost"] = state.GACost;
+		param["ga_cost_max"] = GACostMax;
+		param["ga_cost_max_time"] = state.GACostMaxTime;
+		param["ga_cost_recovery_sec"] = GACostRecoverySec;
 		// The player's place in each ranking (by what it counts, RankingCountTypeDef): every ranking goes by league point here.
 		userData["ranking"] = Enumerable.Range(0, 7).Select(id => (object)new Dictionary<string, object> { ["id"] = id, ["rank"] = LeagueRank(p), ["point"] = state.LeaguePoint }).ToList();
 		// Three decks of each type, with no ships until one is set.

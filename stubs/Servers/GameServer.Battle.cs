@@ -18,6 +18,8 @@ public sealed partial class StandInServer
 	public const int PvPWinPoint = 20;
 	public const int PvPLosePoint = 10;
 	public const int NoBattle = 3001;
+	/// <summary>The rounds of a grand arena match: one for each of the player's three attack decks.</summary>
+	public const int GARounds = 3;
 
 	sealed class GameBattle
 	{
@@ -68,18 +70,21 @@ public sealed partial class StandInServer
 		{
 			GamePlayer opponent = RevengeOpponent(p, Long(form, "revenge_log_id")) ?? PlayersByAccount.Values.Where(o => o != p).OrderBy(o => o.UserId).FirstOrDefault();
 			if (opponent == null) return Fail(DataNotExist, "no opponent");
-			int point = PvPPoint(p);
-			return Ok(new()
-			{
-				["opponent_data"] = new Dictionary<string, object>
-				{
-					["param"] = new Dictionary<string, object> { ["user_id"] = opponent.UserId, ["user_name"] = opponent.Account, ["level"] = 1 + opponent.ClearedQuests.Count / 3, ["gold"] = opponent.Gold, ["food"] = opponent.Food },
-					["ships"] = opponent.Ships,
-				},
-				["points"] = new Dictionary<string, object> { ["win_my_rank_point"] = point + PvPWinPoint, ["lose_my_rank_point"] = Math.Max(0, point - PvPLosePoint), ["win_my_deco_point"] = 0, ["lose_my_deco_point"] = 0 },
-				["leader"] = new Dictionary<string, object> { ["hero_id"] = 1, ["hero_level"] = 1, ["hero_rarity"] = 1, ["hero_awakening"] = 0, ["hero_job_level"] = 1 },
-				["next_ready_req_gold"] = PvPCostGold * (Int(form, "ready_count") + 1),
-			});
+			var reply = ReadyReply(p, opponent);
+			((Dictionary<string, object>)reply["opponent_data"])["ships"] = opponent.Ships;
+			reply["next_ready_req_gold"] = PvPCostGold * (Int(form, "ready_count") + 1);
+			return Ok(reply);
+		});
+		// A grand arena opponent fights each round with its fleet.
+		Game("game/ReadyGABattle.do", true, (form, p) =>
+		{
+			GamePlayer opponent = PlayersByAccount.Values.Where(o => o != p).OrderBy(o => o.UserId).FirstOrDefault();
+			if (opponent == null) return Fail(DataNotExist, "no opponent");
+			var reply = ReadyReply(p, opponent);
+			((Dictionary<string, object>)reply["opponent_data"])["round_data"] = Enumerable.Range(0, GARounds)
+				.Select(round => (object)new Dictionary<string, object> { ["round"] = round, ["party"] = opponent.Ships, ["rand_seed"] = round + 1 }).ToList();
+			reply["next_ready_req_cost"] = 0;
+			return Ok(reply);
 		});
 		Game("game/ConsumePvPCost.do", true, (form, p) =>
 		{
@@ -118,6 +123,21 @@ public sealed partial class StandInServer
 			["ships"] = p.Ships,
 			["soldiers"] = p.Heroes.Select(h => (object)new Dictionary<string, object> { ["hero"] = h, ["crew_list"] = new List<object>() }).ToList(),
 		}));
+	}
+
+	/// <summary>A ready reply's opponent, the points a win or a loss brings and the leader.</summary>
+	Dictionary<string, object> ReadyReply(GamePlayer p, GamePlayer opponent)
+	{
+		int point = PvPPoint(p);
+		return new Dictionary<string, object>
+		{
+			["opponent_data"] = new Dictionary<string, object>
+			{
+				["param"] = new Dictionary<string, object> { ["user_id"] = opponent.UserId, ["user_name"] = opponent.Account, ["level"] = 1 + opponent.ClearedQuests.Count / 3, ["gold"] = opponent.Gold, ["food"] = opponent.Food },
+			},
+			["points"] = new Dictionary<string, object> { ["win_my_rank_point"] = point + PvPWinPoint, ["lose_my_rank_point"] = Math.Max(0, point - PvPLosePoint), ["win_my_deco_point"] = 0, ["lose_my_deco_point"] = 0 },
+			["leader"] = new Dictionary<string, object> { ["hero_id"] = 1, ["hero_level"] = 1, ["hero_rarity"] = 1, ["hero_awakening"] = 0, ["hero_job_level"] = 1 },
+		};
 	}
 
 	/// <summary>Starts a quest (or expedition) battle with ships of the player; a raid needs a key.</summary>

@@ -213,12 +213,13 @@ public sealed partial class StandInServer
 			return Ok();
 		});
 
-		// A refill bought with gems: the stamina product, or the PvP cost's (product 3).
+		// A refill bought with gems: the stamina product, the PvP cost's (product 3) or the grand arena cost's (product 4).
 		Game("game/PurchaseProduct.do", true, (form, p) =>
 		{
 			if (p.Cp < StaminaRefillCp) return Fail(LessCp, "not enough cp");
 			SpendCp(p, StaminaRefillCp);
 			if (Int(form, "product_id") == 3) ArenaOf(p).PvPCost = PvPCostMax;
+			else if (Int(form, "product_id") == 4) ArenaOf(p).GACost = GACostMax;
 			else p.Home.Stamina = p.Home.StaminaMax;
 			return Ok();
 		});

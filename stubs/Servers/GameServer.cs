@@ -332,8 +332,13 @@ public sealed partial class StandInServer
 
 		// Arena and league: each answers an empty board (the guild chain and guild war keep their state in GameServer.GvG.cs).
 		Game("game/StartPvPBattle.do", true, (form, p) => Ok(new() { ["pvp_battle_id"] = nextUniqueId++ }));
-		Game("game/StartGABattle.do", true, (form, p) => Ok(new() { ["ga_battle_id"] = nextUniqueId++ }));
-		Game("game/ReadyGABattle.do", true, (form, p) => Ok(new() { ["next_ready_req_cost"] = 0 }));
+		// A grand arena match started takes one of the player's GA cost.
+		Game("game/StartGABattle.do", true, (form, p) =>
+		{
+			if (ArenaOf(p).GACost < 1) return Fail(IllegalArgument, "not enough ga cost");
+			ArenaOf(p).GACost--;
+			return Ok(new() { ["ga_battle_id"] = nextUniqueId++ });
+		});
 		Game("game/EndGABattle.do", true, (form, p) => Ok(new() { ["result"] = new Dictionary<string, object> { ["my_rank"] = 0, ["my_rank_point"] = 0 } }));
 		Game("game/GuildChainReadyQuestBattle.do", true, (form, p) =>
 		{

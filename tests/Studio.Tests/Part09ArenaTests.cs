@@ -301,6 +301,35 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
+		// Job 4, attack: the battle select's grand arena button opens the attack deck setting; the auto
+		// button fills the three decks, and the start button takes an opponent and goes into the
+		// battle, whose start takes one of the player's GA cost.
+		[Fact]
+		public void GrandArenaAttackStartsItsBattleForOneCost()
+		{
+			var p = TestBoot.IntoHomePort();
+			OtherPlayer("arena-ga-rival").client.Dispose();
+			for (int i = 1; i <= 2; i++)
+			{
+				p.Heroes.Add(new Dictionary<string, object>(p.Heroes[0]) { ["user_hero_id"] = 900000L + p.UserId * 10 + i });
+			}
+			Host.Reset();	// a restart takes the new heroes in with the player's data
+			TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone && SimMain.GetSimMain().IsSceneLoadCompleted());
+			var window = PvPBattleSelectWindow.Open(null);
+			var button = Field<UIEventListener>(window, "m_button_ga");
+			Frames(() => button.onClick != null);
+			Tap(button);
+			var setting = GrandAreanaSettingWindow.Instance;
+			Assert.False(setting.IsDefence);
+			Host.Frame();
+			Tap(Field<UIEventListener>(setting, "m_button_auto"));
+			Tap(Field<UIEventListener>(setting, "m_button_start"));
+			Frames(() => BtlMain.GetBtlMain() != null && BtlMain.GetBtlMain().m_mode == BATTLE_MODE.BATTLE, 3000);
+			Assert.True(BtlMain.GetBtlMain().IsGABattle());
+			Assert.Equal(Servers.StandInServer.GACostMax - 1, TestServers.Server.ArenaOf(p).GACost);
+			Host.Reset();
+		}
+
 		// Another player on the stand-in game server, logged in by its own client (its own session).
 		static (Servers.StandInServer.GamePlayer player, System.Net.Http.HttpClient client) OtherPlayer(string account)
 		{
