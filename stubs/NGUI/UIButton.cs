@@ -4,7 +4,8 @@ using UnityEngine;
 
 public class UIButton : UIButtonColor
 {
-	static UIButton current;
+	/// <summary>The button whose click is being handled.</summary>
+	public static UIButton current;
 
 	public string normalSprite;
 	public string hoverSprite;

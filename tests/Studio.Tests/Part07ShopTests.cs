@@ -715,6 +715,10 @@ namespace Studio.Tests
 			Assert.Equal(held[won.GetItem_ItemId()] + 1, player.ItemNum(19, won.GetItem_ItemId()));
 			Assert.Equal(cp, player.Cp);
 
+			// The result's close button (the wheel's handler) closes it.
+			result.transform.Find("OnClickCloseResultButton").gameObject.SendMessage("OnClick");
+			Assert.False(Field<GameObject>(result, "rootObject").activeSelf);
+
 			Until(() => State(wheel) == PelbeNex.WarPirates.LuckyWheelManager.GameState.WaitingBegin && info.resultBoardGameObjectList[0].activeSelf, "the wheel did not start again");
 			Assert.Equal(player.Name ?? player.Account, info.resultBoardNameLableList[0].text);
 			Assert.Equal(0, LuckyWheelFreeTimeCounter.freeCount);
