@@ -9,7 +9,7 @@ using UnityEngine;
 /// <summary>
 /// Sends the requests one at a time over WWW, parses each reply into its response, and tells the
 /// request's delegates: a reply with an error code goes to errmsgHandler, a connection that still
-/// fails after the retries goes to errmsgHandlerFatal.
+/// fails after the retries goes to errmsgHandlerFatal; what no handler shows gets the default dialog.
 /// </summary>
 public class ServerWebAccessManager : MonoBehaviour
 {
@@ -205,6 +205,11 @@ public class ServerWebAccessManager : MonoBehaviour
 		if (handler == null || !handler(response))
 		{
 			UnityEngine.Debug.LogWarning(request.name + ": " + response.res_code + " " + response.exception.Message);
+			// The default handling: a refusal's message with OK; a call that never got through reboots to the login.
+			if (fatal)
+				NetworkExceptionDialog.Request(NetworkExceptionDialog.CALLER_ID.WEBACCESS_FATAL, response.exception);
+			else
+				NetworkExceptionDialog.Request(NetworkExceptionDialog.CALLER_ID.WEBACCESS_NORMAL, response.exception, () => { }, Localization.Get("DIALOG_BUTTON_OK"));
 		}
 		if (request.rspErrDelegate != null) request.rspErrDelegate(request.ServerType);
 	}

@@ -328,7 +328,11 @@ namespace Studio.Tests
 				Field<UIInput>(transfer, "m_account_id").value = owner.Account;
 				Field<UIInput>(transfer, "m_password").value = "secret2";
 				Tap(Field<UIEventListener>(transfer, "m_ok_button"));
-				Frames(300);
+				// The refusal, which the window leaves to the default handling, is told in a dialog.
+				FramesUntil(() => UnityEngine.Object.FindObjectsOfType<SystemDialog>().Length == 1 && Field<bool>(Only<SystemDialog>(), "m_tween_finished"), 3000);
+				Assert.StartsWith("wrong account id", Field<UILabel>(Only<SystemDialog>(), "m_lbl_context").text);
+				Tap(Field<UIEventListener>(Only<SystemDialog>(), "m_btn_long"));
+				FramesUntil(() => UnityEngine.Object.FindObjectsOfType<SystemDialog>().Length == 0, 3000);
 				Assert.NotNull(owner.TransferPassword);
 				Assert.Equal(other.Account, PlayerPrefs.GetString("account_id"));
 
