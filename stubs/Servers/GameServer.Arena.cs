@@ -130,7 +130,8 @@ public sealed partial class StandInServer
 		Game("game/SearchFriend.do", true, (form, p) =>
 		{
 			var other = PlayerById(Int(form, "friend_code") - 100000);
-			if (other == null) return Fail(FriendRequestNotFound, "no player has this friend code");
+			// No player has this friend code: a reply with no friend, which the window shows as not found.
+			if (other == null) return Ok();
 			return Ok(new() { ["friend"] = FriendProfile(p, other) });
 		});
 		Game("game/ReadFriend.do", true, (form, p) =>

@@ -404,7 +404,8 @@ namespace Studio.Tests
 		// Job 6: the friend menu's window lists the received requests on its approval tab, denies one
 		// and accepts another from their cells; the search tab finds a player by the friend code
 		// typed in and requests them from the result cell; the new friend shows on the friend list
-		// and is released from there; the player found is visited from the result cell.
+		// and is released from there; a code no player has hides the result, and the player found
+		// is visited from the result cell.
 		[Fact]
 		public void FriendWindowAcceptsARequestAndRequestsAndVisitsAPlayerFound()
 		{
@@ -450,9 +451,16 @@ namespace Studio.Tests
 			Tap(Field<UIButton[]>(friend, "m_main_buttons")[FriendWindow.TabType.FriendList]);
 			Frames(() => !TestServers.Server.ArenaOf(asking).Friends.ContainsKey(p.UserId) && !connector.IsConnecting);
 
-			// The visit goes to the friend's home port (the sim_friend scene) with the friend's data.
+			// A code no player has hides the last player found; the player searched for again is found.
 			Tap(tabs.m_toggles[FriendWindow.TabType.FriendSearch]);
+			Field<UIInput>(search, "m_input").value = "99999999";
+			Tap(Field<UIButton>(search, "m_search_button"));
+			Frames(() => !result.gameObject.activeInHierarchy);
+			Field<UIInput>(search, "m_input").value = (100000 + found.UserId).ToString();
+			Tap(Field<UIButton>(search, "m_search_button"));
 			Frames(() => result.gameObject.activeInHierarchy);
+
+			// The visit goes to the friend's home port (the sim_friend scene) with the friend's data.
 			Tap(Field<UIButton>(result, "m_visit_button"));
 			Frames(() => SceneManager.CurrentScene?.name == "sim_friend" && FriendSimMain.GetFriendSimMain != null && SceneManager.IsDone);
 			Assert.Equal("arena-friend-found", UserDataManager.Param.name);
