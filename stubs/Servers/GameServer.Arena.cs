@@ -274,7 +274,8 @@ public sealed partial class StandInServer
 		{
 			string cat = form.GetValueOrDefault("cat", "");
 			string msg = form.GetValueOrDefault("msg", "");
-			int chan = cat == "wg" ? Int(form, "chan") : 0;
+			// A group room's message keeps its channel, a guild's message (alliance) its guild.
+			int chan = cat == "wg" ? Int(form, "chan") : cat == "alliance" ? GuildOf(p)?.Id ?? 0 : 0;
 			if (string.IsNullOrWhiteSpace(msg)) return Fail(IllegalArgument, "empty message");
 			if (cat != "wg" && cat != "all" && cat != "alliance") return Fail(IllegalArgument, "no such room");
 			if (cat == "wg" && !ArenaOf(p).ChatRooms.Contains(chan)) return Fail(IllegalArgument, "not in the group room");
@@ -287,7 +288,7 @@ public sealed partial class StandInServer
 			int chan = Int(form, "chan");
 			return Ok(new()
 			{
-				["messages"] = ChatMessages.Where(m => m.Uid > last && (m.Cat != "wg" || m.Chan == chan)).Select(m => (object)new Dictionary<string, object>
+				["messages"] = ChatMessages.Where(m => m.Uid > last && (m.Cat != "wg" || m.Chan == chan) && (m.Cat != "alliance" || m.Chan == GuildOf(p)?.Id)).Select(m => (object)new Dictionary<string, object>
 				{
 					["uid"] = m.Uid, ["cat"] = m.Cat, ["world_id"] = 0, ["user_id"] = m.UserId, ["user"] = m.User, ["msg"] = m.Msg,
 				}).ToList(),

@@ -346,7 +346,7 @@ namespace Studio.Tests
 		// Job 5: the home port's chat starts with the rooms listed and the player in a channel; the
 		// chat button's log window keeps its send button off while only blanks are typed, and a
 		// message sent from it comes back in its list, its cell showing it; another player's message is received, and
-		// the chat's friend dialog reports it as unfair.
+		// the chat's friend dialog reports it as unfair; its message to its own guild is not received.
 		[Fact]
 		public void ChatListsRoomsSendsReceivesAndReportsAMessage()
 		{
@@ -370,9 +370,16 @@ namespace Studio.Tests
 			Frames(() => Live<ChatLogCell>().Any(c => c.ChatMessage?.msg == "hello" && c.ChatMessage.user_id == p.UserId && c.Label.text.Contains("hello")));
 			Assert.Equal("", input.value);
 
+			// A message to another guild (alliance) stays in that guild.
 			var (rival, client) = OtherPlayer("arena-chat-rival");
+			var guilds = TestServers.Server.Guilds;
+			int id = guilds.Keys.DefaultIfEmpty(0).Max() + 1;
+			guilds[id] = new Servers.StandInServer.GameGuild { Id = id, Name = "arena-chat-guild" };
+			guilds[id].Members.Add(new Servers.StandInServer.GameGuildMember { Player = rival });
+			Post(client, "chat/ChatSay.do", ("cat", ChatCategoryName.ALLIANCE), ("msg", "guild words"));
 			Post(client, "chat/ChatSay.do", ("cat", ChatCategoryName.ALL), ("msg", "unfair words"));
 			Frames(() => chat.MessageList.Any(m => m.user_id == rival.UserId));
+			guilds.Remove(id);
 			long said = chat.MessageList.Single(m => m.user_id == rival.UserId).uid;
 
 			ChatViewController.Instance.OpenFriendDialog(rival.UserId);
