@@ -3,8 +3,8 @@
 // game/NotifyBattleRecovery.do, game/ConsumePvPCost.do): a started battle is kept per player
 // (its id, its quest, its round), the enemy fleet of a quest is made from the quest id, and a PvP
 // opponent is another player of this server (a revenge's is the raider of its defence log). PvP
-// points: a win gives PvPWinPoint, a loss takes PvPLosePoint; a continue costs ContinueCp, a PvP
-// battle PvPCostGold and one of the player's PvP cost.
+// points are the league's (ArenaState.LeaguePoint): a win gives PvPWinPoint, a loss takes
+// PvPLosePoint; a continue costs ContinueCp, a PvP battle PvPCostGold and one of the player's PvP cost.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -31,7 +31,6 @@ public sealed partial class StandInServer
 	}
 
 	readonly Dictionary<GamePlayer, GameBattle> battles = new Dictionary<GamePlayer, GameBattle>();
-	readonly Dictionary<GamePlayer, int> pvpPoints = new Dictionary<GamePlayer, int>();
 	/// <summary>The cheat log of each player's last quest end: its object parameters and damage strings.</summary>
 	public readonly Dictionary<GamePlayer, (string ObjectParam, string Damage)> CheatLogs = new Dictionary<GamePlayer, (string, string)>();
 
@@ -99,7 +98,7 @@ public sealed partial class StandInServer
 			bool win = Int(form, "is_success") == 1;
 			int before = PvPPoint(p);
 			int after = win ? before + PvPWinPoint : Math.Max(0, before - PvPLosePoint);
-			pvpPoints[p] = after;
+			ArenaOf(p).LeaguePoint = after;
 			if (win)
 			{
 				p.Gold += Int(form, "gold");
@@ -223,7 +222,7 @@ public sealed partial class StandInServer
 
 	List<object> Helpers(GamePlayer p) => PlayersByAccount.Values.Where(o => o != p).Take(10).Select(o => (object)Profile(o)).ToList();
 
-	int PvPPoint(GamePlayer p) => pvpPoints.TryGetValue(p, out int point) ? point : 0;
+	int PvPPoint(GamePlayer p) => ArenaOf(p).LeaguePoint;
 
 	/// <summary>The rank of a point count among the players (1: the most points).</summary>
 	int PvPRank(int point, GamePlayer p) => 1 + PlayersByAccount.Values.Count(o => o != p && PvPPoint(o) > point);

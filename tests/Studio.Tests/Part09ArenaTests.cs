@@ -75,7 +75,7 @@ namespace Studio.Tests
 		}
 
 		// Job 3: the PvP button's battle select shows the player's PvP league rank; its PvP button
-		// finds an opponent and the points a win or a loss brings, and opens the sortie; its menu's
+		// finds an opponent and the league points a win or a loss brings, and opens the sortie; its menu's
 		// log button lists the defence logs, and a defence's revenge button marks them read and opens
 		// the sortie against that raider, whose fleet is fought in a revenge battle.
 		[Fact]
@@ -94,14 +94,17 @@ namespace Studio.Tests
 			var cell = Field<LeagueTopCell>(window, "m_cell_pvp");
 			Frames(() => cell.m_info_parts[0].activeSelf);
 			Assert.Equal("1", cell.m_rank.text);
-			state.LeaguePoint = 0;
+			state.LeaguePoint = 500;
 
 			var opponent = TestServers.Server.PlayersByAccount.Values.Where(o => o != p).OrderBy(o => o.UserId).First();
 			Assert.NotEqual(raider.player, opponent);
 			Tap(Field<UIEventListener>(window, "m_button_pvp"));
 			Frames(() => SortieSelectWindow.Instance != null);
 			Assert.Equal(opponent.UserId, GameWork.s_btl_start_data.pvp_oponent_param.user_id);
-			Assert.True(GameWork.s_btl_start_data.pvp_point_data.win_my_rank_point > GameWork.s_btl_start_data.pvp_point_data.lose_my_rank_point);
+			// The points a win or a loss brings go from the league's point.
+			Assert.Equal(500 + Servers.StandInServer.PvPWinPoint, GameWork.s_btl_start_data.pvp_point_data.win_my_rank_point);
+			Assert.Equal(500 - Servers.StandInServer.PvPLosePoint, GameWork.s_btl_start_data.pvp_point_data.lose_my_rank_point);
+			state.LeaguePoint = 0;
 
 			Host.Frame();
 			Tap(Field<UIEventListener>(window.PvPMenu, "m_log_button"));
