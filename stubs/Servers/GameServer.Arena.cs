@@ -84,10 +84,10 @@ public sealed partial class StandInServer
 
 	GamePlayer PlayerById(int userId) => PlayersByAccount.Values.FirstOrDefault(o => o.UserId == userId);
 
-	/// <summary>A revenge's opponent: the attacker of the player's defence log that it names, or null (no such log).</summary>
-	GamePlayer RevengeOpponent(GamePlayer p, long logId)
+	/// <summary>A revenge's opponent: the attacker of the player's defence log (of PvP or the grand arena) that it names, or null (no such log).</summary>
+	GamePlayer RevengeOpponent(List<Dictionary<string, object>> logs, long logId)
 	{
-		var log = ArenaOf(p).PvPDefenceLogs.FirstOrDefault(l => Convert.ToInt64(l["defence_log_id"]) == logId);
+		var log = logs.FirstOrDefault(l => Convert.ToInt64(l["defence_log_id"]) == logId);
 		return log == null ? null : PlayerById(Convert.ToInt32(log["user_id"]));
 	}
 

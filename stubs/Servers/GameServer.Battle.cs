@@ -67,17 +67,17 @@ public sealed partial class StandInServer
 		});
 		Game("game/ReadyPvPBattle.do", true, (form, p) =>
 		{
-			GamePlayer opponent = RevengeOpponent(p, Long(form, "revenge_log_id")) ?? PlayersByAccount.Values.Where(o => o != p).OrderBy(o => o.UserId).FirstOrDefault();
+			GamePlayer opponent = RevengeOpponent(ArenaOf(p).PvPDefenceLogs, Long(form, "revenge_log_id")) ?? PlayersByAccount.Values.Where(o => o != p).OrderBy(o => o.UserId).FirstOrDefault();
 			if (opponent == null) return Fail(DataNotExist, "no opponent");
 			var reply = ReadyReply(p, opponent);
 			((Dictionary<string, object>)reply["opponent_data"])["ships"] = opponent.Ships;
 			reply["next_ready_req_gold"] = PvPCostGold * (Int(form, "ready_count") + 1);
 			return Ok(reply);
 		});
-		// A grand arena opponent fights each round with its fleet.
+		// A grand arena opponent (a revenge's is the raider of its defence log) fights each round with its fleet.
 		Game("game/ReadyGABattle.do", true, (form, p) =>
 		{
-			GamePlayer opponent = PlayersByAccount.Values.Where(o => o != p).OrderBy(o => o.UserId).FirstOrDefault();
+			GamePlayer opponent = RevengeOpponent(ArenaOf(p).GADefenceLogs, Long(form, "revenge_log_id")) ?? PlayersByAccount.Values.Where(o => o != p).OrderBy(o => o.UserId).FirstOrDefault();
 			if (opponent == null) return Fail(DataNotExist, "no opponent");
 			var reply = ReadyReply(p, opponent);
 			((Dictionary<string, object>)reply["opponent_data"])["round_data"] = Enumerable.Range(0, GARounds)

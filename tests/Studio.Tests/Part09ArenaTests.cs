@@ -333,6 +333,39 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
+		// Job 4, revenge: a defence log's revenge button opens the attack setting, whose start fights
+		// the raider of that log.
+		[Fact]
+		public void GrandArenaRevengeFromTheLogFightsTheRaider()
+		{
+			var p = TestBoot.IntoHomePort();
+			OtherPlayer("arena-ga-first").client.Dispose();
+			var raider = OtherPlayer("arena-ga-raider");
+			raider.client.Dispose();
+			for (int i = 1; i <= 2; i++)
+			{
+				p.Heroes.Add(new Dictionary<string, object>(p.Heroes[0]) { ["user_hero_id"] = 900000L + p.UserId * 10 + i });
+			}
+			TestServers.Server.ArenaOf(p).GADefenceLogs.Add(new Dictionary<string, object> { ["defence_log_id"] = 9L, ["name"] = "raider", ["user_id"] = raider.player.UserId, ["level"] = 3,
+				["rank_point"] = 10, ["is_succeed"] = 1, ["gold"] = 5, ["food"] = 6, ["rank_point_changed"] = 1, ["is_new"] = 1, ["battle_date"] = 100L, ["can_replay"] = 0, ["round_log_data"] = new List<object>(), ["revenge_type"] = 0 });
+			Host.Reset();	// a restart takes the new heroes in with the player's data
+			TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone && SimMain.GetSimMain().IsSceneLoadCompleted());
+			var window = PvPBattleSelectWindow.Open(null);
+			Host.Frame();
+			Tap(Field<UIEventListener>(window.GAMenu, "m_log_button"));
+			Frames(() => Live<GrandArenaLogCell>().Length == 1);
+			Tap(Field<UIButton>(Live<GrandArenaLogCell>()[0], "m_button_revenge"));
+			var setting = GrandAreanaSettingWindow.Instance;
+			Assert.True(setting.IsRevenge);
+			Host.Frame();
+			Tap(Field<UIEventListener>(setting, "m_button_auto"));
+			Tap(Field<UIEventListener>(setting, "m_button_start"));
+			Frames(() => BtlMain.GetBtlMain() != null && BtlMain.GetBtlMain().m_mode == BATTLE_MODE.BATTLE, 3000);
+			Assert.True(BtlMain.GetBtlMain().IsRevengeBattle());
+			Assert.Equal(raider.player.UserId, GameWork.s_btl_start_data.pvp_oponent_param.user_id);
+			Host.Reset();
+		}
+
 		// Another player on the stand-in game server, logged in by its own client (its own session).
 		static (Servers.StandInServer.GamePlayer player, System.Net.Http.HttpClient client) OtherPlayer(string account)
 		{
