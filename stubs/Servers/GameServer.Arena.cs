@@ -84,10 +84,10 @@ public sealed partial class StandInServer
 
 	GamePlayer PlayerById(int userId) => PlayersByAccount.Values.FirstOrDefault(o => o.UserId == userId);
 
-	/// <summary>A revenge's opponent: the attacker of the player's defence log that it names, or null (no such log).</summary>
-	GamePlayer RevengeOpponent(GamePlayer p, long logId)
+	/// <summary>A revenge's opponent: the attacker of the player's defence log (of PvP or the grand arena) that it names, or null (no such log).</summary>
+	GamePlayer RevengeOpponent(List<Dictionary<string, object>> logs, long logId)
 	{
-		var log = ArenaOf(p).PvPDefenceLogs.FirstOrDefault(l => Convert.ToInt64(l["defence_log_id"]) == logId);
+		var log = logs.FirstOrDefault(l => Convert.ToInt64(l["defence_log_id"]) == logId);
 		return log == null ? null : PlayerById(Convert.ToInt32(log["user_id"]));
 	}
 
@@ -130,7 +130,8 @@ public sealed partial class StandInServer
 		Game("game/SearchFriend.do", true, (form, p) =>
 		{
 			var other = PlayerById(Int(form, "friend_code") - 100000);
-			if (other == null) return Fail(FriendRequestNotFound, "no player has this friend code");
+			// No player has this friend code: a reply with no friend, which the window shows as not found.
+			if (other == null) return Ok();
 			return Ok(new() { ["friend"] = FriendProfile(p, other) });
 		});
 		Game("game/ReadFriend.do", true, (form, p) =>
@@ -273,7 +274,8 @@ public sealed partial class StandInServer
 		{
 			string cat = form.GetValueOrDefault("cat", "");
 			string msg = form.GetValueOrDefault("msg", "");
-			int chan = cat == "wg" ? Int(form, "chan") : 0;
+			// A group room's message keeps its channel, a guild's message (alliance) its guild.
+			int chan = cat == "wg" ? Int(form, "chan") : cat == "alliance" ? GuildOf(p)?.Id ?? 0 : 0;
 			if (string.IsNullOrWhiteSpace(msg)) return Fail(IllegalArgument, "empty message");
 			if (cat != "wg" && cat != "all" && cat != "alliance") return Fail(IllegalArgument, "no such room");
 			if (cat == "wg" && !ArenaOf(p).ChatRooms.Contains(chan)) return Fail(IllegalArgument, "not in the group room");
@@ -286,7 +288,7 @@ public sealed partial class StandInServer
 			int chan = Int(form, "chan");
 			return Ok(new()
 			{
-				["messages"] = ChatMessages.Where(m => m.Uid > last && (m.Cat != "wg" || m.Chan == chan)).Select(m => (object)new Dictionary<string, object>
+				["messages"] = ChatMessages.Where(m => m.Uid > last && (m.Cat != "wg" || m.Chan == chan) && (m.Cat != "alliance" || m.Chan == GuildOf(p)?.Id)).Select(m => (object)new Dictionary<string, object>
 				{
 					["uid"] = m.Uid, ["cat"] = m.Cat, ["world_id"] = 0, ["user_id"] = m.UserId, ["user"] = m.User, ["msg"] = m.Msg,
 				}).ToList(),

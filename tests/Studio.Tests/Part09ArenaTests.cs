@@ -75,7 +75,7 @@ namespace Studio.Tests
 		}
 
 		// Job 3: the PvP button's battle select shows the player's PvP league rank; its PvP button
-		// finds an opponent and the points a win or a loss brings, and opens the sortie; its menu's
+		// finds an opponent and the league points a win or a loss brings, and opens the sortie; its menu's
 		// log button lists the defence logs, and a defence's revenge button marks them read and opens
 		// the sortie against that raider, whose fleet is fought in a revenge battle.
 		[Fact]
@@ -94,14 +94,17 @@ namespace Studio.Tests
 			var cell = Field<LeagueTopCell>(window, "m_cell_pvp");
 			Frames(() => cell.m_info_parts[0].activeSelf);
 			Assert.Equal("1", cell.m_rank.text);
-			state.LeaguePoint = 0;
+			state.LeaguePoint = 500;
 
 			var opponent = TestServers.Server.PlayersByAccount.Values.Where(o => o != p).OrderBy(o => o.UserId).First();
 			Assert.NotEqual(raider.player, opponent);
 			Tap(Field<UIEventListener>(window, "m_button_pvp"));
 			Frames(() => SortieSelectWindow.Instance != null);
 			Assert.Equal(opponent.UserId, GameWork.s_btl_start_data.pvp_oponent_param.user_id);
-			Assert.True(GameWork.s_btl_start_data.pvp_point_data.win_my_rank_point > GameWork.s_btl_start_data.pvp_point_data.lose_my_rank_point);
+			// The points a win or a loss brings go from the league's point.
+			Assert.Equal(500 + Servers.StandInServer.PvPWinPoint, GameWork.s_btl_start_data.pvp_point_data.win_my_rank_point);
+			Assert.Equal(500 - Servers.StandInServer.PvPLosePoint, GameWork.s_btl_start_data.pvp_point_data.lose_my_rank_point);
+			state.LeaguePoint = 0;
 
 			Host.Frame();
 			Tap(Field<UIEventListener>(window.PvPMenu, "m_log_button"));
@@ -330,6 +333,39 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
+		// Job 4, revenge: a defence log's revenge button opens the attack setting, whose start fights
+		// the raider of that log.
+		[Fact]
+		public void GrandArenaRevengeFromTheLogFightsTheRaider()
+		{
+			var p = TestBoot.IntoHomePort();
+			OtherPlayer("arena-ga-first").client.Dispose();
+			var raider = OtherPlayer("arena-ga-raider");
+			raider.client.Dispose();
+			for (int i = 1; i <= 2; i++)
+			{
+				p.Heroes.Add(new Dictionary<string, object>(p.Heroes[0]) { ["user_hero_id"] = 900000L + p.UserId * 10 + i });
+			}
+			TestServers.Server.ArenaOf(p).GADefenceLogs.Add(new Dictionary<string, object> { ["defence_log_id"] = 9L, ["name"] = "raider", ["user_id"] = raider.player.UserId, ["level"] = 3,
+				["rank_point"] = 10, ["is_succeed"] = 1, ["gold"] = 5, ["food"] = 6, ["rank_point_changed"] = 1, ["is_new"] = 1, ["battle_date"] = 100L, ["can_replay"] = 0, ["round_log_data"] = new List<object>(), ["revenge_type"] = 0 });
+			Host.Reset();	// a restart takes the new heroes in with the player's data
+			TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone && SimMain.GetSimMain().IsSceneLoadCompleted());
+			var window = PvPBattleSelectWindow.Open(null);
+			Host.Frame();
+			Tap(Field<UIEventListener>(window.GAMenu, "m_log_button"));
+			Frames(() => Live<GrandArenaLogCell>().Length == 1);
+			Tap(Field<UIButton>(Live<GrandArenaLogCell>()[0], "m_button_revenge"));
+			var setting = GrandAreanaSettingWindow.Instance;
+			Assert.True(setting.IsRevenge);
+			Host.Frame();
+			Tap(Field<UIEventListener>(setting, "m_button_auto"));
+			Tap(Field<UIEventListener>(setting, "m_button_start"));
+			Frames(() => BtlMain.GetBtlMain() != null && BtlMain.GetBtlMain().m_mode == BATTLE_MODE.BATTLE, 3000);
+			Assert.True(BtlMain.GetBtlMain().IsRevengeBattle());
+			Assert.Equal(raider.player.UserId, GameWork.s_btl_start_data.pvp_oponent_param.user_id);
+			Host.Reset();
+		}
+
 		// Another player on the stand-in game server, logged in by its own client (its own session).
 		static (Servers.StandInServer.GamePlayer player, System.Net.Http.HttpClient client) OtherPlayer(string account)
 		{
@@ -346,7 +382,7 @@ namespace Studio.Tests
 		// Job 5: the home port's chat starts with the rooms listed and the player in a channel; the
 		// chat button's log window keeps its send button off while only blanks are typed, and a
 		// message sent from it comes back in its list, its cell showing it; another player's message is received, and
-		// the chat's friend dialog reports it as unfair.
+		// the chat's friend dialog reports it as unfair; its message to its own guild is not received.
 		[Fact]
 		public void ChatListsRoomsSendsReceivesAndReportsAMessage()
 		{
@@ -370,9 +406,16 @@ namespace Studio.Tests
 			Frames(() => Live<ChatLogCell>().Any(c => c.ChatMessage?.msg == "hello" && c.ChatMessage.user_id == p.UserId && c.Label.text.Contains("hello")));
 			Assert.Equal("", input.value);
 
+			// A message to another guild (alliance) stays in that guild.
 			var (rival, client) = OtherPlayer("arena-chat-rival");
+			var guilds = TestServers.Server.Guilds;
+			int id = guilds.Keys.DefaultIfEmpty(0).Max() + 1;
+			guilds[id] = new Servers.StandInServer.GameGuild { Id = id, Name = "arena-chat-guild" };
+			guilds[id].Members.Add(new Servers.StandInServer.GameGuildMember { Player = rival });
+			Post(client, "chat/ChatSay.do", ("cat", ChatCategoryName.ALLIANCE), ("msg", "guild words"));
 			Post(client, "chat/ChatSay.do", ("cat", ChatCategoryName.ALL), ("msg", "unfair words"));
 			Frames(() => chat.MessageList.Any(m => m.user_id == rival.UserId));
+			guilds.Remove(id);
 			long said = chat.MessageList.Single(m => m.user_id == rival.UserId).uid;
 
 			ChatViewController.Instance.OpenFriendDialog(rival.UserId);
@@ -404,7 +447,8 @@ namespace Studio.Tests
 		// Job 6: the friend menu's window lists the received requests on its approval tab, denies one
 		// and accepts another from their cells; the search tab finds a player by the friend code
 		// typed in and requests them from the result cell; the new friend shows on the friend list
-		// and is released from there; the player found is visited from the result cell.
+		// and is released from there; a code no player has hides the result, and the player found
+		// is visited from the result cell.
 		[Fact]
 		public void FriendWindowAcceptsARequestAndRequestsAndVisitsAPlayerFound()
 		{
@@ -450,9 +494,16 @@ namespace Studio.Tests
 			Tap(Field<UIButton[]>(friend, "m_main_buttons")[FriendWindow.TabType.FriendList]);
 			Frames(() => !TestServers.Server.ArenaOf(asking).Friends.ContainsKey(p.UserId) && !connector.IsConnecting);
 
-			// The visit goes to the friend's home port (the sim_friend scene) with the friend's data.
+			// A code no player has hides the last player found; the player searched for again is found.
 			Tap(tabs.m_toggles[FriendWindow.TabType.FriendSearch]);
+			Field<UIInput>(search, "m_input").value = "99999999";
+			Tap(Field<UIButton>(search, "m_search_button"));
+			Frames(() => !result.gameObject.activeInHierarchy);
+			Field<UIInput>(search, "m_input").value = (100000 + found.UserId).ToString();
+			Tap(Field<UIButton>(search, "m_search_button"));
 			Frames(() => result.gameObject.activeInHierarchy);
+
+			// The visit goes to the friend's home port (the sim_friend scene) with the friend's data.
 			Tap(Field<UIButton>(result, "m_visit_button"));
 			Frames(() => SceneManager.CurrentScene?.name == "sim_friend" && FriendSimMain.GetFriendSimMain != null && SceneManager.IsDone);
 			Assert.Equal("arena-friend-found", UserDataManager.Param.name);
