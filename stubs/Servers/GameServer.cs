@@ -482,14 +482,16 @@ public sealed partial class StandInServer
 			p.Presents.Add(NewPresent("login bonus day " + p.LoginBonusDay, 1, 1, 1));
 			received = true;
 		}
+		// A week's calendar: the eighth day received starts it again.
+		int today = (p.LoginBonusDay - 1) % 7 + 1;
 		var calendar = Enumerable.Range(1, 7).Select(day => new Dictionary<string, object>
 		{
 			["seq_no"] = day, ["month"] = 1, ["type"] = 0, ["reward_list"] = new[] { Item(new GameItem { Category = 1, Id = 1, Num = 1 }) },
-			["is_received"] = day <= p.LoginBonusDay ? 1 : 0, ["is_featured"] = day == 7 ? 1 : 0,
+			["is_received"] = day <= today ? 1 : 0, ["is_featured"] = day == 7 ? 1 : 0,
 		}).ToList();
 		var reply = new Dictionary<string, object> { ["bonus_calendar"] = calendar };
 		// The calendar shown again (ShowLoginBonus.do) holds the day last received.
-		if (received || (!receive && p.LoginBonusDay > 0)) reply["received_bonus"] = calendar[p.LoginBonusDay - 1];
+		if (received || (!receive && p.LoginBonusDay > 0)) reply["received_bonus"] = calendar[today - 1];
 		return Ok(reply);
 	}
 

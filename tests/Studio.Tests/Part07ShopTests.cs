@@ -207,21 +207,23 @@ namespace Studio.Tests
 			Assert.NotNull(SimMain.GetSimMain());
 		}
 
-		// Job 6: on a new day's start the home port's queue fetches the bonus, opens the calendar
-		// and the got window, and the bonus lands in the presents; an event's login bonus due comes
-		// next in its own window, its reward in the presents too; a start later that day asks nothing.
+		// Job 6: on a new day's start (the eighth, which begins the week's calendar again) the home
+		// port's queue fetches the bonus, opens the calendar and the got window, and the bonus lands
+		// in the presents; an event's login bonus due comes next in its own window, its reward in the
+		// presents too; a start later that day asks nothing.
 		[Fact]
 		public void TheLoginBonusAndTheEventLoginBonusAreShownAndReceivedOnceADay()
 		{
 			var player = TestBoot.IntoHomePort();
 			player.LoginBonusShown = false;
+			player.LoginBonusDay = 7;
 			player.EventLoginBonusDue = true;
 			int day = player.LoginBonusDay, presents = player.Presents.Count;
 			Restart();
 			Until(() => Shown<LoginBonusGotWindow>() != null, "no bonus window");
 			Assert.Equal(day + 1, player.LoginBonusDay);
 			Assert.Equal(presents + 1, player.Presents.Count);
-			Assert.Equal(day + 1, LoginBonus.received_bonus.seq_no);
+			Assert.Equal(1, LoginBonus.received_bonus.seq_no);
 			Assert.False(LoginBonus.IsDone());
 			Assert.Null(Shown<EventLoginBonusWindow>());
 			Shown<LoginBonusGotWindow>().DestroyWindow();
