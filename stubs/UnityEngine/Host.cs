@@ -490,14 +490,16 @@ namespace UnityEngine
 			return copy;
 		}
 
-		// What Unity does not serialize (private fields without SerializeField) a copy holds as a new
-		// object holds it: plain objects, lists and delegates are its own, not the original's.
+		// What Unity does not serialize (private fields without SerializeField, and dictionaries and
+		// the like however marked) a copy holds as a new object holds it: plain objects, lists and
+		// delegates are its own, not the original's.
 		static void FreshUnserialized(MonoBehaviour mb)
 		{
 			object fresh = null;
 			for (Type t = mb.GetType(); t != typeof(MonoBehaviour) && t != null; t = t.BaseType) {
 				foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)) {
-					if ((f.IsPublic && !f.IsNotSerialized) || f.IsDefined(typeof(SerializeField)) || f.FieldType.IsValueType
+					bool unserializable = f.FieldType.IsGenericType && f.FieldType.Namespace == "System.Collections.Generic" && f.FieldType.GetGenericTypeDefinition() != typeof(List<>);
+					if (((f.IsPublic && !f.IsNotSerialized) || f.IsDefined(typeof(SerializeField))) && !unserializable || f.FieldType.IsValueType
 						|| typeof(Object).IsAssignableFrom(f.FieldType) || f.FieldType == typeof(string)) {
 						continue;
 					}

@@ -687,15 +687,20 @@ namespace Studio.Tests
 			Assert.Equal(15 - cheap.Price, player.Home.DockyardPoint);
 		}
 
-		// Job 4: the gacha scene's wheel button opens the lucky wheel with the server's prizes and
-		// costs and the day's free spin; a free spin (skipping its play) shows its prize, which the
-		// player gets; the wheel starts again with the winner on the result board, no free spin
-		// left and the counter to the next one running down.
+		// Job 4: the gacha scene's wheel button (on the player's second visit to the pub) opens the
+		// lucky wheel with the server's prizes and costs and the day's free spin; a free spin
+		// (skipping its play) shows its prize, which the player gets; the wheel starts again with
+		// the winner on the result board, no free spin left and the counter to the next one running down.
 		[Fact]
 		public void TheLuckyWheelSpinsForFreeOnceAndShowsThePrizeOnTheBoard()
 		{
 			var player = TestBoot.IntoHomePort();
 			var ui = IntoThePub(player);
+			var back = Field<FullWindow>(ui, "bar_top").m_close_button;
+			back.onClick(back.gameObject);
+			Until(() => SceneManager.CurrentScene.name == "sim" && SceneManager.IsDone && SimMain.GetSimMain()?.IsSceneLoadCompleted() == true, "the pub is not left");
+			Tap(GameDefine.LandmarkType.Gashapon);
+			Until(() => SceneManager.CurrentScene.name == "gacha" && (ui = Shown<GachaNewUI>()) != null && ui.m_gacha_luckyWheel.activeSelf && SceneManager.IsDone, "the pub is not entered again");
 			ui.m_gacha_luckyWheel_Btn.onClick(ui.m_gacha_luckyWheel_Btn.gameObject);
 			var wheel = PelbeNex.WarPirates.LuckyWheelManager.instance;
 			Assert.True(wheel.gameObject.activeSelf);
