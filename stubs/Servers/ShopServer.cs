@@ -112,7 +112,8 @@ public sealed partial class StandInServer
 			if (received.Count == 0) return Fail(DataNotExist, "no such present");
 			foreach (var present in received)
 			{
-				p.AddItem(present.Reward.Category, present.Reward.Id, present.Reward.Num);
+				// A message (no reward) received from its cell is gone, with nothing to add.
+				if (present.Reward != null) p.AddItem(present.Reward.Category, present.Reward.Id, present.Reward.Num);
 				p.Presents.Remove(present);
 			}
 			return Ok(new() { ["presents"] = p.Presents.Select(Present).ToList() });

@@ -364,6 +364,29 @@ namespace Studio.Tests
 			Assert.False(Field<UIButton>(window, "m_all_recieve_btn").isEnabled);
 		}
 
+		// Job 5: the presents received one by one from their cells, a message too (it holds nothing
+		// and is gone), empty the box: nothing is listed and the all button has nothing to offer.
+		[Fact]
+		public void ThePresentBoxIsEmptiedOneByOneFromItsCells()
+		{
+			var player = TestBoot.IntoHomePort();
+			player.Presents.Clear();
+			player.Presents.Add(new Servers.StandInServer.GamePresent { Id = 920001, Title = "news" });
+			player.Presents.Add(new Servers.StandInServer.GamePresent { Id = 920002, Title = "one", Reward = new Servers.StandInServer.GameItem { Category = 19, Id = 1, Num = 5 } });
+			int tickets = player.ItemNum(19, 1);
+			PresentCell[] Listed(PresentBoxWindow w) => w.GetComponentsInChildren<PresentCell>().Where(c => Field<SvPresent>(c, "m_message") != null).ToArray();
+			var window = PresentBoxWindow.CreateAndOpen();
+			for (int left = 2; left > 0; left--)
+			{
+				Until(() => Listed(window).Length == left, "the presents left are not listed");
+				Field<UIButton>(Listed(window)[0], "m_receive_btn").SendMessage("OnClick");
+				Until(() => player.Presents.Count == left - 1, "the present was not received");
+			}
+			Assert.Equal(tickets + 5, player.ItemNum(19, 1));
+			Until(() => Listed(window).Length == 0 && Field<object>(window, "m_all_recieve_type").ToString() == "NO_PRESENT", "the box is not shown empty");
+			Assert.False(Field<UIButton>(window, "m_all_recieve_btn").isEnabled);
+		}
+
 		// Job 5: the presents a window showed are sent back as read when its close button is
 		// tapped (all of them as one list); they stay in the box, unreceived, and show as no longer
 		// new when it opens again.
