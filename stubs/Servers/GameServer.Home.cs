@@ -270,8 +270,9 @@ public sealed partial class StandInServer
 		{
 			var slot = p.Home.Lineup.FirstOrDefault(s => s.Index == Int(form, "index", -1));
 			if (slot == null || slot.Sold) return Fail(DataNotExist, "no such lineup item");
-			if (p.Home.DockyardPoint < slot.Price) return Fail(LessItem, "not enough dockyard points");
-			p.Home.DockyardPoint -= slot.Price;
+			int price = CampaignCost(p, slot.Price, CampaignDockyard);
+			if (p.Home.DockyardPoint < price) return Fail(LessItem, "not enough dockyard points");
+			p.Home.DockyardPoint -= price;
 			slot.Sold = true;
 			p.AddItem(slot.Category, slot.ItemId, slot.Num);
 			return Ok(new() { ["dockyard_point"] = p.Home.DockyardPoint });
@@ -291,8 +292,9 @@ public sealed partial class StandInServer
 		});
 		Game("game/ResetUserDockyardLineup.do", true, (form, p) =>
 		{
-			if (p.Cp < DockyardResetCp) return Fail(LessCp, "not enough cp");
-			SpendCp(p, DockyardResetCp);
+			int cost = CampaignCost(p, DockyardResetCp, CampaignDockyardReset);
+			if (p.Cp < cost) return Fail(LessCp, "not enough cp");
+			SpendCp(p, cost);
 			p.Home.DockyardResets++;
 			p.Home.Lineup.Clear();
 			p.Home.Lineup.AddRange(NewLineup(p.Home.DockyardResets));

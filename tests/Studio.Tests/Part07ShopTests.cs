@@ -683,6 +683,39 @@ namespace Studio.Tests
 			Assert.Equal(cp - Servers.StandInServer.ScoutResetCp / 2, player.Cp);
 		}
 
+		// Job 7: a dockyard purchase campaign and a dockyard reset campaign running for the player
+		// lower what the dockyard's purchases and its reset cost, as the board counts them; the
+		// server charges that.
+		[Fact]
+		public void RunningDockyardCampaignsLowerWhatTheDockyardCharges()
+		{
+			var player = TestBoot.IntoHomePort();
+			long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+			foreach (var (id, type) in new[] { (707, CampaignTypeDef.DOCKYARD_PURCHASE_RATE), (708, CampaignTypeDef.DOCKYARD_RESET_RATE) })
+				player.Campaigns.Add(new System.Collections.Generic.Dictionary<string, object>
+				{
+					["campaign_id"] = id, ["type"] = (int)type, ["start"] = now - 3600000, ["end"] = now + 3600000, ["param1"] = 50, ["is_display"] = 1, ["text"] = "half",
+				});
+			int points = player.Home.DockyardPoint, cp = player.Cp;
+			Restart();
+			Tap(GameDefine.LandmarkType.Dockyard);
+			Until(() => SceneManager.CurrentScene.name == "dockyard" && Shown<DockyardUI>() != null && Shown<DockyardUI>().GetComponentsInChildren<ScoutCell>().Count(c => c.data != null) == 4, "no dockyard board");
+			var board = Shown<DockyardUI>();
+			var card = board.GetComponentsInChildren<ScoutCell>().Where(c => c.data is Scout.DockyardItem).OrderBy(c => ((Scout.DockyardItem)c.data).Price).Last();
+			Buy(board, card, "m_item_window");
+			Until(() => player.Home.DockyardPoint != points && !card.IsUsing, "the blueprint was not bought");
+			Assert.Equal(points - ((Scout.DockyardItem)card.data).Price / 2, player.Home.DockyardPoint);
+
+			var before = Dialogs();
+			var reset = Field<UIEventListener>(board, "m_reset_button");
+			reset.onClick(reset.gameObject);
+			DialogBase confirm = null;
+			Until(() => (confirm = Dialogs().Except(before).FirstOrDefault()) != null, "no reset dialog");
+			confirm.m_confirm.m_btn_accept.onClick(confirm.m_confirm.m_btn_accept.gameObject);
+			Until(() => player.Cp != cp, "the lineup was not reset");
+			Assert.Equal(cp - Servers.StandInServer.DockyardResetCp / 2, player.Cp);
+		}
+
 		// Job 2: the home port's dockyard opens its board with the server's lineup; a blueprint
 		// bought, its info window's button tapped, costs its dockyard points and comes to the
 		// player's items; one that costs more than the points left is not bought.
