@@ -237,7 +237,7 @@ public sealed partial class StandInServer
 		Game("game/GetLoginBonus.do", true, (form, p) => LoginBonus(p, true));
 		Game("game/ShowLoginBonus.do", true, (form, p) => LoginBonus(p, false));
 		Game("game/GetLoginBonusSpecial.do", true, (form, p) => EventLoginBonus(p));
-		Game("game/ShowLoginBonusSpecial.do", true, (form, p) => Ok(new() { ["bonus"] = new List<object>() }));
+		Game("game/ShowLoginBonusSpecial.do", true, (form, p) => Ok(new() { ["bonus"] = p.EventLoginBonusShown == null ? new List<object>() : new List<object> { p.EventLoginBonusShown } }));
 
 		// Weekly missions: one a cleared quest; received once.
 		Game("game/GetUserWeeklyMission.do", true, (form, p) => Ok(new() { ["missions"] = Missions(p) }));

@@ -238,6 +238,8 @@ public sealed partial class StandInServer
 	{
 		/// <summary>An event's login bonus waits for the player's next start (it comes with user_data); received once.</summary>
 		public bool EventLoginBonusDue;
+		/// <summary>The event login bonus received: its calendar, shown again from the home port's calendar button.</summary>
+		public Dictionary<string, object> EventLoginBonusShown;
 	}
 
 	/// <summary>The event login bonus due: its calendar and today's reward, which goes into the presents.</summary>
@@ -253,7 +255,7 @@ public sealed partial class StandInServer
 				["seq_no"] = day, ["month"] = 1, ["type"] = 1, ["reward_list"] = new[] { Item(new GameItem { Category = 1, Id = 1, Num = 1 }) },
 				["is_received"] = day == 1 ? 1 : 0, ["is_featured"] = day == 3 ? 1 : 0,
 			}).ToList();
-			bonus.Add(new Dictionary<string, object> { ["banner"] = "event", ["period"] = "3 days", ["received_bonus"] = calendar[0], ["bonus_calendar"] = calendar });
+			bonus.Add(p.EventLoginBonusShown = new Dictionary<string, object> { ["banner"] = "event", ["period"] = "3 days", ["received_bonus"] = calendar[0], ["bonus_calendar"] = calendar });
 		}
 		return Ok(new() { ["bonus"] = bonus });
 	}

@@ -243,6 +243,14 @@ namespace Studio.Tests
 			Assert.Null(Shown<EventLoginBonusWindow>());
 			Assert.Equal(day + 1, player.LoginBonusDay);
 			Assert.Equal(presents + 2, player.Presents.Count);
+
+			// The home port's calendar button shows the event's calendar again, then the day's.
+			var calendar = Field<UIEventListener>(Shown<SimMainUI>(), "m_login_bonus_button");
+			calendar.onClick(calendar.gameObject);
+			Until(() => Shown<EventLoginBonusWindow>() != null, "the event's calendar is not shown again");
+			Assert.Equal("3 days", Field<UILabel>(Shown<EventLoginBonusWindow>(), "m_time_text").text);
+			Shown<EventLoginBonusWindow>().DestroyWindow();
+			Until(() => Shown<LoginBonusWindow>() != null, "the day's calendar is not shown again");
 		}
 
 		static T Field<T>(object target, string field)
