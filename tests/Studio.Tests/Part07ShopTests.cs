@@ -658,18 +658,34 @@ namespace Studio.Tests
 			Assert.Equal(potions + 1, player.ItemNum(ItemDef.STAMINA_RECOVERY_POTION, 0));
 		}
 
+		/// <summary>Campaigns of these types running for the player for the next hour, each at half the cost.</summary>
+		static void AddHalfCampaigns(Servers.StandInServer.GamePlayer player, params (int id, CampaignTypeDef type)[] campaigns)
+		{
+			long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+			foreach (var (id, type) in campaigns)
+				player.Campaigns.Add(new System.Collections.Generic.Dictionary<string, object>
+				{
+					["campaign_id"] = id, ["type"] = (int)type, ["start"] = now - 3600000, ["end"] = now + 3600000, ["param1"] = 50, ["is_display"] = 1, ["text"] = "half",
+				});
+		}
+
+		/// <summary>Taps a board's reset button and accepts the dialog it opens.</summary>
+		static void Reset(UIEventListener reset)
+		{
+			var before = Dialogs();
+			reset.onClick(reset.gameObject);
+			DialogBase confirm = null;
+			Until(() => (confirm = Dialogs().Except(before).FirstOrDefault()) != null, "no reset dialog");
+			confirm.m_confirm.m_btn_accept.onClick(confirm.m_confirm.m_btn_accept.gameObject);
+		}
+
 		// Job 7: a scout campaign and a scout reset discount running for the player lower what the
 		// scout's purchases and its reset cost, as the board counts them; the server charges that.
 		[Fact]
 		public void RunningScoutCampaignsLowerWhatTheScoutCharges()
 		{
 			var player = TestBoot.IntoHomePort();
-			long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
-			foreach (var (id, type) in new[] { (705, CampaignTypeDef.SCOUT_RATE), (706, CampaignTypeDef.SCOUT_RESET_DISCOUNT_RATE) })
-				player.Campaigns.Add(new System.Collections.Generic.Dictionary<string, object>
-				{
-					["campaign_id"] = id, ["type"] = (int)type, ["start"] = now - 3600000, ["end"] = now + 3600000, ["param1"] = 50, ["is_display"] = 1, ["text"] = "half",
-				});
+			AddHalfCampaigns(player, (705, CampaignTypeDef.SCOUT_RATE), (706, CampaignTypeDef.SCOUT_RESET_DISCOUNT_RATE));
 			var gacha = IntoThePub(player);
 			gacha.m_btn_scout.onClick(gacha.m_btn_scout.gameObject);
 			Until(() => SceneManager.CurrentScene.name == "scout" && Shown<ScoutUI>() != null && Shown<ScoutUI>().GetComponentsInChildren<ScoutCell>().Count(c => c.data != null) == 5, "no scout board");
@@ -681,12 +697,7 @@ namespace Studio.Tests
 			Assert.Equal(gold - ((Scout.ScoutItem_Lineup)hero.data).Price / 2, player.Gold);
 
 			int cp = player.Cp;
-			var before = Dialogs();
-			var reset = Field<UIEventListener>(board, "m_reset_btn");
-			reset.onClick(reset.gameObject);
-			DialogBase confirm = null;
-			Until(() => (confirm = Dialogs().Except(before).FirstOrDefault()) != null, "no reset dialog");
-			confirm.m_confirm.m_btn_accept.onClick(confirm.m_confirm.m_btn_accept.gameObject);
+			Reset(Field<UIEventListener>(board, "m_reset_btn"));
 			Until(() => player.Cp != cp, "the board was not reset");
 			Assert.Equal(cp - Servers.StandInServer.ScoutResetCp / 2, player.Cp);
 		}
@@ -698,12 +709,7 @@ namespace Studio.Tests
 		public void RunningDockyardCampaignsLowerWhatTheDockyardCharges()
 		{
 			var player = TestBoot.IntoHomePort();
-			long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
-			foreach (var (id, type) in new[] { (707, CampaignTypeDef.DOCKYARD_PURCHASE_RATE), (708, CampaignTypeDef.DOCKYARD_RESET_RATE) })
-				player.Campaigns.Add(new System.Collections.Generic.Dictionary<string, object>
-				{
-					["campaign_id"] = id, ["type"] = (int)type, ["start"] = now - 3600000, ["end"] = now + 3600000, ["param1"] = 50, ["is_display"] = 1, ["text"] = "half",
-				});
+			AddHalfCampaigns(player, (707, CampaignTypeDef.DOCKYARD_PURCHASE_RATE), (708, CampaignTypeDef.DOCKYARD_RESET_RATE));
 			int points = player.Home.DockyardPoint, cp = player.Cp;
 			Restart();
 			Tap(GameDefine.LandmarkType.Dockyard);
@@ -714,12 +720,7 @@ namespace Studio.Tests
 			Until(() => player.Home.DockyardPoint != points && !card.IsUsing, "the blueprint was not bought");
 			Assert.Equal(points - ((Scout.DockyardItem)card.data).Price / 2, player.Home.DockyardPoint);
 
-			var before = Dialogs();
-			var reset = Field<UIEventListener>(board, "m_reset_button");
-			reset.onClick(reset.gameObject);
-			DialogBase confirm = null;
-			Until(() => (confirm = Dialogs().Except(before).FirstOrDefault()) != null, "no reset dialog");
-			confirm.m_confirm.m_btn_accept.onClick(confirm.m_confirm.m_btn_accept.gameObject);
+			Reset(Field<UIEventListener>(board, "m_reset_button"));
 			Until(() => player.Cp != cp, "the lineup was not reset");
 			Assert.Equal(cp - Servers.StandInServer.DockyardResetCp / 2, player.Cp);
 		}
