@@ -113,7 +113,7 @@ public sealed partial class StandInServer
 			foreach (var present in received)
 			{
 				// A message (no reward) received from its cell is gone, with nothing to add.
-				if (present.Reward != null) p.AddItem(present.Reward.Category, present.Reward.Id, present.Reward.Num);
+				if (present.Reward != null) Give(p, present.Reward);
 				p.Presents.Remove(present);
 			}
 			return Ok(new() { ["presents"] = p.Presents.Select(Present).ToList() });
@@ -166,6 +166,15 @@ public sealed partial class StandInServer
 				p.CpFree += pack.CpFree;
 				return Ok(new() { ["cp"] = pack.CpBuy + pack.CpFree, ["cp_destination"] = 0, ["msg"] = "", ["stat"] = 0 });
 			});
+	}
+
+	/// <summary>A reward of gold, food or CP (categories 1 to 3) goes to the player's resource (free CP), any other to the items.</summary>
+	static void Give(GamePlayer p, GameItem reward)
+	{
+		if (reward.Category == 1) p.Gold += reward.Num;
+		else if (reward.Category == 2) p.Food += reward.Num;
+		else if (reward.Category == 3) p.CpFree += reward.Num;
+		else p.AddItem(reward.Category, reward.Id, reward.Num);
 	}
 
 	public const int WheelOnceCp = 50, WheelTenCp = 500, WheelPrizes = 12;

@@ -373,15 +373,16 @@ namespace Studio.Tests
 		}
 
 		// Job 5: the presents received one by one from their cells, a message too (it holds nothing
-		// and is gone), empty the box: nothing is listed and the all button has nothing to offer.
+		// and is gone), empty the box: the gold present is the player's gold, nothing is listed and
+		// the all button has nothing to offer.
 		[Fact]
 		public void ThePresentBoxIsEmptiedOneByOneFromItsCells()
 		{
 			var player = TestBoot.IntoHomePort();
 			player.Presents.Clear();
 			player.Presents.Add(new Servers.StandInServer.GamePresent { Id = 920001, Title = "news" });
-			player.Presents.Add(new Servers.StandInServer.GamePresent { Id = 920002, Title = "one", Reward = new Servers.StandInServer.GameItem { Category = 19, Id = 1, Num = 5 } });
-			int tickets = player.ItemNum(19, 1);
+			player.Presents.Add(new Servers.StandInServer.GamePresent { Id = 920002, Title = "gold", Reward = new Servers.StandInServer.GameItem { Category = ItemDef.GOLD, Id = 0, Num = 500 } });
+			long gold = player.Gold;
 			PresentCell[] Listed(PresentBoxWindow w) => w.GetComponentsInChildren<PresentCell>().Where(c => Field<SvPresent>(c, "m_message") != null).ToArray();
 			var window = PresentBoxWindow.CreateAndOpen();
 			for (int left = 2; left > 0; left--)
@@ -390,7 +391,8 @@ namespace Studio.Tests
 				Field<UIButton>(Listed(window)[0], "m_receive_btn").SendMessage("OnClick");
 				Until(() => player.Presents.Count == left - 1, "the present was not received");
 			}
-			Assert.Equal(tickets + 5, player.ItemNum(19, 1));
+			Assert.Equal(gold + 500, player.Gold);
+			Until(() => UserDataManager.Param.gold == gold + 500, "the gold is not the player's");
 			Until(() => Listed(window).Length == 0 && Field<object>(window, "m_all_recieve_type").ToString() == "NO_PRESENT", "the box is not shown empty");
 			Assert.False(Field<UIButton>(window, "m_all_recieve_btn").isEnabled);
 		}
