@@ -682,7 +682,8 @@ namespace Studio.Tests
 		}
 
 		// Job 7: a scout campaign and a scout reset discount running for the player lower what the
-		// scout's purchases and its reset cost, as the board counts them; the server charges that.
+		// scout's purchases and its reset cost, as the board counts them and its reset button shows;
+		// the server charges that.
 		[Fact]
 		public void RunningScoutCampaignsLowerWhatTheScoutCharges()
 		{
@@ -699,14 +700,15 @@ namespace Studio.Tests
 			Assert.Equal(gold - ((Scout.ScoutItem_Lineup)hero.data).Price / 2, player.Gold);
 
 			int cp = player.Cp;
+			Assert.Equal(Servers.StandInServer.ScoutResetCp / 2, Field<CampaignPartsBase>(board, "reset_campagin").CrntNumber);
 			Reset(Field<UIEventListener>(board, "m_reset_btn"));
 			Until(() => player.Cp != cp, "the board was not reset");
 			Assert.Equal(cp - Servers.StandInServer.ScoutResetCp / 2, player.Cp);
 		}
 
 		// Job 7: a dockyard purchase campaign and a dockyard reset campaign running for the player
-		// lower what the dockyard's purchases and its reset cost, as the board counts them; the
-		// server charges that.
+		// lower what the dockyard's purchases and its reset cost, as the board counts them and its
+		// reset button shows; the server charges that.
 		[Fact]
 		public void RunningDockyardCampaignsLowerWhatTheDockyardCharges()
 		{
@@ -722,6 +724,7 @@ namespace Studio.Tests
 			Until(() => player.Home.DockyardPoint != points && !card.IsUsing, "the blueprint was not bought");
 			Assert.Equal(points - ((Scout.DockyardItem)card.data).Price / 2, player.Home.DockyardPoint);
 
+			Assert.Equal(Servers.StandInServer.DockyardResetCp / 2, Field<CampaignPartsBase>(board, "reset_campagin").CrntNumber);
 			Reset(Field<UIEventListener>(board, "m_reset_button"));
 			Until(() => player.Cp != cp, "the lineup was not reset");
 			Assert.Equal(cp - Servers.StandInServer.DockyardResetCp / 2, player.Cp);
