@@ -237,7 +237,7 @@ public sealed partial class StandInServer
 		Game("game/GetLoginBonus.do", true, (form, p) => LoginBonus(p, true));
 		Game("game/ShowLoginBonus.do", true, (form, p) => LoginBonus(p, false));
 		Game("game/GetLoginBonusSpecial.do", true, (form, p) => EventLoginBonus(p));
-		Game("game/ShowLoginBonusSpecial.do", true, (form, p) => Ok(new() { ["bonus"] = new List<object>() }));
+		Game("game/ShowLoginBonusSpecial.do", true, (form, p) => Ok(new() { ["bonus"] = p.EventLoginBonusShown == null ? new List<object>() : new List<object> { p.EventLoginBonusShown } }));
 
 		// Weekly missions: one a cleared quest; received once.
 		Game("game/GetUserWeeklyMission.do", true, (form, p) => Ok(new() { ["missions"] = Missions(p) }));
@@ -414,7 +414,7 @@ public sealed partial class StandInServer
 	{
 		var player = new GamePlayer { UserId = nextUserId++, Account = account, Uuid = uuid };
 		player.AddItem(19, 1, 1);
-		player.Presents.Add(NewPresent("welcome", 1, 1, 3));
+		player.Presents.Add(NewPresent("welcome", 19, 2, 3));
 		player.Ships.Add(new Dictionary<string, object> { ["key"] = nextUniqueId++, ["ship_id"] = 1, ["level"] = 1, ["sortie_index"] = 0, ["pos_x"] = 0.0, ["pos_y"] = 0.0, ["soldiers"] = new List<object>(), ["objdata"] = new List<object>() });
 		player.Heroes.Add(Hero(player, 1, 1, 1));
 		player.Heroes[0]["is_leader"] = 1;
@@ -482,14 +482,16 @@ public sealed partial class StandInServer
 			p.Presents.Add(NewPresent("login bonus day " + p.LoginBonusDay, 1, 1, 1));
 			received = true;
 		}
+		// A week's calendar: the eighth day received starts it again.
+		int today = (p.LoginBonusDay - 1) % 7 + 1;
 		var calendar = Enumerable.Range(1, 7).Select(day => new Dictionary<string, object>
 		{
 			["seq_no"] = day, ["month"] = 1, ["type"] = 0, ["reward_list"] = new[] { Item(new GameItem { Category = 1, Id = 1, Num = 1 }) },
-			["is_received"] = day <= p.LoginBonusDay ? 1 : 0, ["is_featured"] = day == 7 ? 1 : 0,
+			["is_received"] = day <= today ? 1 : 0, ["is_featured"] = day == 7 ? 1 : 0,
 		}).ToList();
 		var reply = new Dictionary<string, object> { ["bonus_calendar"] = calendar };
 		// The calendar shown again (ShowLoginBonus.do) holds the day last received.
-		if (received || (!receive && p.LoginBonusDay > 0)) reply["received_bonus"] = calendar[p.LoginBonusDay - 1];
+		if (received || (!receive && p.LoginBonusDay > 0)) reply["received_bonus"] = calendar[today - 1];
 		return Ok(reply);
 	}
 

@@ -112,7 +112,8 @@ public sealed partial class StandInServer
 			if (received.Count == 0) return Fail(DataNotExist, "no such present");
 			foreach (var present in received)
 			{
-				p.AddItem(present.Reward.Category, present.Reward.Id, present.Reward.Num);
+				// A message (no reward) received from its cell is gone, with nothing to add.
+				if (present.Reward != null) Give(p, present.Reward);
 				p.Presents.Remove(present);
 			}
 			return Ok(new() { ["presents"] = p.Presents.Select(Present).ToList() });
@@ -165,6 +166,15 @@ public sealed partial class StandInServer
 				p.CpFree += pack.CpFree;
 				return Ok(new() { ["cp"] = pack.CpBuy + pack.CpFree, ["cp_destination"] = 0, ["msg"] = "", ["stat"] = 0 });
 			});
+	}
+
+	/// <summary>A reward of gold, food or CP (categories 1 to 3) goes to the player's resource (free CP), any other to the items.</summary>
+	static void Give(GamePlayer p, GameItem reward)
+	{
+		if (reward.Category == 1) p.Gold += reward.Num;
+		else if (reward.Category == 2) p.Food += reward.Num;
+		else if (reward.Category == 3) p.CpFree += reward.Num;
+		else p.AddItem(reward.Category, reward.Id, reward.Num);
 	}
 
 	public const int WheelOnceCp = 50, WheelTenCp = 500, WheelPrizes = 12;
@@ -237,6 +247,8 @@ public sealed partial class StandInServer
 	{
 		/// <summary>An event's login bonus waits for the player's next start (it comes with user_data); received once.</summary>
 		public bool EventLoginBonusDue;
+		/// <summary>The event login bonus received: its calendar, shown again from the home port's calendar button.</summary>
+		public Dictionary<string, object> EventLoginBonusShown;
 	}
 
 	/// <summary>The event login bonus due: its calendar and today's reward, which goes into the presents.</summary>
@@ -252,7 +264,7 @@ public sealed partial class StandInServer
 				["seq_no"] = day, ["month"] = 1, ["type"] = 1, ["reward_list"] = new[] { Item(new GameItem { Category = 1, Id = 1, Num = 1 }) },
 				["is_received"] = day == 1 ? 1 : 0, ["is_featured"] = day == 3 ? 1 : 0,
 			}).ToList();
-			bonus.Add(new Dictionary<string, object> { ["banner"] = "event", ["period"] = "3 days", ["received_bonus"] = calendar[0], ["bonus_calendar"] = calendar });
+			bonus.Add(p.EventLoginBonusShown = new Dictionary<string, object> { ["banner"] = "event", ["period"] = "3 days", ["received_bonus"] = calendar[0], ["bonus_calendar"] = calendar });
 		}
 		return Ok(new() { ["bonus"] = bonus });
 	}
@@ -313,8 +325,8 @@ public sealed partial class StandInServer
 		return Ok(new() { ["hero"] = hero });
 	}
 
-	// Campaign types (CampaignTypeDef): the scout reset's discount and the scout's purchases' rate.
-	const int CampaignScoutResetDiscount = 8, CampaignScout = 17;
+	// Campaign types (CampaignTypeDef): the scout reset's discount, the scout's purchases' rate and the dockyard's two.
+	const int CampaignScoutResetDiscount = 8, CampaignScout = 17, CampaignDockyard = 35, CampaignDockyardReset = 36;
 
 	/// <summary>The cost under the player's campaign of that type running now (its param1, a percent of the cost), as the game counts it.</summary>
 	static int CampaignCost(GamePlayer p, int cost, int type)

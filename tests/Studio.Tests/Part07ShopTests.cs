@@ -207,21 +207,23 @@ namespace Studio.Tests
 			Assert.NotNull(SimMain.GetSimMain());
 		}
 
-		// Job 6: on a new day's start the home port's queue fetches the bonus, opens the calendar
-		// and the got window, and the bonus lands in the presents; an event's login bonus due comes
-		// next in its own window, its reward in the presents too; a start later that day asks nothing.
+		// Job 6: on a new day's start (the eighth, which begins the week's calendar again) the home
+		// port's queue fetches the bonus, opens the calendar and the got window, and the bonus lands
+		// in the presents; an event's login bonus due comes next in its own window, its reward in the
+		// presents too; a start later that day asks nothing.
 		[Fact]
 		public void TheLoginBonusAndTheEventLoginBonusAreShownAndReceivedOnceADay()
 		{
 			var player = TestBoot.IntoHomePort();
 			player.LoginBonusShown = false;
+			player.LoginBonusDay = 7;
 			player.EventLoginBonusDue = true;
 			int day = player.LoginBonusDay, presents = player.Presents.Count;
 			Restart();
 			Until(() => Shown<LoginBonusGotWindow>() != null, "no bonus window");
 			Assert.Equal(day + 1, player.LoginBonusDay);
 			Assert.Equal(presents + 1, player.Presents.Count);
-			Assert.Equal(day + 1, LoginBonus.received_bonus.seq_no);
+			Assert.Equal(1, LoginBonus.received_bonus.seq_no);
 			Assert.False(LoginBonus.IsDone());
 			Assert.Null(Shown<EventLoginBonusWindow>());
 			Shown<LoginBonusGotWindow>().DestroyWindow();
@@ -241,6 +243,14 @@ namespace Studio.Tests
 			Assert.Null(Shown<EventLoginBonusWindow>());
 			Assert.Equal(day + 1, player.LoginBonusDay);
 			Assert.Equal(presents + 2, player.Presents.Count);
+
+			// The home port's calendar button shows the event's calendar again, then the day's.
+			var calendar = Field<UIEventListener>(Shown<SimMainUI>(), "m_login_bonus_button");
+			calendar.onClick(calendar.gameObject);
+			Until(() => Shown<EventLoginBonusWindow>() != null, "the event's calendar is not shown again");
+			Assert.Equal("3 days", Field<UILabel>(Shown<EventLoginBonusWindow>(), "m_time_text").text);
+			Shown<EventLoginBonusWindow>().DestroyWindow();
+			Until(() => Shown<LoginBonusWindow>() != null, "the day's calendar is not shown again");
 		}
 
 		static T Field<T>(object target, string field)
@@ -359,6 +369,31 @@ namespace Studio.Tests
 			Assert.Equal(others + 2, player.ItemNum(19, 2));
 			TapAllAndAccept(window, "ALL_DELETE");
 			Until(() => player.Presents.Count == 0, "the message was not deleted");
+			Assert.False(Field<UIButton>(window, "m_all_recieve_btn").isEnabled);
+		}
+
+		// Job 5: the presents received one by one from their cells, a message too (it holds nothing
+		// and is gone), empty the box: the gold present is the player's gold, nothing is listed and
+		// the all button has nothing to offer.
+		[Fact]
+		public void ThePresentBoxIsEmptiedOneByOneFromItsCells()
+		{
+			var player = TestBoot.IntoHomePort();
+			player.Presents.Clear();
+			player.Presents.Add(new Servers.StandInServer.GamePresent { Id = 920001, Title = "news" });
+			player.Presents.Add(new Servers.StandInServer.GamePresent { Id = 920002, Title = "gold", Reward = new Servers.StandInServer.GameItem { Category = ItemDef.GOLD, Id = 0, Num = 500 } });
+			long gold = player.Gold;
+			PresentCell[] Listed(PresentBoxWindow w) => w.GetComponentsInChildren<PresentCell>().Where(c => Field<SvPresent>(c, "m_message") != null).ToArray();
+			var window = PresentBoxWindow.CreateAndOpen();
+			for (int left = 2; left > 0; left--)
+			{
+				Until(() => Listed(window).Length == left, "the presents left are not listed");
+				Field<UIButton>(Listed(window)[0], "m_receive_btn").SendMessage("OnClick");
+				Until(() => player.Presents.Count == left - 1, "the present was not received");
+			}
+			Assert.Equal(gold + 500, player.Gold);
+			Until(() => UserDataManager.Param.gold == gold + 500, "the gold is not the player's");
+			Until(() => Listed(window).Length == 0 && Field<object>(window, "m_all_recieve_type").ToString() == "NO_PRESENT", "the box is not shown empty");
 			Assert.False(Field<UIButton>(window, "m_all_recieve_btn").isEnabled);
 		}
 
@@ -625,18 +660,35 @@ namespace Studio.Tests
 			Assert.Equal(potions + 1, player.ItemNum(ItemDef.STAMINA_RECOVERY_POTION, 0));
 		}
 
-		// Job 7: a scout campaign and a scout reset discount running for the player lower what the
-		// scout's purchases and its reset cost, as the board counts them; the server charges that.
-		[Fact]
-		public void RunningScoutCampaignsLowerWhatTheScoutCharges()
+		/// <summary>Campaigns of these types running for the player for the next hour, each at half the cost.</summary>
+		static void AddHalfCampaigns(Servers.StandInServer.GamePlayer player, params (int id, CampaignTypeDef type)[] campaigns)
 		{
-			var player = TestBoot.IntoHomePort();
 			long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
-			foreach (var (id, type) in new[] { (705, CampaignTypeDef.SCOUT_RATE), (706, CampaignTypeDef.SCOUT_RESET_DISCOUNT_RATE) })
+			foreach (var (id, type) in campaigns)
 				player.Campaigns.Add(new System.Collections.Generic.Dictionary<string, object>
 				{
 					["campaign_id"] = id, ["type"] = (int)type, ["start"] = now - 3600000, ["end"] = now + 3600000, ["param1"] = 50, ["is_display"] = 1, ["text"] = "half",
 				});
+		}
+
+		/// <summary>Taps a board's reset button and accepts the dialog it opens.</summary>
+		static void Reset(UIEventListener reset)
+		{
+			var before = Dialogs();
+			reset.onClick(reset.gameObject);
+			DialogBase confirm = null;
+			Until(() => (confirm = Dialogs().Except(before).FirstOrDefault()) != null, "no reset dialog");
+			confirm.m_confirm.m_btn_accept.onClick(confirm.m_confirm.m_btn_accept.gameObject);
+		}
+
+		// Job 7: a scout campaign and a scout reset discount running for the player lower what the
+		// scout's purchases and its reset cost, as the board counts them and its reset button shows;
+		// the server charges that.
+		[Fact]
+		public void RunningScoutCampaignsLowerWhatTheScoutCharges()
+		{
+			var player = TestBoot.IntoHomePort();
+			AddHalfCampaigns(player, (705, CampaignTypeDef.SCOUT_RATE), (706, CampaignTypeDef.SCOUT_RESET_DISCOUNT_RATE));
 			var gacha = IntoThePub(player);
 			gacha.m_btn_scout.onClick(gacha.m_btn_scout.gameObject);
 			Until(() => SceneManager.CurrentScene.name == "scout" && Shown<ScoutUI>() != null && Shown<ScoutUI>().GetComponentsInChildren<ScoutCell>().Count(c => c.data != null) == 5, "no scout board");
@@ -648,14 +700,34 @@ namespace Studio.Tests
 			Assert.Equal(gold - ((Scout.ScoutItem_Lineup)hero.data).Price / 2, player.Gold);
 
 			int cp = player.Cp;
-			var before = Dialogs();
-			var reset = Field<UIEventListener>(board, "m_reset_btn");
-			reset.onClick(reset.gameObject);
-			DialogBase confirm = null;
-			Until(() => (confirm = Dialogs().Except(before).FirstOrDefault()) != null, "no reset dialog");
-			confirm.m_confirm.m_btn_accept.onClick(confirm.m_confirm.m_btn_accept.gameObject);
+			Assert.Equal(Servers.StandInServer.ScoutResetCp / 2, Field<CampaignPartsBase>(board, "reset_campagin").CrntNumber);
+			Reset(Field<UIEventListener>(board, "m_reset_btn"));
 			Until(() => player.Cp != cp, "the board was not reset");
 			Assert.Equal(cp - Servers.StandInServer.ScoutResetCp / 2, player.Cp);
+		}
+
+		// Job 7: a dockyard purchase campaign and a dockyard reset campaign running for the player
+		// lower what the dockyard's purchases and its reset cost, as the board counts them and its
+		// reset button shows; the server charges that.
+		[Fact]
+		public void RunningDockyardCampaignsLowerWhatTheDockyardCharges()
+		{
+			var player = TestBoot.IntoHomePort();
+			AddHalfCampaigns(player, (707, CampaignTypeDef.DOCKYARD_PURCHASE_RATE), (708, CampaignTypeDef.DOCKYARD_RESET_RATE));
+			int points = player.Home.DockyardPoint, cp = player.Cp;
+			Restart();
+			Tap(GameDefine.LandmarkType.Dockyard);
+			Until(() => SceneManager.CurrentScene.name == "dockyard" && Shown<DockyardUI>() != null && Shown<DockyardUI>().GetComponentsInChildren<ScoutCell>().Count(c => c.data != null) == 4, "no dockyard board");
+			var board = Shown<DockyardUI>();
+			var card = board.GetComponentsInChildren<ScoutCell>().Where(c => c.data is Scout.DockyardItem).OrderBy(c => ((Scout.DockyardItem)c.data).Price).Last();
+			Buy(board, card, "m_item_window");
+			Until(() => player.Home.DockyardPoint != points && !card.IsUsing, "the blueprint was not bought");
+			Assert.Equal(points - ((Scout.DockyardItem)card.data).Price / 2, player.Home.DockyardPoint);
+
+			Assert.Equal(Servers.StandInServer.DockyardResetCp / 2, Field<CampaignPartsBase>(board, "reset_campagin").CrntNumber);
+			Reset(Field<UIEventListener>(board, "m_reset_button"));
+			Until(() => player.Cp != cp, "the lineup was not reset");
+			Assert.Equal(cp - Servers.StandInServer.DockyardResetCp / 2, player.Cp);
 		}
 
 		// Job 2: the home port's dockyard opens its board with the server's lineup; a blueprint
@@ -685,15 +757,20 @@ namespace Studio.Tests
 			Assert.Equal(15 - cheap.Price, player.Home.DockyardPoint);
 		}
 
-		// Job 4: the gacha scene's wheel button opens the lucky wheel with the server's prizes and
-		// costs and the day's free spin; a free spin (skipping its play) shows its prize, which the
-		// player gets; the wheel starts again with the winner on the result board, no free spin
-		// left and the counter to the next one running down.
+		// Job 4: the gacha scene's wheel button (on the player's second visit to the pub) opens the
+		// lucky wheel with the server's prizes and costs and the day's free spin; a free spin
+		// (skipping its play) shows its prize, which the player gets; the wheel starts again with
+		// the winner on the result board, no free spin left and the counter to the next one running down.
 		[Fact]
 		public void TheLuckyWheelSpinsForFreeOnceAndShowsThePrizeOnTheBoard()
 		{
 			var player = TestBoot.IntoHomePort();
 			var ui = IntoThePub(player);
+			var back = Field<FullWindow>(ui, "bar_top").m_close_button;
+			back.onClick(back.gameObject);
+			Until(() => SceneManager.CurrentScene.name == "sim" && SceneManager.IsDone && SimMain.GetSimMain()?.IsSceneLoadCompleted() == true, "the pub is not left");
+			Tap(GameDefine.LandmarkType.Gashapon);
+			Until(() => SceneManager.CurrentScene.name == "gacha" && (ui = Shown<GachaNewUI>()) != null && ui.m_gacha_luckyWheel.activeSelf && SceneManager.IsDone, "the pub is not entered again");
 			ui.m_gacha_luckyWheel_Btn.onClick(ui.m_gacha_luckyWheel_Btn.gameObject);
 			var wheel = PelbeNex.WarPirates.LuckyWheelManager.instance;
 			Assert.True(wheel.gameObject.activeSelf);
