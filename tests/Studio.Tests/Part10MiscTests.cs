@@ -349,6 +349,28 @@ namespace Studio.Tests
 			}
 		}
 
+		// Job 5: the start's policy dialog (terms renewed since the player's consent) shows the
+		// terms page from get_url in the web view on its read button; the page's close message
+		// hides it, and the accept sends the consent and goes on to the home port.
+		[Fact]
+		public void ThePolicyDialogsReadButtonShowsTheTermsPageBeforeTheConsent()
+		{
+			var player = TestBoot.IntoHomePort();
+			player.KiyakuConsent = 0;
+			Host.Reset();
+			TestBoot.NewProcess();
+			FramesUntil(() => UnityEngine.Object.FindObjectsOfType<PolicyDialog>().Length > 0, 3000);
+			PolicyDialog dialog = Only<PolicyDialog>();
+			Tap(dialog.m_button_confirm);
+			WebViewObject view = Only<WebViewObject>();
+			Assert.Equal(NetworkContext.policyWebURL, view.Url);
+			Assert.True(view.GetVisibility());
+			view.SendMessageFromPage("close");
+			Assert.False(view.GetVisibility());
+			Tap(dialog.m_button_accept);
+			FramesUntil(() => player.KiyakuConsent == 1 && SimMain.GetSimMain() != null && SceneManager.IsDone, 12000);
+		}
+
 		[Fact]
 		public void AMessageFromThePageClosesItAndHidesTheWebViewUntilItIsShownAgain()
 		{
