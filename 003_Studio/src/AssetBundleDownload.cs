@@ -24,6 +24,12 @@ public class AssetBundleDownload : SingletonBase<AssetBundleDownload>
 
 	public bool IsDownload { get; private set; }
 
+	// ロードするデータをまだダウンロード中か (AddDownload の load)
+	public bool IsDownloadToLoad
+	{
+		get { return IsDownload && m_queue.FindIndex(m_index, m_load.Contains) >= 0; }
+	}
+
 	// ダウンロード対象があるか
 	public bool IsDownloadData
 	{

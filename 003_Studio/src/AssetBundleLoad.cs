@@ -48,11 +48,12 @@ public class AssetBundleLoad : SingletonBase<AssetBundleLoad>
 
 	/// <summary>
 	/// Loads the queue over the next frames (one file a frame when single); the callback tells
-	/// whether every file loaded. False, without a callback, when nothing is queued.
+	/// whether every file loaded, once the data that the download loads as it comes has come too.
+	/// False, without a callback, when nothing is queued or coming.
 	/// </summary>
 	public bool LoadStart(Action<bool> callback, bool indicator, bool single)
 	{
-		if (m_index >= m_queue.Count) {
+		if (m_index >= m_queue.Count && !AssetBundleDownload.Instance.IsDownloadToLoad) {
 			Clear();
 			return false;
 		}
@@ -83,15 +84,18 @@ public class AssetBundleLoad : SingletonBase<AssetBundleLoad>
 		if (!IsLoad || AssetBundleLoadRoutine.m_is_block) {
 			return;
 		}
-		do {
+		while (m_index < m_queue.Count) {
 			DownloadData data = m_queue[m_index++];
 			if (!LoadData(data)) {
 				m_success = false;
 			}
 			m_progress_size += data.file_size;
-		} while (!m_single && m_index < m_queue.Count);
+			if (m_single) {
+				break;
+			}
+		}
 
-		if (m_index >= m_queue.Count) {
+		if (m_index >= m_queue.Count && !AssetBundleDownload.Instance.IsDownloadToLoad) {
 			IsLoad = false;
 			Clear();
 			Action<bool> callback = m_callback;

@@ -158,6 +158,23 @@ namespace Studio.Tests
 			Assert.False(GameFunction.IsSkipDrama());
 		}
 
+		// Job 2 (the other tab's opening button): the opening's data, not on the device (the
+		// test's own call, as a cache clear leaves it), comes down and is loaded; the movie's
+		// screen is set up and its skip button goes back to the home port.
+		[Fact]
+		public void TheOpeningFromTheOptionsComesDownAndItsSkipGoesBackToTheHomePort()
+		{
+			TestBoot.IntoHomePort();
+			DownloadData data = ABD.CategoryDictionary["opening"][0];
+			System.IO.File.Delete(ABD.GetAssetDownloadPath() + AssetBundleDownload.FileName(data));
+			data.state = DownloadData.STATE.NOT_EXISTS;
+			Tap(Field<UIEventListener>(OpenOptionTab<OptionContents03>(2), "m_opening"));
+			OpeningMain opening = null;
+			FramesUntil(() => (opening = UnityEngine.Object.FindObjectsOfType<OpeningMain>().FirstOrDefault()) != null && Field<GameObject>(opening, "m_skip_button")?.activeSelf == true, 3000);
+			Tap(Field<GameObject>(opening, "m_skip_button").GetComponent<UIEventListener>());
+			FramesUntil(() => SceneManager.CurrentScene?.name == "sim" && SimMain.GetSimMain() != null && SceneManager.IsDone, 3000);
+		}
+
 		// Job 5: each page of the options window opens the address that get_url gave
 		// (NetworkContext) in the web view, and the page's close message clears it; the terms were
 		// consented to on the way in (the policy dialog of the start).
