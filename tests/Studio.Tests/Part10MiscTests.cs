@@ -321,6 +321,29 @@ namespace Studio.Tests
 			FramesUntil(() => UnityEngine.Object.FindObjectsOfType<CopyRightDialog>().Length == 0, 3000);
 		}
 
+		// Job 2 (the profile tab's name button): the name typed is asked about by name in the
+		// confirm dialog; its no sends nothing, its yes registers the name on the server, and
+		// the profile shows it again after a restart.
+		[Fact]
+		public void TheNameChangedInTheProfileTabIsConfirmedByNameAndShownAfterARestart()
+		{
+			var player = TestBoot.IntoHomePort();
+			Tap(Field<UIEventListener>(OpenOptionTab<OptionContents01>(0), "m_username_button"));
+			var window = Only<UserNameInputWindow>();
+			Field<UIInput>(window, "m_input").value = "Bosun";
+			foreach (bool yes in new[] { false, true })
+			{
+				Tap(Field<UIButton>(window, "m_button"));
+				DialogBase dialog = Only<DialogBase>();
+				Assert.Contains("Bosun", dialog.m_text.text);
+				Tap(yes ? dialog.m_noYes.m_btn_accept : dialog.m_noYes.m_btn_deny);
+				FramesUntil(() => UnityEngine.Object.FindObjectsOfType<DialogBase>().Length == 0 && (player.Name == "Bosun") == yes, 3000);
+			}
+			Host.Reset();
+			TestBoot.RunUntil(seen => SimMain.GetSimMain() != null && SceneManager.IsDone, 12000);
+			Assert.Equal("Bosun", Field<UILabel>(OpenOptionTab<OptionContents01>(0), "m_player_name").text);
+		}
+
 		// Job 4: a transfer password set in the options (the transfer code row) lets another
 		// device take the account over in the transfer window; a wrong password is refused.
 		[Fact]
