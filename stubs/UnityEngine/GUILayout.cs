@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.GUILayout (Unity engine API): automatic-layout GUI with no screen; a button
-// is clicked only when the host taps its label (GUI.StandInTap), edited values come back unchanged.
+// is clicked, a toggle switched and a grid's item selected only when the host taps its label
+// (GUI.StandInTap), edited values come back unchanged.
 namespace UnityEngine
 {
 	public static class GUILayout
@@ -31,9 +32,9 @@ namespace UnityEngine
 		public static string TextField(string text, params GUILayoutOption[] options) { return text; }
 		public static string TextField(string text, GUIStyle style, params GUILayoutOption[] options) { return text; }
 		public static string TextArea(string text, GUIStyle style, params GUILayoutOption[] options) { return text; }
-		public static bool Toggle(bool value, string text, params GUILayoutOption[] options) { return value; }
+		public static bool Toggle(bool value, string text, params GUILayoutOption[] options) { return GUI.Tapped(text) ? !value : value; }
 		public static int Toolbar(int selected, string[] texts, params GUILayoutOption[] options) { return selected; }
-		public static int SelectionGrid(int selected, string[] texts, int xCount, params GUILayoutOption[] options) { return selected; }
+		public static int SelectionGrid(int selected, string[] texts, int xCount, params GUILayoutOption[] options) { int tapped = System.Array.FindIndex(texts, GUI.Tapped); return tapped >= 0 ? tapped : selected; }
 		public static int SelectionGrid(int selected, string[] texts, int xCount, GUIStyle style, params GUILayoutOption[] options) { return selected; }
 	}
 }

@@ -564,6 +564,32 @@ namespace Studio.Tests
 			FramesUntil(() => (long)crew["user_hero_id"] == 0, 3000);
 		}
 
+		// Job 6 (the tutorial page): its in-game switch and a tutorial tapped in its list, the
+		// page left, the home port plays that finished tutorial again when it is entered next.
+		[Fact]
+		public void TheDebugTutorialPagePlaysThePickedIngameTutorialAgain()
+		{
+			TestBoot.IntoHomePort();
+			FramesUntil(() => !TutorialManager.IsTutorial, 3000);
+			try
+			{
+				TapGUI("DEBUG");
+				TapGUI("Tutorial");
+				TapGUI("DEBUG INGAME");
+				TapGUI(TutorialIngameDef.SIM_Landmark.ToString());
+				TapGUI("Back");
+				SimMain.ChangeSceneFromSim("map", SceneManager.Type.Object, true, true, true, true, true, true);
+				TestBoot.RunUntil(seen => seen.Contains("map") && SceneManager.IsDone, 3000);
+				SceneManager.BackScene();
+				FramesUntil(() => TutorialManager.IsIngameTutorialPlaying(TutorialIngameDef.SIM_Landmark), 3000);
+			}
+			finally
+			{
+				SingletonBase<DebugTutorial>.Instance.ingame.do_debug = false;
+				SystemInfo.StandInDevice = null;
+			}
+		}
+
 		// Job 2 (the help tab's invite button): the invite page's address comes from the server.
 		[Fact]
 		public void TheInviteButtonGetsThePlayersInvitePageAndAnEmptyKeyIsRefused()
