@@ -158,6 +158,23 @@ namespace Studio.Tests
 			Assert.False(GameFunction.IsSkipDrama());
 		}
 
+		// Job 2 (the other tab's opening button): the opening's data, not on the device (the
+		// test's own call, as a cache clear leaves it), comes down and is loaded; the movie's
+		// screen is set up and its skip button goes back to the home port.
+		[Fact]
+		public void TheOpeningFromTheOptionsComesDownAndItsSkipGoesBackToTheHomePort()
+		{
+			TestBoot.IntoHomePort();
+			DownloadData data = ABD.CategoryDictionary["opening"][0];
+			System.IO.File.Delete(ABD.GetAssetDownloadPath() + AssetBundleDownload.FileName(data));
+			data.state = DownloadData.STATE.NOT_EXISTS;
+			Tap(Field<UIEventListener>(OpenOptionTab<OptionContents03>(2), "m_opening"));
+			OpeningMain opening = null;
+			FramesUntil(() => (opening = UnityEngine.Object.FindObjectsOfType<OpeningMain>().FirstOrDefault()) != null && Field<GameObject>(opening, "m_skip_button")?.activeSelf == true, 3000);
+			Tap(Field<GameObject>(opening, "m_skip_button").GetComponent<UIEventListener>());
+			FramesUntil(() => SceneManager.CurrentScene?.name == "sim" && SimMain.GetSimMain() != null && SceneManager.IsDone, 3000);
+		}
+
 		// Job 5: each page of the options window opens the address that get_url gave
 		// (NetworkContext) in the web view, and the page's close message clears it; the terms were
 		// consented to on the way in (the policy dialog of the start).
@@ -304,6 +321,29 @@ namespace Studio.Tests
 			FramesUntil(() => UnityEngine.Object.FindObjectsOfType<CopyRightDialog>().Length == 0, 3000);
 		}
 
+		// Job 2 (the profile tab's name button): the name typed is asked about by name in the
+		// confirm dialog; its no sends nothing, its yes registers the name on the server, and
+		// the profile shows it again after a restart.
+		[Fact]
+		public void TheNameChangedInTheProfileTabIsConfirmedByNameAndShownAfterARestart()
+		{
+			var player = TestBoot.IntoHomePort();
+			Tap(Field<UIEventListener>(OpenOptionTab<OptionContents01>(0), "m_username_button"));
+			var window = Only<UserNameInputWindow>();
+			Field<UIInput>(window, "m_input").value = "Bosun";
+			foreach (bool yes in new[] { false, true })
+			{
+				Tap(Field<UIButton>(window, "m_button"));
+				DialogBase dialog = Only<DialogBase>();
+				Assert.Contains("Bosun", dialog.m_text.text);
+				Tap(yes ? dialog.m_noYes.m_btn_accept : dialog.m_noYes.m_btn_deny);
+				FramesUntil(() => UnityEngine.Object.FindObjectsOfType<DialogBase>().Length == 0 && (player.Name == "Bosun") == yes, 3000);
+			}
+			Host.Reset();
+			TestBoot.RunUntil(seen => SimMain.GetSimMain() != null && SceneManager.IsDone, 12000);
+			Assert.Equal("Bosun", Field<UILabel>(OpenOptionTab<OptionContents01>(0), "m_player_name").text);
+		}
+
 		// Job 4: a transfer password set in the options (the transfer code row) lets another
 		// device take the account over in the transfer window; a wrong password is refused.
 		[Fact]
@@ -351,6 +391,28 @@ namespace Studio.Tests
 				SystemInfo.StandInDevice = null;
 				PlayerPrefs.DeleteKey("account_hash");
 			}
+		}
+
+		// Job 5: the start's policy dialog (terms renewed since the player's consent) shows the
+		// terms page from get_url in the web view on its read button; the page's close message
+		// hides it, and the accept sends the consent and goes on to the home port.
+		[Fact]
+		public void ThePolicyDialogsReadButtonShowsTheTermsPageBeforeTheConsent()
+		{
+			var player = TestBoot.IntoHomePort();
+			player.KiyakuConsent = 0;
+			Host.Reset();
+			TestBoot.NewProcess();
+			FramesUntil(() => UnityEngine.Object.FindObjectsOfType<PolicyDialog>().Length > 0, 3000);
+			PolicyDialog dialog = Only<PolicyDialog>();
+			Tap(dialog.m_button_confirm);
+			WebViewObject view = Only<WebViewObject>();
+			Assert.Equal(NetworkContext.policyWebURL, view.Url);
+			Assert.True(view.GetVisibility());
+			view.SendMessageFromPage("close");
+			Assert.False(view.GetVisibility());
+			Tap(dialog.m_button_accept);
+			FramesUntil(() => player.KiyakuConsent == 1 && SimMain.GetSimMain() != null && SceneManager.IsDone, 12000);
 		}
 
 		[Fact]
@@ -504,6 +566,32 @@ namespace Studio.Tests
 			TapGUI("SIM");
 			TapGUI("RELEASE ALL");
 			FramesUntil(() => (long)crew["user_hero_id"] == 0, 3000);
+		}
+
+		// Job 6 (the tutorial page): its in-game switch and a tutorial tapped in its list, the
+		// page left, the home port plays that finished tutorial again when it is entered next.
+		[Fact]
+		public void TheDebugTutorialPagePlaysThePickedIngameTutorialAgain()
+		{
+			TestBoot.IntoHomePort();
+			FramesUntil(() => !TutorialManager.IsTutorial, 3000);
+			try
+			{
+				TapGUI("DEBUG");
+				TapGUI("Tutorial");
+				TapGUI("DEBUG INGAME");
+				TapGUI(TutorialIngameDef.SIM_Landmark.ToString());
+				TapGUI("Back");
+				SimMain.ChangeSceneFromSim("map", SceneManager.Type.Object, true, true, true, true, true, true);
+				TestBoot.RunUntil(seen => seen.Contains("map") && SceneManager.IsDone, 3000);
+				SceneManager.BackScene();
+				FramesUntil(() => TutorialManager.IsIngameTutorialPlaying(TutorialIngameDef.SIM_Landmark), 3000);
+			}
+			finally
+			{
+				SingletonBase<DebugTutorial>.Instance.ingame.do_debug = false;
+				SystemInfo.StandInDevice = null;
+			}
 		}
 
 		// Job 2 (the help tab's invite button): the invite page's address comes from the server.
