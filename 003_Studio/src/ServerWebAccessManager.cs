@@ -205,8 +205,9 @@ public class ServerWebAccessManager : MonoBehaviour
 		if (handler == null || !handler(response))
 		{
 			UnityEngine.Debug.LogWarning(request.name + ": " + response.res_code + " " + response.exception.Message);
-			// The default handling: a refusal's message with OK; a call that never got through reboots to the login.
-			if (fatal)
+			// The default handling: a refusal's message with OK; a call that never got through, or one whose
+			// session the server has ended, reboots to the login.
+			if (fatal || response.res_code == ResCode.FORCE_RELOGIN)
 				NetworkExceptionDialog.Request(NetworkExceptionDialog.CALLER_ID.WEBACCESS_FATAL, response.exception);
 			else
 				NetworkExceptionDialog.Request(NetworkExceptionDialog.CALLER_ID.WEBACCESS_NORMAL, response.exception, () => { }, Localization.Get("DIALOG_BUTTON_OK"));

@@ -568,6 +568,23 @@ namespace Studio.Tests
 			FramesUntil(() => (long)crew["user_hero_id"] == 0, 3000);
 		}
 
+		// Job 6 (the system page): once the game's session is deleted, the server's forced relogin is
+		// told in a dialog whose button logs in again, and the requests go through after it.
+		[Fact]
+		public void ADeletedSessionLogsInAgainFromTheDialog()
+		{
+			TestBoot.IntoHomePort();
+			TapGUI("DEBUG");
+			TapGUI("System");
+			TapGUI("DELETE SESSION:SIM\n");
+			TapGUI("GetUserData");
+			FramesUntil(() => UnityEngine.Object.FindObjectsOfType<SystemDialog>().Length == 1 && Field<bool>(Only<SystemDialog>(), "m_tween_finished"), 3000);
+			Tap(Field<UIEventListener>(Only<SystemDialog>(), "m_btn_long"));
+			Assert.Contains("boot", TestBoot.RunUntil(seen => seen.Contains("boot"), 12000));
+			TestBoot.RunUntil(seen => SimMain.GetSimMain() != null && SceneManager.IsDone, 12000);
+			Assert.True(Run(GameGetUserDataRequest.Create()).success);
+		}
+
 		// Job 6 (the tutorial page): its in-game switch and a tutorial tapped in its list, the
 		// page left, the home port plays that finished tutorial again when it is entered next.
 		[Fact]
