@@ -85,6 +85,30 @@ namespace Studio.Tests
 			Assert.Equal(Localization.Get("ITEM_BOX_EMPTY_TEXT_DRAWING"), tabs.m_center_label.text);
 		}
 
+		// Job 5: the food ticket's second button uses as many as fit under the cap at once, asked
+		// in the dialog: the server adds their food and the list, refreshed, holds the potion alone.
+		[Fact]
+		public void TheItemBoxUsesEveryFoodTicketAtOnce()
+		{
+			var player = TestBoot.IntoHomePort();
+			int category = (int)ItemTable.ItemCategory.RESOURCE_TICKET_FOOD;
+			player.AddItem(category, 100, 3);
+			player.AddItem(ItemDef.STAMINA_RECOVERY_POTION, 0, 1);
+			TakeIn(Run(GameGetUserDataRequest.Create()).response);
+			long food = player.Food;
+
+			ItemBoxWindow box = ItemBoxWindow.CreateAndOpen();
+			ItemBoxCell[] Listed() => Array.FindAll(box.GetComponentsInChildren<ItemBoxCell>(), c => c.GetItem() != null);
+			FramesUntil(() => Listed().Length == 2);
+			Array.Find(Listed(), c => c.GetItem().category == category).m_button_2_r.gameObject.SendMessage("OnClick");
+			DialogBase confirm = null;
+			FramesUntil(() => (confirm = UnityEngine.Object.FindObjectsOfType<DialogBase>().FirstOrDefault()) != null);
+			confirm.m_noYes.m_btn_accept.gameObject.SendMessage("OnClick");
+			FramesUntil(() => player.ItemNum(category, 100) == 0 && Listed().Length == 1);
+			Assert.Equal(food + 300, player.Food);
+			Assert.Equal(ItemDef.STAMINA_RECOVERY_POTION, Listed()[0].GetItem().category);
+		}
+
 		// Job 7: from the home port's options (opened as the side tab's option button opens them)
 		// the profile tab's name button opens the name input window; an empty name cannot be
 		// decided, a new one is confirmed in the dialog, sent, and becomes the player's name here,
