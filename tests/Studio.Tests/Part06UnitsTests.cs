@@ -317,6 +317,34 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
+		// Job 4, ships sorted: in the sortie window (from the PvP menu's defence button) the ship
+		// sort's level button lays the player's ships out highest level first (ties by colour),
+		// and its first button by the order they were got.
+		[Fact]
+		public void TheSortieWindowsShipSortLaysTheShipsOutByLevel()
+		{
+			var player = TestBoot.IntoHomePort();
+			long first = Convert.ToInt64(player.Ships[0]["key"]);	// the ship a new player has (level 1)
+			foreach (var (key, level) in new[] { (9101L, 1), (9102L, 3) })
+				player.Ships.Add(new System.Collections.Generic.Dictionary<string, object> { ["key"] = key, ["ship_id"] = 2, ["level"] = level, ["sortie_index"] = 0, ["pos_x"] = 0.0, ["pos_y"] = 0.0, ["soldiers"] = new System.Collections.Generic.List<object>(), ["objdata"] = new System.Collections.Generic.List<object>() });
+			TakeIn(Run(GameGetUserDataRequest.Create()).response);
+			SingletonBase<TutorialManager>.Instance.ForceSuspendTutorial();
+			var pvp = PvPBattleSelectWindow.Open(null);
+			Host.Frame();
+			Field<Component>(pvp.PvPMenu, "m_defense_button").gameObject.SendMessage("OnClick");
+			FramesUntil(() => SortieSelectWindow.Instance != null);
+			Host.Frame();
+			var grid = Field<UIGrid>(SortieSelectWindow.Instance, "m_ship_pool_grid");
+			var sort = Field<Transform>(SortieSelectWindow.Instance, "m_ship_sort_root").GetComponentsInChildren<FilterTypeButton>();
+			long[] Shown() => grid.transform.Cast<Transform>().OrderBy(t => t.localPosition.x).Select(t => t.GetComponent<ShipIcon>().m_sv_ship_all_data.key).ToArray();
+			foreach (var (condition, order) in new[] { (SortWorkShip.ShipSortCondition.SORT_CONDITION_SHIP_LEVEL, new[] { 9102L, 9101L, first }), (SortWorkShip.ShipSortCondition.SORT_CONDITION_SHIP_GOT, new[] { first, 9101L, 9102L }) }) {
+				sort[(int)condition].m_toggle.gameObject.SendMessage("OnClick");
+				Host.Frame();
+				Assert.Equal(order, Shown());
+			}
+			Host.Reset();
+		}
+
 		// Job 6: the home port's training landmark, tapped, opens the compose scene
 		// on its top page; the top's job change button goes on to the job change step, whose page
 		// alone is shown.
