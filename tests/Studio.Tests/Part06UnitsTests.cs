@@ -204,6 +204,24 @@ namespace Studio.Tests
 			}
 		}
 
+		// Job 2: a held press on a skill of the hero info shows the skill's name in its mini
+		// window beside the skill; the release puts the window away.
+		[Fact]
+		public void AHeldPressOnAHerosSkillShowsItInTheMiniWindow()
+		{
+			TestBoot.IntoHomePort();
+			HeroListWindowNew list = HeroListWindowNew.Create();
+			list.OpenWindow();
+			Host.Frame();
+			HeroInfoSkillCell skill = Array.Find(list.HeroInfo.Attachment.SkillList.GetComponentsInChildren<HeroInfoSkillCell>(), c => c.Data.SkillType == HeroInfoSkillType.ActiveSkill);
+			HeroInfoSkillMiniWindow mini = list.HeroInfo.Attachment.SkillList.m_mini_window;
+			skill.gameObject.SendMessage("OnPress", true);
+			Assert.Equal(BaseDataManager.GetBaseData().heroSkillList[skill.Data.SkillOneData.skill_id].name, Field<UILabel>(mini, "m_name").text);
+			Assert.NotEqual(1000f, mini.transform.localPosition.y);
+			skill.gameObject.SendMessage("OnPress", false);
+			Assert.Equal(Vector3.up * 1000, mini.transform.localPosition);
+		}
+
 		// The home port started again (as a new process starts it) once the player has a landmark of
 		// the type (given on the stand-in server); gives that landmark as the home port shows it.
 		static SimBuilding HomePortWith(Servers.StandInServer.GamePlayer player, GameDefine.LandmarkType type)
