@@ -278,6 +278,33 @@ namespace Studio.Tests
 			Assert.Contains(window.CrewPart.CrewList.Crews, c => c.UserData.user_crew_id == 9001);
 		}
 
+		// Job 3: in the crew setting window the multi select button lets several crew be chosen
+		// from the list; the sell button asks, and on yes those crew are let go on the server and
+		// leave the list, which goes back to choosing one.
+		[Fact]
+		public void SeveralCrewAreChosenAndLetGoAtOnce()
+		{
+			var player = TestBoot.IntoHomePort();
+			foreach (long id in new long[] { 9001, 9002, 9003 })
+				player.Crews.Add(new System.Collections.Generic.Dictionary<string, object> { ["user_crew_id"] = id, ["user_hero_id"] = 0L, ["crew_id"] = 1, ["level"] = 1, ["rarity"] = 1, ["name"] = "crew" + id });
+			TakeIn(Run(GameGetUserDataRequest.Create()).response);
+			HeroListWindowNew list = HeroListWindowNew.Create();
+			list.OpenWindow();
+			Host.Frame();
+			list.HeroInfo.Attachment.CrewSlot.gameObject.SendMessage("OnClick");
+			CrewSettingWindow window = CrewSettingWindow.Instance;
+			CrewSellPart sell = window.CrewPart.SellPart;
+			Field<UIButton>(sell, "m_multi_select_button").gameObject.SendMessage("OnClick");
+			foreach (long id in new long[] { 9001, 9003 })
+				Field<UIButton>(window.CrewPart.CrewList.Crews.Find(c => c.UserData.user_crew_id == id).icon, "m_ui_button").gameObject.SendMessage("OnClick");
+			Field<UIButton>(sell, "m_sell_button").gameObject.SendMessage("OnClick");
+			UnityEngine.Object.FindObjectsOfType<DialogBase>().Single().m_noYes.m_btn_accept.gameObject.SendMessage("OnClick");
+			FramesUntil(() => player.Crews.Count == 1 && window.CrewPart.CrewList.Crews.Count == 1);
+			Assert.Equal(9002L, (long)player.Crews[0]["user_crew_id"]);
+			Assert.Equal(9002L, window.CrewPart.CrewList.Crews[0].UserData.user_crew_id);
+			Assert.Equal(CrewSellPart.SelectMode.None, sell.m_select_mode);
+		}
+
 		// Job 4: from the home port's dockyard landmark the dockyard opens, and its exchange button the ship list, on
 		// the drawings tab: a drawing is exchanged for dockyard points through the dialog and its
 		// request, and its cell shows one fewer; the ships tab shows one row a kind of ship, with how
