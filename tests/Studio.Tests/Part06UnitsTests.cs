@@ -109,6 +109,26 @@ namespace Studio.Tests
 			Assert.Equal(ItemDef.STAMINA_RECOVERY_POTION, Listed()[0].GetItem().category);
 		}
 
+		// Job 5: a held press on an item's icon in the item box shows the item's name and how many
+		// the player holds in the item info window; the release hides it.
+		[Fact]
+		public void AHeldPressOnAnItemOfTheItemBoxShowsItsInfo()
+		{
+			var player = TestBoot.IntoHomePort();
+			player.AddItem(ItemDef.STAMINA_RECOVERY_POTION, 0, 2);
+			TakeIn(Run(GameGetUserDataRequest.Create()).response);
+			ItemBoxWindow box = ItemBoxWindow.CreateAndOpen();
+			ItemIcon icon = null;
+			FramesUntil(() => (icon = box.GetComponentInChildren<ItemIcon>()) != null);
+			icon.m_touch_listenter.onPress(icon.m_touch_listenter.gameObject, true);
+			UIResultGetItemWindow info = null;
+			FramesUntil(() => (info = UnityEngine.Object.FindObjectsOfType<UIResultGetItemWindow>().FirstOrDefault()) != null);
+			Assert.Equal(ItemUtil.GetItemName(ItemDef.STAMINA_RECOVERY_POTION, 0), Field<UILabel>(info, "m_name").text);
+			Assert.Equal("×2", Field<UILabel>(info, "m_num").text);
+			icon.m_touch_listenter.onPress(icon.m_touch_listenter.gameObject, false);
+			Assert.False(info.gameObject.activeSelf);
+		}
+
 		// Job 7: from the home port's options (opened as the side tab's option button opens them)
 		// the profile tab's name button opens the name input window; an empty name cannot be
 		// decided, a new one is confirmed in the dialog, sent, and becomes the player's name here,
