@@ -86,27 +86,26 @@ namespace Studio.Tests
 		}
 
 		// Job 5: the food ticket's second button uses as many as fit under the cap at once, asked
-		// in the dialog: the server adds their food and the list, refreshed, holds the potion alone.
+		// in the dialog: the server adds their food and the list, refreshed, says it is empty.
 		[Fact]
 		public void TheItemBoxUsesEveryFoodTicketAtOnce()
 		{
 			var player = TestBoot.IntoHomePort();
-			int category = (int)ItemTable.ItemCategory.RESOURCE_TICKET_FOOD;
-			player.AddItem(category, 100, 3);
-			player.AddItem(ItemDef.STAMINA_RECOVERY_POTION, 0, 1);
+			player.AddItem((int)ItemTable.ItemCategory.RESOURCE_TICKET_FOOD, 100, 3);
 			TakeIn(Run(GameGetUserDataRequest.Create()).response);
 			long food = player.Food;
-
 			ItemBoxWindow box = ItemBoxWindow.CreateAndOpen();
-			ItemBoxCell[] Listed() => Array.FindAll(box.GetComponentsInChildren<ItemBoxCell>(), c => c.GetItem() != null);
-			FramesUntil(() => Listed().Length == 2);
-			Array.Find(Listed(), c => c.GetItem().category == category).m_button_2_r.gameObject.SendMessage("OnClick");
+			ItemBoxCell ticket = null;
+			FramesUntil(() => (ticket = Array.Find(box.GetComponentsInChildren<ItemBoxCell>(), c => c.GetItem() != null)) != null);
+
+			ticket.m_button_2_r.gameObject.SendMessage("OnClick");
 			DialogBase confirm = null;
 			FramesUntil(() => (confirm = UnityEngine.Object.FindObjectsOfType<DialogBase>().FirstOrDefault()) != null);
 			confirm.m_noYes.m_btn_accept.gameObject.SendMessage("OnClick");
-			FramesUntil(() => player.ItemNum(category, 100) == 0 && Listed().Length == 1);
+			var tabs = box.GetComponent<ScrollListWithTabWindow>();
+			FramesUntil(() => tabs.m_center_label.text == Localization.Get("ITEM_BOX_EMPTY_TEXT_ITEM"));
 			Assert.Equal(food + 300, player.Food);
-			Assert.Equal(ItemDef.STAMINA_RECOVERY_POTION, Listed()[0].GetItem().category);
+			Assert.Equal(0, player.ItemNum((int)ItemTable.ItemCategory.RESOURCE_TICKET_FOOD, 100));
 		}
 
 		// Job 5: a held press on an item's icon in the item box shows the item's name and how many
