@@ -8,6 +8,9 @@ public sealed partial class StandInServer
 	const int GoldResourceTicket = 1000;
 	const int FoodResourceTicket = 2000;
 
+	/// <summary>The most gold, and the most food, a player holds (gold_max, food_max).</summary>
+	public const long ResourceMax = 100000;
+
 	/// <summary>The most bytes (UTF-8) a player's name takes, as the name input window trims it.</summary>
 	public const int UserNameMaxBytes = 10;
 
@@ -15,15 +18,15 @@ public sealed partial class StandInServer
 	{
 		AddCrewRoutes();
 		// Uses num of the player's items of that kind and id; a resource ticket adds its id's worth
-		// of gold or food a ticket.
+		// of gold or food a ticket, what passes the most held rounded off.
 		Game("game/UseItem.do", true, (form, p) =>
 		{
 			int kind = Int(form, "item_kind"), id = Int(form, "item_id"), num = Int(form, "num");
 			if (num <= 0) return Fail(IllegalArgument, "num");
 			if (p.ItemNum(kind, id) < num) return Fail(LessItem, "less item");
 			p.AddItem(kind, id, -num);
-			if (kind == GoldResourceTicket) p.Gold += (long)id * num;
-			if (kind == FoodResourceTicket) p.Food += (long)id * num;
+			if (kind == GoldResourceTicket) p.Gold = Math.Min(p.Gold + (long)id * num, ResourceMax);
+			if (kind == FoodResourceTicket) p.Food = Math.Min(p.Food + (long)id * num, ResourceMax);
 			if (kind == ItemStaminaPotion) p.Home.Stamina = p.Home.StaminaMax;
 			// The reply's player data holds no items: the client lowers the count it used itself.
 			var userData = UserData(p);

@@ -513,7 +513,7 @@ public sealed partial class StandInServer
 		["param"] = new Dictionary<string, object>
 		{
 			["name"] = p.Name ?? p.Account, ["level"] = 1 + p.ClearedQuests.Count / 3, ["exp"] = 50 * p.ClearedQuests.Count, ["gold"] = p.Gold, ["food"] = p.Food,
-			["gold_max"] = 100000, ["food_max"] = 100000, ["stamina"] = p.Home.Stamina, ["stamina_max"] = p.Home.StaminaMax, ["hero_max"] = 100, ["crew_max"] = 100,
+			["gold_max"] = ResourceMax, ["food_max"] = ResourceMax, ["stamina"] = p.Home.Stamina, ["stamina_max"] = p.Home.StaminaMax, ["hero_max"] = 100, ["crew_max"] = 100,
 			["dockyard_point"] = p.Home.DockyardPoint,
 			["free_gacha_point"] = p.FreeGachaPoint, ["stamina_max_time"] = p.Home.StaminaMaxTime, ["stamina_recovery_sec"] = StaminaRecoverySec,
 		},

@@ -108,6 +108,29 @@ namespace Studio.Tests
 			Assert.Equal(0, player.ItemNum((int)ItemTable.ItemCategory.RESOURCE_TICKET_FOOD, 100));
 		}
 
+		// Job 5: a gold ticket that would pass the most gold held asks first; on yes the gold is
+		// rounded off at the most, and the next ticket, the gold full, is refused with a message.
+		[Fact]
+		public void AGoldTicketPastTheMostGoldHeldIsRoundedOff()
+		{
+			var player = TestBoot.IntoHomePort();
+			int category = (int)ItemTable.ItemCategory.RESOURCE_TICKET_GOLD;
+			player.AddItem(category, 500, 2);
+			player.Gold = Servers.StandInServer.ResourceMax - 200;
+			TakeIn(Run(GameGetUserDataRequest.Create()).response);
+			ItemBoxWindow box = ItemBoxWindow.CreateAndOpen();
+			ItemBoxCell ticket = null;
+			FramesUntil(() => (ticket = Array.Find(box.GetComponentsInChildren<ItemBoxCell>(), c => c.GetItem() != null)) != null);
+
+			ticket.m_button_2_l.gameObject.SendMessage("OnClick");
+			UnityEngine.Object.FindObjectsOfType<DialogBase>().Single().m_yesNo.m_btn_accept.gameObject.SendMessage("OnClick");
+			FramesUntil(() => player.ItemNum(category, 500) == 1 && UserDataManager.Param.gold == Servers.StandInServer.ResourceMax);
+			Assert.Equal(Servers.StandInServer.ResourceMax, player.Gold);
+			ticket.m_button_2_l.gameObject.SendMessage("OnClick");
+			Assert.Equal(Localization.Get("ITEM_BOX_WARNING_RESOURCE_TICKET_FULL"), SingletonBase<UIInstantMessage>.Instance.Current);
+			Assert.Empty(UnityEngine.Object.FindObjectsOfType<DialogBase>());
+		}
+
 		// Job 5: a held press on an item's icon in the item box shows the item's name and how many
 		// the player holds in the item info window; the release hides it.
 		[Fact]
