@@ -90,16 +90,19 @@ public class CrewIcon : IconBase
 		}
 	}
 
+	/// <summary>
+	/// A null crew shows an empty slot.
+	/// </summary>
 	public void SetCrew(SvUserCrewData user_crew_data, bool is_button)
 	{
 		SetButtonStyle(is_button);
 
 		m_user_crew_data = user_crew_data;
 		Data = user_crew_data;
-		m_level.text = string.Format(Localization.Get("COMMON_ICON_LEVEL"), user_crew_data.level);
-		m_rarity.text = "★" + user_crew_data.rarity;
+		m_level.text = (user_crew_data == null) ? string.Empty : string.Format(Localization.Get("COMMON_ICON_LEVEL"), user_crew_data.level);
+		m_rarity.text = (user_crew_data == null) ? string.Empty : "★" + user_crew_data.rarity;
 		if (m_name != null) {
-			m_name.text = user_crew_data.name;
+			m_name.text = (user_crew_data == null) ? string.Empty : user_crew_data.name;
 		}
 	}
 }

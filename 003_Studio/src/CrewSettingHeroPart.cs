@@ -42,8 +42,8 @@ public class CrewSettingHeroPart : MonoBehaviour
 		for (int i = 0; i < m_slot_icons.Length; ++i) {
 			m_slot_icons[i].gameObject.SetActive(i < hero.slot_num);
 			m_slot_crews[i] = (i < crews.Length) ? crews[i] : null;
+			m_slot_icons[i].SetCrew(m_slot_crews[i], true);
 			if (m_slot_crews[i] != null) {
-				m_slot_icons[i].SetCrew(m_slot_crews[i], true);
 				selected_on_board |= m_slot_crews[i].user_crew_id == m_selected_user_crew_id;
 			}
 			m_slot_icons[i].SetSelectFrame(false);

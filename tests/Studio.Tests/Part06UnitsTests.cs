@@ -274,6 +274,18 @@ namespace Studio.Tests
 			return SimBuildingManager.m_sim_building.Single(b => b.m_sim_building_type == (int)type);
 		}
 
+		// The player's crew (on no hero) taken in, and the hero list opened on the player's heroes.
+		static HeroListWindowNew HeroListWithCrew(Servers.StandInServer.GamePlayer player, params long[] crews)
+		{
+			foreach (long id in crews)
+				player.Crews.Add(new System.Collections.Generic.Dictionary<string, object> { ["user_crew_id"] = id, ["user_hero_id"] = 0L, ["crew_id"] = 1, ["level"] = 1, ["rarity"] = 1, ["name"] = "crew" + id });
+			TakeIn(Run(GameGetUserDataRequest.Create()).response);
+			HeroListWindowNew list = HeroListWindowNew.Create();
+			list.OpenWindow();
+			Host.Frame();
+			return list;
+		}
+
 		// Job 3: from the home port the hero list's info opens the crew setting window on the tapped
 		// crew slots (as the game opens it); a crew tapped in the list is set on board through the
 		// dialog and its request, and with the slot tapped another crew takes its place: the first
@@ -282,12 +294,7 @@ namespace Studio.Tests
 		public void CrewAreSetIntoAHerosSlotAndTakenOutFromTheHomePort()
 		{
 			var player = TestBoot.IntoHomePort();
-			foreach (long id in new long[] { 9001, 9002 })
-				player.Crews.Add(new System.Collections.Generic.Dictionary<string, object> { ["user_crew_id"] = id, ["user_hero_id"] = 0L, ["crew_id"] = 1, ["level"] = 1, ["rarity"] = 1, ["name"] = "crew" + id });
-			TakeIn(Run(GameGetUserDataRequest.Create()).response);
-			HeroListWindowNew list = HeroListWindowNew.Create();
-			list.OpenWindow();
-			Host.Frame();
+			HeroListWindowNew list = HeroListWithCrew(player, 9001, 9002);
 			var hero = list.UseHeroList.ListingIcons[0];
 			Field<UIButton>(hero.icon, "m_ui_button").gameObject.SendMessage("OnClick");
 			list.HeroInfo.Attachment.CrewSlot.gameObject.SendMessage("OnClick");
@@ -320,6 +327,37 @@ namespace Studio.Tests
 			Assert.Contains(window.CrewPart.CrewList.Crews, c => c.UserData.user_crew_id == 9001);
 		}
 
+		// Job 3: the crew setting window, closed and opened again from the hero list for a hero
+		// with no crew, shows that hero's slot empty (not the crew set on the first hero), and a
+		// crew goes into it.
+		[Fact]
+		public void TheCrewWindowOpenedForAnotherHeroShowsItsEmptySlot()
+		{
+			var player = TestBoot.IntoHomePort();
+			Assert.True(Run(DbgDbgUserHeroRequest.Create(0, 3, 0, 0, 20, 3, 0, 0, 1, 0, "")).success);
+			HeroListWindowNew list = HeroListWithCrew(player, 9001, 9002);
+			void Tap(IconBase icon) => Field<UIButton>(icon, "m_ui_button").gameObject.SendMessage("OnClick");
+			CrewSettingWindow window = null;
+			CrewIcon[] slots = null;
+			foreach (var (hero, crew) in new[] { (0, 9001L), (1, 9002L) }) {
+				FramesUntil(() => !list.HeroInfo.Param.IsPreviewFading);
+				Tap(list.UseHeroList.ListingIcons[hero].icon);
+				list.HeroInfo.Attachment.CrewSlot.gameObject.SendMessage("OnClick");
+				window = CrewSettingWindow.Instance;
+				slots = Field<CrewIcon[]>(window.HeroPart, "m_slot_icons");
+				Assert.Null(slots[0].UserData);
+				Assert.Equal("", Field<UILabel>(slots[0], "m_name").text);
+				Tap(window.CrewPart.CrewList.Crews.Find(c => c.UserData.user_crew_id == crew).icon);
+				FramesUntil(() => !Field<TweenPosition>(window.CrewPart, "m_tween_pos").enabled);
+				window.CrewPart.GetSetButton().gameObject.SendMessage("OnClick");
+				window.Dialog.GetTutorialSetOkBtn().SendMessage("OnClick");
+				FramesUntil(() => slots[0].UserData?.user_crew_id == crew);
+				window.m_full_window.m_close_button.gameObject.SendMessage("OnClick");
+			}
+			Assert.Equal(new[] { list.UseHeroList.ListingIcons[0].UserData.user_hero_id, list.UseHeroList.ListingIcons[1].UserData.user_hero_id },
+				player.Crews.ConvertAll(c => (long)c["user_hero_id"]));
+		}
+
 		// Job 3: in the crew setting window the multi select button lets several crew be chosen
 		// from the list; the sell button asks, and on yes those crew are let go on the server and
 		// leave the list, which goes back to choosing one.
@@ -327,12 +365,7 @@ namespace Studio.Tests
 		public void SeveralCrewAreChosenAndLetGoAtOnce()
 		{
 			var player = TestBoot.IntoHomePort();
-			foreach (long id in new long[] { 9001, 9002, 9003 })
-				player.Crews.Add(new System.Collections.Generic.Dictionary<string, object> { ["user_crew_id"] = id, ["user_hero_id"] = 0L, ["crew_id"] = 1, ["level"] = 1, ["rarity"] = 1, ["name"] = "crew" + id });
-			TakeIn(Run(GameGetUserDataRequest.Create()).response);
-			HeroListWindowNew list = HeroListWindowNew.Create();
-			list.OpenWindow();
-			Host.Frame();
+			HeroListWindowNew list = HeroListWithCrew(player, 9001, 9002, 9003);
 			list.HeroInfo.Attachment.CrewSlot.gameObject.SendMessage("OnClick");
 			CrewSettingWindow window = CrewSettingWindow.Instance;
 			CrewSellPart sell = window.CrewPart.SellPart;
