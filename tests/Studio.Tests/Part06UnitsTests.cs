@@ -85,6 +85,72 @@ namespace Studio.Tests
 			Assert.Equal(Localization.Get("ITEM_BOX_EMPTY_TEXT_DRAWING"), tabs.m_center_label.text);
 		}
 
+		// Job 5: the food ticket's second button uses as many as fit under the cap at once, asked
+		// in the dialog: the server adds their food and the list, refreshed, says it is empty.
+		[Fact]
+		public void TheItemBoxUsesEveryFoodTicketAtOnce()
+		{
+			var player = TestBoot.IntoHomePort();
+			player.AddItem((int)ItemTable.ItemCategory.RESOURCE_TICKET_FOOD, 100, 3);
+			TakeIn(Run(GameGetUserDataRequest.Create()).response);
+			long food = player.Food;
+			ItemBoxWindow box = ItemBoxWindow.CreateAndOpen();
+			ItemBoxCell ticket = null;
+			FramesUntil(() => (ticket = Array.Find(box.GetComponentsInChildren<ItemBoxCell>(), c => c.GetItem() != null)) != null);
+
+			ticket.m_button_2_r.gameObject.SendMessage("OnClick");
+			DialogBase confirm = null;
+			FramesUntil(() => (confirm = UnityEngine.Object.FindObjectsOfType<DialogBase>().FirstOrDefault()) != null);
+			confirm.m_noYes.m_btn_accept.gameObject.SendMessage("OnClick");
+			var tabs = box.GetComponent<ScrollListWithTabWindow>();
+			FramesUntil(() => tabs.m_center_label.text == Localization.Get("ITEM_BOX_EMPTY_TEXT_ITEM"));
+			Assert.Equal(food + 300, player.Food);
+			Assert.Equal(0, player.ItemNum((int)ItemTable.ItemCategory.RESOURCE_TICKET_FOOD, 100));
+		}
+
+		// Job 5: a gold ticket that would pass the most gold held asks first; on yes the gold is
+		// rounded off at the most, and the next ticket, the gold full, is refused with a message.
+		[Fact]
+		public void AGoldTicketPastTheMostGoldHeldIsRoundedOff()
+		{
+			var player = TestBoot.IntoHomePort();
+			int category = (int)ItemTable.ItemCategory.RESOURCE_TICKET_GOLD;
+			player.AddItem(category, 500, 2);
+			player.Gold = Servers.StandInServer.ResourceMax - 200;
+			TakeIn(Run(GameGetUserDataRequest.Create()).response);
+			ItemBoxWindow box = ItemBoxWindow.CreateAndOpen();
+			ItemBoxCell ticket = null;
+			FramesUntil(() => (ticket = Array.Find(box.GetComponentsInChildren<ItemBoxCell>(), c => c.GetItem() != null)) != null);
+
+			ticket.m_button_2_l.gameObject.SendMessage("OnClick");
+			UnityEngine.Object.FindObjectsOfType<DialogBase>().Single().m_yesNo.m_btn_accept.gameObject.SendMessage("OnClick");
+			FramesUntil(() => player.ItemNum(category, 500) == 1 && UserDataManager.Param.gold == Servers.StandInServer.ResourceMax);
+			Assert.Equal(Servers.StandInServer.ResourceMax, player.Gold);
+			ticket.m_button_2_l.gameObject.SendMessage("OnClick");
+			Assert.Equal(Localization.Get("ITEM_BOX_WARNING_RESOURCE_TICKET_FULL"), SingletonBase<UIInstantMessage>.Instance.Current);
+			Assert.Empty(UnityEngine.Object.FindObjectsOfType<DialogBase>());
+		}
+
+		// Job 5: a held press on an item's icon in the item box shows the item's name and how many
+		// the player holds in the item info window; the release hides it.
+		[Fact]
+		public void AHeldPressOnAnItemOfTheItemBoxShowsItsInfo()
+		{
+			var player = TestBoot.IntoHomePort();
+			player.AddItem(ItemDef.STAMINA_RECOVERY_POTION, 0, 2);
+			TakeIn(Run(GameGetUserDataRequest.Create()).response);
+			ItemBoxWindow box = ItemBoxWindow.CreateAndOpen();
+			ItemIcon icon = null;
+			FramesUntil(() => (icon = box.GetComponentInChildren<ItemIcon>()) != null);
+			icon.m_touch_listenter.onPress(icon.m_touch_listenter.gameObject, true);
+			UIResultGetItemWindow info = null;
+			FramesUntil(() => (info = UnityEngine.Object.FindObjectsOfType<UIResultGetItemWindow>().FirstOrDefault()) != null);
+			Assert.Equal(ItemUtil.GetItemName(ItemDef.STAMINA_RECOVERY_POTION, 0), Field<UILabel>(info, "m_name").text);
+			Assert.Equal("×2", Field<UILabel>(info, "m_num").text);
+			icon.m_touch_listenter.onPress(icon.m_touch_listenter.gameObject, false);
+			Assert.False(info.gameObject.activeSelf);
+		}
+
 		// Job 7: from the home port's options (opened as the side tab's option button opens them)
 		// the profile tab's name button opens the name input window; an empty name cannot be
 		// decided, a new one is confirmed in the dialog, sent, and becomes the player's name here,
@@ -180,6 +246,24 @@ namespace Studio.Tests
 			}
 		}
 
+		// Job 2: a held press on a skill of the hero info shows the skill's name in its mini
+		// window beside the skill; the release puts the window away.
+		[Fact]
+		public void AHeldPressOnAHerosSkillShowsItInTheMiniWindow()
+		{
+			TestBoot.IntoHomePort();
+			HeroListWindowNew list = HeroListWindowNew.Create();
+			list.OpenWindow();
+			Host.Frame();
+			HeroInfoSkillCell skill = Array.Find(list.HeroInfo.Attachment.SkillList.GetComponentsInChildren<HeroInfoSkillCell>(), c => c.Data.SkillType == HeroInfoSkillType.ActiveSkill);
+			HeroInfoSkillMiniWindow mini = list.HeroInfo.Attachment.SkillList.m_mini_window;
+			skill.gameObject.SendMessage("OnPress", true);
+			Assert.Equal(BaseDataManager.GetBaseData().heroSkillList[skill.Data.SkillOneData.skill_id].name, Field<UILabel>(mini, "m_name").text);
+			Assert.NotEqual(1000f, mini.transform.localPosition.y);
+			skill.gameObject.SendMessage("OnPress", false);
+			Assert.Equal(Vector3.up * 1000, mini.transform.localPosition);
+		}
+
 		// The home port started again (as a new process starts it) once the player has a landmark of
 		// the type (given on the stand-in server); gives that landmark as the home port shows it.
 		static SimBuilding HomePortWith(Servers.StandInServer.GamePlayer player, GameDefine.LandmarkType type)
@@ -190,6 +274,18 @@ namespace Studio.Tests
 			return SimBuildingManager.m_sim_building.Single(b => b.m_sim_building_type == (int)type);
 		}
 
+		// The player's crew (on no hero) taken in, and the hero list opened on the player's heroes.
+		static HeroListWindowNew HeroListWithCrew(Servers.StandInServer.GamePlayer player, params long[] crews)
+		{
+			foreach (long id in crews)
+				player.Crews.Add(new System.Collections.Generic.Dictionary<string, object> { ["user_crew_id"] = id, ["user_hero_id"] = 0L, ["crew_id"] = 1, ["level"] = 1, ["rarity"] = 1, ["name"] = "crew" + id });
+			TakeIn(Run(GameGetUserDataRequest.Create()).response);
+			HeroListWindowNew list = HeroListWindowNew.Create();
+			list.OpenWindow();
+			Host.Frame();
+			return list;
+		}
+
 		// Job 3: from the home port the hero list's info opens the crew setting window on the tapped
 		// crew slots (as the game opens it); a crew tapped in the list is set on board through the
 		// dialog and its request, and with the slot tapped another crew takes its place: the first
@@ -198,12 +294,7 @@ namespace Studio.Tests
 		public void CrewAreSetIntoAHerosSlotAndTakenOutFromTheHomePort()
 		{
 			var player = TestBoot.IntoHomePort();
-			foreach (long id in new long[] { 9001, 9002 })
-				player.Crews.Add(new System.Collections.Generic.Dictionary<string, object> { ["user_crew_id"] = id, ["user_hero_id"] = 0L, ["crew_id"] = 1, ["level"] = 1, ["rarity"] = 1, ["name"] = "crew" + id });
-			TakeIn(Run(GameGetUserDataRequest.Create()).response);
-			HeroListWindowNew list = HeroListWindowNew.Create();
-			list.OpenWindow();
-			Host.Frame();
+			HeroListWindowNew list = HeroListWithCrew(player, 9001, 9002);
 			var hero = list.UseHeroList.ListingIcons[0];
 			Field<UIButton>(hero.icon, "m_ui_button").gameObject.SendMessage("OnClick");
 			list.HeroInfo.Attachment.CrewSlot.gameObject.SendMessage("OnClick");
@@ -234,6 +325,59 @@ namespace Studio.Tests
 			SetOnBoard(9002);
 			Assert.Equal(0L, (long)player.Crews[0]["user_hero_id"]);
 			Assert.Contains(window.CrewPart.CrewList.Crews, c => c.UserData.user_crew_id == 9001);
+		}
+
+		// Job 3: the crew setting window, closed and opened again from the hero list for a hero
+		// with no crew, shows that hero's slot empty (not the crew set on the first hero), and a
+		// crew goes into it.
+		[Fact]
+		public void TheCrewWindowOpenedForAnotherHeroShowsItsEmptySlot()
+		{
+			var player = TestBoot.IntoHomePort();
+			Assert.True(Run(DbgDbgUserHeroRequest.Create(0, 3, 0, 0, 20, 3, 0, 0, 1, 0, "")).success);
+			HeroListWindowNew list = HeroListWithCrew(player, 9001, 9002);
+			void Tap(IconBase icon) => Field<UIButton>(icon, "m_ui_button").gameObject.SendMessage("OnClick");
+			CrewSettingWindow window = null;
+			CrewIcon[] slots = null;
+			foreach (var (hero, crew) in new[] { (0, 9001L), (1, 9002L) }) {
+				FramesUntil(() => !list.HeroInfo.Param.IsPreviewFading);
+				Tap(list.UseHeroList.ListingIcons[hero].icon);
+				list.HeroInfo.Attachment.CrewSlot.gameObject.SendMessage("OnClick");
+				window = CrewSettingWindow.Instance;
+				slots = Field<CrewIcon[]>(window.HeroPart, "m_slot_icons");
+				Assert.Null(slots[0].UserData);
+				Assert.Equal("", Field<UILabel>(slots[0], "m_name").text);
+				Tap(window.CrewPart.CrewList.Crews.Find(c => c.UserData.user_crew_id == crew).icon);
+				FramesUntil(() => !Field<TweenPosition>(window.CrewPart, "m_tween_pos").enabled);
+				window.CrewPart.GetSetButton().gameObject.SendMessage("OnClick");
+				window.Dialog.GetTutorialSetOkBtn().SendMessage("OnClick");
+				FramesUntil(() => slots[0].UserData?.user_crew_id == crew);
+				window.m_full_window.m_close_button.gameObject.SendMessage("OnClick");
+			}
+			Assert.Equal(new[] { list.UseHeroList.ListingIcons[0].UserData.user_hero_id, list.UseHeroList.ListingIcons[1].UserData.user_hero_id },
+				player.Crews.ConvertAll(c => (long)c["user_hero_id"]));
+		}
+
+		// Job 3: in the crew setting window the multi select button lets several crew be chosen
+		// from the list; the sell button asks, and on yes those crew are let go on the server and
+		// leave the list, which goes back to choosing one.
+		[Fact]
+		public void SeveralCrewAreChosenAndLetGoAtOnce()
+		{
+			var player = TestBoot.IntoHomePort();
+			HeroListWindowNew list = HeroListWithCrew(player, 9001, 9002, 9003);
+			list.HeroInfo.Attachment.CrewSlot.gameObject.SendMessage("OnClick");
+			CrewSettingWindow window = CrewSettingWindow.Instance;
+			CrewSellPart sell = window.CrewPart.SellPart;
+			Field<UIButton>(sell, "m_multi_select_button").gameObject.SendMessage("OnClick");
+			foreach (long id in new long[] { 9001, 9003 })
+				Field<UIButton>(window.CrewPart.CrewList.Crews.Find(c => c.UserData.user_crew_id == id).icon, "m_ui_button").gameObject.SendMessage("OnClick");
+			Field<UIButton>(sell, "m_sell_button").gameObject.SendMessage("OnClick");
+			UnityEngine.Object.FindObjectsOfType<DialogBase>().Single().m_noYes.m_btn_accept.gameObject.SendMessage("OnClick");
+			FramesUntil(() => player.Crews.Count == 1 && window.CrewPart.CrewList.Crews.Count == 1);
+			Assert.Equal(9002L, (long)player.Crews[0]["user_crew_id"]);
+			Assert.Equal(9002L, window.CrewPart.CrewList.Crews[0].UserData.user_crew_id);
+			Assert.Equal(CrewSellPart.SelectMode.None, sell.m_select_mode);
 		}
 
 		// Job 4: from the home port's dockyard landmark the dockyard opens, and its exchange button the ship list, on
@@ -290,6 +434,34 @@ namespace Studio.Tests
 			Assert.Equal("Lv." + ship.level + "\n" + Localization.Get("SHIP_INFO_SHIP_TOTAL_HP") + ":" + ShipUtil.CalcHP(ship), Field<UILabel>(info, "m_level").text);
 			icon.m_touch_listenter.onPress(icon.m_touch_listenter.gameObject, false);
 			Assert.False(info.gameObject.activeSelf);
+			Host.Reset();
+		}
+
+		// Job 4, ships sorted: in the sortie window (from the PvP menu's defence button) the ship
+		// sort's level button lays the player's ships out highest level first (ties by colour),
+		// and its first button by the order they were got.
+		[Fact]
+		public void TheSortieWindowsShipSortLaysTheShipsOutByLevel()
+		{
+			var player = TestBoot.IntoHomePort();
+			long first = Convert.ToInt64(player.Ships[0]["key"]);	// the ship a new player has (level 1)
+			foreach (var (key, level) in new[] { (9101L, 1), (9102L, 3) })
+				player.Ships.Add(new System.Collections.Generic.Dictionary<string, object> { ["key"] = key, ["ship_id"] = 2, ["level"] = level, ["sortie_index"] = 0, ["pos_x"] = 0.0, ["pos_y"] = 0.0, ["soldiers"] = new System.Collections.Generic.List<object>(), ["objdata"] = new System.Collections.Generic.List<object>() });
+			TakeIn(Run(GameGetUserDataRequest.Create()).response);
+			SingletonBase<TutorialManager>.Instance.ForceSuspendTutorial();
+			var pvp = PvPBattleSelectWindow.Open(null);
+			Host.Frame();
+			Field<Component>(pvp.PvPMenu, "m_defense_button").gameObject.SendMessage("OnClick");
+			FramesUntil(() => SortieSelectWindow.Instance != null);
+			Host.Frame();
+			var grid = Field<UIGrid>(SortieSelectWindow.Instance, "m_ship_pool_grid");
+			var sort = Field<Transform>(SortieSelectWindow.Instance, "m_ship_sort_root").GetComponentsInChildren<FilterTypeButton>();
+			long[] Shown() => grid.transform.Cast<Transform>().OrderBy(t => t.localPosition.x).Select(t => t.GetComponent<ShipIcon>().m_sv_ship_all_data.key).ToArray();
+			foreach (var (condition, order) in new[] { (SortWorkShip.ShipSortCondition.SORT_CONDITION_SHIP_LEVEL, new[] { 9102L, 9101L, first }), (SortWorkShip.ShipSortCondition.SORT_CONDITION_SHIP_GOT, new[] { first, 9101L, 9102L }) }) {
+				sort[(int)condition].m_toggle.gameObject.SendMessage("OnClick");
+				Host.Frame();
+				Assert.Equal(order, Shown());
+			}
 			Host.Reset();
 		}
 
