@@ -21,6 +21,8 @@ public sealed partial class StandInServer
 	public const int TreasureGold = 300;
 	public const int TravelRewardPoint = 100;
 	const long HourMsec = 3_600_000L;
+	// The campaign type (CampaignTypeDef.SIM_RESOURCE_SHIP_RATE) that multiplies a collection.
+	const int CampaignResourceShipRate = 6;
 
 	public sealed class HomeLandmark
 	{
@@ -191,22 +193,26 @@ public sealed partial class StandInServer
 			return Ok();
 		});
 
-		// Producers: what the client collected goes to the player, never more than has built up.
+		// Producers: what the client collected goes to the player, never more than has built up,
+		// times the rate (param1) of the resource ship campaign it names while that runs.
 		Game("game/CollectResources.do", true, (form, p) =>
 		{
 			var ids = Longs(form, "user_product_ids");
 			var values = Longs(form, "values");
 			if (ids.Count != values.Count) return Fail(IllegalArgument, "ids and values differ in count");
 			long now = NowMsec();
+			var campaign = p.Campaigns.FirstOrDefault(c => Convert.ToInt32(c["campaign_id"]) == Int(form, "campaign_id") && Convert.ToInt32(c["type"]) == CampaignResourceShipRate
+				&& Convert.ToInt64(c["start"]) <= now && now < Convert.ToInt64(c["end"]));
+			int rate = campaign == null ? 1 : Convert.ToInt32(campaign["param1"]);
 			for (int i = 0; i < ids.Count; i++)
 			{
 				var product = p.Home.Products.FirstOrDefault(x => x.Id == ids[i]);
 				if (product == null) return Fail(DataNotExist, "no such product");
 				int have = product.Value(now);
 				int taken = (int)Math.Clamp(values[i], 0, have);
-				if (product.Type == 0) p.Gold += taken;
-				else if (product.Type == 1) p.Food += taken;
-				else p.CpFree += taken;
+				if (product.Type == 0) p.Gold += taken * rate;
+				else if (product.Type == 1) p.Food += taken * rate;
+				else p.CpFree += taken * rate;
 				int left = have - taken;
 				product.MaxTime = now + (long)(product.Max - left) * HourMsec / Math.Max(1, product.PerHour);
 			}

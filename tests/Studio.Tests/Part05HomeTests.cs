@@ -176,6 +176,37 @@ namespace Studio.Tests
 			Assert.Equal(server_gold + held, player.Gold);
 		}
 
+		/// <summary>While the resource ship campaign runs, the gold ship's tap gives its rate times what it holds, on the
+		/// screen and, once the home port is left, on the server.</summary>
+		[Fact]
+		public void UnderTheResourceShipCampaignTheServerGetsTheGoldTheScreenShows()
+		{
+			var player = TestBoot.IntoHomePort();
+			var (gold_ship, icon) = LandmarkIcon(GameDefine.LandmarkType.ResourceGold);
+			// The test's own calls: the campaign (rate 2) runs, on the server and in the data the client holds.
+			long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+			player.Campaigns.Add(new System.Collections.Generic.Dictionary<string, object>
+			{
+				["campaign_id"] = 503, ["type"] = (int)CampaignTypeDef.SIM_RESOURCE_SHIP_RATE, ["start"] = now - 3600000, ["end"] = now + 3600000, ["param1"] = 2,
+			});
+			UserDataManager.Campaign.Add(new SvCampaignData { campaign_id = 503, type = (int)CampaignTypeDef.SIM_RESOURCE_SHIP_RATE, start = now - 3600000, end = now + 3600000, param1 = 2 });
+			try
+			{
+				long server_gold = player.Gold;
+				int gold = UserDataManager.Param.gold;
+				int held = SimFunc.UpdateUserResource((int)RESOURCE_TYPE.GOLD);
+				icon.SendMessage("OnClick");
+				Assert.Equal(gold + 2 * held, UserDataManager.Param.gold);
+				SimBuildingManager.m_sim_building.Single(b => b.m_sim_building_type == (int)GameDefine.LandmarkType.Dockyard).OnIconTapEvent();
+				TestBoot.RunUntil(seen => seen.Contains("dockyard") && SceneManager.IsDone && player.Gold != server_gold, 600);
+				Assert.Equal(server_gold + 2 * held, player.Gold);
+			}
+			finally
+			{
+				player.Campaigns.Clear();
+			}
+		}
+
 		[Fact]
 		public void AnUpgradeWithTooLittleGoldIsNotAsked()
 		{
