@@ -219,11 +219,13 @@ public sealed partial class StandInServer
 			return Ok();
 		});
 
-		// A refill bought with gems: the stamina product, the PvP cost's (product 3) or the grand arena cost's (product 4).
+		// A refill bought with gems: the stamina product, the PvP cost's (product 3) or the grand arena cost's (product 4),
+		// at the price of its discount campaign running (CampaignTypeDef 9, 10, 26).
 		Game("game/PurchaseProduct.do", true, (form, p) =>
 		{
-			if (p.Cp < StaminaRefillCp) return Fail(LessCp, "not enough cp");
-			SpendCp(p, StaminaRefillCp);
+			int cp = CampaignCost(p, StaminaRefillCp, Int(form, "product_id") == 3 ? 10 : Int(form, "product_id") == 4 ? 26 : 9);
+			if (p.Cp < cp) return Fail(LessCp, "not enough cp");
+			SpendCp(p, cp);
 			if (Int(form, "product_id") == 3) ArenaOf(p).PvPCost = PvPCostMax;
 			else if (Int(form, "product_id") == 4) ArenaOf(p).GACost = GACostMax;
 			else p.Home.Stamina = p.Home.StaminaMax;

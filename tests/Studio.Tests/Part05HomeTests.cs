@@ -304,6 +304,36 @@ namespace Studio.Tests
 			Assert.Equal(0, UserDataManager.GetItemData(eItemType.EL_STAMINA_POTION, 0).num);
 		}
 
+		/// <summary>While a stamina discount campaign runs (half the price), the recovery dialog says the discounted gems,
+		/// and they are what the server spends.</summary>
+		[Fact]
+		public void UnderAStaminaDiscountTheRecoveryDialogSaysAndSpendsTheDiscountedGems()
+		{
+			var player = TestBoot.IntoHomePort();
+			// The test's own calls: the campaign runs, on the server and in the data the client holds.
+			long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+			player.Campaigns.Add(new System.Collections.Generic.Dictionary<string, object>
+			{
+				["campaign_id"] = 504, ["type"] = (int)CampaignTypeDef.STAMINA_DISCOUNT_RATE, ["start"] = now - 3600000, ["end"] = now + 3600000, ["param1"] = 50,
+			});
+			UserDataManager.Campaign.Add(new SvCampaignData { campaign_id = 504, type = (int)CampaignTypeDef.STAMINA_DISCOUNT_RATE, start = now - 3600000, end = now + 3600000, param1 = 50 });
+			try
+			{
+				int cp = player.Cp;
+				bool? done = null;
+				ResourceConsumeManager.PlayInstruction(ConsumeType.Stamina, UserDataManager.Param.stamina_max, b => done = b);
+				StaminaRecoveryDialog dialog = UnityEngine.Object.FindObjectsOfType<StaminaRecoveryDialog>().Single();
+				Assert.Contains((Servers.StandInServer.StaminaRefillCp / 2).ToString(), dialog.m_campain_stamina.m_number_label.text);
+				Tap(dialog.m_cp_button.gameObject);
+				TestBoot.RunUntil(seen => done != null, 600);
+				Assert.Equal(cp - Servers.StandInServer.StaminaRefillCp / 2, player.Cp);
+			}
+			finally
+			{
+				player.Campaigns.Clear();
+			}
+		}
+
 		/// <summary>Short of PvP cost, as a PvP sortie's start asks: the recovery dialog says the gems of the PvP cost's
 		/// product, which refill it on the server and on the screen.</summary>
 		[Fact]
