@@ -21,8 +21,8 @@ public sealed partial class StandInServer
 	public const int TreasureGold = 300;
 	public const int TravelRewardPoint = 100;
 	const long HourMsec = 3_600_000L;
-	// The campaign type (CampaignTypeDef.SIM_RESOURCE_SHIP_RATE) that multiplies a collection.
-	const int CampaignResourceShipRate = 6;
+	// The campaign types (CampaignTypeDef) that multiply a collection and lower the dockyard's purchases and reset.
+	const int CampaignResourceShipRate = 6, CampaignDockyardPurchase = 35, CampaignDockyardReset = 36;
 
 	public sealed class HomeLandmark
 	{
@@ -268,7 +268,7 @@ public sealed partial class StandInServer
 			["next_reward"] = new Dictionary<string, object> { ["item_category"] = 1, ["item_id"] = 0, ["item_num"] = 100, ["remain_point"] = Math.Max(0, TravelRewardPoint - p.Home.TravelPoint) },
 		}));
 
-		// The dockyard: its lineup bought with dockyard points, reset for gems.
+		// The dockyard: its lineup bought with dockyard points, reset for gems, at the price of their campaigns running.
 		Game("game/GetDockyardLineup.do", true, (form, p) => Ok(new()
 		{
 			["dockyard_items"] = Lineup(p), ["premium_items"] = new List<object>(), ["refresh_unix_time"] = NowMsec() / 1000 + 3600,
@@ -278,8 +278,9 @@ public sealed partial class StandInServer
 		{
 			var slot = p.Home.Lineup.FirstOrDefault(s => s.Index == Int(form, "index", -1));
 			if (slot == null || slot.Sold) return Fail(DataNotExist, "no such lineup item");
-			if (p.Home.DockyardPoint < slot.Price) return Fail(LessItem, "not enough dockyard points");
-			p.Home.DockyardPoint -= slot.Price;
+			int price = CampaignCost(p, slot.Price, CampaignDockyardPurchase);
+			if (p.Home.DockyardPoint < price) return Fail(LessItem, "not enough dockyard points");
+			p.Home.DockyardPoint -= price;
 			slot.Sold = true;
 			p.AddItem(slot.Category, slot.ItemId, slot.Num);
 			return Ok(new() { ["dockyard_point"] = p.Home.DockyardPoint });
@@ -299,8 +300,9 @@ public sealed partial class StandInServer
 		});
 		Game("game/ResetUserDockyardLineup.do", true, (form, p) =>
 		{
-			if (p.Cp < DockyardResetCp) return Fail(LessCp, "not enough cp");
-			SpendCp(p, DockyardResetCp);
+			int cp = CampaignCost(p, DockyardResetCp, CampaignDockyardReset);
+			if (p.Cp < cp) return Fail(LessCp, "not enough cp");
+			SpendCp(p, cp);
 			p.Home.DockyardResets++;
 			p.Home.Lineup.Clear();
 			p.Home.Lineup.AddRange(NewLineup(p.Home.DockyardResets));

@@ -688,6 +688,49 @@ namespace Studio.Tests
 			Assert.Equal(drawings - 1, Enumerable.Range(1, 5).Sum(id => player.ItemNum(17, id)));
 		}
 
+		/// <summary>While the dockyard's purchase and reset campaigns run (half the price), a card costs the server half its
+		/// points, and the reset button, its dialog and the server say and spend half the gems.</summary>
+		[Fact]
+		public void TheDockyardsCampaignsHalveWhatItsPurchaseAndResetSpend()
+		{
+			var player = TestBoot.IntoHomePort();
+			// The test's own calls: both campaigns run, on the server and in the data the client holds.
+			long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+			foreach (var type in new[] { CampaignTypeDef.DOCKYARD_PURCHASE_RATE, CampaignTypeDef.DOCKYARD_RESET_RATE })
+			{
+				player.Campaigns.Add(new System.Collections.Generic.Dictionary<string, object>
+				{
+					["campaign_id"] = 500 + (int)type, ["type"] = (int)type, ["start"] = now - 3600000, ["end"] = now + 3600000, ["param1"] = 50,
+				});
+				UserDataManager.Campaign.Add(new SvCampaignData { campaign_id = 500 + (int)type, type = (int)type, start = now - 3600000, end = now + 3600000, param1 = 50 });
+			}
+			try
+			{
+				LandmarkIcon(GameDefine.LandmarkType.Dockyard).icon.SendMessage("OnClick");
+				DockyardUI ui = null;
+				TestBoot.RunUntil(seen => (ui = UnityEngine.Object.FindObjectsOfType<DockyardUI>().FirstOrDefault()) != null && UnityEngine.Object.FindObjectsOfType<ScoutCell>().Any(c => c.data != null), 3000);
+				var slot = player.Home.Lineup[1];
+				ScoutCell card = UnityEngine.Object.FindObjectsOfType<ScoutCell>().Single(c => c.data is Scout.DockyardItem item && item.Index == slot.Index);
+				int points = player.Home.DockyardPoint;
+				Tap(card.gameObject);
+				Tap(UnityEngine.Object.FindObjectsOfType<ItemInfoWindow>().Single(w => w.Data == card).m_button.gameObject);
+				TestBoot.RunUntil(seen => !card.IsUsing, 600);
+				Assert.Equal(points - slot.Price / 2, player.Home.DockyardPoint);
+
+				int cp = player.Cp;
+				GameObject reset = ui.transform.Find("m_reset_button").gameObject;
+				Assert.Contains((Servers.StandInServer.DockyardResetCp / 2).ToString(), ui.transform.Find("reset_campagin").GetComponent<CampaignPartsPercent>().m_number_label.text);
+				Tap(reset);
+				Accept();
+				TestBoot.RunUntil(seen => player.Cp != cp, 600);
+				Assert.Equal(cp - Servers.StandInServer.DockyardResetCp / 2, player.Cp);
+			}
+			finally
+			{
+				player.Campaigns.Clear();
+			}
+		}
+
 		[Fact]
 		public void AnAreaIsOpenedOnTheServerAndThenOpenOnTheChart()
 		{
