@@ -151,8 +151,9 @@ public sealed partial class StandInServer
 			if (!p.Ships.Any(s => Convert.ToInt64(s["key"]) == key)) return Fail(DataNotExist, "not the player's ship");
 		if (Int(form, "is_raid") == 1)
 		{
-			if (p.RaidKeys <= 0) return Fail(LessItem, "no raid key");
-			p.RaidKeys--;
+			int keys = RaidKeyCost(quest);
+			if (keys == 0 || p.RaidKeys < keys) return Fail(LessItem, "no raid key");
+			p.AddItem(90, 0, -keys);
 		}
 		var battle = new GameBattle { Id = nextUniqueId++, QuestId = quest };
 		battles[p] = battle;
@@ -166,6 +167,15 @@ public sealed partial class StandInServer
 			reply.Remove("sp_ship_num");
 		}
 		return Ok(reply);
+	}
+
+	/// <summary>The raid keys that a quest's raid takes (its questRaidBaseList row's cost_raid_key); 0 when the quest has no raid.</summary>
+	static int RaidKeyCost(int questId)
+	{
+		using var stream = typeof(StandInServer).Assembly.GetManifestResourceStream("Servers.basedata.questRaidBaseList.json");
+		foreach (var raid in System.Text.Json.Nodes.JsonNode.Parse(stream).AsArray())
+			if ((int)raid["id"] == questId) return (int)raid["cost_raid_key"];
+		return 0;
 	}
 
 	Dictionary<string, object> QuestBattleReply(GameBattle battle) => new Dictionary<string, object>

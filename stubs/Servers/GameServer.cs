@@ -50,7 +50,8 @@ public sealed partial class StandInServer
 		public string TransferPassword;
 		public int CpFree = 300;
 		public int CpBuy;
-		public int RaidKeys;
+		/// <summary>The raid keys held (item 90), as bought with gems.</summary>
+		public int RaidKeys => ItemNum(90, 0);
 		public long Gold = 5000;
 		public long Food = 5000;
 		public int LoginBonusDay;

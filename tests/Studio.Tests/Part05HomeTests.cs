@@ -611,6 +611,34 @@ namespace Studio.Tests
 			Assert.Equal(cp - 10, player.Cp);
 		}
 
+		/// <summary>The event quest's raid with its two keys held: the sortie opens with none bought, its recommended deck
+		/// started, the raid's battle is reached and the server takes the two keys.</summary>
+		[Fact]
+		public void ARaidWithItsKeysHeldStartsAndSpendsThem()
+		{
+			var player = TestBoot.IntoHomePort();
+			// The test's own calls: as the raid test above, with the two keys held.
+			player.Home.Areas.Add(100);
+			player.ClearedQuests.Add(4);
+			player.BestPoints[4] = 3;
+			player.AddItem(90, 0, 2);
+			player.IngameTutorial = -1;
+			MapMain map = IntoEventArea("event_map");
+			Tap(map.m_map_func.GetHubIconObject(100, 1).GetComponent<MapHubContainer>().m_icon_button_object);
+			Tap(UnityEngine.Object.FindObjectsOfType<QuestCell>().Single().m_button_raid);
+			TestBoot.RunUntil(seen => SortieSelectWindow.Instance != null, 600);
+			SortieSelectWindow window = SortieSelectWindow.Instance;
+			object Part(string name) => typeof(SortieSelectWindow).GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).GetValue(window);
+			TestBoot.RunUntil(seen => Part("m_friend") != null, 600);
+			Tap(((Component)Part("m_auto_select_button")).gameObject);
+			Host.Frame();
+			Tap(((DialogBase)Part("m_auto_select_dialog")).m_noYes.m_btn_accept.gameObject);
+			TestBoot.RunUntil(seen => UserDataManager.Ships.Values.Any(s => s.sortie_index != -1 && s.soldiers.Length > 0), 600);
+			Tap(((Component)Part("m_start_button")).gameObject);
+			Assert.Contains("battle", TestBoot.RunUntil(seen => seen.Contains("battle") && player.ItemNum(90, 0) == 0, 1200));
+			Assert.Equal(0, player.ItemNum(90, 0));
+		}
+
 		/// <summary>A treasure hub of the event map, tapped: the ship sails to it, its box is opened on the server (its
 		/// quest done, its gold given) and the rewards shown are the reply's.</summary>
 		[Fact]
