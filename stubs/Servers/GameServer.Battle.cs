@@ -140,7 +140,7 @@ public sealed partial class StandInServer
 		};
 	}
 
-	/// <summary>Starts a quest (or expedition) battle with ships of the player; a raid needs a key.</summary>
+	/// <summary>Starts a quest (or expedition) battle with ships of the player for the quest's stamina; a raid needs its keys.</summary>
 	string StartQuestBattle(Dictionary<string, string> form, GamePlayer p, bool expedition)
 	{
 		int quest = Int(form, "quest_id");
@@ -149,12 +149,15 @@ public sealed partial class StandInServer
 		if (ships.Count == 0) return Fail(IllegalArgument, "no ship sortied");
 		foreach (long key in ships)
 			if (!p.Ships.Any(s => Convert.ToInt64(s["key"]) == key)) return Fail(DataNotExist, "not the player's ship");
+		int stamina = QuestValue("questList", quest, "stamina_cost");
+		if (p.Home.Stamina < stamina) return Fail(IllegalArgument, "not enough stamina");
 		if (Int(form, "is_raid") == 1)
 		{
-			int keys = RaidKeyCost(quest);
+			int keys = QuestValue("questRaidBaseList", quest, "cost_raid_key");
 			if (keys == 0 || p.RaidKeys < keys) return Fail(LessItem, "no raid key");
 			p.AddItem(90, 0, -keys);
 		}
+		p.Home.Stamina -= stamina;
 		var battle = new GameBattle { Id = nextUniqueId++, QuestId = quest };
 		battles[p] = battle;
 		var reply = QuestBattleReply(battle);
@@ -169,12 +172,13 @@ public sealed partial class StandInServer
 		return Ok(reply);
 	}
 
-	/// <summary>The raid keys that a quest's raid takes (its questRaidBaseList row's cost_raid_key); 0 when the quest has no raid.</summary>
-	static int RaidKeyCost(int questId)
+	/// <summary>A value of a quest's row in a base data list (the stamina it takes in questList, the raid keys its raid takes
+	/// in questRaidBaseList); 0 when the quest has no row there.</summary>
+	static int QuestValue(string list, int questId, string field)
 	{
-		using var stream = typeof(StandInServer).Assembly.GetManifestResourceStream("Servers.basedata.questRaidBaseList.json");
-		foreach (var raid in System.Text.Json.Nodes.JsonNode.Parse(stream).AsArray())
-			if ((int)raid["id"] == questId) return (int)raid["cost_raid_key"];
+		using var stream = typeof(StandInServer).Assembly.GetManifestResourceStream("Servers.basedata." + list + ".json");
+		foreach (var row in System.Text.Json.Nodes.JsonNode.Parse(stream).AsArray())
+			if ((int)row["id"] == questId) return (int)row[field];
 		return 0;
 	}
 

@@ -612,8 +612,8 @@ namespace Studio.Tests
 		}
 
 		/// <summary>The event quest's raid with its two keys held: the sortie opens with none bought, its recommended deck
-		/// started, the raid's battle is reached, the server takes the two keys, and the raid ends back on the event map,
-		/// its end sent (the win's gold given).</summary>
+		/// started, the raid's battle is reached, the server takes the two keys and the quest's stamina, and the raid ends
+		/// back on the event map, its end sent (the win's gold given), the stamina left shown.</summary>
 		[Fact]
 		public void ARaidWithItsKeysHeldStartsAndSpendsThem()
 		{
@@ -636,11 +636,14 @@ namespace Studio.Tests
 			Tap(((DialogBase)Part("m_auto_select_dialog")).m_noYes.m_btn_accept.gameObject);
 			TestBoot.RunUntil(seen => UserDataManager.Ships.Values.Any(s => s.sortie_index != -1 && s.soldiers.Length > 0), 600);
 			long gold = player.Gold;
+			int stamina = player.Home.Stamina;
 			Tap(((Component)Part("m_start_button")).gameObject);
 			Assert.Contains("battle", TestBoot.RunUntil(seen => seen.Contains("battle") && player.ItemNum(90, 0) == 0, 1200));
 			Assert.Equal(0, player.ItemNum(90, 0));
 			Assert.Equal(new[] { "battle", "event_map" }, TestBoot.RunUntil(seen => seen.Contains("event_map") && SceneManager.IsDone, 3000));
 			Assert.True(player.Gold > gold);
+			Assert.Equal(stamina - QuestUtil.GetBaseQuestByID(4).stamina_cost, player.Home.Stamina);
+			Assert.Equal(player.Home.Stamina, UserDataManager.Param.stamina);
 		}
 
 		/// <summary>A treasure hub of the event map, tapped: the ship sails to it, its box is opened on the server (its
