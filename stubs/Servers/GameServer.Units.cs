@@ -7,6 +7,8 @@ public sealed partial class StandInServer
 	// The item categories whose id is the amount of the resource that one gives (ItemDef ids).
 	const int GoldResourceTicket = 1000;
 	const int FoodResourceTicket = 2000;
+	// The potions that refill the PvP cost and the grand arena cost (GameDef.PRIZE_TYPE_*_RECOVERY_POTION).
+	const int ItemPvPCostPotion = 9, ItemGACostPotion = 30;
 
 	/// <summary>The most bytes (UTF-8) a player's name takes, as the name input window trims it.</summary>
 	public const int UserNameMaxBytes = 10;
@@ -15,7 +17,7 @@ public sealed partial class StandInServer
 	{
 		AddCrewRoutes();
 		// Uses num of the player's items of that kind and id; a resource ticket adds its id's worth
-		// of gold or food a ticket.
+		// of gold or food a ticket; a potion refills stamina, the PvP cost or the grand arena cost.
 		Game("game/UseItem.do", true, (form, p) =>
 		{
 			int kind = Int(form, "item_kind"), id = Int(form, "item_id"), num = Int(form, "num");
@@ -25,8 +27,11 @@ public sealed partial class StandInServer
 			if (kind == GoldResourceTicket) p.Gold += (long)id * num;
 			if (kind == FoodResourceTicket) p.Food += (long)id * num;
 			if (kind == ItemStaminaPotion) p.Home.Stamina = p.Home.StaminaMax;
+			if (kind == ItemPvPCostPotion) ArenaOf(p).PvPCost = PvPCostMax;
+			if (kind == ItemGACostPotion) ArenaOf(p).GACost = GACostMax;
 			// The reply's player data holds no items: the client lowers the count it used itself.
 			var userData = UserData(p);
+			AddArenaUserData(p, userData);
 			userData.Remove("items");
 			return Ok(new() { ["user_data"] = userData });
 		});

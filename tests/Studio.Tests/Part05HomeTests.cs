@@ -356,6 +356,27 @@ namespace Studio.Tests
 			Assert.Equal(Servers.StandInServer.PvPCostMax, UserDataManager.Param.pvp_cost);
 		}
 
+		/// <summary>Short of PvP cost with a PvP cost potion held: the recovery dialog's potion button uses it, which refills
+		/// the cost on the server and on the screen.</summary>
+		[Fact]
+		public void ShortOfPvPCostThePotionRefillsIt()
+		{
+			var player = TestBoot.IntoHomePort();
+			var arena = TestServers.Server.ArenaOf(player);
+			arena.PvPCost = 0;
+			UserDataManager.Param.pvp_cost = 0;
+			UserDataManager.Param.pvp_cost_max_time = arena.PvPCostMaxTime;
+			player.AddItem(eItemType.EL_PVP_COST_POTION, 0, 1);
+			UserDataManager.SetUserItems(new[] { new SvItemData { category = eItemType.EL_PVP_COST_POTION, id = 0, num = 1 } });
+			bool? done = null;
+			ResourceConsumeManager.PlayInstruction(ConsumeType.PvPCost, 1, b => done = b);
+			Tap(UnityEngine.Object.FindObjectsOfType<StaminaRecoveryDialog>().Single().m_potion_button.gameObject);
+			TestBoot.RunUntil(seen => done != null, 600);
+			Assert.Equal(0, player.ItemNum(eItemType.EL_PVP_COST_POTION, 0));
+			Assert.Equal(Servers.StandInServer.PvPCostMax, arena.PvPCost);
+			Assert.Equal(Servers.StandInServer.PvPCostMax, UserDataManager.Param.pvp_cost);
+		}
+
 		/// <summary>Short of free gacha points, as a lineup paid in them asks: the notice shows, and once closed the
 		/// sequence reports that nothing was spent.</summary>
 		[Fact]
