@@ -181,6 +181,7 @@ public sealed partial class StandInServer
 			landmark.End = NowMsec();
 			// The reply's player data holds no landmarks: the client raises the level itself.
 			var userData = UserData(p);
+			AddArenaUserData(p, userData);
 			userData.Remove("landmarks");
 			return Ok(new() { ["user_data"] = userData });
 		});

@@ -119,6 +119,8 @@ namespace Studio.Tests
 			TestBoot.RunUntil(seen => UserDataManager.Landmarks[landmark.Id].level == 2, 300);
 			Assert.Equal(2, landmark.Level);
 			Assert.True(player.Cp < cp);
+			// The reply's player data keeps the PvP cost.
+			Assert.Equal(Servers.StandInServer.PvPCostMax, UserDataManager.Param.pvp_cost_max);
 
 			gold_ship.OnTapEvent();
 			Tap(buttons.ActionButton);
