@@ -178,6 +178,18 @@ namespace Studio.Tests
 			Assert.Equal(server_gold + held, player.Gold);
 		}
 
+		// The test's own call: a campaign of that type (its param1 given) runs for an hour yet, on the server and in the
+		// data the client holds (the caller clears the server's in the end).
+		static void RunCampaign(Servers.StandInServer.GamePlayer player, CampaignTypeDef type, int param1)
+		{
+			long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+			player.Campaigns.Add(new System.Collections.Generic.Dictionary<string, object>
+			{
+				["campaign_id"] = 500 + (int)type, ["type"] = (int)type, ["start"] = now - 3600000, ["end"] = now + 3600000, ["param1"] = param1,
+			});
+			UserDataManager.Campaign.Add(new SvCampaignData { campaign_id = 500 + (int)type, type = (int)type, start = now - 3600000, end = now + 3600000, param1 = param1 });
+		}
+
 		/// <summary>While the resource ship campaign runs, the gold ship's tap gives its rate times what it holds, on the
 		/// screen and, once the home port is left, on the server.</summary>
 		[Fact]
@@ -185,13 +197,7 @@ namespace Studio.Tests
 		{
 			var player = TestBoot.IntoHomePort();
 			var (gold_ship, icon) = LandmarkIcon(GameDefine.LandmarkType.ResourceGold);
-			// The test's own calls: the campaign (rate 2) runs, on the server and in the data the client holds.
-			long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
-			player.Campaigns.Add(new System.Collections.Generic.Dictionary<string, object>
-			{
-				["campaign_id"] = 503, ["type"] = (int)CampaignTypeDef.SIM_RESOURCE_SHIP_RATE, ["start"] = now - 3600000, ["end"] = now + 3600000, ["param1"] = 2,
-			});
-			UserDataManager.Campaign.Add(new SvCampaignData { campaign_id = 503, type = (int)CampaignTypeDef.SIM_RESOURCE_SHIP_RATE, start = now - 3600000, end = now + 3600000, param1 = 2 });
+			RunCampaign(player, CampaignTypeDef.SIM_RESOURCE_SHIP_RATE, 2);
 			try
 			{
 				long server_gold = player.Gold;
@@ -312,13 +318,7 @@ namespace Studio.Tests
 		public void UnderAStaminaDiscountTheRecoveryDialogSaysAndSpendsTheDiscountedGems()
 		{
 			var player = TestBoot.IntoHomePort();
-			// The test's own calls: the campaign runs, on the server and in the data the client holds.
-			long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
-			player.Campaigns.Add(new System.Collections.Generic.Dictionary<string, object>
-			{
-				["campaign_id"] = 504, ["type"] = (int)CampaignTypeDef.STAMINA_DISCOUNT_RATE, ["start"] = now - 3600000, ["end"] = now + 3600000, ["param1"] = 50,
-			});
-			UserDataManager.Campaign.Add(new SvCampaignData { campaign_id = 504, type = (int)CampaignTypeDef.STAMINA_DISCOUNT_RATE, start = now - 3600000, end = now + 3600000, param1 = 50 });
+			RunCampaign(player, CampaignTypeDef.STAMINA_DISCOUNT_RATE, 50);
 			try
 			{
 				int cp = player.Cp;
@@ -336,16 +336,23 @@ namespace Studio.Tests
 			}
 		}
 
+		// The home port with the PvP cost spent (the test's own call, on the server and as the client last heard it).
+		static Servers.StandInServer.ArenaState IntoHomePortShortOfPvPCost(out Servers.StandInServer.GamePlayer player)
+		{
+			player = TestBoot.IntoHomePort();
+			var arena = TestServers.Server.ArenaOf(player);
+			arena.PvPCost = 0;
+			UserDataManager.Param.pvp_cost = 0;
+			UserDataManager.Param.pvp_cost_max_time = arena.PvPCostMaxTime;
+			return arena;
+		}
+
 		/// <summary>Short of PvP cost, as a PvP sortie's start asks: the recovery dialog says the gems of the PvP cost's
 		/// product, which refill it on the server and on the screen.</summary>
 		[Fact]
 		public void ShortOfPvPCostTheRecoveryDialogsGemsRefillIt()
 		{
-			var player = TestBoot.IntoHomePort();
-			var arena = TestServers.Server.ArenaOf(player);
-			arena.PvPCost = 0;
-			UserDataManager.Param.pvp_cost = 0;
-			UserDataManager.Param.pvp_cost_max_time = arena.PvPCostMaxTime;
+			var arena = IntoHomePortShortOfPvPCost(out var player);
 			int cp = player.Cp;
 			bool? done = null;
 			ResourceConsumeManager.PlayInstruction(ConsumeType.PvPCost, 1, b => done = b);
@@ -363,11 +370,7 @@ namespace Studio.Tests
 		[Fact]
 		public void ShortOfPvPCostThePotionRefillsIt()
 		{
-			var player = TestBoot.IntoHomePort();
-			var arena = TestServers.Server.ArenaOf(player);
-			arena.PvPCost = 0;
-			UserDataManager.Param.pvp_cost = 0;
-			UserDataManager.Param.pvp_cost_max_time = arena.PvPCostMaxTime;
+			var arena = IntoHomePortShortOfPvPCost(out var player);
 			player.AddItem(eItemType.EL_PVP_COST_POTION, 0, 1);
 			UserDataManager.SetUserItems(new[] { new SvItemData { category = eItemType.EL_PVP_COST_POTION, id = 0, num = 1 } });
 			bool? done = null;
@@ -607,24 +610,30 @@ namespace Studio.Tests
 			Assert.False(map.m_map_quest_list.IsOpen());
 		}
 
+		// The event quest's raid button tapped on the event map, the player holding that many keys; cp: the player's gems before the tap.
+		static Servers.StandInServer.GamePlayer IntoEventQuestRaid(int keys, out int cp)
+		{
+			var player = TestBoot.IntoHomePort();
+			// The test's own calls: the event area is open to the player, its quest 4 (a raid of 2 keys) cleared with three
+			// medals, the keys held, the in-game tutorials done.
+			player.Home.Areas.Add(100);
+			player.ClearedQuests.Add(4);
+			player.BestPoints[4] = 3;
+			player.AddItem(90, 0, keys);
+			player.IngameTutorial = -1;
+			MapMain map = IntoEventArea("event_map");
+			Tap(map.m_map_func.GetHubIconObject(100, 1).GetComponent<MapHubContainer>().m_icon_button_object);
+			cp = player.Cp;
+			Tap(UnityEngine.Object.FindObjectsOfType<QuestCell>().Single().m_button_raid);
+			return player;
+		}
+
 		/// <summary>The event quest's raid, from its cell's raid button (the quest cleared with three medals): the keys short
 		/// of its cost are offered for gems, bought on the server, and the sortie opens as a raid.</summary>
 		[Fact]
 		public void AQuestsRaidBuysTheMissingKeysForGemsAndOpensTheRaidSortie()
 		{
-			var player = TestBoot.IntoHomePort();
-			// The test's own calls: the event area is open to the player, its quest 4 (a raid of 2 keys) cleared with three
-			// medals, one key held, the in-game tutorials done.
-			player.Home.Areas.Add(100);
-			player.ClearedQuests.Add(4);
-			player.BestPoints[4] = 3;
-			player.AddItem(90, 0, 1);
-			player.IngameTutorial = -1;
-			MapMain map = IntoEventArea("event_map");
-			Tap(map.m_map_func.GetHubIconObject(100, 1).GetComponent<MapHubContainer>().m_icon_button_object);
-			QuestCell quest = UnityEngine.Object.FindObjectsOfType<QuestCell>().Single();
-			int cp = player.Cp;
-			Tap(quest.m_button_raid);
+			var player = IntoEventQuestRaid(1, out int cp);
 			Accept();
 			TestBoot.RunUntil(seen => SortieSelectWindow.Instance != null, 600);
 			Assert.NotNull(SortieSelectWindow.Instance);
@@ -640,16 +649,7 @@ namespace Studio.Tests
 		[Fact]
 		public void ARaidWithItsKeysHeldStartsAndSpendsThem()
 		{
-			var player = TestBoot.IntoHomePort();
-			// The test's own calls: as the raid test above, with the two keys held.
-			player.Home.Areas.Add(100);
-			player.ClearedQuests.Add(4);
-			player.BestPoints[4] = 3;
-			player.AddItem(90, 0, 2);
-			player.IngameTutorial = -1;
-			MapMain map = IntoEventArea("event_map");
-			Tap(map.m_map_func.GetHubIconObject(100, 1).GetComponent<MapHubContainer>().m_icon_button_object);
-			Tap(UnityEngine.Object.FindObjectsOfType<QuestCell>().Single().m_button_raid);
+			var player = IntoEventQuestRaid(2, out _);
 			TestBoot.RunUntil(seen => SortieSelectWindow.Instance != null, 600);
 			SortieSelectWindow window = SortieSelectWindow.Instance;
 			object Part(string name) => typeof(SortieSelectWindow).GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).GetValue(window);
@@ -752,16 +752,8 @@ namespace Studio.Tests
 		public void TheDockyardsCampaignsHalveWhatItsPurchaseAndResetSpend()
 		{
 			var player = TestBoot.IntoHomePort();
-			// The test's own calls: both campaigns run, on the server and in the data the client holds.
-			long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
-			foreach (var type in new[] { CampaignTypeDef.DOCKYARD_PURCHASE_RATE, CampaignTypeDef.DOCKYARD_RESET_RATE })
-			{
-				player.Campaigns.Add(new System.Collections.Generic.Dictionary<string, object>
-				{
-					["campaign_id"] = 500 + (int)type, ["type"] = (int)type, ["start"] = now - 3600000, ["end"] = now + 3600000, ["param1"] = 50,
-				});
-				UserDataManager.Campaign.Add(new SvCampaignData { campaign_id = 500 + (int)type, type = (int)type, start = now - 3600000, end = now + 3600000, param1 = 50 });
-			}
+			RunCampaign(player, CampaignTypeDef.DOCKYARD_PURCHASE_RATE, 50);
+			RunCampaign(player, CampaignTypeDef.DOCKYARD_RESET_RATE, 50);
 			try
 			{
 				LandmarkIcon(GameDefine.LandmarkType.Dockyard).icon.SendMessage("OnClick");
