@@ -296,6 +296,7 @@ public sealed partial class StandInServer
 			p.Home.DockyardPoint += DockyardPointPerDrawing * num;
 			// The reply's player data holds no items: the client lowers the blueprint's count itself.
 			var userData = UserData(p);
+			AddArenaUserData(p, userData);
 			userData.Remove("items");
 			return Ok(new() { ["user_data"] = userData });
 		});

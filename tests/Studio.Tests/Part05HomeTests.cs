@@ -743,6 +743,9 @@ namespace Studio.Tests
 			Accept();
 			TestBoot.RunUntil(seen => player.Home.DockyardPoint != points, 600);
 			Assert.Equal(points + Servers.StandInServer.DockyardPointPerDrawing, player.Home.DockyardPoint);
+			// The reply's player data is taken in, the PvP cost kept.
+			TestBoot.RunUntil(seen => UserDataManager.Param.dockyard_point == player.Home.DockyardPoint, 600);
+			Assert.Equal(Servers.StandInServer.PvPCostMax, UserDataManager.Param.pvp_cost_max);
 			Assert.Equal(drawings - 1, Enumerable.Range(1, 5).Sum(id => player.ItemNum(17, id)));
 		}
 
