@@ -139,7 +139,7 @@ public sealed partial class StandInServer
 		};
 	}
 
-	/// <summary>Starts a quest (or expedition) battle with ships of the player; a raid needs a key.</summary>
+	/// <summary>Starts a quest (or expedition) battle with ships of the player for the quest's stamina; a raid needs its keys.</summary>
 	string StartQuestBattle(Dictionary<string, string> form, GamePlayer p, bool expedition)
 	{
 		int quest = Int(form, "quest_id");
@@ -148,11 +148,15 @@ public sealed partial class StandInServer
 		if (ships.Count == 0) return Fail(IllegalArgument, "no ship sortied");
 		foreach (long key in ships)
 			if (!p.Ships.Any(s => Convert.ToInt64(s["key"]) == key)) return Fail(DataNotExist, "not the player's ship");
+		int stamina = QuestValue("questList", quest, "stamina_cost");
+		if (p.Home.Stamina < stamina) return Fail(IllegalArgument, "not enough stamina");
 		if (Int(form, "is_raid") == 1)
 		{
-			if (p.RaidKeys <= 0) return Fail(LessItem, "no raid key");
-			p.RaidKeys--;
+			int keys = QuestValue("questRaidBaseList", quest, "cost_raid_key");
+			if (keys == 0 || p.RaidKeys < keys) return Fail(LessItem, "no raid key");
+			p.AddItem(90, 0, -keys);
 		}
+		p.Home.Stamina -= stamina;
 		var battle = new GameBattle { Id = nextUniqueId++, QuestId = quest };
 		battles[p] = battle;
 		var reply = QuestBattleReply(battle);
@@ -165,6 +169,16 @@ public sealed partial class StandInServer
 			reply.Remove("sp_ship_num");
 		}
 		return Ok(reply);
+	}
+
+	/// <summary>A value of a quest's row in a base data list (the stamina it takes in questList, the raid keys its raid takes
+	/// in questRaidBaseList); 0 when the quest has no row there.</summary>
+	static int QuestValue(string list, int questId, string field)
+	{
+		using var stream = typeof(StandInServer).Assembly.GetManifestResourceStream("Servers.basedata." + list + ".json");
+		foreach (var row in System.Text.Json.Nodes.JsonNode.Parse(stream).AsArray())
+			if ((int)row["id"] == questId) return (int)row[field];
+		return 0;
 	}
 
 	Dictionary<string, object> QuestBattleReply(GameBattle battle) => new Dictionary<string, object>

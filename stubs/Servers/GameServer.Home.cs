@@ -21,6 +21,8 @@ public sealed partial class StandInServer
 	public const int TreasureGold = 300;
 	public const int TravelRewardPoint = 100;
 	const long HourMsec = 3_600_000L;
+	// The campaign types (CampaignTypeDef) that multiply a collection and lower the dockyard's purchases and reset.
+	const int CampaignResourceShipRate = 6;
 
 	public sealed class HomeLandmark
 	{
@@ -179,6 +181,7 @@ public sealed partial class StandInServer
 			landmark.End = NowMsec();
 			// The reply's player data holds no landmarks: the client raises the level itself.
 			var userData = UserData(p);
+			AddArenaUserData(p, userData);
 			userData.Remove("landmarks");
 			return Ok(new() { ["user_data"] = userData });
 		});
@@ -191,33 +194,39 @@ public sealed partial class StandInServer
 			return Ok();
 		});
 
-		// Producers: what the client collected goes to the player, never more than has built up.
+		// Producers: what the client collected goes to the player, never more than has built up,
+		// times the rate (param1) of the resource ship campaign it names while that runs.
 		Game("game/CollectResources.do", true, (form, p) =>
 		{
 			var ids = Longs(form, "user_product_ids");
 			var values = Longs(form, "values");
 			if (ids.Count != values.Count) return Fail(IllegalArgument, "ids and values differ in count");
 			long now = NowMsec();
+			var campaign = p.Campaigns.FirstOrDefault(c => Convert.ToInt32(c["campaign_id"]) == Int(form, "campaign_id") && Convert.ToInt32(c["type"]) == CampaignResourceShipRate
+				&& Convert.ToInt64(c["start"]) <= now && now < Convert.ToInt64(c["end"]));
+			int rate = campaign == null ? 1 : Convert.ToInt32(campaign["param1"]);
 			for (int i = 0; i < ids.Count; i++)
 			{
 				var product = p.Home.Products.FirstOrDefault(x => x.Id == ids[i]);
 				if (product == null) return Fail(DataNotExist, "no such product");
 				int have = product.Value(now);
 				int taken = (int)Math.Clamp(values[i], 0, have);
-				if (product.Type == 0) p.Gold += taken;
-				else if (product.Type == 1) p.Food += taken;
-				else p.CpFree += taken;
+				if (product.Type == 0) p.Gold += taken * rate;
+				else if (product.Type == 1) p.Food += taken * rate;
+				else p.CpFree += taken * rate;
 				int left = have - taken;
 				product.MaxTime = now + (long)(product.Max - left) * HourMsec / Math.Max(1, product.PerHour);
 			}
 			return Ok();
 		});
 
-		// A refill bought with gems: the stamina product, the PvP cost's (product 3) or the grand arena cost's (product 4).
+		// A refill bought with gems: the stamina product, the PvP cost's (product 3) or the grand arena cost's (product 4),
+		// at the price of its discount campaign running (CampaignTypeDef 9, 10, 26).
 		Game("game/PurchaseProduct.do", true, (form, p) =>
 		{
-			if (p.Cp < StaminaRefillCp) return Fail(LessCp, "not enough cp");
-			SpendCp(p, StaminaRefillCp);
+			int cp = CampaignCost(p, StaminaRefillCp, Int(form, "product_id") == 3 ? 10 : Int(form, "product_id") == 4 ? 26 : 9);
+			if (p.Cp < cp) return Fail(LessCp, "not enough cp");
+			SpendCp(p, cp);
 			if (Int(form, "product_id") == 3) ArenaOf(p).PvPCost = PvPCostMax;
 			else if (Int(form, "product_id") == 4) ArenaOf(p).GACost = GACostMax;
 			else p.Home.Stamina = p.Home.StaminaMax;
@@ -260,7 +269,7 @@ public sealed partial class StandInServer
 			["next_reward"] = new Dictionary<string, object> { ["item_category"] = 1, ["item_id"] = 0, ["item_num"] = 100, ["remain_point"] = Math.Max(0, TravelRewardPoint - p.Home.TravelPoint) },
 		}));
 
-		// The dockyard: its lineup bought with dockyard points, reset for gems.
+		// The dockyard: its lineup bought with dockyard points, reset for gems, at the price of their campaigns running.
 		Game("game/GetDockyardLineup.do", true, (form, p) => Ok(new()
 		{
 			["dockyard_items"] = Lineup(p), ["premium_items"] = new List<object>(), ["refresh_unix_time"] = NowMsec() / 1000 + 3600,
@@ -287,6 +296,7 @@ public sealed partial class StandInServer
 			p.Home.DockyardPoint += DockyardPointPerDrawing * num;
 			// The reply's player data holds no items: the client lowers the blueprint's count itself.
 			var userData = UserData(p);
+			AddArenaUserData(p, userData);
 			userData.Remove("items");
 			return Ok(new() { ["user_data"] = userData });
 		});

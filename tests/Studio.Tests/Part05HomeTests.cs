@@ -119,6 +119,8 @@ namespace Studio.Tests
 			TestBoot.RunUntil(seen => UserDataManager.Landmarks[landmark.Id].level == 2, 300);
 			Assert.Equal(2, landmark.Level);
 			Assert.True(player.Cp < cp);
+			// The reply's player data keeps the PvP cost.
+			Assert.Equal(Servers.StandInServer.PvPCostMax, UserDataManager.Param.pvp_cost_max);
 
 			gold_ship.OnTapEvent();
 			Tap(buttons.ActionButton);
@@ -174,6 +176,43 @@ namespace Studio.Tests
 			SimBuildingManager.m_sim_building.Single(b => b.m_sim_building_type == (int)GameDefine.LandmarkType.Dockyard).OnIconTapEvent();
 			Assert.Contains("dockyard", TestBoot.RunUntil(seen => seen.Contains("dockyard") && SceneManager.IsDone && player.Gold != server_gold, 600));
 			Assert.Equal(server_gold + held, player.Gold);
+		}
+
+		// The test's own call: a campaign of that type (its param1 given) runs for an hour yet, on the server and in the
+		// data the client holds (the caller clears the server's in the end).
+		static void RunCampaign(Servers.StandInServer.GamePlayer player, CampaignTypeDef type, int param1)
+		{
+			long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+			player.Campaigns.Add(new System.Collections.Generic.Dictionary<string, object>
+			{
+				["campaign_id"] = 500 + (int)type, ["type"] = (int)type, ["start"] = now - 3600000, ["end"] = now + 3600000, ["param1"] = param1,
+			});
+			UserDataManager.Campaign.Add(new SvCampaignData { campaign_id = 500 + (int)type, type = (int)type, start = now - 3600000, end = now + 3600000, param1 = param1 });
+		}
+
+		/// <summary>While the resource ship campaign runs, the gold ship's tap gives its rate times what it holds, on the
+		/// screen and, once the home port is left, on the server.</summary>
+		[Fact]
+		public void UnderTheResourceShipCampaignTheServerGetsTheGoldTheScreenShows()
+		{
+			var player = TestBoot.IntoHomePort();
+			var (gold_ship, icon) = LandmarkIcon(GameDefine.LandmarkType.ResourceGold);
+			RunCampaign(player, CampaignTypeDef.SIM_RESOURCE_SHIP_RATE, 2);
+			try
+			{
+				long server_gold = player.Gold;
+				int gold = UserDataManager.Param.gold;
+				int held = SimFunc.UpdateUserResource((int)RESOURCE_TYPE.GOLD);
+				icon.SendMessage("OnClick");
+				Assert.Equal(gold + 2 * held, UserDataManager.Param.gold);
+				SimBuildingManager.m_sim_building.Single(b => b.m_sim_building_type == (int)GameDefine.LandmarkType.Dockyard).OnIconTapEvent();
+				TestBoot.RunUntil(seen => seen.Contains("dockyard") && SceneManager.IsDone && player.Gold != server_gold, 600);
+				Assert.Equal(server_gold + 2 * held, player.Gold);
+			}
+			finally
+			{
+				player.Campaigns.Clear();
+			}
 		}
 
 		[Fact]
@@ -273,16 +312,47 @@ namespace Studio.Tests
 			Assert.Equal(0, UserDataManager.GetItemData(eItemType.EL_STAMINA_POTION, 0).num);
 		}
 
+		/// <summary>While a stamina discount campaign runs (half the price), the recovery dialog says the discounted gems,
+		/// and they are what the server spends.</summary>
+		[Fact]
+		public void UnderAStaminaDiscountTheRecoveryDialogSaysAndSpendsTheDiscountedGems()
+		{
+			var player = TestBoot.IntoHomePort();
+			RunCampaign(player, CampaignTypeDef.STAMINA_DISCOUNT_RATE, 50);
+			try
+			{
+				int cp = player.Cp;
+				bool? done = null;
+				ResourceConsumeManager.PlayInstruction(ConsumeType.Stamina, UserDataManager.Param.stamina_max, b => done = b);
+				StaminaRecoveryDialog dialog = UnityEngine.Object.FindObjectsOfType<StaminaRecoveryDialog>().Single();
+				Assert.Contains((Servers.StandInServer.StaminaRefillCp / 2).ToString(), dialog.m_campain_stamina.m_number_label.text);
+				Tap(dialog.m_cp_button.gameObject);
+				TestBoot.RunUntil(seen => done != null, 600);
+				Assert.Equal(cp - Servers.StandInServer.StaminaRefillCp / 2, player.Cp);
+			}
+			finally
+			{
+				player.Campaigns.Clear();
+			}
+		}
+
+		// The home port with the PvP cost spent (the test's own call, on the server and as the client last heard it).
+		static Servers.StandInServer.ArenaState IntoHomePortShortOfPvPCost(out Servers.StandInServer.GamePlayer player)
+		{
+			player = TestBoot.IntoHomePort();
+			var arena = TestServers.Server.ArenaOf(player);
+			arena.PvPCost = 0;
+			UserDataManager.Param.pvp_cost = 0;
+			UserDataManager.Param.pvp_cost_max_time = arena.PvPCostMaxTime;
+			return arena;
+		}
+
 		/// <summary>Short of PvP cost, as a PvP sortie's start asks: the recovery dialog says the gems of the PvP cost's
 		/// product, which refill it on the server and on the screen.</summary>
 		[Fact]
 		public void ShortOfPvPCostTheRecoveryDialogsGemsRefillIt()
 		{
-			var player = TestBoot.IntoHomePort();
-			var arena = TestServers.Server.ArenaOf(player);
-			arena.PvPCost = 0;
-			UserDataManager.Param.pvp_cost = 0;
-			UserDataManager.Param.pvp_cost_max_time = arena.PvPCostMaxTime;
+			var arena = IntoHomePortShortOfPvPCost(out var player);
 			int cp = player.Cp;
 			bool? done = null;
 			ResourceConsumeManager.PlayInstruction(ConsumeType.PvPCost, 1, b => done = b);
@@ -291,6 +361,23 @@ namespace Studio.Tests
 			Tap(dialog.m_cp_button.gameObject);
 			TestBoot.RunUntil(seen => done != null, 600);
 			Assert.Equal(cp - Servers.StandInServer.StaminaRefillCp, player.Cp);
+			Assert.Equal(Servers.StandInServer.PvPCostMax, arena.PvPCost);
+			Assert.Equal(Servers.StandInServer.PvPCostMax, UserDataManager.Param.pvp_cost);
+		}
+
+		/// <summary>Short of PvP cost with a PvP cost potion held: the recovery dialog's potion button uses it, which refills
+		/// the cost on the server and on the screen.</summary>
+		[Fact]
+		public void ShortOfPvPCostThePotionRefillsIt()
+		{
+			var arena = IntoHomePortShortOfPvPCost(out var player);
+			player.AddItem(eItemType.EL_PVP_COST_POTION, 0, 1);
+			UserDataManager.SetUserItems(new[] { new SvItemData { category = eItemType.EL_PVP_COST_POTION, id = 0, num = 1 } });
+			bool? done = null;
+			ResourceConsumeManager.PlayInstruction(ConsumeType.PvPCost, 1, b => done = b);
+			Tap(UnityEngine.Object.FindObjectsOfType<StaminaRecoveryDialog>().Single().m_potion_button.gameObject);
+			TestBoot.RunUntil(seen => done != null, 600);
+			Assert.Equal(0, player.ItemNum(eItemType.EL_PVP_COST_POTION, 0));
 			Assert.Equal(Servers.StandInServer.PvPCostMax, arena.PvPCost);
 			Assert.Equal(Servers.StandInServer.PvPCostMax, UserDataManager.Param.pvp_cost);
 		}
@@ -523,24 +610,30 @@ namespace Studio.Tests
 			Assert.False(map.m_map_quest_list.IsOpen());
 		}
 
+		// The event quest's raid button tapped on the event map, the player holding that many keys; cp: the player's gems before the tap.
+		static Servers.StandInServer.GamePlayer IntoEventQuestRaid(int keys, out int cp)
+		{
+			var player = TestBoot.IntoHomePort();
+			// The test's own calls: the event area is open to the player, its quest 4 (a raid of 2 keys) cleared with three
+			// medals, the keys held, the in-game tutorials done.
+			player.Home.Areas.Add(100);
+			player.ClearedQuests.Add(4);
+			player.BestPoints[4] = 3;
+			player.AddItem(90, 0, keys);
+			player.IngameTutorial = -1;
+			MapMain map = IntoEventArea("event_map");
+			Tap(map.m_map_func.GetHubIconObject(100, 1).GetComponent<MapHubContainer>().m_icon_button_object);
+			cp = player.Cp;
+			Tap(UnityEngine.Object.FindObjectsOfType<QuestCell>().Single().m_button_raid);
+			return player;
+		}
+
 		/// <summary>The event quest's raid, from its cell's raid button (the quest cleared with three medals): the keys short
 		/// of its cost are offered for gems, bought on the server, and the sortie opens as a raid.</summary>
 		[Fact]
 		public void AQuestsRaidBuysTheMissingKeysForGemsAndOpensTheRaidSortie()
 		{
-			var player = TestBoot.IntoHomePort();
-			// The test's own calls: the event area is open to the player, its quest 4 (a raid of 2 keys) cleared with three
-			// medals, one key held, the in-game tutorials done.
-			player.Home.Areas.Add(100);
-			player.ClearedQuests.Add(4);
-			player.BestPoints[4] = 3;
-			player.AddItem(90, 0, 1);
-			player.IngameTutorial = -1;
-			MapMain map = IntoEventArea("event_map");
-			Tap(map.m_map_func.GetHubIconObject(100, 1).GetComponent<MapHubContainer>().m_icon_button_object);
-			QuestCell quest = UnityEngine.Object.FindObjectsOfType<QuestCell>().Single();
-			int cp = player.Cp;
-			Tap(quest.m_button_raid);
+			var player = IntoEventQuestRaid(1, out int cp);
 			Accept();
 			TestBoot.RunUntil(seen => SortieSelectWindow.Instance != null, 600);
 			Assert.NotNull(SortieSelectWindow.Instance);
@@ -548,6 +641,32 @@ namespace Studio.Tests
 			// The one key short is bought at the server's key price.
 			Assert.Equal(2, player.ItemNum(90, 0));
 			Assert.Equal(cp - 10, player.Cp);
+		}
+
+		/// <summary>The event quest's raid with its two keys held: the sortie opens with none bought, its recommended deck
+		/// started, the raid's battle is reached, the server takes the two keys and the quest's stamina, and the raid ends
+		/// back on the event map, its end sent (the win's gold given), the stamina left shown.</summary>
+		[Fact]
+		public void ARaidWithItsKeysHeldStartsAndSpendsThem()
+		{
+			var player = IntoEventQuestRaid(2, out _);
+			TestBoot.RunUntil(seen => SortieSelectWindow.Instance != null, 600);
+			SortieSelectWindow window = SortieSelectWindow.Instance;
+			object Part(string name) => typeof(SortieSelectWindow).GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).GetValue(window);
+			TestBoot.RunUntil(seen => Part("m_friend") != null, 600);
+			Tap(((Component)Part("m_auto_select_button")).gameObject);
+			Host.Frame();
+			Tap(((DialogBase)Part("m_auto_select_dialog")).m_noYes.m_btn_accept.gameObject);
+			TestBoot.RunUntil(seen => UserDataManager.Ships.Values.Any(s => s.sortie_index != -1 && s.soldiers.Length > 0), 600);
+			long gold = player.Gold;
+			int stamina = player.Home.Stamina;
+			Tap(((Component)Part("m_start_button")).gameObject);
+			Assert.Contains("battle", TestBoot.RunUntil(seen => seen.Contains("battle") && player.ItemNum(90, 0) == 0, 1200));
+			Assert.Equal(0, player.ItemNum(90, 0));
+			Assert.Equal(new[] { "battle", "event_map" }, TestBoot.RunUntil(seen => seen.Contains("event_map") && SceneManager.IsDone, 3000));
+			Assert.True(player.Gold > gold);
+			Assert.Equal(stamina - QuestUtil.GetBaseQuestByID(4).stamina_cost, player.Home.Stamina);
+			Assert.Equal(player.Home.Stamina, UserDataManager.Param.stamina);
 		}
 
 		/// <summary>A treasure hub of the event map, tapped: the ship sails to it, its box is opened on the server (its
@@ -624,6 +743,9 @@ namespace Studio.Tests
 			Accept();
 			TestBoot.RunUntil(seen => player.Home.DockyardPoint != points, 600);
 			Assert.Equal(points + Servers.StandInServer.DockyardPointPerDrawing, player.Home.DockyardPoint);
+			// The reply's player data is taken in, the PvP cost kept.
+			TestBoot.RunUntil(seen => UserDataManager.Param.dockyard_point == player.Home.DockyardPoint, 600);
+			Assert.Equal(Servers.StandInServer.PvPCostMax, UserDataManager.Param.pvp_cost_max);
 			Assert.Equal(drawings - 1, Enumerable.Range(1, 5).Sum(id => player.ItemNum(17, id)));
 		}
 
