@@ -4,7 +4,8 @@
 // (its id, its quest, its round), the enemy fleet of a quest is made from the quest id, and a PvP
 // opponent is another player of this server (a revenge's is the raider of its defence log). PvP
 // points are the league's (ArenaState.LeaguePoint): a win gives PvPWinPoint, a loss takes
-// PvPLosePoint; a continue costs ContinueCp, a PvP battle PvPCostGold and one of the player's PvP cost.
+// PvPLosePoint, and its end logs an attack for the player and a defence for the opponent; a
+// continue costs ContinueCp, a PvP battle PvPCostGold and one of the player's PvP cost.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -31,6 +32,8 @@ public sealed partial class StandInServer
 	}
 
 	readonly Dictionary<GamePlayer, GameBattle> battles = new Dictionary<GamePlayer, GameBattle>();
+	/// <summary>Each player's PvP opponent of its last ReadyPvPBattle.do, whose end logs the battle on both sides.</summary>
+	readonly Dictionary<GamePlayer, GamePlayer> pvpOpponents = new Dictionary<GamePlayer, GamePlayer>();
 	/// <summary>The cheat log of each player's last quest end: its object parameters and damage strings.</summary>
 	public readonly Dictionary<GamePlayer, (string ObjectParam, string Damage)> CheatLogs = new Dictionary<GamePlayer, (string, string)>();
 
@@ -69,6 +72,7 @@ public sealed partial class StandInServer
 		{
 			GamePlayer opponent = RevengeOpponent(ArenaOf(p).PvPDefenceLogs, Long(form, "revenge_log_id")) ?? PlayersByAccount.Values.Where(o => o != p).OrderBy(o => o.UserId).FirstOrDefault();
 			if (opponent == null) return Fail(DataNotExist, "no opponent");
+			pvpOpponents[p] = opponent;
 			var reply = ReadyReply(p, opponent);
 			((Dictionary<string, object>)reply["opponent_data"])["ships"] = opponent.Ships;
 			reply["next_ready_req_gold"] = PvPCostGold * (Int(form, "ready_count") + 1);
@@ -105,6 +109,11 @@ public sealed partial class StandInServer
 				p.Food += Int(form, "food");
 			}
 			battles.Remove(p);
+			if (pvpOpponents.Remove(p, out GamePlayer opponent))
+			{
+				ArenaOf(p).PvPAttackLogs.Add(PvPLog("attack_log_id", opponent, after, win, form, after - before));
+				ArenaOf(opponent).PvPDefenceLogs.Add(PvPLog("defence_log_id", p, PvPPoint(opponent), !win, form, 0));
+			}
 			return Ok(new()
 			{
 				["result"] = new Dictionary<string, object>
@@ -123,6 +132,14 @@ public sealed partial class StandInServer
 			["soldiers"] = p.Heroes.Select(h => (object)new Dictionary<string, object> { ["hero"] = h, ["crew_list"] = new List<object>() }).ToList(),
 		}));
 	}
+
+	/// <summary>A PvP log of a battle against the other side: its result and points from the logging player's side.</summary>
+	Dictionary<string, object> PvPLog(string idKey, GamePlayer other, int point, bool succeed, Dictionary<string, string> form, int changed) => new Dictionary<string, object>
+	{
+		[idKey] = nextUniqueId++, ["name"] = other.Account, ["user_id"] = other.UserId, ["level"] = 1 + other.ClearedQuests.Count / 3, ["rank_point"] = point, ["is_succeed"] = succeed ? 1 : 0,
+		["gold"] = Int(form, "gold"), ["food"] = Int(form, "food"), ["star"] = Int(form, "point"), ["rank_point_changed"] = changed, ["is_new"] = 1, ["battle_date"] = NowMsec(),
+		["can_replay"] = 0, ["replay_cmd"] = form.GetValueOrDefault("replay_cmd", ""), ["revenge_type"] = 0,
+	};
 
 	/// <summary>A ready reply's opponent, the points a win or a loss brings and the leader.</summary>
 	Dictionary<string, object> ReadyReply(GamePlayer p, GamePlayer opponent)

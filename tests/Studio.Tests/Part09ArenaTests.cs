@@ -131,6 +131,40 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
+		// Job 3, logs: a PvP battle's end (the request the result screen sends) is logged as the
+		// player's attack, which the log window's attack tab lists, and as the opponent's defence.
+		[Fact]
+		public void PvPBattleEndIsLoggedAsTheAttackAndTheOpponentsDefence()
+		{
+			var p = TestBoot.IntoHomePort();
+			OtherPlayer("arena-pvp-logged").client.Dispose();
+			var opponent = TestServers.Server.PlayersByAccount.Values.Where(o => o != p).OrderBy(o => o.UserId).First();
+			var window = PvPBattleSelectWindow.Open(null);
+			var button = Field<UIEventListener>(window, "m_button_pvp");
+			Frames(() => button.onClick != null);
+			Tap(button);
+			Frames(() => SortieSelectWindow.Instance != null);
+			Assert.True(Run(GameConsumePvPCostRequest.Create()));
+			Assert.True(Run(GameEndPvPBattleRequest.Create(1, 1, 3, 0, 0, 90, "", "", "", "", "", "", "", "")));
+			Assert.Equal(p.UserId, (int)TestServers.Server.ArenaOf(opponent).PvPDefenceLogs.Last()["user_id"]);
+
+			Tap(Field<UIEventListener>(window.PvPMenu, "m_log_button"));
+			Frames(() => PvPLogWindow.Instance != null);
+			Host.Frame();
+			Tap(PvPLogWindow.Instance.m_window.m_toggles[1]);
+			Frames(() => Live<PvPLogCell>().Length == 1);
+			Assert.Equal(opponent.Account, Field<UILabel>(Live<PvPLogCell>()[0], "m_name").text);
+			Host.Reset();
+		}
+
+		static bool Run(ServerWebRequestFunctions funcs)
+		{
+			bool? success = null;
+			new ConnectBase().Request(funcs, (ok, r) => success = ok, false, true, r => true, r => true);
+			Frames(() => success != null);
+			return success.Value;
+		}
+
 		// Job 1: the PvP menu's ranking button opens the league window, which takes the league's term
 		// and lists its players by point, the player first once on top, another's row opening that
 		// player's info; the league's reward button lists its rewards, its replay log button the
