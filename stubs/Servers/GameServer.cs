@@ -340,7 +340,15 @@ public sealed partial class StandInServer
 			ArenaOf(p).GACost--;
 			return Ok(new() { ["ga_battle_id"] = nextUniqueId++ });
 		});
-		Game("game/EndGABattle.do", true, (form, p) => Ok(new() { ["result"] = new Dictionary<string, object> { ["my_rank"] = 0, ["my_rank_point"] = 0 } }));
+		// Its end wins the match with more rounds won than lost (-1: a round not fought), and its points go as a PvP end's.
+		Game("game/EndGABattle.do", true, (form, p) =>
+		{
+			var rounds = new[] { 1, 2, 3 }.Select(round => Int(form, "is_success" + round, -1)).ToList();
+			int before = PvPPoint(p);
+			int after = rounds.Count(r => r == 1) > rounds.Count(r => r == 0) ? before + PvPWinPoint : Math.Max(0, before - PvPLosePoint);
+			ArenaOf(p).LeaguePoint = after;
+			return Ok(new() { ["result"] = new Dictionary<string, object> { ["my_rank_before"] = PvPRank(before, p), ["my_rank"] = PvPRank(after, p), ["my_rank_point_before"] = before, ["my_rank_point"] = after } });
+		});
 		Game("game/GuildChainReadyQuestBattle.do", true, (form, p) =>
 		{
 			int quest = Int(form, "quest_id");

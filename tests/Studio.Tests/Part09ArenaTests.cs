@@ -144,8 +144,8 @@ namespace Studio.Tests
 			Frames(() => button.onClick != null);
 			Tap(button);
 			Frames(() => SortieSelectWindow.Instance != null);
-			Assert.True(Run(GameConsumePvPCostRequest.Create()));
-			Assert.True(Run(GameEndPvPBattleRequest.Create(1, 1, 3, 0, 0, 90, "", "", "", "", "", "", "", "")));
+			Assert.NotNull(Run(GameConsumePvPCostRequest.Create()));
+			Assert.NotNull(Run(GameEndPvPBattleRequest.Create(1, 1, 3, 0, 0, 90, "", "", "", "", "", "", "", "")));
 			Assert.Equal(p.UserId, (int)TestServers.Server.ArenaOf(opponent).PvPDefenceLogs.Last()["user_id"]);
 
 			Tap(Field<UIEventListener>(window.PvPMenu, "m_log_button"));
@@ -157,12 +157,14 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
-		static bool Run(ServerWebRequestFunctions funcs)
+		// A request sent as the program sends it; its response, or null when refused.
+		static ServerWebResponse Run(ServerWebRequestFunctions funcs)
 		{
 			bool? success = null;
-			new ConnectBase().Request(funcs, (ok, r) => success = ok, false, true, r => true, r => true);
+			ServerWebResponse response = null;
+			new ConnectBase().Request(funcs, (ok, r) => { success = ok; response = ok ? r : null; }, false, true, r => true, r => true);
 			Frames(() => success != null);
-			return success.Value;
+			return response;
 		}
 
 		// Job 1: the PvP menu's ranking button opens the league window, which takes the league's term
@@ -364,6 +366,26 @@ namespace Studio.Tests
 			Frames(() => BtlMain.GetBtlMain() != null && BtlMain.GetBtlMain().m_mode == BATTLE_MODE.BATTLE, 3000);
 			Assert.True(BtlMain.GetBtlMain().IsGABattle());
 			Assert.Equal(Servers.StandInServer.GACostMax - 1, TestServers.Server.ArenaOf(p).GACost);
+			Host.Reset();
+		}
+
+		// Job 4, points: a grand arena match's end (the request the result screen sends), won in two
+		// of its rounds, answers the league's rank and point before and after; the battle select shows the rank.
+		[Fact]
+		public void GrandArenaEndAnswersTheLeagueRankAndPointAfterTheMatch()
+		{
+			var p = TestBoot.IntoHomePort();
+			var rival = OtherPlayer("arena-ga-ahead");
+			rival.client.Dispose();
+			TestServers.Server.ArenaOf(rival.player).LeaguePoint = 1000000;
+			TestServers.Server.ArenaOf(p).LeaguePoint = 999990;
+			var end = (GameEndGABattleResponse)Run(GameEndGABattleRequest.Create(1, 1, 0, 1, 0, 0, 90, "", "", "", "", ""));
+			Assert.Equal((2, 1, 999990, 999990 + Servers.StandInServer.PvPWinPoint), (end.result.my_rank_before, end.result.my_rank, end.result.my_rank_point_before, end.result.my_rank_point));
+
+			var cell = Field<LeagueTopCell>(PvPBattleSelectWindow.Open(null), "m_cell_ga");
+			Frames(() => cell.m_info_parts[0].activeSelf);
+			Assert.Equal("1", cell.m_rank.text);
+			TestServers.Server.ArenaOf(rival.player).LeaguePoint = TestServers.Server.ArenaOf(p).LeaguePoint = 0;
 			Host.Reset();
 		}
 
