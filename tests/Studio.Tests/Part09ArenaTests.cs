@@ -379,14 +379,20 @@ namespace Studio.Tests
 			rival.client.Dispose();
 			TestServers.Server.ArenaOf(rival.player).LeaguePoint = 1000000;
 			TestServers.Server.ArenaOf(p).LeaguePoint = 999990;
-			var end = (GameEndGABattleResponse)Run(GameEndGABattleRequest.Create(1, 1, 0, 1, 0, 0, 90, "", "", "", "", ""));
-			Assert.Equal((2, 1, 999990, 999990 + Servers.StandInServer.PvPWinPoint), (end.result.my_rank_before, end.result.my_rank, end.result.my_rank_point_before, end.result.my_rank_point));
+			try
+			{
+				var end = (GameEndGABattleResponse)Run(GameEndGABattleRequest.Create(1, 1, 0, 1, 0, 0, 90, "", "", "", "", ""));
+				Assert.Equal((2, 1, 999990, 999990 + Servers.StandInServer.PvPWinPoint), (end.result.my_rank_before, end.result.my_rank, end.result.my_rank_point_before, end.result.my_rank_point));
 
-			var cell = Field<LeagueTopCell>(PvPBattleSelectWindow.Open(null), "m_cell_ga");
-			Frames(() => cell.m_info_parts[0].activeSelf);
-			Assert.Equal("1", cell.m_rank.text);
-			TestServers.Server.ArenaOf(rival.player).LeaguePoint = TestServers.Server.ArenaOf(p).LeaguePoint = 0;
-			Host.Reset();
+				var cell = Field<LeagueTopCell>(PvPBattleSelectWindow.Open(null), "m_cell_ga");
+				Frames(() => cell.m_info_parts[0].activeSelf);
+				Assert.Equal("1", cell.m_rank.text);
+			}
+			finally
+			{
+				TestServers.Server.ArenaOf(rival.player).LeaguePoint = TestServers.Server.ArenaOf(p).LeaguePoint = 0;
+				Host.Reset();
+			}
 		}
 
 		// Job 4, revenge: a defence log's revenge button opens the attack setting, whose start fights
