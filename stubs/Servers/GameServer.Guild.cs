@@ -170,7 +170,7 @@ public sealed partial class StandInServer
 			var self = guild?.Members.First(m => m.Player == p);
 			var target = guild?.Members.FirstOrDefault(m => m.Player.UserId == Int(form, "user_id"));
 			if (self == null || target == null) return Fail(NotGuildMember, "not in this guild");
-			if (self.Roll == GuildMember || target.Roll <= self.Roll) return Fail(IllegalArgument, "may not remove this member");
+			if (self.Roll == GuildMember || target == self || target.Roll < self.Roll) return Fail(IllegalArgument, "may not remove this member");
 			guild.Members.Remove(target);
 			Log(guild, target.Player.Account + " was removed from the guild");
 			return Ok();
@@ -182,8 +182,8 @@ public sealed partial class StandInServer
 			var target = guild?.Members.FirstOrDefault(m => m.Player.UserId == Int(form, "user_id"));
 			int roll = Int(form, "roll_status");
 			if (self == null || target == null) return Fail(NotGuildMember, "not in this guild");
-			if (self.Roll != GuildLeader || target == self || (roll != GuildLeader && roll != GuildSubLeader && roll != GuildMember))
-				return Fail(IllegalArgument, "only the leader appoints");
+			if (self.Roll == GuildMember || target == self || target.Roll == GuildLeader || (roll == GuildLeader && self.Roll != GuildLeader) || (roll != GuildLeader && roll != GuildSubLeader && roll != GuildMember))
+				return Fail(IllegalArgument, "only the leader hands on the lead; sub-leaders appoint sub-leaders and members");
 			if (roll == GuildLeader) self.Roll = GuildMember;
 			target.Roll = roll;
 			return Ok();
