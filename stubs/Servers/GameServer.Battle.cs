@@ -119,7 +119,7 @@ public sealed partial class StandInServer
 		});
 		Game("game/GetDefenseUserShip.do", true, (form, p) => Ok(new()
 		{
-			["ships"] = p.Ships,
+			["ships"] = p.Defence.Count == 0 ? p.Ships : p.Ships.Select(s => (object)DefenceShip(p, s)).ToList(),
 			["soldiers"] = p.Heroes.Select(h => (object)new Dictionary<string, object> { ["hero"] = h, ["crew_list"] = new List<object>() }).ToList(),
 		}));
 	}
@@ -218,6 +218,26 @@ public sealed partial class StandInServer
 			if (hero != null) hero["user_ship_id"] = ship["key"];
 			ship["soldiers"] = hero == null ? new List<object>() : new List<object> { new Dictionary<string, object> { ["hero"] = hero, ["crew_list"] = new List<object>() } };
 		}
+	}
+
+	/// <summary>The defence formation is kept apart from the sortie's, each ship named with its index and hero.</summary>
+	static void Defend(Dictionary<string, string> form, GamePlayer p)
+	{
+		string[] ships = form.GetValueOrDefault("user_ship_id", "").Split('_'), heroes = form.GetValueOrDefault("user_hero_id", "").Split('_'), sorties = form.GetValueOrDefault("sortie_index", "").Split('_');
+		for (int i = 0; i < ships.Length && i < heroes.Length && i < sorties.Length; i++)
+			if (long.TryParse(ships[i], out long key) && p.Ships.Any(s => Convert.ToInt64(s["key"]) == key)) p.Defence[key] = (int.Parse(sorties[i]), long.Parse(heroes[i]));
+	}
+
+	/// <summary>A ship as the defence window shows it: in the defence at its index with its hero, or out of it (-1).</summary>
+	static Dictionary<string, object> DefenceShip(GamePlayer p, Dictionary<string, object> ship)
+	{
+		bool set = p.Defence.TryGetValue(Convert.ToInt64(ship["key"]), out var defence);
+		var hero = set ? p.Heroes.FirstOrDefault(h => Convert.ToInt64(h["user_hero_id"]) == defence.hero) : null;
+		return new Dictionary<string, object>(ship)
+		{
+			["sortie_index"] = set ? defence.sortie : -1,
+			["soldiers"] = hero == null ? new List<object>() : new List<object> { new Dictionary<string, object> { ["hero"] = hero, ["crew_list"] = new List<object>() } },
+		};
 	}
 
 	List<object> Helpers(GamePlayer p) => PlayersByAccount.Values.Where(o => o != p).Take(10).Select(o => (object)Profile(o)).ToList();

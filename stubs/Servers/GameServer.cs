@@ -65,6 +65,8 @@ public sealed partial class StandInServer
 		public readonly HashSet<int> PreDownloadBonus = new HashSet<int>();
 		public readonly Dictionary<string, string> Options = new Dictionary<string, string>();
 		public readonly Dictionary<string, string> Formation = new Dictionary<string, string>();
+		/// <summary>The PvP defence set in the defence sortie window: each ship's sortie index and hero (0: none).</summary>
+		public readonly Dictionary<long, (int sortie, long hero)> Defence = new Dictionary<long, (int, long)>();
 		public readonly HomePort Home = new HomePort();
 		/// <summary>The campaigns running for this player, in the shape of SvCampaignData (times in msec).</summary>
 		public readonly List<Dictionary<string, object>> Campaigns = new List<Dictionary<string, object>>();
@@ -313,7 +315,7 @@ public sealed partial class StandInServer
 		Game("game/GachaBoxReset.do", true, (form, p) => { p.BoxDrawn = 0; return Ok(new() { ["pack"] = BoxPack(p) }); });
 
 		// Ships, heroes and formations.
-		Game("game/SetUserFormation.do", true, (form, p) => { if (Int(form, "is_defense") == 0) Sortie(form, p); return Formation(form, p); });
+		Game("game/SetUserFormation.do", true, (form, p) => { if (Int(form, "is_defense") == 0) Sortie(form, p); else Defend(form, p); return Formation(form, p); });
 		Game("game/SetDefenseFormation.do", true, (form, p) => Formation(form, p));
 		Game("game/MoveUserShip.do", true, (form, p) => Ok());
 		Game("game/MoveUserShipObj.do", true, (form, p) => Ok());

@@ -280,6 +280,28 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
+		// Job 1's defence setting again: once saved, the defence sortie window opened a second time
+		// from the PvP menu shows the defence set, the ship at its index with its hero on board.
+		[Fact]
+		public void TheSavedDefenceIsShownWhenTheDefenceWindowOpensAgain()
+		{
+			var (player, window) = IntoDefenceSetting();
+			SvShipAllData ship = AutoSelect(window);
+			int index = ship.sortie_index;
+			long hero = ship.soldiers[0].hero.user_hero_id;
+			Tap(window, "m_start_button");
+			FramesUntil(() => player.Formation.ContainsKey("user_hero_id") && UnityEngine.Object.FindObjectsOfType<DefenceSelect>().Length == 0);
+
+			Tap(UnityEngine.Object.FindObjectsOfType<PvPBattleSelectWindow>().Single().PvPMenu, "m_defense_button");
+			SortieSelectWindow again = null;
+			FramesUntil(() => (again = UnityEngine.Object.FindObjectsOfType<SortieSelectWindow>().FirstOrDefault(w => w != window)) != null);
+			var pool = (System.Collections.Generic.List<SvShipAllData>)typeof(SortieSelectWindow).GetField("m_ship_pool", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(again);
+			SvShipAllData shown = pool.Single(s => s.key == ship.key);
+			Assert.Equal(index, shown.sortie_index);
+			Assert.Equal(hero, Assert.Single(shown.soldiers).hero.user_hero_id);
+			Host.Reset();
+		}
+
 		[Fact]
 		public void BattleStartRefusesShipsThatAreNotThePlayersAndARaidWithoutKey()
 		{
