@@ -249,12 +249,11 @@ public sealed partial class StandInServer
 			var guild = GuildOf(p);
 			if (guild == null) return Fail(NotGuildMember, "not in a guild");
 			if (!guild.ShopItems.TryGetValue(Int(form, "lineup_id"), out var line)) return Fail(DataNotExist, "no such item");
-			if ((int)line["stock_count"] <= 0) return Fail(LessItem, "sold out");
+			if ((int)line["stock_count"] > 0 && (int)line["buy_count"] >= (int)line["stock_count"]) return Fail(LessItem, "sold out");
 			if (!PayGuildPoint(guild, p, (int)line["point_type"], (int)line["price"])) return Fail(LessItem, "not enough guild points");
 			var item = (Dictionary<string, object>)line["item"];
 			p.AddItem((int)item["category"], (int)item["id"], (int)item["num"]);
 			line["buy_count"] = (int)line["buy_count"] + 1;
-			line["stock_count"] = (int)line["stock_count"] - 1;
 			return Ok(new() { ["result"] = line });
 		});
 		Game("game/PurchaseGuildShopCommand.do", true, (form, p) =>
@@ -263,10 +262,9 @@ public sealed partial class StandInServer
 			if (guild == null) return Fail(NotGuildMember, "not in a guild");
 			if (!guild.ShopCommands.TryGetValue(Int(form, "command_id"), out var command)) return Fail(DataNotExist, "no such command");
 			guild.ActiveCommands.RemoveAll(c => (long)c["expire_time"] <= Now());
-			if ((int)command["stock_count"] <= 0 || guild.ActiveCommands.Any(c => (int)c["command_id"] == (int)command["command_id"])) return Fail(LessItem, "the command cannot be bought now");
+			if (((int)command["stock_count"] > 0 && (int)command["buy_count"] >= (int)command["stock_count"]) || guild.ActiveCommands.Any(c => (int)c["command_id"] == (int)command["command_id"])) return Fail(LessItem, "the command cannot be bought now");
 			if (!PayGuildPoint(guild, p, (int)command["point_type"], (int)command["price"])) return Fail(LessItem, "not enough guild points");
 			command["buy_count"] = (int)command["buy_count"] + 1;
-			command["stock_count"] = (int)command["stock_count"] - 1;
 			long end = Now() + (long)((double)command["affect_hour"] * 3600);
 			guild.ActiveCommands.Add(new Dictionary<string, object> { ["campaign_id"] = command["campaign_id"], ["command_id"] = command["command_id"], ["expire_time"] = end });
 			Log(guild, p.Account + " started " + command["command_name"]);
