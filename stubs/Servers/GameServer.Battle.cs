@@ -150,8 +150,8 @@ public sealed partial class StandInServer
 			if (!p.Ships.Any(s => Convert.ToInt64(s["key"]) == key)) return Fail(DataNotExist, "not the player's ship");
 		if (Int(form, "is_raid") == 1)
 		{
-			if (p.RaidKeys <= 0) return Fail(LessItem, "no raid key");
-			p.RaidKeys--;
+			if (p.ItemNum(90, 0) <= 0) return Fail(LessItem, "no raid key");
+			p.AddItem(90, 0, -1);
 		}
 		var battle = new GameBattle { Id = nextUniqueId++, QuestId = quest };
 		battles[p] = battle;

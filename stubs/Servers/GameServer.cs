@@ -50,7 +50,6 @@ public sealed partial class StandInServer
 		public string TransferPassword;
 		public int CpFree = 300;
 		public int CpBuy;
-		public int RaidKeys;
 		public long Gold = 5000;
 		public long Food = 5000;
 		public int LoginBonusDay;

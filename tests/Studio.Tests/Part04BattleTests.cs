@@ -307,8 +307,12 @@ namespace Studio.Tests
 		{
 			var other = Login("dev-part04-refuse-other");
 			var player = Login("dev-part04-refuse");
-			Assert.Equal(0, player.RaidKeys);
+			Assert.Equal(0, player.ItemNum(GameDef.PRIZE_TYPE_RAID_KEY, 0));
 			Assert.False(Run(GameStartQuestBattleRequest.Create(1, FirstShipKey(player).ToString(), "0", 0, null, 1)).success);
+			// a raid key bought (as the quest list buys the keys a raid lacks) lets one raid start, and is spent
+			Assert.True(Run(GameBuyQuestRaidKeyRequest.Create(1)).success);
+			Assert.True(Run(GameStartQuestBattleRequest.Create(1, FirstShipKey(player).ToString(), "0", 0, null, 1)).success);
+			Assert.Equal(0, player.ItemNum(GameDef.PRIZE_TYPE_RAID_KEY, 0));
 			Assert.True(Run(GameStartQuestBattleRequest.Create(1, FirstShipKey(player).ToString(), "0", 0, null, 0)).success);
 			Assert.False(Run(GameStartQuestBattleRequest.Create(1, FirstShipKey(other).ToString(), "0", 0, null)).success);
 			Assert.False(Run(GameStartQuestBattleRequest.Create(1, string.Empty, string.Empty, 0, null)).success);
