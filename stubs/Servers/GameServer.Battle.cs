@@ -165,7 +165,10 @@ public sealed partial class StandInServer
 		if (ships.Count == 0) return Fail(IllegalArgument, "no ship sortied");
 		foreach (long key in ships)
 			if (!p.Ships.Any(s => Convert.ToInt64(s["key"]) == key)) return Fail(DataNotExist, "not the player's ship");
+		// The quest's stamina, lowered by the stamina campaign (CampaignTypeDef 12) that the client sends as running for its area.
 		int stamina = QuestValue("questList", quest, "stamina_cost");
+		if (Longs(form, "campaign_id").Any(id => p.Campaigns.Any(c => Convert.ToInt64(c["campaign_id"]) == id && Convert.ToInt32(c["type"]) == CampaignQuestStamina)))
+			stamina = CampaignCost(p, stamina, CampaignQuestStamina);
 		if (p.Home.Stamina < stamina) return Fail(IllegalArgument, "not enough stamina");
 		if (Int(form, "is_raid") == 1)
 		{

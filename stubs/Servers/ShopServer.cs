@@ -325,8 +325,8 @@ public sealed partial class StandInServer
 		return Ok(new() { ["hero"] = hero });
 	}
 
-	// Campaign types (CampaignTypeDef): the scout reset's discount, the scout's purchases' rate and the dockyard's two.
-	const int CampaignScoutResetDiscount = 8, CampaignScout = 17, CampaignDockyard = 35, CampaignDockyardReset = 36;
+	// Campaign types (CampaignTypeDef): the scout reset's discount, a quest's stamina, the scout's purchases' rate and the dockyard's two.
+	const int CampaignScoutResetDiscount = 8, CampaignQuestStamina = 12, CampaignScout = 17, CampaignDockyard = 35, CampaignDockyardReset = 36;
 
 	/// <summary>The cost under the player's campaign of that type running now (its param1, a percent of the cost), as the game counts it.</summary>
 	static int CampaignCost(GamePlayer p, int cost, int type)

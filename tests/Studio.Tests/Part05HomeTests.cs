@@ -179,15 +179,15 @@ namespace Studio.Tests
 		}
 
 		// The test's own call: a campaign of that type (its param1 given) runs for an hour yet, on the server and in the
-		// data the client holds (the caller clears the server's in the end).
-		static void RunCampaign(Servers.StandInServer.GamePlayer player, CampaignTypeDef type, int param1)
+		// data the client holds (the caller clears the server's in the end); param2: the map series of an area bound one.
+		static void RunCampaign(Servers.StandInServer.GamePlayer player, CampaignTypeDef type, int param1, int param2 = 0)
 		{
 			long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
 			player.Campaigns.Add(new System.Collections.Generic.Dictionary<string, object>
 			{
-				["campaign_id"] = 500 + (int)type, ["type"] = (int)type, ["start"] = now - 3600000, ["end"] = now + 3600000, ["param1"] = param1,
+				["campaign_id"] = 500 + (int)type, ["type"] = (int)type, ["start"] = now - 3600000, ["end"] = now + 3600000, ["param1"] = param1, ["param2"] = param2,
 			});
-			UserDataManager.Campaign.Add(new SvCampaignData { campaign_id = 500 + (int)type, type = (int)type, start = now - 3600000, end = now + 3600000, param1 = param1 });
+			UserDataManager.Campaign.Add(new SvCampaignData { campaign_id = 500 + (int)type, type = (int)type, start = now - 3600000, end = now + 3600000, param1 = param1, param2 = param2 });
 		}
 
 		/// <summary>While the resource ship campaign runs, the gold ship's tap gives its rate times what it holds, on the
@@ -643,13 +643,21 @@ namespace Studio.Tests
 			Assert.Equal(cp - 10, player.Cp);
 		}
 
-		/// <summary>The event quest's raid with its two keys held: the sortie opens with none bought, its recommended deck
-		/// started, the raid's battle is reached, the server takes the two keys and the quest's stamina, and the raid ends
-		/// back on the event map, its end sent (the win's gold given), the stamina left shown.</summary>
+		/// <summary>The event quest's raid with its two keys held, under a stamina campaign for the event series (60%): the
+		/// sortie opens with none bought, its recommended deck started, the raid's battle is reached, the server takes the
+		/// two keys and the quest's stamina as the client asks it, the campaign's, and the raid ends back on the event map,
+		/// its end sent (the win's gold given), the stamina left shown.</summary>
 		[Fact]
 		public void ARaidWithItsKeysHeldStartsAndSpendsThem()
 		{
 			var player = IntoEventQuestRaid(2, out _);
+			RunCampaign(player, CampaignTypeDef.QUEST_REQ_STAMINA_RATE, 60, (int)MapSeries.MapSeriesId.EVENT);
+			try { RaidWithItsKeysHeld(player); }
+			finally { player.Campaigns.Clear(); }
+		}
+
+		static void RaidWithItsKeysHeld(Servers.StandInServer.GamePlayer player)
+		{
 			TestBoot.RunUntil(seen => SortieSelectWindow.Instance != null, 600);
 			SortieSelectWindow window = SortieSelectWindow.Instance;
 			object Part(string name) => typeof(SortieSelectWindow).GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).GetValue(window);
@@ -665,7 +673,7 @@ namespace Studio.Tests
 			Assert.Equal(0, player.ItemNum(90, 0));
 			Assert.Equal(new[] { "battle", "event_map" }, TestBoot.RunUntil(seen => seen.Contains("event_map") && SceneManager.IsDone, 3000));
 			Assert.True(player.Gold > gold);
-			Assert.Equal(stamina - QuestUtil.GetBaseQuestByID(4).stamina_cost, player.Home.Stamina);
+			Assert.Equal(stamina - QuestUtil.GetBaseQuestByID(4).stamina_cost * 60 / 100, player.Home.Stamina);
 			Assert.Equal(player.Home.Stamina, UserDataManager.Param.stamina);
 		}
 
