@@ -404,8 +404,9 @@ namespace Studio.Tests
 			TestBoot.IntoHomePort();
 			MapMain map = IntoMap("map");
 			MapBase chart = map.m_map_func;
-			Assert.Equal(new[] { 1 }, chart.GetSeries().GetIds());
-			Assert.Equal(1, chart.GetAreaMax());
+			// Series 1: area 1 and, last, the area not open yet that ends it.
+			Assert.Equal(new[] { 1, 3 }, chart.GetSeries().GetIds());
+			Assert.Equal(2, chart.GetAreaMax());
 			// Both hubs of area 1 have their icons, on the chart where the table puts them.
 			Assert.NotNull(chart.GetHubIconObject(1, 1));
 			Assert.NotNull(chart.GetHubIconObject(1, 2));
@@ -414,11 +415,14 @@ namespace Studio.Tests
 			MapCourseContainer course = UnityEngine.Object.FindObjectsOfType<MapCourseContainer>().Single();
 			Assert.Equal(new Vector2(100, 0), course.m_line_bezier.m_end_v);
 			Assert.Equal(new Vector2(50, 50), course.m_line_bezier.m_controll_v);
-			// Its area button opens the area window, the second chapter's paging hidden while its first area is not open.
+			// Its area button opens the area window, the second chapter's paging hidden while its first area is not open; the
+			// window lists the open area 1, the series' ids but its last.
 			GameObject area_button = map.m_map_ui.m_obj_area_button;
 			TestBoot.RunUntil(seen => UIEventListener.Get(area_button).onClick != null, 60);
 			Tap(area_button);
 			Assert.False(UnityEngine.Object.FindObjectsOfType<MapAreaSelectWindow>().Single().m_chapter_select_root.activeSelf);
+			Assert.Equal(new[] { 1 }, UnityEngine.Object.FindObjectsOfType<MapAreaSelectWindow>().Single().map_area_info.m_area.Select(a => a.GetId()));
+			Assert.Single(UnityEngine.Object.FindObjectsOfType<MapAreaJumpCell>());
 		}
 
 		/// <summary>On the sea chart, the hub that the cleared quest 1 leads to is open: its tap lists the quest the player
