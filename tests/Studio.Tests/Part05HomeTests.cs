@@ -401,7 +401,8 @@ namespace Studio.Tests
 		[Fact]
 		public void TheMapDrawsTheSeriesAreasHubsAndCoursesFromTheData()
 		{
-			TestBoot.IntoHomePort();
+			// The test's own call: area 2, the second chapter's first, is open to the player.
+			TestBoot.IntoHomePort().Home.Areas.Add(2);
 			MapMain map = IntoMap("map");
 			MapBase chart = map.m_map_func;
 			// Series 1: area 1 and, last, the area not open yet that ends it.
@@ -415,14 +416,17 @@ namespace Studio.Tests
 			MapCourseContainer course = UnityEngine.Object.FindObjectsOfType<MapCourseContainer>().Single();
 			Assert.Equal(new Vector2(100, 0), course.m_line_bezier.m_end_v);
 			Assert.Equal(new Vector2(50, 50), course.m_line_bezier.m_controll_v);
-			// Its area button opens the area window, the second chapter's paging hidden while its first area is not open; the
-			// window lists the open area 1, the series' ids but its last.
+			// Its area button opens the area window on the open area 1, a series' ids but its last; the second chapter's
+			// paging shown while its first area is open, its right arrow lists area 2 of series 7.
 			GameObject area_button = map.m_map_ui.m_obj_area_button;
 			TestBoot.RunUntil(seen => UIEventListener.Get(area_button).onClick != null, 60);
 			Tap(area_button);
-			Assert.False(UnityEngine.Object.FindObjectsOfType<MapAreaSelectWindow>().Single().m_chapter_select_root.activeSelf);
-			Assert.Equal(new[] { 1 }, UnityEngine.Object.FindObjectsOfType<MapAreaSelectWindow>().Single().map_area_info.m_area.Select(a => a.GetId()));
+			MapAreaSelectWindow window = UnityEngine.Object.FindObjectsOfType<MapAreaSelectWindow>().Single();
+			Assert.Equal(new[] { 1 }, window.map_area_info.m_area.Select(a => a.GetId()));
 			Assert.Single(UnityEngine.Object.FindObjectsOfType<MapAreaJumpCell>());
+			Assert.True(window.m_chapter_select_root.activeSelf);
+			Tap(window.m_chapter_right.gameObject);
+			Assert.Equal(new[] { 2 }, window.map_area_info.m_area.Select(a => a.GetId()));
 		}
 
 		/// <summary>On the sea chart, the hub that the cleared quest 1 leads to is open: its tap lists the quest the player
