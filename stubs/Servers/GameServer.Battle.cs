@@ -83,6 +83,7 @@ public sealed partial class StandInServer
 		{
 			GamePlayer opponent = RevengeOpponent(ArenaOf(p).GADefenceLogs, Long(form, "revenge_log_id")) ?? PlayersByAccount.Values.Where(o => o != p).OrderBy(o => o.UserId).FirstOrDefault();
 			if (opponent == null) return Fail(DataNotExist, "no opponent");
+			pvpOpponents[p] = opponent;
 			var reply = ReadyReply(p, opponent);
 			((Dictionary<string, object>)reply["opponent_data"])["round_data"] = Enumerable.Range(0, GARounds)
 				.Select(round => (object)new Dictionary<string, object> { ["round"] = round, ["party"] = opponent.Ships, ["rand_seed"] = round + 1 }).ToList();
@@ -140,6 +141,19 @@ public sealed partial class StandInServer
 		["gold"] = Int(form, "gold"), ["food"] = Int(form, "food"), ["star"] = Int(form, "point"), ["rank_point_changed"] = changed, ["is_new"] = 1, ["battle_date"] = NowMsec(),
 		["can_replay"] = 0, ["replay_cmd"] = form.GetValueOrDefault("replay_cmd", ""), ["revenge_type"] = 0,
 	};
+
+	/// <summary>A grand arena log: a PvP log with each round as the end request sent it (the attacker's side), which its replay plays.</summary>
+	Dictionary<string, object> GALog(string idKey, GamePlayer other, int point, bool succeed, Dictionary<string, string> form, int changed, GamePlayer attacker, GamePlayer defender)
+	{
+		var log = PvPLog(idKey, other, point, succeed, form, changed);
+		log["can_replay"] = 1;
+		log["round_log_data"] = Enumerable.Range(1, GARounds).Select(round => (object)new Dictionary<string, object>
+		{
+			["rand_seed"] = round, ["start_frame"] = Longs(form, "replay_start_frame").ElementAtOrDefault(round - 1), ["end_frame"] = Longs(form, "replay_end_frame").ElementAtOrDefault(round - 1),
+			["result"] = Int(form, "is_success" + round, -1), ["attack_party"] = attacker.Ships, ["defence_party"] = defender.Ships,
+		}).ToList();
+		return log;
+	}
 
 	/// <summary>A ready reply's opponent, the points a win or a loss brings and the leader.</summary>
 	Dictionary<string, object> ReadyReply(GamePlayer p, GamePlayer opponent)

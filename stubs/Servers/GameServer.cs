@@ -342,13 +342,24 @@ public sealed partial class StandInServer
 			ArenaOf(p).GACost--;
 			return Ok(new() { ["ga_battle_id"] = nextUniqueId++ });
 		});
-		// Its end wins the match with more rounds won than lost (-1: a round not fought), and its points go as a PvP end's.
+		// Its end wins the match with more rounds won than lost (-1: a round not fought); its points, gold, food and logs go as a PvP end's.
 		Game("game/EndGABattle.do", true, (form, p) =>
 		{
 			var rounds = new[] { 1, 2, 3 }.Select(round => Int(form, "is_success" + round, -1)).ToList();
 			int before = PvPPoint(p);
-			int after = rounds.Count(r => r == 1) > rounds.Count(r => r == 0) ? before + PvPWinPoint : Math.Max(0, before - PvPLosePoint);
+			bool win = rounds.Count(r => r == 1) > rounds.Count(r => r == 0);
+			int after = win ? before + PvPWinPoint : Math.Max(0, before - PvPLosePoint);
 			ArenaOf(p).LeaguePoint = after;
+			if (win)
+			{
+				p.Gold += Int(form, "gold");
+				p.Food += Int(form, "food");
+			}
+			if (pvpOpponents.Remove(p, out GamePlayer opponent))
+			{
+				ArenaOf(p).GAAttackLogs.Add(GALog("attack_log_id", opponent, after, win, form, after - before, p, opponent));
+				ArenaOf(opponent).GADefenceLogs.Add(GALog("defence_log_id", p, PvPPoint(opponent), !win, form, 0, p, opponent));
+			}
 			return Ok(new() { ["result"] = new Dictionary<string, object> { ["my_rank_before"] = PvPRank(before, p), ["my_rank"] = PvPRank(after, p), ["my_rank_point_before"] = before, ["my_rank_point"] = after } });
 		});
 		Game("game/GuildChainReadyQuestBattle.do", true, (form, p) =>

@@ -395,6 +395,36 @@ namespace Studio.Tests
 			}
 		}
 
+		// Job 4, logs: a grand arena match's end (the request the result screen sends), won in rounds 1
+		// and 3, pays the gold and food it sends and is logged as the player's attack, which the log
+		// window's attack tab lists and replays round by round, and as the opponent's defence.
+		[Fact]
+		public void GrandArenaEndIsLoggedAsTheAttackAndTheOpponentsDefence()
+		{
+			var p = TestBoot.IntoHomePort();
+			OtherPlayer("arena-ga-logged").client.Dispose();
+			var opponent = TestServers.Server.PlayersByAccount.Values.Where(o => o != p).OrderBy(o => o.UserId).First();
+			long gold = p.Gold, food = p.Food;
+			Assert.NotNull(Run(GameReadyGABattleRequest.Create(0, 0)));
+			Assert.NotNull(Run(GameEndGABattleRequest.Create(1, 1, 0, 1, 30, 40, 90, "0_0_0", "10_20_30", "", "", "")));
+			TestServers.Server.ArenaOf(p).LeaguePoint = 0;
+			Assert.Equal((gold + 30, food + 40), (p.Gold, p.Food));
+			Assert.Equal(p.UserId, (int)TestServers.Server.ArenaOf(opponent).GADefenceLogs.Last()["user_id"]);
+
+			var window = PvPBattleSelectWindow.Open(null);
+			Host.Frame();
+			Tap(Field<UIEventListener>(window.GAMenu, "m_log_button"));
+			Frames(() => GrandArenaLogWindow.Instance != null);
+			Host.Frame();
+			Tap(Field<ScrollListWithTabWindow>(GrandArenaLogWindow.Instance, "m_window").m_toggles[1]);
+			Frames(() => Live<GrandArenaLogCell>().Length == 1);
+			Assert.Equal(opponent.Account, Field<UILabel>(Live<GrandArenaLogCell>()[0], "m_name").text);
+			Tap(Field<UIButton>(Live<GrandArenaLogCell>()[0], "m_button_replay"));
+			var trophies = Field<Array>(Live<GrandArenaReplayWindow>().Single(), "m_rounds").Cast<object>().Select(r => Field<GameObject[]>(Field<UIGrandArenaTrophy>(r, "m_trophy"), "m_states")).ToArray();
+			Assert.Equal(new[] { (true, false), (false, true), (true, false) }, trophies.Select(states => (states[1].activeSelf, states[2].activeSelf)));
+			Host.Reset();
+		}
+
 		// Job 4, revenge: a defence log's revenge button opens the attack setting, whose start fights
 		// the raider of that log.
 		[Fact]
