@@ -84,10 +84,11 @@ public sealed partial class StandInServer
 
 	GamePlayer PlayerById(int userId) => PlayersByAccount.Values.FirstOrDefault(o => o.UserId == userId);
 
-	/// <summary>A revenge's opponent: the attacker of the player's defence log (of PvP or the grand arena) that it names, or null (no such log).</summary>
-	GamePlayer RevengeOpponent(List<Dictionary<string, object>> logs, long logId)
+	/// <summary>A revenge's opponent: the attacker of the player's defence log (of PvP or the grand arena) that it names, or null (no such log); the log is kept until the battle's end marks it avenged.</summary>
+	GamePlayer RevengeOpponent(GamePlayer p, List<Dictionary<string, object>> logs, long logId)
 	{
 		var log = logs.FirstOrDefault(l => Convert.ToInt64(l["defence_log_id"]) == logId);
+		revengeLogs[p] = log;
 		return log == null ? null : PlayerById(Convert.ToInt32(log["user_id"]));
 	}
 

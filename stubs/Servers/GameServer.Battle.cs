@@ -32,8 +32,10 @@ public sealed partial class StandInServer
 	}
 
 	readonly Dictionary<GamePlayer, GameBattle> battles = new Dictionary<GamePlayer, GameBattle>();
-	/// <summary>Each player's PvP opponent of its last ReadyPvPBattle.do, whose end logs the battle on both sides.</summary>
+	/// <summary>Each player's opponent of its last ReadyPvPBattle.do or ReadyGABattle.do, whose end logs the battle on both sides.</summary>
 	readonly Dictionary<GamePlayer, GamePlayer> pvpOpponents = new Dictionary<GamePlayer, GamePlayer>();
+	/// <summary>The defence log a player's PvP or grand arena battle avenges (null: no revenge), which its end marks so that it is not avenged again.</summary>
+	readonly Dictionary<GamePlayer, Dictionary<string, object>> revengeLogs = new Dictionary<GamePlayer, Dictionary<string, object>>();
 	/// <summary>The cheat log of each player's last quest end: its object parameters and damage strings.</summary>
 	public readonly Dictionary<GamePlayer, (string ObjectParam, string Damage)> CheatLogs = new Dictionary<GamePlayer, (string, string)>();
 
@@ -70,7 +72,7 @@ public sealed partial class StandInServer
 		});
 		Game("game/ReadyPvPBattle.do", true, (form, p) =>
 		{
-			GamePlayer opponent = RevengeOpponent(ArenaOf(p).PvPDefenceLogs, Long(form, "revenge_log_id")) ?? PlayersByAccount.Values.Where(o => o != p).OrderBy(o => o.UserId).FirstOrDefault();
+			GamePlayer opponent = RevengeOpponent(p, ArenaOf(p).PvPDefenceLogs, Long(form, "revenge_log_id")) ?? PlayersByAccount.Values.Where(o => o != p).OrderBy(o => o.UserId).FirstOrDefault();
 			if (opponent == null) return Fail(DataNotExist, "no opponent");
 			pvpOpponents[p] = opponent;
 			var reply = ReadyReply(p, opponent);
@@ -81,7 +83,7 @@ public sealed partial class StandInServer
 		// A grand arena opponent (a revenge's is the raider of its defence log) fights each round with its fleet.
 		Game("game/ReadyGABattle.do", true, (form, p) =>
 		{
-			GamePlayer opponent = RevengeOpponent(ArenaOf(p).GADefenceLogs, Long(form, "revenge_log_id")) ?? PlayersByAccount.Values.Where(o => o != p).OrderBy(o => o.UserId).FirstOrDefault();
+			GamePlayer opponent = RevengeOpponent(p, ArenaOf(p).GADefenceLogs, Long(form, "revenge_log_id")) ?? PlayersByAccount.Values.Where(o => o != p).OrderBy(o => o.UserId).FirstOrDefault();
 			if (opponent == null) return Fail(DataNotExist, "no opponent");
 			pvpOpponents[p] = opponent;
 			var reply = ReadyReply(p, opponent);
@@ -110,6 +112,7 @@ public sealed partial class StandInServer
 				p.Food += Int(form, "food");
 			}
 			battles.Remove(p);
+			if (revengeLogs.Remove(p, out var avenged) && avenged != null) avenged["revenge_type"] = 1;
 			if (pvpOpponents.Remove(p, out GamePlayer opponent))
 			{
 				ArenaOf(p).PvPAttackLogs.Add(PvPLog("attack_log_id", opponent, after, win, form, after - before));

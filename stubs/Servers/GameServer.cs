@@ -355,6 +355,7 @@ public sealed partial class StandInServer
 				p.Gold += Int(form, "gold");
 				p.Food += Int(form, "food");
 			}
+			if (revengeLogs.Remove(p, out var avenged) && avenged != null) avenged["revenge_type"] = 1;
 			if (pvpOpponents.Remove(p, out GamePlayer opponent))
 			{
 				ArenaOf(p).GAAttackLogs.Add(GALog("attack_log_id", opponent, after, win, form, after - before, p, opponent));

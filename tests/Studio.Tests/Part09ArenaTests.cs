@@ -157,6 +157,38 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
+		// Jobs 3 and 4, revenge once: a revenge fought to its end, in PvP as in the grand arena, marks
+		// the defence log it avenged, whose revenge button each log window then disables.
+		[Fact]
+		public void ADefenceLogAvengedIsNotOfferedForRevengeAgain()
+		{
+			var p = TestBoot.IntoHomePort();
+			var raider = OtherPlayer("arena-avenged");
+			raider.client.Dispose();
+			var state = TestServers.Server.ArenaOf(p);
+			foreach (var logs in new[] { state.PvPDefenceLogs, state.GADefenceLogs })
+			{
+				logs.Clear();
+				logs.Add(new Dictionary<string, object> { ["defence_log_id"] = 10L, ["name"] = "raider", ["user_id"] = raider.player.UserId, ["level"] = 3, ["rank_point"] = 10, ["is_succeed"] = 1,
+					["gold"] = 5, ["food"] = 6, ["rank_point_changed"] = 1, ["is_new"] = 0, ["battle_date"] = 100L, ["can_replay"] = 0, ["round_log_data"] = new List<object>(), ["revenge_type"] = 0 });
+			}
+			Assert.NotNull(Run(GameReadyPvPBattleRequest.Create(10, 0)));
+			Assert.NotNull(Run(GameEndPvPBattleRequest.Create(1, 1, 3, 0, 0, 90, "", "", "", "", "", "", "", "")));
+			Assert.NotNull(Run(GameReadyGABattleRequest.Create(10, 0)));
+			Assert.NotNull(Run(GameEndGABattleRequest.Create(1, 1, 1, -1, 0, 0, 90, "", "", "", "", "")));
+			state.LeaguePoint = 0;
+
+			var window = PvPBattleSelectWindow.Open(null);
+			Host.Frame();
+			Tap(Field<UIEventListener>(window.PvPMenu, "m_log_button"));
+			Frames(() => Live<PvPLogCell>().Length == 1);
+			Assert.False(Field<UIButton>(Live<PvPLogCell>()[0], "m_button_revenge").isEnabled);
+			Tap(Field<UIEventListener>(window.GAMenu, "m_log_button"));
+			Frames(() => Live<GrandArenaLogCell>().Length == 1);
+			Assert.False(Field<UIButton>(Live<GrandArenaLogCell>()[0], "m_button_revenge").isEnabled);
+			Host.Reset();
+		}
+
 		// A request sent as the program sends it; its response, or null when refused.
 		static ServerWebResponse Run(ServerWebRequestFunctions funcs)
 		{
