@@ -189,6 +189,27 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
+		// Job 3, the next enemy: a PvP search after the first, as the battle's next enemy button sends
+		// it, costs the gold the search before it answered, which the player's data then holds; with
+		// less gold it is refused.
+		[Fact]
+		public void PvPNextEnemyCostsTheGoldTheSearchBeforeAnswered()
+		{
+			var p = TestBoot.IntoHomePort();
+			OtherPlayer("arena-pvp-next").client.Dispose();
+			long gold = p.Gold;
+			var first = (GameReadyPvPBattleResponse)Run(GameReadyPvPBattleRequest.Create(0, 0));
+			Assert.Equal(gold, p.Gold);
+			Assert.NotNull(Run(GameReadyPvPBattleRequest.Create(0, 1)));
+			Assert.Equal((gold - first.next_ready_req_gold, gold - first.next_ready_req_gold), (p.Gold, UserDataManager.Param.gold));
+			// With less gold than that, the search is refused and takes none.
+			p.Gold = Servers.StandInServer.PvPCostGold - 1;
+			Assert.Null(Run(GameReadyPvPBattleRequest.Create(0, 1)));
+			Assert.Equal(Servers.StandInServer.PvPCostGold - 1, p.Gold);
+			p.Gold = gold;
+			Host.Reset();
+		}
+
 		// A request sent as the program sends it; its response, or null when refused.
 		static ServerWebResponse Run(ServerWebRequestFunctions funcs)
 		{
