@@ -32,8 +32,10 @@ public sealed partial class StandInServer
 	}
 
 	readonly Dictionary<GamePlayer, GameBattle> battles = new Dictionary<GamePlayer, GameBattle>();
-	/// <summary>Each player's PvP opponent of its last ReadyPvPBattle.do, whose end logs the battle on both sides.</summary>
+	/// <summary>Each player's opponent of its last ReadyPvPBattle.do or ReadyGABattle.do, whose end logs the battle on both sides.</summary>
 	readonly Dictionary<GamePlayer, GamePlayer> pvpOpponents = new Dictionary<GamePlayer, GamePlayer>();
+	/// <summary>The defence log a player's PvP or grand arena battle avenges (null: no revenge), which its end marks so that it is not avenged again.</summary>
+	readonly Dictionary<GamePlayer, Dictionary<string, object>> revengeLogs = new Dictionary<GamePlayer, Dictionary<string, object>>();
 	/// <summary>The cheat log of each player's last quest end: its object parameters and damage strings.</summary>
 	public readonly Dictionary<GamePlayer, (string ObjectParam, string Damage)> CheatLogs = new Dictionary<GamePlayer, (string, string)>();
 
@@ -70,8 +72,11 @@ public sealed partial class StandInServer
 		});
 		Game("game/ReadyPvPBattle.do", true, (form, p) =>
 		{
-			GamePlayer opponent = RevengeOpponent(ArenaOf(p).PvPDefenceLogs, Long(form, "revenge_log_id")) ?? PlayersByAccount.Values.Where(o => o != p).OrderBy(o => o.UserId).FirstOrDefault();
+			GamePlayer opponent = RevengeOpponent(p, ArenaOf(p).PvPDefenceLogs, Long(form, "revenge_log_id")) ?? PlayersByAccount.Values.Where(o => o != p).OrderBy(o => o.UserId).FirstOrDefault();
 			if (opponent == null) return Fail(DataNotExist, "no opponent");
+			// A search after the first (the battle's next enemy) costs the gold the one before it answered.
+			if (p.Gold < PvPCostGold * Int(form, "ready_count")) return Fail(LessItem, "not enough gold");
+			p.Gold -= PvPCostGold * Int(form, "ready_count");
 			pvpOpponents[p] = opponent;
 			var reply = ReadyReply(p, opponent);
 			((Dictionary<string, object>)reply["opponent_data"])["ships"] = opponent.Ships;
@@ -81,8 +86,9 @@ public sealed partial class StandInServer
 		// A grand arena opponent (a revenge's is the raider of its defence log) fights each round with its fleet.
 		Game("game/ReadyGABattle.do", true, (form, p) =>
 		{
-			GamePlayer opponent = RevengeOpponent(ArenaOf(p).GADefenceLogs, Long(form, "revenge_log_id")) ?? PlayersByAccount.Values.Where(o => o != p).OrderBy(o => o.UserId).FirstOrDefault();
+			GamePlayer opponent = RevengeOpponent(p, ArenaOf(p).GADefenceLogs, Long(form, "revenge_log_id")) ?? PlayersByAccount.Values.Where(o => o != p).OrderBy(o => o.UserId).FirstOrDefault();
 			if (opponent == null) return Fail(DataNotExist, "no opponent");
+			pvpOpponents[p] = opponent;
 			var reply = ReadyReply(p, opponent);
 			((Dictionary<string, object>)reply["opponent_data"])["round_data"] = Enumerable.Range(0, GARounds)
 				.Select(round => (object)new Dictionary<string, object> { ["round"] = round, ["party"] = opponent.Ships, ["rand_seed"] = round + 1 }).ToList();
@@ -109,6 +115,7 @@ public sealed partial class StandInServer
 				p.Food += Int(form, "food");
 			}
 			battles.Remove(p);
+			if (revengeLogs.Remove(p, out var avenged) && avenged != null) avenged["revenge_type"] = 1;
 			if (pvpOpponents.Remove(p, out GamePlayer opponent))
 			{
 				ArenaOf(p).PvPAttackLogs.Add(PvPLog("attack_log_id", opponent, after, win, form, after - before));
@@ -140,6 +147,19 @@ public sealed partial class StandInServer
 		["gold"] = Int(form, "gold"), ["food"] = Int(form, "food"), ["star"] = Int(form, "point"), ["rank_point_changed"] = changed, ["is_new"] = 1, ["battle_date"] = NowMsec(),
 		["can_replay"] = 0, ["replay_cmd"] = form.GetValueOrDefault("replay_cmd", ""), ["revenge_type"] = 0,
 	};
+
+	/// <summary>A grand arena log: a PvP log with each round as the end request sent it (the attacker's side), which its replay plays.</summary>
+	Dictionary<string, object> GALog(string idKey, GamePlayer other, int point, bool succeed, Dictionary<string, string> form, int changed, GamePlayer attacker, GamePlayer defender)
+	{
+		var log = PvPLog(idKey, other, point, succeed, form, changed);
+		log["can_replay"] = 1;
+		log["round_log_data"] = Enumerable.Range(1, GARounds).Select(round => (object)new Dictionary<string, object>
+		{
+			["rand_seed"] = round, ["start_frame"] = Longs(form, "replay_start_frame").ElementAtOrDefault(round - 1), ["end_frame"] = Longs(form, "replay_end_frame").ElementAtOrDefault(round - 1),
+			["result"] = Int(form, "is_success" + round, -1), ["attack_party"] = attacker.Ships, ["defence_party"] = defender.Ships,
+		}).ToList();
+		return log;
+	}
 
 	/// <summary>A ready reply's opponent, the points a win or a loss brings and the leader.</summary>
 	Dictionary<string, object> ReadyReply(GamePlayer p, GamePlayer opponent)

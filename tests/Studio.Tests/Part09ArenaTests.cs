@@ -157,6 +157,59 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
+		// Jobs 3 and 4, revenge once: a revenge fought to its end, in PvP as in the grand arena, marks
+		// the defence log it avenged, whose revenge button each log window then disables.
+		[Fact]
+		public void ADefenceLogAvengedIsNotOfferedForRevengeAgain()
+		{
+			var p = TestBoot.IntoHomePort();
+			var raider = OtherPlayer("arena-avenged");
+			raider.client.Dispose();
+			var state = TestServers.Server.ArenaOf(p);
+			foreach (var logs in new[] { state.PvPDefenceLogs, state.GADefenceLogs })
+			{
+				logs.Clear();
+				logs.Add(new Dictionary<string, object> { ["defence_log_id"] = 10L, ["name"] = "raider", ["user_id"] = raider.player.UserId, ["level"] = 3, ["rank_point"] = 10, ["is_succeed"] = 1,
+					["gold"] = 5, ["food"] = 6, ["rank_point_changed"] = 1, ["is_new"] = 0, ["battle_date"] = 100L, ["can_replay"] = 0, ["round_log_data"] = new List<object>(), ["revenge_type"] = 0 });
+			}
+			Assert.NotNull(Run(GameReadyPvPBattleRequest.Create(10, 0)));
+			Assert.NotNull(Run(GameEndPvPBattleRequest.Create(1, 1, 3, 0, 0, 90, "", "", "", "", "", "", "", "")));
+			Assert.NotNull(Run(GameReadyGABattleRequest.Create(10, 0)));
+			Assert.NotNull(Run(GameEndGABattleRequest.Create(1, 1, 1, -1, 0, 0, 90, "", "", "", "", "")));
+			state.LeaguePoint = 0;
+
+			var window = PvPBattleSelectWindow.Open(null);
+			Host.Frame();
+			Tap(Field<UIEventListener>(window.PvPMenu, "m_log_button"));
+			Frames(() => Live<PvPLogCell>().Length == 1);
+			Assert.False(Field<UIButton>(Live<PvPLogCell>()[0], "m_button_revenge").isEnabled);
+			Tap(Field<UIEventListener>(window.GAMenu, "m_log_button"));
+			Frames(() => Live<GrandArenaLogCell>().Length == 1);
+			Assert.False(Field<UIButton>(Live<GrandArenaLogCell>()[0], "m_button_revenge").isEnabled);
+			Host.Reset();
+		}
+
+		// Job 3, the next enemy: a PvP search after the first, as the battle's next enemy button sends
+		// it, costs the gold the search before it answered, which the player's data then holds; with
+		// less gold it is refused.
+		[Fact]
+		public void PvPNextEnemyCostsTheGoldTheSearchBeforeAnswered()
+		{
+			var p = TestBoot.IntoHomePort();
+			OtherPlayer("arena-pvp-next").client.Dispose();
+			long gold = p.Gold;
+			var first = (GameReadyPvPBattleResponse)Run(GameReadyPvPBattleRequest.Create(0, 0));
+			Assert.Equal(gold, p.Gold);
+			Assert.NotNull(Run(GameReadyPvPBattleRequest.Create(0, 1)));
+			Assert.Equal((gold - first.next_ready_req_gold, gold - first.next_ready_req_gold), (p.Gold, UserDataManager.Param.gold));
+			// With less gold than that, the search is refused and takes none.
+			p.Gold = Servers.StandInServer.PvPCostGold - 1;
+			Assert.Null(Run(GameReadyPvPBattleRequest.Create(0, 1)));
+			Assert.Equal(Servers.StandInServer.PvPCostGold - 1, p.Gold);
+			p.Gold = gold;
+			Host.Reset();
+		}
+
 		// A request sent as the program sends it; its response, or null when refused.
 		static ServerWebResponse Run(ServerWebRequestFunctions funcs)
 		{
@@ -393,6 +446,36 @@ namespace Studio.Tests
 				TestServers.Server.ArenaOf(rival.player).LeaguePoint = TestServers.Server.ArenaOf(p).LeaguePoint = 0;
 				Host.Reset();
 			}
+		}
+
+		// Job 4, logs: a grand arena match's end (the request the result screen sends), won in rounds 1
+		// and 3, pays the gold and food it sends and is logged as the player's attack, which the log
+		// window's attack tab lists and replays round by round, and as the opponent's defence.
+		[Fact]
+		public void GrandArenaEndIsLoggedAsTheAttackAndTheOpponentsDefence()
+		{
+			var p = TestBoot.IntoHomePort();
+			OtherPlayer("arena-ga-logged").client.Dispose();
+			var opponent = TestServers.Server.PlayersByAccount.Values.Where(o => o != p).OrderBy(o => o.UserId).First();
+			long gold = p.Gold, food = p.Food;
+			Assert.NotNull(Run(GameReadyGABattleRequest.Create(0, 0)));
+			Assert.NotNull(Run(GameEndGABattleRequest.Create(1, 1, 0, 1, 30, 40, 90, "0_0_0", "10_20_30", "", "", "")));
+			TestServers.Server.ArenaOf(p).LeaguePoint = 0;
+			Assert.Equal((gold + 30, food + 40), (p.Gold, p.Food));
+			Assert.Equal(p.UserId, (int)TestServers.Server.ArenaOf(opponent).GADefenceLogs.Last()["user_id"]);
+
+			var window = PvPBattleSelectWindow.Open(null);
+			Host.Frame();
+			Tap(Field<UIEventListener>(window.GAMenu, "m_log_button"));
+			Frames(() => GrandArenaLogWindow.Instance != null);
+			Host.Frame();
+			Tap(Field<ScrollListWithTabWindow>(GrandArenaLogWindow.Instance, "m_window").m_toggles[1]);
+			Frames(() => Live<GrandArenaLogCell>().Length == 1);
+			Assert.Equal(opponent.Account, Field<UILabel>(Live<GrandArenaLogCell>()[0], "m_name").text);
+			Tap(Field<UIButton>(Live<GrandArenaLogCell>()[0], "m_button_replay"));
+			var trophies = Field<Array>(Live<GrandArenaReplayWindow>().Single(), "m_rounds").Cast<object>().Select(r => Field<GameObject[]>(Field<UIGrandArenaTrophy>(r, "m_trophy"), "m_states")).ToArray();
+			Assert.Equal(new[] { (true, false), (false, true), (true, false) }, trophies.Select(states => (states[1].activeSelf, states[2].activeSelf)));
+			Host.Reset();
 		}
 
 		// Job 4, revenge: a defence log's revenge button opens the attack setting, whose start fights
