@@ -219,8 +219,9 @@ namespace Studio.Tests
 
 		// Job 3's loss and job 4's result of it: the player's hero falls at once (the test's own
 		// call: its row on the server has 1 HP) and the enemy ship stands until the time limit: the
-		// battle is lost on time, the end request reports the loss and the result window shows it;
-		// the player goes on past the helper's friend request back to the home port.
+		// battle is lost on time, the player gives up rather than continue, the end request reports
+		// the loss and the result window shows it; the player goes on past the helper's friend
+		// request back to the home port.
 		[Fact]
 		public void AFleetThatCannotSinkTheEnemyInTimeLosesAndTheResultShowsTheLoss()
 		{
@@ -230,6 +231,9 @@ namespace Studio.Tests
 			Assert.False(battle.m_game_param.IsWin());
 			Assert.True(battle.m_game_param.m_is_timeup_end);
 			Assert.Equal(0, battle.GetBtlPlayer(PLAYER_TYPE.PLAYER).CalcLiveHeroCount());
+			// quest 1 offers a continue: the give-up dialog's give-up button takes the loss
+			FramesUntil(() => BtlUI.Instance.m_is_giveup_open);
+			UnityEngine.Object.FindObjectsOfType<DialogBase>().Single().m_noYes.m_btn_accept.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 
 			FramesUntil(() => TestServers.Server.CheatLogs.ContainsKey(player) && battle.m_ui_result?.m_contents01 != null
 				&& battle.m_ui_result.m_contents01.m_title_lose_label.gameObject.activeSelf, 3000);
@@ -249,6 +253,29 @@ namespace Studio.Tests
 			Assert.Equal(battle.m_start_data.player_data[0].helper_data.name, friend.m_name_label.text);
 			Tap(friend, "m_close_button");
 			FramesUntil(() => SceneManager.CurrentScene.name == "sim" && SceneManager.IsDone);
+			Host.Reset();
+		}
+
+		// Job 3's loss, continued: quest 1 offers a continue, so the lost battle opens the give-up
+		// dialog; its continue button opens the continue dialog, whose yes pays the quest's CP on
+		// the server and fights the battle again in the continue scene.
+		[Fact]
+		public void ALostBattleIsContinuedForCpAndFoughtAgain()
+		{
+			var (player, _) = IntoQuestBattle(AUTO_MODE.OFF, p => p.Heroes[0]["hp"] = 1);
+			int cp = player.Cp;
+			BtlMain battle = BtlMain.GetBtlMain();
+			FramesUntil(() => BtlUI.Instance.m_is_giveup_open, 30000);
+			var giveUp = UnityEngine.Object.FindObjectsOfType<DialogBase>().Single();
+			giveUp.m_noYes.m_btn_deny.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+			DialogBase offer = null;
+			FramesUntil(() => (offer = UnityEngine.Object.FindObjectsOfType<DialogBase>().FirstOrDefault(d => d != giveUp)) != null);
+			Host.Frame();
+			offer.m_confirm.m_btn_accept.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+			FramesUntil(() => SceneManager.CurrentScene?.name == "continue" && BtlMain.GetBtlMain() != null && BtlMain.GetBtlMain() != battle
+				&& BtlMain.GetBtlMain().m_mode == BATTLE_MODE.BATTLE, 30000);
+			Assert.Equal(cp - StandInServer.ContinueCp, player.Cp);
+			Assert.Equal(1, GameWork.s_btl_start_data.continue_count);
 			Host.Reset();
 		}
 
