@@ -106,21 +106,12 @@ public sealed partial class StandInServer
 		Game("game/EndPvPBattle.do", true, (form, p) =>
 		{
 			bool win = Int(form, "is_success") == 1;
-			int before = PvPPoint(p);
-			int after = win ? before + PvPWinPoint : Math.Max(0, before - PvPLosePoint);
-			ArenaOf(p).LeaguePoint = after;
-			if (win)
-			{
-				p.Gold += Int(form, "gold");
-				p.Food += Int(form, "food");
-			}
 			battles.Remove(p);
-			if (revengeLogs.Remove(p, out var avenged) && avenged != null) avenged["revenge_type"] = 1;
-			if (pvpOpponents.Remove(p, out GamePlayer opponent))
+			var (before, after) = EndMatch(p, form, win, (opponent, from, to) =>
 			{
-				ArenaOf(p).PvPAttackLogs.Add(PvPLog("attack_log_id", opponent, after, win, form, after - before));
+				ArenaOf(p).PvPAttackLogs.Add(PvPLog("attack_log_id", opponent, to, win, form, to - from));
 				ArenaOf(opponent).PvPDefenceLogs.Add(PvPLog("defence_log_id", p, PvPPoint(opponent), !win, form, 0));
-			}
+			});
 			return Ok(new()
 			{
 				["result"] = new Dictionary<string, object>
@@ -138,6 +129,24 @@ public sealed partial class StandInServer
 			["ships"] = p.Defence.Count == 0 ? p.Ships : p.Ships.Select(s => (object)DefenceShip(p, s)).ToList(),
 			["soldiers"] = p.Heroes.Select(h => (object)new Dictionary<string, object> { ["hero"] = h, ["crew_list"] = new List<object>() }).ToList(),
 		}));
+	}
+
+	/// <summary>The end of a PvP or grand arena match: the league point moves, a win brings the gold and food the request
+	/// sends, the defence log avenged is marked, and the match is logged against the opponent of its ready; gives the
+	/// points before and after.</summary>
+	(int before, int after) EndMatch(GamePlayer p, Dictionary<string, string> form, bool win, Action<GamePlayer, int, int> log)
+	{
+		int before = PvPPoint(p);
+		int after = win ? before + PvPWinPoint : Math.Max(0, before - PvPLosePoint);
+		ArenaOf(p).LeaguePoint = after;
+		if (win)
+		{
+			p.Gold += Int(form, "gold");
+			p.Food += Int(form, "food");
+		}
+		if (revengeLogs.Remove(p, out var avenged) && avenged != null) avenged["revenge_type"] = 1;
+		if (pvpOpponents.Remove(p, out GamePlayer opponent)) log(opponent, before, after);
+		return (before, after);
 	}
 
 	/// <summary>A PvP log of a battle against the other side: its result and points from the logging player's side.</summary>

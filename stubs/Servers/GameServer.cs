@@ -346,21 +346,12 @@ public sealed partial class StandInServer
 		Game("game/EndGABattle.do", true, (form, p) =>
 		{
 			var rounds = new[] { 1, 2, 3 }.Select(round => Int(form, "is_success" + round, -1)).ToList();
-			int before = PvPPoint(p);
 			bool win = rounds.Count(r => r == 1) > rounds.Count(r => r == 0);
-			int after = win ? before + PvPWinPoint : Math.Max(0, before - PvPLosePoint);
-			ArenaOf(p).LeaguePoint = after;
-			if (win)
+			var (before, after) = EndMatch(p, form, win, (opponent, from, to) =>
 			{
-				p.Gold += Int(form, "gold");
-				p.Food += Int(form, "food");
-			}
-			if (revengeLogs.Remove(p, out var avenged) && avenged != null) avenged["revenge_type"] = 1;
-			if (pvpOpponents.Remove(p, out GamePlayer opponent))
-			{
-				ArenaOf(p).GAAttackLogs.Add(GALog("attack_log_id", opponent, after, win, form, after - before, p, opponent));
+				ArenaOf(p).GAAttackLogs.Add(GALog("attack_log_id", opponent, to, win, form, to - from, p, opponent));
 				ArenaOf(opponent).GADefenceLogs.Add(GALog("defence_log_id", p, PvPPoint(opponent), !win, form, 0, p, opponent));
-			}
+			});
 			return Ok(new() { ["result"] = new Dictionary<string, object> { ["my_rank_before"] = PvPRank(before, p), ["my_rank"] = PvPRank(after, p), ["my_rank_point_before"] = before, ["my_rank_point"] = after } });
 		});
 		Game("game/GuildChainReadyQuestBattle.do", true, (form, p) =>
