@@ -53,8 +53,8 @@ public class GameFunction
 
 	public static bool IsEnabledFunction(Type type)
 	{
-		// An option never set is on.
-		return PlayerPrefs.GetInt(PREFS_KEY + type.ToString(), 1) != 0;
+		// An option never set is on, but the language: English, which the game runs in (LoginMain).
+		return PlayerPrefs.GetInt(PREFS_KEY + type.ToString(), type == Type.LANG ? 0 : 1) != 0;
 	}
 
 	public static void SetFunctionEnable(Type type, bool enable)

@@ -126,11 +126,16 @@ namespace Studio.Tests
 		}
 
 		// Job 2: the settings tab's switches, set from the home port's options window, are saved
-		// and shown again in the window after a restart of the program.
+		// and shown again in the window after a restart of the program; a new install shows the
+		// language the game runs in, English.
 		[Fact]
 		public void TheSettingsTabsSwitchesAreShownAgainAfterARestart()
 		{
 			TestBoot.IntoHomePort();
+			// No language saved yet, as on a new install (the test's own call).
+			PlayerPrefs.DeleteKey("GameFunction_LANG");
+			var tab = OpenOptionTab<OptionContents02>(1);
+			Assert.False(Switches(tab)[(int)GameFunction.Type.LANG]);
 			// The switches start the other way round from where the taps leave them (the test's own calls).
 			foreach (var type in new[] { GameFunction.Type.BGM, GameFunction.Type.SKIP, GameFunction.Type.LANG })
 			{
@@ -140,7 +145,7 @@ namespace Studio.Tests
 			GameFunction.SetFunctionEnable(GameFunction.Type.AUTO_SKILL, false);
 			// Function i's on button is button 2·i, its off button 2·i+1: BGM, SE and skip on, BGM and skip off,
 			// English, auto skill off and on again.
-			var buttons = Field<UIButton[]>(OpenOptionTab<OptionContents02>(1), "m_buttons");
+			var buttons = Field<UIButton[]>(tab, "m_buttons");
 			foreach (int button in new[] { 0, 2, 6, 1, 7, 9, 13, 12 })
 			{
 				Tap(buttons[button]);
