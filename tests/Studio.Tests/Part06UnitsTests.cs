@@ -233,6 +233,7 @@ namespace Studio.Tests
 			Assert.Equal(tapped.UserData.user_hero_id, window.HeroInfo.SelectedUserHeroID);
 			Assert.Equal(HeroUtil.GetHeroHpText(100), Field<UILabel>(window.HeroInfo.Param, "m_hp").text);
 			Assert.Equal(HeroUtil.GetHeroLvText(20), Field<UILabel>(window.HeroInfo.Main, "m_level").text);
+			Assert.Equal("Hero 3", Field<UILabel>(window.HeroInfo.Main, "m_name").text);
 			var skills = window.HeroInfo.Attachment.SkillList.GetComponentsInChildren<HeroInfoSkillCell>();
 			Assert.Contains(BaseDataManager.GetBaseData().heroSkillList[BaseDataManager.GetBaseData().heroList[3].skill_data[0].skill_id].name,
 				Array.ConvertAll(skills, c => Field<UILabel>(c, "m_name").text));
