@@ -694,6 +694,7 @@ namespace Studio.Tests
 			Until(() => SceneManager.CurrentScene.name == "scout" && Shown<ScoutUI>() != null && Shown<ScoutUI>().GetComponentsInChildren<ScoutCell>().Count(c => c.data != null) == 5, "no scout board");
 			var board = Shown<ScoutUI>();
 			var hero = board.GetComponentsInChildren<ScoutCell>().Single(c => c.data is Scout.ScoutItem_Lineup l && l.Resource == Scout.ReqResource.Gold);
+			Assert.Equal(((Scout.ScoutItem_Lineup)hero.data).Price / 2, Field<CampaignPartsBase>(hero, "m_campaign_price").CrntNumber);
 			long gold = player.Gold;
 			Buy(board, hero);
 			Until(() => player.Gold != gold && !hero.IsUsing, "the hero was not bought");
@@ -720,6 +721,7 @@ namespace Studio.Tests
 			Until(() => SceneManager.CurrentScene.name == "dockyard" && Shown<DockyardUI>() != null && Shown<DockyardUI>().GetComponentsInChildren<ScoutCell>().Count(c => c.data != null) == 4, "no dockyard board");
 			var board = Shown<DockyardUI>();
 			var card = board.GetComponentsInChildren<ScoutCell>().Where(c => c.data is Scout.DockyardItem).OrderBy(c => ((Scout.DockyardItem)c.data).Price).Last();
+			Assert.Equal(((Scout.DockyardItem)card.data).Price / 2, Field<CampaignPartsBase>(card, "m_campaign_price").CrntNumber);
 			Buy(board, card, "m_item_window");
 			Until(() => player.Home.DockyardPoint != points && !card.IsUsing, "the blueprint was not bought");
 			Assert.Equal(points - ((Scout.DockyardItem)card.data).Price / 2, player.Home.DockyardPoint);
