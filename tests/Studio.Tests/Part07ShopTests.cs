@@ -535,7 +535,8 @@ namespace Studio.Tests
 		}
 
 		// Job 7: a resource ship campaign running for the player comes with the player's data and
-		// multiplies the gold that the home port's gold ship gives when its icon is tapped.
+		// multiplies the gold that the home port's gold ship gives when its icon is tapped; the
+		// home port's campaign label shows the running campaigns' texts in turn.
 		[Fact]
 		public void AResourceShipCampaignMultipliesTheGoldTheShipGives()
 		{
@@ -546,9 +547,14 @@ namespace Studio.Tests
 				["campaign_id"] = 700, ["type"] = (int)CampaignTypeDef.SIM_RESOURCE_SHIP_RATE, ["start"] = now - 3600000, ["end"] = now + 3600000,
 				["param1"] = 3, ["is_display"] = 1, ["text"] = "gold x3",
 			});
+			AddHalfCampaigns(player, (701, CampaignTypeDef.STAMINA_DISCOUNT_RATE));
 			try
 			{
 				Restart();
+				var label = Shown<CampaignDisplay>().m_name;
+				Until(() => label.text == "gold x3", "the campaign is not shown");
+				Until(() => label.text == "half", "the next campaign is not shown");
+				Until(() => label.text == "gold x3", "the campaigns do not come round again");
 				Assert.True(CampaignUtil.IsCampaignValid(CampaignTypeDef.SIM_RESOURCE_SHIP_RATE));
 				int gold = UserDataManager.Param.gold;
 				int stored = SimFunc.UpdateUserResource((int)RESOURCE_TYPE.GOLD);
