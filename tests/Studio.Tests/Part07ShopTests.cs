@@ -768,7 +768,7 @@ namespace Studio.Tests
 		// Job 4: the gacha scene's wheel button (on the player's second visit to the pub) opens the
 		// lucky wheel with the server's prizes and costs and the day's free spin; a free spin
 		// (skipping its play) shows its prize, which the player gets; the wheel starts again with
-		// the winner on the result board, no free spin left and the counter to the next one running down.
+		// the winner and the prize on the result board, no free spin left and the counter to the next one running down.
 		[Fact]
 		public void TheLuckyWheelSpinsForFreeOnceAndShowsThePrizeOnTheBoard()
 		{
@@ -806,6 +806,8 @@ namespace Studio.Tests
 
 			Until(() => State(wheel) == PelbeNex.WarPirates.LuckyWheelManager.GameState.WaitingBegin && info.resultBoardGameObjectList[0].activeSelf, "the wheel did not start again");
 			Assert.Equal(player.Name ?? player.Account, info.resultBoardNameLableList[0].text);
+			Assert.True(info.resultBoardItemIconList[0].gameObject.activeInHierarchy);
+			Assert.Equal(won.GetItem_ItemId().ToString(), info.resultBoardItemIconList[0].name);
 			Assert.Equal(0, LuckyWheelFreeTimeCounter.freeCount);
 			Host.Frame();
 			Assert.False(info.freePlayButton.activeSelf);
