@@ -535,7 +535,8 @@ namespace Studio.Tests
 		}
 
 		// Job 7: a resource ship campaign running for the player comes with the player's data and
-		// multiplies the gold that the home port's gold ship gives when its icon is tapped.
+		// multiplies the gold that the home port's gold ship gives when its icon is tapped; the
+		// home port's campaign label shows the running campaigns' texts in turn.
 		[Fact]
 		public void AResourceShipCampaignMultipliesTheGoldTheShipGives()
 		{
@@ -546,9 +547,14 @@ namespace Studio.Tests
 				["campaign_id"] = 700, ["type"] = (int)CampaignTypeDef.SIM_RESOURCE_SHIP_RATE, ["start"] = now - 3600000, ["end"] = now + 3600000,
 				["param1"] = 3, ["is_display"] = 1, ["text"] = "gold x3",
 			});
+			AddHalfCampaigns(player, (701, CampaignTypeDef.STAMINA_DISCOUNT_RATE));
 			try
 			{
 				Restart();
+				var label = Shown<CampaignDisplay>().m_name;
+				Until(() => label.text == "gold x3", "the campaign is not shown");
+				Until(() => label.text == "half", "the next campaign is not shown");
+				Until(() => label.text == "gold x3", "the campaigns do not come round again");
 				Assert.True(CampaignUtil.IsCampaignValid(CampaignTypeDef.SIM_RESOURCE_SHIP_RATE));
 				int gold = UserDataManager.Param.gold;
 				int stored = SimFunc.UpdateUserResource((int)RESOURCE_TYPE.GOLD);
@@ -694,6 +700,7 @@ namespace Studio.Tests
 			Until(() => SceneManager.CurrentScene.name == "scout" && Shown<ScoutUI>() != null && Shown<ScoutUI>().GetComponentsInChildren<ScoutCell>().Count(c => c.data != null) == 5, "no scout board");
 			var board = Shown<ScoutUI>();
 			var hero = board.GetComponentsInChildren<ScoutCell>().Single(c => c.data is Scout.ScoutItem_Lineup l && l.Resource == Scout.ReqResource.Gold);
+			Assert.Equal(((Scout.ScoutItem_Lineup)hero.data).Price / 2, Field<CampaignPartsBase>(hero, "m_campaign_price").CrntNumber);
 			long gold = player.Gold;
 			Buy(board, hero);
 			Until(() => player.Gold != gold && !hero.IsUsing, "the hero was not bought");
@@ -720,6 +727,7 @@ namespace Studio.Tests
 			Until(() => SceneManager.CurrentScene.name == "dockyard" && Shown<DockyardUI>() != null && Shown<DockyardUI>().GetComponentsInChildren<ScoutCell>().Count(c => c.data != null) == 4, "no dockyard board");
 			var board = Shown<DockyardUI>();
 			var card = board.GetComponentsInChildren<ScoutCell>().Where(c => c.data is Scout.DockyardItem).OrderBy(c => ((Scout.DockyardItem)c.data).Price).Last();
+			Assert.Equal(((Scout.DockyardItem)card.data).Price / 2, Field<CampaignPartsBase>(card, "m_campaign_price").CrntNumber);
 			Buy(board, card, "m_item_window");
 			Until(() => player.Home.DockyardPoint != points && !card.IsUsing, "the blueprint was not bought");
 			Assert.Equal(points - ((Scout.DockyardItem)card.data).Price / 2, player.Home.DockyardPoint);
@@ -760,7 +768,7 @@ namespace Studio.Tests
 		// Job 4: the gacha scene's wheel button (on the player's second visit to the pub) opens the
 		// lucky wheel with the server's prizes and costs and the day's free spin; a free spin
 		// (skipping its play) shows its prize, which the player gets; the wheel starts again with
-		// the winner on the result board, no free spin left and the counter to the next one running down.
+		// the winner and the prize on the result board, no free spin left and the counter to the next one running down.
 		[Fact]
 		public void TheLuckyWheelSpinsForFreeOnceAndShowsThePrizeOnTheBoard()
 		{
@@ -798,6 +806,8 @@ namespace Studio.Tests
 
 			Until(() => State(wheel) == PelbeNex.WarPirates.LuckyWheelManager.GameState.WaitingBegin && info.resultBoardGameObjectList[0].activeSelf, "the wheel did not start again");
 			Assert.Equal(player.Name ?? player.Account, info.resultBoardNameLableList[0].text);
+			Assert.True(info.resultBoardItemIconList[0].gameObject.activeInHierarchy);
+			Assert.Equal(won.GetItem_ItemId().ToString(), info.resultBoardItemIconList[0].name);
 			Assert.Equal(0, LuckyWheelFreeTimeCounter.freeCount);
 			Host.Frame();
 			Assert.False(info.freePlayButton.activeSelf);
