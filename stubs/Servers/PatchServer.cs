@@ -25,6 +25,7 @@ public sealed partial class StandInServer
         new[] { "assetbundle", "map_common", "prefab", "Assets/Download/Prefabs/Map/", "map", "map" },
         new[] { "assetbundle", "map_first", "prefab", "Assets/Download/Prefabs/Map/", "map_first", "map" },
         new[] { "assetbundle", "map_01", "prefab", "Assets/Download/Prefabs/Models/Map/", "map_first", "map" },
+        new[] { "assetbundle", "map_second", "prefab", "Assets/Download/Prefabs/Map/", "map_second", "map" },
         new[] { "assetbundle", "map_event_01", "prefab", "Assets/Download/Prefabs/Models/Map/", "map_event", "map" },
         new[] { "assetbundle", "map_travel_01", "prefab", "Assets/Download/Prefabs/Models/Map/", "map_special", "map" },
         new[] { "assetbundle", "_op_data_", "prefab", "Assets/Download/Prefabs/Models/Opening/", "opening", "tutorial_data" },

@@ -397,12 +397,15 @@ namespace Studio.Tests
 		}
 
 		/// <summary>The sea chart, opened as the home port's map button opens it: the series' areas, their hubs
-		/// and courses drawn from the map tables, the areas the player holds open.</summary>
+		/// and courses drawn from the map tables, the areas the player holds open; the area window's second chapter
+		/// jumps to the second chart, whose hub lists its quest.</summary>
 		[Fact]
 		public void TheMapDrawsTheSeriesAreasHubsAndCoursesFromTheData()
 		{
-			// The test's own call: area 2, the second chapter's first, is open to the player.
-			TestBoot.IntoHomePort().Home.Areas.Add(2);
+			// The test's own calls: area 2, the second chapter's first, is open to the player, its quest 10 accepted.
+			var player = TestBoot.IntoHomePort();
+			player.Home.Areas.Add(2);
+			player.AcceptedQuests.Add(10);
 			MapMain map = IntoMap("map");
 			MapBase chart = map.m_map_func;
 			// Series 1: area 1 and, last, the area not open yet that ends it.
@@ -427,6 +430,16 @@ namespace Studio.Tests
 			Assert.True(window.m_chapter_select_root.activeSelf);
 			Tap(window.m_chapter_right.gameObject);
 			Assert.Equal(new[] { 2 }, window.map_area_info.m_area.Select(a => a.GetId()));
+			// Its cell jumps to the second chart (series 7), drawn with its area's title (not complete); its hub lists
+			// quest 10, whose start button opens the sortie for it.
+			Tap(window.map_area_info.m_button_start[0].gameObject);
+			chart = IntoMap("second_map").m_map_func;
+			Assert.IsType<MapSecond>(chart);
+			Assert.False(chart.m_map_main.m_map_ui.m_clear_crown.activeSelf);
+			Tap(chart.GetHubIconObject(2, 1).GetComponent<MapHubContainer>().m_icon_button_object);
+			Tap(UnityEngine.Object.FindObjectsOfType<QuestCell>().Single(q => q.m_title_text.text == "quest10").m_button_start);
+			TestBoot.RunUntil(seen => SortieSelectWindow.Instance != null, 600);
+			Assert.Equal(10, QuestUtil.GetLastQuestId());
 		}
 
 		/// <summary>On the sea chart, the hub that the cleared quest 1 leads to is open: its tap lists the quest the player
