@@ -800,7 +800,7 @@ public class SimBuilding : SimTapObject
 	public void BuildImmediate()
 	{
 		// The cost is derived from the remaining seconds at the time of the tap.
-		int cost = ResourceConsumeManager.GetExchangeResult(ExchangeType.TIME, m_build_time);
+		int cost = ResourceConsumeManager.GetExchangeResult(ExchangeType.TIME, (int)m_build_time);
 		ResourceConsumeManager.Consume(ConsumeType.Time, (int)m_build_time,
 		                               delegate(bool b){
 			if(b)

@@ -113,12 +113,15 @@ namespace Studio.Tests
 			Assert.True(buttons.m_immediate_button.activeSelf);
 			Assert.Contains("Lv 1", buttons.m_info_label.text);
 
+			// Just over a minute left: the dialog's price, a gem, is what the server spends.
 			int cp = player.Cp;
+			gold_ship.m_build_time = 60.5f;
 			Tap(buttons.m_immediate_button);
+			Assert.EndsWith(">1", UnityEngine.Object.FindObjectsOfType<DialogBase>().Single().m_confirm.m_lbl_accept.text);
 			Accept();
 			TestBoot.RunUntil(seen => UserDataManager.Landmarks[landmark.Id].level == 2, 300);
 			Assert.Equal(2, landmark.Level);
-			Assert.True(player.Cp < cp);
+			Assert.Equal(cp - 1, player.Cp);
 			// The reply's player data keeps the PvP cost.
 			Assert.Equal(Servers.StandInServer.PvPCostMax, UserDataManager.Param.pvp_cost_max);
 
