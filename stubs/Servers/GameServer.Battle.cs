@@ -75,8 +75,7 @@ public sealed partial class StandInServer
 			GamePlayer opponent = RevengeOpponent(p, ArenaOf(p).PvPDefenceLogs, Long(form, "revenge_log_id")) ?? PlayersByAccount.Values.Where(o => o != p).OrderBy(o => o.UserId).FirstOrDefault();
 			if (opponent == null) return Fail(DataNotExist, "no opponent");
 			// A search after the first (the battle's next enemy) costs the gold the one before it answered.
-			if (p.Gold < PvPCostGold * Int(form, "ready_count")) return Fail(LessItem, "not enough gold");
-			p.Gold -= PvPCostGold * Int(form, "ready_count");
+			if (!PayResource(p, ref p.Gold, PvPCostGold * Int(form, "ready_count"))) return Fail(LessItem, "not enough gold");
 			pvpOpponents[p] = opponent;
 			var reply = ReadyReply(p, opponent);
 			((Dictionary<string, object>)reply["opponent_data"])["ships"] = opponent.Ships;

@@ -95,8 +95,7 @@ public sealed partial class StandInServer
 			string name = form.GetValueOrDefault("guild_name", "").Trim();
 			if (name == "") return Fail(IllegalArgument, "the guild name is empty");
 			if (GuildOf(p) != null) return Fail(IllegalArgument, "already in a guild");
-			if (p.Gold < GuildCreateGold) return Fail(LessItem, "not enough gold");
-			p.Gold -= GuildCreateGold;
+			if (!PayResource(p, ref p.Gold, GuildCreateGold)) return Fail(LessItem, "not enough gold");
 			var guild = new GameGuild { Id = nextGuildId++, Name = name, CreateTime = Now() };
 			SetProfile(guild, form);
 			foreach (var other in Guilds.Values) other.Pending.RemoveAll(m => m.Player == p);

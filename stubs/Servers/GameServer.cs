@@ -460,6 +460,32 @@ public sealed partial class StandInServer
 		return true;
 	}
 
+	/// <summary>Gold or food short of a cost is made up in gems at the cpRateList's rate, as the client's GoldConsume and
+	/// FoodConsume offer before they send the same request; false, and nothing spent, when the gems fall short too.</summary>
+	static bool PayResource(GamePlayer p, ref long held, long cost)
+	{
+		if (held < cost && !PayCp(p, ExchangeCp(cost - held))) return false;
+		held = Math.Max(0, held - cost);
+		return true;
+	}
+
+	/// <summary>The gems for an amount: between two cpRateList rows, linear from the lower one and rounded up; past the
+	/// last row, the last row's gems.</summary>
+	static int ExchangeCp(long amount)
+	{
+		using var stream = typeof(StandInServer).Assembly.GetManifestResourceStream("Servers.basedata.cpRateList.json");
+		var rows = System.Text.Json.Nodes.JsonNode.Parse(stream).AsArray();
+		for (int i = rows.Count - 1; i >= 0; i--)
+		{
+			double resource = (long)rows[i]["resource"], cp = (int)rows[i]["cp"];
+			if (resource >= amount) continue;
+			if (i == rows.Count - 1) break;
+			double perCp = ((long)rows[i + 1]["resource"] - resource) / ((int)rows[i + 1]["cp"] - cp);
+			return (int)Math.Ceiling(cp + (amount - resource) / perCp);
+		}
+		return (int)rows[^1]["cp"];
+	}
+
 	string EndBattle(Dictionary<string, string> form, GamePlayer p, bool quest)
 	{
 		bool success = Int(form, "is_success") == 1;

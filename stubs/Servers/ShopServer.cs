@@ -303,12 +303,10 @@ public sealed partial class StandInServer
 		switch (slot.Resource)
 		{
 			case ResourceGold:
-				if (p.Gold < price) return Fail(LessItem, "not enough gold");
-				p.Gold -= price;
+				if (!PayResource(p, ref p.Gold, price)) return Fail(LessItem, "not enough gold");
 				break;
 			case ResourceFood:
-				if (p.Food < price) return Fail(LessItem, "not enough food");
-				p.Food -= price;
+				if (!PayResource(p, ref p.Food, price)) return Fail(LessItem, "not enough food");
 				break;
 			default:
 				if (!PayCp(p, price)) return Fail(LessCp, "not enough CP");

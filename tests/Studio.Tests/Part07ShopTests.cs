@@ -608,8 +608,8 @@ namespace Studio.Tests
 		// Job 2: the gacha scene's scout button opens the scout board with the server's lineup,
 		// premium items and the player's wanted posters; each card bought through its info window's
 		// button: a hero for gold, a premium item for CP (its price confirmed), a hero for the
-		// posters it asks for; a premium item the CP left does not pay for and a card the food does
-		// not pay for are not bought.
+		// posters it asks for; a premium item the CP left does not pay for is not bought, and a card
+		// the food does not pay for is bought with the food held and the gems offered for the rest.
 		[Fact]
 		public void TheScoutBoardSellsForGoldCpAndPostersAndNotWhatThePlayerCannotPay()
 		{
@@ -653,17 +653,17 @@ namespace Studio.Tests
 			Accept(confirm);
 			NewDialog<DialogBase>(before.Append(confirm).ToArray(), "the missing CP is not told");
 
-			int items = player.Items.Count;
+			Assert.False(Field<GameObject>(premiums[1], "m_sold_out_root").activeSelf);
+			Assert.Equal(cp - ((Scout.PremiumShopItem)premiums[0].data).Price, player.Cp);
+
+			// The food held and the gems offered for the rest buy the card.
+			cp = player.Cp;
 			before = Dialogs();
 			Buy(board, potion);
-			NewDialog<DialogPossessResource>(before, "the missing food is not offered for gems");
-			for (int i = 0; i < 30; i++) Host.Frame();
-			Assert.True(potion.IsUsing);
-			Assert.False(Field<GameObject>(premiums[1], "m_sold_out_root").activeSelf);
-			Assert.Equal(100, player.Food);
-			Assert.Equal(cp - ((Scout.PremiumShopItem)premiums[0].data).Price, player.Cp);
-			Assert.Equal(items, player.Items.Count);
-			Assert.Equal(potions + 1, player.ItemNum(ItemDef.STAMINA_RECOVERY_POTION, 0));
+			var offer = NewDialog<DialogPossessResource>(before, "the missing food is not offered for gems");
+			offer.m_confirm.m_btn_accept.onClick(offer.m_confirm.m_btn_accept.gameObject);
+			Until(() => player.ItemNum(ItemDef.STAMINA_RECOVERY_POTION, 0) == potions + 2 && !potion.IsUsing, "the card was not bought with food and gems");
+			Assert.Equal((0, cp - ResourceConsumeManager.GetExchangeResult(ExchangeType.FOOD, ((Scout.ScoutItem_Lineup)potion.data).Price - 100)), (player.Food, player.Cp));
 		}
 
 		/// <summary>Campaigns of these types running for the player for the next hour, each at half the cost.</summary>

@@ -202,8 +202,8 @@ namespace Studio.Tests
 			Assert.Equal(gold, p.Gold);
 			Assert.NotNull(Run(GameReadyPvPBattleRequest.Create(0, 1)));
 			Assert.Equal((gold - first.next_ready_req_gold, gold - first.next_ready_req_gold), (p.Gold, UserDataManager.Param.gold));
-			// With less gold than that, the search is refused and takes none.
-			p.Gold = Servers.StandInServer.PvPCostGold - 1;
+			// With less gold than that and no gems to make it up, the search is refused and takes none.
+			(p.Gold, p.CpFree) = (Servers.StandInServer.PvPCostGold - 1, 0);
 			Assert.Null(Run(GameReadyPvPBattleRequest.Create(0, 1)));
 			Assert.Equal(Servers.StandInServer.PvPCostGold - 1, p.Gold);
 			p.Gold = gold;
