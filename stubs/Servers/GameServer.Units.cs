@@ -39,11 +39,11 @@ public sealed partial class StandInServer
 			userData.Remove("items");
 			return Ok(new() { ["user_data"] = userData });
 		});
-		// Registers the player's name; an empty or over-long name is refused.
+		// Registers the player's name as sent (the client keeps what it sent); a blank or over-long name is refused.
 		Game("game/InputUserName.do", true, (form, p) =>
 		{
-			string name = form.GetValueOrDefault("user_name", "").Trim();
-			if (name.Length == 0 || System.Text.Encoding.UTF8.GetByteCount(name) > UserNameMaxBytes) return Fail(IllegalArgument, "user_name");
+			string name = form.GetValueOrDefault("user_name", "");
+			if (name.Trim().Length == 0 || System.Text.Encoding.UTF8.GetByteCount(name) > UserNameMaxBytes) return Fail(IllegalArgument, "user_name");
 			p.Name = name;
 			return Ok();
 		});

@@ -154,7 +154,7 @@ namespace Studio.Tests
 		// Job 7: from the home port's options (opened as the side tab's option button opens them)
 		// the profile tab's name button opens the name input window; an empty name cannot be
 		// decided, a new one is confirmed in the dialog, sent, and becomes the player's name here,
-		// on the server and in the profile tab, and the window closes.
+		// on the server (as sent, its leading space kept) and in the profile tab, and the window closes.
 		[Fact]
 		public void ANameIsCheckedConfirmedAndSentFromTheHomePort()
 		{
@@ -173,16 +173,16 @@ namespace Studio.Tests
 			input.value = "   ";
 			Assert.False(decide.isEnabled);
 
-			input.value = "Anne";
+			input.value = " Anne";	// a leading space stays, as the window sends it
 			Assert.True(decide.isEnabled);
 			decide.gameObject.SendMessage("OnClick");
 			DialogBase confirm = null;
 			FramesUntil(() => (confirm = Array.Find(UnityEngine.Object.FindObjectsOfType<DialogBase>(), d => d.m_noYes.m_btn_accept.gameObject.activeInHierarchy)) != null);
 			confirm.m_noYes.m_btn_accept.gameObject.SendMessage("OnClick");
 			FramesUntil(() => window == null);
-			Assert.Equal("Anne", UserDataManager.Param.name);
-			Assert.Equal("Anne", player.Name);
-			Assert.Equal("Anne", Field<UILabel>(profile, "m_player_name").text);
+			Assert.Equal(" Anne", UserDataManager.Param.name);
+			Assert.Equal(" Anne", player.Name);
+			Assert.Equal(" Anne", Field<UILabel>(profile, "m_player_name").text);
 		}
 
 		// Job 2: the home port's hero list landmark, tapped, opens the list on the player's heroes;
