@@ -559,7 +559,8 @@ namespace Studio.Tests
 		}
 
 		// Job 3: the header's leader button, tapped in the home port, lists the heroes who can board
-		// the mother ship; the list's sort button lays them out in the order of the key tapped.
+		// the mother ship; the list's sort button lays them out in the order of the key tapped, and
+		// its back button closes it.
 		[Fact]
 		public void TheLeaderButtonListsTheHeroesWhoCanBoardTheMotherShip()
 		{
@@ -582,6 +583,8 @@ namespace Studio.Tests
 				Host.Frame();
 				Assert.Equal(order, Shown());
 			}
+			Field<UIEventListener>(menu, "m_back_button").gameObject.SendMessage("OnClick");	// the back button puts the list away
+			FramesUntil(() => menu == null);
 		}
 
 		// Job 1: the home port's queued dialogs come one after another: a start that brings the
