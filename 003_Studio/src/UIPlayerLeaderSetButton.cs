@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The header's leader button: the leader is the hero on board the mother ship. The button opens
-/// the list of heroes who can board it, and SendSetLeader puts the chosen hero on board.
+/// the list of heroes who can board it; the hero tapped there (or the one the intro points at) goes
+/// on board through SendSetLeader and the list closes.
 /// </summary>
 public class UIPlayerLeaderSetButton : MonoBehaviour
 {
@@ -31,7 +32,11 @@ public class UIPlayerLeaderSetButton : MonoBehaviour
 			return;
 		}
 		SeManager.PlaySelect();
-		SelectTabMenu.CreateTabMenu(gameObject).SetOnBoardHeroList(mother.key);
+		SelectTabMenu menu = SelectTabMenu.CreateTabMenu(gameObject);
+		menu.SetOnBoardHeroList(mother.key, part => {
+			SendSetLeader(part.m_tab_item_data.personal_id);
+			menu.CloseAndDestroy();
+		});
 	}
 
 	/// <summary>

@@ -560,11 +560,11 @@ namespace Studio.Tests
 
 		// Job 3: the header's leader button, tapped in the home port, lists the heroes who can board
 		// the mother ship; the list's sort button lays them out in the order of the key tapped, and
-		// its back button closes it.
+		// its back button closes it; a hero tapped in the list goes on board and the list closes.
 		[Fact]
 		public void TheLeaderButtonListsTheHeroesWhoCanBoardTheMotherShip()
 		{
-			TestBoot.IntoHomePort();
+			var player = TestBoot.IntoHomePort();
 			foreach (var (hero, level, rarity) in new[] { (3, 20, 3), (2, 30, 5) })
 				Assert.True(Run(DbgDbgUserHeroRequest.Create(0, hero, 0, 0, level, rarity, 0, 0, 1, 0, "")).success);
 			TakeIn(Run(GameGetUserDataRequest.Create()).response);
@@ -585,6 +585,14 @@ namespace Studio.Tests
 			}
 			Field<UIEventListener>(menu, "m_back_button").gameObject.SendMessage("OnClick");	// the back button puts the list away
 			FramesUntil(() => menu == null);
+
+			// Opened again, a hero tapped in the list goes on board the mother ship and the list closes.
+			leader.GetLeaderButton.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+			menu = SelectTabMenu.s_select_tab_menu;
+			Host.Frame();
+			SelectTabItemPart third = Array.Find(Field<SelectTabMenuList>(menu, "m_list").GetComponentsInChildren<SelectTabItemPart>(), p => p.m_tab_item_data.id == 3);
+			third.m_item_button.gameObject.SendMessage("OnClick");
+			FramesUntil(() => menu == null && player.Formation.TryGetValue("user_hero_id", out string id) && id == third.m_tab_item_data.personal_id.ToString());
 		}
 
 		// Job 1: the home port's queued dialogs come one after another: a start that brings the
