@@ -43,10 +43,9 @@ public class CrewSettingHeroPart : MonoBehaviour
 			m_slot_icons[i].gameObject.SetActive(i < hero.slot_num);
 			m_slot_crews[i] = (i < crews.Length) ? crews[i] : null;
 			m_slot_icons[i].SetCrew(m_slot_crews[i], true);
-			if (m_slot_crews[i] != null) {
-				selected_on_board |= m_slot_crews[i].user_crew_id == m_selected_user_crew_id;
-			}
-			m_slot_icons[i].SetSelectFrame(false);
+			bool selected = m_slot_crews[i] != null && m_slot_crews[i].user_crew_id == m_selected_user_crew_id;
+			selected_on_board |= selected;
+			m_slot_icons[i].SetSelectFrame(selected);
 		}
 		if (!selected_on_board) {
 			m_selected_user_crew_id = 0;

@@ -289,7 +289,8 @@ namespace Studio.Tests
 		// Job 3: from the home port the hero list's info opens the crew setting window on the tapped
 		// crew slots (as the game opens it); a crew tapped in the list is set on board through the
 		// dialog and its request, and with the slot tapped another crew takes its place: the first
-		// comes back to the list. The hero's slots show what the server holds.
+		// comes back to the list. The hero's slots show what the server holds; a slot's crew
+		// reinforced stays selected.
 		[Fact]
 		public void CrewAreSetIntoAHerosSlotAndTakenOutFromTheHomePort()
 		{
@@ -325,6 +326,14 @@ namespace Studio.Tests
 			SetOnBoard(9002);
 			Assert.Equal(0L, (long)player.Crews[0]["user_hero_id"]);
 			Assert.Contains(window.CrewPart.CrewList.Crews, c => c.UserData.user_crew_id == 9001);
+
+			// The tapped slot's crew reinforced stays the selected one, its frame shown.
+			TapIcon(slots[0]);
+			Field<UIButton>(window.HeroPart, "m_reinforce_button").gameObject.SendMessage("OnClick");
+			window.Dialog.GetTutorialReinforceOkBtn().SendMessage("OnClick");
+			FramesUntil(() => slots[0].UserData?.level == 2);
+			Assert.Equal(9002L, window.HeroPart.SelectedUserCrewID);
+			Assert.True(Field<GameObject>(slots[0], "m_select_frame").activeSelf);
 		}
 
 		// Job 3: the crew setting window, closed and opened again from the hero list for a hero
