@@ -45,9 +45,10 @@ namespace Studio.Tests
 
 		// Job 5: from the home port the item box opens (as the side tab's item button's handler
 		// opens it) on the items tab listing each item the player holds: the stamina potion the
-		// shop sells ahead of the gold ticket. The items tab tapped again stays the one shown, and
-		// the gold ticket's use button spends the last one through the request: the server adds
-		// its gold and the list shows the potion alone. The wanted poster tab lists the player's
+		// shop sells and the PvP cost potion ahead of the gold ticket, the grand arena cost potion
+		// after. The items tab tapped again stays the one shown, and the gold ticket's use button
+		// spends the last one through the request: the server adds its gold and the list shows
+		// the potions alone. The wanted poster tab lists the player's
 		// poster, too few for its hero, with where to get more; the drawings tab none (and says so).
 		[Fact]
 		public void TheItemBoxListsItemsByTabAndUsesAGoldTicket()
@@ -57,19 +58,22 @@ namespace Studio.Tests
 			player.AddItem(category, 500, 1);
 			player.AddItem(ItemDef.STAMINA_RECOVERY_POTION, 0, 1);
 			player.AddItem(ItemDef.HERO_WANTED_POSTER, 10, 1);	// hero 10 asks 3
+			player.AddItem(ItemDef.PVP_RECOVERY_POTION, 0, 1);
+			player.AddItem(ItemDef.GA_COST_RECOVERY_POTION, 0, 1);
 			TakeIn(Run(GameGetUserDataRequest.Create()).response);
 			long gold = UserDataManager.Param.gold;
 
 			ItemBoxWindow box = ItemBoxWindow.CreateAndOpen();
 			ItemBoxCell[] Listed() => Array.FindAll(box.GetComponentsInChildren<ItemBoxCell>(), c => c.GetItem() != null);
 			FramesUntil(() => Listed().Length > 0);
-			Assert.Equal(new[] { ItemDef.STAMINA_RECOVERY_POTION, category }, Array.ConvertAll(Listed(), c => c.GetItem().category));
+			Assert.Equal(new[] { ItemDef.STAMINA_RECOVERY_POTION, ItemDef.PVP_RECOVERY_POTION, category, ItemDef.GA_COST_RECOVERY_POTION }, Array.ConvertAll(Listed(), c => c.GetItem().category));
+			Assert.Equal(Localization.Get("ITEM_BOX_BUTTON_USE"), Listed()[1].m_button_text.text);
 			var tabs = box.GetComponent<ScrollListWithTabWindow>();
 			tabs.m_toggles[0].gameObject.SendMessage("OnClick");
 			Assert.Equal(0, tabs.GetSelectedToggleIndex());
 
 			Array.Find(Listed(), c => c.GetItem().category == category).m_button_2_l.gameObject.SendMessage("OnClick");
-			FramesUntil(() => player.ItemNum(category, 500) == 0 && Listed().Length == 1);
+			FramesUntil(() => player.ItemNum(category, 500) == 0 && Listed().Length == 3);
 			Assert.Equal(gold + 500, player.Gold);
 			Assert.Equal(ItemDef.STAMINA_RECOVERY_POTION, Listed()[0].GetItem().category);
 
