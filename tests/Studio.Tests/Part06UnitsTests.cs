@@ -45,9 +45,10 @@ namespace Studio.Tests
 
 		// Job 5: from the home port the item box opens (as the side tab's item button's handler
 		// opens it) on the items tab listing each item the player holds: the stamina potion the
-		// shop sells ahead of the gold ticket. The items tab tapped again stays the one shown, and
-		// the gold ticket's use button spends the last one through the request: the server adds
-		// its gold and the list shows the potion alone. The wanted poster tab lists the player's
+		// shop sells and the PvP cost potion ahead of the gold ticket, the grand arena cost potion
+		// after. The items tab tapped again stays the one shown, and the gold ticket's use button
+		// spends the last one through the request: the server adds its gold and the list shows
+		// the potions alone. The wanted poster tab lists the player's
 		// poster, too few for its hero, with where to get more; the drawings tab none (and says so).
 		[Fact]
 		public void TheItemBoxListsItemsByTabAndUsesAGoldTicket()
@@ -57,19 +58,22 @@ namespace Studio.Tests
 			player.AddItem(category, 500, 1);
 			player.AddItem(ItemDef.STAMINA_RECOVERY_POTION, 0, 1);
 			player.AddItem(ItemDef.HERO_WANTED_POSTER, 10, 1);	// hero 10 asks 3
+			player.AddItem(ItemDef.PVP_RECOVERY_POTION, 0, 1);
+			player.AddItem(ItemDef.GA_COST_RECOVERY_POTION, 0, 1);
 			TakeIn(Run(GameGetUserDataRequest.Create()).response);
 			long gold = UserDataManager.Param.gold;
 
 			ItemBoxWindow box = ItemBoxWindow.CreateAndOpen();
 			ItemBoxCell[] Listed() => Array.FindAll(box.GetComponentsInChildren<ItemBoxCell>(), c => c.GetItem() != null);
 			FramesUntil(() => Listed().Length > 0);
-			Assert.Equal(new[] { ItemDef.STAMINA_RECOVERY_POTION, category }, Array.ConvertAll(Listed(), c => c.GetItem().category));
+			Assert.Equal(new[] { ItemDef.STAMINA_RECOVERY_POTION, ItemDef.PVP_RECOVERY_POTION, category, ItemDef.GA_COST_RECOVERY_POTION }, Array.ConvertAll(Listed(), c => c.GetItem().category));
+			Assert.Equal(Localization.Get("ITEM_BOX_BUTTON_USE"), Listed()[1].m_button_text.text);
 			var tabs = box.GetComponent<ScrollListWithTabWindow>();
 			tabs.m_toggles[0].gameObject.SendMessage("OnClick");
 			Assert.Equal(0, tabs.GetSelectedToggleIndex());
 
 			Array.Find(Listed(), c => c.GetItem().category == category).m_button_2_l.gameObject.SendMessage("OnClick");
-			FramesUntil(() => player.ItemNum(category, 500) == 0 && Listed().Length == 1);
+			FramesUntil(() => player.ItemNum(category, 500) == 0 && Listed().Length == 3);
 			Assert.Equal(gold + 500, player.Gold);
 			Assert.Equal(ItemDef.STAMINA_RECOVERY_POTION, Listed()[0].GetItem().category);
 
@@ -154,7 +158,7 @@ namespace Studio.Tests
 		// Job 7: from the home port's options (opened as the side tab's option button opens them)
 		// the profile tab's name button opens the name input window; an empty name cannot be
 		// decided, a new one is confirmed in the dialog, sent, and becomes the player's name here,
-		// on the server and in the profile tab, and the window closes.
+		// on the server (as sent, its leading space kept) and in the profile tab, and the window closes.
 		[Fact]
 		public void ANameIsCheckedConfirmedAndSentFromTheHomePort()
 		{
@@ -173,16 +177,16 @@ namespace Studio.Tests
 			input.value = "   ";
 			Assert.False(decide.isEnabled);
 
-			input.value = "Anne";
+			input.value = " Anne";	// a leading space stays, as the window sends it
 			Assert.True(decide.isEnabled);
 			decide.gameObject.SendMessage("OnClick");
 			DialogBase confirm = null;
 			FramesUntil(() => (confirm = Array.Find(UnityEngine.Object.FindObjectsOfType<DialogBase>(), d => d.m_noYes.m_btn_accept.gameObject.activeInHierarchy)) != null);
 			confirm.m_noYes.m_btn_accept.gameObject.SendMessage("OnClick");
 			FramesUntil(() => window == null);
-			Assert.Equal("Anne", UserDataManager.Param.name);
-			Assert.Equal("Anne", player.Name);
-			Assert.Equal("Anne", Field<UILabel>(profile, "m_player_name").text);
+			Assert.Equal(" Anne", UserDataManager.Param.name);
+			Assert.Equal(" Anne", player.Name);
+			Assert.Equal(" Anne", Field<UILabel>(profile, "m_player_name").text);
 		}
 
 		// Job 2: the home port's hero list landmark, tapped, opens the list on the player's heroes;
@@ -290,7 +294,8 @@ namespace Studio.Tests
 		// Job 3: from the home port the hero list's info opens the crew setting window on the tapped
 		// crew slots (as the game opens it); a crew tapped in the list is set on board through the
 		// dialog and its request, and with the slot tapped another crew takes its place: the first
-		// comes back to the list. The hero's slots show what the server holds.
+		// comes back to the list. The hero's slots show what the server holds; a slot's crew
+		// reinforced stays selected.
 		[Fact]
 		public void CrewAreSetIntoAHerosSlotAndTakenOutFromTheHomePort()
 		{
@@ -326,6 +331,14 @@ namespace Studio.Tests
 			SetOnBoard(9002);
 			Assert.Equal(0L, (long)player.Crews[0]["user_hero_id"]);
 			Assert.Contains(window.CrewPart.CrewList.Crews, c => c.UserData.user_crew_id == 9001);
+
+			// The tapped slot's crew reinforced stays the selected one, its frame shown.
+			TapIcon(slots[0]);
+			Field<UIButton>(window.HeroPart, "m_reinforce_button").gameObject.SendMessage("OnClick");
+			window.Dialog.GetTutorialReinforceOkBtn().SendMessage("OnClick");
+			FramesUntil(() => slots[0].UserData?.level == 2);
+			Assert.Equal(9002L, window.HeroPart.SelectedUserCrewID);
+			Assert.True(Field<GameObject>(slots[0], "m_select_frame").activeSelf);
 		}
 
 		// Job 3: the crew setting window, closed and opened again from the hero list for a hero
@@ -560,11 +573,12 @@ namespace Studio.Tests
 		}
 
 		// Job 3: the header's leader button, tapped in the home port, lists the heroes who can board
-		// the mother ship; the list's sort button lays them out in the order of the key tapped.
+		// the mother ship; the list's sort button lays them out in the order of the key tapped, and
+		// its back button closes it; a hero tapped in the list goes on board and the list closes.
 		[Fact]
 		public void TheLeaderButtonListsTheHeroesWhoCanBoardTheMotherShip()
 		{
-			TestBoot.IntoHomePort();
+			var player = TestBoot.IntoHomePort();
 			foreach (var (hero, level, rarity) in new[] { (3, 20, 3), (2, 30, 5) })
 				Assert.True(Run(DbgDbgUserHeroRequest.Create(0, hero, 0, 0, level, rarity, 0, 0, 1, 0, "")).success);
 			TakeIn(Run(GameGetUserDataRequest.Create()).response);
@@ -583,6 +597,16 @@ namespace Studio.Tests
 				Host.Frame();
 				Assert.Equal(order, Shown());
 			}
+			Field<UIEventListener>(menu, "m_back_button").gameObject.SendMessage("OnClick");	// the back button puts the list away
+			FramesUntil(() => menu == null);
+
+			// Opened again, a hero tapped in the list goes on board the mother ship and the list closes.
+			leader.GetLeaderButton.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+			menu = SelectTabMenu.s_select_tab_menu;
+			Host.Frame();
+			SelectTabItemPart third = Array.Find(Field<SelectTabMenuList>(menu, "m_list").GetComponentsInChildren<SelectTabItemPart>(), p => p.m_tab_item_data.id == 3);
+			third.m_item_button.gameObject.SendMessage("OnClick");
+			FramesUntil(() => menu == null && player.Formation.TryGetValue("user_hero_id", out string id) && id == third.m_tab_item_data.personal_id.ToString());
 		}
 
 		// Job 1: the home port's queued dialogs come one after another: a start that brings the
