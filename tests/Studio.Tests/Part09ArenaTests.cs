@@ -526,7 +526,8 @@ namespace Studio.Tests
 
 		// Job 5: the home port's chat starts with the rooms listed and the player in a channel; the
 		// chat button's log window keeps its send button off while only blanks are typed, and a
-		// message sent from it comes back in its list, its cell showing it; another player's message is received, and
+		// message sent from it comes back in its list, its cell showing it, and one sent after the
+		// all tab and the channel tab again goes to the channel; another player's message is received, and
 		// the chat's friend dialog reports it as unfair; its message to its own guild is not received.
 		[Fact]
 		public void ChatListsRoomsSendsReceivesAndReportsAMessage()
@@ -562,6 +563,14 @@ namespace Studio.Tests
 			Frames(() => chat.MessageList.Any(m => m.user_id == rival.UserId));
 			guilds.Remove(id);
 			long said = chat.MessageList.Single(m => m.user_id == rival.UserId).uid;
+			// The all tab, then the channel tab again: a message sent goes to the channel.
+			var tabs = Field<Array>(log, "m_toggles");
+			Tap(Field<UIToggle>(tabs.GetValue(1), "m_toggle"));
+			Assert.Equal(ChatCategoryName.ALL, ChatViewController.SelectCategory);
+			Tap(Field<UIToggle>(tabs.GetValue(0), "m_toggle"));
+			input.value = "back";
+			Tap(send);
+			Frames(() => TestServers.Server.ChatMessages.Any(m => m.Msg == "back" && m.Cat == ChatCategoryName.CHANNEL && m.Chan == ChatViewController.SelectChannel));
 
 			ChatViewController.Instance.OpenFriendDialog(rival.UserId);
 			Frames(() => Live<ChatFriendWindow>().Length == 1);
