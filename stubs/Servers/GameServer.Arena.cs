@@ -8,6 +8,9 @@ public sealed partial class StandInServer
 	// ResCode values of these routes (ResCode.cs).
 	public const int FriendRequestSelf = 20001;
 	public const int FriendRequestNotFound = 20003;
+	public const int FriendMaxOver = 20004, FriendTargetMaxOver = 20005;
+	/// <summary>The friends a player may hold (friend_num_max).</summary>
+	public const int FriendMax = 20;
 	public const int GroupAlreadyEntried = 1803;
 
 	/// <summary>Friend status of one player towards another: 1 requested, 2 request received, 3 friends.</summary>
@@ -96,14 +99,16 @@ public sealed partial class StandInServer
 
 	partial void AddArenaRoutes()
 	{
-		// Friends: a request marks both players, an accept makes them friends, a deny or a release
-		// drops both sides.
+		// Friends: a request marks both players, an accept makes them friends (neither past
+		// FriendMax friends), a deny or a release drops both sides.
 		Game("game/RequestFriend.do", true, (form, p) =>
 		{
 			var other = PlayerById(Int(form, "user_id"));
 			if (other == null) return Fail(FriendRequestNotFound, "no such user");
 			if (other == p) return Fail(FriendRequestSelf, "a request to oneself");
 			if (ArenaOf(p).Friends.ContainsKey(other.UserId)) return Fail(IllegalArgument, "already requested or friends");
+			if (FriendsFull(p)) return Fail(FriendMaxOver, "friends full");
+			if (FriendsFull(other)) return Fail(FriendTargetMaxOver, "the player's friends full");
 			SetFriend(p, other, FriendRequested, FriendReceived);
 			return Ok();
 		});
@@ -111,6 +116,8 @@ public sealed partial class StandInServer
 		{
 			var other = PlayerById(Int(form, "user_id"));
 			if (other == null || ArenaOf(p).Friends.GetValueOrDefault(other.UserId) != FriendReceived) return Fail(DataNotExist, "no such request");
+			if (FriendsFull(p)) return Fail(FriendMaxOver, "friends full");
+			if (FriendsFull(other)) return Fail(FriendTargetMaxOver, "the player's friends full");
 			SetFriend(p, other, FriendFriend, FriendFriend);
 			return Ok();
 		});
@@ -309,7 +316,7 @@ public sealed partial class StandInServer
 	{
 		var state = ArenaOf(p);
 		userData["friends"] = state.Friends.Select(f => PlayerById(f.Key)).Where(o => o != null).Select(o => (object)FriendProfile(p, o)).ToList();
-		userData["friend"] = new Dictionary<string, object> { ["friend_num_max"] = 20 };
+		userData["friend"] = new Dictionary<string, object> { ["friend_num_max"] = FriendMax };
 		var param = (Dictionary<string, object>)userData["param"];
 		param["pvp_cost"] = state.PvPCost;
 		param["pvp_cost_max"] = PvPCostMax;
@@ -332,6 +339,8 @@ public sealed partial class StandInServer
 		ArenaOf(other).Friends[p.UserId] = theirs;
 		ArenaOf(other).NewFriends.Add(p.UserId);
 	}
+
+	bool FriendsFull(GamePlayer p) => ArenaOf(p).Friends.Values.Count(s => s == FriendFriend) >= FriendMax;
 
 	void DropFriend(GamePlayer p, GamePlayer other)
 	{

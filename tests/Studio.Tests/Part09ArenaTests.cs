@@ -599,9 +599,9 @@ namespace Studio.Tests
 		}
 
 		// Job 6: the friend menu's window lists the received requests on its approval tab, denies one
-		// and accepts another from their cells; the search tab finds a player by the friend code
-		// typed in and requests them from the result cell; the new friend shows on the friend list
-		// and is released from there; a code no player has hides the result, and the player found
+		// and accepts another from their cells (refused while the friends are full); the search tab
+		// finds a player by the friend code typed in and requests them from the result cell; the new
+		// friend shows on the friend list and is released from there; a code no player has hides the result, and the player found
 		// is visited from the result cell.
 		[Fact]
 		public void FriendWindowAcceptsARequestAndRequestsAndVisitsAPlayerFound()
@@ -629,6 +629,13 @@ namespace Studio.Tests
 			Tap(Field<UIButton[]>(Live<FriendCell>().Single(c => Field<UILabel>(c, "m_name_label").text == "arena-friend-denied"), "m_sub_buttons")[FriendWindow.TabType.FriendApproval]);
 			Frames(() => !TestServers.Server.ArenaOf(denied).Friends.ContainsKey(p.UserId) && !connector.IsConnecting);
 			var cell = Live<FriendCell>().Single(c => Field<UILabel>(c, "m_name_label").text == "arena-friend-asking");
+			// With the friends full (friend_num_max), the accept is refused and the request stays.
+			var friends = TestServers.Server.ArenaOf(p).Friends;
+			for (int i = 1; i <= Servers.StandInServer.FriendMax; i++) friends[-i] = Friend;
+			Tap(Field<UIButton[]>(cell, "m_main_buttons")[FriendWindow.TabType.FriendApproval]);
+			Frames(() => !connector.IsConnecting);
+			Assert.Equal(Received, TestServers.Server.ArenaOf(p).Friends[asking.UserId]);
+			for (int i = 1; i <= Servers.StandInServer.FriendMax; i++) friends.Remove(-i);
 			Tap(Field<UIButton[]>(cell, "m_main_buttons")[FriendWindow.TabType.FriendApproval]);
 			Frames(() => TestServers.Server.ArenaOf(asking).Friends.GetValueOrDefault(p.UserId) == Friend && !connector.IsConnecting);
 
