@@ -75,8 +75,10 @@ public sealed partial class StandInServer
 	public readonly Dictionary<int, string> ChatGroupRooms = new Dictionary<int, string>();
 	public readonly List<ChatMessage> ChatMessages = new List<ChatMessage>();
 	public readonly List<long> ChatReports = new List<long>();
-	/// <summary>The battles fought in the league, as its replay log lists them.</summary>
+	/// <summary>The battles fought in the PvP league, as its replay log lists them.</summary>
 	public readonly List<Dictionary<string, object>> LeagueReplayLogs = new List<Dictionary<string, object>>();
+	/// <summary>The matches fought in the grand arena league, as its replay log lists them.</summary>
+	public readonly List<Dictionary<string, object>> GALeagueReplayLogs = new List<Dictionary<string, object>>();
 	long nextChatUid = 1;
 
 	public ArenaState ArenaOf(GamePlayer p)
@@ -229,7 +231,7 @@ public sealed partial class StandInServer
 			if (other == null) return Fail(DataNotExist, "no such user");
 			return Ok(new() { ["last_attack_time"] = 0, ["history"] = new[] { League(other) }, ["party1"] = other.Ships, ["party2"] = new List<object>(), ["party3"] = new List<object>() });
 		});
-		Game("game/GetLeagueReplayLog.do", true, (form, p) => Ok(new() { ["replay_logs"] = LeagueReplayLogs }));
+		Game("game/GetLeagueReplayLog.do", true, (form, p) => Ok(new() { ["replay_logs"] = Int(form, "league_type") == 1 ? LeagueReplayLogs : GALeagueReplayLogs }));
 		Game("game/GetLeagueResult.do", true, (form, p) =>
 		{
 			var result = ArenaOf(p).LeagueResult;

@@ -4,8 +4,9 @@
 // (its id, its quest, its round), the enemy fleet of a quest is made from the quest id, and a PvP
 // opponent is another player of this server (a revenge's is the raider of its defence log). PvP
 // points are the league's (ArenaState.LeaguePoint): a win gives PvPWinPoint, a loss takes
-// PvPLosePoint, and its end logs an attack for the player and a defence for the opponent; a
-// continue costs ContinueCp, a PvP battle PvPCostGold and one of the player's PvP cost.
+// PvPLosePoint, and its end logs an attack for the player, a defence for the opponent and the
+// battle in the league's replay log; a continue costs ContinueCp, a PvP battle PvPCostGold and
+// one of the player's PvP cost.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -111,6 +112,9 @@ public sealed partial class StandInServer
 			{
 				ArenaOf(p).PvPAttackLogs.Add(PvPLog("attack_log_id", opponent, to, win, form, to - from));
 				ArenaOf(opponent).PvPDefenceLogs.Add(PvPLog("defence_log_id", p, PvPPoint(opponent), !win, form, 0));
+				string replay = form.GetValueOrDefault("replay_cmd", "");
+				LeagueReplayLogs.Add(LeagueReplayLog(p, opponent, win, replay != "", "pvp_log",
+					new Dictionary<string, object> { ["replay_cmd"] = replay, ["atk_party"] = p.Ships, ["def_party"] = opponent.Ships }));
 			});
 			return Ok(new()
 			{
@@ -155,6 +159,14 @@ public sealed partial class StandInServer
 		[idKey] = nextUniqueId++, ["name"] = other.Account, ["user_id"] = other.UserId, ["level"] = 1 + other.ClearedQuests.Count / 3, ["rank_point"] = point, ["is_succeed"] = succeed ? 1 : 0,
 		["gold"] = Int(form, "gold"), ["food"] = Int(form, "food"), ["star"] = Int(form, "point"), ["rank_point_changed"] = changed, ["is_new"] = 1, ["battle_date"] = NowMsec(),
 		["can_replay"] = 0, ["replay_cmd"] = form.GetValueOrDefault("replay_cmd", ""), ["revenge_type"] = 0,
+	};
+
+	/// <summary>A league replay log of a match (its log under key: pvp_log or the grand arena's rounds, ga_log).</summary>
+	Dictionary<string, object> LeagueReplayLog(GamePlayer attacker, GamePlayer defender, bool win, bool canReplay, string key, object log) => new Dictionary<string, object>
+	{
+		["log_id"] = nextUniqueId++, ["can_replay"] = canReplay ? 1 : 0, ["battle_date"] = NowMsec(), [key] = log,
+		["atk_player"] = new Dictionary<string, object> { ["user_id"] = attacker.UserId, ["name"] = attacker.Account, ["level"] = 1 + attacker.ClearedQuests.Count / 3, ["is_win"] = win ? 1 : 0, ["rank"] = LeagueRank(attacker) },
+		["def_player"] = new Dictionary<string, object> { ["user_id"] = defender.UserId, ["name"] = defender.Account, ["level"] = 1 + defender.ClearedQuests.Count / 3, ["is_win"] = win ? 0 : 1, ["rank"] = LeagueRank(defender) },
 	};
 
 	/// <summary>A grand arena log: a PvP log with each round as the end request sent it (the attacker's side), which its replay plays.</summary>

@@ -351,6 +351,7 @@ public sealed partial class StandInServer
 			{
 				ArenaOf(p).GAAttackLogs.Add(GALog("attack_log_id", opponent, to, win, form, to - from, p, opponent));
 				ArenaOf(opponent).GADefenceLogs.Add(GALog("defence_log_id", p, PvPPoint(opponent), !win, form, 0, p, opponent));
+				GALeagueReplayLogs.Add(LeagueReplayLog(p, opponent, win, true, "ga_log", ArenaOf(p).GAAttackLogs.Last()["round_log_data"]));
 			});
 			return Ok(new() { ["result"] = new Dictionary<string, object> { ["my_rank_before"] = PvPRank(before, p), ["my_rank"] = PvPRank(after, p), ["my_rank_point_before"] = before, ["my_rank_point"] = after } });
 		});

@@ -132,7 +132,8 @@ namespace Studio.Tests
 		}
 
 		// Job 3, logs: a PvP battle's end (the request the result screen sends) is logged as the
-		// player's attack, which the log window's attack tab lists, and as the opponent's defence.
+		// player's attack, which the log window's attack tab lists, and as the opponent's defence;
+		// the league window's replay log lists it (job 1).
 		[Fact]
 		public void PvPBattleEndIsLoggedAsTheAttackAndTheOpponentsDefence()
 		{
@@ -145,7 +146,8 @@ namespace Studio.Tests
 			Tap(button);
 			Frames(() => SortieSelectWindow.Instance != null);
 			Assert.NotNull(Run(GameConsumePvPCostRequest.Create()));
-			Assert.NotNull(Run(GameEndPvPBattleRequest.Create(1, 1, 3, 0, 0, 90, "", "", "", "", "", "", "", "")));
+			TestServers.Server.LeagueReplayLogs.Clear();
+			Assert.NotNull(Run(GameEndPvPBattleRequest.Create(1, 1, 3, 0, 0, 90, "pvp battle", "", "", "", "", "", "", "")));
 			Assert.Equal(p.UserId, (int)TestServers.Server.ArenaOf(opponent).PvPDefenceLogs.Last()["user_id"]);
 
 			Tap(Field<UIEventListener>(window.PvPMenu, "m_log_button"));
@@ -154,6 +156,15 @@ namespace Studio.Tests
 			Tap(PvPLogWindow.Instance.m_window.m_toggles[1]);
 			Frames(() => Live<PvPLogCell>().Length == 1);
 			Assert.Equal(opponent.Account, Field<UILabel>(Live<PvPLogCell>()[0], "m_name").text);
+
+			// The league window's replay log lists the battle, replayed with its command.
+			Tap(Field<UIEventListener>(window.PvPMenu, "m_ranking_button"));
+			Frames(() => Live<LeagueRankingCell>().Length > 0);
+			Tap(Field<UIButton>(Live<UILeagueButton>().Single(b => b.name == "m_button_replaylog"), "m_button"));
+			Frames(() => Live<LeagueReplayLogCell>().Length == 1);
+			Assert.Equal(opponent.Account, Field<SvLeagueReplayLog>(Live<LeagueReplayLogCell>()[0], "m_replay_log").def_player.name);
+			Tap(Field<UIButton>(Live<LeagueReplayLogCell>()[0], "m_button_replay"));
+			Assert.Equal("pvp battle", GameWork.s_btl_start_data.replay_cmd);
 			Host.Reset();
 		}
 
@@ -450,7 +461,8 @@ namespace Studio.Tests
 
 		// Job 4, logs: a grand arena match's end (the request the result screen sends), won in rounds 1
 		// and 3, pays the gold and food it sends and is logged as the player's attack, which the log
-		// window's attack tab lists and replays round by round, and as the opponent's defence.
+		// window's attack tab lists and replays round by round, and as the opponent's defence; the
+		// league window's replay log lists it (job 1).
 		[Fact]
 		public void GrandArenaEndIsLoggedAsTheAttackAndTheOpponentsDefence()
 		{
@@ -459,6 +471,7 @@ namespace Studio.Tests
 			var opponent = TestServers.Server.PlayersByAccount.Values.Where(o => o != p).OrderBy(o => o.UserId).First();
 			long gold = p.Gold, food = p.Food;
 			Assert.NotNull(Run(GameReadyGABattleRequest.Create(0, 0)));
+			TestServers.Server.GALeagueReplayLogs.Clear();
 			Assert.NotNull(Run(GameEndGABattleRequest.Create(1, 1, 0, 1, 30, 40, 90, "0_0_0", "10_20_30", "", "", "")));
 			TestServers.Server.ArenaOf(p).LeaguePoint = 0;
 			Assert.Equal((gold + 30, food + 40), (p.Gold, p.Food));
@@ -475,6 +488,15 @@ namespace Studio.Tests
 			Tap(Field<UIButton>(Live<GrandArenaLogCell>()[0], "m_button_replay"));
 			var trophies = Field<Array>(Live<GrandArenaReplayWindow>().Single(), "m_rounds").Cast<object>().Select(r => Field<GameObject[]>(Field<UIGrandArenaTrophy>(r, "m_trophy"), "m_states")).ToArray();
 			Assert.Equal(new[] { (true, false), (false, true), (true, false) }, trophies.Select(states => (states[1].activeSelf, states[2].activeSelf)));
+
+			// The grand arena league window's replay log lists the match with its rounds.
+			Tap(Field<UIEventListener>(window.GAMenu, "m_ranking_button"));
+			Frames(() => Live<LeagueRankingCell>().Length > 0);
+			Tap(Field<UIButton>(Live<UILeagueButton>().Single(b => b.name == "m_button_replaylog"), "m_button"));
+			Frames(() => Live<LeagueReplayLogCell>().Length == 1);
+			var match = Field<SvLeagueReplayLog>(Live<LeagueReplayLogCell>()[0], "m_replay_log");
+			Assert.Equal(opponent.Account, match.def_player.name);
+			Assert.Equal(new[] { 1, 0, 1 }, match.ga_log.Select(r => r.result));
 			Host.Reset();
 		}
 
