@@ -25,6 +25,8 @@ public sealed partial class StandInServer
 	/// <summary>The grand arena's cost a player holds at most (and starts with).</summary>
 	public const int GACostMax = 5;
 	public const int GACostRecoverySec = 600;
+	/// <summary>A ranking's term from now, and the reward period after it (a guess: a week each); times go in msec, as the client reads them.</summary>
+	public const long RankingTermMsec = 7L * 24 * 3600 * 1000;
 
 	public sealed class ChatMessage
 	{
@@ -191,7 +193,7 @@ public sealed partial class StandInServer
 		Game("game/GetPvPRewardInfo.do", true, (form, p) => Ok(new()
 		{
 			["rank"] = Int(form, "is_first") == 1 ? 0 : LeagueRank(p),
-			["next_start"] = Now(), ["next_end"] = Now() + 7L * 24 * 3600, ["next_end_margin"] = 0,
+			["next_start"] = NowMsec(), ["next_end"] = NowMsec() + RankingTermMsec, ["next_end_margin"] = 0,
 		}));
 
 		// Leagues (PvP and grand arena alike): one league of every player, ranked by league point.
@@ -242,7 +244,8 @@ public sealed partial class StandInServer
 		// Rankings: every player by league point.
 		Game("game/GetUserRanking.do", true, (form, p) => Ok(new()
 		{
-			["ranking_id"] = Int(form, "ranking_id"), ["start_time"] = Now(), ["end_time"] = Now() + 7L * 24 * 3600, ["start_reward_time"] = 0, ["end_reward_time"] = 0,
+			["ranking_id"] = Int(form, "ranking_id"), ["start_time"] = NowMsec(), ["end_time"] = NowMsec() + RankingTermMsec,
+			["start_reward_time"] = NowMsec() + RankingTermMsec, ["end_reward_time"] = NowMsec() + 2 * RankingTermMsec,
 			["top_players"] = LeaguePlayers().Select(o => (object)RankingPlayer(o)).ToList(), ["near_players"] = new[] { RankingPlayer(p) },
 			["reward_list"] = new[] { new Dictionary<string, object> { ["start_rank"] = 1, ["end_rank"] = 3, ["items"] = new[] { Item(new GameItem { Category = 1, Id = 0, Num = 100 }) } } },
 			["pre_top_players"] = new List<object>(),
@@ -250,7 +253,8 @@ public sealed partial class StandInServer
 		// Guilds by guild point; the player's guild stands among the near ones (the guild chain's ranking: GameServer.GvG.cs).
 		Game("game/GetGuildRanking.do", true, (form, p) => Int(form, "ranking_id") == GuildChainRankingId ? Ok(GuildChainRanking(p)) : Ok(new()
 		{
-			["ranking_id"] = Int(form, "ranking_id"), ["start_time"] = Now(), ["end_time"] = Now() + 7L * 24 * 3600, ["start_reward_time"] = 0, ["end_reward_time"] = 0,
+			["ranking_id"] = Int(form, "ranking_id"), ["start_time"] = NowMsec(), ["end_time"] = NowMsec() + RankingTermMsec,
+			["start_reward_time"] = NowMsec() + RankingTermMsec, ["end_reward_time"] = NowMsec() + 2 * RankingTermMsec,
 			["top_guilds"] = RankedGuilds().Select(g => (object)RankingGuild(g)).ToList(),
 			["near_guilds"] = RankedGuilds().Where(g => g == GuildOf(p)).Select(g => (object)RankingGuild(g)).ToList(),
 			["reward_guilds"] = new List<object>(), ["pre_top_guilds"] = new List<object>(),
@@ -401,7 +405,7 @@ public sealed partial class StandInServer
 	{
 		var player = LeagueRankingPlayer(o);
 		player["last_attack_time"] = 0;
-		player["time"] = Now();
+		player["time"] = NowMsec();
 		player["pvp"] = League(o);
 		player["ga"] = League(o);
 		return player;
@@ -411,7 +415,7 @@ public sealed partial class StandInServer
 
 	Dictionary<string, object> RankingGuild(GameGuild g) => new Dictionary<string, object>
 	{
-		["guild_id"] = g.Id, ["name"] = g.Name, ["level"] = 1, ["point"] = g.GuildPoint, ["time"] = Now(), ["rank"] = RankedGuilds().IndexOf(g) + 1,
+		["guild_id"] = g.Id, ["name"] = g.Name, ["level"] = 1, ["point"] = g.GuildPoint, ["time"] = NowMsec(), ["rank"] = RankedGuilds().IndexOf(g) + 1,
 		["hero_id"] = 1, ["hero_rarity"] = 1, ["hero_level"] = 1, ["hero_awakening"] = 0,
 	};
 

@@ -319,7 +319,10 @@ namespace Studio.Tests
 			var ranking = RankingWindow.OpenPlayerRanking(RankingCountTypeDef.NONE, 0);
 			var total = Field<UIDynamicContent>(ranking, "m_total_ranking_list");
 			Frames(() => total.GetComponentsInChildren<RankingCell>().Any(c => Field<int>(c, "m_index") == 0));
-			Assert.Equal(p.Account, Field<UILabel>(total.GetComponentsInChildren<RankingCell>().Single(c => Field<int>(c, "m_index") == 0), "m_name").text);
+			var first = total.GetComponentsInChildren<RankingCell>().Single(c => Field<int>(c, "m_index") == 0);
+			Assert.Equal(p.Account, Field<UILabel>(first, "m_name").text);
+			// Its time is of this year (the server's times are in msec), as is the reward tab's reward period below.
+			Assert.Contains(DateTime.UtcNow.Year + "/", Field<UILabel>(first, "m_time").text);
 			Assert.Equal(p.Account, Field<UILabel>(Field<Transform>(ranking, "m_player_node_total_ranking").GetComponentInChildren<RankingCell>(), "m_name").text);
 
 			Tap(ranking.GetComponent<RankingTabListWindow>().m_toggles[1]);
@@ -329,6 +332,7 @@ namespace Studio.Tests
 			// The reward tab shows the ranking's rewards by rank; the sort button picks the next ranking, which is asked for.
 			Tap(ranking.GetComponent<RankingTabListWindow>().m_toggles[2]);
 			Frames(() => Live<RankingRewardCell>().Length == 1);
+			Assert.StartsWith(DateTime.UtcNow.AddDays(7).Year + "/", Field<RankingRewardInfo>(ranking, "m_reward_info").m_reward_duraration.text);
 			var rankings = Field<Dictionary<int, GameGetUserRankingResponse>>(ranking, "m_player_ranking_datas");
 			Assert.Equal(new[] { 1 }, rankings.Keys);
 			Tap(Field<FilterTypeButton[]>(Field<RankingSortButton>(ranking, "m_sort_button"), "m_filter_button_list")[1].m_toggle);
