@@ -8,6 +8,9 @@ public sealed partial class StandInServer
 	// ResCode values of these routes (ResCode.cs).
 	public const int FriendRequestSelf = 20001;
 	public const int FriendRequestNotFound = 20003;
+	public const int FriendMaxOver = 20004, FriendTargetMaxOver = 20005;
+	/// <summary>The friends a player may hold (friend_num_max).</summary>
+	public const int FriendMax = 20;
 	public const int GroupAlreadyEntried = 1803;
 
 	/// <summary>Friend status of one player towards another: 1 requested, 2 request received, 3 friends.</summary>
@@ -22,6 +25,8 @@ public sealed partial class StandInServer
 	/// <summary>The grand arena's cost a player holds at most (and starts with).</summary>
 	public const int GACostMax = 5;
 	public const int GACostRecoverySec = 600;
+	/// <summary>A ranking's term from now, and the reward period after it (a guess: a week each); times go in msec, as the client reads them.</summary>
+	public const long RankingTermMsec = 7L * 24 * 3600 * 1000;
 
 	public sealed class ChatMessage
 	{
@@ -72,8 +77,10 @@ public sealed partial class StandInServer
 	public readonly Dictionary<int, string> ChatGroupRooms = new Dictionary<int, string>();
 	public readonly List<ChatMessage> ChatMessages = new List<ChatMessage>();
 	public readonly List<long> ChatReports = new List<long>();
-	/// <summary>The battles fought in the league, as its replay log lists them.</summary>
+	/// <summary>The battles fought in the PvP league, as its replay log lists them.</summary>
 	public readonly List<Dictionary<string, object>> LeagueReplayLogs = new List<Dictionary<string, object>>();
+	/// <summary>The matches fought in the grand arena league, as its replay log lists them.</summary>
+	public readonly List<Dictionary<string, object>> GALeagueReplayLogs = new List<Dictionary<string, object>>();
 	long nextChatUid = 1;
 
 	public ArenaState ArenaOf(GamePlayer p)
@@ -96,14 +103,16 @@ public sealed partial class StandInServer
 
 	partial void AddArenaRoutes()
 	{
-		// Friends: a request marks both players, an accept makes them friends, a deny or a release
-		// drops both sides.
+		// Friends: a request marks both players, an accept makes them friends (neither past
+		// FriendMax friends), a deny or a release drops both sides.
 		Game("game/RequestFriend.do", true, (form, p) =>
 		{
 			var other = PlayerById(Int(form, "user_id"));
 			if (other == null) return Fail(FriendRequestNotFound, "no such user");
 			if (other == p) return Fail(FriendRequestSelf, "a request to oneself");
 			if (ArenaOf(p).Friends.ContainsKey(other.UserId)) return Fail(IllegalArgument, "already requested or friends");
+			if (FriendsFull(p)) return Fail(FriendMaxOver, "friends full");
+			if (FriendsFull(other)) return Fail(FriendTargetMaxOver, "the player's friends full");
 			SetFriend(p, other, FriendRequested, FriendReceived);
 			return Ok();
 		});
@@ -111,6 +120,8 @@ public sealed partial class StandInServer
 		{
 			var other = PlayerById(Int(form, "user_id"));
 			if (other == null || ArenaOf(p).Friends.GetValueOrDefault(other.UserId) != FriendReceived) return Fail(DataNotExist, "no such request");
+			if (FriendsFull(p)) return Fail(FriendMaxOver, "friends full");
+			if (FriendsFull(other)) return Fail(FriendTargetMaxOver, "the player's friends full");
 			SetFriend(p, other, FriendFriend, FriendFriend);
 			return Ok();
 		});
@@ -182,7 +193,7 @@ public sealed partial class StandInServer
 		Game("game/GetPvPRewardInfo.do", true, (form, p) => Ok(new()
 		{
 			["rank"] = Int(form, "is_first") == 1 ? 0 : LeagueRank(p),
-			["next_start"] = Now(), ["next_end"] = Now() + 7L * 24 * 3600, ["next_end_margin"] = 0,
+			["next_start"] = NowMsec(), ["next_end"] = NowMsec() + RankingTermMsec, ["next_end_margin"] = 0,
 		}));
 
 		// Leagues (PvP and grand arena alike): one league of every player, ranked by league point.
@@ -222,7 +233,7 @@ public sealed partial class StandInServer
 			if (other == null) return Fail(DataNotExist, "no such user");
 			return Ok(new() { ["last_attack_time"] = 0, ["history"] = new[] { League(other) }, ["party1"] = other.Ships, ["party2"] = new List<object>(), ["party3"] = new List<object>() });
 		});
-		Game("game/GetLeagueReplayLog.do", true, (form, p) => Ok(new() { ["replay_logs"] = LeagueReplayLogs }));
+		Game("game/GetLeagueReplayLog.do", true, (form, p) => Ok(new() { ["replay_logs"] = Int(form, "league_type") == 1 ? LeagueReplayLogs : GALeagueReplayLogs }));
 		Game("game/GetLeagueResult.do", true, (form, p) =>
 		{
 			var result = ArenaOf(p).LeagueResult;
@@ -233,7 +244,8 @@ public sealed partial class StandInServer
 		// Rankings: every player by league point.
 		Game("game/GetUserRanking.do", true, (form, p) => Ok(new()
 		{
-			["ranking_id"] = Int(form, "ranking_id"), ["start_time"] = Now(), ["end_time"] = Now() + 7L * 24 * 3600, ["start_reward_time"] = 0, ["end_reward_time"] = 0,
+			["ranking_id"] = Int(form, "ranking_id"), ["start_time"] = NowMsec(), ["end_time"] = NowMsec() + RankingTermMsec,
+			["start_reward_time"] = NowMsec() + RankingTermMsec, ["end_reward_time"] = NowMsec() + 2 * RankingTermMsec,
 			["top_players"] = LeaguePlayers().Select(o => (object)RankingPlayer(o)).ToList(), ["near_players"] = new[] { RankingPlayer(p) },
 			["reward_list"] = new[] { new Dictionary<string, object> { ["start_rank"] = 1, ["end_rank"] = 3, ["items"] = new[] { Item(new GameItem { Category = 1, Id = 0, Num = 100 }) } } },
 			["pre_top_players"] = new List<object>(),
@@ -241,7 +253,8 @@ public sealed partial class StandInServer
 		// Guilds by guild point; the player's guild stands among the near ones (the guild chain's ranking: GameServer.GvG.cs).
 		Game("game/GetGuildRanking.do", true, (form, p) => Int(form, "ranking_id") == GuildChainRankingId ? Ok(GuildChainRanking(p)) : Ok(new()
 		{
-			["ranking_id"] = Int(form, "ranking_id"), ["start_time"] = Now(), ["end_time"] = Now() + 7L * 24 * 3600, ["start_reward_time"] = 0, ["end_reward_time"] = 0,
+			["ranking_id"] = Int(form, "ranking_id"), ["start_time"] = NowMsec(), ["end_time"] = NowMsec() + RankingTermMsec,
+			["start_reward_time"] = NowMsec() + RankingTermMsec, ["end_reward_time"] = NowMsec() + 2 * RankingTermMsec,
 			["top_guilds"] = RankedGuilds().Select(g => (object)RankingGuild(g)).ToList(),
 			["near_guilds"] = RankedGuilds().Where(g => g == GuildOf(p)).Select(g => (object)RankingGuild(g)).ToList(),
 			["reward_guilds"] = new List<object>(), ["pre_top_guilds"] = new List<object>(),
@@ -309,7 +322,7 @@ public sealed partial class StandInServer
 	{
 		var state = ArenaOf(p);
 		userData["friends"] = state.Friends.Select(f => PlayerById(f.Key)).Where(o => o != null).Select(o => (object)FriendProfile(p, o)).ToList();
-		userData["friend"] = new Dictionary<string, object> { ["friend_num_max"] = 20 };
+		userData["friend"] = new Dictionary<string, object> { ["friend_num_max"] = FriendMax };
 		var param = (Dictionary<string, object>)userData["param"];
 		param["pvp_cost"] = state.PvPCost;
 		param["pvp_cost_max"] = PvPCostMax;
@@ -332,6 +345,8 @@ public sealed partial class StandInServer
 		ArenaOf(other).Friends[p.UserId] = theirs;
 		ArenaOf(other).NewFriends.Add(p.UserId);
 	}
+
+	bool FriendsFull(GamePlayer p) => ArenaOf(p).Friends.Values.Count(s => s == FriendFriend) >= FriendMax;
 
 	void DropFriend(GamePlayer p, GamePlayer other)
 	{
@@ -390,7 +405,7 @@ public sealed partial class StandInServer
 	{
 		var player = LeagueRankingPlayer(o);
 		player["last_attack_time"] = 0;
-		player["time"] = Now();
+		player["time"] = NowMsec();
 		player["pvp"] = League(o);
 		player["ga"] = League(o);
 		return player;
@@ -400,7 +415,7 @@ public sealed partial class StandInServer
 
 	Dictionary<string, object> RankingGuild(GameGuild g) => new Dictionary<string, object>
 	{
-		["guild_id"] = g.Id, ["name"] = g.Name, ["level"] = 1, ["point"] = g.GuildPoint, ["time"] = Now(), ["rank"] = RankedGuilds().IndexOf(g) + 1,
+		["guild_id"] = g.Id, ["name"] = g.Name, ["level"] = 1, ["point"] = g.GuildPoint, ["time"] = NowMsec(), ["rank"] = RankedGuilds().IndexOf(g) + 1,
 		["hero_id"] = 1, ["hero_rarity"] = 1, ["hero_level"] = 1, ["hero_awakening"] = 0,
 	};
 

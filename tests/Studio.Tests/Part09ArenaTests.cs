@@ -132,7 +132,8 @@ namespace Studio.Tests
 		}
 
 		// Job 3, logs: a PvP battle's end (the request the result screen sends) is logged as the
-		// player's attack, which the log window's attack tab lists, and as the opponent's defence.
+		// player's attack, which the log window's attack tab lists, and as the opponent's defence;
+		// the league window's replay log lists it (job 1).
 		[Fact]
 		public void PvPBattleEndIsLoggedAsTheAttackAndTheOpponentsDefence()
 		{
@@ -145,7 +146,8 @@ namespace Studio.Tests
 			Tap(button);
 			Frames(() => SortieSelectWindow.Instance != null);
 			Assert.NotNull(Run(GameConsumePvPCostRequest.Create()));
-			Assert.NotNull(Run(GameEndPvPBattleRequest.Create(1, 1, 3, 0, 0, 90, "", "", "", "", "", "", "", "")));
+			TestServers.Server.LeagueReplayLogs.Clear();
+			Assert.NotNull(Run(GameEndPvPBattleRequest.Create(1, 1, 3, 0, 0, 90, "pvp battle", "", "", "", "", "", "", "")));
 			Assert.Equal(p.UserId, (int)TestServers.Server.ArenaOf(opponent).PvPDefenceLogs.Last()["user_id"]);
 
 			Tap(Field<UIEventListener>(window.PvPMenu, "m_log_button"));
@@ -154,6 +156,15 @@ namespace Studio.Tests
 			Tap(PvPLogWindow.Instance.m_window.m_toggles[1]);
 			Frames(() => Live<PvPLogCell>().Length == 1);
 			Assert.Equal(opponent.Account, Field<UILabel>(Live<PvPLogCell>()[0], "m_name").text);
+
+			// The league window's replay log lists the battle, replayed with its command.
+			Tap(Field<UIEventListener>(window.PvPMenu, "m_ranking_button"));
+			Frames(() => Live<LeagueRankingCell>().Length > 0);
+			Tap(Field<UIButton>(Live<UILeagueButton>().Single(b => b.name == "m_button_replaylog"), "m_button"));
+			Frames(() => Live<LeagueReplayLogCell>().Length == 1);
+			Assert.Equal(opponent.Account, Field<SvLeagueReplayLog>(Live<LeagueReplayLogCell>()[0], "m_replay_log").def_player.name);
+			Tap(Field<UIButton>(Live<LeagueReplayLogCell>()[0], "m_button_replay"));
+			Assert.Equal("pvp battle", GameWork.s_btl_start_data.replay_cmd);
 			Host.Reset();
 		}
 
@@ -308,7 +319,10 @@ namespace Studio.Tests
 			var ranking = RankingWindow.OpenPlayerRanking(RankingCountTypeDef.NONE, 0);
 			var total = Field<UIDynamicContent>(ranking, "m_total_ranking_list");
 			Frames(() => total.GetComponentsInChildren<RankingCell>().Any(c => Field<int>(c, "m_index") == 0));
-			Assert.Equal(p.Account, Field<UILabel>(total.GetComponentsInChildren<RankingCell>().Single(c => Field<int>(c, "m_index") == 0), "m_name").text);
+			var first = total.GetComponentsInChildren<RankingCell>().Single(c => Field<int>(c, "m_index") == 0);
+			Assert.Equal(p.Account, Field<UILabel>(first, "m_name").text);
+			// Its time is of this year (the server's times are in msec), as is the reward tab's reward period below.
+			Assert.Contains(DateTime.UtcNow.Year + "/", Field<UILabel>(first, "m_time").text);
 			Assert.Equal(p.Account, Field<UILabel>(Field<Transform>(ranking, "m_player_node_total_ranking").GetComponentInChildren<RankingCell>(), "m_name").text);
 
 			Tap(ranking.GetComponent<RankingTabListWindow>().m_toggles[1]);
@@ -318,6 +332,7 @@ namespace Studio.Tests
 			// The reward tab shows the ranking's rewards by rank; the sort button picks the next ranking, which is asked for.
 			Tap(ranking.GetComponent<RankingTabListWindow>().m_toggles[2]);
 			Frames(() => Live<RankingRewardCell>().Length == 1);
+			Assert.StartsWith(DateTime.UtcNow.AddDays(7).Year + "/", Field<RankingRewardInfo>(ranking, "m_reward_info").m_reward_duraration.text);
 			var rankings = Field<Dictionary<int, GameGetUserRankingResponse>>(ranking, "m_player_ranking_datas");
 			Assert.Equal(new[] { 1 }, rankings.Keys);
 			Tap(Field<FilterTypeButton[]>(Field<RankingSortButton>(ranking, "m_sort_button"), "m_filter_button_list")[1].m_toggle);
@@ -450,7 +465,8 @@ namespace Studio.Tests
 
 		// Job 4, logs: a grand arena match's end (the request the result screen sends), won in rounds 1
 		// and 3, pays the gold and food it sends and is logged as the player's attack, which the log
-		// window's attack tab lists and replays round by round, and as the opponent's defence.
+		// window's attack tab lists and replays round by round, and as the opponent's defence; the
+		// league window's replay log lists it (job 1).
 		[Fact]
 		public void GrandArenaEndIsLoggedAsTheAttackAndTheOpponentsDefence()
 		{
@@ -459,6 +475,7 @@ namespace Studio.Tests
 			var opponent = TestServers.Server.PlayersByAccount.Values.Where(o => o != p).OrderBy(o => o.UserId).First();
 			long gold = p.Gold, food = p.Food;
 			Assert.NotNull(Run(GameReadyGABattleRequest.Create(0, 0)));
+			TestServers.Server.GALeagueReplayLogs.Clear();
 			Assert.NotNull(Run(GameEndGABattleRequest.Create(1, 1, 0, 1, 30, 40, 90, "0_0_0", "10_20_30", "", "", "")));
 			TestServers.Server.ArenaOf(p).LeaguePoint = 0;
 			Assert.Equal((gold + 30, food + 40), (p.Gold, p.Food));
@@ -475,6 +492,15 @@ namespace Studio.Tests
 			Tap(Field<UIButton>(Live<GrandArenaLogCell>()[0], "m_button_replay"));
 			var trophies = Field<Array>(Live<GrandArenaReplayWindow>().Single(), "m_rounds").Cast<object>().Select(r => Field<GameObject[]>(Field<UIGrandArenaTrophy>(r, "m_trophy"), "m_states")).ToArray();
 			Assert.Equal(new[] { (true, false), (false, true), (true, false) }, trophies.Select(states => (states[1].activeSelf, states[2].activeSelf)));
+
+			// The grand arena league window's replay log lists the match with its rounds.
+			Tap(Field<UIEventListener>(window.GAMenu, "m_ranking_button"));
+			Frames(() => Live<LeagueRankingCell>().Length > 0);
+			Tap(Field<UIButton>(Live<UILeagueButton>().Single(b => b.name == "m_button_replaylog"), "m_button"));
+			Frames(() => Live<LeagueReplayLogCell>().Length == 1);
+			var match = Field<SvLeagueReplayLog>(Live<LeagueReplayLogCell>()[0], "m_replay_log");
+			Assert.Equal(opponent.Account, match.def_player.name);
+			Assert.Equal(new[] { 1, 0, 1 }, match.ga_log.Select(r => r.result));
 			Host.Reset();
 		}
 
@@ -526,7 +552,8 @@ namespace Studio.Tests
 
 		// Job 5: the home port's chat starts with the rooms listed and the player in a channel; the
 		// chat button's log window keeps its send button off while only blanks are typed, and a
-		// message sent from it comes back in its list, its cell showing it; another player's message is received, and
+		// message sent from it comes back in its list, its cell showing it, and one sent after the
+		// all tab and the channel tab again goes to the channel; another player's message is received, and
 		// the chat's friend dialog reports it as unfair; its message to its own guild is not received.
 		[Fact]
 		public void ChatListsRoomsSendsReceivesAndReportsAMessage()
@@ -562,6 +589,14 @@ namespace Studio.Tests
 			Frames(() => chat.MessageList.Any(m => m.user_id == rival.UserId));
 			guilds.Remove(id);
 			long said = chat.MessageList.Single(m => m.user_id == rival.UserId).uid;
+			// The all tab, then the channel tab again: a message sent goes to the channel.
+			var tabs = Field<Array>(log, "m_toggles");
+			Tap(Field<UIToggle>(tabs.GetValue(1), "m_toggle"));
+			Assert.Equal(ChatCategoryName.ALL, ChatViewController.SelectCategory);
+			Tap(Field<UIToggle>(tabs.GetValue(0), "m_toggle"));
+			input.value = "back";
+			Tap(send);
+			Frames(() => TestServers.Server.ChatMessages.Any(m => m.Msg == "back" && m.Cat == ChatCategoryName.CHANNEL && m.Chan == ChatViewController.SelectChannel));
 
 			ChatViewController.Instance.OpenFriendDialog(rival.UserId);
 			Frames(() => Live<ChatFriendWindow>().Length == 1);
@@ -590,9 +625,9 @@ namespace Studio.Tests
 		}
 
 		// Job 6: the friend menu's window lists the received requests on its approval tab, denies one
-		// and accepts another from their cells; the search tab finds a player by the friend code
-		// typed in and requests them from the result cell; the new friend shows on the friend list
-		// and is released from there; a code no player has hides the result, and the player found
+		// and accepts another from their cells (refused while the friends are full); the search tab
+		// finds a player by the friend code typed in and requests them from the result cell; the new
+		// friend shows on the friend list and is released from there; a code no player has hides the result, and the player found
 		// is visited from the result cell.
 		[Fact]
 		public void FriendWindowAcceptsARequestAndRequestsAndVisitsAPlayerFound()
@@ -620,6 +655,13 @@ namespace Studio.Tests
 			Tap(Field<UIButton[]>(Live<FriendCell>().Single(c => Field<UILabel>(c, "m_name_label").text == "arena-friend-denied"), "m_sub_buttons")[FriendWindow.TabType.FriendApproval]);
 			Frames(() => !TestServers.Server.ArenaOf(denied).Friends.ContainsKey(p.UserId) && !connector.IsConnecting);
 			var cell = Live<FriendCell>().Single(c => Field<UILabel>(c, "m_name_label").text == "arena-friend-asking");
+			// With the friends full (friend_num_max), the accept is refused and the request stays.
+			var friends = TestServers.Server.ArenaOf(p).Friends;
+			for (int i = 1; i <= Servers.StandInServer.FriendMax; i++) friends[-i] = Friend;
+			Tap(Field<UIButton[]>(cell, "m_main_buttons")[FriendWindow.TabType.FriendApproval]);
+			Frames(() => !connector.IsConnecting);
+			Assert.Equal(Received, TestServers.Server.ArenaOf(p).Friends[asking.UserId]);
+			for (int i = 1; i <= Servers.StandInServer.FriendMax; i++) friends.Remove(-i);
 			Tap(Field<UIButton[]>(cell, "m_main_buttons")[FriendWindow.TabType.FriendApproval]);
 			Frames(() => TestServers.Server.ArenaOf(asking).Friends.GetValueOrDefault(p.UserId) == Friend && !connector.IsConnecting);
 
