@@ -352,6 +352,8 @@ public class TutorialManager : SingletonBase<TutorialManager>
 				// Marks the bit locally right away so RequestTutorial_Ingame skips this tutorial
 				// without waiting for the server; phase must be below 64 to fit the long.
 				ingame_progress |= 0x1L << phase;
+				// The debug tutorial page puts the server's progress back when it is left.
+				if(DebugTutorial.Instance != null) DebugTutorial.Instance.ingame.server_progress |= 0x1L << phase;
 			}
 
 			// Ending the phase clears isTutorial, which lets RequestTutorial_Ingame pick the next

@@ -797,6 +797,12 @@ namespace Studio.Tests
 				Assert.True(buttons.m_info_label.gameObject.activeSelf);
 				Assert.Equal("Lv " + UserDataManager.Landmarks[market.m_landmark_user_id].level, buttons.m_info_label.text);
 				Assert.Empty(UnityEngine.Object.FindObjectsOfType<FocusCircle>().Where(c => c.gameObject.activeInHierarchy));
+				// Job 6: the debug tutorial page, opened and left, puts back the progress the server
+				// holds, the phase done since the boot among it.
+				TapGUI("DEBUG");
+				TapGUI("Tutorial");
+				TapGUI("Back");
+				Assert.True(TutorialManager.IsIngameTutorialDone(TutorialIngameDef.SIM_Landmark));
 			}
 			finally
 			{
