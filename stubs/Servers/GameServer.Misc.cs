@@ -6,17 +6,13 @@ namespace Servers;
 
 public sealed partial class StandInServer
 {
-	/// <summary>Friend requests that each player has received, by the asking player's user id.</summary>
-	public readonly Dictionary<GamePlayer, List<int>> ReceivedFriendRequests = new Dictionary<GamePlayer, List<int>>();
-
 	partial void AddMiscRoutes()
 	{
 		// Debug: a friend request from a new stand-in player ("received").
 		Game("dbg/DbgFriend.do", true, (form, p) =>
 		{
 			if (form.GetValueOrDefault("type") != "received") return Fail(IllegalArgument, "unknown friend type");
-			if (!ReceivedFriendRequests.TryGetValue(p, out var asked)) ReceivedFriendRequests[p] = asked = new List<int>();
-			asked.Add(nextUserId++);
+			SetFriend(NewPlayer("D" + nextUserId, ""), p, FriendRequested, FriendReceived);
 			return Ok();
 		});
 		// Debug: a ship of ship_id added to the player's ships.

@@ -553,7 +553,7 @@ namespace Studio.Tests
 			TapGUI("SIM");
 			TapGUI("ADD SHIP");
 			TapGUI("ADD FRIEND");
-			FramesUntil(() => player.Ships.Count == ships + 1 && TestServers.Server.ReceivedFriendRequests.TryGetValue(player, out var r) && r.Count == 1, 3000);
+			FramesUntil(() => player.Ships.Count == ships + 1 && !WWW.AnyPending, 3000);
 
 			// With the crew window open on a hero, RELEASE ALL takes its crew off on the server.
 			long hero = (long)player.Heroes[0]["user_hero_id"];
@@ -561,7 +561,8 @@ namespace Studio.Tests
 			player.Crews.Add(crew);
 			TapGUI("Back");
 			TapGUI("GetUserData");
-			FramesUntil(() => UserDataManager.Crews.ContainsKey(9201L), 3000);
+			// The friend request that ADD FRIEND made is among the player's friends, as received (2).
+			FramesUntil(() => UserDataManager.Crews.ContainsKey(9201L) && UserDataManager.Friends.Values.Count(f => f.status == 2) == 1, 3000);
 			CrewSettingWindow.Create().OpenWindow(hero, null);
 			TapGUI("SIM");
 			TapGUI("RELEASE ALL");
