@@ -567,6 +567,24 @@ namespace Studio.Tests
 			TapGUI("SIM");
 			TapGUI("RELEASE ALL");
 			FramesUntil(() => (long)crew["user_hero_id"] == 0, 3000);
+
+			// The ship ADD SHIP added is one the ship table holds: after a restart the home port's
+			// tutorial check, which reads each ship's type for the defence phase, goes on unhurt.
+			player.IngameTutorial = ~Bit(TutorialIngameDef.SIM_GADefenseSetting);
+			var faults = new List<string>();
+			Application.LogCallback log = (text, trace, type) => { if (type == LogType.Exception) faults.Add(text + trace); };
+			Application.logMessageReceived += log;
+			try
+			{
+				Host.Reset();
+				TestBoot.RunUntil(seen => faults.Count > 0 || SimMain.GetSimMain() != null && SimMain.GetSimMain().IsSceneLoadCompleted(), 12000);
+				Frames();
+			}
+			finally
+			{
+				Application.logMessageReceived -= log;
+			}
+			Assert.Empty(faults);
 		}
 
 		// Job 6 (the system page): once the game's session is deleted, the server's forced relogin is
