@@ -630,6 +630,28 @@ namespace Studio.Tests
 			}
 		}
 
+		#region Issue 12, jobs 1 and 6: followed again with other input
+
+		// Job 6 (the tool page): DEBUG BATTLE goes to the title scene, which loads (its Start
+		// switches on the UI camera), and the home page's AGITO there goes back to the home port.
+		[Fact]
+		public void TheToolPagesDebugBattleOpensTheTitleWhoseHomePageGoesBackToTheHomePort()
+		{
+			TestBoot.IntoHomePort();
+			TapGUI("DEBUG");
+			TapGUI("TOOL");
+			TapGUI("DEBUG BATTLE");
+			TestBoot.RunUntil(seen => UnityEngine.Object.FindObjectsOfType<Title>().Any(t => t.IsSceneLoadCompleted()) && SceneManager.IsDone, 3000);
+			Assert.True(Only<Title>().IsSceneLoadCompleted());
+			TapGUI("Back");
+			TapGUI("SIM");
+			TapGUI("AGITO");
+			TestBoot.RunUntil(seen => SimMain.GetSimMain() != null && SimMain.GetSimMain().IsSceneLoadCompleted(), 6000);
+			Assert.Equal("sim", SceneManager.CurrentScene.name);
+		}
+
+		#endregion
+
 		// Job 2 (the help tab's invite button): the invite page's address comes from the server.
 		[Fact]
 		public void TheInviteButtonGetsThePlayersInvitePageAndAnEmptyKeyIsRefused()
