@@ -558,7 +558,7 @@ namespace Studio.Tests
 			TapGUI("SIM");
 			TapGUI("ADD SHIP");
 			TapGUI("ADD FRIEND");
-			FramesUntil(() => player.Ships.Count == ships + 1 && TestServers.Server.ReceivedFriendRequests.TryGetValue(player, out var r) && r.Count == 1, 3000);
+			FramesUntil(() => player.Ships.Count == ships + 1 && !WWW.AnyPending, 3000);
 
 			// With the crew window open on a hero, RELEASE ALL takes its crew off on the server.
 			long hero = (long)player.Heroes[0]["user_hero_id"];
@@ -566,11 +566,30 @@ namespace Studio.Tests
 			player.Crews.Add(crew);
 			TapGUI("Back");
 			TapGUI("GetUserData");
-			FramesUntil(() => UserDataManager.Crews.ContainsKey(9201L), 3000);
+			// The friend request that ADD FRIEND made is among the player's friends, as received (2).
+			FramesUntil(() => UserDataManager.Crews.ContainsKey(9201L) && UserDataManager.Friends.Values.Count(f => f.status == 2) == 1, 3000);
 			CrewSettingWindow.Create().OpenWindow(hero, null);
 			TapGUI("SIM");
 			TapGUI("RELEASE ALL");
 			FramesUntil(() => (long)crew["user_hero_id"] == 0, 3000);
+
+			// The ship ADD SHIP added is one the ship table holds: after a restart the home port's
+			// tutorial check, which reads each ship's type for the defence phase, goes on unhurt.
+			player.IngameTutorial = ~Bit(TutorialIngameDef.SIM_GADefenseSetting);
+			var faults = new List<string>();
+			Application.LogCallback log = (text, trace, type) => { if (type == LogType.Exception) faults.Add(text + trace); };
+			Application.logMessageReceived += log;
+			try
+			{
+				Host.Reset();
+				TestBoot.RunUntil(seen => faults.Count > 0 || SimMain.GetSimMain() != null && SimMain.GetSimMain().IsSceneLoadCompleted(), 12000);
+				Frames();
+			}
+			finally
+			{
+				Application.logMessageReceived -= log;
+			}
+			Assert.Empty(faults);
 		}
 
 		// Job 6 (the system page): once the game's session is deleted, the server's forced relogin is
@@ -615,6 +634,28 @@ namespace Studio.Tests
 				SystemInfo.StandInDevice = null;
 			}
 		}
+
+		#region Issue 12, jobs 1 and 6: followed again with other input
+
+		// Job 6 (the tool page): DEBUG BATTLE goes to the title scene, which loads (its Start
+		// switches on the UI camera), and the home page's AGITO there goes back to the home port.
+		[Fact]
+		public void TheToolPagesDebugBattleOpensTheTitleWhoseHomePageGoesBackToTheHomePort()
+		{
+			TestBoot.IntoHomePort();
+			TapGUI("DEBUG");
+			TapGUI("TOOL");
+			TapGUI("DEBUG BATTLE");
+			TestBoot.RunUntil(seen => UnityEngine.Object.FindObjectsOfType<Title>().Any(t => t.IsSceneLoadCompleted()) && SceneManager.IsDone, 3000);
+			Assert.True(Only<Title>().IsSceneLoadCompleted());
+			TapGUI("Back");
+			TapGUI("SIM");
+			TapGUI("AGITO");
+			TestBoot.RunUntil(seen => SimMain.GetSimMain() != null && SimMain.GetSimMain().IsSceneLoadCompleted(), 6000);
+			Assert.Equal("sim", SceneManager.CurrentScene.name);
+		}
+
+		#endregion
 
 		// Job 2 (the help tab's invite button): the invite page's address comes from the server.
 		[Fact]
@@ -802,6 +843,12 @@ namespace Studio.Tests
 				Assert.True(buttons.m_info_label.gameObject.activeSelf);
 				Assert.Equal("Lv " + UserDataManager.Landmarks[market.m_landmark_user_id].level, buttons.m_info_label.text);
 				Assert.Empty(UnityEngine.Object.FindObjectsOfType<FocusCircle>().Where(c => c.gameObject.activeInHierarchy));
+				// Job 6: the debug tutorial page, opened and left, puts back the progress the server
+				// holds, the phase done since the boot among it.
+				TapGUI("DEBUG");
+				TapGUI("Tutorial");
+				TapGUI("Back");
+				Assert.True(TutorialManager.IsIngameTutorialDone(TutorialIngameDef.SIM_Landmark));
 			}
 			finally
 			{
