@@ -468,11 +468,11 @@ public sealed partial class StandInServer
 		int food = success ? 100 + Int(form, "food") : 0;
 		p.Gold += gold;
 		p.Food += food;
-		if (success && p.AcceptedQuests.Count > 0)
+		if (success && battles.TryGetValue(p, out GameBattle battle))
 		{
-			p.ClearedQuests.Add(p.AcceptedQuests[0]);
-			p.BestPoints[p.AcceptedQuests[0]] = Math.Max(p.BestPoints.GetValueOrDefault(p.AcceptedQuests[0]), Int(form, "point"));
-			p.AcceptedQuests.RemoveAt(0);
+			p.ClearedQuests.Add(battle.QuestId);
+			p.BestPoints[battle.QuestId] = Math.Max(p.BestPoints.GetValueOrDefault(battle.QuestId), Int(form, "point"));
+			p.AcceptedQuests.Remove(battle.QuestId);
 		}
 		var reply = new Dictionary<string, object> { ["result"] = QuestResult(gold, food, success ? 1 : 0) };
 		if (quest) reply["levelup"] = new Dictionary<string, object> { ["level"] = 1 + p.ClearedQuests.Count / 3, ["friend_max"] = 20, ["stamina_max"] = 30, ["friend_max_before"] = 20, ["stamina_max_before"] = 30 };

@@ -145,7 +145,8 @@ namespace Studio.Tests
 		[Fact]
 		public void AQuestSortieFromTheHomePortFillsTheFleetTakesAHelperWinsTheBattleAndShowsTheResult()
 		{
-			var (player, ship) = IntoQuestBattle(AUTO_MODE.ON);	// the auto mode chosen in an earlier battle
+			// the auto mode chosen in an earlier battle; quest 2 accepted before quest 1 (the test's own call)
+			var (player, ship) = IntoQuestBattle(AUTO_MODE.ON, p => p.AcceptedQuests.Insert(0, 2));
 
 			Assert.Equal(ship.key + "_" + ship.sortie_index + "_" + ship.soldiers[0].hero.user_hero_id + "_", PlayerPrefs.GetString("SORTIE_QUEST_1"));
 			BtlMain battle = BtlMain.GetBtlMain();
@@ -181,7 +182,8 @@ namespace Studio.Tests
 			Assert.True(TestServers.Server.CheatLogs.TryGetValue(player, out var sent));
 			Assert.NotEmpty(sent.ObjectParam);
 			Assert.NotEmpty(sent.Damage);
-			Assert.Contains(1, player.ClearedQuests);
+			Assert.Contains(1, player.ClearedQuests);	// the battle's quest, not the first accepted
+			Assert.Equal(new[] { 2 }, player.AcceptedQuests);
 			Assert.Equal("50", battle.m_ui_result.m_contents01.m_exp_label.text);
 			Host.Reset();
 		}
