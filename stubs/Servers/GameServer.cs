@@ -466,15 +466,17 @@ public sealed partial class StandInServer
 		if (quest) CheatLogs[p] = (form.GetValueOrDefault("object_param"), form.GetValueOrDefault("damage"));
 		int gold = success ? 100 + Int(form, "gold") : 0;
 		int food = success ? 100 + Int(form, "food") : 0;
+		int cp = success ? 1 : 0;
 		p.Gold += gold;
 		p.Food += food;
+		p.CpFree += cp;
 		if (success && battles.TryGetValue(p, out GameBattle battle))
 		{
 			p.ClearedQuests.Add(battle.QuestId);
 			p.BestPoints[battle.QuestId] = Math.Max(p.BestPoints.GetValueOrDefault(battle.QuestId), Int(form, "point"));
 			p.AcceptedQuests.Remove(battle.QuestId);
 		}
-		var reply = new Dictionary<string, object> { ["result"] = QuestResult(gold, food, success ? 1 : 0) };
+		var reply = new Dictionary<string, object> { ["result"] = QuestResult(gold, food, cp) };
 		if (quest) reply["levelup"] = new Dictionary<string, object> { ["level"] = 1 + p.ClearedQuests.Count / 3, ["friend_max"] = 20, ["stamina_max"] = 30, ["friend_max_before"] = 20, ["stamina_max_before"] = 30 };
 		return Ok(reply);
 	}

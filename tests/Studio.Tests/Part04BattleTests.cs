@@ -149,6 +149,7 @@ namespace Studio.Tests
 			var (player, ship) = IntoQuestBattle(AUTO_MODE.ON, p => p.AcceptedQuests.Insert(0, 2));
 
 			Assert.Equal(ship.key + "_" + ship.sortie_index + "_" + ship.soldiers[0].hero.user_hero_id + "_", PlayerPrefs.GetString("SORTIE_QUEST_1"));
+			int cp = player.Cp;
 			BtlMain battle = BtlMain.GetBtlMain();
 			Assert.Equal(ship.key, battle.m_start_data.player_data[0].ship_data.Single().ship_all_data.key);
 			Assert.NotNull(battle.m_start_data.player_data[0].helper_data);
@@ -184,6 +185,8 @@ namespace Studio.Tests
 			Assert.NotEmpty(sent.Damage);
 			Assert.Contains(1, player.ClearedQuests);	// the battle's quest, not the first accepted
 			Assert.Equal(new[] { 2 }, player.AcceptedQuests);
+			Assert.Equal(1, GameWork.s_btl_result_data.result_data.win_cp);	// the CP the quest's clear shows got is held
+			Assert.Equal(cp + 1, player.Cp);
 			Assert.Equal("50", battle.m_ui_result.m_contents01.m_exp_label.text);
 			Host.Reset();
 		}
