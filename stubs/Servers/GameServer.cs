@@ -493,15 +493,24 @@ public sealed partial class StandInServer
 		if (quest) CheatLogs[p] = (form.GetValueOrDefault("object_param"), form.GetValueOrDefault("damage"));
 		int gold = success ? 100 + Int(form, "gold") : 0;
 		int food = success ? 100 + Int(form, "food") : 0;
+		int cp = success ? 1 : 0;
 		p.Gold += gold;
 		p.Food += food;
-		if (success && p.AcceptedQuests.Count > 0)
+		p.CpFree += cp;
+		// A win's heroes, those aboard the ships sortied, take HeroWinExp and the levels it reaches.
+		if (success)
+			foreach (var hero in p.Heroes.Where(h => Longs(form, "user_ship_id").Contains(Convert.ToInt64(h["user_ship_id"]))))
+			{
+				hero["exp"] = Convert.ToInt32(hero["exp"]) + HeroWinExp;
+				hero["level"] = Math.Max(Convert.ToInt32(hero["level"]), HeroLevel(Convert.ToInt32(hero["hero_id"]), (int)hero["exp"]));
+			}
+		if (success && battles.TryGetValue(p, out GameBattle battle))
 		{
-			p.ClearedQuests.Add(p.AcceptedQuests[0]);
-			p.BestPoints[p.AcceptedQuests[0]] = Math.Max(p.BestPoints.GetValueOrDefault(p.AcceptedQuests[0]), Int(form, "point"));
-			p.AcceptedQuests.RemoveAt(0);
+			p.ClearedQuests.Add(battle.QuestId);
+			p.BestPoints[battle.QuestId] = Math.Max(p.BestPoints.GetValueOrDefault(battle.QuestId), Int(form, "point"));
+			p.AcceptedQuests.Remove(battle.QuestId);
 		}
-		var reply = new Dictionary<string, object> { ["result"] = QuestResult(gold, food, success ? 1 : 0) };
+		var reply = new Dictionary<string, object> { ["result"] = QuestResult(gold, food, cp) };
 		if (quest) reply["levelup"] = new Dictionary<string, object> { ["level"] = 1 + p.ClearedQuests.Count / 3, ["friend_max"] = 20, ["stamina_max"] = 30, ["friend_max_before"] = 20, ["stamina_max_before"] = 30 };
 		return Ok(reply);
 	}

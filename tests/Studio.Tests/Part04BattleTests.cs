@@ -145,9 +145,11 @@ namespace Studio.Tests
 		[Fact]
 		public void AQuestSortieFromTheHomePortFillsTheFleetTakesAHelperWinsTheBattleAndShowsTheResult()
 		{
-			var (player, ship) = IntoQuestBattle(AUTO_MODE.ON);	// the auto mode chosen in an earlier battle
+			// the auto mode chosen in an earlier battle; quest 2 accepted before quest 1 (the test's own call)
+			var (player, ship) = IntoQuestBattle(AUTO_MODE.ON, p => p.AcceptedQuests.Insert(0, 2));
 
 			Assert.Equal(ship.key + "_" + ship.sortie_index + "_" + ship.soldiers[0].hero.user_hero_id + "_", PlayerPrefs.GetString("SORTIE_QUEST_1"));
+			int cp = player.Cp;
 			BtlMain battle = BtlMain.GetBtlMain();
 			Assert.Equal(ship.key, battle.m_start_data.player_data[0].ship_data.Single().ship_all_data.key);
 			Assert.NotNull(battle.m_start_data.player_data[0].helper_data);
@@ -181,8 +183,18 @@ namespace Studio.Tests
 			Assert.True(TestServers.Server.CheatLogs.TryGetValue(player, out var sent));
 			Assert.NotEmpty(sent.ObjectParam);
 			Assert.NotEmpty(sent.Damage);
-			Assert.Contains(1, player.ClearedQuests);
+			Assert.Contains(1, player.ClearedQuests);	// the battle's quest, not the first accepted
+			Assert.Equal(new[] { 2 }, player.AcceptedQuests);
+			Assert.Equal(1, GameWork.s_btl_result_data.result_data.win_cp);	// the CP the quest's clear shows got is held
+			Assert.Equal(cp + 1, player.Cp);
 			Assert.Equal("50", battle.m_ui_result.m_contents01.m_exp_label.text);
+			// the sortied hero's experience and level-up: held on the server and shown
+			var sortied = player.Heroes.Single(h => (long)h["user_hero_id"] == ship.soldiers[0].hero.user_hero_id);
+			Assert.Equal((StandInServer.HeroWinExp, 2), ((int)sortied["exp"], (int)sortied["level"]));
+			UIResultHero shown = UnityEngine.Object.FindObjectsOfType<UIResultHero>().Single();
+			FramesUntil(() => shown.m_hero_lv_up_obj.activeSelf);
+			Assert.EndsWith("2", shown.m_hero_lv_up.text);
+			Assert.Equal("EXP +" + StandInServer.HeroWinExp, shown.m_exp_label.text);
 			Host.Reset();
 		}
 
