@@ -11,7 +11,7 @@ public sealed partial class StandInServer
 	public const int GuildSubLeader = 2;
 	public const int GuildMember = 100;
 	public const int GuildMaxMembers = 30;
-	public const int GuildCreateGold = 1000;
+	public const int GuildCreateGold = 100;
 	public const int GuildPresentPoint = 10;
 	/// <summary>How many members a player may send a present to (sent_user_ids has this many slots, 0 for a free one).</summary>
 	public const int GuildPresentSlots = 3;
