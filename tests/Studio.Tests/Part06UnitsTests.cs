@@ -452,7 +452,7 @@ namespace Studio.Tests
 
 		// Job 4, ships sorted: in the sortie window (from the PvP menu's defence button) the ship
 		// sort's level button lays the player's ships out highest level first (ties by colour),
-		// and its first button by the order they were got.
+		// its first button by the order they were got, and its hit points button most first.
 		[Fact]
 		public void TheSortieWindowsShipSortLaysTheShipsOutByLevel()
 		{
@@ -470,7 +470,8 @@ namespace Studio.Tests
 			var grid = Field<UIGrid>(SortieSelectWindow.Instance, "m_ship_pool_grid");
 			var sort = Field<Transform>(SortieSelectWindow.Instance, "m_ship_sort_root").GetComponentsInChildren<FilterTypeButton>();
 			long[] Shown() => grid.transform.Cast<Transform>().OrderBy(t => t.localPosition.x).Select(t => t.GetComponent<ShipIcon>().m_sv_ship_all_data.key).ToArray();
-			foreach (var (condition, order) in new[] { (SortWorkShip.ShipSortCondition.SORT_CONDITION_SHIP_LEVEL, new[] { 9102L, 9101L, first }), (SortWorkShip.ShipSortCondition.SORT_CONDITION_SHIP_GOT, new[] { first, 9101L, 9102L }) }) {
+			foreach (var (condition, order) in new[] { (SortWorkShip.ShipSortCondition.SORT_CONDITION_SHIP_LEVEL, new[] { 9102L, 9101L, first }), (SortWorkShip.ShipSortCondition.SORT_CONDITION_SHIP_GOT, new[] { first, 9101L, 9102L }),
+				(SortWorkShip.ShipSortCondition.SORT_CONDITION_SHIP_HP, new[] { 9101L, 9102L, first }) }) {	// hit points alike (no facilities): by colour
 				sort[(int)condition].m_toggle.gameObject.SendMessage("OnClick");
 				Host.Frame();
 				Assert.Equal(order, Shown());
