@@ -334,6 +334,9 @@ public sealed partial class StandInServer
 		param["ga_cost_recovery_sec"] = GACostRecoverySec;
 		// The player's place in each ranking (by what it counts, RankingCountTypeDef): every ranking goes by league point here.
 		userData["ranking"] = Enumerable.Range(0, 7).Select(id => (object)new Dictionary<string, object> { ["id"] = id, ["rank"] = LeagueRank(p), ["point"] = state.LeaguePoint }).ToList();
+		// The PvP and grand arena log badges (GameDef.BADGE_PVP_LOG, BADGE_GA_LOG) while a defence log is unread.
+		int badges = (state.PvPDefenceLogs.Any(l => Convert.ToInt32(l["is_new"]) == 1) ? 0x2 : 0) | (state.GADefenceLogs.Any(l => Convert.ToInt32(l["is_new"]) == 1) ? 0x40 : 0);
+		userData["new_badge_flags"] = Convert.ToInt32(userData.GetValueOrDefault("new_badge_flags", 0)) | badges;
 		// Three decks of each type, with no ships until one is set.
 		userData["decks"] = new[] { 3, 4 }.SelectMany(type => state.GADecks.GetValueOrDefault(type)
 			?? Enumerable.Range(1, 3).Select(i => (object)new Dictionary<string, object> { ["type"] = type, ["index"] = i })).ToList();

@@ -76,7 +76,7 @@ namespace Studio.Tests
 
 		// Job 3: the PvP button's battle select shows the player's PvP league rank; its PvP button
 		// finds an opponent and the league points a win or a loss brings, and opens the sortie; its menu's
-		// log button lists the defence logs, and a defence's revenge button marks them read and opens
+		// log button, badged while a defence log is unread, lists the defence logs, and a defence's revenge button marks them read and opens
 		// the sortie against that raider, whose fleet is fought in a revenge battle.
 		[Fact]
 		public void PvPSelectShowsTheRankAndItsLogWindowTakesRevengeOnARaider()
@@ -90,9 +90,12 @@ namespace Studio.Tests
 			state.PvPDefenceLogs.Clear();
 			state.PvPDefenceLogs.Add(new Dictionary<string, object> { ["defence_log_id"] = 7L, ["name"] = "raider", ["user_id"] = raider.player.UserId, ["level"] = 3, ["rank_point"] = 10, ["is_succeed"] = 1,
 				["gold"] = 5, ["food"] = 6, ["star"] = 1, ["rank_point_changed"] = 1, ["is_new"] = 1, ["battle_date"] = 100L, ["can_replay"] = 0, ["replay_cmd"] = "", ["revenge_type"] = 0 });
+			Host.Reset();	// a restart takes the unread log's badge in with the player's data
+			TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone && SimMain.GetSimMain().IsSceneLoadCompleted());
 			var window = PvPBattleSelectWindow.Open(null);
 			var cell = Field<LeagueTopCell>(window, "m_cell_pvp");
-			Frames(() => cell.m_info_parts[0].activeSelf);
+			var badge = Field<GameObject>(window.PvPMenu, "m_log_badge");
+			Frames(() => cell.m_info_parts[0].activeSelf && badge.activeSelf);
 			Assert.Equal("1", cell.m_rank.text);
 			state.LeaguePoint = 500;
 
@@ -113,7 +116,7 @@ namespace Studio.Tests
 			Assert.Equal("raider", Field<UILabel>(log, "m_name").text);
 			var sortie = SortieSelectWindow.Instance;
 			Tap(Field<UIButton>(log, "m_button_revenge"));
-			Frames(() => (int)state.PvPDefenceLogs[0]["is_new"] == 0);
+			Frames(() => (int)state.PvPDefenceLogs[0]["is_new"] == 0 && !badge.activeSelf);
 			Frames(() => SortieSelectWindow.Instance != null && SortieSelectWindow.Instance != sortie);
 			Assert.Equal(raider.player.UserId, GameWork.s_btl_start_data.pvp_oponent_param.user_id);
 
@@ -352,7 +355,7 @@ namespace Studio.Tests
 
 		// Job 4: the grand arena menu's defence button opens the deck setting; the auto button fills
 		// the three decks, each led by the flagship, and the start button saves them on the server;
-		// the menu's log button lists the defence logs, and a log's replay button shows each round's
+		// the menu's log button, badged while a defence log is unread, lists the defence logs, and a log's replay button shows each round's
 		// trophy as the defender saw it; a round is replayed in the battle scene.
 		[Fact]
 		public void GrandArenaDefenceDecksAreSavedAndItsLogsListed()
@@ -362,11 +365,17 @@ namespace Studio.Tests
 			{
 				p.Heroes.Add(new Dictionary<string, object>(p.Heroes[0]) { ["user_hero_id"] = 900000L + p.UserId * 10 + i });
 			}
-			Host.Reset();	// a restart takes the new heroes in with the player's data
+			var logs = TestServers.Server.ArenaOf(p).GADefenceLogs;
+			var rounds = new[] { 1, 0, -1 }.Select(result => (object)new Dictionary<string, object> { ["rand_seed"] = 1, ["start_frame"] = 0, ["end_frame"] = 10, ["result"] = result,
+				["attack_party"] = p.Ships, ["defence_party"] = p.Ships }).ToList();
+			logs.Add(new Dictionary<string, object> { ["defence_log_id"] = 8L, ["name"] = "challenger", ["user_id"] = 1, ["level"] = 3, ["rank_point"] = 10, ["is_succeed"] = 1,
+				["gold"] = 5, ["food"] = 6, ["rank_point_changed"] = 1, ["is_new"] = 1, ["battle_date"] = 100L, ["can_replay"] = 1, ["round_log_data"] = rounds, ["revenge_type"] = 0 });
+			Host.Reset();	// a restart takes the new heroes and the unread log's badge in with the player's data
 			TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone && SimMain.GetSimMain().IsSceneLoadCompleted());
 
 			var window = PvPBattleSelectWindow.Open(null);
-			Host.Frame();
+			var badge = Field<GameObject>(window.GAMenu, "m_log_badge");
+			Frames(() => badge.activeSelf);
 			Tap(window.GAMenu.m_defense_button);
 			var setting = GrandAreanaSettingWindow.Instance;
 			Assert.True(setting.IsDefence);
@@ -380,11 +389,6 @@ namespace Studio.Tests
 				deck => Assert.Equal(flagship, ((List<Dictionary<string, object>>)deck["deck"]).Single()["ship_id"]));
 
 			// The menu's log button lists the defence logs; closing the log window marks them read.
-			var logs = TestServers.Server.ArenaOf(p).GADefenceLogs;
-			var rounds = new[] { 1, 0, -1 }.Select(result => (object)new Dictionary<string, object> { ["rand_seed"] = 1, ["start_frame"] = 0, ["end_frame"] = 10, ["result"] = result,
-				["attack_party"] = p.Ships, ["defence_party"] = p.Ships }).ToList();
-			logs.Add(new Dictionary<string, object> { ["defence_log_id"] = 8L, ["name"] = "challenger", ["user_id"] = 1, ["level"] = 3, ["rank_point"] = 10, ["is_succeed"] = 1,
-				["gold"] = 5, ["food"] = 6, ["rank_point_changed"] = 1, ["is_new"] = 1, ["battle_date"] = 100L, ["can_replay"] = 1, ["round_log_data"] = rounds, ["revenge_type"] = 0 });
 			Tap(Field<UIEventListener>(window.GAMenu, "m_log_button"));
 			Frames(() => Live<GrandArenaLogCell>().Length == 1);
 			Assert.Equal("challenger", Field<UILabel>(Live<GrandArenaLogCell>()[0], "m_name").text);
@@ -396,7 +400,7 @@ namespace Studio.Tests
 			Assert.False(Field<UIEventListener>(Field<Array>(replay, "m_rounds").GetValue(2), "m_button_replay").GetComponent<UIButton>().isEnabled);
 			replay.Close();
 			GrandArenaLogWindow.Instance.Close();
-			Frames(() => (int)logs[0]["is_new"] == 0 && Live<GrandArenaReplayWindow>().Length == 0 && Live<GrandArenaLogCell>().Length == 0);
+			Frames(() => (int)logs[0]["is_new"] == 0 && Live<GrandArenaReplayWindow>().Length == 0 && Live<GrandArenaLogCell>().Length == 0 && !badge.activeSelf);
 
 			// From the log opened again, a fought round's replay button replays the round in the battle scene, which shows its round.
 			Tap(Field<UIEventListener>(window.GAMenu, "m_log_button"));
