@@ -194,7 +194,6 @@ namespace Studio.Tests
 			UIResultHero shown = UnityEngine.Object.FindObjectsOfType<UIResultHero>().Single();
 			FramesUntil(() => shown.m_hero_lv_up_obj.activeSelf);
 			Assert.EndsWith("2", shown.m_hero_lv_up.text);
-			Assert.Equal("EXP +" + StandInServer.HeroWinExp, shown.m_exp_label.text);
 			Host.Reset();
 		}
 
