@@ -16,6 +16,8 @@ namespace Servers;
 public sealed partial class StandInServer
 {
 	public const int ContinueCp = 50;
+	/// <summary>The experience a won quest gives each hero sortied (a guess).</summary>
+	public const int HeroWinExp = 100;
 	public const int PvPCostGold = 100;
 	public const int PvPWinPoint = 20;
 	public const int PvPLosePoint = 10;
@@ -46,12 +48,15 @@ public sealed partial class StandInServer
 		{
 			int quest = Int(form, "quest_id");
 			if (quest < 1 || quest > QuestCount) return Fail(DataNotExist, "no such quest");
+			// No player data: the open sortie window fills and sends the ships it already holds.
+			replyPlayer = null;
 			return Ok(new() { ["helper_list"] = Helpers(p), ["enemy_ships"] = EnemyFleet(quest, 0) });
 		});
 		Game("game/ReadyExpeditionBattle.do", true, (form, p) =>
 		{
 			int quest = Int(form, "quest_id");
 			if (quest < 1 || quest > QuestCount) return Fail(DataNotExist, "no such quest");
+			replyPlayer = null;
 			return Ok(new() { ["helper_list"] = Helpers(p), ["enemy_ships"] = EnemyFleet(quest, 0), ["save_data"] = new Dictionary<string, object> { ["my_ships"] = new List<object>(), ["my_heroes"] = new List<object>(), ["enemy_ships"] = new List<object>(), ["enemy_heroes"] = new List<object>() } });
 		});
 		Game("game/StartQuestBattle.do", true, (form, p) => StartQuestBattle(form, p, false));
@@ -239,6 +244,16 @@ public sealed partial class StandInServer
 		foreach (var row in System.Text.Json.Nodes.JsonNode.Parse(stream).AsArray())
 			if ((int)row["id"] == questId) return (int)row[field];
 		return 0;
+	}
+
+	/// <summary>The level a hero's experience reaches in its growth type's table (heroList, heroGrowthTypeList).</summary>
+	static int HeroLevel(int heroId, int exp)
+	{
+		using var heroes = typeof(StandInServer).Assembly.GetManifestResourceStream("Servers.basedata.heroList.json");
+		int growth = (int?)System.Text.Json.Nodes.JsonNode.Parse(heroes).AsArray().FirstOrDefault(h => (int)h["id"] == heroId)?["growth_type"] ?? 1;
+		using var growths = typeof(StandInServer).Assembly.GetManifestResourceStream("Servers.basedata.heroGrowthTypeList.json");
+		var levels = System.Text.Json.Nodes.JsonNode.Parse(growths).AsArray().First(g => (int)g["growth_type"] == growth)["level"].AsArray();
+		return levels.Where(l => (int)l["req_exp"] <= exp).Max(l => (int)l["level_id"]);
 	}
 
 	Dictionary<string, object> QuestBattleReply(GameBattle battle) => new Dictionary<string, object>

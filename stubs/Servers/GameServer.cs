@@ -497,6 +497,13 @@ public sealed partial class StandInServer
 		p.Gold += gold;
 		p.Food += food;
 		p.CpFree += cp;
+		// A win's heroes, those aboard the ships sortied, take HeroWinExp and the levels it reaches.
+		if (success)
+			foreach (var hero in p.Heroes.Where(h => Longs(form, "user_ship_id").Contains(Convert.ToInt64(h["user_ship_id"]))))
+			{
+				hero["exp"] = Convert.ToInt32(hero["exp"]) + HeroWinExp;
+				hero["level"] = Math.Max(Convert.ToInt32(hero["level"]), HeroLevel(Convert.ToInt32(hero["hero_id"]), (int)hero["exp"]));
+			}
 		if (success && battles.TryGetValue(p, out GameBattle battle))
 		{
 			p.ClearedQuests.Add(battle.QuestId);

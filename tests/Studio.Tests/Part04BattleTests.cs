@@ -188,6 +188,13 @@ namespace Studio.Tests
 			Assert.Equal(1, GameWork.s_btl_result_data.result_data.win_cp);	// the CP the quest's clear shows got is held
 			Assert.Equal(cp + 1, player.Cp);
 			Assert.Equal("50", battle.m_ui_result.m_contents01.m_exp_label.text);
+			// the sortied hero's experience and level-up: held on the server and shown
+			var sortied = player.Heroes.Single(h => (long)h["user_hero_id"] == ship.soldiers[0].hero.user_hero_id);
+			Assert.Equal((StandInServer.HeroWinExp, 2), ((int)sortied["exp"], (int)sortied["level"]));
+			UIResultHero shown = UnityEngine.Object.FindObjectsOfType<UIResultHero>().Single();
+			FramesUntil(() => shown.m_hero_lv_up_obj.activeSelf);
+			Assert.EndsWith("2", shown.m_hero_lv_up.text);
+			Assert.Equal("EXP +" + StandInServer.HeroWinExp, shown.m_exp_label.text);
 			Host.Reset();
 		}
 
