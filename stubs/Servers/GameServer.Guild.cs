@@ -19,6 +19,7 @@ public sealed partial class StandInServer
 	public const int CommonGuildPoint = 34;
 	public const int NotGuildMember = 2109;
 	public const int GuildFull = 2002;
+	public const int GuildAlreadyJoined = 2124;
 
 	public sealed class GameGuildMember
 	{
@@ -122,6 +123,7 @@ public sealed partial class StandInServer
 		});
 		Game("game/GuildJoinRequestCancel.do", true, (form, p) =>
 		{
+			if (GuildOf(p) != null) return Fail(GuildAlreadyJoined, "already in a guild");
 			if (!Guilds.TryGetValue(Int(form, "guild_id"), out var guild) || guild.Pending.RemoveAll(m => m.Player == p) == 0)
 				return Fail(DataNotExist, "no such join request");
 			return Ok();
