@@ -534,15 +534,15 @@ namespace Studio.Tests
 			}
 		}
 
-		/// <summary>The expedition map, opened from the event area window: started over from its reset button
-		/// while resets are left (then the button is off), its first hub's tap opening the sortie for its quest.</summary>
+		/// <summary>The expedition map, opened from the event area window once its quest is won: started over from its
+		/// reset button while resets are left (then the button is off), its first hub's tap opening the sortie for its quest again.</summary>
 		[Fact]
 		public void TheExpeditionMapIsResetFromItsButtonAndItsHubOpensTheSortie()
 		{
 			var player = TestBoot.IntoHomePort();
-			// The test's own calls: the expedition area is open to the player, its quest 6 accepted, the in-game tutorials done.
+			// The test's own calls: the expedition area is open to the player, its quest 6 won, the in-game tutorials done.
 			player.Home.Areas.Add(200);
-			player.AcceptedQuests.Add(6);
+			player.ClearedQuests.Add(6);
 			player.IngameTutorial = -1;
 			MapMain map = IntoEventArea("expedition_map");
 			Assert.IsType<MapExpedition>(map.m_map_func);
