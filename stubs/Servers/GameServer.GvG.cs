@@ -256,7 +256,8 @@ public sealed partial class StandInServer
 		var rows = ranked.Select((g, i) => new Dictionary<string, object>(RankingGuild(g)) { ["point"] = GvgOf(g).ChainPoint, ["rank"] = i + 1 }).ToList();
 		return new Dictionary<string, object>
 		{
-			["ranking_id"] = GuildChainRankingId, ["start_time"] = Now(), ["end_time"] = Now() + 7L * 24 * 3600, ["start_reward_time"] = 0, ["end_reward_time"] = 0,
+			["ranking_id"] = GuildChainRankingId, ["start_time"] = NowMsec(), ["end_time"] = NowMsec() + RankingTermMsec,
+			["start_reward_time"] = NowMsec() + RankingTermMsec, ["end_reward_time"] = NowMsec() + 2 * RankingTermMsec,
 			["top_guilds"] = rows.ToList<object>(), ["near_guilds"] = rows.Where(r => (int)r["guild_id"] == GuildOf(p)?.Id).ToList<object>(),
 			["reward_guilds"] = new[] { (1, 1), (2, 2), (3, Math.Max(3, Guilds.Count)) }.Select(r => (object)new Dictionary<string, object>
 			{
@@ -383,7 +384,7 @@ public sealed partial class StandInServer
 		{
 			["log_id"] = id, ["location_id"] = location, ["round"] = 1, ["user_id"] = p.UserId, ["name"] = p.Account, ["level"] = 1 + p.ClearedQuests.Count / 3,
 			["total_get_point"] = point, ["is_attack"] = 1, ["is_succeed"] = success ? 1 : 0, ["hero_id"] = hero["hero_id"], ["hero_rarity"] = hero["rarity"],
-			["hero_level"] = hero["level"], ["hero_job_level"] = hero["job_level"], ["hero_awakening"] = 0, ["is_new"] = 1, ["battle_date"] = Now(),
+			["hero_level"] = hero["level"], ["hero_job_level"] = hero["job_level"], ["hero_awakening"] = 0, ["is_new"] = 1, ["battle_date"] = NowMsec(),
 			["party"] = new List<object>(), ["enemy"] = new List<object>(), ["replay_cmd"] = "", ["can_replay"] = 0, ["enemy_name"] = enemy,
 		};
 	}
