@@ -351,22 +351,26 @@ namespace Studio.Tests
 			player.Presents.Clear();
 			player.Presents.Add(new Servers.StandInServer.GamePresent { Id = 900001, Title = "one", Reward = new Servers.StandInServer.GameItem { Category = 19, Id = 1, Num = 5 } });
 			player.Presents.Add(new Servers.StandInServer.GamePresent { Id = 900002, Title = "two", Reward = new Servers.StandInServer.GameItem { Category = 19, Id = 2, Num = 2 } });
+			player.Presents.Add(new Servers.StandInServer.GamePresent { Id = 900004, Title = "hero", Reward = new Servers.StandInServer.GameItem { Category = ItemDef.HERO, Id = 2, Num = 1 } });
+			player.Presents.Add(new Servers.StandInServer.GamePresent { Id = 900005, Title = "crew", Reward = new Servers.StandInServer.GameItem { Category = ItemDef.CREW, Id = 1, Num = 1 } });
 			player.Presents.Add(new Servers.StandInServer.GamePresent { Id = 900003, Title = "news" });
-			int tickets = player.ItemNum(19, 1), others = player.ItemNum(19, 2);
+			int tickets = player.ItemNum(19, 1), others = player.ItemNum(19, 2), heroes = player.Heroes.Count, crews = player.Crews.Count;
 			var window = PresentBoxWindow.CreateAndOpen();
-			Until(() => window.GetComponentsInChildren<PresentCell>().Count(c => Field<SvPresent>(c, "m_message") != null) == 3, "the presents are not listed");
+			Until(() => window.GetComponentsInChildren<PresentCell>().Count(c => Field<SvPresent>(c, "m_message") != null) == 5, "the presents are not listed");
 			var cells = window.GetComponentsInChildren<PresentCell>().Where(c => Field<SvPresent>(c, "m_message") != null).ToArray();
-			Assert.Equal(new[] { "one", "two", "news" }, cells.Select(c => Field<UILabel>(c, "m_title").text));
+			Assert.Equal(new[] { "one", "two", "hero", "crew", "news" }, cells.Select(c => Field<UILabel>(c, "m_title").text));
 
 			var receive = Field<UIButton>(cells[0], "m_receive_btn");
 			receive.SendMessage("OnClick");
-			Until(() => player.Presents.Count == 2, "the present was not received");
+			Until(() => player.Presents.Count == 4, "the present was not received");
 			Assert.Equal(tickets + 5, player.ItemNum(19, 1));
 			Assert.False(receive.isEnabled);
 
 			TapAllAndAccept(window, "ALL_RECIEVE");
 			Until(() => player.Presents.Count == 1, "the presents were not all received");
 			Assert.Equal(others + 2, player.ItemNum(19, 2));
+			Assert.Equal(2, (int)player.Heroes.Skip(heroes).Single()["hero_id"]);
+			Assert.Equal(1, (int)player.Crews.Skip(crews).Single()["crew_id"]);
 			TapAllAndAccept(window, "ALL_DELETE");
 			Until(() => player.Presents.Count == 0, "the message was not deleted");
 			Assert.False(Field<UIButton>(window, "m_all_recieve_btn").isEnabled);
