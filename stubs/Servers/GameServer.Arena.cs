@@ -336,6 +336,9 @@ public sealed partial class StandInServer
 		userData["ranking"] = Enumerable.Range(0, 7).Select(id => (object)new Dictionary<string, object> { ["id"] = id, ["rank"] = LeagueRank(p), ["point"] = state.LeaguePoint }).ToList();
 		// The PvP and grand arena log badges (GameDef.BADGE_PVP_LOG, BADGE_GA_LOG) while a defence log is unread.
 		int badges = (state.PvPDefenceLogs.Any(l => Convert.ToInt32(l["is_new"]) == 1) ? 0x2 : 0) | (state.GADefenceLogs.Any(l => Convert.ToInt32(l["is_new"]) == 1) ? 0x40 : 0);
+		// The mission button's badge (BADGE_ACHIEVEMENT, BADGE_DAILY_MISSION) while an achievement's or a daily mission's reward waits.
+		badges |= (Enumerable.Range(1, AchievementQuests.Length).Any(id => (int)Achievement(p, id)["is_receivable"] == 1) ? 0x4 : 0)
+			| (Enumerable.Range(1, 3).Any(id => (int)DailyMission(p, id)["is_completed"] == 1 && (int)DailyMission(p, id)["is_received"] == 0) ? 0x8 : 0);
 		userData["new_badge_flags"] = Convert.ToInt32(userData.GetValueOrDefault("new_badge_flags", 0)) | badges;
 		// Three decks of each type, with no ships until one is set.
 		userData["decks"] = new[] { 3, 4 }.SelectMany(type => state.GADecks.GetValueOrDefault(type)

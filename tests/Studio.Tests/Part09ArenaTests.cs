@@ -41,7 +41,7 @@ namespace Studio.Tests
 			return UnityEngine.Object.FindObjectsOfType<T>();
 		}
 
-		// Job 7: the home port's mission button opens the daily tab; the achievement tab lists the
+		// Job 7: the home port's mission button, badged while a reward waits, opens the daily tab; the achievement tab lists the
 		// achievements, and a reached one's reward is received through its cell; so is a weekly
 		// mission's on the weekly tab.
 		[Fact]
@@ -49,6 +49,11 @@ namespace Studio.Tests
 		{
 			var p = TestBoot.IntoHomePort();
 			p.ClearedQuests.Add(1);
+			TestServers.Server.ArenaOf(p).ReceivedDailyMissions.Add(1);
+			Host.Reset();	// a restart takes the reward waiting in with the player's data: the home port's mission button is badged
+			TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone && SimMain.GetSimMain().IsSceneLoadCompleted());
+			var badge = Field<GameObject>(SimNewBadgeManager.Instance, "m_misison_badge");
+			Frames(() => badge.activeSelf);
 			int cp = p.Cp;
 			var tabs = AchievementWindow.CreateAndOpen(0).GetComponent<AchievementTabWindow>();
 			Frames(() => Live<DailyEventCell>().Length > 0 && tabs.m_toggle_marks[2].activeSelf);
@@ -71,6 +76,9 @@ namespace Studio.Tests
 			var weekly = Live<WeeklyEventCell>().Single(c => Field<SvDailyMission>(c, "m_mission").is_completed == 1);
 			Tap((UIEventListener)typeof(DailyEventCell).GetField("m_reward_button", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(weekly));
 			Frames(() => p.ReceivedMissions.Contains(1) && p.Cp == cp + 20);
+			// Closed with no reward left waiting, the window takes the badge away.
+			Tap(tabs.m_full_window.m_close_button);
+			Frames(() => !badge.activeSelf);
 			Host.Reset();
 		}
 
