@@ -377,7 +377,7 @@ public sealed partial class StandInServer
 			["achievement_id"] = id, ["place_id"] = 0, ["val"] = Math.Min(need, p.ClearedQuests.Count), ["next_val"] = need,
 			["progress"] = Math.Min(need, p.ClearedQuests.Count), ["progress_max"] = need,
 			["is_receivable"] = !received && p.ClearedQuests.Count >= need ? 1 : 0,
-			["reward_list"] = new[] { Item(new GameItem { Category = 1, Id = 0, Num = 10 }) },
+			["reward_list"] = new[] { Item(new GameItem { Category = 3, Id = 0, Num = 10 }) },
 			["title_text"] = "clear " + need + " quests", ["explain_text"] = "", ["gpgsid"] = "",
 		};
 	}
@@ -386,7 +386,7 @@ public sealed partial class StandInServer
 	{
 		["mission_id"] = id, ["place_id"] = 0, ["title_text"] = "clear " + id + " quests today", ["explain_text"] = "",
 		["val"] = Math.Min(id, p.ClearedQuests.Count), ["max_val"] = id, ["is_completed"] = p.ClearedQuests.Count >= id ? 1 : 0,
-		["is_received"] = ArenaOf(p).ReceivedDailyMissions.Contains(id) ? 1 : 0, ["reward_list"] = new[] { Item(new GameItem { Category = 3, Id = 0, Num = 100 }) },
+		["is_received"] = ArenaOf(p).ReceivedDailyMissions.Contains(id) ? 1 : 0, ["reward_list"] = new[] { Item(new GameItem { Category = 1, Id = 0, Num = 100 }) },
 	};
 
 	List<GamePlayer> LeaguePlayers() => PlayersByAccount.Values.OrderByDescending(o => ArenaOf(o).LeaguePoint).ThenBy(o => o.UserId).ToList();

@@ -549,7 +549,7 @@ public sealed partial class StandInServer
 	{
 		["mission_id"] = id, ["place_id"] = 0, ["title_text"] = "clear " + id + " quests", ["explain_text"] = "",
 		["val"] = Math.Min(id, p.ClearedQuests.Count), ["max_val"] = id, ["is_completed"] = p.ClearedQuests.Count >= id ? 1 : 0,
-		["is_received"] = p.ReceivedMissions.Contains(id) ? 1 : 0, ["reward_list"] = new[] { Item(new GameItem { Category = 1, Id = 0, Num = 10 }) },
+		["is_received"] = p.ReceivedMissions.Contains(id) ? 1 : 0, ["reward_list"] = new[] { Item(new GameItem { Category = 3, Id = 0, Num = 10 }) },
 	}).ToList();
 
 	string Formation(Dictionary<string, string> form, GamePlayer p)

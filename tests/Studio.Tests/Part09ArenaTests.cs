@@ -41,7 +41,7 @@ namespace Studio.Tests
 			return UnityEngine.Object.FindObjectsOfType<T>();
 		}
 
-		// Job 7: the home port's mission button, badged while a reward waits, opens the daily tab; the achievement tab lists the
+		// Job 7: the home port's mission button, badged while a reward waits, opens the daily tab, where a completed mission's reward is received; the achievement tab lists the
 		// achievements, and a reached one's reward is received through its cell; so is a weekly
 		// mission's on the weekly tab.
 		[Fact]
@@ -49,7 +49,6 @@ namespace Studio.Tests
 		{
 			var p = TestBoot.IntoHomePort();
 			p.ClearedQuests.Add(1);
-			TestServers.Server.ArenaOf(p).ReceivedDailyMissions.Add(1);
 			Host.Reset();	// a restart takes the reward waiting in with the player's data: the home port's mission button is badged
 			TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone && SimMain.GetSimMain().IsSceneLoadCompleted());
 			var badge = Field<GameObject>(SimNewBadgeManager.Instance, "m_misison_badge");
@@ -57,14 +56,23 @@ namespace Studio.Tests
 			int cp = p.Cp;
 			var tabs = AchievementWindow.CreateAndOpen(0).GetComponent<AchievementTabWindow>();
 			Frames(() => Live<DailyEventCell>().Length > 0 && tabs.m_toggle_marks[2].activeSelf);
+			// Each reward cell's icon shows what the server pays: the daily mission's gold, the achievement's and weekly mission's CP.
+			var connector = Field<ConnectBase>(tabs.GetComponent<AchievementWindow>(), "m_Connector");
+			var daily = Live<DailyEventCell>().Single(c => Field<SvDailyMission>(c, "m_mission").is_completed == 1);
+			Assert.Equal(ItemDef.GOLD, RewardIcon(daily));
+			long gold = p.Gold;
+			Frames(() => !connector.IsConnecting);
+			Tap(Field<UIEventListener>(daily, "m_reward_button"));
+			Frames(() => p.Gold == gold + 100);
 
 			Tap(tabs.m_toggles[2]);
 			Frames(() => Live<AchievementCell>().Length > 0 && Live<DailyEventCell>().Length == 0);
 			var rewards = Live<AchievementCell>().Select(c => Field<UIEventListener>(c, "m_reward_button")).ToArray();
 			Assert.Equal(3, rewards.Length);
 			var reward = rewards.Single(r => r.GetComponent<UIButton>().isEnabled);
+			Assert.Equal(ItemDef.CP, RewardIcon(Live<AchievementCell>()[Array.IndexOf(rewards, reward)]));
 			// A tap while the window still waits for a reply is dropped.
-			Frames(() => !Field<ConnectBase>(tabs.GetComponent<AchievementWindow>(), "m_Connector").IsConnecting);
+			Frames(() => !connector.IsConnecting);
 			Tap(reward);
 			Frames(() => p.Cp == cp + 10);
 			Frames(() => !reward.GetComponent<UIButton>().isEnabled);
@@ -74,6 +82,7 @@ namespace Studio.Tests
 			Frames(() => Live<WeeklyEventCell>().Length == 3);
 			Host.Frame();	// the cells start
 			var weekly = Live<WeeklyEventCell>().Single(c => Field<SvDailyMission>(c, "m_mission").is_completed == 1);
+			Assert.Equal(ItemDef.CP, RewardIcon(weekly));
 			Tap((UIEventListener)typeof(DailyEventCell).GetField("m_reward_button", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(weekly));
 			Frames(() => p.ReceivedMissions.Contains(1) && p.Cp == cp + 20);
 			// Closed with no reward left waiting, the window takes the badge away.
@@ -710,6 +719,14 @@ namespace Studio.Tests
 			askingClient.Dispose();
 			foundClient.Dispose();
 			Host.Reset();
+		}
+
+		// The item category of a reward cell's icon.
+		static int RewardIcon(Component cell)
+		{
+			var type = cell is DailyEventCell ? typeof(DailyEventCell) : cell.GetType();
+			var icon = type.GetField("m_item_icon", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(cell);
+			return (int)typeof(ItemIcon).GetField("m_item_category", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(icon);
 		}
 
 		static T Field<T>(object target, string name)
