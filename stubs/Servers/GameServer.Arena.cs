@@ -336,6 +336,9 @@ public sealed partial class StandInServer
 		userData["ranking"] = Enumerable.Range(0, 7).Select(id => (object)new Dictionary<string, object> { ["id"] = id, ["rank"] = LeagueRank(p), ["point"] = state.LeaguePoint }).ToList();
 		// The PvP and grand arena log badges (GameDef.BADGE_PVP_LOG, BADGE_GA_LOG) while a defence log is unread.
 		int badges = (state.PvPDefenceLogs.Any(l => Convert.ToInt32(l["is_new"]) == 1) ? 0x2 : 0) | (state.GADefenceLogs.Any(l => Convert.ToInt32(l["is_new"]) == 1) ? 0x40 : 0);
+		// The mission button's badge (BADGE_ACHIEVEMENT, BADGE_DAILY_MISSION) while an achievement's or a daily mission's reward waits.
+		badges |= (Enumerable.Range(1, AchievementQuests.Length).Any(id => (int)Achievement(p, id)["is_receivable"] == 1) ? 0x4 : 0)
+			| (Enumerable.Range(1, 3).Any(id => (int)DailyMission(p, id)["is_completed"] == 1 && (int)DailyMission(p, id)["is_received"] == 0) ? 0x8 : 0);
 		userData["new_badge_flags"] = Convert.ToInt32(userData.GetValueOrDefault("new_badge_flags", 0)) | badges;
 		// Three decks of each type, with no ships until one is set.
 		userData["decks"] = new[] { 3, 4 }.SelectMany(type => state.GADecks.GetValueOrDefault(type)
@@ -374,7 +377,7 @@ public sealed partial class StandInServer
 			["achievement_id"] = id, ["place_id"] = 0, ["val"] = Math.Min(need, p.ClearedQuests.Count), ["next_val"] = need,
 			["progress"] = Math.Min(need, p.ClearedQuests.Count), ["progress_max"] = need,
 			["is_receivable"] = !received && p.ClearedQuests.Count >= need ? 1 : 0,
-			["reward_list"] = new[] { Item(new GameItem { Category = 1, Id = 0, Num = 10 }) },
+			["reward_list"] = new[] { Item(new GameItem { Category = 3, Id = 0, Num = 10 }) },
 			["title_text"] = "clear " + need + " quests", ["explain_text"] = "", ["gpgsid"] = "",
 		};
 	}
@@ -383,7 +386,7 @@ public sealed partial class StandInServer
 	{
 		["mission_id"] = id, ["place_id"] = 0, ["title_text"] = "clear " + id + " quests today", ["explain_text"] = "",
 		["val"] = Math.Min(id, p.ClearedQuests.Count), ["max_val"] = id, ["is_completed"] = p.ClearedQuests.Count >= id ? 1 : 0,
-		["is_received"] = ArenaOf(p).ReceivedDailyMissions.Contains(id) ? 1 : 0, ["reward_list"] = new[] { Item(new GameItem { Category = 3, Id = 0, Num = 100 }) },
+		["is_received"] = ArenaOf(p).ReceivedDailyMissions.Contains(id) ? 1 : 0, ["reward_list"] = new[] { Item(new GameItem { Category = 1, Id = 0, Num = 100 }) },
 	};
 
 	List<GamePlayer> LeaguePlayers() => PlayersByAccount.Values.OrderByDescending(o => ArenaOf(o).LeaguePoint).ThenBy(o => o.UserId).ToList();
