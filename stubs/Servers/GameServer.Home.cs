@@ -174,8 +174,7 @@ public sealed partial class StandInServer
 			var landmark = p.Home.Landmark(Long(form, "user_landmark_id"));
 			if (landmark == null || !landmark.IsBuilding) return Fail(DataNotExist, "no build of that landmark");
 			int cp = Math.Max(0, Int(form, "cp"));
-			if (p.Cp < cp) return Fail(LessCp, "not enough cp");
-			SpendCp(p, cp);
+			if (!PayCp(p, cp)) return Fail(LessCp, "not enough cp");
 			landmark.IsBuilding = false;
 			landmark.Level++;
 			landmark.End = NowMsec();
@@ -225,8 +224,7 @@ public sealed partial class StandInServer
 		Game("game/PurchaseProduct.do", true, (form, p) =>
 		{
 			int cp = CampaignCost(p, StaminaRefillCp, Int(form, "product_id") == 3 ? 10 : Int(form, "product_id") == 4 ? 26 : 9);
-			if (p.Cp < cp) return Fail(LessCp, "not enough cp");
-			SpendCp(p, cp);
+			if (!PayCp(p, cp)) return Fail(LessCp, "not enough cp");
 			if (Int(form, "product_id") == 3) ArenaOf(p).PvPCost = PvPCostMax;
 			else if (Int(form, "product_id") == 4) ArenaOf(p).GACost = GACostMax;
 			else p.Home.Stamina = p.Home.StaminaMax;
@@ -309,20 +307,11 @@ public sealed partial class StandInServer
 		Game("game/ResetUserDockyardLineup.do", true, (form, p) =>
 		{
 			int cost = CampaignCost(p, DockyardResetCp, CampaignDockyardReset);
-			if (p.Cp < cost) return Fail(LessCp, "not enough cp");
-			SpendCp(p, cost);
+			if (!PayCp(p, cost)) return Fail(LessCp, "not enough cp");
 			p.Home.DockyardResets++;
 			p.Home.Lineup.Clear();
 			p.Home.Lineup.AddRange(NewLineup(p.Home.DockyardResets));
 			return Ok(new() { ["dockyard_items"] = Lineup(p), ["reset_cp"] = DockyardResetCp });
 		});
-	}
-
-	/// <summary>Gems are spent from the free ones first.</summary>
-	static void SpendCp(GamePlayer p, int cp)
-	{
-		int free = Math.Min(p.CpFree, cp);
-		p.CpFree -= free;
-		p.CpBuy -= cp - free;
 	}
 }

@@ -452,6 +452,7 @@ public sealed partial class StandInServer
 		["slot_num"] = 1,
 	};
 
+	/// <summary>Gems are spent from the free ones first; false, and nothing spent, when the player holds too few.</summary>
 	static bool PayCp(GamePlayer p, int cost)
 	{
 		if (p.Cp < cost) return false;
