@@ -107,8 +107,8 @@ public class CampaignDisplay : MonoBehaviour {
 			{
 				SingletonBase<UIInstantMessage>.Instance.Add(string.Format(Localization.Get("COMMON_CAMPAIN_FINISH"), m_campaigns[ m_index ].text, Localization.Get(m_campaigns[ m_index ].is_guild_cmd == 1 ? "COMMON_COMMAND_LABEL" : "COMMON_CAMPAIN_LABEL")));
 			}
-			// An expired campaign is skipped for only this pass; the list may still end up empty,
-			// and then the coroutine ends without hiding the panel.
+			// An expired campaign is skipped for only this pass; once none is left the panel is
+			// hidden.
 			m_campaigns.RemoveAt( m_index );
 			if ( m_index >= m_campaigns.Count )
 			{
@@ -116,6 +116,7 @@ public class CampaignDisplay : MonoBehaviour {
 			}
 			if ( m_campaigns.Count == 0)
 			{
+				gameObject.SetActive( false );
 				yield break;
 			}
 		}

@@ -572,6 +572,27 @@ namespace Studio.Tests
 			}
 		}
 
+		// Job 7: the home port's campaign panel, its only campaign ended while shown, is hidden.
+		[Fact]
+		public void TheCampaignPanelIsHiddenOnceItsOnlyCampaignHasEnded()
+		{
+			var player = TestBoot.IntoHomePort();
+			AddHalfCampaigns(player, (702, CampaignTypeDef.STAMINA_DISCOUNT_RATE));
+			player.Campaigns[0]["end"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + 60000;
+			try
+			{
+				Restart();
+				var panel = Shown<CampaignDisplay>();
+				Until(() => panel.m_name.text == "half", "the campaign is not shown");
+				for (int i = 0; i < 90 && panel.gameObject.activeSelf; i++) Host.Frame(1f);
+				Assert.False(panel.gameObject.activeSelf);
+			}
+			finally
+			{
+				player.Campaigns.Clear();
+			}
+		}
+
 		/// <summary>The home port's pub (given to the player on the stand-in server), tapped: the gacha scene's UI once its packs show.</summary>
 		static GachaNewUI IntoThePub(Servers.StandInServer.GamePlayer player)
 		{
