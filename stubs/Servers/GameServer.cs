@@ -429,7 +429,7 @@ public sealed partial class StandInServer
 	{
 		var player = new GamePlayer { UserId = nextUserId++, Account = account, Uuid = uuid };
 		player.AddItem(19, 1, 1);
-		player.Presents.Add(NewPresent("welcome", 19, 2, 3));
+		player.Presents.Add(NewPresent("welcome", 8, 0, 3));
 		player.Ships.Add(new Dictionary<string, object> { ["key"] = nextUniqueId++, ["ship_id"] = 1, ["level"] = 1, ["sortie_index"] = 0, ["pos_x"] = 0.0, ["pos_y"] = 0.0, ["soldiers"] = new List<object>(), ["objdata"] = new List<object>() });
 		player.Heroes.Add(Hero(player, 1, 1, 1));
 		player.Heroes[0]["is_leader"] = 1;

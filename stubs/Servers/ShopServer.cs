@@ -168,12 +168,14 @@ public sealed partial class StandInServer
 			});
 	}
 
-	/// <summary>A reward of gold, food or CP (categories 1 to 3) goes to the player's resource (free CP), a hero (6) or crew (7) to the player's heroes or crews, any other to the items.</summary>
+	/// <summary>A reward of gold, food or CP (categories 1 to 3), stamina (19) or free gacha points (26) goes to the player's parameter (free CP), a hero (6) or crew (7) to the player's heroes or crews, any other to the items.</summary>
 	void Give(GamePlayer p, GameItem reward)
 	{
 		if (reward.Category == 1) p.Gold += reward.Num;
 		else if (reward.Category == 2) p.Food += reward.Num;
 		else if (reward.Category == 3) p.CpFree += reward.Num;
+		else if (reward.Category == 19) p.Home.Stamina += reward.Num;
+		else if (reward.Category == 26) p.FreeGachaPoint += reward.Num;
 		else if (reward.Category == 6) for (int i = 0; i < reward.Num; i++) p.Heroes.Add(Hero(p, reward.Id, 1, 1));
 		else if (reward.Category == 7) for (int i = 0; i < reward.Num; i++) p.Crews.Add(new Dictionary<string, object> { ["user_crew_id"] = nextUniqueId++, ["user_hero_id"] = 0L, ["crew_id"] = reward.Id, ["level"] = 1, ["rarity"] = 1 });
 		else p.AddItem(reward.Category, reward.Id, reward.Num);

@@ -349,12 +349,12 @@ namespace Studio.Tests
 		{
 			var player = TestBoot.IntoHomePort();
 			player.Presents.Clear();
-			player.Presents.Add(new Servers.StandInServer.GamePresent { Id = 900001, Title = "one", Reward = new Servers.StandInServer.GameItem { Category = 19, Id = 1, Num = 5 } });
-			player.Presents.Add(new Servers.StandInServer.GamePresent { Id = 900002, Title = "two", Reward = new Servers.StandInServer.GameItem { Category = 19, Id = 2, Num = 2 } });
+			player.Presents.Add(new Servers.StandInServer.GamePresent { Id = 900001, Title = "one", Reward = new Servers.StandInServer.GameItem { Category = ItemDef.STAMINA_RECOVERY_POTION, Id = 0, Num = 5 } });
+			player.Presents.Add(new Servers.StandInServer.GamePresent { Id = 900002, Title = "two", Reward = new Servers.StandInServer.GameItem { Category = ItemDef.GACHA_TICKET, Id = 1, Num = 2 } });
 			player.Presents.Add(new Servers.StandInServer.GamePresent { Id = 900004, Title = "hero", Reward = new Servers.StandInServer.GameItem { Category = ItemDef.HERO, Id = 2, Num = 1 } });
 			player.Presents.Add(new Servers.StandInServer.GamePresent { Id = 900005, Title = "crew", Reward = new Servers.StandInServer.GameItem { Category = ItemDef.CREW, Id = 1, Num = 1 } });
 			player.Presents.Add(new Servers.StandInServer.GamePresent { Id = 900003, Title = "news" });
-			int tickets = player.ItemNum(19, 1), others = player.ItemNum(19, 2), heroes = player.Heroes.Count, crews = player.Crews.Count;
+			int potions = player.ItemNum(ItemDef.STAMINA_RECOVERY_POTION, 0), tickets = player.ItemNum(ItemDef.GACHA_TICKET, 1), heroes = player.Heroes.Count, crews = player.Crews.Count;
 			var window = PresentBoxWindow.CreateAndOpen();
 			Until(() => window.GetComponentsInChildren<PresentCell>().Count(c => Field<SvPresent>(c, "m_message") != null) == 5, "the presents are not listed");
 			var cells = window.GetComponentsInChildren<PresentCell>().Where(c => Field<SvPresent>(c, "m_message") != null).ToArray();
@@ -363,12 +363,12 @@ namespace Studio.Tests
 			var receive = Field<UIButton>(cells[0], "m_receive_btn");
 			receive.SendMessage("OnClick");
 			Until(() => player.Presents.Count == 4, "the present was not received");
-			Assert.Equal(tickets + 5, player.ItemNum(19, 1));
+			Assert.Equal(potions + 5, player.ItemNum(ItemDef.STAMINA_RECOVERY_POTION, 0));
 			Assert.False(receive.isEnabled);
 
 			TapAllAndAccept(window, "ALL_RECIEVE");
 			Until(() => player.Presents.Count == 1, "the presents were not all received");
-			Assert.Equal(others + 2, player.ItemNum(19, 2));
+			Assert.Equal(tickets + 2, player.ItemNum(ItemDef.GACHA_TICKET, 1));
 			Assert.Equal(2, (int)player.Heroes.Skip(heroes).Single()["hero_id"]);
 			Assert.Equal(1, (int)player.Crews.Skip(crews).Single()["crew_id"]);
 			TapAllAndAccept(window, "ALL_DELETE");
@@ -377,8 +377,9 @@ namespace Studio.Tests
 		}
 
 		// Job 5: the presents received one by one from their cells, a message too (it holds nothing
-		// and is gone), empty the box: the gold present is the player's gold, nothing is listed and
-		// the all button has nothing to offer.
+		// and is gone), empty the box: the gold, stamina and free gacha point presents are the
+		// player's gold, stamina and free gacha points, nothing is listed and the all button has
+		// nothing to offer.
 		[Fact]
 		public void ThePresentBoxIsEmptiedOneByOneFromItsCells()
 		{
@@ -386,17 +387,21 @@ namespace Studio.Tests
 			player.Presents.Clear();
 			player.Presents.Add(new Servers.StandInServer.GamePresent { Id = 920001, Title = "news" });
 			player.Presents.Add(new Servers.StandInServer.GamePresent { Id = 920002, Title = "gold", Reward = new Servers.StandInServer.GameItem { Category = ItemDef.GOLD, Id = 0, Num = 500 } });
+			player.Presents.Add(new Servers.StandInServer.GamePresent { Id = 920003, Title = "stamina", Reward = new Servers.StandInServer.GameItem { Category = ItemDef.STAMINA_RECOVERY, Id = 0, Num = 5 } });
+			player.Presents.Add(new Servers.StandInServer.GamePresent { Id = 920004, Title = "points", Reward = new Servers.StandInServer.GameItem { Category = ItemDef.FREE_GACHA_POINT, Id = 0, Num = 10 } });
+			player.Home.Stamina = 10;
 			long gold = player.Gold;
+			int points = player.FreeGachaPoint;
 			PresentCell[] Listed(PresentBoxWindow w) => w.GetComponentsInChildren<PresentCell>().Where(c => Field<SvPresent>(c, "m_message") != null).ToArray();
 			var window = PresentBoxWindow.CreateAndOpen();
-			for (int left = 2; left > 0; left--)
+			for (int left = 4; left > 0; left--)
 			{
 				Until(() => Listed(window).Length == left, "the presents left are not listed");
 				Field<UIButton>(Listed(window)[0], "m_receive_btn").SendMessage("OnClick");
 				Until(() => player.Presents.Count == left - 1, "the present was not received");
 			}
-			Assert.Equal(gold + 500, player.Gold);
-			Until(() => UserDataManager.Param.gold == gold + 500, "the gold is not the player's");
+			Assert.Equal((gold + 500, 15, points + 10), (player.Gold, player.Home.Stamina, player.FreeGachaPoint));
+			Until(() => UserDataManager.Param.gold == gold + 500 && UserDataManager.Param.stamina == 15 && UserDataManager.Param.free_gacha_point == points + 10, "the gold, stamina and points are not the player's");
 			Until(() => Listed(window).Length == 0 && Field<object>(window, "m_all_recieve_type").ToString() == "NO_PRESENT", "the box is not shown empty");
 			Assert.False(Field<UIButton>(window, "m_all_recieve_btn").isEnabled);
 		}
@@ -409,9 +414,9 @@ namespace Studio.Tests
 		{
 			var player = TestBoot.IntoHomePort();
 			player.Presents.Clear();
-			player.Presents.Add(new Servers.StandInServer.GamePresent { Id = 910001, Title = "one", Reward = new Servers.StandInServer.GameItem { Category = 19, Id = 1, Num = 5 } });
+			player.Presents.Add(new Servers.StandInServer.GamePresent { Id = 910001, Title = "one", Reward = new Servers.StandInServer.GameItem { Category = ItemDef.STAMINA_RECOVERY_POTION, Id = 0, Num = 5 } });
 			player.Presents.Add(new Servers.StandInServer.GamePresent { Id = 910002, Title = "news" });
-			int tickets = player.ItemNum(19, 1);
+			int potions = player.ItemNum(ItemDef.STAMINA_RECOVERY_POTION, 0);
 			System.Collections.Generic.List<SvPresent> Listed(PresentBoxWindow w) => w.GetComponentsInChildren<PresentCell>().Select(c => Field<SvPresent>(c, "m_message")).Where(m => m != null).ToList();
 			var window = PresentBoxWindow.CreateAndOpen();
 			Until(() => Listed(window).Count == 2, "the presents are not listed");
@@ -419,7 +424,7 @@ namespace Studio.Tests
 			close.onClick(close.gameObject);
 			Until(() => player.Presents.All(x => x.Read), "the presents shown are not marked read");
 			Assert.Equal(2, player.Presents.Count);
-			Assert.Equal(tickets, player.ItemNum(19, 1));
+			Assert.Equal(potions, player.ItemNum(ItemDef.STAMINA_RECOVERY_POTION, 0));
 
 			window = PresentBoxWindow.CreateAndOpen();
 			Until(() => Listed(window).Count == 2, "the presents are not listed again");
