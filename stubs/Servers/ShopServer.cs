@@ -78,7 +78,7 @@ public sealed partial class StandInServer
 		});
 
 		// The lucky wheel: its prizes, costs and free spins; a spin (1 free, 2 once, 3 ten times)
-		// is paid, its prizes go to the player's items and onto the board of the last winners.
+		// is paid, its prizes (stamina) go to the player and onto the board of the last winners.
 		Game("game/LuckywheelInit.do", true, (form, p) => Ok(new()
 		{
 			["result"] = 0, ["playOnceCost"] = WheelOnceCp, ["playTenCost"] = WheelTenCp, ["freeplayRemainCount"] = FreeSpins(p), ["freeplayMaxCount"] = 1,
@@ -94,7 +94,7 @@ public sealed partial class StandInServer
 			var won = Enumerable.Range(0, type == 3 ? 10 : 1).Select(_ => (int)(nextUniqueId++ % WheelPrizes)).ToList();
 			foreach (int i in won)
 			{
-				p.AddItem(WheelPrize(i).Category, WheelPrize(i).Id, WheelPrize(i).Num);
+				Give(p, WheelPrize(i));
 				wheelBoard.Insert(0, (p.Name ?? p.Account, WheelPrize(i)));
 			}
 			if (wheelBoard.Count > 10) wheelBoard.RemoveRange(10, wheelBoard.Count - 10);

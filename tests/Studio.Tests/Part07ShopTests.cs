@@ -819,7 +819,7 @@ namespace Studio.Tests
 			Assert.True(info.freePlayButton.activeSelf);
 			Assert.False(info.freeTimeCounter.activeSelf);
 
-			var held = Enumerable.Range(1, Servers.StandInServer.WheelPrizes).ToDictionary(id => id, id => player.ItemNum(19, id));
+			int stamina = player.Home.Stamina;
 			int cp = player.Cp;
 			wheel.SkipPlay(true);
 			wheel.FreePlay();
@@ -827,7 +827,7 @@ namespace Studio.Tests
 			Until(() => Field<GameObject>(result, "rootObject").activeSelf, "no result shown");
 			Assert.True(result.transform.Find("Windows_One").gameObject.activeSelf);
 			var won = Field<System.Collections.Generic.List<PelbeNex.WarPirates.LuckyWheelItemCell>>(wheel, "itemList")[Field<System.Collections.Generic.List<int>>(wheel, "endItemList").Single()];
-			Assert.Equal(held[won.GetItem_ItemId()] + 1, player.ItemNum(19, won.GetItem_ItemId()));
+			Assert.Equal(stamina + won.GetItem_ItemNum(), player.Home.Stamina);
 			Assert.Equal(cp, player.Cp);
 
 			// The result's close button (the wheel's handler) closes it.
