@@ -55,7 +55,9 @@ public sealed partial class StandInServer
 		public long Gold = 5000;
 		public long Food = 5000;
 		public int LoginBonusDay;
-		public bool LoginBonusShown;
+		/// <summary>The day (UTC) the login bonus was last received: one a day.</summary>
+		public DateTime LoginBonusDate;
+		public bool LoginBonusShown => LoginBonusDate == DateTime.UtcNow.Date;
 		public readonly List<GameItem> Items = new List<GameItem>();
 		public readonly List<GamePresent> Presents = new List<GamePresent>();
 		public readonly List<Dictionary<string, object>> Heroes = new List<Dictionary<string, object>>();
@@ -528,7 +530,7 @@ public sealed partial class StandInServer
 		bool received = false;
 		if (receive && !p.LoginBonusShown)
 		{
-			p.LoginBonusShown = true;
+			p.LoginBonusDate = DateTime.UtcNow.Date;
 			p.LoginBonusDay++;
 			p.Presents.Add(NewPresent("login bonus day " + p.LoginBonusDay, 1, 1, 1));
 			received = true;

@@ -617,7 +617,7 @@ namespace Studio.Tests
 		public void QueuedDialogsComeOneAfterAnother()
 		{
 			var player = TestBoot.IntoHomePort();
-			player.LoginBonusShown = false;
+			player.LoginBonusDate = DateTime.UtcNow.Date.AddDays(-1);
 			player.BorrowedNum = 2;
 			Host.Reset();
 			TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone && SimMain.GetSimMain().IsSceneLoadCompleted(), 12000);

@@ -215,7 +215,7 @@ namespace Studio.Tests
 		public void TheLoginBonusAndTheEventLoginBonusAreShownAndReceivedOnceADay()
 		{
 			var player = TestBoot.IntoHomePort();
-			player.LoginBonusShown = false;
+			player.LoginBonusDate = DateTime.UtcNow.Date.AddDays(-1);
 			player.LoginBonusDay = 7;
 			player.EventLoginBonusDue = true;
 			int day = player.LoginBonusDay, presents = player.Presents.Count;

@@ -106,7 +106,7 @@ namespace Studio.Tests
 			// ... and past the market's phase, which every new player gets first (its own test walks it).
 			player.IngameTutorial |= 1L << (int)TutorialIngameDef.SIM_Landmark;
 			// ... and has had today's login bonus, so the home port opens with no dialog on it.
-			player.LoginBonusShown = true;
+			player.LoginBonusDate = System.DateTime.UtcNow.Date;
 			Host.Reset();
 			Assert.Contains("sim", RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone
 				&& SimMain.GetSimMain().IsSceneLoadCompleted(), 60000));
