@@ -16,8 +16,8 @@ public sealed partial class StandInServer
 	/// <summary>Friend status of one player towards another: 1 requested, 2 request received, 3 friends.</summary>
 	public const int FriendRequested = 1, FriendReceived = 2, FriendFriend = 3;
 
-	/// <summary>The achievements that exist: clear 1, 3, 5 ... quests (the id's count), each paying 10 CP.</summary>
-	public static readonly int[] AchievementQuests = { 1, 3, 5 };
+	/// <summary>The achievements that exist: finish the intro (1, which the intro's end claims), then clear 3, 5 quests (the id's count), each paying 10 CP.</summary>
+	public static readonly int[] AchievementQuests = { 0, 3, 5 };
 
 	/// <summary>The PvP cost a player holds at most (and starts with).</summary>
 	public const int PvPCostMax = 5;
@@ -161,7 +161,7 @@ public sealed partial class StandInServer
 		{
 			int id = Int(form, "achievement_id");
 			if (id < 1 || id > AchievementQuests.Length) return Fail(DataNotExist, "no such achievement");
-			if (p.ClearedQuests.Count < AchievementQuests[id - 1]) return Fail(IllegalArgument, "achievement not reached");
+			if (!Reached(p, id)) return Fail(IllegalArgument, "achievement not reached");
 			if (!ArenaOf(p).ReceivedAchievements.Add(id)) return Fail(IllegalArgument, "already received");
 			p.CpFree += 10;
 			return id < AchievementQuests.Length ? Ok(new() { ["next"] = Achievement(p, id + 1) }) : Ok();
@@ -368,6 +368,8 @@ public sealed partial class StandInServer
 		return profile;
 	}
 
+	static bool Reached(GamePlayer p, int id) => p.IntroTutorial >= 15 && p.ClearedQuests.Count >= AchievementQuests[id - 1];
+
 	Dictionary<string, object> Achievement(GamePlayer p, int id)
 	{
 		int need = AchievementQuests[id - 1];
@@ -376,9 +378,9 @@ public sealed partial class StandInServer
 		{
 			["achievement_id"] = id, ["place_id"] = 0, ["val"] = Math.Min(need, p.ClearedQuests.Count), ["next_val"] = need,
 			["progress"] = Math.Min(need, p.ClearedQuests.Count), ["progress_max"] = need,
-			["is_receivable"] = !received && p.ClearedQuests.Count >= need ? 1 : 0,
+			["is_receivable"] = !received && Reached(p, id) ? 1 : 0,
 			["reward_list"] = new[] { Item(new GameItem { Category = 3, Id = 0, Num = 10 }) },
-			["title_text"] = "clear " + need + " quests", ["explain_text"] = "", ["gpgsid"] = "",
+			["title_text"] = need == 0 ? "finish the intro" : "clear " + need + " quests", ["explain_text"] = "", ["gpgsid"] = "",
 		};
 	}
 

@@ -69,6 +69,8 @@ namespace Studio.Tests
 			Ring().circle.gameObject.SendMessage("OnClick");
 			FramesUntil(() => player.IntroTutorial == (int)TutorialIntroDef.End && TutorialManager.IsIntroDone && player.Formation.GetValueOrDefault("user_hero_id") == hero);
 			Assert.Equal("Captain", player.Name);
+			// The intro's end claims its achievement, and its reward screen shows.
+			FramesUntil(() => UnityEngine.Object.FindObjectsOfType<MapQuestClearDirection>().Length == 1 && TestServers.Server.ArenaOf(player).ReceivedAchievements.Contains(1));
 			// The boot's download and common load (the localized text among them) ran in the wait phase, before the summary.
 			Assert.Equal("Options", Localization.Get("SIM_UI_OPTION"));
 		}
