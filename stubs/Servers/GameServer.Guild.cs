@@ -242,7 +242,7 @@ public sealed partial class StandInServer
 		{
 			var guild = GuildOf(p);
 			if (guild == null) return Fail(NotGuildMember, "not in a guild");
-			guild.ActiveCommands.RemoveAll(c => (long)c["expire_time"] <= Now());
+			guild.ActiveCommands.RemoveAll(c => (long)c["expire_time"] <= NowMsec());
 			return Ok(new() { ["lineup"] = guild.ShopCommands.Values.ToList<object>(), ["active_commands"] = guild.ActiveCommands });
 		});
 		Game("game/PurchaseGuildShopItem.do", true, (form, p) =>
@@ -262,18 +262,18 @@ public sealed partial class StandInServer
 			var guild = GuildOf(p);
 			if (guild == null) return Fail(NotGuildMember, "not in a guild");
 			if (!guild.ShopCommands.TryGetValue(Int(form, "command_id"), out var command)) return Fail(DataNotExist, "no such command");
-			guild.ActiveCommands.RemoveAll(c => (long)c["expire_time"] <= Now());
+			guild.ActiveCommands.RemoveAll(c => (long)c["expire_time"] <= NowMsec());
 			if (((int)command["stock_count"] > 0 && (int)command["buy_count"] >= (int)command["stock_count"]) || guild.ActiveCommands.Any(c => (int)c["command_id"] == (int)command["command_id"])) return Fail(LessItem, "the command cannot be bought now");
 			if (!PayGuildPoint(guild, p, (int)command["point_type"], (int)command["price"])) return Fail(LessItem, "not enough guild points");
 			command["buy_count"] = (int)command["buy_count"] + 1;
-			long end = Now() + (long)((double)command["affect_hour"] * 3600);
+			long end = NowMsec() + (long)((double)command["affect_hour"] * 3600 * 1000);
 			guild.ActiveCommands.Add(new Dictionary<string, object> { ["campaign_id"] = command["campaign_id"], ["command_id"] = command["command_id"], ["expire_time"] = end });
 			Log(guild, p.Account + " started " + command["command_name"]);
 			return Ok(new()
 			{
 				["result"] = command,
 				["active_commands"] = guild.ActiveCommands,
-				["occur_campaign"] = new Dictionary<string, object> { ["campaign_id"] = command["campaign_id"], ["start"] = Now(), ["end"] = end, ["is_guild_cmd"] = 1, ["is_display"] = 1, ["text"] = command["command_name"], ["type"] = 0, ["param1"] = 0, ["param2"] = 0, ["param3"] = 0, ["param4"] = 0, ["param5"] = 0 },
+				["occur_campaign"] = new Dictionary<string, object> { ["campaign_id"] = command["campaign_id"], ["start"] = NowMsec(), ["end"] = end, ["is_guild_cmd"] = 1, ["is_display"] = 1, ["text"] = command["command_name"], ["type"] = 0, ["param1"] = 0, ["param2"] = 0, ["param3"] = 0, ["param4"] = 0, ["param5"] = 0 },
 			});
 		});
 	}
