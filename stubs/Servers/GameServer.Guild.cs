@@ -97,7 +97,7 @@ public sealed partial class StandInServer
 			if (name == "") return Fail(IllegalArgument, "the guild name is empty");
 			if (GuildOf(p) != null) return Fail(IllegalArgument, "already in a guild");
 			if (!PayResource(p, ref p.Gold, GuildCreateGold)) return Fail(LessItem, "not enough gold");
-			var guild = new GameGuild { Id = nextGuildId++, Name = name, CreateTime = Now() };
+			var guild = new GameGuild { Id = nextGuildId++, Name = name, CreateTime = NowMsec() };
 			SetProfile(guild, form);
 			foreach (var other in Guilds.Values) other.Pending.RemoveAll(m => m.Player == p);
 			guild.Members.Add(NewMember(p, form, GuildLeader));
@@ -317,7 +317,7 @@ public sealed partial class StandInServer
 		Log(guild, member.Player.Account + " joined the guild");
 	}
 
-	static void Log(GameGuild guild, string text) => guild.Logs.Add((Now(), text));
+	static void Log(GameGuild guild, string text) => guild.Logs.Add((NowMsec(), text));
 
 	static bool PayGuildPoint(GameGuild guild, GamePlayer p, int pointType, int price)
 	{
@@ -364,7 +364,7 @@ public sealed partial class StandInServer
 	Dictionary<string, object> Header(GameGuild guild) => new Dictionary<string, object>
 	{
 		["create_time"] = guild.CreateTime, ["total_guild_point"] = guild.TotalGuildPoint, ["term_guild_point"] = guild.TotalGuildPoint, ["guild_point"] = guild.GuildPoint,
-		["member_num"] = guild.Members.Count, ["max_member_num"] = GuildMaxMembers, ["guild_level"] = 1, ["last_access_time"] = Now(), ["guild_chain_point"] = GvgOf(guild).ChainPoint,
+		["member_num"] = guild.Members.Count, ["max_member_num"] = GuildMaxMembers, ["guild_level"] = 1, ["last_access_time"] = NowMsec(), ["guild_chain_point"] = GvgOf(guild).ChainPoint,
 	};
 
 	static Dictionary<string, object> GuildProfile(GameGuild guild) => new Dictionary<string, object>
@@ -385,7 +385,7 @@ public sealed partial class StandInServer
 			["user_level"] = 1 + p.ClearedQuests.Count / 3, ["hero_level"] = hero["level"], ["hero_rarity"] = hero["rarity"], ["hero_awakening_type"] = 0, ["hero_job_level"] = hero["job_level"],
 			["ship_level"] = ship["level"], ["total_guild_point"] = m.TotalGuildPoint, ["term_guild_point"] = m.TotalGuildPoint, ["guild_point"] = m.GuildPoint,
 			["decoration_point"] = 0, ["peridot_point"] = 0, ["travel_point"] = 0, ["decoration_rank"] = 0, ["peridot_rank"] = 0, ["travel_rank"] = 0,
-			["comment"] = m.Comment, ["present_status"] = 0, ["todays_chat_gain_num"] = 0, ["roll_status"] = m.Roll, ["last_access_time"] = Now(),
+			["comment"] = m.Comment, ["present_status"] = 0, ["todays_chat_gain_num"] = 0, ["roll_status"] = m.Roll, ["last_access_time"] = NowMsec(),
 			["hero_power"] = HeroPower(hero), ["ship_power"] = ShipPower(ship), ["guild_chain_point"] = GvgOf(guild).MemberChainPoint.GetValueOrDefault(p.UserId), ["gvg_stamina"] = 0, ["gvg_stamina_max"] = 0, ["gvg_defense_deck_count"] = 0,
 			["pvp"] = League(p), ["ga"] = League(p),
 		};
