@@ -215,9 +215,9 @@ public class GvGBattleActionLogCell : OpenAjustCell {
         string name = string.Empty;
         if(attack)
         {
-            // Attack logs look up the base name on our side's locations, defense logs on the enemy
+            // Attack logs look up the base name on the enemy side's locations, defense logs on our
             // side's; an id with no match leaves the name empty.
-            foreach(var location in ((GvGMain)SingletonBase<SceneObject>.Instance).GvGData.MySide.locations)
+            foreach(var location in ((GvGMain)SingletonBase<SceneObject>.Instance).GvGData.EnemySide.locations)
             {
                 if(location.location_id == location_id)
                 {
@@ -228,7 +228,7 @@ public class GvGBattleActionLogCell : OpenAjustCell {
         }
         else
         {
-            foreach (var location in ((GvGMain)SingletonBase<SceneObject>.Instance).GvGData.EnemySide.locations)
+            foreach (var location in ((GvGMain)SingletonBase<SceneObject>.Instance).GvGData.MySide.locations)
             {
                 if (location.location_id == location_id)
                 {
