@@ -187,7 +187,7 @@ public sealed partial class StandInServer
 			var log = BattleLog(p, nextUniqueId++, location, success, point, rival.Name);
 			log["replay_cmd"] = form.GetValueOrDefault("replay_cmd", "");
 			GvgOf(guild).GvgLogs.Insert(0, log);
-			GvgOf(rival).GvgLogs.Insert(0, log);
+			GvgOf(rival).GvgLogs.Insert(0, new Dictionary<string, object>(log) { ["is_attack"] = 0 });	// a defence, in the attacked guild's log
 			return Ok(new() { ["result"] = new Dictionary<string, object> { ["guild_chain_point"] = point } });
 		});
 		Game("game/GvgGetBattleLog.do", true, (form, p) =>
