@@ -43,6 +43,8 @@ public sealed partial class StandInServer
 		public int Max;
 		public int PerHour;
 		public long MaxTime;
+		/// <summary>When a collection was last taken in (or the producer made): the client may collect more than once in between.</summary>
+		public long Collected = NowMsec();
 
 		public int Value(long now) => now >= MaxTime ? Max : Math.Max(0, Max - (int)(PerHour * (MaxTime - now) / HourMsec));
 	}
@@ -209,11 +211,14 @@ public sealed partial class StandInServer
 				var product = p.Home.Products.FirstOrDefault(x => x.Id == ids[i]);
 				if (product == null) return Fail(DataNotExist, "no such product");
 				int have = product.Value(now);
-				int taken = (int)Math.Clamp(values[i], 0, have);
+				// At most what it held when last taken in and has built since: the client's taps in between take what refilled.
+				long built = product.Value(product.Collected) + product.PerHour * (now - product.Collected) / HourMsec;
+				int taken = (int)Math.Clamp(values[i], 0, Math.Max(have, built));
 				if (product.Type == 0) p.Gold += taken * rate;
 				else if (product.Type == 1) p.Food += taken * rate;
 				else p.CpFree += taken * rate;
-				int left = have - taken;
+				int left = Math.Max(0, have - taken);
+				product.Collected = now;
 				product.MaxTime = now + (long)(product.Max - left) * HourMsec / Math.Max(1, product.PerHour);
 			}
 			return Ok();

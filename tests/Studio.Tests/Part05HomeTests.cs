@@ -163,11 +163,14 @@ namespace Studio.Tests
 			return (building, icon);
 		}
 
-		/// <summary>The gold ship's icon shows what it holds; a tap takes it in, and leaving the home port sends it.</summary>
+		/// <summary>The gold ship's icon shows what it holds; a tap takes it in, and once it has come back with more, a second
+		/// tap; leaving the home port sends both.</summary>
 		[Fact]
 		public void ProductionIsCollectedByTappingTheGoldShipAndSentWhenTheHomePortIsLeft()
 		{
 			var player = TestBoot.IntoHomePort();
+			// The test's own call: the gold ship refills in a tenth of a second, on the server and as the client has it.
+			player.Home.Products[0].PerHour = UserDataManager.Products[(int)RESOURCE_TYPE.GOLD].per_hour = 36_000_000;
 			var (gold_ship, icon) = LandmarkIcon(GameDefine.LandmarkType.ResourceGold);
 			long server_gold = player.Gold;
 			int gold = UserDataManager.Param.gold;
@@ -176,9 +179,14 @@ namespace Studio.Tests
 
 			icon.SendMessage("OnClick");
 			Assert.Equal(gold + held, UserDataManager.Param.gold);
+			SimIcon first = icon;
+			TestBoot.RunUntil(seen => (icon = UnityEngine.Object.FindObjectsOfType<SimIcon>().FirstOrDefault(i => i.m_target == gold_ship.gameObject)) != null && icon != first, 600);
+			icon.SendMessage("OnClick");
+			int shown = UserDataManager.Param.gold;
+			Assert.True(shown > gold + held);
 			SimBuildingManager.m_sim_building.Single(b => b.m_sim_building_type == (int)GameDefine.LandmarkType.Dockyard).OnIconTapEvent();
 			Assert.Contains("dockyard", TestBoot.RunUntil(seen => seen.Contains("dockyard") && SceneManager.IsDone && player.Gold != server_gold, 600));
-			Assert.Equal(server_gold + held, player.Gold);
+			Assert.Equal(server_gold - gold + shown, player.Gold);
 		}
 
 		// The test's own call: a campaign of that type (its param1 given) runs for an hour yet, on the server and in the
