@@ -181,6 +181,7 @@ public class CampaignUtil
 			case CampaignTypeDef.SCOUT_RESET_DISCOUNT_RATE:				// スカウト隊再編成時間割引
 			case CampaignTypeDef.STAMINA_DISCOUNT_RATE:					// スタミナ必要数割引
 			case CampaignTypeDef.PVPCOST_DISCOUNT_RATE:					// PVPコスト必要数割引
+			case CampaignTypeDef.GACOST_DISCOUNT_RATE:
 			case CampaignTypeDef.DAILY_MISSION_REWARD_RATE:				// デイリーミッション達成報酬値アップ(%)
 			case CampaignTypeDef.QUEST_REQ_STAMINA_RATE:				// 演習場必要スタミナ割引
 			case CampaignTypeDef.SCOUT_RATE:							// 調査する際のコスト割引

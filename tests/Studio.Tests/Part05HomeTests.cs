@@ -393,6 +393,36 @@ namespace Studio.Tests
 			Assert.Equal(Servers.StandInServer.PvPCostMax, UserDataManager.Param.pvp_cost);
 		}
 
+		/// <summary>Short of grand arena cost under its half-price campaign, holding the 15 gems the dialog says but not the
+		/// full 30: its gem button refills the cost for the 15.</summary>
+		[Fact]
+		public void UnderAGrandArenaCostDiscountTheDiscountedGemsRefillIt()
+		{
+			var arena = IntoHomePortShortOfPvPCost(out var player);
+			arena.GACost = 0;
+			UserDataManager.Param.ga_cost = 0;
+			UserDataManager.Param.ga_cost_max_time = arena.GACostMaxTime;
+			player.CpBuy = 0;
+			player.CpFree = UserDataManager.Cp.cp_total = Servers.StandInServer.StaminaRefillCp / 2;
+			RunCampaign(player, CampaignTypeDef.GACOST_DISCOUNT_RATE, 50);
+			try
+			{
+				bool? done = null;
+				ResourceConsumeManager.PlayInstruction(ConsumeType.GACost, 1, b => done = b);
+				StaminaRecoveryDialog dialog = UnityEngine.Object.FindObjectsOfType<StaminaRecoveryDialog>().Single();
+				Assert.Contains((Servers.StandInServer.StaminaRefillCp / 2).ToString(), dialog.m_campain_gacost.m_number_label.text);
+				Tap(dialog.m_cp_button.gameObject);
+				TestBoot.RunUntil(seen => done != null, 600);
+				Assert.Equal(0, player.Cp);
+				Assert.Equal(Servers.StandInServer.GACostMax, arena.GACost);
+				Assert.Equal(Servers.StandInServer.GACostMax, UserDataManager.Param.ga_cost);
+			}
+			finally
+			{
+				player.Campaigns.Clear();
+			}
+		}
+
 		/// <summary>Short of free gacha points, as a lineup paid in them asks: the notice shows, and once closed the
 		/// sequence reports that nothing was spent.</summary>
 		[Fact]
