@@ -221,7 +221,8 @@ public sealed partial class StandInServer
 			if (keys == 0 || p.RaidKeys < keys) return Fail(LessItem, "no raid key");
 			p.AddItem(90, 0, -keys);
 		}
-		p.Home.Stamina -= stamina;
+		// The point under way keeps its time: full that many intervals later.
+		p.Home.StaminaMaxTime = Math.Max(p.Home.StaminaMaxTime, NowMsec()) + stamina * StaminaRecoverySec * 1000L;
 		var battle = new GameBattle { Id = nextUniqueId++, QuestId = quest };
 		battles[p] = battle;
 		var reply = QuestBattleReply(battle);

@@ -730,6 +730,7 @@ namespace Studio.Tests
 			TestBoot.RunUntil(seen => UserDataManager.Ships.Values.Any(s => s.sortie_index != -1 && s.soldiers.Length > 0), 600);
 			long gold = player.Gold;
 			int stamina = player.Home.Stamina;
+			long full = player.Home.StaminaMaxTime;
 			Tap(((Component)Part("m_start_button")).gameObject);
 			Assert.Contains("battle", TestBoot.RunUntil(seen => seen.Contains("battle") && player.ItemNum(90, 0) == 0, 1200));
 			Assert.Equal(0, player.ItemNum(90, 0));
@@ -737,6 +738,9 @@ namespace Studio.Tests
 			Assert.True(player.Gold > gold);
 			Assert.Equal(stamina - QuestUtil.GetBaseQuestByID(4).stamina_cost * 60 / 100, player.Home.Stamina);
 			Assert.Equal(player.Home.Stamina, UserDataManager.Param.stamina);
+			// The point under way keeps its time: stamina is full that many intervals later.
+			Assert.Equal(full + QuestUtil.GetBaseQuestByID(4).stamina_cost * 60 / 100 * Servers.StandInServer.StaminaRecoverySec * 1000L, player.Home.StaminaMaxTime);
+			Assert.Equal(player.Home.StaminaMaxTime, UserDataManager.Param.stamina_max_time);
 		}
 
 		/// <summary>A treasure hub of the event map, tapped: the ship sails to it, its box is opened on the server (its
