@@ -97,6 +97,8 @@ public sealed partial class StandInServer
 		}
 		public int DockyardResets;
 		public readonly List<DockyardSlot> Lineup = NewLineup(0);
+		/// <summary>When the lineup is renewed by itself (hourly, a guess), as its reply says.</summary>
+		public long LineupRefresh = NowMsec() + HourMsec;
 
 		public HomeLandmark Landmark(long id) => Landmarks.FirstOrDefault(l => l.Id == id);
 
@@ -279,11 +281,22 @@ public sealed partial class StandInServer
 		}));
 
 		// The dockyard: its lineup bought with dockyard points, reset for gems, at the price of their campaigns running.
-		Game("game/GetDockyardLineup.do", true, (form, p) => Ok(new()
+		Game("game/GetDockyardLineup.do", true, (form, p) =>
 		{
-			["dockyard_items"] = Lineup(p), ["premium_items"] = new List<object>(), ["refresh_unix_time"] = NowMsec() / 1000 + 3600,
-			["reset_cp"] = DockyardResetCp, ["dockyard_point"] = p.Home.DockyardPoint,
-		}));
+			// Past its renewal time the lineup is drawn anew, as a reset draws it.
+			bool renewed = NowMsec() >= p.Home.LineupRefresh;
+			if (renewed)
+			{
+				p.Home.LineupRefresh = NowMsec() + HourMsec;
+				p.Home.Lineup.Clear();
+				p.Home.Lineup.AddRange(NewLineup(++p.Home.DockyardResets));
+			}
+			return Ok(new()
+			{
+				["dockyard_items"] = Lineup(p), ["premium_items"] = new List<object>(), ["refresh_unix_time"] = p.Home.LineupRefresh / 1000,
+				["reset_cp"] = DockyardResetCp, ["dockyard_point"] = p.Home.DockyardPoint, ["is_renewed"] = renewed ? 1 : 0,
+			});
+		});
 		Game("game/PurchaseDockyardItem.do", true, (form, p) =>
 		{
 			var slot = p.Home.Lineup.FirstOrDefault(s => s.Index == Int(form, "index", -1));

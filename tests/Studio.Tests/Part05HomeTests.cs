@@ -764,17 +764,22 @@ namespace Studio.Tests
 			Assert.Equal(Servers.StandInServer.TreasureGold, GameWork.s_btl_result_data.result_data.win_gold);
 		}
 
-		/// <summary>The dockyard, opened from its icon: the lineup shown, a card bought with dockyard points, the lineup reset for gems, blueprints exchanged.</summary>
+		/// <summary>The dockyard, opened from its icon past the lineup's renewal time: the lineup shown anew, a card bought with
+		/// dockyard points, the lineup reset for gems, blueprints exchanged.</summary>
 		[Fact]
 		public void TheDockyardShowsItsLineupSellsForPointsResetsAndExchanges()
 		{
 			var player = TestBoot.IntoHomePort();
+			// The test's own calls: a card of the lineup sold, its renewal time passed.
+			player.Home.Lineup[0].Sold = true;
+			player.Home.LineupRefresh = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - 1;
 			var (dockyard, icon) = LandmarkIcon(GameDefine.LandmarkType.Dockyard);
 			icon.SendMessage("OnClick");
 			DockyardUI ui = null;
 			TestBoot.RunUntil(seen => (ui = UnityEngine.Object.FindObjectsOfType<DockyardUI>().FirstOrDefault()) != null && UnityEngine.Object.FindObjectsOfType<ScoutCell>().Any(c => c.data != null), 3000);
 			Assert.NotNull(ui);
-			// The lineup is renewed at the reply's time (sent in seconds): in an hour.
+			Assert.Equal(player.Home.Lineup.Count, UnityEngine.Object.FindObjectsOfType<ScoutCell>().Count(c => c.data != null));
+			// The lineup is renewed next at the reply's time (sent in seconds): in an hour.
 			Assert.Equal(TimeUtil.Date2String(DateTime.Now.AddHours(1), TimeUtil.DATE_TYPE.DATE), ui.transform.Find("m_refresh_time").GetComponent<UILabel>().text.Split(' ')[0]);
 
 			// A blueprint's card: its window says the price, its button buys it for dockyard points.
