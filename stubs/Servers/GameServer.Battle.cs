@@ -104,7 +104,8 @@ public sealed partial class StandInServer
 		{
 			if (p.Gold < PvPCostGold || ArenaOf(p).PvPCost < 1) return Fail(IllegalArgument, "not enough gold or pvp cost");
 			p.Gold -= PvPCostGold;
-			ArenaOf(p).PvPCost--;
+			// The point under way keeps its time: full an interval later (from now when full).
+			ArenaOf(p).PvPCostMaxTime = Math.Max(ArenaOf(p).PvPCostMaxTime, NowMsec()) + PvPCostRecoverySec * 1000L;
 			battles[p] = new GameBattle { Id = nextUniqueId++, PvP = true };
 			return Ok();
 		});

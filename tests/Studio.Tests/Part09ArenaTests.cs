@@ -143,11 +143,15 @@ namespace Studio.Tests
 			Host.Frame();
 			Tap(Field<DialogBase>(sortie, "m_auto_select_dialog").m_noYes.m_btn_accept);
 			Frames(() => UserDataManager.Ships.Values.Any(s => s.sortie_index != -1 && s.soldiers.Length > 0));
+			// The cost half way to its next point (the test's own call): the point under way keeps its time.
+			var arena = TestServers.Server.ArenaOf(p);
+			long full = arena.PvPCostMaxTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + Servers.StandInServer.PvPCostRecoverySec * 500L;
 			Tap(sortie.m_start_button);
 			Frames(() => BtlMain.GetBtlMain() != null && BtlMain.GetBtlMain().m_mode == BATTLE_MODE.BATTLE, 3000);
 			Assert.True(BtlMain.GetBtlMain().IsRevengeBattle());
 			Assert.Equal(gold - Servers.StandInServer.PvPCostGold, p.Gold);
-			Assert.Equal(Servers.StandInServer.PvPCostMax - 1, TestServers.Server.ArenaOf(p).PvPCost);
+			Assert.Equal(Servers.StandInServer.PvPCostMax - 2, arena.PvPCost);
+			Assert.Equal(full + Servers.StandInServer.PvPCostRecoverySec * 1000L, arena.PvPCostMaxTime);
 			Host.Reset();
 		}
 
