@@ -339,7 +339,8 @@ public sealed partial class StandInServer
 		Game("game/StartGABattle.do", true, (form, p) =>
 		{
 			if (ArenaOf(p).GACost < 1) return Fail(IllegalArgument, "not enough ga cost");
-			ArenaOf(p).GACost--;
+			// The point under way keeps its time: full an interval later (from now when full).
+			ArenaOf(p).GACostMaxTime = Math.Max(ArenaOf(p).GACostMaxTime, NowMsec()) + GACostRecoverySec * 1000L;
 			return Ok(new() { ["ga_battle_id"] = nextUniqueId++ });
 		});
 		// Its end wins the match with more rounds won than lost (-1: a round not fought); its points, gold, food and logs go as a PvP end's.

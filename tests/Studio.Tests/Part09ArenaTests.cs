@@ -455,10 +455,14 @@ namespace Studio.Tests
 			Assert.False(setting.IsDefence);
 			Host.Frame();
 			Tap(Field<UIEventListener>(setting, "m_button_auto"));
+			// The cost half way to its next point (the test's own call): the point under way keeps its time.
+			var arena = TestServers.Server.ArenaOf(p);
+			long full = arena.GACostMaxTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + Servers.StandInServer.GACostRecoverySec * 500L;
 			Tap(Field<UIEventListener>(setting, "m_button_start"));
 			Frames(() => BtlMain.GetBtlMain() != null && BtlMain.GetBtlMain().m_mode == BATTLE_MODE.BATTLE, 3000);
 			Assert.True(BtlMain.GetBtlMain().IsGABattle());
-			Assert.Equal(Servers.StandInServer.GACostMax - 1, TestServers.Server.ArenaOf(p).GACost);
+			Assert.Equal(Servers.StandInServer.GACostMax - 2, arena.GACost);
+			Assert.Equal(full + Servers.StandInServer.GACostRecoverySec * 1000L, arena.GACostMaxTime);
 			Host.Reset();
 		}
 
