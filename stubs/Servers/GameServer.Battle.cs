@@ -104,7 +104,8 @@ public sealed partial class StandInServer
 		{
 			if (p.Gold < PvPCostGold || ArenaOf(p).PvPCost < 1) return Fail(IllegalArgument, "not enough gold or pvp cost");
 			p.Gold -= PvPCostGold;
-			ArenaOf(p).PvPCost--;
+			// The point under way keeps its time: full an interval later (from now when full).
+			ArenaOf(p).PvPCostMaxTime = Math.Max(ArenaOf(p).PvPCostMaxTime, NowMsec()) + PvPCostRecoverySec * 1000L;
 			battles[p] = new GameBattle { Id = nextUniqueId++, PvP = true };
 			return Ok();
 		});
@@ -221,7 +222,8 @@ public sealed partial class StandInServer
 			if (keys == 0 || p.RaidKeys < keys) return Fail(LessItem, "no raid key");
 			p.AddItem(90, 0, -keys);
 		}
-		p.Home.Stamina -= stamina;
+		// The point under way keeps its time: full that many intervals later.
+		p.Home.StaminaMaxTime = Math.Max(p.Home.StaminaMaxTime, NowMsec()) + stamina * StaminaRecoverySec * 1000L;
 		var battle = new GameBattle { Id = nextUniqueId++, QuestId = quest };
 		battles[p] = battle;
 		var reply = QuestBattleReply(battle);

@@ -43,6 +43,8 @@ public sealed partial class StandInServer
 		public int Max;
 		public int PerHour;
 		public long MaxTime;
+		/// <summary>When a collection was last taken in (or the producer made): the client may collect more than once in between.</summary>
+		public long Collected = NowMsec();
 
 		public int Value(long now) => now >= MaxTime ? Max : Math.Max(0, Max - (int)(PerHour * (MaxTime - now) / HourMsec));
 	}
@@ -95,6 +97,8 @@ public sealed partial class StandInServer
 		}
 		public int DockyardResets;
 		public readonly List<DockyardSlot> Lineup = NewLineup(0);
+		/// <summary>When the lineup is renewed by itself (hourly, a guess), as its reply says.</summary>
+		public long LineupRefresh = NowMsec() + HourMsec;
 
 		public HomeLandmark Landmark(long id) => Landmarks.FirstOrDefault(l => l.Id == id);
 
@@ -209,11 +213,14 @@ public sealed partial class StandInServer
 				var product = p.Home.Products.FirstOrDefault(x => x.Id == ids[i]);
 				if (product == null) return Fail(DataNotExist, "no such product");
 				int have = product.Value(now);
-				int taken = (int)Math.Clamp(values[i], 0, have);
+				// At most what it held when last taken in and has built since: the client's taps in between take what refilled.
+				long built = product.Value(product.Collected) + product.PerHour * (now - product.Collected) / HourMsec;
+				int taken = (int)Math.Clamp(values[i], 0, Math.Max(have, built));
 				if (product.Type == 0) p.Gold += taken * rate;
 				else if (product.Type == 1) p.Food += taken * rate;
 				else p.CpFree += taken * rate;
-				int left = have - taken;
+				int left = Math.Max(0, have - taken);
+				product.Collected = now;
 				product.MaxTime = now + (long)(product.Max - left) * HourMsec / Math.Max(1, product.PerHour);
 			}
 			return Ok();
@@ -274,11 +281,22 @@ public sealed partial class StandInServer
 		}));
 
 		// The dockyard: its lineup bought with dockyard points, reset for gems, at the price of their campaigns running.
-		Game("game/GetDockyardLineup.do", true, (form, p) => Ok(new()
+		Game("game/GetDockyardLineup.do", true, (form, p) =>
 		{
-			["dockyard_items"] = Lineup(p), ["premium_items"] = new List<object>(), ["refresh_unix_time"] = NowMsec() / 1000 + 3600,
-			["reset_cp"] = DockyardResetCp, ["dockyard_point"] = p.Home.DockyardPoint,
-		}));
+			// Past its renewal time the lineup is drawn anew, as a reset draws it.
+			bool renewed = NowMsec() >= p.Home.LineupRefresh;
+			if (renewed)
+			{
+				p.Home.LineupRefresh = NowMsec() + HourMsec;
+				p.Home.Lineup.Clear();
+				p.Home.Lineup.AddRange(NewLineup(++p.Home.DockyardResets));
+			}
+			return Ok(new()
+			{
+				["dockyard_items"] = Lineup(p), ["premium_items"] = new List<object>(), ["refresh_unix_time"] = p.Home.LineupRefresh / 1000,
+				["reset_cp"] = DockyardResetCp, ["dockyard_point"] = p.Home.DockyardPoint, ["is_renewed"] = renewed ? 1 : 0,
+			});
+		});
 		Game("game/PurchaseDockyardItem.do", true, (form, p) =>
 		{
 			var slot = p.Home.Lineup.FirstOrDefault(s => s.Index == Int(form, "index", -1));

@@ -163,11 +163,14 @@ namespace Studio.Tests
 			return (building, icon);
 		}
 
-		/// <summary>The gold ship's icon shows what it holds; a tap takes it in, and leaving the home port sends it.</summary>
+		/// <summary>The gold ship's icon shows what it holds; a tap takes it in, and once it has come back with more, a second
+		/// tap; leaving the home port sends both.</summary>
 		[Fact]
 		public void ProductionIsCollectedByTappingTheGoldShipAndSentWhenTheHomePortIsLeft()
 		{
 			var player = TestBoot.IntoHomePort();
+			// The test's own call: the gold ship refills in a tenth of a second, on the server and as the client has it.
+			player.Home.Products[0].PerHour = UserDataManager.Products[(int)RESOURCE_TYPE.GOLD].per_hour = 36_000_000;
 			var (gold_ship, icon) = LandmarkIcon(GameDefine.LandmarkType.ResourceGold);
 			long server_gold = player.Gold;
 			int gold = UserDataManager.Param.gold;
@@ -176,9 +179,14 @@ namespace Studio.Tests
 
 			icon.SendMessage("OnClick");
 			Assert.Equal(gold + held, UserDataManager.Param.gold);
+			SimIcon first = icon;
+			TestBoot.RunUntil(seen => (icon = UnityEngine.Object.FindObjectsOfType<SimIcon>().FirstOrDefault(i => i.m_target == gold_ship.gameObject)) != null && icon != first, 600);
+			icon.SendMessage("OnClick");
+			int shown = UserDataManager.Param.gold;
+			Assert.True(shown > gold + held);
 			SimBuildingManager.m_sim_building.Single(b => b.m_sim_building_type == (int)GameDefine.LandmarkType.Dockyard).OnIconTapEvent();
 			Assert.Contains("dockyard", TestBoot.RunUntil(seen => seen.Contains("dockyard") && SceneManager.IsDone && player.Gold != server_gold, 600));
-			Assert.Equal(server_gold + held, player.Gold);
+			Assert.Equal(server_gold - gold + shown, player.Gold);
 		}
 
 		// The test's own call: a campaign of that type (its param1 given) runs for an hour yet, on the server and in the
@@ -383,6 +391,36 @@ namespace Studio.Tests
 			Assert.Equal(0, player.ItemNum(eItemType.EL_PVP_COST_POTION, 0));
 			Assert.Equal(Servers.StandInServer.PvPCostMax, arena.PvPCost);
 			Assert.Equal(Servers.StandInServer.PvPCostMax, UserDataManager.Param.pvp_cost);
+		}
+
+		/// <summary>Short of grand arena cost under its half-price campaign, holding the 15 gems the dialog says but not the
+		/// full 30: its gem button refills the cost for the 15.</summary>
+		[Fact]
+		public void UnderAGrandArenaCostDiscountTheDiscountedGemsRefillIt()
+		{
+			var arena = IntoHomePortShortOfPvPCost(out var player);
+			arena.GACost = 0;
+			UserDataManager.Param.ga_cost = 0;
+			UserDataManager.Param.ga_cost_max_time = arena.GACostMaxTime;
+			player.CpBuy = 0;
+			player.CpFree = UserDataManager.Cp.cp_total = Servers.StandInServer.StaminaRefillCp / 2;
+			RunCampaign(player, CampaignTypeDef.GACOST_DISCOUNT_RATE, 50);
+			try
+			{
+				bool? done = null;
+				ResourceConsumeManager.PlayInstruction(ConsumeType.GACost, 1, b => done = b);
+				StaminaRecoveryDialog dialog = UnityEngine.Object.FindObjectsOfType<StaminaRecoveryDialog>().Single();
+				Assert.Contains((Servers.StandInServer.StaminaRefillCp / 2).ToString(), dialog.m_campain_gacost.m_number_label.text);
+				Tap(dialog.m_cp_button.gameObject);
+				TestBoot.RunUntil(seen => done != null, 600);
+				Assert.Equal(0, player.Cp);
+				Assert.Equal(Servers.StandInServer.GACostMax, arena.GACost);
+				Assert.Equal(Servers.StandInServer.GACostMax, UserDataManager.Param.ga_cost);
+			}
+			finally
+			{
+				player.Campaigns.Clear();
+			}
 		}
 
 		/// <summary>Short of free gacha points, as a lineup paid in them asks: the notice shows, and once closed the
@@ -692,6 +730,7 @@ namespace Studio.Tests
 			TestBoot.RunUntil(seen => UserDataManager.Ships.Values.Any(s => s.sortie_index != -1 && s.soldiers.Length > 0), 600);
 			long gold = player.Gold;
 			int stamina = player.Home.Stamina;
+			long full = player.Home.StaminaMaxTime;
 			Tap(((Component)Part("m_start_button")).gameObject);
 			Assert.Contains("battle", TestBoot.RunUntil(seen => seen.Contains("battle") && player.ItemNum(90, 0) == 0, 1200));
 			Assert.Equal(0, player.ItemNum(90, 0));
@@ -699,6 +738,9 @@ namespace Studio.Tests
 			Assert.True(player.Gold > gold);
 			Assert.Equal(stamina - QuestUtil.GetBaseQuestByID(4).stamina_cost * 60 / 100, player.Home.Stamina);
 			Assert.Equal(player.Home.Stamina, UserDataManager.Param.stamina);
+			// The point under way keeps its time: stamina is full that many intervals later.
+			Assert.Equal(full + QuestUtil.GetBaseQuestByID(4).stamina_cost * 60 / 100 * Servers.StandInServer.StaminaRecoverySec * 1000L, player.Home.StaminaMaxTime);
+			Assert.Equal(player.Home.StaminaMaxTime, UserDataManager.Param.stamina_max_time);
 		}
 
 		/// <summary>A treasure hub of the event map, tapped: the ship sails to it, its box is opened on the server (its
@@ -722,17 +764,22 @@ namespace Studio.Tests
 			Assert.Equal(Servers.StandInServer.TreasureGold, GameWork.s_btl_result_data.result_data.win_gold);
 		}
 
-		/// <summary>The dockyard, opened from its icon: the lineup shown, a card bought with dockyard points, the lineup reset for gems, blueprints exchanged.</summary>
+		/// <summary>The dockyard, opened from its icon past the lineup's renewal time: the lineup shown anew, a card bought with
+		/// dockyard points, the lineup reset for gems, blueprints exchanged.</summary>
 		[Fact]
 		public void TheDockyardShowsItsLineupSellsForPointsResetsAndExchanges()
 		{
 			var player = TestBoot.IntoHomePort();
+			// The test's own calls: a card of the lineup sold, its renewal time passed.
+			player.Home.Lineup[0].Sold = true;
+			player.Home.LineupRefresh = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - 1;
 			var (dockyard, icon) = LandmarkIcon(GameDefine.LandmarkType.Dockyard);
 			icon.SendMessage("OnClick");
 			DockyardUI ui = null;
 			TestBoot.RunUntil(seen => (ui = UnityEngine.Object.FindObjectsOfType<DockyardUI>().FirstOrDefault()) != null && UnityEngine.Object.FindObjectsOfType<ScoutCell>().Any(c => c.data != null), 3000);
 			Assert.NotNull(ui);
-			// The lineup is renewed at the reply's time (sent in seconds): in an hour.
+			Assert.Equal(player.Home.Lineup.Count, UnityEngine.Object.FindObjectsOfType<ScoutCell>().Count(c => c.data != null));
+			// The lineup is renewed next at the reply's time (sent in seconds): in an hour.
 			Assert.Equal(TimeUtil.Date2String(DateTime.Now.AddHours(1), TimeUtil.DATE_TYPE.DATE), ui.transform.Find("m_refresh_time").GetComponent<UILabel>().text.Split(' ')[0]);
 
 			// A blueprint's card: its window says the price, its button buys it for dockyard points.
