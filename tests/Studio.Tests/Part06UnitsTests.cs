@@ -397,7 +397,7 @@ namespace Studio.Tests
 		// Job 4: from the home port's dockyard landmark the dockyard opens, and its exchange button the ship list, on
 		// the drawings tab: a drawing is exchanged for dockyard points through the dialog and its
 		// request, and its cell shows one fewer; the ships tab shows one row a kind of ship, with how
-		// many the player has and the icon of the highest level.
+		// many the player has and the icon of the highest level; the drawings tab, tapped again, is shown again.
 		[Fact]
 		public void TheShipListExchangesADrawingAndShowsTheShipsByKind()
 		{
@@ -430,6 +430,12 @@ namespace Studio.Tests
 			Assert.Equal(new[] { "ship1", "ship2" }, Array.ConvertAll(rows, r => Field<UILabel>(r, "m_name").text));
 			Assert.Equal(Localization.Get("ITEM_BOX_BUTTON_NUM") + 2, Field<UILabel>(rows[1], "m_num").text);
 			Assert.Equal(3, Field<ShipIcon>(rows[1], "m_icon").m_sv_ship_all_data.level);
+
+			// The drawings tab, tapped again, shows the drawings once more.
+			Field<UIToggle>(Field<ShipListWindow.Toggle[]>(window, "m_toggles")[(int)ShipListWindow.TabType.Drawing], "m_toggle").gameObject.SendMessage("OnClick");
+			Assert.Equal(Localization.Get("DOCKYARD_POINT_EXCHANGE_DRAWING_TITLE"), Field<UILabel>(window, "m_title_label").text);
+			Assert.True(Field<GameObject>(window, "m_drawing_root").activeSelf);
+			Assert.False(Field<GameObject>(window, "m_ship_root").activeSelf);
 		}
 
 		// Job 4, ship info: in the sortie window (the PvP menu's defence button opens it, as the game
