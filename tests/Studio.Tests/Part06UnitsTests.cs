@@ -49,7 +49,7 @@ namespace Studio.Tests
 		// after. The items tab tapped again stays the one shown, and the gold ticket's use button
 		// spends the last one through the request: the server adds its gold and the list shows
 		// the potions alone. The wanted poster tab lists the player's
-		// poster, too few for its hero, with where to get more; the drawings tab none (and says so).
+		// poster, named by its hero, too few for it, with where to get more; the drawings tab none (and says so).
 		[Fact]
 		public void TheItemBoxListsItemsByTabAndUsesAGoldTicket()
 		{
@@ -81,6 +81,7 @@ namespace Studio.Tests
 			FramesUntil(() => Listed().Length > 0 && Listed()[0].GetItem().category == ItemDef.HERO_WANTED_POSTER);
 			ItemBoxCell poster = Assert.Single(Listed());
 			Assert.Equal(10, poster.GetItem().id);
+			Assert.Contains(HeroUtil.GetName(10), poster.m_name.text);
 			Assert.False(poster.m_button.isEnabled);
 			Assert.StartsWith(Localization.Get("ITEM_BOX_BUTTON_GET_METHOD"), poster.m_button_text.text);
 
