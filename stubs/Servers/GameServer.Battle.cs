@@ -305,6 +305,8 @@ public sealed partial class StandInServer
 			ship["sortie_index"] = int.Parse(sorties[i]);
 			var hero = p.Heroes.FirstOrDefault(h => h["user_hero_id"].ToString() == heroes[i]);
 			if (hero != null) hero["user_ship_id"] = ship["key"];
+			// The hero on board the mother ship (ship 1, MOTHER in the client's ship table) leads the fleet.
+			if (hero != null && Convert.ToInt32(ship["ship_id"]) == 1) foreach (var h in p.Heroes) h["is_leader"] = h == hero ? 1 : 0;
 			ship["soldiers"] = hero == null ? new List<object>() : new List<object> { new Dictionary<string, object> { ["hero"] = hero, ["crew_list"] = new List<object>() } };
 		}
 	}

@@ -582,7 +582,7 @@ namespace Studio.Tests
 
 		// Job 3: the header's leader button, tapped in the home port, lists the heroes who can board
 		// the mother ship; the list's sort button lays them out in the order of the key tapped, and
-		// its back button closes it; a hero tapped in the list goes on board and the list closes.
+		// its back button closes it; a hero tapped in the list goes on board, leads the fleet, and the list closes.
 		[Fact]
 		public void TheLeaderButtonListsTheHeroesWhoCanBoardTheMotherShip()
 		{
@@ -615,6 +615,7 @@ namespace Studio.Tests
 			SelectTabItemPart third = Array.Find(Field<SelectTabMenuList>(menu, "m_list").GetComponentsInChildren<SelectTabItemPart>(), p => p.m_tab_item_data.id == 3);
 			third.m_item_button.gameObject.SendMessage("OnClick");
 			FramesUntil(() => menu == null && player.Formation.TryGetValue("user_hero_id", out string id) && id == third.m_tab_item_data.personal_id.ToString());
+			FramesUntil(() => HeroUtil.GetLeaderHeroData()?.hero_id == 3);	// it leads the fleet
 		}
 
 		// Job 1: the home port's queued dialogs come one after another: a start that brings the
