@@ -80,6 +80,13 @@ public sealed partial class StandInServer
 		return soldiers;
 	}
 
+	/// <summary>The food a crew's level-up to the level costs (crewGrowthTypeList's req_food_lv; every rarity's coefficient is 1).</summary>
+	static long CrewLevelUpFood(int level)
+	{
+		using var growths = typeof(StandInServer).Assembly.GetManifestResourceStream("Servers.basedata.crewGrowthTypeList.json");
+		return (long?)System.Text.Json.Nodes.JsonNode.Parse(growths).AsArray()[0]["level"].AsArray().FirstOrDefault(l => (int)l["level_id"] == level)?["req_food_lv"] ?? 0;
+	}
+
 	static List<object> CrewsOn(GamePlayer p, long userHeroId) => p.Crews.Where(c => (long)c["user_hero_id"] == userHeroId).Select(c => (object)c).ToList();
 
 	void AddCrewRoutes()
@@ -102,6 +109,9 @@ public sealed partial class StandInServer
 			var crew = p.Crews.FirstOrDefault(c => (long)c["user_crew_id"] == Long(form, "user_crew_id"));
 			if (crew == null) return Fail(DataNotExist, "no such crew");
 			if (Convert.ToInt32(crew["level"]) >= CrewMaxLevel) return Fail(IllegalArgument, "level max");
+			long cost = CrewLevelUpFood(Convert.ToInt32(crew["level"]) + 1);
+			if (p.Food < cost) return Fail(LessItem, "not enough food");
+			p.Food -= cost;
 			crew["level"] = Convert.ToInt32(crew["level"]) + 1;
 			return Ok();
 		});

@@ -333,11 +333,14 @@ namespace Studio.Tests
 			Assert.Equal(0L, (long)player.Crews[0]["user_hero_id"]);
 			Assert.Contains(window.CrewPart.CrewList.Crews, c => c.UserData.user_crew_id == 9001);
 
-			// The tapped slot's crew reinforced stays the selected one, its frame shown.
+			// The tapped slot's crew reinforced for the food the dialog asks stays the selected one, its frame shown.
 			TapIcon(slots[0]);
+			long food = player.Food, cost = CrewUtil.GetUpgradeCost(9002L);
+			Assert.True(cost > 0);
 			Field<UIButton>(window.HeroPart, "m_reinforce_button").gameObject.SendMessage("OnClick");
 			window.Dialog.GetTutorialReinforceOkBtn().SendMessage("OnClick");
 			FramesUntil(() => slots[0].UserData?.level == 2);
+			Assert.Equal(food - cost, player.Food);
 			Assert.Equal(9002L, window.HeroPart.SelectedUserCrewID);
 			Assert.True(Field<GameObject>(slots[0], "m_select_frame").activeSelf);
 		}
