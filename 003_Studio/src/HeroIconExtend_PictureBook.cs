@@ -30,6 +30,10 @@ public class HeroIconExtend_PictureBook : IconExtend
 		if (target.SvData == null) {
 			return;
 		}
+		// The one hero info window is shared (a second one destroys itself as it wakes).
+		if (m_window == null) {
+			m_window = HeroInfoWindow.Instance;
+		}
 		if (m_window == null) {
 			m_window = HeroInfoWindow.Create();
 		}

@@ -252,6 +252,30 @@ namespace Studio.Tests
 			}
 		}
 
+		// Job 2: hero icons that open their hero's info (as the box gacha's lineup makes them) share
+		// the one info window: each tapped in turn, the last closed, shows its own hero.
+		[Fact]
+		public void EachHeroIconOfALineupOpensItsHerosInfoInTurn()
+		{
+			TestBoot.IntoHomePort();
+			HeroIcon[] icons = Array.ConvertAll(new[] { 2, 3 }, id => {
+				var cell = new GameObject("lineup_cell").AddComponent<GachaBoxLineupIcon>();
+				cell.iconNode = cell.transform;
+				cell.leftLabel = new GameObject("left").AddComponent<UILabel>();
+				cell.Set(new SvGachaLineup { hero_data = new SvGachaHero { hero_id = id, level = 1 }, num_max = 1, num_crnt = 1 }, 0);
+				return cell.GetComponentInChildren<HeroIcon>();
+			});
+			Host.Frame();
+			foreach (var (icon, name) in new[] { (icons[0], "Hero 2"), (icons[1], "Hero 3") }) {
+				Field<UIButton>(icon, "m_ui_button").gameObject.SendMessage("OnClick");
+				Host.Frame();
+				HeroInfoWindow window = Assert.Single(UnityEngine.Object.FindObjectsOfType<HeroInfoWindow>());
+				Assert.Equal(name, Field<UILabel>(window.Main, "m_name").text);
+				window.m_full_window.m_close_button.gameObject.SendMessage("OnClick");
+				FramesUntil(() => !window.m_full_window.gameObject.activeSelf);
+			}
+		}
+
 		// Job 2: a held press on a skill of the hero info shows the skill's name in its mini
 		// window beside the skill; the release puts the window away.
 		[Fact]
