@@ -49,7 +49,7 @@ namespace Studio.Tests
 		// after. The items tab tapped again stays the one shown, and the gold ticket's use button
 		// spends the last one through the request: the server adds its gold and the list shows
 		// the potions alone. The wanted poster tab lists the player's
-		// poster, too few for its hero, with where to get more; the drawings tab none (and says so).
+		// poster, named by its hero, too few for it, with where to get more; the drawings tab none (and says so).
 		[Fact]
 		public void TheItemBoxListsItemsByTabAndUsesAGoldTicket()
 		{
@@ -81,6 +81,7 @@ namespace Studio.Tests
 			FramesUntil(() => Listed().Length > 0 && Listed()[0].GetItem().category == ItemDef.HERO_WANTED_POSTER);
 			ItemBoxCell poster = Assert.Single(Listed());
 			Assert.Equal(10, poster.GetItem().id);
+			Assert.Contains(HeroUtil.GetName(10), poster.m_name.text);
 			Assert.False(poster.m_button.isEnabled);
 			Assert.StartsWith(Localization.Get("ITEM_BOX_BUTTON_GET_METHOD"), poster.m_button_text.text);
 
@@ -251,6 +252,30 @@ namespace Studio.Tests
 			}
 		}
 
+		// Job 2: hero icons that open their hero's info (as the box gacha's lineup makes them) share
+		// the one info window: each tapped in turn, the last closed, shows its own hero.
+		[Fact]
+		public void EachHeroIconOfALineupOpensItsHerosInfoInTurn()
+		{
+			TestBoot.IntoHomePort();
+			HeroIcon[] icons = Array.ConvertAll(new[] { 2, 3 }, id => {
+				var cell = new GameObject("lineup_cell").AddComponent<GachaBoxLineupIcon>();
+				cell.iconNode = cell.transform;
+				cell.leftLabel = new GameObject("left").AddComponent<UILabel>();
+				cell.Set(new SvGachaLineup { hero_data = new SvGachaHero { hero_id = id, level = 1 }, num_max = 1, num_crnt = 1 }, 0);
+				return cell.GetComponentInChildren<HeroIcon>();
+			});
+			Host.Frame();
+			foreach (var (icon, name) in new[] { (icons[0], "Hero 2"), (icons[1], "Hero 3") }) {
+				Field<UIButton>(icon, "m_ui_button").gameObject.SendMessage("OnClick");
+				Host.Frame();
+				HeroInfoWindow window = Assert.Single(UnityEngine.Object.FindObjectsOfType<HeroInfoWindow>());
+				Assert.Equal(name, Field<UILabel>(window.Main, "m_name").text);
+				window.m_full_window.m_close_button.gameObject.SendMessage("OnClick");
+				FramesUntil(() => !window.m_full_window.gameObject.activeSelf);
+			}
+		}
+
 		// Job 2: a held press on a skill of the hero info shows the skill's name in its mini
 		// window beside the skill; the release puts the window away.
 		[Fact]
@@ -332,11 +357,14 @@ namespace Studio.Tests
 			Assert.Equal(0L, (long)player.Crews[0]["user_hero_id"]);
 			Assert.Contains(window.CrewPart.CrewList.Crews, c => c.UserData.user_crew_id == 9001);
 
-			// The tapped slot's crew reinforced stays the selected one, its frame shown.
+			// The tapped slot's crew reinforced for the food the dialog asks stays the selected one, its frame shown.
 			TapIcon(slots[0]);
+			long food = player.Food, cost = CrewUtil.GetUpgradeCost(9002L);
+			Assert.True(cost > 0);
 			Field<UIButton>(window.HeroPart, "m_reinforce_button").gameObject.SendMessage("OnClick");
 			window.Dialog.GetTutorialReinforceOkBtn().SendMessage("OnClick");
 			FramesUntil(() => slots[0].UserData?.level == 2);
+			Assert.Equal(food - cost, player.Food);
 			Assert.Equal(9002L, window.HeroPart.SelectedUserCrewID);
 			Assert.True(Field<GameObject>(slots[0], "m_select_frame").activeSelf);
 		}
@@ -397,7 +425,7 @@ namespace Studio.Tests
 		// Job 4: from the home port's dockyard landmark the dockyard opens, and its exchange button the ship list, on
 		// the drawings tab: a drawing is exchanged for dockyard points through the dialog and its
 		// request, and its cell shows one fewer; the ships tab shows one row a kind of ship, with how
-		// many the player has and the icon of the highest level.
+		// many the player has and the icon of the highest level; the drawings tab, tapped again, is shown again.
 		[Fact]
 		public void TheShipListExchangesADrawingAndShowsTheShipsByKind()
 		{
@@ -430,6 +458,12 @@ namespace Studio.Tests
 			Assert.Equal(new[] { "ship1", "ship2" }, Array.ConvertAll(rows, r => Field<UILabel>(r, "m_name").text));
 			Assert.Equal(Localization.Get("ITEM_BOX_BUTTON_NUM") + 2, Field<UILabel>(rows[1], "m_num").text);
 			Assert.Equal(3, Field<ShipIcon>(rows[1], "m_icon").m_sv_ship_all_data.level);
+
+			// The drawings tab, tapped again, shows the drawings once more.
+			Field<UIToggle>(Field<ShipListWindow.Toggle[]>(window, "m_toggles")[(int)ShipListWindow.TabType.Drawing], "m_toggle").gameObject.SendMessage("OnClick");
+			Assert.Equal(Localization.Get("DOCKYARD_POINT_EXCHANGE_DRAWING_TITLE"), Field<UILabel>(window, "m_title_label").text);
+			Assert.True(Field<GameObject>(window, "m_drawing_root").activeSelf);
+			Assert.False(Field<GameObject>(window, "m_ship_root").activeSelf);
 		}
 
 		// Job 4, ship info: in the sortie window (the PvP menu's defence button opens it, as the game
@@ -575,7 +609,7 @@ namespace Studio.Tests
 
 		// Job 3: the header's leader button, tapped in the home port, lists the heroes who can board
 		// the mother ship; the list's sort button lays them out in the order of the key tapped, and
-		// its back button closes it; a hero tapped in the list goes on board and the list closes.
+		// its back button closes it; a hero tapped in the list goes on board, leads the fleet, and the list closes.
 		[Fact]
 		public void TheLeaderButtonListsTheHeroesWhoCanBoardTheMotherShip()
 		{
@@ -608,6 +642,7 @@ namespace Studio.Tests
 			SelectTabItemPart third = Array.Find(Field<SelectTabMenuList>(menu, "m_list").GetComponentsInChildren<SelectTabItemPart>(), p => p.m_tab_item_data.id == 3);
 			third.m_item_button.gameObject.SendMessage("OnClick");
 			FramesUntil(() => menu == null && player.Formation.TryGetValue("user_hero_id", out string id) && id == third.m_tab_item_data.personal_id.ToString());
+			FramesUntil(() => HeroUtil.GetLeaderHeroData()?.hero_id == 3);	// it leads the fleet
 		}
 
 		// Job 1: the home port's queued dialogs come one after another: a start that brings the
