@@ -225,8 +225,9 @@ public class LeagueRankingWindow : WindowSystem
         UIManager.DestroyUIObject(gameObject);
 
         if (eventClose != null) eventClose();
-        // Instance is cleared after eventClose, so the callback can still reach this window.
-        Instance = null;
+        // Instance is cleared after eventClose, so the callback can still reach this window; a window
+        // made meanwhile (Create closes this one) stays the Instance.
+        if (Instance == this) Instance = null;
     }
 
     /// <summary>

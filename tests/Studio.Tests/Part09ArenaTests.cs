@@ -298,6 +298,26 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
+		// Job 1: the grand arena league window's battle button opens the attack setting, whose ranking
+		// button opens the league window again in place of the one before, every time.
+		[Fact]
+		public void LeagueWindowOpenedFromTheSettingReplacesTheOneBefore()
+		{
+			TestBoot.IntoHomePort();
+			var window = PvPBattleSelectWindow.Open(null);
+			Host.Frame();
+			Tap(Field<UIEventListener>(window.GAMenu, "m_ranking_button"));
+			for (int i = 0; i < 2; i++)
+			{
+				var league = Live<LeagueRankingWindow>().Single();
+				Frames(() => Live<LeagueRankingCell>().Length > 0);
+				EventDelegate.Execute(Field<UIButton>(league, "m_button_battle").onClick);
+				Field<UIEventListener>(GrandAreanaSettingWindow.Instance, "m_button_ranking").onClick(null);
+				Frames(() => league == null && Live<LeagueRankingWindow>().Length == 1);
+			}
+			Host.Reset();
+		}
+
 		// Job 1, the result: a league term has ended with the player moved up a league; once the
 		// battle select has read the league (its menu marks the result unseen), the way back into
 		// the home port plays the result direction, whose OK button leads to the next term's
