@@ -358,6 +358,8 @@ public sealed partial class StandInServer
 	{
 		ArenaOf(p).Friends.Remove(other.UserId);
 		ArenaOf(other).Friends.Remove(p.UserId);
+		ArenaOf(p).NewFriends.Remove(other.UserId);
+		ArenaOf(other).NewFriends.Remove(p.UserId);
 	}
 
 	Dictionary<string, object> FriendProfile(GamePlayer p, GamePlayer other)

@@ -668,8 +668,8 @@ namespace Studio.Tests
 		// Job 6: the friend menu's window lists the received requests on its approval tab, denies one
 		// and accepts another from their cells (refused while the friends are full); the search tab
 		// finds a player by the friend code typed in and requests them from the result cell; the new
-		// friend shows on the friend list and is released from there; a code no player has hides the result, and the player found
-		// is visited from the result cell.
+		// friend shows on the friend list and is released from there (found again, no new friend); a code no player has hides
+		// the result, and the player found is visited from the result cell.
 		[Fact]
 		public void FriendWindowAcceptsARequestAndRequestsAndVisitsAPlayerFound()
 		{
@@ -727,9 +727,14 @@ namespace Studio.Tests
 			Field<UIInput>(search, "m_input").value = "99999999";
 			Tap(Field<UIButton>(search, "m_search_button"));
 			Frames(() => !result.gameObject.activeInHierarchy);
+			// The friend released, found, is no new friend.
+			Field<UIInput>(search, "m_input").value = (100000 + asking.UserId).ToString();
+			Tap(Field<UIButton>(search, "m_search_button"));
+			Frames(() => result.gameObject.activeInHierarchy && Field<UILabel>(result, "m_name_label").text == "arena-friend-asking");
+			Assert.False(Field<GameObject>(result, "m_new_mark").activeSelf);
 			Field<UIInput>(search, "m_input").value = (100000 + found.UserId).ToString();
 			Tap(Field<UIButton>(search, "m_search_button"));
-			Frames(() => result.gameObject.activeInHierarchy);
+			Frames(() => Field<UILabel>(result, "m_name_label").text == "arena-friend-found");
 
 			// The visit goes to the friend's home port (the sim_friend scene) with the friend's data.
 			Tap(Field<UIButton>(result, "m_visit_button"));
