@@ -78,7 +78,7 @@ public sealed partial class StandInServer
 		});
 		Game("game/ReadyPvPBattle.do", true, (form, p) =>
 		{
-			GamePlayer opponent = RevengeOpponent(p, ArenaOf(p).PvPDefenceLogs, Long(form, "revenge_log_id")) ?? PlayersByAccount.Values.Where(o => o != p).OrderBy(o => o.UserId).FirstOrDefault();
+			GamePlayer opponent = RevengeOpponent(p, ArenaOf(p).PvPDefenceLogs, Long(form, "revenge_log_id")) ?? Opponent(p, Int(form, "ready_count"));
 			if (opponent == null) return Fail(DataNotExist, "no opponent");
 			// A search after the first (the battle's next enemy) costs the gold the one before it answered.
 			if (!PayResource(p, ref p.Gold, PvPCostGold * Int(form, "ready_count"))) return Fail(LessItem, "not enough gold");
@@ -91,7 +91,7 @@ public sealed partial class StandInServer
 		// A grand arena opponent (a revenge's is the raider of its defence log) fights each round with its fleet.
 		Game("game/ReadyGABattle.do", true, (form, p) =>
 		{
-			GamePlayer opponent = RevengeOpponent(p, ArenaOf(p).GADefenceLogs, Long(form, "revenge_log_id")) ?? PlayersByAccount.Values.Where(o => o != p).OrderBy(o => o.UserId).FirstOrDefault();
+			GamePlayer opponent = RevengeOpponent(p, ArenaOf(p).GADefenceLogs, Long(form, "revenge_log_id")) ?? Opponent(p, Int(form, "ready_count"));
 			if (opponent == null) return Fail(DataNotExist, "no opponent");
 			pvpOpponents[p] = opponent;
 			var reply = ReadyReply(p, opponent);
@@ -187,6 +187,14 @@ public sealed partial class StandInServer
 	}
 
 	/// <summary>A ready reply's opponent, the points a win or a loss brings and the leader.</summary>
+	/// <summary>The opponent of a PvP or grand arena search: the other players by user id in turn, the next one for each
+	/// search after the first (the battle's next enemy; that it takes the next one is a guess), or null (no other player).</summary>
+	GamePlayer Opponent(GamePlayer p, int searched)
+	{
+		var others = PlayersByAccount.Values.Where(o => o != p).OrderBy(o => o.UserId).ToList();
+		return others.Count == 0 ? null : others[searched % others.Count];
+	}
+
 	Dictionary<string, object> ReadyReply(GamePlayer p, GamePlayer opponent)
 	{
 		int point = PvPPoint(p);

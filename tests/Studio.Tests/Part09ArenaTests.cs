@@ -221,18 +221,23 @@ namespace Studio.Tests
 		}
 
 		// Job 3, the next enemy: a PvP search after the first, as the battle's next enemy button sends
-		// it, costs the gold the search before it answered, which the player's data then holds; with
-		// less gold it is refused.
+		// it, costs the gold the search before it answered, which the player's data then holds, and
+		// brings another opponent; with less gold it is refused.
 		[Fact]
 		public void PvPNextEnemyCostsTheGoldTheSearchBeforeAnswered()
 		{
 			var p = TestBoot.IntoHomePort();
 			OtherPlayer("arena-pvp-next").client.Dispose();
+			OtherPlayer("arena-pvp-next-2").client.Dispose();
 			long gold = p.Gold;
 			var first = (GameReadyPvPBattleResponse)Run(GameReadyPvPBattleRequest.Create(0, 0));
 			Assert.Equal(gold, p.Gold);
-			Assert.NotNull(Run(GameReadyPvPBattleRequest.Create(0, 1)));
+			var next = (GameReadyPvPBattleResponse)Run(GameReadyPvPBattleRequest.Create(0, 1));
 			Assert.Equal((gold - first.next_ready_req_gold, gold - first.next_ready_req_gold), (p.Gold, UserDataManager.Param.gold));
+			// It brings another opponent, as does the grand arena's.
+			Assert.NotEqual(first.opponent_data.param.user_id, next.opponent_data.param.user_id);
+			Assert.NotEqual(((GameReadyGABattleResponse)Run(GameReadyGABattleRequest.Create(0, 0))).opponent_data.param.user_id,
+				((GameReadyGABattleResponse)Run(GameReadyGABattleRequest.Create(0, 1))).opponent_data.param.user_id);
 			// With less gold than that and no gems to make it up, the search is refused and takes none.
 			(p.Gold, p.CpFree) = (Servers.StandInServer.PvPCostGold - 1, 0);
 			Assert.Null(Run(GameReadyPvPBattleRequest.Create(0, 1)));
