@@ -12,6 +12,8 @@ public sealed partial class StandInServer
 	/// <summary>The friends a player may hold (friend_num_max).</summary>
 	public const int FriendMax = 20;
 	public const int GroupAlreadyEntried = 1803;
+	/// <summary>The guild points a message to the guild gains (a guess).</summary>
+	public const int GuildChatPoint = 1;
 
 	/// <summary>Friend status of one player towards another: 1 requested, 2 request received, 3 friends.</summary>
 	public const int FriendRequested = 1, FriendReceived = 2, FriendFriend = 3;
@@ -259,7 +261,19 @@ public sealed partial class StandInServer
 			["near_guilds"] = RankedGuilds().Where(g => g == GuildOf(p)).Select(g => (object)RankingGuild(g)).ToList(),
 			["reward_guilds"] = new List<object>(), ["pre_top_guilds"] = new List<object>(),
 		}));
-		Game("game/GuildGainPointByChat.do", true, (form, p) => { ArenaOf(p).GuildChatPoints++; return Ok(); });
+		// A message to the guild gains the member and the guild GuildChatPoint guild points (the client asks up to GUILD_POINT_CHAT_NUM times).
+		Game("game/GuildGainPointByChat.do", true, (form, p) =>
+		{
+			var guild = GuildOf(p);
+			if (guild == null) return Fail(NotGuildMember, "not in a guild");
+			var self = guild.Members.First(m => m.Player == p);
+			ArenaOf(p).GuildChatPoints++;
+			self.GuildPoint += GuildChatPoint;
+			self.TotalGuildPoint += GuildChatPoint;
+			guild.GuildPoint += GuildChatPoint;
+			guild.TotalGuildPoint += GuildChatPoint;
+			return Ok();
+		});
 
 		// The chat server: the rooms, the group rooms (channels), the messages and their reports.
 		Game("chat/ChatStart.do", true, (form, p) => Ok(new()

@@ -385,7 +385,7 @@ public sealed partial class StandInServer
 			["user_level"] = 1 + p.ClearedQuests.Count / 3, ["hero_level"] = hero["level"], ["hero_rarity"] = hero["rarity"], ["hero_awakening_type"] = 0, ["hero_job_level"] = hero["job_level"],
 			["ship_level"] = ship["level"], ["total_guild_point"] = m.TotalGuildPoint, ["term_guild_point"] = m.TotalGuildPoint, ["guild_point"] = m.GuildPoint,
 			["decoration_point"] = 0, ["peridot_point"] = 0, ["travel_point"] = 0, ["decoration_rank"] = 0, ["peridot_rank"] = 0, ["travel_rank"] = 0,
-			["comment"] = m.Comment, ["present_status"] = 0, ["todays_chat_gain_num"] = 0, ["roll_status"] = m.Roll, ["last_access_time"] = Now(),
+			["comment"] = m.Comment, ["present_status"] = 0, ["todays_chat_gain_num"] = ArenaOf(p).GuildChatPoints, ["roll_status"] = m.Roll, ["last_access_time"] = Now(),
 			["hero_power"] = HeroPower(hero), ["ship_power"] = ShipPower(ship), ["guild_chain_point"] = GvgOf(guild).MemberChainPoint.GetValueOrDefault(p.UserId), ["gvg_stamina"] = 0, ["gvg_stamina_max"] = 0, ["gvg_defense_deck_count"] = 0,
 			["pvp"] = League(p), ["ga"] = League(p),
 		};

@@ -653,6 +653,28 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
+		// Job 5, the guild room: a guild member's message on the chat log's guild tab gains the member
+		// and the guild guild points.
+		[Fact]
+		public void AGuildMessageGainsGuildPoints()
+		{
+			var p = TestBoot.IntoHomePort();
+			var guilds = TestServers.Server.Guilds;
+			int id = guilds.Keys.DefaultIfEmpty(0).Max() + 1;
+			var self = new Servers.StandInServer.GameGuildMember { Player = p, Roll = Servers.StandInServer.GuildLeader };
+			guilds[id] = new Servers.StandInServer.GameGuild { Id = id, Name = "arena-chat-own" };
+			guilds[id].Members.Add(self);
+			Host.Reset();	// a restart takes the guild in with the player's data
+			TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone && SimMain.GetSimMain().IsSceneLoadCompleted());
+			Frames(() => ChatManager.Instance.IsAvaliable);
+			var log = ChatViewController.Instance.OpenChatLogWindow(ChatCategory.Alliance);
+			Field<UIInput>(log, "m_input").value = "for the guild";
+			Tap(Field<UIButton>(log, "m_send_button"));
+			Frames(() => self.GuildPoint == Servers.StandInServer.GuildChatPoint && guilds[id].GuildPoint == Servers.StandInServer.GuildChatPoint);
+			guilds.Remove(id);
+			Host.Reset();
+		}
+
 		// Job 5: the home port's chat line shows another player's message as it comes in.
 		[Fact]
 		public void TheHomePortsChatLineShowsAnotherPlayersMessage()
