@@ -93,6 +93,17 @@ public sealed partial class StandInServer
 
 	GamePlayer PlayerById(int userId) => PlayersByAccount.Values.FirstOrDefault(o => o.UserId == userId);
 
+	/// <summary>The ships of a player's grand arena defence deck (index 0 to 2, as SetGADeck.do set it) at their places with their heroes; the whole fleet while no defence deck is set.</summary>
+	List<Dictionary<string, object>> GADefenceParty(GamePlayer o, int index)
+	{
+		var deck = ArenaOf(o).GADecks.GetValueOrDefault(4)?.Cast<Dictionary<string, object>>().ElementAtOrDefault(index);
+		if (deck == null) return o.Ships;
+		return ((List<Dictionary<string, object>>)deck["deck"]).Select(d => (ship: o.Ships.FirstOrDefault(s => Convert.ToInt64(s["key"]) == Convert.ToInt64(d["ship_id"])),
+			hero: o.Heroes.FirstOrDefault(h => Convert.ToInt64(h["user_hero_id"]) == Convert.ToInt64(d["hero_id"])), place: d["sortie_index"])).Where(d => d.ship != null)
+			.Select(d => new Dictionary<string, object>(d.ship) { ["sortie_index"] = d.place,
+				["soldiers"] = d.hero == null ? new List<object>() : new List<object> { new Dictionary<string, object> { ["hero"] = d.hero, ["crew_list"] = new List<object>() } } }).ToList();
+	}
+
 	/// <summary>A revenge's opponent: the attacker of the player's defence log (of PvP or the grand arena) that it names, or null (no such log); the log is kept until the battle's end marks it avenged.</summary>
 	GamePlayer RevengeOpponent(GamePlayer p, List<Dictionary<string, object>> logs, long logId)
 	{
@@ -233,7 +244,10 @@ public sealed partial class StandInServer
 		{
 			var other = PlayerById(Int(form, "user_id"));
 			if (other == null) return Fail(DataNotExist, "no such user");
-			return Ok(new() { ["last_attack_time"] = 0, ["history"] = new[] { League(other) }, ["party1"] = other.Ships, ["party2"] = new List<object>(), ["party3"] = new List<object>() });
+			// The grand arena league (league_type 6) shows the player's three defence decks.
+			bool ga = Int(form, "league_type") == 6;
+			return Ok(new() { ["last_attack_time"] = 0, ["history"] = new[] { League(other) }, ["party1"] = ga ? GADefenceParty(other, 0) : other.Ships,
+				["party2"] = ga ? GADefenceParty(other, 1) : new List<Dictionary<string, object>>(), ["party3"] = ga ? GADefenceParty(other, 2) : new List<Dictionary<string, object>>() });
 		});
 		Game("game/GetLeagueReplayLog.do", true, (form, p) => Ok(new() { ["replay_logs"] = Int(form, "league_type") == 1 ? LeagueReplayLogs : GALeagueReplayLogs }));
 		Game("game/GetLeagueResult.do", true, (form, p) =>

@@ -88,7 +88,7 @@ public sealed partial class StandInServer
 			reply["next_ready_req_gold"] = PvPCostGold * (Int(form, "ready_count") + 1);
 			return Ok(reply);
 		});
-		// A grand arena opponent (a revenge's is the raider of its defence log) fights each round with its fleet.
+		// A grand arena opponent (a revenge's is the raider of its defence log) fights each round with its defence deck of that round.
 		Game("game/ReadyGABattle.do", true, (form, p) =>
 		{
 			GamePlayer opponent = RevengeOpponent(p, ArenaOf(p).GADefenceLogs, Long(form, "revenge_log_id")) ?? Opponent(p, Int(form, "ready_count"));
@@ -96,7 +96,7 @@ public sealed partial class StandInServer
 			pvpOpponents[p] = opponent;
 			var reply = ReadyReply(p, opponent);
 			((Dictionary<string, object>)reply["opponent_data"])["round_data"] = Enumerable.Range(0, GARounds)
-				.Select(round => (object)new Dictionary<string, object> { ["round"] = round, ["party"] = opponent.Ships, ["rand_seed"] = round + 1 }).ToList();
+				.Select(round => (object)new Dictionary<string, object> { ["round"] = round, ["party"] = GADefenceParty(opponent, round), ["rand_seed"] = round + 1 }).ToList();
 			reply["next_ready_req_cost"] = 0;
 			return Ok(reply);
 		});

@@ -454,6 +454,26 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
+		// Job 4, the defence decks saved: a grand arena search's opponent fights each round with its
+		// defence deck of that round, each ship with the hero set on it.
+		[Fact]
+		public void GrandArenaOpponentFightsEachRoundWithItsDefenceDeck()
+		{
+			var p = TestBoot.IntoHomePort();
+			var (rival, client) = OtherPlayer("arena-ga-decked");
+			var heroes = Enumerable.Range(1, 3).Select(i => 900000L + rival.UserId * 10 + i).ToArray();
+			rival.Heroes.AddRange(heroes.Select(id => new Dictionary<string, object>(rival.Heroes[0]) { ["user_hero_id"] = id }));
+			string ship = rival.Ships[0]["key"].ToString();
+			Post(client, "game/SetGADeck.do", ("is_defense", "1"), ("user_ship_id_1", ship), ("user_ship_id_2", ship), ("user_ship_id_3", ship), ("user_hero_id_1", heroes[0].ToString()),
+				("user_hero_id_2", heroes[1].ToString()), ("user_hero_id_3", heroes[2].ToString()), ("sortie_index_1", "0"), ("sortie_index_2", "0"), ("sortie_index_3", "0"));
+			client.Dispose();
+			int searched = TestServers.Server.PlayersByAccount.Values.Where(o => o != p).OrderBy(o => o.UserId).ToList().IndexOf(rival);
+			var ready = (GameReadyGABattleResponse)Run(GameReadyGABattleRequest.Create(0, searched));
+			Assert.Equal(rival.UserId, ready.opponent_data.param.user_id);
+			Assert.Equal(heroes, ready.opponent_data.round_data.Select(r => r.party.Single().soldiers.Single().hero.user_hero_id));
+			Host.Reset();
+		}
+
 		// Job 4, attack: the battle select's grand arena button opens the attack deck setting; the auto
 		// button fills the three decks, and the start button takes an opponent and goes into the
 		// battle, whose start takes one of the player's GA cost.
