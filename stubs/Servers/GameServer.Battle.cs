@@ -84,7 +84,9 @@ public sealed partial class StandInServer
 			if (!PayResource(p, ref p.Gold, PvPCostGold * Int(form, "ready_count"))) return Fail(LessItem, "not enough gold");
 			pvpOpponents[p] = opponent;
 			var reply = ReadyReply(p, opponent);
-			((Dictionary<string, object>)reply["opponent_data"])["ships"] = opponent.Ships;
+			// The opponent defends with its defence formation (its whole fleet while none is set), as its defence window shows it.
+			((Dictionary<string, object>)reply["opponent_data"])["ships"] = opponent.Defence.Count == 0 ? opponent.Ships
+				: opponent.Ships.Select(s => DefenceShip(opponent, s)).Where(s => (int)s["sortie_index"] != -1).ToList();
 			reply["next_ready_req_gold"] = PvPCostGold * (Int(form, "ready_count") + 1);
 			return Ok(reply);
 		});

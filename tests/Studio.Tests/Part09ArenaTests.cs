@@ -455,7 +455,7 @@ namespace Studio.Tests
 		}
 
 		// Job 4, the defence decks saved: a grand arena search's opponent fights each round with its
-		// defence deck of that round, each ship with the hero set on it.
+		// defence deck of that round, each ship with the hero set on it; a PvP opponent (job 3) with its defence.
 		[Fact]
 		public void GrandArenaOpponentFightsEachRoundWithItsDefenceDeck()
 		{
@@ -466,11 +466,15 @@ namespace Studio.Tests
 			string ship = rival.Ships[0]["key"].ToString();
 			Post(client, "game/SetGADeck.do", ("is_defense", "1"), ("user_ship_id_1", ship), ("user_ship_id_2", ship), ("user_ship_id_3", ship), ("user_hero_id_1", heroes[0].ToString()),
 				("user_hero_id_2", heroes[1].ToString()), ("user_hero_id_3", heroes[2].ToString()), ("sortie_index_1", "0"), ("sortie_index_2", "0"), ("sortie_index_3", "0"));
-			client.Dispose();
 			int searched = TestServers.Server.PlayersByAccount.Values.Where(o => o != p).OrderBy(o => o.UserId).ToList().IndexOf(rival);
 			var ready = (GameReadyGABattleResponse)Run(GameReadyGABattleRequest.Create(0, searched));
 			Assert.Equal(rival.UserId, ready.opponent_data.param.user_id);
 			Assert.Equal(heroes, ready.opponent_data.round_data.Select(r => r.party.Single().soldiers.Single().hero.user_hero_id));
+			// So does a PvP search's opponent with its defence formation (set as the PvP menu's defence button sets it).
+			Post(client, "game/SetUserFormation.do", ("is_defense", "1"), ("user_ship_id", ship), ("user_hero_id", heroes[1].ToString()), ("sortie_index", "0"));
+			var pvp = (GameReadyPvPBattleResponse)Run(GameReadyPvPBattleRequest.Create(0, searched));
+			Assert.Equal(heroes[1], pvp.opponent_data.ships.Single().soldiers.Single().hero.user_hero_id);
+			client.Dispose();
 			Host.Reset();
 		}
 
