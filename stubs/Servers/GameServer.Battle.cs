@@ -84,9 +84,7 @@ public sealed partial class StandInServer
 			if (!PayResource(p, ref p.Gold, PvPCostGold * Int(form, "ready_count"))) return Fail(LessItem, "not enough gold");
 			pvpOpponents[p] = opponent;
 			var reply = ReadyReply(p, opponent);
-			// The opponent defends with its defence formation (its whole fleet while none is set), as its defence window shows it.
-			((Dictionary<string, object>)reply["opponent_data"])["ships"] = opponent.Defence.Count == 0 ? opponent.Ships
-				: opponent.Ships.Select(s => DefenceShip(opponent, s)).Where(s => (int)s["sortie_index"] != -1).ToList();
+			((Dictionary<string, object>)reply["opponent_data"])["ships"] = DefenceFleet(opponent);
 			reply["next_ready_req_gold"] = PvPCostGold * (Int(form, "ready_count") + 1);
 			return Ok(reply);
 		});
@@ -120,7 +118,7 @@ public sealed partial class StandInServer
 				ArenaOf(opponent).PvPDefenceLogs.Add(PvPLog("defence_log_id", p, PvPPoint(opponent), !win, form, 0));
 				string replay = form.GetValueOrDefault("replay_cmd", "");
 				LeagueReplayLogs.Add(LeagueReplayLog(p, opponent, win, replay != "", "pvp_log",
-					new Dictionary<string, object> { ["replay_cmd"] = replay, ["atk_party"] = p.Ships, ["def_party"] = opponent.Ships }));
+					new Dictionary<string, object> { ["replay_cmd"] = replay, ["atk_party"] = p.Ships, ["def_party"] = DefenceFleet(opponent) }));
 			});
 			return Ok(new()
 			{
@@ -326,6 +324,10 @@ public sealed partial class StandInServer
 		for (int i = 0; i < ships.Length && i < heroes.Length && i < sorties.Length; i++)
 			if (long.TryParse(ships[i], out long key) && p.Ships.Any(s => Convert.ToInt64(s["key"]) == key)) p.Defence[key] = (int.Parse(sorties[i]), long.Parse(heroes[i]));
 	}
+
+	/// <summary>The fleet a PvP opponent defends with: its defence formation, as its defence window shows it, the ships out of it left out (its whole fleet while none is set).</summary>
+	static List<Dictionary<string, object>> DefenceFleet(GamePlayer o) => o.Defence.Count == 0 ? o.Ships
+		: o.Ships.Select(s => DefenceShip(o, s)).Where(s => (int)s["sortie_index"] != -1).ToList();
 
 	/// <summary>A ship as the defence window shows it: in the defence at its index with its hero, or out of it (-1).</summary>
 	static Dictionary<string, object> DefenceShip(GamePlayer p, Dictionary<string, object> ship)

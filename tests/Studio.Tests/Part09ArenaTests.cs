@@ -474,6 +474,11 @@ namespace Studio.Tests
 			Post(client, "game/SetUserFormation.do", ("is_defense", "1"), ("user_ship_id", ship), ("user_hero_id", heroes[1].ToString()), ("sortie_index", "0"));
 			var pvp = (GameReadyPvPBattleResponse)Run(GameReadyPvPBattleRequest.Create(0, searched));
 			Assert.Equal(heroes[1], pvp.opponent_data.ships.Single().soldiers.Single().hero.user_hero_id);
+			// The league's replay log of the battle shows that defence.
+			Assert.NotNull(Run(GameEndPvPBattleRequest.Create(1, 1, 3, 0, 0, 90, "", "", "", "", "", "", "", "")));
+			var defence = ((List<Dictionary<string, object>>)((Dictionary<string, object>)TestServers.Server.LeagueReplayLogs.Last()["pvp_log"])["def_party"]).Single();
+			Assert.Equal(heroes[1], ((Dictionary<string, object>)((Dictionary<string, object>)((List<object>)defence["soldiers"]).Single())["hero"])["user_hero_id"]);
+			TestServers.Server.ArenaOf(p).LeaguePoint = 0;
 			client.Dispose();
 			Host.Reset();
 		}
