@@ -12,6 +12,8 @@ public sealed partial class StandInServer
 	/// <summary>The friends a player may hold (friend_num_max).</summary>
 	public const int FriendMax = 20;
 	public const int GroupAlreadyEntried = 1803;
+	/// <summary>The guild points a message to the guild gains (a guess).</summary>
+	public const int GuildChatPoint = 1;
 
 	/// <summary>Friend status of one player towards another: 1 requested, 2 request received, 3 friends.</summary>
 	public const int FriendRequested = 1, FriendReceived = 2, FriendFriend = 3;
@@ -90,6 +92,17 @@ public sealed partial class StandInServer
 	}
 
 	GamePlayer PlayerById(int userId) => PlayersByAccount.Values.FirstOrDefault(o => o.UserId == userId);
+
+	/// <summary>The ships of a player's grand arena defence deck (index 0 to 2, as SetGADeck.do set it) at their places with their heroes; the whole fleet while no defence deck is set.</summary>
+	List<Dictionary<string, object>> GADefenceParty(GamePlayer o, int index)
+	{
+		var deck = ArenaOf(o).GADecks.GetValueOrDefault(4)?.Cast<Dictionary<string, object>>().ElementAtOrDefault(index);
+		if (deck == null) return o.Ships;
+		return ((List<Dictionary<string, object>>)deck["deck"]).Select(d => (ship: o.Ships.FirstOrDefault(s => Convert.ToInt64(s["key"]) == Convert.ToInt64(d["ship_id"])),
+			hero: o.Heroes.FirstOrDefault(h => Convert.ToInt64(h["user_hero_id"]) == Convert.ToInt64(d["hero_id"])), place: d["sortie_index"])).Where(d => d.ship != null)
+			.Select(d => new Dictionary<string, object>(d.ship) { ["sortie_index"] = d.place,
+				["soldiers"] = d.hero == null ? new List<object>() : new List<object> { new Dictionary<string, object> { ["hero"] = d.hero, ["crew_list"] = new List<object>() } } }).ToList();
+	}
 
 	/// <summary>A revenge's opponent: the attacker of the player's defence log (of PvP or the grand arena) that it names, or null (no such log); the log is kept until the battle's end marks it avenged.</summary>
 	GamePlayer RevengeOpponent(GamePlayer p, List<Dictionary<string, object>> logs, long logId)
@@ -231,7 +244,10 @@ public sealed partial class StandInServer
 		{
 			var other = PlayerById(Int(form, "user_id"));
 			if (other == null) return Fail(DataNotExist, "no such user");
-			return Ok(new() { ["last_attack_time"] = 0, ["history"] = new[] { League(other) }, ["party1"] = other.Ships, ["party2"] = new List<object>(), ["party3"] = new List<object>() });
+			// The grand arena league (league_type 6) shows the player's three defence decks.
+			bool ga = Int(form, "league_type") == 6;
+			return Ok(new() { ["last_attack_time"] = 0, ["history"] = new[] { League(other) }, ["party1"] = ga ? GADefenceParty(other, 0) : other.Ships,
+				["party2"] = ga ? GADefenceParty(other, 1) : new List<Dictionary<string, object>>(), ["party3"] = ga ? GADefenceParty(other, 2) : new List<Dictionary<string, object>>() });
 		});
 		Game("game/GetLeagueReplayLog.do", true, (form, p) => Ok(new() { ["replay_logs"] = Int(form, "league_type") == 1 ? LeagueReplayLogs : GALeagueReplayLogs }));
 		Game("game/GetLeagueResult.do", true, (form, p) =>
@@ -259,7 +275,19 @@ public sealed partial class StandInServer
 			["near_guilds"] = RankedGuilds().Where(g => g == GuildOf(p)).Select(g => (object)RankingGuild(g)).ToList(),
 			["reward_guilds"] = new List<object>(), ["pre_top_guilds"] = new List<object>(),
 		}));
-		Game("game/GuildGainPointByChat.do", true, (form, p) => { ArenaOf(p).GuildChatPoints++; return Ok(); });
+		// A message to the guild gains the member and the guild GuildChatPoint guild points (the client asks up to GUILD_POINT_CHAT_NUM times).
+		Game("game/GuildGainPointByChat.do", true, (form, p) =>
+		{
+			var guild = GuildOf(p);
+			if (guild == null) return Fail(NotGuildMember, "not in a guild");
+			var self = guild.Members.First(m => m.Player == p);
+			ArenaOf(p).GuildChatPoints++;
+			self.GuildPoint += GuildChatPoint;
+			self.TotalGuildPoint += GuildChatPoint;
+			guild.GuildPoint += GuildChatPoint;
+			guild.TotalGuildPoint += GuildChatPoint;
+			return Ok();
+		});
 
 		// The chat server: the rooms, the group rooms (channels), the messages and their reports.
 		Game("chat/ChatStart.do", true, (form, p) => Ok(new()
@@ -358,6 +386,8 @@ public sealed partial class StandInServer
 	{
 		ArenaOf(p).Friends.Remove(other.UserId);
 		ArenaOf(other).Friends.Remove(p.UserId);
+		ArenaOf(p).NewFriends.Remove(other.UserId);
+		ArenaOf(other).NewFriends.Remove(p.UserId);
 	}
 
 	Dictionary<string, object> FriendProfile(GamePlayer p, GamePlayer other)

@@ -78,25 +78,25 @@ public sealed partial class StandInServer
 		});
 		Game("game/ReadyPvPBattle.do", true, (form, p) =>
 		{
-			GamePlayer opponent = RevengeOpponent(p, ArenaOf(p).PvPDefenceLogs, Long(form, "revenge_log_id")) ?? PlayersByAccount.Values.Where(o => o != p).OrderBy(o => o.UserId).FirstOrDefault();
+			GamePlayer opponent = RevengeOpponent(p, ArenaOf(p).PvPDefenceLogs, Long(form, "revenge_log_id")) ?? Opponent(p, Int(form, "ready_count"));
 			if (opponent == null) return Fail(DataNotExist, "no opponent");
 			// A search after the first (the battle's next enemy) costs the gold the one before it answered.
 			if (!PayResource(p, ref p.Gold, PvPCostGold * Int(form, "ready_count"))) return Fail(LessItem, "not enough gold");
 			pvpOpponents[p] = opponent;
 			var reply = ReadyReply(p, opponent);
-			((Dictionary<string, object>)reply["opponent_data"])["ships"] = opponent.Ships;
+			((Dictionary<string, object>)reply["opponent_data"])["ships"] = DefenceFleet(opponent);
 			reply["next_ready_req_gold"] = PvPCostGold * (Int(form, "ready_count") + 1);
 			return Ok(reply);
 		});
-		// A grand arena opponent (a revenge's is the raider of its defence log) fights each round with its fleet.
+		// A grand arena opponent (a revenge's is the raider of its defence log) fights each round with its defence deck of that round.
 		Game("game/ReadyGABattle.do", true, (form, p) =>
 		{
-			GamePlayer opponent = RevengeOpponent(p, ArenaOf(p).GADefenceLogs, Long(form, "revenge_log_id")) ?? PlayersByAccount.Values.Where(o => o != p).OrderBy(o => o.UserId).FirstOrDefault();
+			GamePlayer opponent = RevengeOpponent(p, ArenaOf(p).GADefenceLogs, Long(form, "revenge_log_id")) ?? Opponent(p, Int(form, "ready_count"));
 			if (opponent == null) return Fail(DataNotExist, "no opponent");
 			pvpOpponents[p] = opponent;
 			var reply = ReadyReply(p, opponent);
 			((Dictionary<string, object>)reply["opponent_data"])["round_data"] = Enumerable.Range(0, GARounds)
-				.Select(round => (object)new Dictionary<string, object> { ["round"] = round, ["party"] = opponent.Ships, ["rand_seed"] = round + 1 }).ToList();
+				.Select(round => (object)new Dictionary<string, object> { ["round"] = round, ["party"] = GADefenceParty(opponent, round), ["rand_seed"] = round + 1 }).ToList();
 			reply["next_ready_req_cost"] = 0;
 			return Ok(reply);
 		});
@@ -119,7 +119,7 @@ public sealed partial class StandInServer
 				ArenaOf(opponent).PvPDefenceLogs.Add(PvPLog("defence_log_id", p, PvPPoint(opponent), !win, form, 0));
 				string replay = form.GetValueOrDefault("replay_cmd", "");
 				LeagueReplayLogs.Add(LeagueReplayLog(p, opponent, win, replay != "", "pvp_log",
-					new Dictionary<string, object> { ["replay_cmd"] = replay, ["atk_party"] = p.Ships, ["def_party"] = opponent.Ships }));
+					new Dictionary<string, object> { ["replay_cmd"] = replay, ["atk_party"] = p.Ships, ["def_party"] = DefenceFleet(opponent) }));
 			});
 			return Ok(new()
 			{
@@ -188,6 +188,14 @@ public sealed partial class StandInServer
 	}
 
 	/// <summary>A ready reply's opponent, the points a win or a loss brings and the leader.</summary>
+	/// <summary>The opponent of a PvP or grand arena search: the other players by user id in turn, the next one for each
+	/// search after the first (the battle's next enemy; that it takes the next one is a guess), or null (no other player).</summary>
+	GamePlayer Opponent(GamePlayer p, int searched)
+	{
+		var others = PlayersByAccount.Values.Where(o => o != p).OrderBy(o => o.UserId).ToList();
+		return others.Count == 0 ? null : others[searched % others.Count];
+	}
+
 	Dictionary<string, object> ReadyReply(GamePlayer p, GamePlayer opponent)
 	{
 		int point = PvPPoint(p);
@@ -320,6 +328,10 @@ public sealed partial class StandInServer
 		for (int i = 0; i < ships.Length && i < heroes.Length && i < sorties.Length; i++)
 			if (long.TryParse(ships[i], out long key) && p.Ships.Any(s => Convert.ToInt64(s["key"]) == key)) p.Defence[key] = (int.Parse(sorties[i]), long.Parse(heroes[i]));
 	}
+
+	/// <summary>The fleet a PvP opponent defends with: its defence formation, as its defence window shows it, the ships out of it left out (its whole fleet while none is set).</summary>
+	static List<Dictionary<string, object>> DefenceFleet(GamePlayer o) => o.Defence.Count == 0 ? o.Ships
+		: o.Ships.Select(s => DefenceShip(o, s)).Where(s => (int)s["sortie_index"] != -1).ToList();
 
 	/// <summary>A ship as the defence window shows it: in the defence at its index with its hero, or out of it (-1).</summary>
 	static Dictionary<string, object> DefenceShip(GamePlayer p, Dictionary<string, object> ship)

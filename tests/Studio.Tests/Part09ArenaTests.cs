@@ -225,18 +225,23 @@ namespace Studio.Tests
 		}
 
 		// Job 3, the next enemy: a PvP search after the first, as the battle's next enemy button sends
-		// it, costs the gold the search before it answered, which the player's data then holds; with
-		// less gold it is refused.
+		// it, costs the gold the search before it answered, which the player's data then holds, and
+		// brings another opponent; with less gold it is refused.
 		[Fact]
 		public void PvPNextEnemyCostsTheGoldTheSearchBeforeAnswered()
 		{
 			var p = TestBoot.IntoHomePort();
 			OtherPlayer("arena-pvp-next").client.Dispose();
+			OtherPlayer("arena-pvp-next-2").client.Dispose();
 			long gold = p.Gold;
 			var first = (GameReadyPvPBattleResponse)Run(GameReadyPvPBattleRequest.Create(0, 0));
 			Assert.Equal(gold, p.Gold);
-			Assert.NotNull(Run(GameReadyPvPBattleRequest.Create(0, 1)));
+			var next = (GameReadyPvPBattleResponse)Run(GameReadyPvPBattleRequest.Create(0, 1));
 			Assert.Equal((gold - first.next_ready_req_gold, gold - first.next_ready_req_gold), (p.Gold, UserDataManager.Param.gold));
+			// It brings another opponent, as does the grand arena's.
+			Assert.NotEqual(first.opponent_data.param.user_id, next.opponent_data.param.user_id);
+			Assert.NotEqual(((GameReadyGABattleResponse)Run(GameReadyGABattleRequest.Create(0, 0))).opponent_data.param.user_id,
+				((GameReadyGABattleResponse)Run(GameReadyGABattleRequest.Create(0, 1))).opponent_data.param.user_id);
 			// With less gold than that and no gems to make it up, the search is refused and takes none.
 			(p.Gold, p.CpFree) = (Servers.StandInServer.PvPCostGold - 1, 0);
 			Assert.Null(Run(GameReadyPvPBattleRequest.Create(0, 1)));
@@ -299,6 +304,26 @@ namespace Studio.Tests
 			logs.Clear();
 			TestServers.Server.ArenaOf(p).LeaguePoint = 0;
 			TestServers.Server.ArenaOf(second).LeaguePoint = 0;
+			Host.Reset();
+		}
+
+		// Job 1: the grand arena league window's battle button opens the attack setting, whose ranking
+		// button opens the league window again in place of the one before, every time.
+		[Fact]
+		public void LeagueWindowOpenedFromTheSettingReplacesTheOneBefore()
+		{
+			TestBoot.IntoHomePort();
+			var window = PvPBattleSelectWindow.Open(null);
+			Host.Frame();
+			Tap(Field<UIEventListener>(window.GAMenu, "m_ranking_button"));
+			for (int i = 0; i < 2; i++)
+			{
+				var league = Live<LeagueRankingWindow>().Single();
+				Frames(() => Live<LeagueRankingCell>().Length > 0);
+				EventDelegate.Execute(Field<UIButton>(league, "m_button_battle").onClick);
+				Field<UIEventListener>(GrandAreanaSettingWindow.Instance, "m_button_ranking").onClick(null);
+				Frames(() => league == null && Live<LeagueRankingWindow>().Length == 1);
+			}
 			Host.Reset();
 		}
 
@@ -430,6 +455,35 @@ namespace Studio.Tests
 			Tap(Field<UIEventListener>(Field<Array>(Live<GrandArenaReplayWindow>().Single(), "m_rounds").GetValue(0), "m_button_replay"));
 			Frames(() => BtlMain.GetBtlMain() != null && BtlMain.GetBtlMain().m_mode == BATTLE_MODE.BATTLE, 3000);
 			Assert.NotNull(BtlUI.Instance.m_round_start_obj.GetComponent<UIRoundStart>());
+			Host.Reset();
+		}
+
+		// Job 4, the defence decks saved: a grand arena search's opponent fights each round with its
+		// defence deck of that round, each ship with the hero set on it; a PvP opponent (job 3) with its defence.
+		[Fact]
+		public void GrandArenaOpponentFightsEachRoundWithItsDefenceDeck()
+		{
+			var p = TestBoot.IntoHomePort();
+			var (rival, client) = OtherPlayer("arena-ga-decked");
+			var heroes = Enumerable.Range(1, 3).Select(i => 900000L + rival.UserId * 10 + i).ToArray();
+			rival.Heroes.AddRange(heroes.Select(id => new Dictionary<string, object>(rival.Heroes[0]) { ["user_hero_id"] = id }));
+			string ship = rival.Ships[0]["key"].ToString();
+			Post(client, "game/SetGADeck.do", ("is_defense", "1"), ("user_ship_id_1", ship), ("user_ship_id_2", ship), ("user_ship_id_3", ship), ("user_hero_id_1", heroes[0].ToString()),
+				("user_hero_id_2", heroes[1].ToString()), ("user_hero_id_3", heroes[2].ToString()), ("sortie_index_1", "0"), ("sortie_index_2", "0"), ("sortie_index_3", "0"));
+			int searched = TestServers.Server.PlayersByAccount.Values.Where(o => o != p).OrderBy(o => o.UserId).ToList().IndexOf(rival);
+			var ready = (GameReadyGABattleResponse)Run(GameReadyGABattleRequest.Create(0, searched));
+			Assert.Equal(rival.UserId, ready.opponent_data.param.user_id);
+			Assert.Equal(heroes, ready.opponent_data.round_data.Select(r => r.party.Single().soldiers.Single().hero.user_hero_id));
+			// So does a PvP search's opponent with its defence formation (set as the PvP menu's defence button sets it).
+			Post(client, "game/SetUserFormation.do", ("is_defense", "1"), ("user_ship_id", ship), ("user_hero_id", heroes[1].ToString()), ("sortie_index", "0"));
+			var pvp = (GameReadyPvPBattleResponse)Run(GameReadyPvPBattleRequest.Create(0, searched));
+			Assert.Equal(heroes[1], pvp.opponent_data.ships.Single().soldiers.Single().hero.user_hero_id);
+			// The league's replay log of the battle shows that defence.
+			Assert.NotNull(Run(GameEndPvPBattleRequest.Create(1, 1, 3, 0, 0, 90, "", "", "", "", "", "", "", "")));
+			var defence = ((List<Dictionary<string, object>>)((Dictionary<string, object>)TestServers.Server.LeagueReplayLogs.Last()["pvp_log"])["def_party"]).Single();
+			Assert.Equal(heroes[1], ((Dictionary<string, object>)((Dictionary<string, object>)((List<object>)defence["soldiers"]).Single())["hero"])["user_hero_id"]);
+			TestServers.Server.ArenaOf(p).LeaguePoint = 0;
+			client.Dispose();
 			Host.Reset();
 		}
 
@@ -636,6 +690,28 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
+		// Job 5, the guild room: a guild member's message on the chat log's guild tab gains the member
+		// and the guild guild points.
+		[Fact]
+		public void AGuildMessageGainsGuildPoints()
+		{
+			var p = TestBoot.IntoHomePort();
+			var guilds = TestServers.Server.Guilds;
+			int id = guilds.Keys.DefaultIfEmpty(0).Max() + 1;
+			var self = new Servers.StandInServer.GameGuildMember { Player = p, Roll = Servers.StandInServer.GuildLeader };
+			guilds[id] = new Servers.StandInServer.GameGuild { Id = id, Name = "arena-chat-own" };
+			guilds[id].Members.Add(self);
+			Host.Reset();	// a restart takes the guild in with the player's data
+			TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone && SimMain.GetSimMain().IsSceneLoadCompleted());
+			Frames(() => ChatManager.Instance.IsAvaliable);
+			var log = ChatViewController.Instance.OpenChatLogWindow(ChatCategory.Alliance);
+			Field<UIInput>(log, "m_input").value = "for the guild";
+			Tap(Field<UIButton>(log, "m_send_button"));
+			Frames(() => self.GuildPoint == Servers.StandInServer.GuildChatPoint && guilds[id].GuildPoint == Servers.StandInServer.GuildChatPoint);
+			guilds.Remove(id);
+			Host.Reset();
+		}
+
 		// Job 5: the home port's chat line shows another player's message as it comes in.
 		[Fact]
 		public void TheHomePortsChatLineShowsAnotherPlayersMessage()
@@ -656,8 +732,8 @@ namespace Studio.Tests
 		// Job 6: the friend menu's window lists the received requests on its approval tab, denies one
 		// and accepts another from their cells (refused while the friends are full); the search tab
 		// finds a player by the friend code typed in and requests them from the result cell; the new
-		// friend shows on the friend list and is released from there; a code no player has hides the result, and the player found
-		// is visited from the result cell.
+		// friend shows on the friend list and is released from there (found again, no new friend); a code no player has hides
+		// the result, and the player found is visited from the result cell.
 		[Fact]
 		public void FriendWindowAcceptsARequestAndRequestsAndVisitsAPlayerFound()
 		{
@@ -715,9 +791,14 @@ namespace Studio.Tests
 			Field<UIInput>(search, "m_input").value = "99999999";
 			Tap(Field<UIButton>(search, "m_search_button"));
 			Frames(() => !result.gameObject.activeInHierarchy);
+			// The friend released, found, is no new friend.
+			Field<UIInput>(search, "m_input").value = (100000 + asking.UserId).ToString();
+			Tap(Field<UIButton>(search, "m_search_button"));
+			Frames(() => result.gameObject.activeInHierarchy && Field<UILabel>(result, "m_name_label").text == "arena-friend-asking");
+			Assert.False(Field<GameObject>(result, "m_new_mark").activeSelf);
 			Field<UIInput>(search, "m_input").value = (100000 + found.UserId).ToString();
 			Tap(Field<UIButton>(search, "m_search_button"));
-			Frames(() => result.gameObject.activeInHierarchy);
+			Frames(() => Field<UILabel>(result, "m_name_label").text == "arena-friend-found");
 
 			// The visit goes to the friend's home port (the sim_friend scene) with the friend's data.
 			Tap(Field<UIButton>(result, "m_visit_button"));
