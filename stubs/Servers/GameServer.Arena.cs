@@ -405,7 +405,7 @@ public sealed partial class StandInServer
 
 	Dictionary<string, object> LeagueRankingPlayer(GamePlayer o) => new Dictionary<string, object>
 	{
-		["user_id"] = o.UserId, ["name"] = o.Account, ["level"] = 1 + o.ClearedQuests.Count / 3, ["rank"] = LeagueRank(o), ["point"] = ArenaOf(o).LeaguePoint,
+		["user_id"] = o.UserId, ["name"] = o.Account, ["level"] = PlayerLevel(o), ["rank"] = LeagueRank(o), ["point"] = ArenaOf(o).LeaguePoint,
 		["hero_id"] = 1, ["hero_rarity"] = 1, ["hero_level"] = 1, ["hero_awakening"] = 0, ["hero_job_level"] = 1, ["rank_status"] = 0,
 	};
 

@@ -129,7 +129,7 @@ public sealed partial class StandInServer
 					["my_deco_point_before"] = 0, ["my_deco_point"] = 0,
 					["opponent_rank_point_before"] = 0, ["opponent_rank_point"] = 0, ["opponent_rank"] = 0,
 				},
-				["levelup"] = new Dictionary<string, object> { ["level"] = 1 + p.ClearedQuests.Count / 3 },
+				["levelup"] = new Dictionary<string, object> { ["level"] = PlayerLevel(p) },
 			});
 		});
 		Game("game/GetDefenseUserShip.do", true, (form, p) => Ok(new()
@@ -160,7 +160,7 @@ public sealed partial class StandInServer
 	/// <summary>A PvP log of a battle against the other side: its result and points from the logging player's side.</summary>
 	Dictionary<string, object> PvPLog(string idKey, GamePlayer other, int point, bool succeed, Dictionary<string, string> form, int changed) => new Dictionary<string, object>
 	{
-		[idKey] = nextUniqueId++, ["name"] = other.Account, ["user_id"] = other.UserId, ["level"] = 1 + other.ClearedQuests.Count / 3, ["rank_point"] = point, ["is_succeed"] = succeed ? 1 : 0,
+		[idKey] = nextUniqueId++, ["name"] = other.Account, ["user_id"] = other.UserId, ["level"] = PlayerLevel(other), ["rank_point"] = point, ["is_succeed"] = succeed ? 1 : 0,
 		["gold"] = Int(form, "gold"), ["food"] = Int(form, "food"), ["star"] = Int(form, "point"), ["rank_point_changed"] = changed, ["is_new"] = 1, ["battle_date"] = NowMsec(),
 		["can_replay"] = 0, ["replay_cmd"] = form.GetValueOrDefault("replay_cmd", ""), ["revenge_type"] = 0,
 	};
@@ -169,8 +169,8 @@ public sealed partial class StandInServer
 	Dictionary<string, object> LeagueReplayLog(GamePlayer attacker, GamePlayer defender, bool win, bool canReplay, string key, object log) => new Dictionary<string, object>
 	{
 		["log_id"] = nextUniqueId++, ["can_replay"] = canReplay ? 1 : 0, ["battle_date"] = NowMsec(), [key] = log,
-		["atk_player"] = new Dictionary<string, object> { ["user_id"] = attacker.UserId, ["name"] = attacker.Account, ["level"] = 1 + attacker.ClearedQuests.Count / 3, ["is_win"] = win ? 1 : 0, ["rank"] = LeagueRank(attacker) },
-		["def_player"] = new Dictionary<string, object> { ["user_id"] = defender.UserId, ["name"] = defender.Account, ["level"] = 1 + defender.ClearedQuests.Count / 3, ["is_win"] = win ? 0 : 1, ["rank"] = LeagueRank(defender) },
+		["atk_player"] = new Dictionary<string, object> { ["user_id"] = attacker.UserId, ["name"] = attacker.Account, ["level"] = PlayerLevel(attacker), ["is_win"] = win ? 1 : 0, ["rank"] = LeagueRank(attacker) },
+		["def_player"] = new Dictionary<string, object> { ["user_id"] = defender.UserId, ["name"] = defender.Account, ["level"] = PlayerLevel(defender), ["is_win"] = win ? 0 : 1, ["rank"] = LeagueRank(defender) },
 	};
 
 	/// <summary>A grand arena log: a PvP log with each round as the end request sent it (the attacker's side), which its replay plays.</summary>
@@ -194,7 +194,7 @@ public sealed partial class StandInServer
 		{
 			["opponent_data"] = new Dictionary<string, object>
 			{
-				["param"] = new Dictionary<string, object> { ["user_id"] = opponent.UserId, ["user_name"] = opponent.Account, ["level"] = 1 + opponent.ClearedQuests.Count / 3, ["gold"] = opponent.Gold, ["food"] = opponent.Food },
+				["param"] = new Dictionary<string, object> { ["user_id"] = opponent.UserId, ["user_name"] = opponent.Account, ["level"] = PlayerLevel(opponent), ["gold"] = opponent.Gold, ["food"] = opponent.Food },
 			},
 			["points"] = new Dictionary<string, object> { ["win_my_rank_point"] = point + PvPWinPoint, ["lose_my_rank_point"] = Math.Max(0, point - PvPLosePoint), ["win_my_deco_point"] = 0, ["lose_my_deco_point"] = 0 },
 			["leader"] = new Dictionary<string, object> { ["hero_id"] = 1, ["hero_level"] = 1, ["hero_rarity"] = 1, ["hero_awakening"] = 0, ["hero_job_level"] = 1 },
@@ -254,6 +254,15 @@ public sealed partial class StandInServer
 		using var growths = typeof(StandInServer).Assembly.GetManifestResourceStream("Servers.basedata.heroGrowthTypeList.json");
 		var levels = System.Text.Json.Nodes.JsonNode.Parse(growths).AsArray().First(g => (int)g["growth_type"] == growth)["level"].AsArray();
 		return levels.Where(l => (int)l["req_exp"] <= exp).Max(l => (int)l["level_id"]);
+	}
+
+	/// <summary>A player's experience, 50 a quest cleared, and the level it reaches in the userLevelList.</summary>
+	static int PlayerExp(GamePlayer p) => 50 * p.ClearedQuests.Count;
+
+	static int PlayerLevel(GamePlayer p)
+	{
+		using var levels = typeof(StandInServer).Assembly.GetManifestResourceStream("Servers.basedata.userLevelList.json");
+		return System.Text.Json.Nodes.JsonNode.Parse(levels).AsArray().Where(l => (int)l["req_exp"] <= PlayerExp(p)).Max(l => (int)l["level_id"]);
 	}
 
 	Dictionary<string, object> QuestBattleReply(GameBattle battle) => new Dictionary<string, object>

@@ -382,7 +382,7 @@ public sealed partial class StandInServer
 		return new Dictionary<string, object>
 		{
 			["guild_id"] = guild.Members.Contains(m) ? guild.Id : 0, ["user_id"] = p.UserId, ["hero_id"] = hero["hero_id"], ["ship_id"] = ship["ship_id"], ["user_name"] = p.Account,
-			["user_level"] = 1 + p.ClearedQuests.Count / 3, ["hero_level"] = hero["level"], ["hero_rarity"] = hero["rarity"], ["hero_awakening_type"] = 0, ["hero_job_level"] = hero["job_level"],
+			["user_level"] = PlayerLevel(p), ["hero_level"] = hero["level"], ["hero_rarity"] = hero["rarity"], ["hero_awakening_type"] = 0, ["hero_job_level"] = hero["job_level"],
 			["ship_level"] = ship["level"], ["total_guild_point"] = m.TotalGuildPoint, ["term_guild_point"] = m.TotalGuildPoint, ["guild_point"] = m.GuildPoint,
 			["decoration_point"] = 0, ["peridot_point"] = 0, ["travel_point"] = 0, ["decoration_rank"] = 0, ["peridot_rank"] = 0, ["travel_rank"] = 0,
 			["comment"] = m.Comment, ["present_status"] = 0, ["todays_chat_gain_num"] = 0, ["roll_status"] = m.Roll, ["last_access_time"] = NowMsec(),

@@ -382,7 +382,7 @@ public sealed partial class StandInServer
 		var hero = p.Heroes[0];
 		return new Dictionary<string, object>
 		{
-			["log_id"] = id, ["location_id"] = location, ["round"] = 1, ["user_id"] = p.UserId, ["name"] = p.Account, ["level"] = 1 + p.ClearedQuests.Count / 3,
+			["log_id"] = id, ["location_id"] = location, ["round"] = 1, ["user_id"] = p.UserId, ["name"] = p.Account, ["level"] = PlayerLevel(p),
 			["total_get_point"] = point, ["is_attack"] = 1, ["is_succeed"] = success ? 1 : 0, ["hero_id"] = hero["hero_id"], ["hero_rarity"] = hero["rarity"],
 			["hero_level"] = hero["level"], ["hero_job_level"] = hero["job_level"], ["hero_awakening"] = 0, ["is_new"] = 1, ["battle_date"] = NowMsec(),
 			["party"] = new List<object>(), ["enemy"] = new List<object>(), ["replay_cmd"] = "", ["can_replay"] = 0, ["enemy_name"] = enemy,

@@ -514,7 +514,7 @@ public sealed partial class StandInServer
 			p.AcceptedQuests.Remove(battle.QuestId);
 		}
 		var reply = new Dictionary<string, object> { ["result"] = QuestResult(gold, food, cp) };
-		if (quest) reply["levelup"] = new Dictionary<string, object> { ["level"] = 1 + p.ClearedQuests.Count / 3, ["friend_max"] = 20, ["stamina_max"] = 30, ["friend_max_before"] = 20, ["stamina_max_before"] = 30 };
+		if (quest) reply["levelup"] = new Dictionary<string, object> { ["level"] = PlayerLevel(p), ["friend_max"] = 20, ["stamina_max"] = 30, ["friend_max_before"] = 20, ["stamina_max_before"] = 30 };
 		return Ok(reply);
 	}
 
@@ -567,7 +567,7 @@ public sealed partial class StandInServer
 	{
 		["param"] = new Dictionary<string, object>
 		{
-			["name"] = p.Name ?? p.Account, ["level"] = 1 + p.ClearedQuests.Count / 3, ["exp"] = 50 * p.ClearedQuests.Count, ["gold"] = p.Gold, ["food"] = p.Food,
+			["name"] = p.Name ?? p.Account, ["level"] = PlayerLevel(p), ["exp"] = PlayerExp(p), ["gold"] = p.Gold, ["food"] = p.Food,
 			["gold_max"] = ResourceMax, ["food_max"] = ResourceMax, ["stamina"] = p.Home.Stamina, ["stamina_max"] = p.Home.StaminaMax, ["hero_max"] = 100, ["crew_max"] = 100,
 			["dockyard_point"] = p.Home.DockyardPoint,
 			["free_gacha_point"] = p.FreeGachaPoint, ["stamina_max_time"] = p.Home.StaminaMaxTime, ["stamina_recovery_sec"] = StaminaRecoverySec,
@@ -603,7 +603,7 @@ public sealed partial class StandInServer
 
 	static Dictionary<string, object> Profile(GamePlayer p) => new Dictionary<string, object>
 	{
-		["status"] = 0, ["user_id"] = p.UserId, ["name"] = p.Account, ["level"] = 1 + p.ClearedQuests.Count / 3, ["hero_id"] = 1, ["hero_level"] = 1, ["hero_rarity"] = 1, ["last_play_time"] = Now(),
+		["status"] = 0, ["user_id"] = p.UserId, ["name"] = p.Account, ["level"] = PlayerLevel(p), ["hero_id"] = 1, ["hero_level"] = 1, ["hero_rarity"] = 1, ["last_play_time"] = Now(),
 	};
 
 	static Dictionary<string, object> GachaPack() => new Dictionary<string, object>

@@ -145,8 +145,9 @@ namespace Studio.Tests
 		[Fact]
 		public void AQuestSortieFromTheHomePortFillsTheFleetTakesAHelperWinsTheBattleAndShowsTheResult()
 		{
-			// the auto mode chosen in an earlier battle; quest 2 accepted before quest 1 (the test's own call)
-			var (player, ship) = IntoQuestBattle(AUTO_MODE.ON, p => p.AcceptedQuests.Insert(0, 2));
+			// the auto mode chosen in an earlier battle; quest 2 accepted before quest 1, quest 3
+			// cleared before (the test's own calls)
+			var (player, ship) = IntoQuestBattle(AUTO_MODE.ON, p => { p.AcceptedQuests.Insert(0, 2); p.ClearedQuests.Add(3); });
 
 			Assert.Equal(ship.key + "_" + ship.sortie_index + "_" + ship.soldiers[0].hero.user_hero_id + "_", PlayerPrefs.GetString("SORTIE_QUEST_1"));
 			int cp = player.Cp;
@@ -188,6 +189,10 @@ namespace Studio.Tests
 			Assert.Equal(1, GameWork.s_btl_result_data.result_data.win_cp);	// the CP the quest's clear shows got is held
 			Assert.Equal(cp + 1, player.Cp);
 			Assert.Equal("50", battle.m_ui_result.m_contents01.m_exp_label.text);
+			// the player's 100 exp reach level 2 (userLevelList): the result shows the level-up
+			Assert.Equal(2, UserDataManager.Param.level);
+			FramesUntil(() => battle.m_ui_result.m_contents01.m_user_lv_up_obj.activeSelf);
+			Assert.EndsWith("2", battle.m_ui_result.m_contents01.m_user_lv_up_label.text);
 			// the sortied hero's experience and level-up: held on the server and shown
 			var sortied = player.Heroes.Single(h => (long)h["user_hero_id"] == ship.soldiers[0].hero.user_hero_id);
 			Assert.Equal((StandInServer.HeroWinExp, 2), ((int)sortied["exp"], (int)sortied["level"]));
