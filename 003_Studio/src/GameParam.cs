@@ -310,6 +310,9 @@ public class GameParam
 	{
 		if (atk_object == null) return;
 		m_attack_damage[atk_object.m_pl_idx] += damage;
+		// and per hero and per ship, as the end request's damage string (UIResult.GetResultDamageString) sends them
+		if (atk_object is CharaHero) GameWork.s_btl_start_data.total_hero_attack_damage[atk_object.m_pl_idx][atk_object.m_index] += damage;
+		else if (atk_object is ShipObject) GameWork.s_btl_start_data.total_ship_attack_damage[atk_object.m_pl_idx][atk_object.m_ship_idx] += damage;
 	}
 
 	/// <summary>Resources got from the enemy (plundered when its ships sink).</summary>

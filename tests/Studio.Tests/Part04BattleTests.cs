@@ -183,7 +183,11 @@ namespace Studio.Tests
 			FramesUntil(() => battle.m_ui_result != null && battle.m_ui_result.m_contents01 != null && !string.IsNullOrEmpty(battle.m_ui_result.m_contents01.m_exp_label.text), 3000);
 			Assert.True(TestServers.Server.CheatLogs.TryGetValue(player, out var sent));
 			Assert.NotEmpty(sent.ObjectParam);
-			Assert.NotEmpty(sent.Damage);
+			// the damage string: each side's heroes' then ships' totals ("h_h^s_s,h^s"); the player's add up to the damage it dealt
+			int[] dealt = sent.Damage.Split(',')[0].Split('^', '_').Select(int.Parse).ToArray();
+			Assert.Equal(1 + 1, dealt.Length);
+			Assert.True(dealt[0] > 0, sent.Damage);
+			Assert.Equal(battle.m_game_param.m_attack_damage[0], dealt.Sum());
 			Assert.Contains(1, player.ClearedQuests);	// the battle's quest, not the first accepted
 			Assert.Equal(new[] { 2 }, player.AcceptedQuests);
 			Assert.Equal(1, GameWork.s_btl_result_data.result_data.win_cp);	// the CP the quest's clear shows got is held
