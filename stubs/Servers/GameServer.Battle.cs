@@ -338,7 +338,7 @@ public sealed partial class StandInServer
 		};
 	}
 
-	List<object> Helpers(GamePlayer p) => PlayersByAccount.Values.Where(o => o != p).Take(10).Select(o => (object)Profile(o)).ToList();
+	List<object> Helpers(GamePlayer p) => PlayersByAccount.Values.Where(o => o != p).Take(10).Select(o => (object)FriendProfile(p, o)).ToList();
 
 	int PvPPoint(GamePlayer p) => ArenaOf(p).LeaguePoint;
 

@@ -146,14 +146,21 @@ namespace Studio.Tests
 		public void AQuestSortieFromTheHomePortFillsTheFleetTakesAHelperWinsTheBattleAndShowsTheResult()
 		{
 			// the auto mode chosen in an earlier battle; quest 2 accepted before quest 1, quest 3
-			// cleared before (the test's own calls)
-			var (player, ship) = IntoQuestBattle(AUTO_MODE.ON, p => { p.AcceptedQuests.Insert(0, 2); p.ClearedQuests.Add(3); });
+			// cleared before, the helpers offered its friends (the test's own calls)
+			var (player, ship) = IntoQuestBattle(AUTO_MODE.ON, p => {
+				p.AcceptedQuests.Insert(0, 2);
+				p.ClearedQuests.Add(3);
+				foreach (var other in TestServers.Server.PlayersByAccount.Values.Where(o => o != p).Take(10)) {
+					TestServers.Server.ArenaOf(p).Friends[other.UserId] = StandInServer.FriendFriend;
+				}
+			});
 
 			Assert.Equal(ship.key + "_" + ship.sortie_index + "_" + ship.soldiers[0].hero.user_hero_id + "_", PlayerPrefs.GetString("SORTIE_QUEST_1"));
 			int cp = player.Cp;
 			BtlMain battle = BtlMain.GetBtlMain();
 			Assert.Equal(ship.key, battle.m_start_data.player_data[0].ship_data.Single().ship_all_data.key);
-			Assert.NotNull(battle.m_start_data.player_data[0].helper_data);
+			// a friend helps as a friend (its cell reads friend, and no friend request follows the battle)
+			Assert.Equal(StandInServer.FriendFriend, battle.m_start_data.player_data[0].helper_data.status);
 			Assert.Equal(1, battle.m_start_data.player_data[1].ship_data.Length);
 			Assert.Equal(1, battle.GetBtlPlayer(PLAYER_TYPE.ENEMY).m_ship.Length);
 			// each side's heroes stand on their own ship's deck
