@@ -145,14 +145,22 @@ namespace Studio.Tests
 		[Fact]
 		public void AQuestSortieFromTheHomePortFillsTheFleetTakesAHelperWinsTheBattleAndShowsTheResult()
 		{
-			// the auto mode chosen in an earlier battle; quest 2 accepted before quest 1 (the test's own call)
-			var (player, ship) = IntoQuestBattle(AUTO_MODE.ON, p => p.AcceptedQuests.Insert(0, 2));
+			// the auto mode chosen in an earlier battle; quest 2 accepted before quest 1, quest 3
+			// cleared before, the helpers offered its friends (the test's own calls)
+			var (player, ship) = IntoQuestBattle(AUTO_MODE.ON, p => {
+				p.AcceptedQuests.Insert(0, 2);
+				p.ClearedQuests.Add(3);
+				foreach (var other in TestServers.Server.PlayersByAccount.Values.Where(o => o != p).Take(10)) {
+					TestServers.Server.ArenaOf(p).Friends[other.UserId] = StandInServer.FriendFriend;
+				}
+			});
 
 			Assert.Equal(ship.key + "_" + ship.sortie_index + "_" + ship.soldiers[0].hero.user_hero_id + "_", PlayerPrefs.GetString("SORTIE_QUEST_1"));
 			int cp = player.Cp;
 			BtlMain battle = BtlMain.GetBtlMain();
 			Assert.Equal(ship.key, battle.m_start_data.player_data[0].ship_data.Single().ship_all_data.key);
-			Assert.NotNull(battle.m_start_data.player_data[0].helper_data);
+			// a friend helps as a friend (its cell reads friend, and no friend request follows the battle)
+			Assert.Equal(StandInServer.FriendFriend, battle.m_start_data.player_data[0].helper_data.status);
 			Assert.Equal(1, battle.m_start_data.player_data[1].ship_data.Length);
 			Assert.Equal(1, battle.GetBtlPlayer(PLAYER_TYPE.ENEMY).m_ship.Length);
 			// each side's heroes stand on their own ship's deck
@@ -182,12 +190,20 @@ namespace Studio.Tests
 			FramesUntil(() => battle.m_ui_result != null && battle.m_ui_result.m_contents01 != null && !string.IsNullOrEmpty(battle.m_ui_result.m_contents01.m_exp_label.text), 3000);
 			Assert.True(TestServers.Server.CheatLogs.TryGetValue(player, out var sent));
 			Assert.NotEmpty(sent.ObjectParam);
-			Assert.NotEmpty(sent.Damage);
+			// the damage string: each side's heroes' then ships' totals ("h_h^s_s,h^s"); the player's add up to the damage it dealt
+			int[] dealt = sent.Damage.Split(',')[0].Split('^', '_').Select(int.Parse).ToArray();
+			Assert.Equal(1 + 1, dealt.Length);
+			Assert.True(dealt[0] > 0, sent.Damage);
+			Assert.Equal(battle.m_game_param.m_attack_damage[0], dealt.Sum());
 			Assert.Contains(1, player.ClearedQuests);	// the battle's quest, not the first accepted
 			Assert.Equal(new[] { 2 }, player.AcceptedQuests);
 			Assert.Equal(1, GameWork.s_btl_result_data.result_data.win_cp);	// the CP the quest's clear shows got is held
 			Assert.Equal(cp + 1, player.Cp);
 			Assert.Equal("50", battle.m_ui_result.m_contents01.m_exp_label.text);
+			// the player's 100 exp reach level 2 (userLevelList): the result shows the level-up
+			Assert.Equal(2, UserDataManager.Param.level);
+			FramesUntil(() => battle.m_ui_result.m_contents01.m_user_lv_up_obj.activeSelf);
+			Assert.EndsWith("2", battle.m_ui_result.m_contents01.m_user_lv_up_label.text);
 			// the sortied hero's experience and level-up: held on the server and shown
 			var sortied = player.Heroes.Single(h => (long)h["user_hero_id"] == ship.soldiers[0].hero.user_hero_id);
 			Assert.Equal((StandInServer.HeroWinExp, 2), ((int)sortied["exp"], (int)sortied["level"]));
