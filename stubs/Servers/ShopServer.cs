@@ -168,7 +168,7 @@ public sealed partial class StandInServer
 			});
 	}
 
-	/// <summary>A reward of gold, food or CP (categories 1 to 3), stamina (19) or free gacha points (26) goes to the player's parameter (free CP), a hero (6) or crew (7) to the player's heroes or crews, any other to the items.</summary>
+	/// <summary>A reward of gold, food or CP (categories 1 to 3), stamina (19) or free gacha points (26) goes to the player's parameter (free CP), a hero (6), crew (7) or ship (4) to the player's heroes, crews or ships, any other to the items.</summary>
 	void Give(GamePlayer p, GameItem reward)
 	{
 		if (reward.Category == 1) p.Gold += reward.Num;
@@ -178,6 +178,7 @@ public sealed partial class StandInServer
 		else if (reward.Category == 26) p.FreeGachaPoint += reward.Num;
 		else if (reward.Category == 6) for (int i = 0; i < reward.Num; i++) p.Heroes.Add(Hero(p, reward.Id, 1, 1));
 		else if (reward.Category == 7) for (int i = 0; i < reward.Num; i++) p.Crews.Add(new Dictionary<string, object> { ["user_crew_id"] = nextUniqueId++, ["user_hero_id"] = 0L, ["crew_id"] = reward.Id, ["level"] = 1, ["rarity"] = 1 });
+		else if (reward.Category == 4) for (int i = 0; i < reward.Num; i++) p.Ships.Add(new Dictionary<string, object> { ["key"] = nextUniqueId++, ["ship_id"] = reward.Id, ["level"] = 1, ["sortie_index"] = 0, ["pos_x"] = 0.0, ["pos_y"] = 0.0, ["soldiers"] = new List<object>(), ["objdata"] = new List<object>() });
 		else p.AddItem(reward.Category, reward.Id, reward.Num);
 	}
 

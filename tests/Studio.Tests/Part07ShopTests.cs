@@ -353,16 +353,17 @@ namespace Studio.Tests
 			player.Presents.Add(new Servers.StandInServer.GamePresent { Id = 900002, Title = "two", Reward = new Servers.StandInServer.GameItem { Category = ItemDef.GACHA_TICKET, Id = 1, Num = 2 } });
 			player.Presents.Add(new Servers.StandInServer.GamePresent { Id = 900004, Title = "hero", Reward = new Servers.StandInServer.GameItem { Category = ItemDef.HERO, Id = 2, Num = 1 } });
 			player.Presents.Add(new Servers.StandInServer.GamePresent { Id = 900005, Title = "crew", Reward = new Servers.StandInServer.GameItem { Category = ItemDef.CREW, Id = 1, Num = 1 } });
+			player.Presents.Add(new Servers.StandInServer.GamePresent { Id = 900006, Title = "ship", Reward = new Servers.StandInServer.GameItem { Category = ItemDef.SHIP, Id = 2, Num = 1 } });
 			player.Presents.Add(new Servers.StandInServer.GamePresent { Id = 900003, Title = "news" });
-			int potions = player.ItemNum(ItemDef.STAMINA_RECOVERY_POTION, 0), tickets = player.ItemNum(ItemDef.GACHA_TICKET, 1), heroes = player.Heroes.Count, crews = player.Crews.Count;
+			int potions = player.ItemNum(ItemDef.STAMINA_RECOVERY_POTION, 0), tickets = player.ItemNum(ItemDef.GACHA_TICKET, 1), heroes = player.Heroes.Count, crews = player.Crews.Count, ships = player.Ships.Count;
 			var window = PresentBoxWindow.CreateAndOpen();
-			Until(() => window.GetComponentsInChildren<PresentCell>().Count(c => Field<SvPresent>(c, "m_message") != null) == 5, "the presents are not listed");
+			Until(() => window.GetComponentsInChildren<PresentCell>().Count(c => Field<SvPresent>(c, "m_message") != null) == 6, "the presents are not listed");
 			var cells = window.GetComponentsInChildren<PresentCell>().Where(c => Field<SvPresent>(c, "m_message") != null).ToArray();
-			Assert.Equal(new[] { "one", "two", "hero", "crew", "news" }, cells.Select(c => Field<UILabel>(c, "m_title").text));
+			Assert.Equal(new[] { "one", "two", "hero", "crew", "ship", "news" }, cells.Select(c => Field<UILabel>(c, "m_title").text));
 
 			var receive = Field<UIButton>(cells[0], "m_receive_btn");
 			receive.SendMessage("OnClick");
-			Until(() => player.Presents.Count == 4, "the present was not received");
+			Until(() => player.Presents.Count == 5, "the present was not received");
 			Assert.Equal(potions + 5, player.ItemNum(ItemDef.STAMINA_RECOVERY_POTION, 0));
 			Assert.False(receive.isEnabled);
 
@@ -371,6 +372,8 @@ namespace Studio.Tests
 			Assert.Equal(tickets + 2, player.ItemNum(ItemDef.GACHA_TICKET, 1));
 			Assert.Equal(2, (int)player.Heroes.Skip(heroes).Single()["hero_id"]);
 			Assert.Equal(1, (int)player.Crews.Skip(crews).Single()["crew_id"]);
+			long ship = Convert.ToInt64(player.Ships.Skip(ships).Single()["key"]);
+			Until(() => UserDataManager.Ships.TryGetValue(ship, out var held) && held.ship_id == 2, "the ship is not the player's");
 			TapAllAndAccept(window, "ALL_DELETE");
 			Until(() => player.Presents.Count == 0, "the message was not deleted");
 			Assert.False(Field<UIButton>(window, "m_all_recieve_btn").isEnabled);
