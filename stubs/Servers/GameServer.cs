@@ -289,7 +289,7 @@ public sealed partial class StandInServer
 		Game("game/GetBattleHelperList.do", true, (form, p) => Ok(new() { ["helper_list"] = PlayersByAccount.Values.Where(o => o != p).Take(10).Select(Profile).ToList() }));
 
 		// Gacha: listed, pulled for a gacha ticket or CP into the heroes; the box and free gachas draw their prizes (ShopServer.cs).
-		Game("game/Gacha.do", true, (form, p) => Ok(new() { ["packs"] = GachaPacks(p), ["cp_num"] = p.Cp, ["ticket_num"] = p.ItemNum(GachaTicket, 1), ["lineup_explanation"] = "", ["daily_count"] = 0 }));
+		Game("game/Gacha.do", true, (form, p) => Ok(new() { ["packs"] = GachaPacks(p), ["cp_num"] = p.Cp, ["ticket_num"] = p.ItemNum(GachaTicket, 1), ["lineup_explanation"] = "", ["daily_count"] = 0, ["gachaFreePremiumTs"] = NoFreePremiumDraw }));
 		Game("game/GachaExec.do", true, (form, p) =>
 		{
 			if (Int(form, "gacha_id") == BoxGachaId) return DrawBox(p);

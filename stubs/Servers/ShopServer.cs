@@ -355,8 +355,11 @@ public sealed partial class StandInServer
 	/// <summary>A draw's reply: what it used and gave, and the packs as they stand after it.</summary>
 	static Dictionary<string, object> DrawReply(GamePlayer p, GameItem used, List<object> items, List<object> heroes) => new Dictionary<string, object>
 	{
-		["used_item"] = Item(used), ["is_present_box"] = 0, ["got_bonus"] = 0, ["items"] = items, ["heroes"] = heroes, ["packs"] = GachaPacks(p), ["daily_count"] = 0,
+		["used_item"] = Item(used), ["is_present_box"] = 0, ["got_bonus"] = 0, ["items"] = items, ["heroes"] = heroes, ["packs"] = GachaPacks(p), ["daily_count"] = 0, ["gachaFreePremiumTs"] = NoFreePremiumDraw,
 	};
+
+	/// <summary>The time of the paid page's next free draw, none here: negative, which the page's free label (GachaPageBase) leaves as it is (a guess).</summary>
+	const long NoFreePremiumDraw = -1;
 
 	/// <summary>The gacha ticket (ItemDef.GACHA_TICKET, id 1): the hero gacha's second way to pay, one a draw, used while the player holds one.</summary>
 	public const int GachaTicket = 10;

@@ -448,6 +448,10 @@ namespace Studio.Tests
 			Assert.True(premium.gameObject.activeSelf);
 			var content = premium.Contents.OfType<GachaContent_Rare>().Single();
 			Assert.Equal(1, content.GachaPack.Single().id);
+			// The pack has no free draw: the page does not offer one.
+			var free_label = (UILabel)typeof(GachaPageBase).GetField("free_next_recTs_label", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(premium);
+			Host.Frame();
+			Assert.NotEqual("GACHA_HAVE_FREE_GACHA", free_label.text);
 
 			int cp = player.Cp, heroes = player.Heroes.Count;
 			Until(() => content.m_button_ticket.m_button.gameObject.activeSelf && content.m_button_ticket.m_button.onClick != null, "no ticket button");
@@ -472,6 +476,8 @@ namespace Studio.Tests
 			Assert.Equal(cp - Servers.StandInServer.GachaCost, player.Cp);
 			long drawn = (long)player.Heroes.Last()["user_hero_id"];
 			Until(() => UserDataManager.Heroes.ContainsKey(drawn), "the hero is not the player's");
+			Host.Frame();
+			Assert.NotEqual("GACHA_HAVE_FREE_GACHA", free_label.text);
 		}
 
 		// Job 1: the free page shows the free gacha the game server lists; a draw, confirmed, is
