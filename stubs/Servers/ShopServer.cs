@@ -168,7 +168,7 @@ public sealed partial class StandInServer
 			});
 	}
 
-	/// <summary>A reward of gold, food or CP (categories 1 to 3), stamina (19) or free gacha points (26) goes to the player's parameter (free CP), a hero (6) or crew (7) to the player's heroes or crews, any other to the items.</summary>
+	/// <summary>A reward of gold, food or CP (categories 1 to 3), stamina (19) or free gacha points (26) goes to the player's parameter (free CP), a hero (6), crew (7) or ship (4) to the player's heroes, crews or ships, any other to the items.</summary>
 	void Give(GamePlayer p, GameItem reward)
 	{
 		if (reward.Category == 1) p.Gold += reward.Num;
@@ -178,6 +178,7 @@ public sealed partial class StandInServer
 		else if (reward.Category == 26) p.FreeGachaPoint += reward.Num;
 		else if (reward.Category == 6) for (int i = 0; i < reward.Num; i++) p.Heroes.Add(Hero(p, reward.Id, 1, 1));
 		else if (reward.Category == 7) for (int i = 0; i < reward.Num; i++) p.Crews.Add(new Dictionary<string, object> { ["user_crew_id"] = nextUniqueId++, ["user_hero_id"] = 0L, ["crew_id"] = reward.Id, ["level"] = 1, ["rarity"] = 1 });
+		else if (reward.Category == 4) for (int i = 0; i < reward.Num; i++) p.Ships.Add(new Dictionary<string, object> { ["key"] = nextUniqueId++, ["ship_id"] = reward.Id, ["level"] = 1, ["sortie_index"] = 0, ["pos_x"] = 0.0, ["pos_y"] = 0.0, ["soldiers"] = new List<object>(), ["objdata"] = new List<object>() });
 		else p.AddItem(reward.Category, reward.Id, reward.Num);
 	}
 
@@ -354,8 +355,11 @@ public sealed partial class StandInServer
 	/// <summary>A draw's reply: what it used and gave, and the packs as they stand after it.</summary>
 	static Dictionary<string, object> DrawReply(GamePlayer p, GameItem used, List<object> items, List<object> heroes) => new Dictionary<string, object>
 	{
-		["used_item"] = Item(used), ["is_present_box"] = 0, ["got_bonus"] = 0, ["items"] = items, ["heroes"] = heroes, ["packs"] = GachaPacks(p), ["daily_count"] = 0,
+		["used_item"] = Item(used), ["is_present_box"] = 0, ["got_bonus"] = 0, ["items"] = items, ["heroes"] = heroes, ["packs"] = GachaPacks(p), ["daily_count"] = 0, ["gachaFreePremiumTs"] = NoFreePremiumDraw,
 	};
+
+	/// <summary>The time of the paid page's next free draw, none here: negative, which the page's free label (GachaPageBase) leaves as it is (a guess).</summary>
+	const long NoFreePremiumDraw = -1;
 
 	/// <summary>The gacha ticket (ItemDef.GACHA_TICKET, id 1): the hero gacha's second way to pay, one a draw, used while the player holds one.</summary>
 	public const int GachaTicket = 10;
