@@ -16,13 +16,17 @@ public class NetworkExceptionDialog
 		DLMAIN_TEXT,
 	}
 
+	// The reboot dialog now open: one reboot serves every call that failed before it.
+	static SystemDialog s_reboot;
+
 	public static void Request(CALLER_ID caller, Exception exception, Action callback = null, string button_text = null)
 	{
 		string message = string.Format("{0}\n({1:D2})", GetMessage(exception), (int)caller);
 		if (callback == null)
 		{
-			callback = SceneManager.ReDownload;
-			button_text = Localization.Get("DIALOG_BUTTON_OK");
+			if (s_reboot != null) return;
+			s_reboot = SystemDialog.Open(message, null, null, SceneManager.ReDownload, Localization.Get("DIALOG_BUTTON_OK"));
+			return;
 		}
 		SystemDialog.Open(message, null, null, callback, button_text);
 	}

@@ -105,6 +105,25 @@ namespace Studio.Tests
 			Assert.False(fatal);
 		}
 
+		// Two calls queued when the session has ended (the server restarted): both fail, and one
+		// dialog offers the reboot to the login, not one a call (a second would reboot again after it).
+		[Fact]
+		public void CallsOfAnEndedSessionShowOneRebootDialog()
+		{
+			Host.Reset();
+			Assert.NotNull(Program.SetUp(typeof(SystemDialog).Assembly));
+			Array.Find(UnityEngine.Object.FindObjectsOfType<MonoBehaviour>(), m => m is SceneManager).enabled = false;
+			string account = Login("dev-part02-ended");
+			// The test's own call on the stand-in server: this player's sessions end.
+			foreach (var session in TestServers.Server.Sessions.Where(s => s.Value.Account == account).ToList()) TestServers.Server.Sessions.Remove(session.Key);
+			int failed = 0;
+			new ConnectBase().Request(GameGetUserItemRequest.Create(), (ok, r) => failed += ok ? 0 : 1);
+			new ConnectBase().Request(GameGetUserDataRequest.Create(), (ok, r) => failed += ok ? 0 : 1);
+			Frames(() => failed == 2);
+			Assert.Single(UnityEngine.Object.FindObjectsOfType<SystemDialog>());
+			Host.Reset();
+		}
+
 		[Fact]
 		public void DeadServerIsRetriedThenReachesTheFatalHandler()
 		{
