@@ -632,7 +632,7 @@ public class AssetBundleManager : SingletonBase<AssetBundleManager>
     /// </summary>
     public static void Abort()
     {
-        AssetBundleDownload.Instance.Abort();
+        AssetBundleDownload.Instance.ClearDownload();
         AssetBundleLoad.Instance.Abort();
         m_DownloadMode = Mode.Wait;
         m_LoadMode = Mode.Wait;

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using net.caldeZa.sellaLin;
 using UnityEngine;
@@ -39,6 +40,29 @@ namespace Studio.Tests
 			Assert.Contains(TestServers.Server.LoginLogs.GetRange(logs, TestServers.Server.LoginLogs.Count - logs), l => l["game_account"] == account);
 		}
 	
+
+		// Job 3: a reboot in the middle of the download (a dialog's OK) reads the file list anew and
+		// fetches each file still missing once: the old list's queue is not fetched beside it.
+		[Fact]
+		public void ARebootMidDownloadFetchesEachMissingFileOnce()
+		{
+			Host.Reset();
+			SystemInfo.StandInDevice = "reboot-" + System.Guid.NewGuid().ToString("N");
+			gossoLoginTool.DeleteAccountData();
+			// Nothing downloaded yet on this machine.
+			string folder = ABD.GetAssetDownloadPath();
+			System.IO.File.Delete(folder + "VersionAssetBundleFiles.txt");
+			if (System.IO.Directory.Exists(folder + "Assets")) System.IO.Directory.Delete(folder + "Assets", true);
+			var downloads = TestServers.Server.PatchDownloads;
+			int before = downloads.Count;
+			TestBoot.RunUntil(seen => downloads.Count > before + 2, 60000);
+			SceneManager.ReDownload();
+			before = downloads.Count;
+			TestBoot.RunUntil(seen => seen.Contains("gosso_Login") && seen.Contains("battle"));
+			var fetched = downloads.GetRange(before, downloads.Count - before);
+			Assert.NotEmpty(fetched);
+			Assert.Equal(fetched.Distinct().Count(), fetched.Count);
+		}
 
 		// Job 3: a player past the intro tutorial boots through the download check and the game
 		// login into the home port.
