@@ -16,6 +16,7 @@ public sealed partial class StandInServer
 	public const int DataNotExist = 1004;
 	public const int ForceRelogin = 1015;
 	public const int LessCp = 10100;
+	public const int LessGold = 10101;
 	public const int LessItem = 1009;
 	public const int IllegalArgument = 10000;
 
@@ -328,10 +329,19 @@ public sealed partial class StandInServer
 			long id = Long(form, "user_ship_id");
 			var ship = p.Ships.FirstOrDefault(s => (long)s["key"] == id);
 			if (ship == null) return Fail(DataNotExist, "no such ship");
-			if (p.Gold < 100) return Fail(LessItem, "not enough gold");
-			p.Gold -= 100;
-			ship["level"] = (int)ship["level"] + 1;
-			return Ok(new() { ["ships"] = p.Ships });
+			// The next level's row in shipList asks its gold and its blueprints (category 17, the ship's id); a ship with no row there asks nothing.
+			int shipId = Convert.ToInt32(ship["ship_id"]), level = (int)ship["level"] + 1;
+			int gold = ShipLevelValue(shipId, level, "gold"), drawings = ShipLevelValue(shipId, level, "req_drawings");
+			if (p.Gold < gold) return Fail(LessGold, "not enough gold");
+			if (p.ItemNum(17, shipId) < drawings) return Fail(LessItem, "not enough blueprints");
+			p.Gold -= gold;
+			p.AddItem(17, shipId, -drawings);
+			ship["level"] = level;
+			// The client keeps the item rows a reply leaves out, so the blueprints spent to the last go along at 0.
+			var userData = UserData(p);
+			AddArenaUserData(p, userData);
+			if (drawings > 0 && p.ItemNum(17, shipId) == 0) ((List<Dictionary<string, object>>)userData["items"]).Add(Item(new GameItem { Category = 17, Id = shipId }));
+			return Ok(new() { ["user_data"] = userData, ["ships"] = p.Ships });
 		});
 		Game("game/UpgradeUserShipObj.do", true, (form, p) => Ok());
 
@@ -561,6 +571,14 @@ public sealed partial class StandInServer
 		foreach (var field in form.Where(f => f.Key.StartsWith("user_ship_id") || f.Key.StartsWith("user_hero_id") || f.Key.StartsWith("sortie_index")))
 			p.Formation[field.Key] = field.Value;
 		return Ok();
+	}
+
+	/// <summary>A value of a ship's level row in shipList; 0 when the ship has no row for the level.</summary>
+	static int ShipLevelValue(int shipId, int level, string field)
+	{
+		using var stream = typeof(StandInServer).Assembly.GetManifestResourceStream("Servers.basedata.shipList.json");
+		var ship = System.Text.Json.Nodes.JsonNode.Parse(stream).AsArray().FirstOrDefault(s => (int)s["id"] == shipId);
+		return (int?)ship?["level"].AsArray().FirstOrDefault(l => (int)l["level_id"] == level)?[field] ?? 0;
 	}
 
 	/// <summary>The player's data in the shape of UserData: parameters, CP, items, ships, quests and heroes.</summary>

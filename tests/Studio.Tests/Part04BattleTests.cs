@@ -496,6 +496,7 @@ namespace Studio.Tests
 			var player = Login("dev-part04-upgrade");
 			long key = FirstShipKey(player);
 			int level = UserDataManager.Ships[key].level;
+			player.AddItem(17, UserDataManager.Ships[key].ship_id, 3);	// the drawings the two levels ask
 			var manager = new GameObject("fleet-upgrade").AddComponent<FleetSetManager>();
 
 			manager.StartUpgradeUserShipInDock(key);

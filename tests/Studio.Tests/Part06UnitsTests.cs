@@ -90,6 +90,38 @@ namespace Studio.Tests
 			Assert.Equal(Localization.Get("ITEM_BOX_EMPTY_TEXT_DRAWING"), tabs.m_center_label.text);
 		}
 
+		// Job 5: a drawing held shows on the drawings tab against what its ship's next level asks;
+		// its use opens the ship's upgrade window, whose upgrade spends the row's gold and drawing
+		// and raises the ship; the next level, asking two drawings, is refused with too few.
+		[Fact]
+		public void TheItemBoxDrawingsTabUpgradesTheShipWithItsDrawings()
+		{
+			var player = TestBoot.IntoHomePort();
+			var ship = player.Ships[0];
+			player.AddItem(ItemDef.SHIP_DESIGN_DRAWING, (int)ship["ship_id"], 1);
+			TakeIn(Run(GameGetUserDataRequest.Create()).response);
+			long gold = player.Gold;
+
+			ItemBoxWindow box = ItemBoxWindow.CreateAndOpen();
+			var tabs = box.GetComponent<ScrollListWithTabWindow>();
+			FramesUntil(() => tabs.m_center_label.text == Localization.Get("ITEM_BOX_EMPTY_TEXT_ITEM"));
+			tabs.m_toggles[2].gameObject.SendMessage("OnClick");
+			ItemBoxCell cell = null;
+			FramesUntil(() => (cell = Array.Find(box.GetComponentsInChildren<ItemBoxCell>(), c => c.GetItem() != null)) != null);
+			Assert.Equal(Localization.Get("ITEM_BOX_BUTTON_NUM") + "1/1", cell.m_num.text);
+			cell.m_button.gameObject.SendMessage("OnClick");
+			FramesUntil(() => ShipUpgradeInfoWindow.Instance != null);
+			ShipUpgradeInfoWindow.Instance.UpgradeButton.SendMessage("OnClick");
+			FramesUntil(() => (int)ship["level"] == 2 && UserDataManager.Ships[(long)ship["key"]].level == 2);
+			Assert.Equal(gold - 200, player.Gold);
+			Assert.Equal(0, player.ItemNum(ItemDef.SHIP_DESIGN_DRAWING, (int)ship["ship_id"]));
+			Assert.Equal(0, UserDataManager.GetItemData(ItemDef.SHIP_DESIGN_DRAWING, (int)ship["ship_id"]).num);
+
+			var refused = Run(GameUpgradeUserShipRequest.Create((long)ship["key"], 0, 0, 0, 3));
+			Assert.Equal(ResCode.LESS_ITEM, refused.response.res_code);
+			Assert.Equal(2, (int)ship["level"]);
+		}
+
 		// Job 5: the food ticket's second button uses as many as fit under the cap at once, asked
 		// in the dialog: the server adds their food and the list, refreshed, says it is empty.
 		[Fact]
