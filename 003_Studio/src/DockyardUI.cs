@@ -287,7 +287,7 @@ public class DockyardUI : PubShopUIBase {
                 req_resource = ScoutCell.Conv2Enum(i.PointType);
             } else if(item.PurchaseCategory == Scout.PurchaceCategory.Dockyard) {
                 var i = (Scout.DockyardItem)item;
-                price = i.Price;
+                price = CampaignUtil.GetCost(i.Price, CampaignTypeDef.DOCKYARD_PURCHASE_RATE);
                 req_resource = i.Resource;
             }
         }

@@ -764,6 +764,42 @@ namespace Studio.Tests
 			Assert.Equal(Servers.StandInServer.TreasureGold, GameWork.s_btl_result_data.result_data.win_gold);
 		}
 
+		// The dockyard, opened from its icon at the home port, once its lineup is shown.
+		static DockyardUI IntoDockyard()
+		{
+			var (dockyard, icon) = LandmarkIcon(GameDefine.LandmarkType.Dockyard);
+			icon.SendMessage("OnClick");
+			DockyardUI ui = null;
+			TestBoot.RunUntil(seen => (ui = UnityEngine.Object.FindObjectsOfType<DockyardUI>().FirstOrDefault()) != null && UnityEngine.Object.FindObjectsOfType<ScoutCell>().Any(c => c.data != null), 3000);
+			Assert.NotNull(ui);
+			return ui;
+		}
+
+		/// <summary>Under a half-price dockyard campaign, a card is bought holding the discounted points (not the full price):
+		/// the server takes the discounted points.</summary>
+		[Fact]
+		public void UnderADockyardDiscountACardIsBoughtForTheDiscountedPoints()
+		{
+			var player = TestBoot.IntoHomePort();
+			RunCampaign(player, CampaignTypeDef.DOCKYARD_PURCHASE_RATE, 50);
+			try
+			{
+				var slot = player.Home.Lineup[3];
+				player.Home.DockyardPoint = UserDataManager.Param.dockyard_point = slot.Price / 2;
+				IntoDockyard();
+				ScoutCell card = UnityEngine.Object.FindObjectsOfType<ScoutCell>().Single(c => c.data is Scout.DockyardItem item && item.Index == slot.Index);
+				Tap(card.gameObject);
+				Tap(UnityEngine.Object.FindObjectsOfType<ItemInfoWindow>().Single(w => w.Data == card).m_button.gameObject);
+				TestBoot.RunUntil(seen => slot.Sold, 600);
+				Assert.True(slot.Sold);
+				Assert.Equal(0, player.Home.DockyardPoint);
+			}
+			finally
+			{
+				player.Campaigns.Clear();
+			}
+		}
+
 		/// <summary>The dockyard, opened from its icon past the lineup's renewal time: the lineup shown anew, a card bought with
 		/// dockyard points, the lineup reset for gems, blueprints exchanged.</summary>
 		[Fact]
@@ -773,11 +809,7 @@ namespace Studio.Tests
 			// The test's own calls: a card of the lineup sold, its renewal time passed.
 			player.Home.Lineup[0].Sold = true;
 			player.Home.LineupRefresh = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - 1;
-			var (dockyard, icon) = LandmarkIcon(GameDefine.LandmarkType.Dockyard);
-			icon.SendMessage("OnClick");
-			DockyardUI ui = null;
-			TestBoot.RunUntil(seen => (ui = UnityEngine.Object.FindObjectsOfType<DockyardUI>().FirstOrDefault()) != null && UnityEngine.Object.FindObjectsOfType<ScoutCell>().Any(c => c.data != null), 3000);
-			Assert.NotNull(ui);
+			DockyardUI ui = IntoDockyard();
 			Assert.Equal(player.Home.Lineup.Count, UnityEngine.Object.FindObjectsOfType<ScoutCell>().Count(c => c.data != null));
 			// The lineup is renewed next at the reply's time (sent in seconds): in an hour.
 			Assert.Equal(TimeUtil.Date2String(DateTime.Now.AddHours(1), TimeUtil.DATE_TYPE.DATE), ui.transform.Find("m_refresh_time").GetComponent<UILabel>().text.Split(' ')[0]);
