@@ -182,6 +182,10 @@ public class MapAreaSelectWindow : WindowContentBase {
 	{
 		m_callback = selected;
 		m_window.TitleText = Localization.Get( "MAP_UI_CHANGE_AREA" );
+		// Areas 6 and 8 open the window in hard mode, which selects row 1 of m_chapters for every
+		// chapter.
+		if(g_current_area == 8 || g_current_area == 6)
+			m_hard = true;
 		switch(g_current_area)
 		{
 		case 1:
@@ -205,10 +209,6 @@ public class MapAreaSelectWindow : WindowContentBase {
 			m_org_chapter = 1;
 			break;
 		}
-		// Areas 6 and 8 open the window in hard mode, which selects row 1 of m_chapters for every
-		// chapter.
-		if(g_current_area == 8 || g_current_area == 6)
-			m_hard = true;
 
 		// Every chapter's areas are loaded up front, so paging only rebuilds cells and never reads
 		// the data tables again.

@@ -483,6 +483,28 @@ namespace Studio.Tests
 			Assert.Equal(10, QuestUtil.GetLastQuestId());
 		}
 
+		/// <summary>The hard chart (series 6), reached from the sea chart's mode button once its first area is open: its
+		/// area window pages to the hard second chapter (series 8) only once that chapter's first area is open, whatever
+		/// the normal second chapter's.</summary>
+		[Fact]
+		public void TheHardChartsAreaWindowPagesOnlyToAnOpenHardChapter()
+		{
+			// The test's own calls: the hard chart's area and the normal second chapter's are open to the player.
+			var player = TestBoot.IntoHomePort();
+			player.Home.Areas.AddRange(new[] { 101, 2 });
+			player.IngameTutorial = -1;
+			MapMain map = IntoMap("map");
+			TestBoot.RunUntil(seen => map.m_map_ui.m_mode_change_button.onClick != null && !map.IsProcExec(), 600);
+			Tap(map.m_map_ui.m_mode_change_button.gameObject);
+			map = IntoMap("hard_map");
+			Assert.IsType<MapHardFirst>(map.m_map_func);
+			GameObject area_button = map.m_map_ui.m_obj_area_button;
+			TestBoot.RunUntil(seen => UIEventListener.Get(area_button).onClick != null && !map.IsProcExec(), 600);
+			Tap(area_button);
+			MapAreaSelectWindow window = UnityEngine.Object.FindObjectsOfType<MapAreaSelectWindow>().Single();
+			Assert.False(window.m_chapter_select_root.activeSelf);
+		}
+
 		/// <summary>On the sea chart, the hub that the cleared quest 1 leads to is open: its tap lists the quest the player
 		/// holds there, whose start button opens the sortie for it.</summary>
 		[Fact]
