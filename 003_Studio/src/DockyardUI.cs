@@ -175,11 +175,14 @@ public class DockyardUI : PubShopUIBase {
             }
         }
         // ラインナップ
+        SvCampaignData campaign;
+        CampaignUtil.HasCampaign(out campaign, CampaignTypeDef.DOCKYARD_GROUP_RATE);
         for(int i=0; i<lineup.Length; ++i) {
             var cell = this.CreateCell();
             Scout.IScoutItem item = Scout.DockyardItem.New(lineup[i]);
             cell.BuildCell(item);
             this.AddToGrid(cell.gameObject);
+            this.SetCellAppearanceCampaign(cell, item, campaign);
         }
 
         // The size comes from the grid's children, which now hold the kept premium cells plus the

@@ -822,6 +822,31 @@ namespace Studio.Tests
 			}
 		}
 
+		/// <summary>While a dockyard group campaign runs for the lineup's cards (category and group 0), each card shows its
+		/// campaign mark, and so do the cards of the lineup a reset draws.</summary>
+		[Fact]
+		public void UnderADockyardGroupCampaignTheResetLineupsCardsShowItsMark()
+		{
+			var player = TestBoot.IntoHomePort();
+			RunCampaign(player, CampaignTypeDef.DOCKYARD_GROUP_RATE, 100);
+			try
+			{
+				DockyardUI ui = IntoDockyard();
+				ScoutCell[] cards() => UnityEngine.Object.FindObjectsOfType<ScoutCell>().Where(c => c.data is Scout.DockyardItem).ToArray();
+				ScoutCell first = cards()[0];
+				Assert.All(cards(), c => Assert.True(c.m_campaign_appearance.gameObject.activeSelf));
+				Tap(ui.transform.Find("m_reset_button").gameObject);
+				Accept();
+				TestBoot.RunUntil(seen => first == null && cards().Length == player.Home.Lineup.Count, 600);
+				Assert.Equal(player.Home.Lineup.Count, cards().Length);
+				Assert.All(cards(), c => Assert.True(c.m_campaign_appearance.gameObject.activeSelf));
+			}
+			finally
+			{
+				player.Campaigns.Clear();
+			}
+		}
+
 		/// <summary>The dockyard, opened from its icon past the lineup's renewal time: the lineup shown anew, a card bought with
 		/// dockyard points, the lineup reset for gems, blueprints exchanged.</summary>
 		[Fact]
