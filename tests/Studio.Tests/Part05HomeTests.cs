@@ -483,6 +483,28 @@ namespace Studio.Tests
 			Assert.Equal(10, QuestUtil.GetLastQuestId());
 		}
 
+		/// <summary>The hard chart (series 6), reached from the sea chart's mode button once its first area is open: its
+		/// area window pages to the hard second chapter (series 8) only once that chapter's first area is open, whatever
+		/// the normal second chapter's.</summary>
+		[Fact]
+		public void TheHardChartsAreaWindowPagesOnlyToAnOpenHardChapter()
+		{
+			// The test's own calls: the hard chart's area and the normal second chapter's are open to the player.
+			var player = TestBoot.IntoHomePort();
+			player.Home.Areas.AddRange(new[] { 101, 2 });
+			player.IngameTutorial = -1;
+			MapMain map = IntoMap("map");
+			TestBoot.RunUntil(seen => map.m_map_ui.m_mode_change_button.onClick != null && !map.IsProcExec(), 600);
+			Tap(map.m_map_ui.m_mode_change_button.gameObject);
+			map = IntoMap("hard_map");
+			Assert.IsType<MapHardFirst>(map.m_map_func);
+			GameObject area_button = map.m_map_ui.m_obj_area_button;
+			TestBoot.RunUntil(seen => UIEventListener.Get(area_button).onClick != null && !map.IsProcExec(), 600);
+			Tap(area_button);
+			MapAreaSelectWindow window = UnityEngine.Object.FindObjectsOfType<MapAreaSelectWindow>().Single();
+			Assert.False(window.m_chapter_select_root.activeSelf);
+		}
+
 		/// <summary>On the sea chart, the hub that the cleared quest 1 leads to is open: its tap lists the quest the player
 		/// holds there, whose start button opens the sortie for it.</summary>
 		[Fact]
@@ -764,6 +786,67 @@ namespace Studio.Tests
 			Assert.Equal(Servers.StandInServer.TreasureGold, GameWork.s_btl_result_data.result_data.win_gold);
 		}
 
+		// The dockyard, opened from its icon at the home port, once its lineup is shown.
+		static DockyardUI IntoDockyard()
+		{
+			var (dockyard, icon) = LandmarkIcon(GameDefine.LandmarkType.Dockyard);
+			icon.SendMessage("OnClick");
+			DockyardUI ui = null;
+			TestBoot.RunUntil(seen => (ui = UnityEngine.Object.FindObjectsOfType<DockyardUI>().FirstOrDefault()) != null && UnityEngine.Object.FindObjectsOfType<ScoutCell>().Any(c => c.data != null), 3000);
+			Assert.NotNull(ui);
+			return ui;
+		}
+
+		/// <summary>Under a half-price dockyard campaign, a card is bought holding the discounted points (not the full price):
+		/// the server takes the discounted points.</summary>
+		[Fact]
+		public void UnderADockyardDiscountACardIsBoughtForTheDiscountedPoints()
+		{
+			var player = TestBoot.IntoHomePort();
+			RunCampaign(player, CampaignTypeDef.DOCKYARD_PURCHASE_RATE, 50);
+			try
+			{
+				var slot = player.Home.Lineup[3];
+				player.Home.DockyardPoint = UserDataManager.Param.dockyard_point = slot.Price / 2;
+				IntoDockyard();
+				ScoutCell card = UnityEngine.Object.FindObjectsOfType<ScoutCell>().Single(c => c.data is Scout.DockyardItem item && item.Index == slot.Index);
+				Tap(card.gameObject);
+				Tap(UnityEngine.Object.FindObjectsOfType<ItemInfoWindow>().Single(w => w.Data == card).m_button.gameObject);
+				TestBoot.RunUntil(seen => slot.Sold, 600);
+				Assert.True(slot.Sold);
+				Assert.Equal(0, player.Home.DockyardPoint);
+			}
+			finally
+			{
+				player.Campaigns.Clear();
+			}
+		}
+
+		/// <summary>While a dockyard group campaign runs for the lineup's cards (category and group 0), each card shows its
+		/// campaign mark, and so do the cards of the lineup a reset draws.</summary>
+		[Fact]
+		public void UnderADockyardGroupCampaignTheResetLineupsCardsShowItsMark()
+		{
+			var player = TestBoot.IntoHomePort();
+			RunCampaign(player, CampaignTypeDef.DOCKYARD_GROUP_RATE, 100);
+			try
+			{
+				DockyardUI ui = IntoDockyard();
+				ScoutCell[] cards() => UnityEngine.Object.FindObjectsOfType<ScoutCell>().Where(c => c.data is Scout.DockyardItem).ToArray();
+				ScoutCell first = cards()[0];
+				Assert.All(cards(), c => Assert.True(c.m_campaign_appearance.gameObject.activeSelf));
+				Tap(ui.transform.Find("m_reset_button").gameObject);
+				Accept();
+				TestBoot.RunUntil(seen => first == null && cards().Length == player.Home.Lineup.Count, 600);
+				Assert.Equal(player.Home.Lineup.Count, cards().Length);
+				Assert.All(cards(), c => Assert.True(c.m_campaign_appearance.gameObject.activeSelf));
+			}
+			finally
+			{
+				player.Campaigns.Clear();
+			}
+		}
+
 		/// <summary>The dockyard, opened from its icon past the lineup's renewal time: the lineup shown anew, a card bought with
 		/// dockyard points, the lineup reset for gems, blueprints exchanged.</summary>
 		[Fact]
@@ -773,11 +856,7 @@ namespace Studio.Tests
 			// The test's own calls: a card of the lineup sold, its renewal time passed.
 			player.Home.Lineup[0].Sold = true;
 			player.Home.LineupRefresh = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - 1;
-			var (dockyard, icon) = LandmarkIcon(GameDefine.LandmarkType.Dockyard);
-			icon.SendMessage("OnClick");
-			DockyardUI ui = null;
-			TestBoot.RunUntil(seen => (ui = UnityEngine.Object.FindObjectsOfType<DockyardUI>().FirstOrDefault()) != null && UnityEngine.Object.FindObjectsOfType<ScoutCell>().Any(c => c.data != null), 3000);
-			Assert.NotNull(ui);
+			DockyardUI ui = IntoDockyard();
 			Assert.Equal(player.Home.Lineup.Count, UnityEngine.Object.FindObjectsOfType<ScoutCell>().Count(c => c.data != null));
 			// The lineup is renewed next at the reply's time (sent in seconds): in an hour.
 			Assert.Equal(TimeUtil.Date2String(DateTime.Now.AddHours(1), TimeUtil.DATE_TYPE.DATE), ui.transform.Find("m_refresh_time").GetComponent<UILabel>().text.Split(' ')[0]);
