@@ -493,6 +493,8 @@ namespace Studio.Tests
 			var player = TestBoot.IntoHomePort();
 			player.Home.Areas.AddRange(new[] { 101, 2 });
 			player.IngameTutorial = -1;
+			// ... taken in before the chart is drawn from them.
+			Refresh();
 			MapMain map = IntoMap("map");
 			TestBoot.RunUntil(seen => map.m_map_ui.m_mode_change_button.onClick != null && !map.IsProcExec(), 600);
 			Tap(map.m_map_ui.m_mode_change_button.gameObject);
