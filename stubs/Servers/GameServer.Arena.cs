@@ -93,10 +93,10 @@ public sealed partial class StandInServer
 
 	GamePlayer PlayerById(int userId) => PlayersByAccount.Values.FirstOrDefault(o => o.UserId == userId);
 
-	/// <summary>The ships of a player's grand arena defence deck (index 0 to 2, as SetGADeck.do set it) at their places with their heroes; the whole fleet while no defence deck is set.</summary>
-	List<Dictionary<string, object>> GADefenceParty(GamePlayer o, int index)
+	/// <summary>The ships of a player's grand arena defence deck (or of its deck of another type: 3 attack) (index 0 to 2, as SetGADeck.do set it) at their places with their heroes; the whole fleet while no such deck is set.</summary>
+	List<Dictionary<string, object>> GADefenceParty(GamePlayer o, int index, int type = 4)
 	{
-		var deck = ArenaOf(o).GADecks.GetValueOrDefault(4)?.Cast<Dictionary<string, object>>().ElementAtOrDefault(index);
+		var deck = ArenaOf(o).GADecks.GetValueOrDefault(type)?.Cast<Dictionary<string, object>>().ElementAtOrDefault(index);
 		if (deck == null) return o.Ships;
 		return ((List<Dictionary<string, object>>)deck["deck"]).Select(d => (ship: o.Ships.FirstOrDefault(s => Convert.ToInt64(s["key"]) == Convert.ToInt64(d["ship_id"])),
 			hero: o.Heroes.FirstOrDefault(h => Convert.ToInt64(h["user_hero_id"]) == Convert.ToInt64(d["hero_id"])), place: d["sortie_index"])).Where(d => d.ship != null)

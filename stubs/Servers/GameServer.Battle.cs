@@ -174,7 +174,7 @@ public sealed partial class StandInServer
 		["def_player"] = new Dictionary<string, object> { ["user_id"] = defender.UserId, ["name"] = defender.Account, ["level"] = PlayerLevel(defender), ["is_win"] = win ? 0 : 1, ["rank"] = LeagueRank(defender) },
 	};
 
-	/// <summary>A grand arena log: a PvP log with each round as the end request sent it (the attacker's side), which its replay plays.</summary>
+	/// <summary>A grand arena log: a PvP log with each round as the end request sent it (the attacker's side) and the two decks of that round, which its replay plays.</summary>
 	Dictionary<string, object> GALog(string idKey, GamePlayer other, int point, bool succeed, Dictionary<string, string> form, int changed, GamePlayer attacker, GamePlayer defender)
 	{
 		var log = PvPLog(idKey, other, point, succeed, form, changed);
@@ -182,7 +182,7 @@ public sealed partial class StandInServer
 		log["round_log_data"] = Enumerable.Range(1, GARounds).Select(round => (object)new Dictionary<string, object>
 		{
 			["rand_seed"] = round, ["start_frame"] = Longs(form, "replay_start_frame").ElementAtOrDefault(round - 1), ["end_frame"] = Longs(form, "replay_end_frame").ElementAtOrDefault(round - 1),
-			["result"] = Int(form, "is_success" + round, -1), ["attack_party"] = attacker.Ships, ["defence_party"] = defender.Ships,
+			["result"] = Int(form, "is_success" + round, -1), ["attack_party"] = GADefenceParty(attacker, round - 1, 3), ["defence_party"] = GADefenceParty(defender, round - 1),
 		}).ToList();
 		return log;
 	}

@@ -481,11 +481,22 @@ namespace Studio.Tests
 			// The league's replay log of the battle shows that defence.
 			Assert.NotNull(Run(GameEndPvPBattleRequest.Create(1, 1, 3, 0, 0, 90, "", "", "", "", "", "", "", "")));
 			var defence = ((List<Dictionary<string, object>>)((Dictionary<string, object>)TestServers.Server.LeagueReplayLogs.Last()["pvp_log"])["def_party"]).Single();
-			Assert.Equal(heroes[1], ((Dictionary<string, object>)((Dictionary<string, object>)((List<object>)defence["soldiers"]).Single())["hero"])["user_hero_id"]);
+			Assert.Equal(heroes[1], Hero(defence));
+			// A grand arena match is logged with each round's decks: the player's attack deck and the rival's defence deck.
+			string mine = p.Ships[0]["key"].ToString(), hero = p.Heroes[0]["user_hero_id"].ToString();
+			Assert.NotNull(Run(GameSetGADeckRequest.Create(mine, mine, mine, hero, hero, hero, "0", "0", "0", 0)));
+			Assert.NotNull(Run(GameReadyGABattleRequest.Create(0, searched)));
+			Assert.NotNull(Run(GameEndGABattleRequest.Create(1, 1, 0, 1, 0, 0, 90, "", "", "", "", "")));
+			var rounds = ((List<object>)TestServers.Server.ArenaOf(rival).GADefenceLogs.Last()["round_log_data"]).Cast<Dictionary<string, object>>().ToList();
+			Assert.Equal(heroes, rounds.Select(r => (long)Hero(((List<Dictionary<string, object>>)r["defence_party"]).Single())));
+			Assert.All(rounds, r => Assert.Equal(p.Heroes[0]["user_hero_id"], Hero(((List<Dictionary<string, object>>)r["attack_party"]).Single())));
 			TestServers.Server.ArenaOf(p).LeaguePoint = 0;
 			client.Dispose();
 			Host.Reset();
 		}
+
+		// The hero of a ship row of the stand-in's (its one soldier's).
+		static object Hero(Dictionary<string, object> ship) => ((Dictionary<string, object>)((Dictionary<string, object>)((List<object>)ship["soldiers"]).Single())["hero"])["user_hero_id"];
 
 		// Job 4, attack: the battle select's grand arena button opens the attack deck setting; the auto
 		// button fills the three decks, and the start button takes an opponent and goes into the
