@@ -433,11 +433,16 @@ public sealed partial class StandInServer
 
 	Dictionary<string, object> LeagueMenu(GamePlayer p) => new Dictionary<string, object> { ["open_state"] = 1, ["league"] = League(p), ["caption"] = "", ["rank_up_num"] = 1, ["rank_down_num"] = 1 };
 
-	Dictionary<string, object> LeagueRankingPlayer(GamePlayer o) => new Dictionary<string, object>
+	/// <summary>A player's row of a ranking, with the hero that leads its fleet.</summary>
+	Dictionary<string, object> LeagueRankingPlayer(GamePlayer o)
 	{
-		["user_id"] = o.UserId, ["name"] = o.Account, ["level"] = PlayerLevel(o), ["rank"] = LeagueRank(o), ["point"] = ArenaOf(o).LeaguePoint,
-		["hero_id"] = 1, ["hero_rarity"] = 1, ["hero_level"] = 1, ["hero_awakening"] = 0, ["hero_job_level"] = 1, ["rank_status"] = 0,
-	};
+		var hero = o.Heroes.FirstOrDefault(h => Convert.ToInt32(h.GetValueOrDefault("is_leader", 0)) == 1) ?? o.Heroes.First();
+		return new Dictionary<string, object>
+		{
+			["user_id"] = o.UserId, ["name"] = o.Account, ["level"] = PlayerLevel(o), ["rank"] = LeagueRank(o), ["point"] = ArenaOf(o).LeaguePoint,
+			["hero_id"] = hero["hero_id"], ["hero_rarity"] = hero["rarity"], ["hero_level"] = hero["level"], ["hero_awakening"] = 0, ["hero_job_level"] = hero["job_level"], ["rank_status"] = 0,
+		};
+	}
 
 	Dictionary<string, object> RankingPlayer(GamePlayer o)
 	{

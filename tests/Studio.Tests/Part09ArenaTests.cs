@@ -269,6 +269,7 @@ namespace Studio.Tests
 		{
 			var p = TestBoot.IntoHomePort();
 			TestServers.Server.ArenaOf(p).LeaguePoint = 2000000;
+			p.Heroes[0]["level"] = 7;
 			var (second, client) = OtherPlayer("arena-league-second");
 			client.Dispose();
 			TestServers.Server.ArenaOf(second).LeaguePoint = 1000000;
@@ -279,6 +280,8 @@ namespace Studio.Tests
 			var top = Live<LeagueRankingCell>().Single(c => Field<int>(c, "m_index") == 0);
 			Assert.Equal(p.Account, Field<UILabel>(top, "m_name").text);
 			Assert.True(Field<GameObject>(top, "m_player_frame").activeSelf);
+			// The row shows the hero leading the player's fleet.
+			Assert.Equal(7, Field<HeroIcon>(top, "m_hero_icon").UserData.level);
 
 			// Another player's row opens that player's info.
 			Tap(Field<UIButton>(Live<LeagueRankingCell>().Single(c => Field<int>(c, "m_index") == 1), "m_cell_button"));
