@@ -536,6 +536,7 @@ public class FriendWindow : MonoBehaviour
     private void DenyFriend(SvFriendProfileData data){
         m_DenyedFunc = ()=>{
             m_friend_all_list.Remove(data);
+            m_ignore_request_user_id.Remove(data.user_id);
             UserDataManager.Friends.Remove(data.user_id);
             CalcNewMarkNum();
             SetNewMarkNum();

@@ -746,7 +746,7 @@ namespace Studio.Tests
 		// Job 6: the friend menu's window lists the received requests on its approval tab, denies one
 		// and accepts another from their cells (refused while the friends are full); the search tab
 		// finds a player by the friend code typed in and requests them from the result cell; the new
-		// friend shows on the friend list and is released from there (found again, no new friend); a code no player has hides
+		// friend shows on the friend list and is released from there (found again, no new friend; so is the denied one, to be requested); a code no player has hides
 		// the result, and the player found is visited from the result cell.
 		[Fact]
 		public void FriendWindowAcceptsARequestAndRequestsAndVisitsAPlayerFound()
@@ -810,6 +810,11 @@ namespace Studio.Tests
 			Tap(Field<UIButton>(search, "m_search_button"));
 			Frames(() => result.gameObject.activeInHierarchy && Field<UILabel>(result, "m_name_label").text == "arena-friend-asking");
 			Assert.False(Field<GameObject>(result, "m_new_mark").activeSelf);
+			// The player whose request was denied, found, may be requested.
+			Field<UIInput>(search, "m_input").value = (100000 + denied.UserId).ToString();
+			Tap(Field<UIButton>(search, "m_search_button"));
+			Frames(() => Field<UILabel>(result, "m_name_label").text == "arena-friend-denied");
+			Assert.True(Field<UIButton[]>(result, "m_main_buttons")[FriendWindow.TabType.FriendSearch].isEnabled);
 			Field<UIInput>(search, "m_input").value = (100000 + found.UserId).ToString();
 			Tap(Field<UIButton>(search, "m_search_button"));
 			Frames(() => Field<UILabel>(result, "m_name_label").text == "arena-friend-found");
