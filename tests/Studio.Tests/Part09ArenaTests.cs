@@ -269,6 +269,7 @@ namespace Studio.Tests
 		{
 			var p = TestBoot.IntoHomePort();
 			TestServers.Server.ArenaOf(p).LeaguePoint = 2000000;
+			p.Heroes[0]["level"] = 7;
 			var (second, client) = OtherPlayer("arena-league-second");
 			client.Dispose();
 			TestServers.Server.ArenaOf(second).LeaguePoint = 1000000;
@@ -279,6 +280,8 @@ namespace Studio.Tests
 			var top = Live<LeagueRankingCell>().Single(c => Field<int>(c, "m_index") == 0);
 			Assert.Equal(p.Account, Field<UILabel>(top, "m_name").text);
 			Assert.True(Field<GameObject>(top, "m_player_frame").activeSelf);
+			// The row shows the hero leading the player's fleet.
+			Assert.Equal(7, Field<HeroIcon>(top, "m_hero_icon").UserData.level);
 
 			// Another player's row opens that player's info.
 			Tap(Field<UIButton>(Live<LeagueRankingCell>().Single(c => Field<int>(c, "m_index") == 1), "m_cell_button"));
@@ -481,11 +484,22 @@ namespace Studio.Tests
 			// The league's replay log of the battle shows that defence.
 			Assert.NotNull(Run(GameEndPvPBattleRequest.Create(1, 1, 3, 0, 0, 90, "", "", "", "", "", "", "", "")));
 			var defence = ((List<Dictionary<string, object>>)((Dictionary<string, object>)TestServers.Server.LeagueReplayLogs.Last()["pvp_log"])["def_party"]).Single();
-			Assert.Equal(heroes[1], ((Dictionary<string, object>)((Dictionary<string, object>)((List<object>)defence["soldiers"]).Single())["hero"])["user_hero_id"]);
+			Assert.Equal(heroes[1], Hero(defence));
+			// A grand arena match is logged with each round's decks: the player's attack deck and the rival's defence deck.
+			string mine = p.Ships[0]["key"].ToString(), hero = p.Heroes[0]["user_hero_id"].ToString();
+			Assert.NotNull(Run(GameSetGADeckRequest.Create(mine, mine, mine, hero, hero, hero, "0", "0", "0", 0)));
+			Assert.NotNull(Run(GameReadyGABattleRequest.Create(0, searched)));
+			Assert.NotNull(Run(GameEndGABattleRequest.Create(1, 1, 0, 1, 0, 0, 90, "", "", "", "", "")));
+			var rounds = ((List<object>)TestServers.Server.ArenaOf(rival).GADefenceLogs.Last()["round_log_data"]).Cast<Dictionary<string, object>>().ToList();
+			Assert.Equal(heroes, rounds.Select(r => (long)Hero(((List<Dictionary<string, object>>)r["defence_party"]).Single())));
+			Assert.All(rounds, r => Assert.Equal(p.Heroes[0]["user_hero_id"], Hero(((List<Dictionary<string, object>>)r["attack_party"]).Single())));
 			TestServers.Server.ArenaOf(p).LeaguePoint = 0;
 			client.Dispose();
 			Host.Reset();
 		}
+
+		// The hero of a ship row of the stand-in's (its one soldier's).
+		static object Hero(Dictionary<string, object> ship) => ((Dictionary<string, object>)((Dictionary<string, object>)((List<object>)ship["soldiers"]).Single())["hero"])["user_hero_id"];
 
 		// Job 4, attack: the battle select's grand arena button opens the attack deck setting; the auto
 		// button fills the three decks, and the start button takes an opponent and goes into the
@@ -732,7 +746,7 @@ namespace Studio.Tests
 		// Job 6: the friend menu's window lists the received requests on its approval tab, denies one
 		// and accepts another from their cells (refused while the friends are full); the search tab
 		// finds a player by the friend code typed in and requests them from the result cell; the new
-		// friend shows on the friend list and is released from there (found again, no new friend); a code no player has hides
+		// friend shows on the friend list and is released from there (found again, no new friend; so is the denied one, to be requested); a code no player has hides
 		// the result, and the player found is visited from the result cell.
 		[Fact]
 		public void FriendWindowAcceptsARequestAndRequestsAndVisitsAPlayerFound()
@@ -796,6 +810,11 @@ namespace Studio.Tests
 			Tap(Field<UIButton>(search, "m_search_button"));
 			Frames(() => result.gameObject.activeInHierarchy && Field<UILabel>(result, "m_name_label").text == "arena-friend-asking");
 			Assert.False(Field<GameObject>(result, "m_new_mark").activeSelf);
+			// The player whose request was denied, found, may be requested.
+			Field<UIInput>(search, "m_input").value = (100000 + denied.UserId).ToString();
+			Tap(Field<UIButton>(search, "m_search_button"));
+			Frames(() => Field<UILabel>(result, "m_name_label").text == "arena-friend-denied");
+			Assert.True(Field<UIButton[]>(result, "m_main_buttons")[FriendWindow.TabType.FriendSearch].isEnabled);
 			Field<UIInput>(search, "m_input").value = (100000 + found.UserId).ToString();
 			Tap(Field<UIButton>(search, "m_search_button"));
 			Frames(() => Field<UILabel>(result, "m_name_label").text == "arena-friend-found");
