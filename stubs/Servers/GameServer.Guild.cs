@@ -269,11 +269,14 @@ public sealed partial class StandInServer
 			long end = NowMsec() + (long)((double)command["affect_hour"] * 3600 * 1000);
 			guild.ActiveCommands.Add(new Dictionary<string, object> { ["campaign_id"] = command["campaign_id"], ["command_id"] = command["command_id"], ["expire_time"] = end });
 			Log(guild, p.Account + " started " + command["command_name"]);
+			var campaign = new Dictionary<string, object> { ["campaign_id"] = command["campaign_id"], ["start"] = NowMsec(), ["end"] = end, ["is_guild_cmd"] = 1, ["is_display"] = 1, ["text"] = command["command_name"], ["type"] = 0, ["param1"] = 0, ["param2"] = 0, ["param3"] = 0, ["param4"] = 0, ["param5"] = 0 };
+			// the command's campaign runs for every member, sent with their user data
+			foreach (var m in guild.Members) m.Player.Campaigns.Add(campaign);
 			return Ok(new()
 			{
 				["result"] = command,
 				["active_commands"] = guild.ActiveCommands,
-				["occur_campaign"] = new Dictionary<string, object> { ["campaign_id"] = command["campaign_id"], ["start"] = NowMsec(), ["end"] = end, ["is_guild_cmd"] = 1, ["is_display"] = 1, ["text"] = command["command_name"], ["type"] = 0, ["param1"] = 0, ["param2"] = 0, ["param3"] = 0, ["param4"] = 0, ["param5"] = 0 },
+				["occur_campaign"] = campaign,
 			});
 		});
 	}
