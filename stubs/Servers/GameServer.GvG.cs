@@ -17,6 +17,7 @@ public sealed partial class StandInServer
 	public const int GvgWrongPhase = 2301;
 	/// <summary>The guild ranking (guildRankingList row) that counts guild chain points.</summary>
 	public const int GuildChainRankingId = 4;
+	public const int GuildChainStaminaMax = 3;
 
 	public int GvgPhase = 1;
 
@@ -239,6 +240,7 @@ public sealed partial class StandInServer
 			{
 				GvgOf(guild).ChainPoint = 0;
 				GvgOf(guild).MemberChainPoint.Clear();
+				foreach (var member in guild.Members) member.Player.GuildChainStamina = GuildChainStaminaMax;
 			}
 		}
 	}

@@ -74,6 +74,8 @@ public sealed partial class StandInServer
 		public readonly HomePort Home = new HomePort();
 		/// <summary>The campaigns running for this player, in the shape of SvCampaignData (times in msec).</summary>
 		public readonly List<Dictionary<string, object>> Campaigns = new List<Dictionary<string, object>>();
+		/// <summary>The guild chain battles left to start this term (GUILD_CHAIN_STAMINA_MAX a term).</summary>
+		public int GuildChainStamina = GuildChainStaminaMax;
 
 		public int Cp => CpFree + CpBuy;
 
@@ -380,7 +382,13 @@ public sealed partial class StandInServer
 			});
 		});
 		foreach (string path in new[] { "game/GuildChainStartQuestBattle.do", "game/GuildChainNextQuestBattle.do" })
-			Game(path, true, (form, p) => Ok(new() { ["enemy_ships"] = new List<object>(), ["round"] = 1, ["end_round"] = 1, ["attack_id"] = (int)nextUniqueId++, ["victory_conditions"] = new List<object>() }));
+			Game(path, true, (form, p) =>
+			{
+				// a chain's start spends one of the term's guild chain stamina
+				if (path.EndsWith("StartQuestBattle.do") && p.GuildChainStamina <= 0) return Fail(IllegalArgument, "no guild chain stamina left");
+				if (path.EndsWith("StartQuestBattle.do")) p.GuildChainStamina--;
+				return Ok(new() { ["enemy_ships"] = new List<object>(), ["round"] = 1, ["end_round"] = 1, ["attack_id"] = (int)nextUniqueId++, ["victory_conditions"] = new List<object>() });
+			});
 
 		// Purchases: the stores answer unpaid; the app-store ones are ShopServer.cs's.
 		Game("iap/ConfirmIapUnderAge.do", true, (form, p) => Ok(new() { ["item_id"] = "", ["uniq_id"] = "" }));
@@ -588,7 +596,7 @@ public sealed partial class StandInServer
 		{
 			["name"] = p.Name ?? p.Account, ["level"] = PlayerLevel(p), ["exp"] = PlayerExp(p), ["gold"] = p.Gold, ["food"] = p.Food,
 			["gold_max"] = ResourceMax, ["food_max"] = ResourceMax, ["stamina"] = p.Home.Stamina, ["stamina_max"] = p.Home.StaminaMax, ["hero_max"] = 100, ["crew_max"] = 100,
-			["dockyard_point"] = p.Home.DockyardPoint,
+			["dockyard_point"] = p.Home.DockyardPoint, ["guild_chain_stamina"] = p.GuildChainStamina,
 			["free_gacha_point"] = p.FreeGachaPoint, ["stamina_max_time"] = p.Home.StaminaMaxTime, ["stamina_recovery_sec"] = StaminaRecoverySec,
 		},
 		["cp"] = Cp(p),
