@@ -544,6 +544,7 @@ namespace Studio.Tests
 		// of them): the chart of the scene it leads to.
 		internal static MapMain IntoEventArea(string scene)
 		{
+			Refresh();	// the test's own calls on the player taken in before the chart is drawn from them
 			MapMain map = IntoMap("map");
 			// The event button listens once the map UI has started, and takes taps once no step of the chart runs.
 			GameObject events = map.m_map_ui.m_obj_event_button;
