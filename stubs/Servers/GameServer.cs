@@ -380,7 +380,7 @@ public sealed partial class StandInServer
 			});
 		});
 		foreach (string path in new[] { "game/GuildChainStartQuestBattle.do", "game/GuildChainNextQuestBattle.do" })
-			Game(path, true, (form, p) => Ok(new() { ["enemy_ships"] = new List<object>(), ["round"] = 1, ["end_round"] = 1, ["attack_id"] = (int)nextUniqueId++, ["victory_conditions"] = new List<object>() }));
+			Game(path, true, (form, p) => Ok(new() { ["enemy_ships"] = EnemyFleet(Int(form, "quest_id"), 0), ["enemy_pos_x"] = 0.0, ["enemy_pos_y"] = 60.0, ["enemy_dir"] = 180.0, ["round"] = 1, ["end_round"] = 1, ["attack_id"] = (int)nextUniqueId++, ["victory_conditions"] = new List<object>() }));
 
 		// Purchases: the stores answer unpaid; the app-store ones are ShopServer.cs's.
 		Game("iap/ConfirmIapUnderAge.do", true, (form, p) => Ok(new() { ["item_id"] = "", ["uniq_id"] = "" }));

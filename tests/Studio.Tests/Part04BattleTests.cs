@@ -527,5 +527,24 @@ namespace Studio.Tests
 			Frames(() => done);
 			Assert.Equal(level + 2, placed.m_ship_level);
 		}
+
+		// Job 2 for a guild chain quest: its start request's reply builds the enemy side.
+		[Fact]
+		public void AGuildChainBattleStartsAgainstTheQuestsFleet()
+		{
+			TestBoot.IntoHomePort();
+			SingletonBase<TutorialManager>.Instance.ForceSuspendTutorial();
+			QuestUtil.SetLastQuest(5);	// the guild chain quest
+			GameWork.s_btl_start_data = new BtlStartData();
+			GameWork.s_btl_start_data.Init();
+			SvShipAllData ship = UserDataManager.Ships.Values.First();
+			UserDataManager.InsertHeroToShip(ship.key, UserDataManager.Heroes.Values.First(), null);
+			BtlStart.SetPlayerData(out GameWork.s_btl_start_data.player_data[0], new[] { ship }, "me", Vector3.zero, 0f);
+			GameWork.s_map_start_data.m_is_guild_chain_battle = false;
+			BtlStart.StartQuestBattle(5);
+			FramesUntil(() => GameWork.s_map_start_data.m_is_guild_chain_battle);
+			Assert.NotEmpty(GameWork.s_btl_start_data.player_data[1].ship_data);
+			Host.Reset();
+		}
 	}
 }
