@@ -64,7 +64,7 @@ public sealed partial class StandInServer
 		Game("game/NextQuestBattle.do", true, (form, p) =>
 		{
 			if (!battles.TryGetValue(p, out GameBattle battle) || battle.Id != Long(form, "quest_battle_id")) return Fail(NoBattle, "no such battle");
-			if (Int(form, "is_success") != 1) return Fail(IllegalArgument, "the round was lost");
+			if (Int(form, "is_alive") != 1) return Fail(IllegalArgument, "the round was lost");
 			battle.Round = Int(form, "enemy_round", battle.Round + 1);
 			battle.Id = nextUniqueId++;
 			return Ok(QuestBattleReply(battle));

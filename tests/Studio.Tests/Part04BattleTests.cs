@@ -546,5 +546,19 @@ namespace Studio.Tests
 			Assert.NotEmpty(GameWork.s_btl_start_data.player_data[1].ship_data);
 			Host.Reset();
 		}
+
+		// Job 3 for a quest of two rounds: the first round won, the next round's request brings its fleet and the battle goes on.
+		[Fact]
+		public void AWonRoundOfAChainQuestGoesOnToTheNextRound()
+		{
+			IntoQuestBattle(AUTO_MODE.ON);
+			BtlMain battle = BtlMain.GetBtlMain();
+			battle.m_start_data.chain_round_end = 2;	// the test's own call: quest 1 has two rounds
+			FramesUntil(() => BtlMain.GetBtlMain() != battle && BtlMain.GetBtlMain()?.m_mode == BATTLE_MODE.BATTLE, 6000);
+			Assert.Equal("next_enemy", SceneManager.CurrentScene?.name);
+			Assert.Equal(1, BtlMain.GetBtlMain().m_start_data.round);
+			Assert.NotEmpty(BtlMain.GetBtlMain().m_start_data.player_data[1].ship_data);
+			Host.Reset();
+		}
 	}
 }
