@@ -560,5 +560,34 @@ namespace Studio.Tests
 			Assert.NotEmpty(BtlMain.GetBtlMain().m_start_data.player_data[1].ship_data);
 			Host.Reset();
 		}
+
+		// Jobs 1 to 4 for PvP: an opponent found, the recommended deck sent, the battle won (the
+		// test sinks the enemy fleet), and the result shows the league points the end answers.
+		[Fact]
+		public void APvPBattleWonShowsTheLeaguePointsOfItsEnd()
+		{
+			var player = TestBoot.IntoHomePort();
+			Login("dev-part04-pvp-result-opponent");	// after the boot, as IntoQuestBattle's helper
+			player.IngameTutorial = -1;
+			Host.Reset();
+			TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone, 12000);
+			SingletonBase<TutorialManager>.Instance.ForceSuspendTutorial();
+			int before = TestServers.Server.ArenaOf(player).LeaguePoint;
+			BtlStart.GetPvPOpponent(false);
+			FramesUntil(() => SortieSelectWindow.Instance != null);
+			AutoSelect(SortieSelectWindow.Instance);
+			Tap(SortieSelectWindow.Instance, "m_start_button");
+			FramesUntil(() => BtlMain.GetBtlMain()?.m_mode == BATTLE_MODE.BATTLE);
+			BtlMain battle = BtlMain.GetBtlMain();
+			foreach (Ship ship in battle.GetBtlPlayer(PLAYER_TYPE.ENEMY).m_ship) {
+				ship.ForceDead();
+			}
+			UIResultPvP result = null;
+			FramesUntil(() => (result = UnityEngine.Object.FindObjectsOfType<UIResultPvP>().FirstOrDefault()) != null);
+			int after = TestServers.Server.ArenaOf(player).LeaguePoint;
+			Assert.Equal(before + StandInServer.PvPWinPoint, after);
+			Assert.Equal(after + " ([ffff00]+" + StandInServer.PvPWinPoint + "[-])", result.m_rank_point_label.text);
+			Host.Reset();
+		}
 	}
 }
