@@ -589,5 +589,46 @@ namespace Studio.Tests
 			Assert.Equal(after + " ([ffff00]+" + StandInServer.PvPWinPoint + "[-])", result.m_rank_point_label.text);
 			Host.Reset();
 		}
+
+		// Jobs 3 and 4 for the grand arena: from the PvP window's grand arena button the auto decks
+		// are sent; each round won (the test sinks the enemy fleet) shows its round result, whose
+		// next starts the next round; two rounds won end the match with the result of the win.
+		[Fact]
+		public void AGrandArenaMatchIsFoughtRoundByRoundToItsResult()
+		{
+			var p = TestBoot.IntoHomePort();
+			Login("dev-part04-ga-opponent");
+			p.IngameTutorial = -1;
+			for (int i = 1; i <= 2; i++) {	// a hero for each deck (the test's own call)
+				p.Heroes.Add(new System.Collections.Generic.Dictionary<string, object>(p.Heroes[0]) { ["user_hero_id"] = 900000L + p.UserId * 10 + i });
+			}
+			Host.Reset();
+			TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone && SimMain.GetSimMain().IsSceneLoadCompleted());
+			SingletonBase<TutorialManager>.Instance.ForceSuspendTutorial();
+			int before = TestServers.Server.ArenaOf(p).LeaguePoint;
+			var select = PvPBattleSelectWindow.Open(null);
+			FramesUntil(() => ((UIEventListener)typeof(PvPBattleSelectWindow).GetField("m_button_ga", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).GetValue(select)).onClick != null);
+			Tap(select, "m_button_ga");
+			Host.Frame();
+			Tap(GrandAreanaSettingWindow.Instance, "m_button_auto");
+			Tap(GrandAreanaSettingWindow.Instance, "m_button_start");
+			for (int round = 0; round < 2; round++) {
+				FramesUntil(() => BtlMain.GetBtlMain()?.m_mode == BATTLE_MODE.BATTLE && BtlMain.GetBtlMain().m_start_data.round == round);
+				Assert.Equal(round == 0 ? "battle" : "next_enemy", SceneManager.CurrentScene?.name);
+				Assert.Same(GameWork.s_btl_start_data.ga_player_data[round][0], BtlMain.GetBtlMain().m_start_data.player_data[0]);	// the round's own deck
+				foreach (Ship ship in BtlMain.GetBtlMain().GetBtlPlayer(PLAYER_TYPE.ENEMY).m_ship) {
+					ship.ForceDead();
+				}
+				UIResultGrandArenaRound shown = null;
+				FramesUntil(() => (shown = UnityEngine.Object.FindObjectsOfType<UIResultGrandArenaRound>().FirstOrDefault(r => !(r is UIResultGrandArena))) != null);
+				Tap(shown, "m_button_next");
+			}
+			UIResultGrandArena result = null;
+			FramesUntil(() => (result = UnityEngine.Object.FindObjectsOfType<UIResultGrandArena>().FirstOrDefault()) != null);
+			Assert.True(result.IsWin);
+			Assert.Equal(new[] { 1, 1, -1 }, GameWork.s_btl_start_data.ga_win);
+			Assert.Equal(before + StandInServer.PvPWinPoint, TestServers.Server.ArenaOf(p).LeaguePoint);
+			Host.Reset();
+		}
 	}
 }
