@@ -573,11 +573,12 @@ namespace Studio.Tests
 			TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone, 12000);
 			SingletonBase<TutorialManager>.Instance.ForceSuspendTutorial();
 			int before = TestServers.Server.ArenaOf(player).LeaguePoint;
+			BtlMain earlier = BtlMain.GetBtlMain();	// an earlier test's battle
 			BtlStart.GetPvPOpponent(false);
 			FramesUntil(() => SortieSelectWindow.Instance != null);
 			AutoSelect(SortieSelectWindow.Instance);
 			Tap(SortieSelectWindow.Instance, "m_start_button");
-			FramesUntil(() => BtlMain.GetBtlMain()?.m_mode == BATTLE_MODE.BATTLE);
+			FramesUntil(() => BtlMain.GetBtlMain() != earlier && BtlMain.GetBtlMain()?.m_mode == BATTLE_MODE.BATTLE);
 			BtlMain battle = BtlMain.GetBtlMain();
 			foreach (Ship ship in battle.GetBtlPlayer(PLAYER_TYPE.ENEMY).m_ship) {
 				ship.ForceDead();
@@ -606,6 +607,7 @@ namespace Studio.Tests
 			TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone && SimMain.GetSimMain().IsSceneLoadCompleted());
 			SingletonBase<TutorialManager>.Instance.ForceSuspendTutorial();
 			int before = TestServers.Server.ArenaOf(p).LeaguePoint;
+			BtlMain earlier = BtlMain.GetBtlMain();	// an earlier test's battle
 			var select = PvPBattleSelectWindow.Open(null);
 			FramesUntil(() => ((UIEventListener)typeof(PvPBattleSelectWindow).GetField("m_button_ga", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).GetValue(select)).onClick != null);
 			Tap(select, "m_button_ga");
@@ -613,7 +615,8 @@ namespace Studio.Tests
 			Tap(GrandAreanaSettingWindow.Instance, "m_button_auto");
 			Tap(GrandAreanaSettingWindow.Instance, "m_button_start");
 			for (int round = 0; round < 2; round++) {
-				FramesUntil(() => BtlMain.GetBtlMain()?.m_mode == BATTLE_MODE.BATTLE && BtlMain.GetBtlMain().m_start_data.round == round);
+				FramesUntil(() => BtlMain.GetBtlMain() != earlier && BtlMain.GetBtlMain()?.m_mode == BATTLE_MODE.BATTLE && BtlMain.GetBtlMain().m_start_data.round == round);
+				earlier = BtlMain.GetBtlMain();
 				Assert.Equal(round == 0 ? "battle" : "next_enemy", SceneManager.CurrentScene?.name);
 				Assert.Same(GameWork.s_btl_start_data.ga_player_data[round][0], BtlMain.GetBtlMain().m_start_data.player_data[0]);	// the round's own deck
 				foreach (Ship ship in BtlMain.GetBtlMain().GetBtlPlayer(PLAYER_TYPE.ENEMY).m_ship) {
