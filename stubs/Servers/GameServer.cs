@@ -387,7 +387,7 @@ public sealed partial class StandInServer
 				// a chain's start spends one of the term's guild chain stamina
 				if (path.EndsWith("StartQuestBattle.do") && p.GuildChainStamina <= 0) return Fail(IllegalArgument, "no guild chain stamina left");
 				if (path.EndsWith("StartQuestBattle.do")) p.GuildChainStamina--;
-				return Ok(new() { ["enemy_ships"] = new List<object>(), ["round"] = 1, ["end_round"] = 1, ["attack_id"] = (int)nextUniqueId++, ["victory_conditions"] = new List<object>() });
+				return Ok(new() { ["enemy_ships"] = EnemyFleet(Int(form, "quest_id"), 0), ["enemy_pos_x"] = 0.0, ["enemy_pos_y"] = 60.0, ["enemy_dir"] = 180.0, ["round"] = 1, ["end_round"] = 1, ["attack_id"] = (int)nextUniqueId++, ["victory_conditions"] = new List<object>() });
 			});
 
 		// Purchases: the stores answer unpaid; the app-store ones are ShopServer.cs's.

@@ -527,5 +527,111 @@ namespace Studio.Tests
 			Frames(() => done);
 			Assert.Equal(level + 2, placed.m_ship_level);
 		}
+
+		// Job 2 for a guild chain quest: its start request's reply builds the enemy side.
+		[Fact]
+		public void AGuildChainBattleStartsAgainstTheQuestsFleet()
+		{
+			TestBoot.IntoHomePort();
+			SingletonBase<TutorialManager>.Instance.ForceSuspendTutorial();
+			QuestUtil.SetLastQuest(5);	// the guild chain quest
+			GameWork.s_btl_start_data = new BtlStartData();
+			GameWork.s_btl_start_data.Init();
+			SvShipAllData ship = UserDataManager.Ships.Values.First();
+			UserDataManager.InsertHeroToShip(ship.key, UserDataManager.Heroes.Values.First(), null);
+			BtlStart.SetPlayerData(out GameWork.s_btl_start_data.player_data[0], new[] { ship }, "me", Vector3.zero, 0f);
+			GameWork.s_map_start_data.m_is_guild_chain_battle = false;
+			BtlStart.StartQuestBattle(5);
+			FramesUntil(() => GameWork.s_map_start_data.m_is_guild_chain_battle);
+			Assert.NotEmpty(GameWork.s_btl_start_data.player_data[1].ship_data);
+			Host.Reset();
+		}
+
+		// Job 3 for a quest of two rounds: the first round won, the next round's request brings its fleet and the battle goes on.
+		[Fact]
+		public void AWonRoundOfAChainQuestGoesOnToTheNextRound()
+		{
+			IntoQuestBattle(AUTO_MODE.ON);
+			BtlMain battle = BtlMain.GetBtlMain();
+			battle.m_start_data.chain_round_end = 2;	// the test's own call: quest 1 has two rounds
+			FramesUntil(() => BtlMain.GetBtlMain() != battle && BtlMain.GetBtlMain()?.m_mode == BATTLE_MODE.BATTLE, 6000);
+			Assert.Equal("next_enemy", SceneManager.CurrentScene?.name);
+			Assert.Equal(1, BtlMain.GetBtlMain().m_start_data.round);
+			Assert.NotEmpty(BtlMain.GetBtlMain().m_start_data.player_data[1].ship_data);
+			Host.Reset();
+		}
+
+		// Jobs 1 to 4 for PvP: an opponent found, the recommended deck sent, the battle won (the
+		// test sinks the enemy fleet), and the result shows the league points the end answers.
+		[Fact]
+		public void APvPBattleWonShowsTheLeaguePointsOfItsEnd()
+		{
+			var player = TestBoot.IntoHomePort();
+			Login("dev-part04-pvp-result-opponent");	// after the boot, as IntoQuestBattle's helper
+			player.IngameTutorial = -1;
+			Host.Reset();
+			TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone, 12000);
+			SingletonBase<TutorialManager>.Instance.ForceSuspendTutorial();
+			int before = TestServers.Server.ArenaOf(player).LeaguePoint;
+			BtlMain earlier = BtlMain.GetBtlMain();	// an earlier test's battle
+			BtlStart.GetPvPOpponent(false);
+			FramesUntil(() => SortieSelectWindow.Instance != null);
+			AutoSelect(SortieSelectWindow.Instance);
+			Tap(SortieSelectWindow.Instance, "m_start_button");
+			FramesUntil(() => BtlMain.GetBtlMain() != earlier && BtlMain.GetBtlMain()?.m_mode == BATTLE_MODE.BATTLE);
+			BtlMain battle = BtlMain.GetBtlMain();
+			foreach (Ship ship in battle.GetBtlPlayer(PLAYER_TYPE.ENEMY).m_ship) {
+				ship.ForceDead();
+			}
+			UIResultPvP result = null;
+			FramesUntil(() => (result = UnityEngine.Object.FindObjectsOfType<UIResultPvP>().FirstOrDefault()) != null);
+			int after = TestServers.Server.ArenaOf(player).LeaguePoint;
+			Assert.Equal(before + StandInServer.PvPWinPoint, after);
+			Assert.Equal(after + " ([ffff00]+" + StandInServer.PvPWinPoint + "[-])", result.m_rank_point_label.text);
+			Host.Reset();
+		}
+
+		// Jobs 3 and 4 for the grand arena: from the PvP window's grand arena button the auto decks
+		// are sent; each round won (the test sinks the enemy fleet) shows its round result, whose
+		// next starts the next round; two rounds won end the match with the result of the win.
+		[Fact]
+		public void AGrandArenaMatchIsFoughtRoundByRoundToItsResult()
+		{
+			var p = TestBoot.IntoHomePort();
+			Login("dev-part04-ga-opponent");
+			p.IngameTutorial = -1;
+			for (int i = 1; i <= 2; i++) {	// a hero for each deck (the test's own call)
+				p.Heroes.Add(new System.Collections.Generic.Dictionary<string, object>(p.Heroes[0]) { ["user_hero_id"] = 900000L + p.UserId * 10 + i });
+			}
+			Host.Reset();
+			TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone && SimMain.GetSimMain().IsSceneLoadCompleted());
+			SingletonBase<TutorialManager>.Instance.ForceSuspendTutorial();
+			int before = TestServers.Server.ArenaOf(p).LeaguePoint;
+			BtlMain earlier = BtlMain.GetBtlMain();	// an earlier test's battle
+			var select = PvPBattleSelectWindow.Open(null);
+			FramesUntil(() => ((UIEventListener)typeof(PvPBattleSelectWindow).GetField("m_button_ga", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).GetValue(select)).onClick != null);
+			Tap(select, "m_button_ga");
+			Host.Frame();
+			Tap(GrandAreanaSettingWindow.Instance, "m_button_auto");
+			Tap(GrandAreanaSettingWindow.Instance, "m_button_start");
+			for (int round = 0; round < 2; round++) {
+				FramesUntil(() => BtlMain.GetBtlMain() != earlier && BtlMain.GetBtlMain()?.m_mode == BATTLE_MODE.BATTLE && BtlMain.GetBtlMain().m_start_data.round == round);
+				earlier = BtlMain.GetBtlMain();
+				Assert.Equal(round == 0 ? "battle" : "next_enemy", SceneManager.CurrentScene?.name);
+				Assert.Same(GameWork.s_btl_start_data.ga_player_data[round][0], BtlMain.GetBtlMain().m_start_data.player_data[0]);	// the round's own deck
+				foreach (Ship ship in BtlMain.GetBtlMain().GetBtlPlayer(PLAYER_TYPE.ENEMY).m_ship) {
+					ship.ForceDead();
+				}
+				UIResultGrandArenaRound shown = null;
+				FramesUntil(() => (shown = UnityEngine.Object.FindObjectsOfType<UIResultGrandArenaRound>().FirstOrDefault(r => !(r is UIResultGrandArena))) != null);
+				Tap(shown, "m_button_next");
+			}
+			UIResultGrandArena result = null;
+			FramesUntil(() => (result = UnityEngine.Object.FindObjectsOfType<UIResultGrandArena>().FirstOrDefault()) != null);
+			Assert.True(result.IsWin);
+			Assert.Equal(new[] { 1, 1, -1 }, GameWork.s_btl_start_data.ga_win);
+			Assert.Equal(before + StandInServer.PvPWinPoint, TestServers.Server.ArenaOf(p).LeaguePoint);
+			Host.Reset();
+		}
 	}
 }
