@@ -341,7 +341,7 @@ namespace Studio.Tests
 			confirm.m_noYes.m_btn_accept.onClick(confirm.m_noYes.m_btn_accept.gameObject);
 		}
 
-		// Job 5: the window the mail button opens lists the player's presents; one is received by
+		// Job 5: the window the mail button opens lists the player's presents (a hero, crew or ship named as what it holds); one is received by
 		// its cell's button, the rest by the all button (its dialog accepted), which then deletes
 		// the message left.
 		[Fact]
@@ -360,6 +360,7 @@ namespace Studio.Tests
 			Until(() => window.GetComponentsInChildren<PresentCell>().Count(c => Field<SvPresent>(c, "m_message") != null) == 6, "the presents are not listed");
 			var cells = window.GetComponentsInChildren<PresentCell>().Where(c => Field<SvPresent>(c, "m_message") != null).ToArray();
 			Assert.Equal(new[] { "one", "two", "hero", "crew", "ship", "news" }, cells.Select(c => Field<UILabel>(c, "m_title").text));
+			Assert.Equal(new[] { HeroUtil.GetName(2), Localization.Get("ITEM_CREW"), BaseDataManager.GetSvShipData(2).ship_name }, cells.Skip(2).Take(3).Select(c => Field<UICustomLabel>(c, "m_reward").text));
 
 			var receive = Field<UIButton>(cells[0], "m_receive_btn");
 			receive.SendMessage("OnClick");
