@@ -17,10 +17,17 @@ public sealed partial class StandInServer
 		Assembly self = typeof(StandInServer).Assembly;
 		foreach (string resource in self.GetManifestResourceNames().Where(r => r.StartsWith("Servers.basedata.")))
 		{
-			using var stream = self.GetManifestResourceStream(resource);
-			lists[resource.Substring("Servers.basedata.".Length).Replace(".json", "")] = JsonNode.Parse(stream);
+			string list = resource.Substring("Servers.basedata.".Length).Replace(".json", "");
+			lists[list] = BaseList(list);
 		}
 		string reply = new JsonObject { ["res_code"] = 0, ["res_msg"] = "", ["base_data"] = lists }.ToJsonString();
 		routes[BaseDataPath + "GetBaseData.do"] = form => reply;
+	}
+
+	/// <summary>A base data list (basedata/LIST.json), read anew.</summary>
+	static JsonArray BaseList(string list)
+	{
+		using var stream = typeof(StandInServer).Assembly.GetManifestResourceStream("Servers.basedata." + list + ".json");
+		return JsonNode.Parse(stream).AsArray();
 	}
 }

@@ -250,8 +250,7 @@ public sealed partial class StandInServer
 	/// in questRaidBaseList); 0 when the quest has no row there.</summary>
 	static int QuestValue(string list, int questId, string field)
 	{
-		using var stream = typeof(StandInServer).Assembly.GetManifestResourceStream("Servers.basedata." + list + ".json");
-		foreach (var row in System.Text.Json.Nodes.JsonNode.Parse(stream).AsArray())
+		foreach (var row in BaseList(list))
 			if ((int)row["id"] == questId) return (int)row[field];
 		return 0;
 	}
@@ -259,10 +258,8 @@ public sealed partial class StandInServer
 	/// <summary>The level a hero's experience reaches in its growth type's table (heroList, heroGrowthTypeList).</summary>
 	static int HeroLevel(int heroId, int exp)
 	{
-		using var heroes = typeof(StandInServer).Assembly.GetManifestResourceStream("Servers.basedata.heroList.json");
-		int growth = (int?)System.Text.Json.Nodes.JsonNode.Parse(heroes).AsArray().FirstOrDefault(h => (int)h["id"] == heroId)?["growth_type"] ?? 1;
-		using var growths = typeof(StandInServer).Assembly.GetManifestResourceStream("Servers.basedata.heroGrowthTypeList.json");
-		var levels = System.Text.Json.Nodes.JsonNode.Parse(growths).AsArray().First(g => (int)g["growth_type"] == growth)["level"].AsArray();
+		int growth = (int?)BaseList("heroList").FirstOrDefault(h => (int)h["id"] == heroId)?["growth_type"] ?? 1;
+		var levels = BaseList("heroGrowthTypeList").First(g => (int)g["growth_type"] == growth)["level"].AsArray();
 		return levels.Where(l => (int)l["req_exp"] <= exp).Max(l => (int)l["level_id"]);
 	}
 
@@ -271,8 +268,7 @@ public sealed partial class StandInServer
 
 	static int PlayerLevel(GamePlayer p)
 	{
-		using var levels = typeof(StandInServer).Assembly.GetManifestResourceStream("Servers.basedata.userLevelList.json");
-		return System.Text.Json.Nodes.JsonNode.Parse(levels).AsArray().Where(l => (int)l["req_exp"] <= PlayerExp(p)).Max(l => (int)l["level_id"]);
+		return BaseList("userLevelList").Where(l => (int)l["req_exp"] <= PlayerExp(p)).Max(l => (int)l["level_id"]);
 	}
 
 	Dictionary<string, object> QuestBattleReply(GameBattle battle) => new Dictionary<string, object>

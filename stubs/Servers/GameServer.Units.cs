@@ -83,8 +83,7 @@ public sealed partial class StandInServer
 	/// <summary>The food a crew's level-up to the level costs (crewGrowthTypeList's req_food_lv; every rarity's coefficient is 1).</summary>
 	static long CrewLevelUpFood(int level)
 	{
-		using var growths = typeof(StandInServer).Assembly.GetManifestResourceStream("Servers.basedata.crewGrowthTypeList.json");
-		return (long?)System.Text.Json.Nodes.JsonNode.Parse(growths).AsArray()[0]["level"].AsArray().FirstOrDefault(l => (int)l["level_id"] == level)?["req_food_lv"] ?? 0;
+		return (long?)BaseList("crewGrowthTypeList")[0]["level"].AsArray().FirstOrDefault(l => (int)l["level_id"] == level)?["req_food_lv"] ?? 0;
 	}
 
 	static List<object> CrewsOn(GamePlayer p, long userHeroId) => p.Crews.Where(c => (long)c["user_hero_id"] == userHeroId).Select(c => (object)c).ToList();

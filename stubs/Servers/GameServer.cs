@@ -496,8 +496,7 @@ public sealed partial class StandInServer
 	/// last row, the last row's gems.</summary>
 	static int ExchangeCp(long amount)
 	{
-		using var stream = typeof(StandInServer).Assembly.GetManifestResourceStream("Servers.basedata.cpRateList.json");
-		var rows = System.Text.Json.Nodes.JsonNode.Parse(stream).AsArray();
+		var rows = BaseList("cpRateList");
 		for (int i = rows.Count - 1; i >= 0; i--)
 		{
 			double resource = (long)rows[i]["resource"], cp = (int)rows[i]["cp"];
@@ -584,8 +583,7 @@ public sealed partial class StandInServer
 	/// <summary>A value of a ship's level row in shipList; 0 when the ship has no row for the level.</summary>
 	static int ShipLevelValue(int shipId, int level, string field)
 	{
-		using var stream = typeof(StandInServer).Assembly.GetManifestResourceStream("Servers.basedata.shipList.json");
-		var ship = System.Text.Json.Nodes.JsonNode.Parse(stream).AsArray().FirstOrDefault(s => (int)s["id"] == shipId);
+		var ship = BaseList("shipList").FirstOrDefault(s => (int)s["id"] == shipId);
 		return (int?)ship?["level"].AsArray().FirstOrDefault(l => (int)l["level_id"] == level)?[field] ?? 0;
 	}
 

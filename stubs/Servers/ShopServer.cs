@@ -242,8 +242,7 @@ public sealed partial class StandInServer
 	/// <summary>The wanted posters that the hero's row in the base data asks for.</summary>
 	static int PostersNeeded(int heroId)
 	{
-		using var stream = typeof(StandInServer).Assembly.GetManifestResourceStream("Servers.basedata.heroList.json");
-		foreach (var hero in System.Text.Json.Nodes.JsonNode.Parse(stream).AsArray())
+		foreach (var hero in BaseList("heroList"))
 			if ((int)hero["id"] == heroId) return (int)hero["wanted_poster"];
 		return 0;
 	}
