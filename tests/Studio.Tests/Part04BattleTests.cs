@@ -204,6 +204,11 @@ namespace Studio.Tests
 			Assert.Equal(2, UserDataManager.Param.level);
 			FramesUntil(() => battle.m_ui_result.m_contents01.m_user_lv_up_obj.activeSelf);
 			Assert.EndsWith("2", battle.m_ui_result.m_contents01.m_user_lv_up_label.text);
+			// the level-up panel opens over it and its tap closes it
+			UIResultLevelAnim panel = UnityEngine.Object.FindObjectsOfType<UIResultLevelAnim>().Single();
+			Tap(panel, "m_levelup_listener");
+			Host.Frame();
+			Assert.Empty(UnityEngine.Object.FindObjectsOfType<UIResultLevelAnim>());
 			// the sortied hero's experience and level-up: held on the server and shown
 			var sortied = player.Heroes.Single(h => (long)h["user_hero_id"] == ship.soldiers[0].hero.user_hero_id);
 			Assert.Equal((StandInServer.HeroWinExp, 2), ((int)sortied["exp"], (int)sortied["level"]));
