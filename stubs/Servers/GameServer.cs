@@ -451,7 +451,9 @@ public sealed partial class StandInServer
 		var player = new GamePlayer { UserId = nextUserId++, Account = account, Uuid = uuid };
 		player.AddItem(19, 1, 1);
 		player.Presents.Add(NewPresent("welcome", 8, 0, 3));
-		player.Ships.Add(new Dictionary<string, object> { ["key"] = nextUniqueId++, ["ship_id"] = 1, ["level"] = 1, ["sortie_index"] = 0, ["pos_x"] = 0.0, ["pos_y"] = 0.0, ["soldiers"] = new List<object>(), ["objdata"] = new List<object>() });
+		// The mother ship carries its basic facility (as an enemy ship's first object of its level).
+		player.Ships.Add(new Dictionary<string, object> { ["key"] = nextUniqueId++, ["ship_id"] = 1, ["level"] = 1, ["sortie_index"] = 0, ["pos_x"] = 0.0, ["pos_y"] = 0.0, ["soldiers"] = new List<object>(),
+			["objdata"] = new List<object> { new Dictionary<string, object> { ["index"] = 0, ["obj_id"] = 1, ["level"] = 1, ["hp"] = 200, ["atk"] = 0 } } });
 		player.Heroes.Add(Hero(player, 1, 1, 1));
 		player.Heroes[0]["is_leader"] = 1;
 		PlayersByAccount[account] = player;

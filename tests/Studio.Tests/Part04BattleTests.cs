@@ -96,13 +96,13 @@ namespace Studio.Tests
 		// and the start request's reply builds the battle, which plays its intro into the fight.
 		// prepare is the test's own call on the player before the boot; auto the auto mode chosen
 		// in an earlier battle. Gives the player and the ship sent out.
-		static (StandInServer.GamePlayer player, SvShipAllData ship) IntoQuestBattle(AUTO_MODE auto, Action<StandInServer.GamePlayer> prepare = null)
+		static (StandInServer.GamePlayer player, SvShipAllData ship) IntoQuestBattle(AUTO_MODE auto, Action<StandInServer.GamePlayer> prepare = null, int quest = 1)
 		{
 			var player = TestBoot.IntoHomePort();
 			// another player, who helps (logged in after the boot, which drops the account this
 			// machine saved in an earlier run: a new server may have handed that id to this player)
 			Login("dev-part04-helper");
-			player.AcceptedQuests.Add(1);	// the test's own calls: quest 1 is open on the chart,
+			player.AcceptedQuests.Add(quest);	// the test's own calls: the quest is open on the chart,
 			player.IngameTutorial = -1;		// and the in-game tutorials are done
 			prepare?.Invoke(player);
 			PlayerPrefs.SetInt("btl_skill_auto", (int)auto);
@@ -113,7 +113,7 @@ namespace Studio.Tests
 			SingletonBase<TutorialManager>.Instance.ForceSuspendTutorial();
 			// as MapQuestList does once the quest's stamina is shown
 			GameWork.s_map_start_data.m_is_quest_raid = false;
-			QuestUtil.SetLastQuest(1);
+			QuestUtil.SetLastQuest(quest);
 			GameWork.s_map_start_data.m_is_pvp_battle = false;
 			GameWork.s_map_start_data.m_is_ga_battle = false;
 			GameWork.s_map_start_data.m_is_gvg_chain_battle = false;
@@ -251,14 +251,17 @@ namespace Studio.Tests
 		}
 
 		// Job 3's loss and job 4's result of it: the player's hero falls at once (the test's own
-		// call: its row on the server has 1 HP) and the enemy ship stands until the time limit: the
+		// calls: its row on the server has 1 HP, its ship's facility 100000) and both ships stand until the time limit: the
 		// battle is lost on time, the player gives up rather than continue, the end request reports
 		// the loss and the result window shows it; the player goes on past the helper's friend
 		// request back to the home port.
 		[Fact]
 		public void AFleetThatCannotSinkTheEnemyInTimeLosesAndTheResultShowsTheLoss()
 		{
-			var (player, _) = IntoQuestBattle(AUTO_MODE.OFF, p => p.Heroes[0]["hp"] = 1);
+			var (player, _) = IntoQuestBattle(AUTO_MODE.OFF, p => {
+				p.Heroes[0]["hp"] = 1;
+				((System.Collections.Generic.Dictionary<string, object>)((System.Collections.Generic.List<object>)p.Ships[0]["objdata"])[0])["hp"] = 100000;	// the ship stands
+			});
 			BtlMain battle = BtlMain.GetBtlMain();
 			FramesUntil(() => battle.m_mode != BATTLE_MODE.BATTLE, 30000);
 			Assert.False(battle.m_game_param.IsWin());
@@ -309,6 +312,20 @@ namespace Studio.Tests
 				&& BtlMain.GetBtlMain().m_mode == BATTLE_MODE.BATTLE, 30000);
 			Assert.Equal(cp - StandInServer.ContinueCp, player.Cp);
 			Assert.Equal(1, GameWork.s_btl_start_data.continue_count);
+			Host.Reset();
+		}
+
+		// Jobs 3 and 4 for an expedition (quest 6): the battle won, its end reports the state the
+		// fleet ends in and the result shows the win.
+		[Fact]
+		public void AnExpeditionBattleWonIsReportedAndShowsTheWin()
+		{
+			var (player, _) = IntoQuestBattle(AUTO_MODE.ON, null, 6);
+			BtlMain battle = BtlMain.GetBtlMain();
+			FramesUntil(() => battle.m_mode != BATTLE_MODE.BATTLE, 3000);
+			Assert.True(battle.m_game_param.IsWin());
+			FramesUntil(() => player.ClearedQuests.Contains(6) && battle.m_ui_result?.m_contents01 != null, 3000);
+			Assert.True(battle.m_ui_result.m_contents01.m_title_win_label.gameObject.activeSelf);
 			Host.Reset();
 		}
 
