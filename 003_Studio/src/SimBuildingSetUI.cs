@@ -123,6 +123,8 @@ public class SimBuildingSetUI : MonoBehaviour
 			SingletonBase<UIInstantMessage>.Instance.Add( Localization.Get( "DIALOG_LESS_GOLD_CONTEXT" ) );
 			return;
 		}
+		// The gold collected here and not yet sent pays too: the server has it first.
+		SimMain.GetSimMain().m_sim_com.CollectResources();
 		m_connector.Request( GameUpgradeUserLandmarkRequest.Create( user_id ), ( success, response ) =>
 		{
 			if ( !success )

@@ -241,6 +241,20 @@ namespace Studio.Tests
 			Assert.Equal(0f, gold_ship.m_build_time);
 		}
 
+		/// <summary>Short of an upgrade's gold until the gold ship's load is collected: collected, the upgrade starts on the server.</summary>
+		[Fact]
+		public void GoldJustCollectedPaysForAnUpgrade()
+		{
+			var player = TestBoot.IntoHomePort();
+			var (gold_ship, icon) = LandmarkIcon(GameDefine.LandmarkType.ResourceGold);
+			player.Gold = UserDataManager.Param.gold = Servers.StandInServer.LandmarkGold(1) - 1;
+			icon.SendMessage("OnClick");
+			gold_ship.OnTapEvent();
+			Tap(SimMain.GetSimMain().GetSimUI.m_building_set_ui.ActionButton);
+			TestBoot.RunUntil(seen => gold_ship.m_build_time > 0, 300);
+			Assert.True(player.Home.Landmark(gold_ship.m_landmark_user_id).IsBuilding);
+		}
+
 		[Fact]
 		public void CollectingStopsAtTheCapAndLeavesTheRestInTheProducer()
 		{
