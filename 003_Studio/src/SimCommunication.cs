@@ -37,10 +37,12 @@ public class SimCommunication
 	}
 
 	/// <summary>
-	/// Stops the build of that landmark on the server.
+	/// Stops the build of that landmark on the server, the collection not yet sent going first
+	/// (the reply's player data would undo it on the screen).
 	/// </summary>
 	public void CancelUserLandmark( long user_landmark_id )
 	{
+		CollectResources();
 		m_connector.Request( GameCancelUserLandmarkRequest.Create( user_landmark_id ), null, true );
 	}
 }

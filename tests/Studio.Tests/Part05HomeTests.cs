@@ -255,6 +255,27 @@ namespace Studio.Tests
 			Assert.True(player.Home.Landmark(gold_ship.m_landmark_user_id).IsBuilding);
 		}
 
+		/// <summary>The gold ship's load collected while it is being upgraded, then the upgrade cancelled: the gold stays, on the screen and on the server.</summary>
+		[Fact]
+		public void GoldCollectedDuringABuildStaysWhenTheBuildIsCancelled()
+		{
+			var player = TestBoot.IntoHomePort();
+			var (gold_ship, icon) = LandmarkIcon(GameDefine.LandmarkType.ResourceGold);
+			var landmark = player.Home.Landmark(gold_ship.m_landmark_user_id);
+			SimBuildingSetUI buttons = SimMain.GetSimMain().GetSimUI.m_building_set_ui;
+			gold_ship.OnTapEvent();
+			Tap(buttons.ActionButton);
+			TestBoot.RunUntil(seen => gold_ship.m_build_time > 0, 300);
+			icon.SendMessage("OnClick");
+			int shown = UserDataManager.Param.gold + Servers.StandInServer.LandmarkGold(1) / 2;
+			gold_ship.OnTapEvent();
+			Tap(buttons.m_cancel_button);
+			Accept();
+			TestBoot.RunUntil(seen => !landmark.IsBuilding && !WWW.AnyPending && UserDataManager.Param.gold == player.Gold, 300);
+			Assert.Equal(shown, UserDataManager.Param.gold);
+			Assert.Equal(shown, player.Gold);
+		}
+
 		[Fact]
 		public void CollectingStopsAtTheCapAndLeavesTheRestInTheProducer()
 		{
