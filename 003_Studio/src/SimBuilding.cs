@@ -799,6 +799,8 @@ public class SimBuilding : SimTapObject
 
 	public void BuildImmediate()
 	{
+		// The collection not yet sent goes first: the reply's player data would undo it.
+		SimMain.GetSimMain().m_sim_com.CollectResources();
 		// The cost is derived from the remaining seconds at the time of the tap.
 		int cost = ResourceConsumeManager.GetExchangeResult(ExchangeType.TIME, (int)m_build_time);
 		ResourceConsumeManager.Consume(ConsumeType.Time, (int)m_build_time,

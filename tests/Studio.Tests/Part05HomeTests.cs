@@ -113,6 +113,10 @@ namespace Studio.Tests
 			Assert.True(buttons.m_immediate_button.activeSelf);
 			Assert.Contains("Lv 1", buttons.m_info_label.text);
 
+			// The gold ship's load collected first stays, on the screen and on the server.
+			LandmarkIcon(GameDefine.LandmarkType.ResourceGold).icon.SendMessage("OnClick");
+			int shown = UserDataManager.Param.gold;
+			gold_ship.OnTapEvent();
 			// Just over a minute left: the dialog's price, a gem, is what the server spends.
 			int cp = player.Cp;
 			gold_ship.m_build_time = 60.5f;
@@ -122,6 +126,8 @@ namespace Studio.Tests
 			TestBoot.RunUntil(seen => UserDataManager.Landmarks[landmark.Id].level == 2, 300);
 			Assert.Equal(2, landmark.Level);
 			Assert.Equal(cp - 1, player.Cp);
+			Assert.Equal(shown, UserDataManager.Param.gold);
+			Assert.Equal(shown, player.Gold);
 			// The reply's player data keeps the PvP cost.
 			Assert.Equal(Servers.StandInServer.PvPCostMax, UserDataManager.Param.pvp_cost_max);
 
