@@ -113,6 +113,10 @@ namespace Studio.Tests
 			Assert.True(buttons.m_immediate_button.activeSelf);
 			Assert.Contains("Lv 1", buttons.m_info_label.text);
 
+			// The gold ship's load collected first stays, on the screen and on the server.
+			LandmarkIcon(GameDefine.LandmarkType.ResourceGold).icon.SendMessage("OnClick");
+			int shown = UserDataManager.Param.gold;
+			gold_ship.OnTapEvent();
 			// Just over a minute left: the dialog's price, a gem, is what the server spends.
 			int cp = player.Cp;
 			gold_ship.m_build_time = 60.5f;
@@ -122,6 +126,8 @@ namespace Studio.Tests
 			TestBoot.RunUntil(seen => UserDataManager.Landmarks[landmark.Id].level == 2, 300);
 			Assert.Equal(2, landmark.Level);
 			Assert.Equal(cp - 1, player.Cp);
+			Assert.Equal(shown, UserDataManager.Param.gold);
+			Assert.Equal(shown, player.Gold);
 			// The reply's player data keeps the PvP cost.
 			Assert.Equal(Servers.StandInServer.PvPCostMax, UserDataManager.Param.pvp_cost_max);
 
@@ -239,6 +245,41 @@ namespace Studio.Tests
 			Assert.False(player.Home.Landmark(gold_ship.m_landmark_user_id).IsBuilding);
 			Assert.Equal(gold, player.Gold);
 			Assert.Equal(0f, gold_ship.m_build_time);
+		}
+
+		/// <summary>Short of an upgrade's gold until the gold ship's load is collected: collected, the upgrade starts on the server.</summary>
+		[Fact]
+		public void GoldJustCollectedPaysForAnUpgrade()
+		{
+			var player = TestBoot.IntoHomePort();
+			var (gold_ship, icon) = LandmarkIcon(GameDefine.LandmarkType.ResourceGold);
+			player.Gold = UserDataManager.Param.gold = Servers.StandInServer.LandmarkGold(1) - 1;
+			icon.SendMessage("OnClick");
+			gold_ship.OnTapEvent();
+			Tap(SimMain.GetSimMain().GetSimUI.m_building_set_ui.ActionButton);
+			TestBoot.RunUntil(seen => gold_ship.m_build_time > 0, 300);
+			Assert.True(player.Home.Landmark(gold_ship.m_landmark_user_id).IsBuilding);
+		}
+
+		/// <summary>The gold ship's load collected while it is being upgraded, then the upgrade cancelled: the gold stays, on the screen and on the server.</summary>
+		[Fact]
+		public void GoldCollectedDuringABuildStaysWhenTheBuildIsCancelled()
+		{
+			var player = TestBoot.IntoHomePort();
+			var (gold_ship, icon) = LandmarkIcon(GameDefine.LandmarkType.ResourceGold);
+			var landmark = player.Home.Landmark(gold_ship.m_landmark_user_id);
+			SimBuildingSetUI buttons = SimMain.GetSimMain().GetSimUI.m_building_set_ui;
+			gold_ship.OnTapEvent();
+			Tap(buttons.ActionButton);
+			TestBoot.RunUntil(seen => gold_ship.m_build_time > 0, 300);
+			icon.SendMessage("OnClick");
+			int shown = UserDataManager.Param.gold + Servers.StandInServer.LandmarkGold(1) / 2;
+			gold_ship.OnTapEvent();
+			Tap(buttons.m_cancel_button);
+			Accept();
+			TestBoot.RunUntil(seen => !landmark.IsBuilding && !WWW.AnyPending && UserDataManager.Param.gold == player.Gold, 300);
+			Assert.Equal(shown, UserDataManager.Param.gold);
+			Assert.Equal(shown, player.Gold);
 		}
 
 		[Fact]
