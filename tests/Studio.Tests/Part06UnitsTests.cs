@@ -90,6 +90,24 @@ namespace Studio.Tests
 			Assert.Equal(Localization.Get("ITEM_BOX_EMPTY_TEXT_DRAWING"), tabs.m_center_label.text);
 		}
 
+		// Job 5: the items tab lists the free gacha ticket and the training monkey with their
+		// buttons; the ticket's button closes the box and takes the player to the gacha.
+		[Fact]
+		public void TheItemBoxsFreeGachaTicketGoesToTheGacha()
+		{
+			var player = TestBoot.IntoHomePort();
+			player.AddItem(ItemDef.FREE_GACHA_POINT, 0, 1);
+			player.AddItem(ItemDef.MONKEY, 0, 1);
+			TakeIn(Run(GameGetUserDataRequest.Create()).response);
+			ItemBoxWindow box = ItemBoxWindow.CreateAndOpen();
+			ItemBoxCell[] Listed() => Array.FindAll(box.GetComponentsInChildren<ItemBoxCell>(), c => c.GetItem() != null);
+			FramesUntil(() => Listed().Length == 2);
+			Assert.Equal(new[] { Localization.Get("ITEM_BOX_BUTTON_PUB"), Localization.Get("ITEM_BOX_BUTTON_TRAINING") }, Array.ConvertAll(Listed(), c => c.m_button_text.text));
+			Listed()[0].m_button.gameObject.SendMessage("OnClick");
+			FramesUntil(() => SceneManager.CurrentScene?.name == "gacha" && SceneManager.IsDone);
+			Assert.True(box == null);
+		}
+
 		// Job 5: a drawing held shows on the drawings tab against what its ship's next level asks;
 		// its use opens the ship's upgrade window, whose upgrade spends the row's gold and drawing
 		// and raises the ship; the next level, asking two drawings, is refused with too few.
