@@ -607,7 +607,7 @@ public sealed partial class StandInServer
 		}).ToList(),
 		["soldiers"] = Soldiers(p),
 		["login_bonus"] = p.LoginBonusShown ? 0 : 1,
-		["special_login_bonus"] = p.EventLoginBonusDue ? 1 : 0,
+		["special_login_bonus"] = p.EventLoginBonusToday ? 1 : 0,
 		["has_login_drama"] = string.IsNullOrEmpty(p.LoginDrama) ? 0 : 1,
 		["campaign"] = p.Campaigns,
 		["landmarks"] = HomeLandmarks(p),

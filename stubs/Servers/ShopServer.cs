@@ -249,8 +249,12 @@ public sealed partial class StandInServer
 
 	public sealed partial class GamePlayer
 	{
-		/// <summary>An event's login bonus waits for the player's next start (it comes with user_data); received once.</summary>
+		/// <summary>An event's login bonus waits for the player's next start (it comes with user_data); each later day of its 3-day calendar brings the next day's.</summary>
 		public bool EventLoginBonusDue;
+		/// <summary>The event's days received, and the (UTC) day the last one was.</summary>
+		public int EventLoginBonusDay;
+		public DateTime EventLoginBonusDate;
+		public bool EventLoginBonusToday => EventLoginBonusDue || (EventLoginBonusDay > 0 && EventLoginBonusDay < 3 && EventLoginBonusDate != DateTime.UtcNow.Date);
 		/// <summary>The event login bonus received: its calendar, shown again from the home port's calendar button.</summary>
 		public Dictionary<string, object> EventLoginBonusShown;
 	}
@@ -259,16 +263,19 @@ public sealed partial class StandInServer
 	string EventLoginBonus(GamePlayer p)
 	{
 		var bonus = new List<object>();
-		if (p.EventLoginBonusDue)
+		if (p.EventLoginBonusToday)
 		{
+			if (p.EventLoginBonusDue) p.EventLoginBonusDay = 0;
 			p.EventLoginBonusDue = false;
+			p.EventLoginBonusDay++;
+			p.EventLoginBonusDate = DateTime.UtcNow.Date;
 			p.Presents.Add(NewPresent("event login bonus", 1, 1, 1));
 			var calendar = Enumerable.Range(1, 3).Select(day => new Dictionary<string, object>
 			{
 				["seq_no"] = day, ["month"] = 1, ["type"] = 1, ["reward_list"] = new[] { Item(new GameItem { Category = 1, Id = 1, Num = 1 }) },
-				["is_received"] = day == 1 ? 1 : 0, ["is_featured"] = day == 3 ? 1 : 0,
+				["is_received"] = day <= p.EventLoginBonusDay ? 1 : 0, ["is_featured"] = day == 3 ? 1 : 0,
 			}).ToList();
-			bonus.Add(p.EventLoginBonusShown = new Dictionary<string, object> { ["banner"] = "event", ["period"] = "3 days", ["received_bonus"] = calendar[0], ["bonus_calendar"] = calendar });
+			bonus.Add(p.EventLoginBonusShown = new Dictionary<string, object> { ["banner"] = "event", ["period"] = "3 days", ["received_bonus"] = calendar[p.EventLoginBonusDay - 1], ["bonus_calendar"] = calendar });
 		}
 		return Ok(new() { ["bonus"] = bonus });
 	}

@@ -210,7 +210,7 @@ namespace Studio.Tests
 		// Job 6: on a new day's start (the eighth, which begins the week's calendar again) the home
 		// port's queue fetches the bonus, opens the calendar and the got window, and the bonus lands
 		// in the presents; an event's login bonus due comes next in its own window, its reward in the
-		// presents too; a start later that day asks nothing.
+		// presents too; a start later that day asks nothing; the event's next day brings its next day's.
 		[Fact]
 		public void TheLoginBonusAndTheEventLoginBonusAreShownAndReceivedOnceADay()
 		{
@@ -251,6 +251,14 @@ namespace Studio.Tests
 			Assert.Equal("3 days", Field<UILabel>(Shown<EventLoginBonusWindow>(), "m_time_text").text);
 			Shown<EventLoginBonusWindow>().DestroyWindow();
 			Until(() => Shown<LoginBonusWindow>() != null, "the day's calendar is not shown again");
+			Shown<LoginBonusWindow>().DestroyWindow();
+
+			// The event's second day brings its second day's reward.
+			player.EventLoginBonusDate = player.EventLoginBonusDate.AddDays(-1);
+			Restart();
+			Until(() => Shown<EventLoginBonusWindow>() != null, "no event bonus on its second day");
+			Assert.Equal(2, SimMainUI.m_login_bonus_data_list.Single().received_bonus.seq_no);
+			Assert.Equal(presents + 3, player.Presents.Count);
 		}
 
 		static T Field<T>(object target, string field)
