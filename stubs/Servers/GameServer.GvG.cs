@@ -195,7 +195,8 @@ public sealed partial class StandInServer
 		{
 			if (!Guilds.TryGetValue(Int(form, "guild_id"), out var guild)) return Fail(DataNotExist, "no such guild");
 			int location = Int(form, "location_id", -1);
-			var logs = GvgOf(guild).GvgLogs.Where(l => location == -1 || (int)l["location_id"] == location).ToList();
+			// as the player's guild sees them: a battle is logged on both sides, an attack on the rival's location in the player's guild as its attack
+			var logs = GvgOf(GuildOf(p) ?? guild).GvgLogs.Where(l => location == -1 || (int)l["location_id"] == location).ToList();
 			return Ok(new() { ["logs"] = logs.Skip(Math.Max(0, Int(form, "offset"))).ToList(), ["max_count"] = logs.Count });
 		});
 		Game("game/GuildChainEndQuestBattle.do", true, (form, p) =>
