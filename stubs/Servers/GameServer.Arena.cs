@@ -266,8 +266,8 @@ public sealed partial class StandInServer
 			["reward_list"] = new[] { new Dictionary<string, object> { ["start_rank"] = 1, ["end_rank"] = 3, ["items"] = new[] { Item(new GameItem { Category = 1, Id = 0, Num = 100 }) } } },
 			["pre_top_players"] = new List<object>(),
 		}));
-		// Guilds by guild point; the player's guild stands among the near ones (the guild chain's ranking: GameServer.GvG.cs).
-		Game("game/GetGuildRanking.do", true, (form, p) => Int(form, "ranking_id") == GuildChainRankingId ? Ok(GuildChainRanking(p)) : Ok(new()
+		// Guilds by guild point; the player's guild stands among the near ones (the guild chain's and GvG's rankings: GameServer.GvG.cs).
+		Game("game/GetGuildRanking.do", true, (form, p) => Int(form, "ranking_id") == GuildChainRankingId ? Ok(GuildChainRanking(p)) : Int(form, "ranking_id") == GvgRankingId ? Ok(GvgRanking(p)) : Ok(new()
 		{
 			["ranking_id"] = Int(form, "ranking_id"), ["start_time"] = NowMsec(), ["end_time"] = NowMsec() + RankingTermMsec,
 			["start_reward_time"] = NowMsec() + RankingTermMsec, ["end_reward_time"] = NowMsec() + 2 * RankingTermMsec,

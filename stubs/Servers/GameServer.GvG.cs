@@ -17,6 +17,8 @@ public sealed partial class StandInServer
 	public const int GvgWrongPhase = 2301;
 	/// <summary>The guild ranking (guildRankingList row) that counts guild chain points.</summary>
 	public const int GuildChainRankingId = 4;
+	/// <summary>The guild ranking (guildRankingList row) that counts GvG points.</summary>
+	public const int GvgRankingId = 5;
 	public const int GuildChainStaminaMax = 3;
 
 	public int GvgPhase = 1;
@@ -232,7 +234,7 @@ public sealed partial class StandInServer
 			var ranked = Guilds.Values.Where(g => GvgOf(g).ChainPoint > 0).OrderByDescending(g => GvgOf(g).ChainPoint).ToList();
 			for (int i = 0; i < ranked.Count; i++)
 			{
-				var reward = ChainRankReward(i + 1);
+				var reward = new GameItem { Category = 1, Id = 1, Num = Math.Max(1, 3 - i) };
 				var state = GvgOf(ranked[i]);
 				state.ChainReward = new Dictionary<string, object> { ["rank"] = i + 1, ["reward"] = new Dictionary<string, object> { ["start_rank"] = i + 1, ["end_rank"] = i + 1, ["items"] = new[] { Item(reward) } } };
 				foreach (var member in ranked[i].Members) member.Player.Presents.Add(NewPresent("guild chain rank " + (i + 1), reward.Category, reward.Id, reward.Num));
@@ -253,13 +255,18 @@ public sealed partial class StandInServer
 	/// The guild chain ranking: the guilds that scored, by their chain points, the player's guild
 	/// among the near ones, and the rewards that the term's end hands out by rank.
 	/// </summary>
-	Dictionary<string, object> GuildChainRanking(GamePlayer p)
+	Dictionary<string, object> GuildChainRanking(GamePlayer p) => GuildRanking(p, GuildChainRankingId, Guilds.Values.Where(g => GvgOf(g).ChainPoint > 0), g => GvgOf(g).ChainPoint);
+
+	/// <summary>The GvG ranking: every guild by its GvG points of the term, as the term's end ranks them (its rewards are the same).</summary>
+	Dictionary<string, object> GvgRanking(GamePlayer p) => GuildRanking(p, GvgRankingId, Guilds.Values, g => GvgOf(g).Point);
+
+	Dictionary<string, object> GuildRanking(GamePlayer p, int rankingId, IEnumerable<GameGuild> guilds, Func<GameGuild, int> point)
 	{
-		var ranked = Guilds.Values.Where(g => GvgOf(g).ChainPoint > 0).OrderByDescending(g => GvgOf(g).ChainPoint).ThenBy(g => g.Id).ToList();
-		var rows = ranked.Select((g, i) => new Dictionary<string, object>(RankingGuild(g)) { ["point"] = GvgOf(g).ChainPoint, ["rank"] = i + 1 }).ToList();
+		var ranked = guilds.OrderByDescending(point).ThenBy(g => g.Id).ToList();
+		var rows = ranked.Select((g, i) => new Dictionary<string, object>(RankingGuild(g)) { ["point"] = point(g), ["rank"] = i + 1 }).ToList();
 		return new Dictionary<string, object>
 		{
-			["ranking_id"] = GuildChainRankingId, ["start_time"] = NowMsec(), ["end_time"] = NowMsec() + RankingTermMsec,
+			["ranking_id"] = rankingId, ["start_time"] = NowMsec(), ["end_time"] = NowMsec() + RankingTermMsec,
 			["start_reward_time"] = NowMsec() + RankingTermMsec, ["end_reward_time"] = NowMsec() + 2 * RankingTermMsec,
 			["top_guilds"] = rows.ToList<object>(), ["near_guilds"] = rows.Where(r => (int)r["guild_id"] == GuildOf(p)?.Id).ToList<object>(),
 			["reward_guilds"] = new[] { (1, 1), (2, 2), (3, Math.Max(3, Guilds.Count)) }.Select(r => (object)new Dictionary<string, object>
