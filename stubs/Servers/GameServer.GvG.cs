@@ -218,7 +218,8 @@ public sealed partial class StandInServer
 		{
 			var guild = GuildOf(p);
 			if (guild == null) return Fail(NotGuildMember, "not in a guild");
-			var logs = GvgOf(guild).ChainLogs.Select(l => (object)new Dictionary<string, object>(l) { ["attack_log_id"] = l["log_id"] });
+			// sort type 0 by time (the newest first), 1 by points
+			var logs = GvgOf(guild).ChainLogs.OrderByDescending(l => Int(form, "sort_type") == 1 ? (int)l["rank_point"] : 0).Select(l => (object)new Dictionary<string, object>(l) { ["attack_log_id"] = l["log_id"] });
 			return Ok(new() { ["logs_attack"] = logs.ToList() });
 		});
 	}
