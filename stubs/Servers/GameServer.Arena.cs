@@ -71,7 +71,7 @@ public sealed partial class StandInServer
 		/// <summary>The grand arena's three decks of each type (3 attack, 4 defence), as SetGADeck.do sent them.</summary>
 		public readonly Dictionary<int, IEnumerable<object>> GADecks = new Dictionary<int, IEnumerable<object>>();
 		public int GuildChatPoints;
-		/// <summary>The result of a league term ended (before, after, reward, start, end), until GetLeagueResult.do hands it over.</summary>
+		/// <summary>The result of the PvP league's term ended (before, after, reward, start, end), until GetLeagueResult.do hands it over.</summary>
 		public Dictionary<string, object> LeagueResult;
 	}
 
@@ -210,7 +210,7 @@ public sealed partial class StandInServer
 		}));
 
 		// Leagues (PvP and grand arena alike): one league of every player, ranked by league point.
-		Game("game/GetLeagueMenu.do", true, (form, p) => Ok(new() { ["pvp"] = LeagueMenu(p), ["ga"] = LeagueMenu(p) }));
+		Game("game/GetLeagueMenu.do", true, (form, p) => Ok(new() { ["pvp"] = LeagueMenu(p), ["ga"] = LeagueMenu(p, false) }));
 		Game("game/GetGALog.do", true, (form, p) => Ok(new() { ["logs_attack"] = ArenaOf(p).GAAttackLogs, ["logs_defence"] = ArenaOf(p).GADefenceLogs }));
 		Game("game/OpenGALog.do", true, (form, p) =>
 		{
@@ -425,13 +425,13 @@ public sealed partial class StandInServer
 
 	int LeagueRank(GamePlayer p) => LeaguePlayers().IndexOf(p) + 1;
 
-	Dictionary<string, object> League(GamePlayer p) => new Dictionary<string, object>
+	Dictionary<string, object> League(GamePlayer p, bool pvp = true) => new Dictionary<string, object>
 	{
 		["term_id"] = 1, ["league_id"] = 1, ["block_name"] = "A", ["rank"] = LeagueRank(p), ["point"] = ArenaOf(p).LeaguePoint, ["rankup_point"] = 0,
-		["check_result"] = ArenaOf(p).LeagueResult != null ? 1 : 0, ["open_state"] = 1, ["capacity"] = PlayersByAccount.Count, ["rank_status"] = 0,
+		["check_result"] = pvp && ArenaOf(p).LeagueResult != null ? 1 : 0, ["open_state"] = 1, ["capacity"] = PlayersByAccount.Count, ["rank_status"] = 0,
 	};
 
-	Dictionary<string, object> LeagueMenu(GamePlayer p) => new Dictionary<string, object> { ["open_state"] = 1, ["league"] = League(p), ["caption"] = "", ["rank_up_num"] = 1, ["rank_down_num"] = 1 };
+	Dictionary<string, object> LeagueMenu(GamePlayer p, bool pvp = true) => new Dictionary<string, object> { ["open_state"] = 1, ["league"] = League(p, pvp), ["caption"] = "", ["rank_up_num"] = 1, ["rank_down_num"] = 1 };
 
 	/// <summary>A player's row of a ranking, with the hero that leads its fleet.</summary>
 	Dictionary<string, object> LeagueRankingPlayer(GamePlayer o)

@@ -333,12 +333,13 @@ namespace Studio.Tests
 		// Job 1, the result: a league term has ended with the player moved up a league; once the
 		// battle select has read the league (its menu marks the result unseen), the way back into
 		// the home port plays the result direction, whose OK button leads to the next term's
-		// dialog, whose button shows the league's rewards.
+		// dialog, whose button shows the league's rewards; closed, the home port's dialogs end.
 		[Fact]
 		public void LeagueResultIsPlayedOnTheWayBackIntoTheHomePort()
 		{
 			var p = TestBoot.IntoHomePort();
-			p.IngameTutorial |= 1L << (int)TutorialIngameDef.MAP_PvP;
+			// ... and the grand arena's tutorial done: its league, with no result of its own, is not checked.
+			p.IngameTutorial |= 1L << (int)TutorialIngameDef.MAP_PvP | 1L << (int)TutorialIngameDef.SIM_GADefenseSetting;
 			var before = new Dictionary<string, object> { ["term_id"] = 1, ["league_id"] = 2, ["rank"] = 7, ["point"] = 30 };
 			TestServers.Server.ArenaOf(p).LeagueResult = new Dictionary<string, object> { ["before"] = before,
 				["after"] = new Dictionary<string, object>(before) { ["league_id"] = 1 }, ["start"] = 0L, ["end"] = 0L };
@@ -357,6 +358,10 @@ namespace Studio.Tests
 			Frames(() => Live<DialogBase>().Length == 1);
 			Tap(Live<DialogBase>()[0].m_confirm.m_btn_accept);
 			Frames(() => Live<LeagueRankingWindow>().Length == 1);
+			// The window closed, the home port's dialogs go on to their end.
+			Host.Frame();
+			Live<LeagueRankingWindow>()[0].CloseWindow();
+			Frames(() => !DialogInsertionManager.Instance.IsAnyDialogActive);
 			Host.Reset();
 		}
 
