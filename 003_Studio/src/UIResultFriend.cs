@@ -9,12 +9,14 @@ public class UIResultFriend : MonoBehaviour
 	public UILabel m_name_label;
 	public UILabel m_level_label;
 	public UIEventListener m_close_button;
+	public UIEventListener m_request_button;
 	public bool m_end;
 	public SvFriendProfileData m_helper;
 
 	void Awake()
 	{
 		m_close_button.onClick = OnClickClose;
+		m_request_button.onClick = OnClickRequest;
 	}
 
 	public void Open(SvFriendProfileData helper)
@@ -29,5 +31,11 @@ public class UIResultFriend : MonoBehaviour
 	public void OnClickClose(GameObject go)
 	{
 		m_end = true;
+	}
+
+	/// <summary>The request button: the helper is sent a friend request (from after a quest), and the player goes on.</summary>
+	public void OnClickRequest(GameObject go)
+	{
+		FriendUtil.CreateRequestFriend(new ConnectBase(), (success, response) => m_end = true).SendRequest(m_helper.user_id, GameDef.APOLLO_FRIEND_REQ_AFTER_QUEST);
 	}
 }

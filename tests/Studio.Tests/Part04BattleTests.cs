@@ -277,8 +277,8 @@ namespace Studio.Tests
 			Assert.DoesNotContain(1, player.ClearedQuests);	// reported as lost
 			Assert.Contains(1, player.AcceptedQuests);
 
-			// Next goes on to the offer of a friend request to the helper; its close button goes
-			// back to the home port, where the quest can be tried again.
+			// Next goes on to the offer of a friend request to the helper; its request button sends
+			// the request and goes back to the home port, where the quest can be tried again.
 			FramesUntil(() => {
 				if (battle.m_ui_result.m_next_button.gameObject.activeInHierarchy) {
 					Tap(battle.m_ui_result, "m_next_button");
@@ -287,8 +287,9 @@ namespace Studio.Tests
 			});
 			UIResultFriend friend = UnityEngine.Object.FindObjectsOfType<UIResultFriend>().Single();
 			Assert.Equal(battle.m_start_data.player_data[0].helper_data.name, friend.m_name_label.text);
-			Tap(friend, "m_close_button");
+			Tap(friend, "m_request_button");
 			FramesUntil(() => SceneManager.CurrentScene.name == "sim" && SceneManager.IsDone);
+			Assert.Equal(StandInServer.FriendRequested, TestServers.Server.ArenaOf(player).Friends[friend.m_helper.user_id]);
 			Host.Reset();
 		}
 
