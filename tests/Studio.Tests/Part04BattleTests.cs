@@ -133,6 +133,9 @@ namespace Studio.Tests
 				Host.Frame();	// the helper window opens
 			}
 			SortieHelperCell cell = UnityEngine.Object.FindObjectsOfType<SortieHelperCell>().First(c => c.GetComponentInChildren<HeroIcon>() != null);
+			// the friend points the helper brings: a friend's (FP_GET_FRIEND) or a helper's (FP_GET_HELPER)
+			var points = (UICustomLabel)typeof(SortieHelperCell).GetField("m_gacha_point", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(cell);
+			Assert.EndsWith(cell.m_friend.status == StandInServer.FriendFriend ? " 10" : " 5", points.text);
 			Tap(cell.GetComponentInChildren<HeroIcon>(), "m_ui_button");
 			FramesUntil(() => BtlMain.GetBtlMain() != null && BtlMain.GetBtlMain().m_mode == BATTLE_MODE.BATTLE);
 			Assert.Equal("battle", SceneManager.CurrentScene?.name);
