@@ -133,6 +133,9 @@ namespace Studio.Tests
 				Host.Frame();	// the helper window opens
 			}
 			SortieHelperCell cell = UnityEngine.Object.FindObjectsOfType<SortieHelperCell>().First(c => c.GetComponentInChildren<HeroIcon>() != null);
+			// the friend points the helper brings: a friend's (FP_GET_FRIEND) or a helper's (FP_GET_HELPER)
+			var points = (UICustomLabel)typeof(SortieHelperCell).GetField("m_gacha_point", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(cell);
+			Assert.EndsWith(cell.m_friend.status == StandInServer.FriendFriend ? " 10" : " 5", points.text);
 			Tap(cell.GetComponentInChildren<HeroIcon>(), "m_ui_button");
 			FramesUntil(() => BtlMain.GetBtlMain() != null && BtlMain.GetBtlMain().m_mode == BATTLE_MODE.BATTLE);
 			Assert.Equal("battle", SceneManager.CurrentScene?.name);
@@ -277,8 +280,8 @@ namespace Studio.Tests
 			Assert.DoesNotContain(1, player.ClearedQuests);	// reported as lost
 			Assert.Contains(1, player.AcceptedQuests);
 
-			// Next goes on to the offer of a friend request to the helper; its close button goes
-			// back to the home port, where the quest can be tried again.
+			// Next goes on to the offer of a friend request to the helper; its request button sends
+			// the request and goes back to the home port, where the quest can be tried again.
 			FramesUntil(() => {
 				if (battle.m_ui_result.m_next_button.gameObject.activeInHierarchy) {
 					Tap(battle.m_ui_result, "m_next_button");
@@ -287,8 +290,9 @@ namespace Studio.Tests
 			});
 			UIResultFriend friend = UnityEngine.Object.FindObjectsOfType<UIResultFriend>().Single();
 			Assert.Equal(battle.m_start_data.player_data[0].helper_data.name, friend.m_name_label.text);
-			Tap(friend, "m_close_button");
+			Tap(friend, "m_request_button");
 			FramesUntil(() => SceneManager.CurrentScene.name == "sim" && SceneManager.IsDone);
+			Assert.Equal(StandInServer.FriendRequested, TestServers.Server.ArenaOf(player).Friends[friend.m_helper.user_id]);
 			Host.Reset();
 		}
 
