@@ -36,7 +36,8 @@ public partial class SimFunc
 		int value = product.max;
 		if ( left > 0 )
 		{
-			value = product.max - (int)( (long)product.per_hour * left / HOUR_MSEC );
+			// Only whole units made count: what is still missing is rounded up.
+			value = product.max - (int)( ( (long)product.per_hour * left + HOUR_MSEC - 1 ) / HOUR_MSEC );
 		}
 		if ( value < 0 )
 		{

@@ -46,7 +46,7 @@ public sealed partial class StandInServer
 		/// <summary>When a collection was last taken in (or the producer made): the client may collect more than once in between.</summary>
 		public long Collected = NowMsec();
 
-		public int Value(long now) => now >= MaxTime ? Max : Math.Max(0, Max - (int)(PerHour * (MaxTime - now) / HourMsec));
+		public int Value(long now) => now >= MaxTime ? Max : Math.Max(0, Max - (int)((PerHour * (MaxTime - now) + HourMsec - 1) / HourMsec));
 	}
 
 	public sealed class DockyardSlot

@@ -282,6 +282,19 @@ namespace Studio.Tests
 			Assert.Equal(shown, player.Gold);
 		}
 
+		/// <summary>The coin ship's gems (one made an hour), collected from its icon: it holds none again, and shows no icon, until a whole gem is made.</summary>
+		[Fact]
+		public void TheCoinShipHoldsNoGemJustAfterItsCollection()
+		{
+			var player = TestBoot.IntoHomePort();
+			var (coin_ship, icon) = LandmarkIcon(GameDefine.LandmarkType.ResourceShipDarkGold);
+			int cp = UserDataManager.Cp.cp_total;
+			icon.SendMessage("OnClick");
+			Assert.Equal(cp + player.Home.Products[2].Max, UserDataManager.Cp.cp_total);
+			for (int i = 0; i < 30; i++) { Host.Frame(); Thread.Sleep(1); }
+			Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<SimIcon>(), i => i.m_target == coin_ship.gameObject);
+		}
+
 		[Fact]
 		public void CollectingStopsAtTheCapAndLeavesTheRestInTheProducer()
 		{
