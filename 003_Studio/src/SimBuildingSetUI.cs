@@ -62,6 +62,10 @@ public class SimBuildingSetUI : MonoBehaviour
 		bool active = ( building != null );
 		InfoButton1.SetActive( active );
 		InfoButton2.SetActive( active );
+		if ( !active )
+		{
+			m_info_label.gameObject.SetActive( false );
+		}
 		ExecButtonObj();
 		return active;
 	}

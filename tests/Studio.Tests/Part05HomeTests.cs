@@ -117,6 +117,9 @@ namespace Studio.Tests
 			LandmarkIcon(GameDefine.LandmarkType.ResourceGold).icon.SendMessage("OnClick");
 			int shown = UserDataManager.Param.gold;
 			gold_ship.OnTapEvent();
+			// Its info button shows its level and time left, until the build is done.
+			Tap(buttons.InfoButton1);
+			Assert.True(buttons.m_info_label.gameObject.activeSelf);
 			// Just over a minute left: the dialog's price, a gem, is what the server spends.
 			int cp = player.Cp;
 			gold_ship.m_build_time = 60.5f;
@@ -128,6 +131,7 @@ namespace Studio.Tests
 			Assert.Equal(cp - 1, player.Cp);
 			Assert.Equal(shown, UserDataManager.Param.gold);
 			Assert.Equal(shown, player.Gold);
+			Assert.False(buttons.m_info_label.gameObject.activeSelf);
 			// The reply's player data keeps the PvP cost.
 			Assert.Equal(Servers.StandInServer.PvPCostMax, UserDataManager.Param.pvp_cost_max);
 
