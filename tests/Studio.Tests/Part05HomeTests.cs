@@ -117,6 +117,9 @@ namespace Studio.Tests
 			LandmarkIcon(GameDefine.LandmarkType.ResourceGold).icon.SendMessage("OnClick");
 			int shown = UserDataManager.Param.gold;
 			gold_ship.OnTapEvent();
+			// Its info button shows its level and time left, until the build is done.
+			Tap(buttons.InfoButton1);
+			Assert.True(buttons.m_info_label.gameObject.activeSelf);
 			// Just over a minute left: the dialog's price, a gem, is what the server spends.
 			int cp = player.Cp;
 			gold_ship.m_build_time = 60.5f;
@@ -128,6 +131,7 @@ namespace Studio.Tests
 			Assert.Equal(cp - 1, player.Cp);
 			Assert.Equal(shown, UserDataManager.Param.gold);
 			Assert.Equal(shown, player.Gold);
+			Assert.False(buttons.m_info_label.gameObject.activeSelf);
 			// The reply's player data keeps the PvP cost.
 			Assert.Equal(Servers.StandInServer.PvPCostMax, UserDataManager.Param.pvp_cost_max);
 
@@ -280,6 +284,19 @@ namespace Studio.Tests
 			TestBoot.RunUntil(seen => !landmark.IsBuilding && !WWW.AnyPending && UserDataManager.Param.gold == player.Gold, 300);
 			Assert.Equal(shown, UserDataManager.Param.gold);
 			Assert.Equal(shown, player.Gold);
+		}
+
+		/// <summary>The coin ship's gems (one made an hour), collected from its icon: it holds none again, and shows no icon, until a whole gem is made.</summary>
+		[Fact]
+		public void TheCoinShipHoldsNoGemJustAfterItsCollection()
+		{
+			var player = TestBoot.IntoHomePort();
+			var (coin_ship, icon) = LandmarkIcon(GameDefine.LandmarkType.ResourceShipDarkGold);
+			int cp = UserDataManager.Cp.cp_total;
+			icon.SendMessage("OnClick");
+			Assert.Equal(cp + player.Home.Products[2].Max, UserDataManager.Cp.cp_total);
+			for (int i = 0; i < 30; i++) { Host.Frame(); Thread.Sleep(1); }
+			Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<SimIcon>(), i => i.m_target == coin_ship.gameObject);
 		}
 
 		[Fact]
