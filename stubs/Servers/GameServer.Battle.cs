@@ -319,6 +319,9 @@ public sealed partial class StandInServer
 			if (ship == null) continue;
 			ship["sortie_index"] = int.Parse(sorties[i]);
 			var hero = p.Heroes.FirstOrDefault(h => h["user_hero_id"].ToString() == heroes[i]);
+			// A hero is on one ship at a time: the ship's hero before leaves it, and the hero leaves the ship it was on.
+			foreach (var h in p.Heroes) if (h != hero && h["user_ship_id"].ToString() == ship["key"].ToString()) h["user_ship_id"] = 0L;
+			if (hero != null) foreach (var other in p.Ships) if (other != ship && other["soldiers"] is List<object> on) on.RemoveAll(o => ((Dictionary<string, object>)o)["hero"] is Dictionary<string, object> h && h["user_hero_id"].ToString() == heroes[i]);
 			if (hero != null) hero["user_ship_id"] = ship["key"];
 			// The hero on board the mother ship (ship 1, MOTHER in the client's ship table) leads the fleet.
 			if (hero != null && Convert.ToInt32(ship["ship_id"]) == 1) foreach (var h in p.Heroes) h["is_leader"] = h == hero ? 1 : 0;

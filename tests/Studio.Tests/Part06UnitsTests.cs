@@ -659,13 +659,19 @@ namespace Studio.Tests
 
 		// Job 3: the header's leader button, tapped in the home port, lists the heroes who can board
 		// the mother ship; the list's sort button lays them out in the order of the key tapped, and
-		// its back button closes it; a hero tapped in the list goes on board, leads the fleet, and the list closes.
+		// its back button closes it; a hero tapped in the list (sailing on another ship) goes on board, leads the
+		// fleet and leaves the other ship, and the list closes.
 		[Fact]
 		public void TheLeaderButtonListsTheHeroesWhoCanBoardTheMotherShip()
 		{
 			var player = TestBoot.IntoHomePort();
 			foreach (var (hero, level, rarity) in new[] { (3, 20, 3), (2, 30, 5) })
 				Assert.True(Run(DbgDbgUserHeroRequest.Create(0, hero, 0, 0, level, rarity, 0, 0, 1, 0, "")).success);
+			var sailor = player.Heroes.Single(h => (int)h["hero_id"] == 3);	// hero 3 sails on another ship (the test's own call)
+			player.Ships.Add(new System.Collections.Generic.Dictionary<string, object>(player.Ships[0]) { ["key"] = 9300L, ["ship_id"] = 2, ["sortie_index"] = 301,
+				["soldiers"] = new System.Collections.Generic.List<object> { new System.Collections.Generic.Dictionary<string, object> { ["hero"] = sailor, ["crew_list"] = new System.Collections.Generic.List<object>() } } });
+			sailor["user_ship_id"] = 9300L;
+			player.Heroes[0]["user_ship_id"] = player.Ships[0]["key"];	// and the first hero on the mother ship
 			TakeIn(Run(GameGetUserDataRequest.Create()).response);
 			var leader = SingletonBase<UIPlayerParameter>.Instance.GetLeaderSetButton;
 			Host.Frame();
@@ -693,6 +699,9 @@ namespace Studio.Tests
 			third.m_item_button.gameObject.SendMessage("OnClick");
 			FramesUntil(() => menu == null && player.Formation.TryGetValue("user_hero_id", out string id) && id == third.m_tab_item_data.personal_id.ToString());
 			FramesUntil(() => HeroUtil.GetLeaderHeroData()?.hero_id == 3);	// it leads the fleet
+			TakeIn(Run(GameGetUserDataRequest.Create()).response);
+			Assert.Empty(UserDataManager.Ships[9300L].soldiers);	// and has left the ship it sailed on; the first hero has left the mother ship
+			Assert.Equal(3, Assert.Single(UserDataManager.Heroes.Values, h => h.user_ship_id == Convert.ToInt64(player.Ships[0]["key"])).hero_id);
 		}
 
 		// Job 1: the home port's queued dialogs come one after another: a start that brings the
