@@ -737,18 +737,21 @@ namespace Studio.Tests
 
 		// Job 7: a scout campaign and a scout reset discount running for the player lower what the
 		// scout's purchases and its reset cost, as the board counts them and its reset button shows;
-		// the server charges that.
+		// the server charges that; a group campaign for the heroes of group 0 marks their cards.
 		[Fact]
 		public void RunningScoutCampaignsLowerWhatTheScoutCharges()
 		{
 			var player = TestBoot.IntoHomePort();
-			AddHalfCampaigns(player, (705, CampaignTypeDef.SCOUT_RATE), (706, CampaignTypeDef.SCOUT_RESET_DISCOUNT_RATE));
+			AddHalfCampaigns(player, (705, CampaignTypeDef.SCOUT_RATE), (706, CampaignTypeDef.SCOUT_RESET_DISCOUNT_RATE), (709, CampaignTypeDef.SCOUT_GROUP_RATE));
+			player.Campaigns.Last()["param2"] = (int)ScoutCategoryDef.Hero;
 			var gacha = IntoThePub(player);
 			gacha.m_btn_scout.onClick(gacha.m_btn_scout.gameObject);
 			Until(() => SceneManager.CurrentScene.name == "scout" && Shown<ScoutUI>() != null && Shown<ScoutUI>().GetComponentsInChildren<ScoutCell>().Count(c => c.data != null) == 5, "no scout board");
 			var board = Shown<ScoutUI>();
 			var hero = board.GetComponentsInChildren<ScoutCell>().Single(c => c.data is Scout.ScoutItem_Lineup l && l.Resource == Scout.ReqResource.Gold);
 			Assert.Equal(((Scout.ScoutItem_Lineup)hero.data).Price / 2, Field<CampaignPartsBase>(hero, "m_campaign_price").CrntNumber);
+			Assert.True(hero.m_campaign_appearance.gameObject.activeSelf);
+			Assert.False(board.GetComponentsInChildren<ScoutCell>().Single(c => c.Category == ScoutCategoryDef.Item && c.data is Scout.ScoutItem_Lineup).m_campaign_appearance.gameObject.activeSelf);
 			long gold = player.Gold;
 			Buy(board, hero);
 			Until(() => player.Gold != gold && !hero.IsUsing, "the hero was not bought");
