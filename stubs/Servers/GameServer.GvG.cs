@@ -96,7 +96,8 @@ public sealed partial class StandInServer
 			var decks = GvgOf(owner).Decks.Where(d => d.LocationId == Int(form, "location_id"));
 			return Ok(new()
 			{
-				["location_decks"] = decks.Select(d => (object)new Dictionary<string, object> { ["member_name"] = d.Player.Account, ["deck"] = d.Player.Ships.Where(s => d.Ships.Contains((long)s["key"])).ToList() }).ToList(),
+				// each deck's ships with the heroes on them, as the deck's round fights them
+				["location_decks"] = decks.Select((d, i) => (object)new Dictionary<string, object> { ["member_name"] = d.Player.Account, ["deck"] = GvgEnemyFleet(owner, Int(form, "location_id"), i + 1) }).ToList(),
 				["defense_deck_limit"] = GvgDeckLimit, ["location_deck_limit"] = GvgDeckLimit, ["bonus_color"] = 0, ["bonus_value"] = 0,
 			});
 		});
