@@ -345,7 +345,7 @@ public class ChatLogWindow : WindowContentBase
         // Indexed by position in chat_list, giving the starting line for each message.
         int[] line_no = new int[ chat_list.Count ];
 
-        if( chat_list != null && chat_list.Count > 0 )
+        if( chat_list != null )
         {
             m_msg_work_list.Clear();
 

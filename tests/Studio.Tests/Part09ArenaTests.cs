@@ -654,7 +654,7 @@ namespace Studio.Tests
 
 		// Job 5: the home port's chat starts with the rooms listed and the player in a channel; the
 		// chat button's log window keeps its send button off while only blanks are typed, and a
-		// message sent from it comes back in its list, its cell showing it, and one sent after the
+		// message sent from it comes back in its list, its cell showing it (not on the all tab), and one sent after the
 		// all tab and the channel tab again goes to the channel; another player's message is received, and
 		// the chat's friend dialog reports it as unfair; its message to its own guild is not received.
 		[Fact]
@@ -662,6 +662,7 @@ namespace Studio.Tests
 		{
 			// A fresh process: no channel chosen yet (the view controller keeps it for the run).
 			typeof(ChatViewController).GetField("s_select_channel", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, -1);
+			TestServers.Server.ChatMessages.Clear();	// no message to all players yet
 			var p = TestBoot.IntoHomePort();
 			var chat = ChatManager.Instance;
 			Frames(() => chat.IsAvaliable && chat.IsCreatedGroupRomm(ChatViewController.SelectChannel));
@@ -679,6 +680,12 @@ namespace Studio.Tests
 			Tap(send);
 			Frames(() => Live<ChatLogCell>().Any(c => c.ChatMessage?.msg == "hello" && c.ChatMessage.user_id == p.UserId && c.Label.text.Contains("hello")));
 			Assert.Equal("", input.value);
+			// The all tab, with no message of its own, shows none of the channel's.
+			var tabs = Field<Array>(log, "m_toggles");
+			Tap(Field<UIToggle>(tabs.GetValue(1), "m_toggle"));
+			Host.Frame();
+			Assert.DoesNotContain(Live<ChatLogCell>(), c => c.gameObject.activeInHierarchy);
+			Tap(Field<UIToggle>(tabs.GetValue(0), "m_toggle"));
 
 			// A message to another guild (alliance) stays in that guild.
 			var (rival, client) = OtherPlayer("arena-chat-rival");
@@ -692,7 +699,6 @@ namespace Studio.Tests
 			guilds.Remove(id);
 			long said = chat.MessageList.Single(m => m.user_id == rival.UserId).uid;
 			// The all tab, then the channel tab again: a message sent goes to the channel.
-			var tabs = Field<Array>(log, "m_toggles");
 			Tap(Field<UIToggle>(tabs.GetValue(1), "m_toggle"));
 			Assert.Equal(ChatCategoryName.ALL, ChatViewController.SelectCategory);
 			Tap(Field<UIToggle>(tabs.GetValue(0), "m_toggle"));
