@@ -86,7 +86,7 @@ public sealed partial class StandInServer
 				["phase_id"] = GvgPhase, ["start_time"] = NowMsec() - 3600000, ["end_time"] = NowMsec() + 3600000,
 				["my_guild"] = GvgGuild(guild, p), ["enmy_guild"] = GvgGuild(Rival(guild), null),
 				["map_data"] = new Dictionary<string, object> { ["defence_map_tex"] = MapOf(guild), ["attack_map_tex"] = Rival(guild) == null ? "gvg_map_b.prefab" : MapOf(Rival(guild)), ["provision_bgm"] = "gvg_provision", ["battle_bgm"] = "gvg_battle", ["result_bgm"] = "gvg_result" },
-				["last_gvg_access"] = NowMsec(), ["help_url"] = "", ["map_logs"] = new List<object>(),
+				["last_gvg_access"] = NowMsec(), ["help_url"] = BaseUrl + "/help/gvg", ["map_logs"] = new List<object>(),
 			});
 		});
 		Game("game/GvgLocation.do", true, (form, p) =>
