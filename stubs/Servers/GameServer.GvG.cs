@@ -236,7 +236,7 @@ public sealed partial class StandInServer
 			var ranked = Guilds.Values.Where(g => GvgOf(g).ChainPoint > 0).OrderByDescending(g => GvgOf(g).ChainPoint).ToList();
 			for (int i = 0; i < ranked.Count; i++)
 			{
-				var reward = new GameItem { Category = 1, Id = 1, Num = Math.Max(1, 3 - i) };
+				var reward = ChainRankReward(i + 1);
 				var state = GvgOf(ranked[i]);
 				state.ChainReward = new Dictionary<string, object> { ["rank"] = i + 1, ["reward"] = new Dictionary<string, object> { ["start_rank"] = i + 1, ["end_rank"] = i + 1, ["items"] = new[] { Item(reward) } } };
 				foreach (var member in ranked[i].Members) member.Player.Presents.Add(NewPresent("guild chain rank " + (i + 1), reward.Category, reward.Id, reward.Num));
@@ -300,7 +300,7 @@ public sealed partial class StandInServer
 					["en_point"] = theirs, ["en_point_max"] = GvgLocationPoint * GvgLocationsPerGuild, ["en_revival"] = 0, ["en_name"] = rival?.Name ?? "",
 					["result_info_text"] = mine > theirs ? "win" : mine < theirs ? "lose" : "draw",
 				};
-				var reward = new GameItem { Category = 1, Id = 1, Num = Math.Max(1, 3 - i) };
+				var reward = ChainRankReward(i + 1);
 				GvgOf(guild).TermResult = term;
 				GvgOf(guild).SeasonResult = new Dictionary<string, object> { ["battle_result"] = new[] { term }, ["rewards"] = new[] { Item(reward) }, ["rank"] = i + 1 };
 				foreach (var member in guild.Members) member.Player.Presents.Add(NewPresent("guild war rank " + (i + 1), reward.Category, reward.Id, reward.Num));
