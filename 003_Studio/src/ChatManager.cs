@@ -38,6 +38,8 @@ public class ChatManager : SingletonBase<ChatManager>
 	private long m_last_uid = 0;
 	private int m_view_max = 50;
 	private int m_channel = 0;
+	/// <summary>True once a channel is entered, until its messages are asked for from its first.</summary>
+	private bool m_channel_entered = false;
 
 	/// <summary>Set to false the chat stops (no asks for messages, nothing sent) until set true again.</summary>
 	public bool Enable
@@ -162,17 +164,25 @@ public class ChatManager : SingletonBase<ChatManager>
 			return;
 		}
 		m_polling = true;
-		m_poll_connector.Request(ChatGetMessageRequest.Create(m_last_uid, m_channel), (ok, response) =>
+		int chan = m_channel;
+		bool entered = m_channel_entered;
+		m_channel_entered = false;
+		m_poll_connector.Request(ChatGetMessageRequest.Create(entered ? 0 : m_last_uid, chan), (ok, response) =>
 		{
 			m_polling = false;
 			if (ok)
 			{
-				AddServerMessages(((ChatGetMessageResponse)response).messages);
+				AddServerMessages(((ChatGetMessageResponse)response).messages, chan, entered);
+			}
+			else
+			{
+				m_channel_entered |= entered;
 			}
 		}, true, false, OnError, null);
 	}
 
-	private void AddServerMessages(SSvChatMessage[] messages)
+	/// <summary>A channel's messages asked for before another was entered are dropped; a channel entered takes its older messages too.</summary>
+	private void AddServerMessages(SSvChatMessage[] messages, int chan, bool entered)
 	{
 		if (messages == null || messages.Length == 0)
 		{
@@ -181,11 +191,12 @@ public class ChatManager : SingletonBase<ChatManager>
 		List<SSvChatMessage> added = new List<SSvChatMessage>();
 		foreach (SSvChatMessage msg in messages)
 		{
-			if (msg.uid <= m_last_uid)
+			bool channel = msg.cat == ChatCategoryName.CHANNEL;
+			if ((channel && chan != m_channel) || (msg.uid <= m_last_uid && !(channel && entered)))
 			{
 				continue;
 			}
-			m_last_uid = msg.uid;
+			m_last_uid = System.Math.Max(m_last_uid, msg.uid);
 			added.Add(msg);
 		}
 		if (added.Count > 0)
@@ -342,9 +353,12 @@ public class ChatManager : SingletonBase<ChatManager>
 	/// <summary>Where new messages are asked for: the group room of the channel category.</summary>
 	public void SetCategoryAndChannel(string cat, int chan)
 	{
-		if (cat == ChatCategoryName.CHANNEL)
+		if (cat == ChatCategoryName.CHANNEL && chan != m_channel)
 		{
+			// The channel left: its messages go, and the one entered is asked for from its first.
 			m_channel = chan;
+			m_channel_entered = true;
+			RemoveCategoryMessage(ChatCategoryName.CHANNEL);
 		}
 		Poll();
 	}

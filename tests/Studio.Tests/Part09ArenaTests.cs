@@ -715,6 +715,31 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
+		// Job 5, rooms: the chat's channel, and then one picked from the chat log's channel list, is
+		// entered with the messages said in it before, and none of another channel.
+		[Fact]
+		public void AChannelEnteredShowsItsOwnMessages()
+		{
+			typeof(ChatViewController).GetField("s_select_channel", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, -1);
+			TestServers.Server.ChatMessages.Clear();
+			var (rival, client) = OtherPlayer("arena-chat-rooms");
+			for (int chan = 0; chan < 20; chan++)
+			{
+				Post(client, "chat/ChatGroupRoomCreate.do", ("chan", chan.ToString()), ("title", ""));
+				Post(client, "chat/ChatSay.do", ("cat", ChatCategoryName.CHANNEL), ("chan", chan.ToString()), ("msg", "room " + chan));
+			}
+			TestBoot.IntoHomePort();
+			var chat = ChatManager.Instance;
+			int left = ChatViewController.SelectChannel, entered = (left + 1) % 20;
+			Frames(() => chat.IsAvaliable && chat.GetMessageList(ChatCategoryName.CHANNEL).Select(m => m.msg).SequenceEqual(new[] { "room " + left }));
+			ChatViewController.Instance.OpenChatLogWindow(ChatCategory.Channel);
+			Host.Frame();
+			Live<ChatChannelToggle>().Single(t => Field<int>(t, "m_chan") == entered).OnClicked();
+			Frames(() => chat.GetMessageList(ChatCategoryName.CHANNEL).Select(m => m.msg).SequenceEqual(new[] { "room " + entered }));
+			client.Dispose();
+			Host.Reset();
+		}
+
 		// Job 5, the guild room: a guild member's message on the chat log's guild tab gains the member
 		// and the guild guild points.
 		[Fact]
