@@ -134,7 +134,8 @@ public class GachaContent_Rare : GachaContentBase
 			m_ticket_possess.SetTagText(pack_1.message);
 		}else{
 			SvGachaState state = GachaUtil.GetPrimaryState_BetweenG1G2( pack_1 );
-			text = Localization.Get( "GACHA_POSSESS" ) + IconTagDef.Get_24( state.item_category, state.item_id) + SimFunc.GetResourcesStr(CommonUtil.GetUserParam(state.item_category));
+			int held = CommonUtil.IsParameter( state.item_category ) ? CommonUtil.GetUserParam( state.item_category ) : ( UserDataManager.GetItemData( state.item_category, state.item_id )?.num ?? 0 );
+			text = Localization.Get( "GACHA_POSSESS" ) + IconTagDef.Get_24( state.item_category, state.item_id) + SimFunc.GetResourcesStr(held);
 			m_ticket_possess.SetTagText(text);
 		}
 

@@ -464,6 +464,8 @@ namespace Studio.Tests
 
 			int cp = player.Cp, heroes = player.Heroes.Count;
 			Until(() => content.m_button_ticket.m_button.gameObject.activeSelf && content.m_button_ticket.m_button.onClick != null, "no ticket button");
+			// The page's holding label reads the ticket held.
+			Assert.EndsWith(" 1", content.m_ticket_possess.text);
 			var lineup = Field<UIEventListener>(content, "m_preview_list_btn");
 			lineup.onClick(lineup.gameObject);
 			var preview = Shown<GachaItemPreviewWindow>();
