@@ -134,7 +134,7 @@ public class GachaContent_Rare : GachaContentBase
 			m_ticket_possess.SetTagText(pack_1.message);
 		}else{
 			SvGachaState state = GachaUtil.GetPrimaryState_BetweenG1G2( pack_1 );
-			int held = CommonUtil.IsParameter( state.item_category ) ? CommonUtil.GetUserParam( state.item_category ) : ( UserDataManager.GetItemData( state.item_category, state.item_id )?.num ?? 0 );
+			int held = state.point_type == (int)GameWebAPI.RespDataMA_GachaMasterG1G2.PointType.ITEM ? ( UserDataManager.GetItemData( state.item_category, state.item_id )?.num ?? 0 ) : CommonUtil.GetUserParam( state.item_category );
 			text = Localization.Get( "GACHA_POSSESS" ) + IconTagDef.Get_24( state.item_category, state.item_id) + SimFunc.GetResourcesStr(held);
 			m_ticket_possess.SetTagText(text);
 		}
