@@ -203,6 +203,9 @@ namespace Studio.Tests
 			Assert.Equal(1, GameWork.s_btl_result_data.result_data.win_cp);	// the CP the quest's clear shows got is held
 			Assert.Equal(cp + 1, player.Cp);
 			Assert.Equal("50", battle.m_ui_result.m_contents01.m_exp_label.text);
+			// the medals got, as the server keeps them for the quest
+			Assert.Equal(player.BestPoints[1], battle.m_ui_result.m_contents01.m_medal_obj.Count(m => m.activeSelf));
+			Assert.True(player.BestPoints[1] > 0);
 			// the player's 100 exp reach level 2 (userLevelList): the result shows the level-up
 			Assert.Equal(2, UserDataManager.Param.level);
 			FramesUntil(() => battle.m_ui_result.m_contents01.m_user_lv_up_obj.activeSelf);
