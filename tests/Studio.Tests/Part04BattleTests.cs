@@ -590,8 +590,9 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
-		// Jobs 1 to 4 for PvP: an opponent found, the recommended deck sent, the battle won (the
-		// test sinks the enemy fleet), and the result shows the league points the end answers.
+		// Jobs 1 to 4 for PvP: an opponent found, the recommended deck sent, the next enemy bought
+		// in the battle, the battle won (the test sinks the enemy fleet), and the result shows the
+		// league points the end answers.
 		[Fact]
 		public void APvPBattleWonShowsTheLeaguePointsOfItsEnd()
 		{
@@ -607,7 +608,16 @@ namespace Studio.Tests
 			FramesUntil(() => SortieSelectWindow.Instance != null);
 			AutoSelect(SortieSelectWindow.Instance);
 			Tap(SortieSelectWindow.Instance, "m_start_button");
+			FramesUntil(() => BtlMain.GetBtlMain() != earlier && BtlMain.GetBtlMain()?.m_mode == BATTLE_MODE.PVP_GA_SELECT_ENEMY);
+			// the next enemy button's dialog: its yes pays the next search's gold and the battle goes on against the next opponent
+			earlier = BtlMain.GetBtlMain();
+			long gold = player.Gold;
+			Tap(BtlUI.Instance, "m_select_btn");
+			Host.Frame();
+			UnityEngine.Object.FindObjectsOfType<DialogBase>().Single().m_confirm.m_btn_accept.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 			FramesUntil(() => BtlMain.GetBtlMain() != earlier && BtlMain.GetBtlMain()?.m_mode == BATTLE_MODE.BATTLE);
+			Assert.Equal("next_enemy", SceneManager.CurrentScene?.name);
+			Assert.Equal(gold - StandInServer.PvPCostGold, player.Gold);
 			BtlMain battle = BtlMain.GetBtlMain();
 			foreach (Ship ship in battle.GetBtlPlayer(PLAYER_TYPE.ENEMY).m_ship) {
 				ship.ForceDead();
