@@ -203,6 +203,9 @@ namespace Studio.Tests
 			Assert.Equal(1, GameWork.s_btl_result_data.result_data.win_cp);	// the CP the quest's clear shows got is held
 			Assert.Equal(cp + 1, player.Cp);
 			Assert.Equal("50", battle.m_ui_result.m_contents01.m_exp_label.text);
+			// the medals got, as the server keeps them for the quest
+			Assert.Equal(player.BestPoints[1], battle.m_ui_result.m_contents01.m_medal_obj.Count(m => m.activeSelf));
+			Assert.True(player.BestPoints[1] > 0);
 			// the player's 100 exp reach level 2 (userLevelList): the result shows the level-up
 			Assert.Equal(2, UserDataManager.Param.level);
 			FramesUntil(() => battle.m_ui_result.m_contents01.m_user_lv_up_obj.activeSelf);
@@ -587,8 +590,9 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
-		// Jobs 1 to 4 for PvP: an opponent found, the recommended deck sent, the battle won (the
-		// test sinks the enemy fleet), and the result shows the league points the end answers.
+		// Jobs 1 to 4 for PvP: an opponent found, the recommended deck sent, the next enemy bought
+		// in the battle, the battle won (the test sinks the enemy fleet), and the result shows the
+		// league points the end answers.
 		[Fact]
 		public void APvPBattleWonShowsTheLeaguePointsOfItsEnd()
 		{
@@ -604,7 +608,16 @@ namespace Studio.Tests
 			FramesUntil(() => SortieSelectWindow.Instance != null);
 			AutoSelect(SortieSelectWindow.Instance);
 			Tap(SortieSelectWindow.Instance, "m_start_button");
+			FramesUntil(() => BtlMain.GetBtlMain() != earlier && BtlMain.GetBtlMain()?.m_mode == BATTLE_MODE.PVP_GA_SELECT_ENEMY);
+			// the next enemy button's dialog: its yes pays the next search's gold and the battle goes on against the next opponent
+			earlier = BtlMain.GetBtlMain();
+			long gold = player.Gold;
+			Tap(BtlUI.Instance, "m_select_btn");
+			Host.Frame();
+			UnityEngine.Object.FindObjectsOfType<DialogBase>().Single().m_confirm.m_btn_accept.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 			FramesUntil(() => BtlMain.GetBtlMain() != earlier && BtlMain.GetBtlMain()?.m_mode == BATTLE_MODE.BATTLE);
+			Assert.Equal("next_enemy", SceneManager.CurrentScene?.name);
+			Assert.Equal(gold - StandInServer.PvPCostGold, player.Gold);
 			BtlMain battle = BtlMain.GetBtlMain();
 			foreach (Ship ship in battle.GetBtlPlayer(PLAYER_TYPE.ENEMY).m_ship) {
 				ship.ForceDead();
