@@ -65,8 +65,9 @@ public class SimBuildingManager : MonoBehaviour
 			yield break;
 		}
 		SimBuilding building = m_sim_building[index];
-		building.Load( index, landmark.type, landmark.landmark_id, user_id, this );
+		// Tappable again, but a resource ship out at sea only once back (Load decides).
 		building.GetComponent<Collider>().enabled = true;
+		building.Load( index, landmark.type, landmark.landmark_id, user_id, this );
 	}
 
 	void OnDestroy()

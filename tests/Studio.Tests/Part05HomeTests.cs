@@ -163,6 +163,29 @@ namespace Studio.Tests
 			Assert.Equal(2, UserDataManager.Landmarks[landmark.Id].level);
 		}
 
+		/// <summary>The gold ship's build, run out while the player was away, just after its load was collected: on the way back
+		/// it ends one level up, and the ship, out at sea, cannot be tapped.</summary>
+		[Fact]
+		public void AGoldShipOutAtSeaStaysOutOfReachWhenItsBuildEnds()
+		{
+			var player = TestBoot.IntoHomePort();
+			var (gold_ship, icon) = LandmarkIcon(GameDefine.LandmarkType.ResourceGold);
+			var landmark = player.Home.Landmark(gold_ship.m_landmark_user_id);
+			gold_ship.OnTapEvent();
+			Tap(SimMain.GetSimMain().GetSimUI.m_building_set_ui.ActionButton);
+			TestBoot.RunUntil(seen => gold_ship.m_build_time > 0, 300);
+			icon.SendMessage("OnClick");
+			// The test's own call: the build has run out on the server.
+			landmark.End = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - 1;
+			SimMain left = SimMain.GetSimMain();
+			SimMain.ChangeSceneFromSim("sim", SceneManager.Type.Object, true);
+			TestBoot.RunUntil(seen => SimMain.GetSimMain() != left && SimMain.GetSimMain() != null && SimMain.GetSimMain().IsSceneLoadCompleted()
+				&& UserDataManager.Landmarks[landmark.Id].level == 2, 600);
+			Host.Frame();
+			Assert.Equal(2, landmark.Level);
+			Assert.False(SimBuildingManager.m_sim_building.Single(b => b.m_landmark_user_id == landmark.Id).GetComponent<Collider>().enabled);
+		}
+
 		// The home port's landmark of that type, and its icon once it is up.
 		static (SimBuilding building, SimIcon icon) LandmarkIcon(GameDefine.LandmarkType type)
 		{
