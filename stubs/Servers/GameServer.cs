@@ -284,11 +284,6 @@ public sealed partial class StandInServer
 			p.AddItem(90, 0, num);
 			return Ok(new() { ["user_cp"] = Cp(p), ["user_items"] = p.Items.Select(Item).ToList() });
 		});
-		Game("game/CollectResources.do", true, (form, p) =>
-		{
-			foreach (long value in Longs(form, "values")) p.Gold += value;
-			return Ok();
-		});
 		Game("game/GetBattleHelperList.do", true, (form, p) => Ok(new() { ["helper_list"] = PlayersByAccount.Values.Where(o => o != p).Take(10).Select(Profile).ToList() }));
 
 		// Gacha: listed, pulled for a gacha ticket or CP into the heroes; the box and free gachas draw their prizes (ShopServer.cs).
