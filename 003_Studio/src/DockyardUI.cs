@@ -262,7 +262,7 @@ public class DockyardUI : PubShopUIBase {
                 } else {
                     m_item_window.SetItem(item.ItemType, (int)item.ItemId, item.Num, true);
                 }
-                DataContainerWindowBase.SetButtonText_Dockyard(m_item_window, item.Resource, item.Price);
+                DataContainerWindowBase.SetButtonText_Dockyard(m_item_window, item.Resource, CampaignUtil.GetCost(item.Price, CampaignTypeDef.DOCKYARD_PURCHASE_RATE));
             } else {
                 return;
             }

@@ -767,8 +767,8 @@ namespace Studio.Tests
 		}
 
 		// Job 7: a dockyard purchase campaign and a dockyard reset campaign running for the player
-		// lower what the dockyard's purchases and its reset cost, as the board counts them and its
-		// reset button shows; the server charges that.
+		// lower what the dockyard's purchases and its reset cost, as the board counts them, the
+		// card's buy button and its reset button show; the server charges that.
 		[Fact]
 		public void RunningDockyardCampaignsLowerWhatTheDockyardCharges()
 		{
@@ -782,6 +782,7 @@ namespace Studio.Tests
 			var card = board.GetComponentsInChildren<ScoutCell>().Where(c => c.data is Scout.DockyardItem).OrderBy(c => ((Scout.DockyardItem)c.data).Price).Last();
 			Assert.Equal(((Scout.DockyardItem)card.data).Price / 2, Field<CampaignPartsBase>(card, "m_campaign_price").CrntNumber);
 			Buy(board, card, "m_item_window");
+			Assert.EndsWith(SimFunc.GetResourcesStr(((Scout.DockyardItem)card.data).Price / 2), Field<DataContainerWindowBase>(board, "m_item_window").m_button_label.text);
 			Until(() => player.Home.DockyardPoint != points && !card.IsUsing, "the blueprint was not bought");
 			Assert.Equal(points - ((Scout.DockyardItem)card.data).Price / 2, player.Home.DockyardPoint);
 
