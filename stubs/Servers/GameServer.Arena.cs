@@ -262,17 +262,17 @@ public sealed partial class StandInServer
 		{
 			["ranking_id"] = Int(form, "ranking_id"), ["start_time"] = NowMsec(), ["end_time"] = NowMsec() + RankingTermMsec,
 			["start_reward_time"] = NowMsec() + RankingTermMsec, ["end_reward_time"] = NowMsec() + 2 * RankingTermMsec,
-			["top_players"] = LeaguePlayers().Select(o => (object)RankingPlayer(o)).ToList(), ["near_players"] = new[] { RankingPlayer(p) },
+			["top_players"] = LeaguePlayers().Select(o => (object)RankingPlayer(o)).ToList(), ["near_players"] = Around(LeaguePlayers(), p).Select(o => (object)RankingPlayer(o)).ToList(),
 			["reward_list"] = new[] { new Dictionary<string, object> { ["start_rank"] = 1, ["end_rank"] = 3, ["items"] = new[] { Item(new GameItem { Category = 1, Id = 0, Num = 100 }) } } },
 			["pre_top_players"] = new List<object>(),
 		}));
-		// Guilds by guild point; the player's guild stands among the near ones (the guild chain's and GvG's rankings: GameServer.GvG.cs).
+		// Guilds by guild point; the player's guild stands among the near ones, with those around it (the guild chain's and GvG's rankings: GameServer.GvG.cs).
 		Game("game/GetGuildRanking.do", true, (form, p) => Int(form, "ranking_id") == GuildChainRankingId ? Ok(GuildChainRanking(p)) : Int(form, "ranking_id") == GvgRankingId ? Ok(GvgRanking(p)) : Ok(new()
 		{
 			["ranking_id"] = Int(form, "ranking_id"), ["start_time"] = NowMsec(), ["end_time"] = NowMsec() + RankingTermMsec,
 			["start_reward_time"] = NowMsec() + RankingTermMsec, ["end_reward_time"] = NowMsec() + 2 * RankingTermMsec,
 			["top_guilds"] = RankedGuilds().Select(g => (object)RankingGuild(g)).ToList(),
-			["near_guilds"] = RankedGuilds().Where(g => g == GuildOf(p)).Select(g => (object)RankingGuild(g)).ToList(),
+			["near_guilds"] = Around(RankedGuilds(), GuildOf(p)).Select(g => (object)RankingGuild(g)).ToList(),
 			["reward_guilds"] = new List<object>(), ["pre_top_guilds"] = new List<object>(),
 		}));
 		// A message to the guild gains the member and the guild GuildChatPoint guild points (the client asks up to GUILD_POINT_CHAT_NUM times).
@@ -426,6 +426,16 @@ public sealed partial class StandInServer
 	List<GamePlayer> LeaguePlayers() => PlayersByAccount.Values.OrderByDescending(o => ArenaOf(o).LeaguePoint).ThenBy(o => o.UserId).ToList();
 
 	int LeagueRank(GamePlayer p) => LeaguePlayers().IndexOf(p) + 1;
+
+	/// <summary>The rows a ranking's near tab shows on either side of the player's own (a guess).</summary>
+	public const int RankingNearRows = 5;
+
+	/// <summary>A ranking's near rows: the one given (none when it is not ranked) with RankingNearRows on either side.</summary>
+	static List<T> Around<T>(List<T> ranked, T self) where T : class
+	{
+		int index = self == null ? -1 : ranked.IndexOf(self);
+		return index < 0 ? new List<T>() : ranked.Skip(Math.Max(0, index - RankingNearRows)).Take(2 * RankingNearRows + 1).ToList();
+	}
 
 	Dictionary<string, object> League(GamePlayer p, bool pvp = true) => new Dictionary<string, object>
 	{

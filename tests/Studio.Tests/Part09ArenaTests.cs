@@ -366,13 +366,16 @@ namespace Studio.Tests
 		}
 
 		// Job 2: the home port's ranking window lists the players of its ranking by point, with the
-		// player's own row pinned; its near tab lists the players around the player, its reward tab
+		// player's own row pinned; its near tab lists the players around the player (not the player alone), its reward tab
 		// the rewards, and its sort button changes the ranking; the guild's ranking lists the guilds.
 		[Fact]
 		public void RankingWindowListsItsTabsAndChangesTheRanking()
 		{
 			var p = TestBoot.IntoHomePort();
 			TestServers.Server.ArenaOf(p).LeaguePoint = 2000000;
+			var (next, client) = OtherPlayer("arena-ranked-next");
+			client.Dispose();
+			TestServers.Server.ArenaOf(next).LeaguePoint = 1999999;
 			var ranking = RankingWindow.OpenPlayerRanking(RankingCountTypeDef.NONE, 0);
 			var total = Field<UIDynamicContent>(ranking, "m_total_ranking_list");
 			Frames(() => total.GetComponentsInChildren<RankingCell>().Any(c => Field<int>(c, "m_index") == 0));
@@ -385,6 +388,8 @@ namespace Studio.Tests
 			Tap(ranking.GetComponent<RankingTabListWindow>().m_toggles[1]);
 			var near = Field<UIDynamicContent>(ranking, "m_player_ranking_list");
 			Frames(() => near.GetComponentsInChildren<RankingCell>().Any(c => Field<UILabel>(c, "m_name").text == p.Account));
+			// ... with the player next to it.
+			Assert.Contains(near.GetComponentsInChildren<RankingCell>(), c => Field<UILabel>(c, "m_name").text == "arena-ranked-next");
 
 			// The reward tab shows the ranking's rewards by rank; the sort button picks the next ranking, which is asked for.
 			Tap(ranking.GetComponent<RankingTabListWindow>().m_toggles[2]);
@@ -395,6 +400,7 @@ namespace Studio.Tests
 			Tap(Field<FilterTypeButton[]>(Field<RankingSortButton>(ranking, "m_sort_button"), "m_filter_button_list")[1].m_toggle);
 			Frames(() => rankings.ContainsKey(2) && total.GetComponentsInChildren<RankingCell>().Any(c => Field<int>(c, "m_index") == 0));
 			TestServers.Server.ArenaOf(p).LeaguePoint = 0;
+			TestServers.Server.ArenaOf(next).LeaguePoint = 0;
 
 			// As the guild top's ranking button (GuildUI_Top.OnRankingButton) opens it: the guild first by guild point.
 			var guilds = TestServers.Server.Guilds;
