@@ -346,9 +346,11 @@ public class GameParam
 		return result;
 	}
 
-	/// <summary>A continue is possible when the quest being fought offers one (it has a continue price).</summary>
+	/// <summary>A continue is possible when a quest is being fought (the continue names its quest battle) and it offers one (it has a continue price).</summary>
 	public static bool IsContinueOK()
 	{
+		BtlMain main = BtlMain.GetBtlMain();
+		if (main.IsPvPBattle() || main.IsGABattle() || main.IsGuildChainBattle() || main.IsGvGChainBattle()) return false;
 		SvQuestData quest = QuestUtil.GetLastBaseQuest();
 		return quest != null && quest.req_cp_continue > 0;
 	}

@@ -630,6 +630,41 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
+		// Jobs 3 and 4 for a PvP battle lost after a quest (the quest the map's quest list set last
+		// stays set, the test's own call): the fleet sunk (by the test), no continue is offered (a
+		// continue is a quest battle's), and the result shows the league points the loss took.
+		[Fact]
+		public void APvPBattleLostAfterAQuestOffersNoContinueAndShowsThePointsLost()
+		{
+			var player = TestBoot.IntoHomePort();
+			Login("dev-part04-pvp-result-opponent");
+			player.IngameTutorial = -1;
+			player.AcceptedQuests.Add(1);
+			TestServers.Server.ArenaOf(player).LeaguePoint = 100;
+			Host.Reset();
+			TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone, 12000);
+			SingletonBase<TutorialManager>.Instance.ForceSuspendTutorial();
+			QuestUtil.SetLastQuest(1);
+			BtlMain earlier = BtlMain.GetBtlMain();
+			BtlStart.GetPvPOpponent(false);
+			FramesUntil(() => SortieSelectWindow.Instance != null);
+			AutoSelect(SortieSelectWindow.Instance);
+			Tap(SortieSelectWindow.Instance, "m_start_button");
+			FramesUntil(() => BtlMain.GetBtlMain() != earlier && BtlMain.GetBtlMain()?.m_mode == BATTLE_MODE.PVP_GA_SELECT_ENEMY);
+			BtlMain battle = BtlMain.GetBtlMain();
+			Tap(BtlUI.Instance, "m_start_btn");
+			FramesUntil(() => battle.m_mode == BATTLE_MODE.BATTLE);
+			foreach (Ship ship in battle.GetBtlPlayer(PLAYER_TYPE.PLAYER).m_ship) {
+				ship.ForceDead();
+			}
+			UIResultPvP result = null;
+			FramesUntil(() => BtlUI.Instance.m_is_giveup_open || (result = UnityEngine.Object.FindObjectsOfType<UIResultPvP>().FirstOrDefault()) != null);
+			Assert.False(BtlUI.Instance.m_is_giveup_open);
+			Assert.Equal(100 - StandInServer.PvPLosePoint, TestServers.Server.ArenaOf(player).LeaguePoint);
+			Assert.Equal((100 - StandInServer.PvPLosePoint) + " ([9393ff]-" + StandInServer.PvPLosePoint + "[-])", result.m_rank_point_label.text);
+			Host.Reset();
+		}
+
 		// Jobs 3 and 4 for the grand arena: from the PvP window's grand arena button the auto decks
 		// are sent; each round won (the test sinks the enemy fleet) shows its round result, whose
 		// next starts the next round; two rounds won end the match with the result of the win.
