@@ -77,9 +77,9 @@ public sealed partial class StandInServer
 				["guild_data"] = guild == null ? null : GuildData(guild, p),
 				["guild_shop_items"] = guild == null ? new List<object>() : guild.ShopItems.Values.ToList<object>(),
 				["guild_event"] = new List<object>(),
-				["guild_chain_reward"] = guild == null ? null : Take(ref GvgOf(guild).ChainReward),
-				["gvg_term_result"] = guild == null ? null : Take(ref GvgOf(guild).TermResult),
-				["gvg_season_result"] = guild == null ? null : Take(ref GvgOf(guild).SeasonResult),
+				["guild_chain_reward"] = guild == null ? null : Take(GvgOf(guild).ChainReward, p),
+				["gvg_term_result"] = guild == null ? null : Take(GvgOf(guild).TermResult, p),
+				["gvg_season_result"] = guild == null ? null : Take(GvgOf(guild).SeasonResult, p),
 				["guild_gvg_phase"] = guild == null ? 0 : GvgPhase,
 			});
 		});
@@ -289,13 +289,8 @@ public sealed partial class StandInServer
 		return MemberRow(guild, guild.Members.First(m => m.Player == p));
 	}
 
-	/// <summary>A result that is sent once: hands it out and forgets it.</summary>
-	static Dictionary<string, object> Take(ref Dictionary<string, object> result)
-	{
-		var taken = result;
-		result = null;
-		return taken;
-	}
+	/// <summary>A result that is sent once to each member: hands it out and forgets it.</summary>
+	static Dictionary<string, object> Take(Dictionary<GamePlayer, Dictionary<string, object>> results, GamePlayer p) => results.Remove(p, out var taken) ? taken : null;
 
 	static bool Matches(Dictionary<string, string> form, string key, int value) => Int(form, key) <= 0 || Int(form, key) == value;
 

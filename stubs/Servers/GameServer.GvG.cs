@@ -42,11 +42,11 @@ public sealed partial class StandInServer
 		public int Point;
 		public int ChainPoint;
 		public readonly Dictionary<int, int> MemberChainPoint = new Dictionary<int, int>();
-		/// <summary>The chain ranking reward of the last term, sent with the guild data once.</summary>
-		public Dictionary<string, object> ChainReward;
-		/// <summary>The GvG term and season results of the last term, sent with the guild data once.</summary>
-		public Dictionary<string, object> TermResult;
-		public Dictionary<string, object> SeasonResult;
+		/// <summary>The chain ranking reward of the last term, sent with each member's guild data once.</summary>
+		public readonly Dictionary<GamePlayer, Dictionary<string, object>> ChainReward = new Dictionary<GamePlayer, Dictionary<string, object>>();
+		/// <summary>The GvG term and season results of the last term, sent with each member's guild data once.</summary>
+		public readonly Dictionary<GamePlayer, Dictionary<string, object>> TermResult = new Dictionary<GamePlayer, Dictionary<string, object>>();
+		public readonly Dictionary<GamePlayer, Dictionary<string, object>> SeasonResult = new Dictionary<GamePlayer, Dictionary<string, object>>();
 	}
 
 	readonly Dictionary<int, GameGuildGvg> gvg = new Dictionary<int, GameGuildGvg>();
@@ -238,8 +238,12 @@ public sealed partial class StandInServer
 			{
 				var reward = ChainRankReward(i + 1);
 				var state = GvgOf(ranked[i]);
-				state.ChainReward = new Dictionary<string, object> { ["rank"] = i + 1, ["reward"] = new Dictionary<string, object> { ["start_rank"] = i + 1, ["end_rank"] = i + 1, ["items"] = new[] { Item(reward) } } };
-				foreach (var member in ranked[i].Members) member.Player.Presents.Add(NewPresent("guild chain rank " + (i + 1), reward.Category, reward.Id, reward.Num));
+				var rank = new Dictionary<string, object> { ["rank"] = i + 1, ["reward"] = new Dictionary<string, object> { ["start_rank"] = i + 1, ["end_rank"] = i + 1, ["items"] = new[] { Item(reward) } } };
+				foreach (var member in ranked[i].Members)
+				{
+					state.ChainReward[member.Player] = rank;
+					member.Player.Presents.Add(NewPresent("guild chain rank " + (i + 1), reward.Category, reward.Id, reward.Num));
+				}
 			}
 			foreach (var guild in Guilds.Values)
 			{
@@ -301,9 +305,13 @@ public sealed partial class StandInServer
 					["result_info_text"] = mine > theirs ? "win" : mine < theirs ? "lose" : "draw",
 				};
 				var reward = ChainRankReward(i + 1);
-				GvgOf(guild).TermResult = term;
-				GvgOf(guild).SeasonResult = new Dictionary<string, object> { ["battle_result"] = new[] { term }, ["rewards"] = new[] { Item(reward) }, ["rank"] = i + 1 };
-				foreach (var member in guild.Members) member.Player.Presents.Add(NewPresent("guild war rank " + (i + 1), reward.Category, reward.Id, reward.Num));
+				var season = new Dictionary<string, object> { ["battle_result"] = new[] { term }, ["rewards"] = new[] { Item(reward) }, ["rank"] = i + 1 };
+				foreach (var member in guild.Members)
+				{
+					GvgOf(guild).TermResult[member.Player] = term;
+					GvgOf(guild).SeasonResult[member.Player] = season;
+					member.Player.Presents.Add(NewPresent("guild war rank " + (i + 1), reward.Category, reward.Id, reward.Num));
+				}
 			}
 			foreach (var guild in ranked)
 			{
