@@ -160,6 +160,7 @@ public sealed partial class StandInServer
 			if (guild == null || Int(form, "user_id") != p.UserId) return Fail(NotGuildMember, "not in this guild");
 			var self = guild.Members.First(m => m.Player == p);
 			guild.Members.Remove(self);
+			GvgOf(guild).Decks.RemoveAll(d => d.Player == p);
 			if (guild.Members.Count == 0) Guilds.Remove(guild.Id);
 			else if (self.Roll == GuildLeader) guild.Members.OrderBy(m => m.Roll).First().Roll = GuildLeader;
 			Log(guild, p.Account + " left the guild");
@@ -173,6 +174,7 @@ public sealed partial class StandInServer
 			if (self == null || target == null) return Fail(NotGuildMember, "not in this guild");
 			if (self.Roll == GuildMember || target == self || target.Roll < self.Roll) return Fail(IllegalArgument, "may not remove this member");
 			guild.Members.Remove(target);
+			GvgOf(guild).Decks.RemoveAll(d => d.Player == target.Player);
 			Log(guild, target.Player.Account + " was removed from the guild");
 			return Ok();
 		});
