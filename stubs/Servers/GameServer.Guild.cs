@@ -20,6 +20,7 @@ public sealed partial class StandInServer
 	public const int NotGuildMember = 2109;
 	public const int GuildFull = 2002;
 	public const int GuildAlreadyJoined = 2124;
+	public const int GuildAlreadyLeft = 2125;
 
 	public sealed class GameGuildMember
 	{
@@ -171,7 +172,8 @@ public sealed partial class StandInServer
 			var guild = GuildOf(p);
 			var self = guild?.Members.First(m => m.Player == p);
 			var target = guild?.Members.FirstOrDefault(m => m.Player.UserId == Int(form, "user_id"));
-			if (self == null || target == null) return Fail(NotGuildMember, "not in this guild");
+			if (self == null) return Fail(NotGuildMember, "not in this guild");
+			if (target == null) return Fail(GuildAlreadyLeft, "the member has already left the guild");
 			if (self.Roll == GuildMember || target == self || target.Roll < self.Roll) return Fail(IllegalArgument, "may not remove this member");
 			guild.Members.Remove(target);
 			GvgOf(guild).Decks.RemoveAll(d => d.Player == target.Player);
