@@ -20,6 +20,7 @@ public sealed partial class StandInServer
 	public const int NotGuildMember = 2109;
 	public const int GuildFull = 2002;
 	public const int GuildAlreadyJoined = 2124;
+	public const int GuildAlreadyLeft = 2125;
 
 	public sealed class GameGuildMember
 	{
@@ -77,9 +78,9 @@ public sealed partial class StandInServer
 				["guild_data"] = guild == null ? null : GuildData(guild, p),
 				["guild_shop_items"] = guild == null ? new List<object>() : guild.ShopItems.Values.ToList<object>(),
 				["guild_event"] = new List<object>(),
-				["guild_chain_reward"] = guild == null ? null : Take(ref GvgOf(guild).ChainReward),
-				["gvg_term_result"] = guild == null ? null : Take(ref GvgOf(guild).TermResult),
-				["gvg_season_result"] = guild == null ? null : Take(ref GvgOf(guild).SeasonResult),
+				["guild_chain_reward"] = guild == null ? null : Take(GvgOf(guild).ChainReward, p),
+				["gvg_term_result"] = guild == null ? null : Take(GvgOf(guild).TermResult, p),
+				["gvg_season_result"] = guild == null ? null : Take(GvgOf(guild).SeasonResult, p),
 				["guild_gvg_phase"] = guild == null ? 0 : GvgPhase,
 			});
 		});
@@ -160,6 +161,7 @@ public sealed partial class StandInServer
 			if (guild == null || Int(form, "user_id") != p.UserId) return Fail(NotGuildMember, "not in this guild");
 			var self = guild.Members.First(m => m.Player == p);
 			guild.Members.Remove(self);
+			GvgOf(guild).Decks.RemoveAll(d => d.Player == p);
 			if (guild.Members.Count == 0) Guilds.Remove(guild.Id);
 			else if (self.Roll == GuildLeader) guild.Members.OrderBy(m => m.Roll).First().Roll = GuildLeader;
 			Log(guild, p.Account + " left the guild");
@@ -170,9 +172,11 @@ public sealed partial class StandInServer
 			var guild = GuildOf(p);
 			var self = guild?.Members.First(m => m.Player == p);
 			var target = guild?.Members.FirstOrDefault(m => m.Player.UserId == Int(form, "user_id"));
-			if (self == null || target == null) return Fail(NotGuildMember, "not in this guild");
+			if (self == null) return Fail(NotGuildMember, "not in this guild");
+			if (target == null) return Fail(GuildAlreadyLeft, "the member has already left the guild");
 			if (self.Roll == GuildMember || target == self || target.Roll < self.Roll) return Fail(IllegalArgument, "may not remove this member");
 			guild.Members.Remove(target);
+			GvgOf(guild).Decks.RemoveAll(d => d.Player == target.Player);
 			Log(guild, target.Player.Account + " was removed from the guild");
 			return Ok();
 		});
@@ -289,13 +293,8 @@ public sealed partial class StandInServer
 		return MemberRow(guild, guild.Members.First(m => m.Player == p));
 	}
 
-	/// <summary>A result that is sent once: hands it out and forgets it.</summary>
-	static Dictionary<string, object> Take(ref Dictionary<string, object> result)
-	{
-		var taken = result;
-		result = null;
-		return taken;
-	}
+	/// <summary>A result that is sent once to each member: hands it out and forgets it.</summary>
+	static Dictionary<string, object> Take(Dictionary<GamePlayer, Dictionary<string, object>> results, GamePlayer p) => results.Remove(p, out var taken) ? taken : null;
 
 	static bool Matches(Dictionary<string, string> form, string key, int value) => Int(form, key) <= 0 || Int(form, key) == value;
 
