@@ -369,7 +369,8 @@ public sealed partial class StandInServer
 			| (Enumerable.Range(1, 3).Any(id => (int)DailyMission(p, id)["is_completed"] == 1 && (int)DailyMission(p, id)["is_received"] == 0) ? 0x8 : 0);
 		userData["new_badge_flags"] = Convert.ToInt32(userData.GetValueOrDefault("new_badge_flags", 0)) | badges;
 		// The player's GvG defence decks, by location and index (GameServer.GvG.cs).
-		userData["gvg_decks"] = GuildOf(p) == null ? new List<object>() : GvgOf(GuildOf(p)).Decks.Where(d => d.Player == p).Select(d => (object)new Dictionary<string, object> { ["location_id"] = d.LocationId, ["index"] = d.Index, ["deck"] = SortieShips(d) }).ToList();
+		var guild = GuildOf(p);
+		userData["gvg_decks"] = guild == null ? new List<object>() : GvgOf(guild).Decks.Where(d => d.Player == p).Select(d => (object)new Dictionary<string, object> { ["location_id"] = d.LocationId, ["index"] = d.Index, ["deck"] = SortieShips(d) }).ToList();
 		// Three decks of each type, with no ships until one is set.
 		userData["decks"] = new[] { 3, 4 }.SelectMany(type => state.GADecks.GetValueOrDefault(type)
 			?? Enumerable.Range(1, 3).Select(i => (object)new Dictionary<string, object> { ["type"] = type, ["index"] = i })).ToList();

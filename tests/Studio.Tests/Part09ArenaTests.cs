@@ -409,7 +409,8 @@ namespace Studio.Tests
 			var guildRanking = RankingWindow.OpenGuildRanking(GuildRankingCountTypeDef.GUILD_POINT, 0);
 			var top = Field<UIDynamicContent>(guildRanking, "m_total_ranking_list");
 			Frames(() => top.GetComponentsInChildren<RankingCell>().Any(c => Field<int>(c, "m_index") == 0 && Field<UILabel>(c, "m_guild_name").text == "arena-ranked"));
-			guilds.Remove(id);
+			// under the stand-in's lock: the client may still be asking for its data
+			lock (Field<object>(TestServers.Server, "stateLock")) guilds.Remove(id);
 			Host.Reset();
 		}
 
@@ -702,7 +703,7 @@ namespace Studio.Tests
 			Post(client, "chat/ChatSay.do", ("cat", ChatCategoryName.ALLIANCE), ("msg", "guild words"));
 			Post(client, "chat/ChatSay.do", ("cat", ChatCategoryName.ALL), ("msg", "unfair words"));
 			Frames(() => chat.MessageList.Any(m => m.user_id == rival.UserId));
-			guilds.Remove(id);
+			lock (Field<object>(TestServers.Server, "stateLock")) guilds.Remove(id);
 			long said = chat.MessageList.Single(m => m.user_id == rival.UserId).uid;
 			// The all tab, then the channel tab again: a message sent goes to the channel.
 			Tap(Field<UIToggle>(tabs.GetValue(1), "m_toggle"));
@@ -731,7 +732,9 @@ namespace Studio.Tests
 			var (rival, client) = OtherPlayer("arena-chat-rooms");
 			for (int chan = 0; chan < 20; chan++)
 			{
+				// made, or joined where an earlier test's player made it
 				Post(client, "chat/ChatGroupRoomCreate.do", ("chan", chan.ToString()), ("title", ""));
+				Post(client, "chat/ChatGroupRoomJoin.do", ("chan", chan.ToString()));
 				Post(client, "chat/ChatSay.do", ("cat", ChatCategoryName.CHANNEL), ("chan", chan.ToString()), ("msg", "room " + chan));
 			}
 			TestBoot.IntoHomePort();
@@ -764,7 +767,7 @@ namespace Studio.Tests
 			Field<UIInput>(log, "m_input").value = "for the guild";
 			Tap(Field<UIButton>(log, "m_send_button"));
 			Frames(() => self.GuildPoint == Servers.StandInServer.GuildChatPoint && guilds[id].GuildPoint == Servers.StandInServer.GuildChatPoint);
-			guilds.Remove(id);
+			lock (Field<object>(TestServers.Server, "stateLock")) guilds.Remove(id);
 			Host.Reset();
 		}
 
