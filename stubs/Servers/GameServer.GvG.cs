@@ -274,7 +274,7 @@ public sealed partial class StandInServer
 		{
 			["ranking_id"] = rankingId, ["start_time"] = NowMsec(), ["end_time"] = NowMsec() + RankingTermMsec,
 			["start_reward_time"] = NowMsec() + RankingTermMsec, ["end_reward_time"] = NowMsec() + 2 * RankingTermMsec,
-			["top_guilds"] = rows.ToList<object>(), ["near_guilds"] = rows.Where(r => (int)r["guild_id"] == GuildOf(p)?.Id).ToList<object>(),
+			["top_guilds"] = rows.ToList<object>(), ["near_guilds"] = Around(ranked, GuildOf(p)).Select(g => (object)rows[ranked.IndexOf(g)]).ToList(),
 			["reward_guilds"] = new[] { (1, 1), (2, 2), (3, Math.Max(3, Guilds.Count)) }.Select(r => (object)new Dictionary<string, object>
 			{
 				["start_rank"] = r.Item1, ["end_rank"] = r.Item2, ["items"] = new[] { Item(ChainRankReward(r.Item1)) },
