@@ -185,7 +185,8 @@ public sealed partial class StandInServer
 			gvgAttacks.Remove(Int(form, "attack_id"));
 			bool success = Int(form, "is_success") == 1;
 			var robbed = GvgOf(rival).PointRobbed;
-			int point = success ? Math.Min(Int(form, "get_point"), GvgLocationPoint - robbed.GetValueOrDefault(location)) : 0;
+			// the boxes of the ships sunk count won or lost, as the client's result shows them
+			int point = Math.Min(Int(form, "get_point"), GvgLocationPoint - robbed.GetValueOrDefault(location));
 			robbed[location] = robbed.GetValueOrDefault(location) + point;
 			GvgOf(guild).Point += point;
 			var log = BattleLog(p, nextUniqueId++, location, success, point, rival.Name);
