@@ -186,7 +186,8 @@ public sealed partial class StandInServer
 			var self = guild?.Members.First(m => m.Player == p);
 			var target = guild?.Members.FirstOrDefault(m => m.Player.UserId == Int(form, "user_id"));
 			int roll = Int(form, "roll_status");
-			if (self == null || target == null) return Fail(NotGuildMember, "not in this guild");
+			if (self == null) return Fail(NotGuildMember, "not in this guild");
+			if (target == null) return Fail(GuildAlreadyLeft, "the member has already left the guild");
 			if (self.Roll == GuildMember || target == self || target.Roll == GuildLeader || (roll == GuildLeader && self.Roll != GuildLeader) || (roll != GuildLeader && roll != GuildSubLeader && roll != GuildMember))
 				return Fail(IllegalArgument, "only the leader hands on the lead; sub-leaders appoint sub-leaders and members");
 			if (roll == GuildLeader) self.Roll = GuildMember;
