@@ -348,6 +348,8 @@ public class Guild
 						s_guild_shop_items = _response.guild_shop_items;
 						s_event_campaign = _response.guild_event;
 						s_guild_chain_reward = _response.guild_chain_reward;
+						s_gvg_term_result = _response.gvg_term_result;
+						s_gvg_season_result = _response.gvg_season_result;
 					}
 				}
 
