@@ -603,14 +603,8 @@ namespace Studio.Tests
 			TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone, 12000);
 			SingletonBase<TutorialManager>.Instance.ForceSuspendTutorial();
 			int before = TestServers.Server.ArenaOf(player).LeaguePoint;
-			BtlMain earlier = BtlMain.GetBtlMain();	// an earlier test's battle
-			BtlStart.GetPvPOpponent(false);
-			FramesUntil(() => SortieSelectWindow.Instance != null);
-			AutoSelect(SortieSelectWindow.Instance);
-			Tap(SortieSelectWindow.Instance, "m_start_button");
-			FramesUntil(() => BtlMain.GetBtlMain() != earlier && BtlMain.GetBtlMain()?.m_mode == BATTLE_MODE.PVP_GA_SELECT_ENEMY);
+			BtlMain earlier = IntoPvPEnemySelect();
 			// the next enemy button's dialog: its yes pays the next search's gold and the battle goes on against the next opponent
-			earlier = BtlMain.GetBtlMain();
 			long gold = player.Gold;
 			Tap(BtlUI.Instance, "m_select_btn");
 			Host.Frame();
@@ -630,6 +624,19 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
+		// From the home port, the PvP window's search as BtlStart makes it: the sortie's auto decks are
+		// started, and the battle waits on its enemy select; gives that battle.
+		static BtlMain IntoPvPEnemySelect()
+		{
+			BtlMain earlier = BtlMain.GetBtlMain();	// an earlier test's battle
+			BtlStart.GetPvPOpponent(false);
+			FramesUntil(() => SortieSelectWindow.Instance != null);
+			AutoSelect(SortieSelectWindow.Instance);
+			Tap(SortieSelectWindow.Instance, "m_start_button");
+			FramesUntil(() => BtlMain.GetBtlMain() != earlier && BtlMain.GetBtlMain()?.m_mode == BATTLE_MODE.PVP_GA_SELECT_ENEMY);
+			return BtlMain.GetBtlMain();
+		}
+
 		// Jobs 3 and 4 for a PvP battle lost after a quest (the quest the map's quest list set last
 		// stays set, the test's own call): the fleet sunk (by the test), no continue is offered (a
 		// continue is a quest battle's), and the result shows the league points the loss took.
@@ -645,13 +652,7 @@ namespace Studio.Tests
 			TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone, 12000);
 			SingletonBase<TutorialManager>.Instance.ForceSuspendTutorial();
 			QuestUtil.SetLastQuest(1);
-			BtlMain earlier = BtlMain.GetBtlMain();
-			BtlStart.GetPvPOpponent(false);
-			FramesUntil(() => SortieSelectWindow.Instance != null);
-			AutoSelect(SortieSelectWindow.Instance);
-			Tap(SortieSelectWindow.Instance, "m_start_button");
-			FramesUntil(() => BtlMain.GetBtlMain() != earlier && BtlMain.GetBtlMain()?.m_mode == BATTLE_MODE.PVP_GA_SELECT_ENEMY);
-			BtlMain battle = BtlMain.GetBtlMain();
+			BtlMain battle = IntoPvPEnemySelect();
 			Tap(BtlUI.Instance, "m_start_btn");
 			FramesUntil(() => battle.m_mode == BATTLE_MODE.BATTLE);
 			foreach (Ship ship in battle.GetBtlPlayer(PLAYER_TYPE.PLAYER).m_ship) {
