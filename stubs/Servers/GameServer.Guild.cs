@@ -109,7 +109,7 @@ public sealed partial class StandInServer
 		Game("game/GuildJoinRequest.do", true, (form, p) =>
 		{
 			if (!Guilds.TryGetValue(Int(form, "guild_id"), out var guild)) return Fail(DataNotExist, "no such guild");
-			if (GuildOf(p) != null) return Fail(IllegalArgument, "already in a guild");
+			if (GuildOf(p) != null) return Fail(GuildAlreadyJoined, "already in a guild");
 			if (guild.Members.Count >= GuildMaxMembers) return Fail(GuildFull, "the guild is full");
 			guild.Pending.RemoveAll(m => m.Player == p);
 			var member = NewMember(p, form, GuildMember);
