@@ -1816,6 +1816,7 @@ public class BtlMain : SceneObject
 	 */
 	public void NextEnemy()
 	{
+		SceneManager.CurrentScene.stack = false;	// the next battle replaces this one: no place to come back to
 		SceneManager.ChangeScene( "next_enemy", SceneManager.Type.Object, false, false );
 	}
 
@@ -1827,6 +1828,7 @@ public class BtlMain : SceneObject
 		GameWork.s_btl_start_data.round++;
 
 		BtlStart.SetGrandAreanaNextBattle();
+		SceneManager.CurrentScene.stack = false;	// as NextEnemy
 		SceneManager.ChangeScene( "next_enemy", SceneManager.Type.Object, false, false );
 		ChangeMode( BATTLE_MODE.NEXT_ROUND_LOOP );
 	}

@@ -621,6 +621,7 @@ namespace Studio.Tests
 			int after = TestServers.Server.ArenaOf(player).LeaguePoint;
 			Assert.Equal(before + StandInServer.PvPWinPoint, after);
 			Assert.Equal(after + " ([ffff00]+" + StandInServer.PvPWinPoint + "[-])", result.m_rank_point_label.text);
+			Assert.Equal(new[] { "sim" }, ScenesAfterTheResult());
 			Host.Reset();
 		}
 
@@ -706,7 +707,26 @@ namespace Studio.Tests
 			Assert.True(result.IsWin);
 			Assert.Equal(new[] { 1, 1, -1 }, GameWork.s_btl_start_data.ga_win);
 			Assert.Equal(before + StandInServer.PvPWinPoint, TestServers.Server.ArenaOf(p).LeaguePoint);
+			// the result's next goes back to the home port, not into the battle scene the rounds replaced
+			Assert.Equal(new[] { "sim" }, ScenesAfterTheResult());
 			Host.Reset();
+		}
+
+		// Taps the result's next button until the home port is reached; gives the scenes passed on the way.
+		static string[] ScenesAfterTheResult()
+		{
+			var seen = new System.Collections.Generic.List<string>();
+			FramesUntil(() => {
+				if (BtlMain.GetBtlMain()?.m_ui_result?.m_next_button.gameObject.activeInHierarchy == true) {
+					Tap(BtlMain.GetBtlMain().m_ui_result, "m_next_button");
+				}
+				string scene = SceneManager.CurrentScene?.name;
+				if (scene != "next_enemy" && (seen.Count == 0 || seen[^1] != scene)) {
+					seen.Add(scene);
+				}
+				return scene == "sim" && SceneManager.IsDone;
+			});
+			return seen.ToArray();
 		}
 	}
 }
