@@ -263,7 +263,7 @@ namespace Studio.Tests
 		// Job 1: the PvP menu's ranking button opens the league window, which takes the league's term
 		// and lists its players by point, the player first once on top, another's row opening that
 		// player's info; the league's reward button lists its rewards, its replay log button the
-		// league's battles, one replayed from its log.
+		// league's battles, one replayed from its log (one that can't be, locked).
 		[Fact]
 		public void LeagueWindowFromThePvPMenuListsTheTermsPlayersByPoint()
 		{
@@ -300,9 +300,13 @@ namespace Studio.Tests
 				["atk_player"] = new Dictionary<string, object> { ["user_id"] = p.UserId, ["name"] = p.Account, ["level"] = 1, ["is_win"] = 1, ["rank"] = 1 },
 				["def_player"] = new Dictionary<string, object> { ["user_id"] = 1, ["name"] = "defender", ["level"] = 1, ["is_win"] = 0, ["rank"] = 2 },
 				["pvp_log"] = new Dictionary<string, object> { ["replay_cmd"] = "league battle", ["atk_party"] = p.Ships, ["def_party"] = p.Ships } });
+			// ... and one that can't be replayed, whose replay button is locked.
+			logs.Add(new Dictionary<string, object>(logs[0]) { ["log_id"] = 2L, ["can_replay"] = 0 });
 			Tap(Field<UIButton>(Live<UILeagueButton>().Single(b => b.name == "m_button_replaylog"), "m_button"));
-			Frames(() => Live<LeagueReplayLogCell>().Length == 1);
-			Tap(Field<UIButton>(Live<LeagueReplayLogCell>()[0], "m_button_replay"));
+			Frames(() => Live<LeagueReplayLogCell>().Length == 2);
+			var cells = Live<LeagueReplayLogCell>().OrderBy(c => Field<SvLeagueReplayLog>(c, "m_replay_log").log_id).ToArray();
+			Assert.False(Field<UIButton>(cells[1], "m_button_replay").isEnabled);
+			Tap(Field<UIButton>(cells[0], "m_button_replay"));
 			Assert.Equal("league battle", GameWork.s_btl_start_data.replay_cmd);
 			logs.Clear();
 			TestServers.Server.ArenaOf(p).LeaguePoint = 0;
