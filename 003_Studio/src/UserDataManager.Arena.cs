@@ -97,7 +97,15 @@ public partial class UserDataManager
 	{
 		foreach ( SvShipAllData ship in s_ships.Values )
 		{
-			ship.sortie_index = 0;
+			ship.sortie_index = -1;
+			foreach ( SvSoldierTeamObj soldier in ship.soldiers ?? new SvSoldierTeamObj[0] )
+			{
+				SvUserHeroData on_board;
+				if ( soldier?.hero != null && s_heroes.TryGetValue( soldier.hero.user_hero_id, out on_board ) )
+				{
+					RemoveHeroFromShip( ship.key, on_board );
+				}
+			}
 		}
 		if ( deck == null )
 		{
@@ -114,7 +122,7 @@ public partial class UserDataManager
 			SvUserHeroData hero;
 			if ( sortie.hero_id != 0 && s_heroes.TryGetValue( sortie.hero_id, out hero ) )
 			{
-				hero.user_ship_id = ship.key;
+				InsertHeroToShip( ship.key, hero, null );
 			}
 		}
 	}

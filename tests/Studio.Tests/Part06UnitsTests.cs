@@ -564,6 +564,34 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
+		// Job 4, a deck edited: a grand arena defence deck filled by the setting's auto button (each
+		// deck the flagship with its own hero) and opened by its edit button shows in the sortie
+		// window that deck alone: the flagship with the deck's hero, not every ship of the fleet.
+		[Fact]
+		public void AGrandArenaDeckOpenedForEditShowsItsShipAndHero()
+		{
+			var player = TestBoot.IntoHomePort();
+			for (int i = 1; i <= 2; i++)
+				player.Heroes.Add(new System.Collections.Generic.Dictionary<string, object>(player.Heroes[0]) { ["user_hero_id"] = 900000L + player.UserId * 10 + i });
+			player.Ships.Add(new System.Collections.Generic.Dictionary<string, object> { ["key"] = 9101L, ["ship_id"] = 2, ["level"] = 1, ["sortie_index"] = -1, ["pos_x"] = 0.0, ["pos_y"] = 0.0, ["soldiers"] = new System.Collections.Generic.List<object>(), ["objdata"] = new System.Collections.Generic.List<object>() });
+			Host.Reset();	// a restart takes the new heroes and ship in
+			TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone && SimMain.GetSimMain().IsSceneLoadCompleted());
+			var pvp = PvPBattleSelectWindow.Open(null);
+			Host.Frame();
+			pvp.GAMenu.m_defense_button.gameObject.SendMessage("OnClick");
+			var setting = GrandAreanaSettingWindow.Instance;
+			Host.Frame();
+			Field<UIEventListener>(setting, "m_button_auto").gameObject.SendMessage("OnClick");
+			SvSortieShipData deck = Assert.Single(UserDataManager.DeckList[GameDef.DECK_TYPE_GA_DEFENCE][0].deck);
+
+			Field<UIEventListener>(Field<GrandAreanaDeck[]>(setting, "m_deck")[0], "m_button_deck_select").gameObject.SendMessage("OnClick");
+			FramesUntil(() => SortieSelectWindow.Instance != null);
+			SvShipAllData shown = Assert.Single(Field<System.Collections.IList>(SortieSelectWindow.Instance, "m_selected_object_list").Cast<SortieShip>()).m_sv_ship_all_data;
+			Assert.Equal(deck.ship_id, shown.key);
+			Assert.Equal(deck.hero_id, shown.soldiers[0].hero.user_hero_id);
+			Host.Reset();
+		}
+
 		// Job 6: the home port's training landmark, tapped, opens the compose scene
 		// on its top page; the top's job change button goes on to the job change step, whose page
 		// alone is shown.

@@ -959,7 +959,7 @@ namespace Studio.Tests
 			var backup = UserDataManager.BackupUserShip().ToArray();
 
 			UserDataManager.SetUserShipFromSortieShipData(new[] { new SvSortieShipData { ship_id = 2, sortie_index = 1, hero_id = 20 }, new SvSortieShipData { ship_id = 99, sortie_index = 2 } });
-			Assert.Equal(0, UserDataManager.Ships[1].sortie_index);
+			Assert.Equal(-1, UserDataManager.Ships[1].sortie_index);
 			Assert.Equal(1, UserDataManager.Ships[2].sortie_index);
 			Assert.Equal(2, UserDataManager.Heroes[20].user_ship_id);
 
@@ -969,7 +969,7 @@ namespace Studio.Tests
 			Assert.Equal(1, UserDataManager.Heroes[10].user_ship_id);
 
 			UserDataManager.SetUserShipFromSortieShipData(null);
-			Assert.All(UserDataManager.Ships.Values, ship => Assert.Equal(0, ship.sortie_index));
+			Assert.All(UserDataManager.Ships.Values, ship => Assert.Equal(-1, ship.sortie_index));
 		}
 
 		// Logs and rankings: an opened row shows its details and moves the rows under it down.
