@@ -564,9 +564,9 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
-		// Job 4, a deck edited: a grand arena defence deck filled by the setting's auto button (each
-		// deck the flagship with its own hero) and opened by its edit button shows in the sortie
-		// window that deck alone: the flagship with the deck's hero, not every ship of the fleet.
+		// Job 4, a deck edited: the second grand arena defence deck filled by the setting's auto button
+		// (each deck the flagship with its own hero) and opened by its edit button shows in the sortie
+		// window that deck alone: the flagship with that deck's hero, not every ship of the fleet.
 		[Fact]
 		public void AGrandArenaDeckOpenedForEditShowsItsShipAndHero()
 		{
@@ -582,9 +582,9 @@ namespace Studio.Tests
 			var setting = GrandAreanaSettingWindow.Instance;
 			Host.Frame();
 			Field<UIEventListener>(setting, "m_button_auto").gameObject.SendMessage("OnClick");
-			SvSortieShipData deck = Assert.Single(UserDataManager.DeckList[GameDef.DECK_TYPE_GA_DEFENCE][0].deck);
+			SvSortieShipData deck = Assert.Single(UserDataManager.DeckList[GameDef.DECK_TYPE_GA_DEFENCE][1].deck);
 
-			Field<UIEventListener>(Field<GrandAreanaDeck[]>(setting, "m_deck")[0], "m_button_deck_select").gameObject.SendMessage("OnClick");
+			Field<UIEventListener>(Field<GrandAreanaDeck[]>(setting, "m_deck")[1], "m_button_deck_select").gameObject.SendMessage("OnClick");
 			FramesUntil(() => SortieSelectWindow.Instance != null);
 			SvShipAllData shown = Assert.Single(Field<System.Collections.IList>(SortieSelectWindow.Instance, "m_selected_object_list").Cast<SortieShip>()).m_sv_ship_all_data;
 			Assert.Equal(deck.ship_id, shown.key);
