@@ -42,7 +42,7 @@ public class MapExpedition : MapBase
 		}
 		else
 		{
-			MapQuestClearDirection.Open(false, false, 0, 0, null, Localization.Get("QUEST_CLEAR_EXPEDITION"), 0, 0, null);
+			MapQuestClearDirection.Open(false, false, 0, 0, rep => SetNomalState(), Localization.Get("QUEST_CLEAR_EXPEDITION"), 0, 0, null);
 		}
 	}
 

@@ -679,10 +679,13 @@ namespace Studio.Tests
 		}
 
 		/// <summary>The expedition map, opened from the event area window once its quest is won: started over from its
-		/// reset button while resets are left (then the button is off), its first hub's tap opening the sortie for its quest again.</summary>
+		/// reset button while resets are left (then the button is off), its first hub's tap opening the sortie for its quest again;
+		/// the battle won with a helper, the chart shows the quest's clear and the expedition's, and once they are tapped away it takes taps again.</summary>
 		[Fact]
 		public void TheExpeditionMapIsResetFromItsButtonAndItsHubOpensTheSortie()
 		{
+			// Another player, who helps.
+			Login("dev-part05-helper-" + Guid.NewGuid().ToString("N"));
 			var player = TestBoot.IntoHomePort();
 			// The test's own calls: the expedition area is open to the player, its quest 6 won, the in-game tutorials done.
 			player.Home.Areas.Add(200);
@@ -705,9 +708,22 @@ namespace Studio.Tests
 			Assert.False(reset.GetComponent<UIButton>().isEnabled);
 
 			Tap(map.m_map_func.GetHubIconObject(200, 1).GetComponent<MapHubContainer>().m_icon_button_object);
-			TestBoot.RunUntil(seen => SortieSelectWindow.Instance != null, 600);
-			Assert.NotNull(SortieSelectWindow.Instance);
+			Tap(RecommendedDeckStartButton());
 			Assert.Equal(6, QuestUtil.GetLastQuestId());
+			HeroIcon helper = null;
+			TestBoot.RunUntil(seen => (helper = UnityEngine.Object.FindObjectsOfType<SortieHelperCell>().Select(c => c.GetComponentInChildren<HeroIcon>()).FirstOrDefault(i => i != null)) != null, 600);
+			Tap(((Component)typeof(IconBase).GetField("m_ui_button", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(helper)).gameObject);
+			// Won, with no friend request sent; back on the chart, both clears are tapped away.
+			TestBoot.RunUntil(seen => { UnityEngine.Object.FindObjectsOfType<UIResultFriend>().FirstOrDefault()?.OnClickClose(null);
+				return seen.Contains("battle") && seen[seen.Count - 1] == "expedition_map" && SceneManager.IsDone && UnityEngine.Object.FindObjectsOfType<MapQuestClearDirection>().Any(); }, 3000);
+			for (int i = 0; i < 2; i++) {
+				MapQuestClearDirection clear = UnityEngine.Object.FindObjectsOfType<MapQuestClearDirection>().Single();
+				clear.m_close_button.onClick(clear.gameObject);
+				Host.Frame();
+			}
+			map = SingletonBase<MapMain>.Instance;
+			Tap(map.m_map_ui.m_obj_event_button);
+			Assert.NotEmpty(UnityEngine.Object.FindObjectsOfType<MapRegularEventAreaCell>());
 		}
 
 		/// <summary>The treasure chest map, opened from the event area window while its campaign runs: today's boss
@@ -824,7 +840,8 @@ namespace Studio.Tests
 			finally { player.Campaigns.Clear(); }
 		}
 
-		static void RaidWithItsKeysHeld(Servers.StandInServer.GamePlayer player)
+		// The sortie once open: its recommended deck chosen from the auto button; gives its start button.
+		static GameObject RecommendedDeckStartButton()
 		{
 			TestBoot.RunUntil(seen => SortieSelectWindow.Instance != null, 600);
 			SortieSelectWindow window = SortieSelectWindow.Instance;
@@ -834,10 +851,16 @@ namespace Studio.Tests
 			Host.Frame();
 			Tap(((DialogBase)Part("m_auto_select_dialog")).m_noYes.m_btn_accept.gameObject);
 			TestBoot.RunUntil(seen => UserDataManager.Ships.Values.Any(s => s.sortie_index != -1 && s.soldiers.Length > 0), 600);
+			return ((Component)Part("m_start_button")).gameObject;
+		}
+
+		static void RaidWithItsKeysHeld(Servers.StandInServer.GamePlayer player)
+		{
+			GameObject start = RecommendedDeckStartButton();
 			long gold = player.Gold;
 			int stamina = player.Home.Stamina;
 			long full = player.Home.StaminaMaxTime;
-			Tap(((Component)Part("m_start_button")).gameObject);
+			Tap(start);
 			Assert.Contains("battle", TestBoot.RunUntil(seen => seen.Contains("battle") && player.ItemNum(90, 0) == 0, 1200));
 			Assert.Equal(0, player.ItemNum(90, 0));
 			Assert.Equal(new[] { "battle", "event_map" }, TestBoot.RunUntil(seen => seen.Contains("event_map") && SceneManager.IsDone, 3000));
