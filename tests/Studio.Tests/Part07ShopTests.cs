@@ -390,8 +390,8 @@ namespace Studio.Tests
 
 		// Job 5: the presents received one by one from their cells, a message too (it holds nothing
 		// and is gone), empty the box: the gold, stamina and free gacha point presents are the
-		// player's gold, stamina and free gacha points, nothing is listed and the all button has
-		// nothing to offer.
+		// player's gold, stamina and free gacha points, nothing is listed, the "no present" label
+		// shows (not while presents are listed) and the all button has nothing to offer.
 		[Fact]
 		public void ThePresentBoxIsEmptiedOneByOneFromItsCells()
 		{
@@ -406,15 +406,18 @@ namespace Studio.Tests
 			int points = player.FreeGachaPoint;
 			PresentCell[] Listed(PresentBoxWindow w) => w.GetComponentsInChildren<PresentCell>().Where(c => Field<SvPresent>(c, "m_message") != null).ToArray();
 			var window = PresentBoxWindow.CreateAndOpen();
+			var none = Field<UILabel>(window, "m_no_present_label").gameObject;
 			for (int left = 4; left > 0; left--)
 			{
 				Until(() => Listed(window).Length == left, "the presents left are not listed");
+				Assert.False(none.activeSelf);
 				Field<UIButton>(Listed(window)[0], "m_receive_btn").SendMessage("OnClick");
 				Until(() => player.Presents.Count == left - 1, "the present was not received");
 			}
 			Assert.Equal((gold + 500, 15, points + 10), (player.Gold, player.Home.Stamina, player.FreeGachaPoint));
 			Until(() => UserDataManager.Param.gold == gold + 500 && UserDataManager.Param.stamina == 15 && UserDataManager.Param.free_gacha_point == points + 10, "the gold, stamina and points are not the player's");
 			Until(() => Listed(window).Length == 0 && Field<object>(window, "m_all_recieve_type").ToString() == "NO_PRESENT", "the box is not shown empty");
+			Assert.True(none.activeSelf);
 			Assert.False(Field<UIButton>(window, "m_all_recieve_btn").isEnabled);
 		}
 
