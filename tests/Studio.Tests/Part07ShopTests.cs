@@ -208,7 +208,7 @@ namespace Studio.Tests
 		}
 
 		// Job 6: on a new day's start (the eighth, which begins the week's calendar again) the home
-		// port's queue fetches the bonus, opens the calendar and the got window, and the bonus lands
+		// port's queue fetches the bonus, opens the calendar (each day's reward counted) and the got window, and the bonus lands
 		// in the presents; an event's login bonus due comes next in its own window, its reward in the
 		// presents too; a start later that day asks nothing; the event's next day brings its next day's.
 		[Fact]
@@ -221,6 +221,8 @@ namespace Studio.Tests
 			int day = player.LoginBonusDay, presents = player.Presents.Count;
 			Restart();
 			Until(() => Shown<LoginBonusGotWindow>() != null, "no bonus window");
+			// Each day of the calendar shows its reward's count.
+			Assert.Equal(Enumerable.Repeat("×1", 7), Shown<LoginBonusWindow>().GetComponentsInChildren<ItemIconLoginBonus>().Select(d => Field<UILabel>(d, "m_login_num").text));
 			Assert.Equal(day + 1, player.LoginBonusDay);
 			Assert.Equal(presents + 1, player.Presents.Count);
 			Assert.Equal(1, LoginBonus.received_bonus.seq_no);
