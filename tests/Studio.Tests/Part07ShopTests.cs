@@ -208,7 +208,7 @@ namespace Studio.Tests
 		}
 
 		// Job 6: on a new day's start (the eighth, which begins the week's calendar again) the home
-		// port's queue fetches the bonus, opens the calendar and the got window, and the bonus lands
+		// port's queue fetches the bonus, opens the calendar (each day's reward counted) and the got window, and the bonus lands
 		// in the presents; an event's login bonus due comes next in its own window, its reward in the
 		// presents too; a start later that day asks nothing; the event's next day brings its next day's.
 		[Fact]
@@ -221,6 +221,8 @@ namespace Studio.Tests
 			int day = player.LoginBonusDay, presents = player.Presents.Count;
 			Restart();
 			Until(() => Shown<LoginBonusGotWindow>() != null, "no bonus window");
+			// Each day of the calendar shows its reward's count.
+			Assert.Equal(Enumerable.Repeat("×1", 7), Shown<LoginBonusWindow>().GetComponentsInChildren<ItemIconLoginBonus>().Select(d => Field<UILabel>(d, "m_login_num").text));
 			Assert.Equal(day + 1, player.LoginBonusDay);
 			Assert.Equal(presents + 1, player.Presents.Count);
 			Assert.Equal(1, LoginBonus.received_bonus.seq_no);
@@ -390,8 +392,8 @@ namespace Studio.Tests
 
 		// Job 5: the presents received one by one from their cells, a message too (it holds nothing
 		// and is gone), empty the box: the gold, stamina and free gacha point presents are the
-		// player's gold, stamina and free gacha points, nothing is listed and the all button has
-		// nothing to offer.
+		// player's gold, stamina and free gacha points, nothing is listed, the "no present" label
+		// shows (not while presents are listed) and the all button has nothing to offer.
 		[Fact]
 		public void ThePresentBoxIsEmptiedOneByOneFromItsCells()
 		{
@@ -406,15 +408,18 @@ namespace Studio.Tests
 			int points = player.FreeGachaPoint;
 			PresentCell[] Listed(PresentBoxWindow w) => w.GetComponentsInChildren<PresentCell>().Where(c => Field<SvPresent>(c, "m_message") != null).ToArray();
 			var window = PresentBoxWindow.CreateAndOpen();
+			var none = Field<UILabel>(window, "m_no_present_label").gameObject;
 			for (int left = 4; left > 0; left--)
 			{
 				Until(() => Listed(window).Length == left, "the presents left are not listed");
+				Assert.False(none.activeSelf);
 				Field<UIButton>(Listed(window)[0], "m_receive_btn").SendMessage("OnClick");
 				Until(() => player.Presents.Count == left - 1, "the present was not received");
 			}
 			Assert.Equal((gold + 500, 15, points + 10), (player.Gold, player.Home.Stamina, player.FreeGachaPoint));
 			Until(() => UserDataManager.Param.gold == gold + 500 && UserDataManager.Param.stamina == 15 && UserDataManager.Param.free_gacha_point == points + 10, "the gold, stamina and points are not the player's");
 			Until(() => Listed(window).Length == 0 && Field<object>(window, "m_all_recieve_type").ToString() == "NO_PRESENT", "the box is not shown empty");
+			Assert.True(none.activeSelf);
 			Assert.False(Field<UIButton>(window, "m_all_recieve_btn").isEnabled);
 		}
 
