@@ -40,6 +40,12 @@ public class ChatFriendWindow : WindowContentBase
 		if (m_report_button != null) UIEventListener.Get(m_report_button.gameObject).onClick = (go) => ReportUnfair();
 	}
 
+	protected override void OnClosed()
+	{
+		base.OnClosed();
+		DestroyWindow();
+	}
+
 	public void RequestFriend()
 	{
 		FriendUtil.CreateRequestFriend(m_Connector, (success, response) =>

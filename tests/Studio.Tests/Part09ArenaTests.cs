@@ -671,7 +671,7 @@ namespace Studio.Tests
 		// chat button's log window keeps its send button off while only blanks are typed, and a
 		// message sent from it comes back in its list, its cell showing it (not on the all tab), and one sent after the
 		// all tab and the channel tab again goes to the channel; another player's message is received, and
-		// the chat's friend dialog reports it as unfair; its message to its own guild is not received.
+		// the chat's friend dialog reports it as unfair and, its hide confirmed, is gone; its message to its own guild is not received.
 		[Fact]
 		public void ChatListsRoomsSendsReceivesAndReportsAMessage()
 		{
@@ -726,6 +726,11 @@ namespace Studio.Tests
 			Assert.Equal("arena-chat-rival", Field<UILabel>(Live<ChatFriendWindow>()[0], "m_name_label").text);
 			Tap(Field<UIButton>(Live<ChatFriendWindow>()[0], "m_report_button"));
 			Frames(() => TestServers.Server.ChatReports.Contains(said));
+			// Its hide button, confirmed, closes the dialog, which is then gone from the scene.
+			Tap(Field<UIButton>(Live<ChatFriendWindow>()[0], "m_hide_button"));
+			Host.Frame();
+			Tap(Live<DialogBase>().Single().m_confirm.m_btn_accept);
+			Frames(() => Live<ChatFriendWindow>().Length == 0);
 			client.Dispose();
 			Host.Reset();
 		}
