@@ -163,6 +163,8 @@ public class OptionSNSLogin : WindowContentBase {
 																				// first one.
 																				action = delegate()
 																				{
+																					// Cleared first: the bind sent below sets its own reply's action, which may come before this one ends.
+																					action = null;
 																					SystemFunction.ShowIndicator(false, Spinner.Msg.Connecting);	
 																					
 																					UIManager.UnlockTouch();
@@ -195,8 +197,6 @@ public class OptionSNSLogin : WindowContentBase {
 																					{
 																						this.WebRequestCheck( response.status, "SendCheckOpenID" );
 																					}
-
-																					action = null;																
 																				};																				
 																			} 
 		,true
