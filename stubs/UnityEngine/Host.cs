@@ -52,12 +52,15 @@ namespace UnityEngine
 		/// <summary>Runs one frame of the game (OnGUI once, after LateUpdate).</summary>
 		public static void Frame(float deltaTime = 1f / 30f)
 		{
-			// A frame in Unity takes wall time: while a request is under way a frame takes a
-			// millisecond at least, so a time-out counted in game time (the file list's 15 s) is
-			// not over before the server can answer.
-			if (WWW.AnyPending) {
-				System.Threading.Thread.Sleep(1);
-			}
+			// A frame in Unity takes wall time: while a request is under way a frame waits for it up
+			// to its own length, so a time-out counted in game time (the file list's 15 s) is not
+			// over before the server can answer.
+			var frameWatch = System.Diagnostics.Stopwatch.StartNew();
+			do {
+				if (WWW.AnyPending) {
+					System.Threading.Thread.Sleep(1);
+				}
+			} while (WWW.AnyPending && frameWatch.Elapsed.TotalSeconds < deltaTime);
 			Time.Advance(deltaTime);
 			LoadLevels();
 			foreach (MonoBehaviour mb in s_behaviours.ToArray()) {
