@@ -56,11 +56,9 @@ namespace UnityEngine
 			// to its own length, so a time-out counted in game time (the file list's 15 s) is not
 			// over before the server can answer.
 			var frameWatch = System.Diagnostics.Stopwatch.StartNew();
-			do {
-				if (WWW.AnyPending) {
-					System.Threading.Thread.Sleep(1);
-				}
-			} while (WWW.AnyPending && frameWatch.Elapsed.TotalSeconds < deltaTime);
+			while (WWW.AnyPending && frameWatch.Elapsed.TotalSeconds < deltaTime) {
+				System.Threading.Thread.Sleep(1);
+			}
 			Time.Advance(deltaTime);
 			LoadLevels();
 			foreach (MonoBehaviour mb in s_behaviours.ToArray()) {
