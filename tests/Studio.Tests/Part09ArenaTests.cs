@@ -315,11 +315,14 @@ namespace Studio.Tests
 		}
 
 		// Job 1: the grand arena league window's battle button opens the attack setting, whose ranking
-		// button opens the league window again in place of the one before, every time.
+		// button opens the league window again in place of the one before, every time; a player's info there visits the player.
 		[Fact]
 		public void LeagueWindowOpenedFromTheSettingReplacesTheOneBefore()
 		{
 			TestBoot.IntoHomePort();
+			var (other, client) = OtherPlayer("arena-league-visited");
+			client.Dispose();
+			TestServers.Server.ArenaOf(other).LeaguePoint = 3000000;
 			var window = PvPBattleSelectWindow.Open(null);
 			Host.Frame();
 			Tap(Field<UIEventListener>(window.GAMenu, "m_ranking_button"));
@@ -331,6 +334,14 @@ namespace Studio.Tests
 				Field<UIEventListener>(GrandAreanaSettingWindow.Instance, "m_button_ranking").onClick(null);
 				Frames(() => league == null && Live<LeagueRankingWindow>().Length == 1);
 			}
+			// Another player's info: its visit button goes to that player's home port.
+			Frames(() => Live<LeagueRankingCell>().Any(c => Field<UILabel>(c, "m_name").text == "arena-league-visited"));
+			Tap(Field<UIButton>(Live<LeagueRankingCell>().First(c => Field<UILabel>(c, "m_name").text == "arena-league-visited"), "m_cell_button"));
+			Frames(() => Live<LeagueRankingPlayerInfo>().Length == 1);
+			Tap(Field<UIButton[]>(Live<LeagueRankingPlayerInfo>()[0], "m_button_visit")[0]);
+			Frames(() => SceneManager.CurrentScene?.name == "sim_friend" && FriendSimMain.GetFriendSimMain != null && SceneManager.IsDone);
+			Assert.Equal("arena-league-visited", UserDataManager.Param.name);
+			TestServers.Server.ArenaOf(other).LeaguePoint = 0;
 			Host.Reset();
 		}
 
