@@ -864,6 +864,7 @@ namespace Studio.Tests
 
 			Tap(tabs.m_toggles[FriendWindow.TabType.FriendList]);
 			Frames(() => Live<FriendCell>().Any(c => Field<UILabel>(c, "m_name_label").text == "arena-friend-asking" && c.gameObject.activeInHierarchy));
+			Assert.False(result.gameObject.activeInHierarchy);	// the search result is the search tab's
 			var friend = Live<FriendCell>().Single(c => Field<UILabel>(c, "m_name_label").text == "arena-friend-asking" && c.gameObject.activeInHierarchy);
 			Frames(() => !connector.IsConnecting);
 			Tap(Field<UIButton[]>(friend, "m_main_buttons")[FriendWindow.TabType.FriendList]);
