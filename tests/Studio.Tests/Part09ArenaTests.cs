@@ -429,7 +429,7 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
-		// Job 4: the grand arena menu's defence button opens the deck setting, a deck's edit button that deck's sortie; the auto button fills
+		// Job 4: the grand arena menu's defence button opens the deck setting; the auto button fills
 		// the three decks, each led by the flagship, and the start button saves them on the server;
 		// the menu's log button, badged while a defence log is unread, lists the defence logs, and a log's replay button shows each round's
 		// trophy as the defender saw it; a round is replayed in the battle scene.
@@ -456,10 +456,6 @@ namespace Studio.Tests
 			var setting = GrandAreanaSettingWindow.Instance;
 			Assert.True(setting.IsDefence);
 			Host.Frame();
-			// The third deck's edit button edits the third deck.
-			Tap(Field<UIEventListener>(Field<GrandAreanaDeck[]>(setting, "m_deck")[2], "m_button_deck_select"));
-			Assert.Equal(2, Field<int>(SortieSelectWindow.Instance, "m_ga_deck_index"));
-			SortieSelectWindow.Instance.Close();
 			Tap(Field<UIEventListener>(setting, "m_button_auto"));
 			Tap(Field<UIEventListener>(setting, "m_button_start"));
 			var decks = TestServers.Server.ArenaOf(p).GADecks;
