@@ -698,7 +698,8 @@ namespace Studio.Tests
 			var before = Dialogs();
 			Buy(board, premiums[0]);
 			Accept(NewDialog<DialogPossessResource>(before, "the CP price is not confirmed"));
-			Until(() => player.ItemNum(ItemDef.STAMINA_RECOVERY_POTION, 0) == potions + 1 && Field<GameObject>(premiums[0], "m_sold_out_root").activeSelf, "the premium item was not bought");
+			// The server's items are read once the reply has marked the item sold out: the server no longer writes them.
+			Until(() => Field<GameObject>(premiums[0], "m_sold_out_root").activeSelf && player.ItemNum(ItemDef.STAMINA_RECOVERY_POTION, 0) == potions + 1, "the premium item was not bought");
 			Assert.Equal(cp - ((Scout.PremiumShopItem)premiums[0].data).Price, player.Cp);
 
 			Assert.True(((Scout.PremiumShopItem)premiums[1].data).Price > player.Cp);
