@@ -20,6 +20,14 @@ public class InfoWindow : ActionWebView
 		return window;
 	}
 
+	/// <summary>
+	/// Shown again once a system dialog that hid it is closed, as the other pages are.
+	/// </summary>
+	void OnEnable()
+	{
+		if (m_webViewObject != null) m_webViewObject.SetVisibility(true);
+	}
+
 	public override void OnClickWebView(string msg)
 	{
 		Destroy(gameObject);

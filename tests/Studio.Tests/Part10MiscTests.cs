@@ -213,6 +213,22 @@ namespace Studio.Tests
 				Assert.Empty(UnityEngine.Object.FindObjectsOfType<WebViewObject>());
 			}
 
+			// The notices page; an error told in a system dialog over it (the debug page's DO
+			// TIMEOUT asks for one) hides it until the dialog is closed.
+			Tap(Field<UIEventListener>(other, "m_information"));
+			WebViewObject notices = Only<WebViewObject>();
+			Assert.Equal((server + "/notice/", true), (notices.Url, notices.GetVisibility()));
+			TapGUI("DEBUG");
+			TapGUI("System");
+			TapGUI("DO\nTIMEOUT");
+			FramesUntil(() => UnityEngine.Object.FindObjectsOfType<SystemDialog>().Length == 1 && Field<bool>(Only<SystemDialog>(), "m_tween_finished"), 3000);
+			Assert.False(notices.GetVisibility());
+			Tap(Field<UIEventListener>(Only<SystemDialog>(), "m_btn_long"));
+			FramesUntil(() => UnityEngine.Object.FindObjectsOfType<SystemDialog>().Length == 0, 3000);
+			Assert.True(notices.GetVisibility());
+			notices.SendMessageFromPage("close");
+			Frames();
+
 			var profile = OpenOptionTab<OptionContents01>(0);
 			Tap(Field<UIEventListener>(profile, "m_picturebook_button"));
 			Assert.StartsWith(server, NetworkContext.pictureBookURL);
