@@ -239,6 +239,8 @@ public class TutorialManager : SingletonBase<TutorialManager>
 			if(Instance.m_connect.IsConnecting) {
 				Instance.m_connect.Abort();
 			}
+			// A phase that waited for the scene the reboot replaces is not started in the login scene.
+			s_reqNextPhase = TutorialIntroDef.None;
 			// Cleared so a later normal fade-out does not drop the next phase.
 			Instance.is_reboot = false;
 		}

@@ -64,6 +64,25 @@ namespace Studio.Tests
 			Assert.Equal(fetched.Distinct().Count(), fetched.Count);
 		}
 
+		// Job 3: a reboot (a failed call's dialog OK) while the intro changes scene to its next phase
+		// goes back through the login and the boot; the phase that waited for its scene starts
+		// only when the resumed intro reaches it again.
+		[Fact]
+		public void ARebootWhileTheIntroChangesSceneGoesBackThroughTheLoginAndTheBoot()
+		{
+			Host.Reset();
+			SystemInfo.StandInDevice = "intro-reboot-" + System.Guid.NewGuid().ToString("N");
+			gossoLoginTool.DeleteAccountData();
+			TestBoot.RunUntil(seen => TestServers.Server.PlayersByAccount.ContainsKey(gossoLoginTool.gossoGameAccount ?? "") && !WWW.AnyPending, 60000);
+			// The test's own call on the stand-in server: this device's player is at the drama before the first sea chart.
+			TestServers.Server.PlayersByAccount[gossoLoginTool.gossoGameAccount].IntroTutorial = (int)TutorialIntroDef.Drama_1_1b;
+			Host.Reset();
+			TestBoot.RunUntil(seen => SceneManager.IsNextScene("map"), 12000);
+			SceneManager.ReDownload();
+			List<string> scenes = TestBoot.RunUntil(seen => seen.Contains("map") && TutorialManager.IsIntroTutorialPlaying(TutorialIntroDef.MAP_1) || seen.Contains("battle"), 12000);
+			Assert.Equal(new[] { "boot", "gosso_Login", "boot", "map" }, scenes);
+		}
+
 		// Job 3: a player past the intro tutorial boots through the download check and the game
 		// login into the home port.
 		[Fact]
