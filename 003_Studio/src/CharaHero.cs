@@ -79,6 +79,20 @@ public class CharaHero : CharaBase
 		if (IsLive()) m_skill_controller.Exec();
 	}
 
+	/// <summary>A skill asked for is the next attack's motion; that motion's start ends the request and the skill reloads.</summary>
+	public override void SetNormalAttackMotion()
+	{
+		BTL_MOTION motion = BTL_MOTION.NONE;
+		if (m_skill_controller.IsRequestMotion(ref motion)) SetNextMotion(motion, true);
+		else base.SetNormalAttackMotion();
+	}
+
+	public override BTL_MOTION ChangeMotionBefore(BTL_MOTION motion_id)
+	{
+		if (m_skill_controller != null && m_skill_controller.IsResetSkill(motion_id)) m_skill_controller.ResetSkill();
+		return base.ChangeMotionBefore(motion_id);
+	}
+
 	/// <summary>The battle parameters of the hero: the user's hero row.</summary>
 	public BtlUnitOneData CreateUnitData()
 	{

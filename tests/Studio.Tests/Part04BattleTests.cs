@@ -227,8 +227,8 @@ namespace Studio.Tests
 
 		// Job 3's auto mode: the battle starts with auto off (the player's saved choice); a hero's
 		// active skill that is ready waits for the player's tap, until the battle UI's auto button
-		// is tapped: then the hero uses it by itself. (The test's own call: the hero's row on the
-		// server has 1 attack, so the battle is still on when the skill is ready.)
+		// is tapped: then the hero uses it by itself, and it charges again. (The test's own call: the
+		// hero's row on the server has 1 attack, so the battle is still on when the skill is ready.)
 		[Fact]
 		public void TheAutoButtonMakesTheHeroesUseTheirSkillsByThemselves()
 		{
@@ -253,6 +253,8 @@ namespace Studio.Tests
 			Assert.True(mine.m_auto_mode);
 			FramesUntil(() => !hero.m_skill_controller.IsSkillReady());
 			Assert.True(hero.m_skill_controller.m_skill_timer > 0f, "the skill reloads");
+			FramesUntil(() => hero.m_skill_controller.IsSkillReady() || !hero.IsLive() || battle.m_mode != BATTLE_MODE.BATTLE);
+			Assert.True(hero.m_skill_controller.IsSkillReady(), "and is ready again");
 			Host.Reset();
 		}
 
