@@ -44,6 +44,7 @@ public class GuildUI_CommandShop : GuildUIContentBase {
             var con = new ConnectBase();
             con.Request( GameGuildGetCommandShopLineupRequest.Create(),
                 (success, resp) => {
+                    if ( !success ) { return; }
                     var r = ( GameGuildGetCommandShopLineupResponse )resp;
                     Guild.ShopCommandData = r.lineup;
 					Guild.ActiveCommands = r.active_commands;
