@@ -201,7 +201,8 @@ public sealed partial class StandInServer
 			int location = Int(form, "location_id", -1);
 			// as the player's guild sees them: a battle is logged on both sides, an attack on the rival's location in the player's guild as its attack
 			var logs = GvgOf(GuildOf(p) ?? guild).GvgLogs.Where(l => location == -1 || (int)l["location_id"] == location).ToList();
-			return Ok(new() { ["logs"] = logs.Skip(Math.Max(0, Int(form, "offset"))).ToList(), ["max_count"] = logs.Count });
+			// max_count is the pages the logs take (GvGLogWindow lists a menu entry a page): all on one here
+			return Ok(new() { ["logs"] = logs.Skip(Math.Max(0, Int(form, "offset"))).ToList(), ["max_count"] = 1 });
 		});
 		Game("game/GuildChainEndQuestBattle.do", true, (form, p) =>
 		{
