@@ -838,6 +838,12 @@ namespace Studio.Tests
 				&& Live<FriendCell>().Any(c => Field<UILabel>(c, "m_name_label").text == "arena-friend-denied") && !connector.IsConnecting);
 			Tap(Field<UIButton[]>(Live<FriendCell>().Single(c => Field<UILabel>(c, "m_name_label").text == "arena-friend-denied"), "m_sub_buttons")[FriendWindow.TabType.FriendApproval]);
 			Frames(() => !TestServers.Server.ArenaOf(denied).Friends.ContainsKey(p.UserId) && !connector.IsConnecting);
+			// The list tab shows none of the approval tab's requests.
+			Tap(tabs.m_toggles[FriendWindow.TabType.FriendList]);
+			Host.Frame();
+			Assert.DoesNotContain(Live<FriendCell>(), c => c.gameObject.activeInHierarchy);
+			Tap(tabs.m_toggles[FriendWindow.TabType.FriendApproval]);
+			Frames(() => Live<FriendCell>().Any(c => Field<UILabel>(c, "m_name_label").text == "arena-friend-asking" && c.gameObject.activeInHierarchy));
 			var cell = Live<FriendCell>().Single(c => Field<UILabel>(c, "m_name_label").text == "arena-friend-asking");
 			// With the friends full (friend_num_max), the accept is refused and the request stays.
 			var friends = TestServers.Server.ArenaOf(p).Friends;
