@@ -345,6 +345,9 @@ public partial class ServerResponseParseHelper
 		StringBuilder sb = new StringBuilder();
 		ParseClass_ServerWebResponse(dictionary, target, ref sb);
 		yield return null;
+		ParseInt(dictionary, "result", ref target.result, ref sb);
+		ParseIntArray(dictionary, "preIds", ref target.preIds, ref sb);
+		yield return null;
 		yield break;
 	}
 
