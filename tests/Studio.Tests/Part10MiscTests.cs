@@ -344,6 +344,30 @@ namespace Studio.Tests
 			FramesUntil(() => UnityEngine.Object.FindObjectsOfType<CopyRightDialog>().Length == 0, 3000);
 		}
 
+		// Job 2: the profile tab's download button opens the pack list; a pack not on the device
+		// comes down from its cell's button (its confirm's yes), the list opens again and the
+		// pack's reward, claimed on the server, shows claimed.
+		[Fact]
+		public void TheProfilesDownloadWindowDownloadsAPackAndClaimsItsReward()
+		{
+			var player = TestBoot.IntoHomePort();
+			// The test's own change: the pack's first file is out of date (no record of its download).
+			DownloadData data = ABD.TagDictionary["tutorial_data"][0];
+			ABD.FileMD5.Remove(data.id);
+			Tap(Field<UIEventListener>(OpenOptionTab<OptionContents01>(0), "m_download_button"));
+			var cell = Only<PelbeNex.WarPirates.NewDownloadUnit>();
+			Assert.False(cell.ButtonGetRewardUI.isEnabled);
+			Tap(cell.ButtonDownloadDataUI.GetComponent<UIEventListener>());
+			FramesUntil(() => UnityEngine.Object.FindObjectsOfType<DialogBase>().Length == 1, 3000);
+			Tap(Only<DialogBase>().m_noYes.m_btn_accept);
+			FramesUntil(() => data.state == DownloadData.STATE.EXISTS && UnityEngine.Object.FindObjectsOfType<PelbeNex.WarPirates.NewDownloadUnit>().Length == 1, 3000);
+			cell = Only<PelbeNex.WarPirates.NewDownloadUnit>();
+			FramesUntil(() => cell.ButtonGetRewardUI.isEnabled, 3000);
+			Tap(cell.ButtonGetRewardUI.GetComponent<UIEventListener>());
+			FramesUntil(() => cell.GetRewardedUI_End.activeSelf && !cell.ButtonGetRewardUI.gameObject.activeSelf, 3000);
+			Assert.Contains(1, player.PreDownloadBonus);
+		}
+
 		// Job 2 (the profile tab's name button): the name typed is asked about by name in the
 		// confirm dialog; its no sends nothing, its yes registers the name on the server, and
 		// the profile shows it again after a restart.
