@@ -388,8 +388,7 @@ public sealed partial class StandInServer
 		// Purchases: the stores answer unpaid; the app-store ones are ShopServer.cs's.
 		Game("iap/ConfirmIapUnderAge.do", true, (form, p) => Ok(new() { ["item_id"] = "", ["uniq_id"] = "" }));
 		Game("game/NotifyCpShopOfferConfirmed.do", true, (form, p) => Ok());
-		foreach (string store in new[] { "apple/StartIapPurchaseApple.do", "google/StartIapPurchaseGoogle.do", "gopay/StartGoPayPurchase.do" })
-			Game(store, true, (form, p) => Ok(new() { ["need_parental_confirm"] = 0, ["item_id"] = form.GetValueOrDefault("product_id", ""), ["uniq_id"] = "U" + nextUniqueId++ }));
+		Game("gopay/StartGoPayPurchase.do", true, (form, p) => Ok(new() { ["need_parental_confirm"] = 0, ["item_id"] = form.GetValueOrDefault("product_id", ""), ["uniq_id"] = "U" + nextUniqueId++ }));
 		Game("gopay/CompleteGoPayPurchase.do", true, (form, p) => Fail(3000, "the purchase is not paid"));
 
 		// The chat server: GameServer.Arena.cs.
