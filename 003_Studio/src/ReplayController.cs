@@ -84,6 +84,12 @@ public class ReplayController : MonoBehaviour
 		return null;
 	}
 
+	/// <summary>Every command of a kind recorded on a frame (two heroes may be ordered on one frame).</summary>
+	public List<ReplayCommand> SearchCommands(int frame, REPLAY_CMD_TYPE type)
+	{
+		return m_commands.FindAll(c => c.frame == frame && c.type == type);
+	}
+
 	/// <summary>The recorded commands as the end request sends them.</summary>
 	public string CreateReplayCommandString()
 	{

@@ -37,8 +37,7 @@ public class UIBtlTouchOperator : MonoBehaviour
 		int frame = main.m_game_param.GetFrame();
 		if (main.m_replay_controller.GetReplayMode() == REPLAY_MODE.REPLAY)
 		{
-			ReplayCommand recorded = main.m_replay_controller.SearchCommand(frame, REPLAY_CMD_TYPE.CHARA_SKILL);
-			if (recorded != null) m_commands.Add(recorded);
+			m_commands.AddRange(main.m_replay_controller.SearchCommands(frame, REPLAY_CMD_TYPE.CHARA_SKILL));
 			m_tapped.Clear();
 			return;
 		}

@@ -225,6 +225,28 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
+		// A replay (a PvP or grand arena log) carries out the skill orders recorded on each frame:
+		// two orders recorded on one frame (two heroes whose skills were ready together) are both
+		// carried out. (The test's own call: the battle's recorder is given two orders on one frame,
+		// in the form the end request sends them, for the player's hero and the enemy's, the only
+		// heroes the stand-in's quest fleets carry.)
+		[Fact]
+		public void AReplayCarriesOutEverySkillOrderOfAFrame()
+		{
+			IntoQuestBattle(AUTO_MODE.OFF, p => { p.Heroes[0]["hp"] = 100000; p.Heroes[0]["atk"] = 1; });
+			BtlMain battle = BtlMain.GetBtlMain();
+			CharaHero[] heroes = { battle.GetBtlPlayer(PLAYER_TYPE.PLAYER).m_hero[0], battle.GetBtlPlayer(PLAYER_TYPE.ENEMY).m_hero[0] };
+			FramesUntil(() => heroes.All(h => h.m_skill_controller.IsSkillReady()));
+			int frame = battle.m_game_param.GetFrame() + 3;
+			battle.m_replay_controller.SetReplayCommandString(string.Join(",", heroes.Select(h => frame + ":" + (int)REPLAY_CMD_TYPE.CHARA_SKILL + ":" + h.m_pl_idx + ":" + h.m_index)));
+			battle.m_replay_controller.SetReplayMode(REPLAY_MODE.REPLAY);
+			for (int i = 0; i < 5; i++) {
+				Host.Frame();
+			}
+			Assert.All(heroes, h => Assert.False(h.m_skill_controller.IsSkillReady()));
+			Host.Reset();
+		}
+
 		// Job 3's auto mode: the battle starts with auto off (the player's saved choice); a hero's
 		// active skill that is ready waits for the player's tap, until the battle UI's auto button
 		// is tapped: then the hero uses it by itself, and it charges again. (The test's own call: the
