@@ -147,7 +147,8 @@ public class AchievementWindow : MonoBehaviour
 		{
 			m_Connector.Abort();
 		}
-		bool flag = false;
+		// A list not yet arrived (closed while its request was pending) may hold a reward.
+		bool flag = m_dailymission == null || m_achievement == null;
 		flag |= 0 < GetReceivableDailyMissionCount();
 		// The place badge is cleared only when neither daily missions nor achievements have a
 		// reward waiting; weekly missions are not counted here.

@@ -53,6 +53,10 @@ namespace Studio.Tests
 			TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone && SimMain.GetSimMain().IsSceneLoadCompleted());
 			var badge = Field<GameObject>(SimNewBadgeManager.Instance, "m_misison_badge");
 			Frames(() => badge.activeSelf);
+			// The window closed while its lists are asked for leaves the badge on.
+			AchievementWindow.CreateAndOpen(0).GetComponent<AchievementTabWindow>().Close();
+			Frames(() => Live<AchievementWindow>().Length == 0);
+			Assert.True(badge.activeSelf);
 			int cp = p.Cp;
 			var tabs = AchievementWindow.CreateAndOpen(0).GetComponent<AchievementTabWindow>();
 			Frames(() => Live<DailyEventCell>().Length > 0 && tabs.m_toggle_marks[2].activeSelf);
