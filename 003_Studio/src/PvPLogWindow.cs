@@ -138,10 +138,12 @@ public class PvPLogWindow : MonoBehaviour
     /// <summary>
     /// Only defence entries carry an unread flag. Entries still marked new in the last response are
     /// sent as read; when there are none, no request is made. The log window badge is cleared
-    /// either way.
+    /// either way once the logs have arrived.
     /// </summary>
     public void UpdateNewLog()
     {
+        // Logs not yet arrived (closed while asked for): the badge stays, as GrandArenaLogWindow's does.
+        if (m_logs_defence == null) return;
         if (m_logs_defence != null)
         {
             // Null array elements are skipped here, although CalcNewMarkNum does not skip them.

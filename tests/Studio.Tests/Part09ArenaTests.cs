@@ -130,7 +130,11 @@ namespace Studio.Tests
 			Assert.Equal(500 - Servers.StandInServer.PvPLosePoint, GameWork.s_btl_start_data.pvp_point_data.lose_my_rank_point);
 			state.LeaguePoint = 0;
 
+			// The log window closed while its logs are asked for leaves the unread log's badge on.
+			PvPLogWindow.CreateAndOpen().Close();
+			Frames(() => Live<PvPLogWindow>().Length == 0);
 			Host.Frame();
+			Assert.True(badge.activeSelf);
 			Tap(Field<UIEventListener>(window.PvPMenu, "m_log_button"));
 			Frames(() => Live<PvPLogCell>().Length == 1);
 			var log = Live<PvPLogCell>()[0];
