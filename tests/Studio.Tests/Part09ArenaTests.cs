@@ -53,6 +53,10 @@ namespace Studio.Tests
 			TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone && SimMain.GetSimMain().IsSceneLoadCompleted());
 			var badge = Field<GameObject>(SimNewBadgeManager.Instance, "m_misison_badge");
 			Frames(() => badge.activeSelf);
+			// The window closed while its lists are asked for leaves the badge on.
+			AchievementWindow.CreateAndOpen(0).GetComponent<AchievementTabWindow>().Close();
+			Frames(() => Live<AchievementWindow>().Length == 0);
+			Assert.True(badge.activeSelf);
 			int cp = p.Cp;
 			var tabs = AchievementWindow.CreateAndOpen(0).GetComponent<AchievementTabWindow>();
 			Frames(() => Live<DailyEventCell>().Length > 0 && tabs.m_toggle_marks[2].activeSelf);
@@ -126,7 +130,11 @@ namespace Studio.Tests
 			Assert.Equal(500 - Servers.StandInServer.PvPLosePoint, GameWork.s_btl_start_data.pvp_point_data.lose_my_rank_point);
 			state.LeaguePoint = 0;
 
+			// The log window closed while its logs are asked for leaves the unread log's badge on.
+			PvPLogWindow.CreateAndOpen().Close();
+			Frames(() => Live<PvPLogWindow>().Length == 0);
 			Host.Frame();
+			Assert.True(badge.activeSelf);
 			Tap(Field<UIEventListener>(window.PvPMenu, "m_log_button"));
 			Frames(() => Live<PvPLogCell>().Length == 1);
 			var log = Live<PvPLogCell>()[0];
