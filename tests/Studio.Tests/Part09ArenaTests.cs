@@ -842,6 +842,7 @@ namespace Studio.Tests
 			Tap(tabs.m_toggles[FriendWindow.TabType.FriendList]);
 			Host.Frame();
 			Assert.DoesNotContain(Live<FriendCell>(), c => c.gameObject.activeInHierarchy);
+			Assert.False(Field<GameObject>(Live<FriendWindow>().Single(), "m_approval_remove_info").activeInHierarchy);
 			Tap(tabs.m_toggles[FriendWindow.TabType.FriendApproval]);
 			Frames(() => Live<FriendCell>().Any(c => Field<UILabel>(c, "m_name_label").text == "arena-friend-asking" && c.gameObject.activeInHierarchy));
 			var cell = Live<FriendCell>().Single(c => Field<UILabel>(c, "m_name_label").text == "arena-friend-asking");
