@@ -508,12 +508,14 @@ namespace Studio.Tests
 			Assert.Equal(new[] { "ship1", "ship2" }, Array.ConvertAll(rows, r => Field<UILabel>(r, "m_name").text));
 			Assert.Equal(Localization.Get("ITEM_BOX_BUTTON_NUM") + 2, Field<UILabel>(rows[1], "m_num").text);
 			Assert.Equal(3, Field<ShipIcon>(rows[1], "m_icon").m_sv_ship_all_data.level);
+			Assert.False(cell.gameObject.activeInHierarchy);	// the drawings tab's cell
 
 			// The drawings tab, tapped again, shows the drawings once more.
 			Field<UIToggle>(Field<ShipListWindow.Toggle[]>(window, "m_toggles")[(int)ShipListWindow.TabType.Drawing], "m_toggle").gameObject.SendMessage("OnClick");
 			Assert.Equal(Localization.Get("DOCKYARD_POINT_EXCHANGE_DRAWING_TITLE"), Field<UILabel>(window, "m_title_label").text);
 			Assert.True(Field<GameObject>(window, "m_drawing_root").activeSelf);
 			Assert.False(Field<GameObject>(window, "m_ship_root").activeSelf);
+			Assert.DoesNotContain(rows, r => r.gameObject.activeInHierarchy);	// the ships tab's rows
 		}
 
 		// Job 4, ship info: in the sortie window (the PvP menu's defence button opens it, as the game
