@@ -405,11 +405,14 @@ namespace Studio.Tests
 			Frames(() => near.GetComponentsInChildren<RankingCell>().Any(c => Field<UILabel>(c, "m_name").text == p.Account));
 			// ... with the player next to it.
 			Assert.Contains(near.GetComponentsInChildren<RankingCell>(), c => Field<UILabel>(c, "m_name").text == "arena-ranked-next");
+			Assert.False(first.gameObject.activeInHierarchy);	// the total tab's cell
+			var mine = near.GetComponentsInChildren<RankingCell>().First(c => Field<UILabel>(c, "m_name").text == p.Account);
 
 			// The reward tab shows the ranking's rewards by rank; the sort button picks the next ranking, which is asked for.
 			Tap(ranking.GetComponent<RankingTabListWindow>().m_toggles[2]);
 			Frames(() => Live<RankingRewardCell>().Length == 1);
 			Assert.StartsWith(DateTime.UtcNow.AddDays(7).Year + "/", Field<RankingRewardInfo>(ranking, "m_reward_info").m_reward_duraration.text);
+			Assert.False(mine.gameObject.activeInHierarchy);	// the near tab's cell
 			var rankings = Field<Dictionary<int, GameGetUserRankingResponse>>(ranking, "m_player_ranking_datas");
 			Assert.Equal(new[] { 1 }, rankings.Keys);
 			Tap(Field<FilterTypeButton[]>(Field<RankingSortButton>(ranking, "m_sort_button"), "m_filter_button_list")[1].m_toggle);
