@@ -174,6 +174,9 @@ namespace Studio.Tests
 				Assert.True(Vector3.Distance(hero.transform.position, fleet.m_ship[hero.m_my_ship_idx].transform.position) < 20f, hero.transform.position.ToString());
 			}
 			Assert.Equal(180, battle.m_start_data.time_limit);
+			// a quest's battle, no replay and no ship campaign: neither mark shows
+			Assert.False(BtlUI.Instance.m_replay_obj.activeInHierarchy);
+			Assert.False(BtlUI.Instance.m_campaign_ship_label.gameObject.activeInHierarchy);
 
 			// Job 3: the battle runs frame by frame in auto mode (the player's saved choice, which
 			// quest 1 lets be made): the fleet sails up to the enemy, the heroes board and fight,
