@@ -127,7 +127,7 @@ namespace Studio.Tests
 			return shown;
 		}
 
-		// Job 2: the settings tab's switches, set from the home port's options window, are saved
+		// Job 2: the settings tab's switches, set from the home port's options window, show at once, are saved
 		// and shown again in the window after a restart of the program; a new install shows the
 		// language the game runs in, English.
 		[Fact]
@@ -152,7 +152,12 @@ namespace Studio.Tests
 			{
 				Tap(buttons[button]);
 			}
+			// The window shows the taps at once (each function's two buttons are one toggle group) ...
+			bool[] now = Switches(tab);
+			Assert.Equal(new[] { false, true, false, false, true }, Array.ConvertAll(new[] { GameFunction.Type.BGM, GameFunction.Type.SE,
+				GameFunction.Type.SKIP, GameFunction.Type.LANG, GameFunction.Type.AUTO_SKILL }, type => now[(int)type]));
 
+			// ... and again after a restart.
 			Host.Reset();
 			Assert.Contains("sim", TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone, 12000));
 			bool[] shown = Switches(OpenOptionTab<OptionContents02>(1));
