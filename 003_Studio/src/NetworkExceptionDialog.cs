@@ -1,10 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Net.Sockets;
 
 /// <summary>
 /// The system dialog for a failed server access or download: says what failed (socket errors by
 /// their Windows Sockets number) and which caller asked. With a callback its button calls it
-/// (retry); without one nothing can go on, and the button reboots to the login.
+/// (retry); without one nothing can go on, and the button reboots to the login, closing the retry
+/// dialogs still open (the reboot ends the scenes whose calls they would retry).
 /// </summary>
 public class NetworkExceptionDialog
 {
@@ -18,6 +20,8 @@ public class NetworkExceptionDialog
 
 	// The reboot dialog now open: one reboot serves every call that failed before it.
 	static SystemDialog s_reboot;
+	// The retry dialogs now open.
+	static readonly List<SystemDialog> s_retries = new List<SystemDialog>();
 
 	public static void Request(CALLER_ID caller, Exception exception, Action callback = null, string button_text = null)
 	{
@@ -25,10 +29,18 @@ public class NetworkExceptionDialog
 		if (callback == null)
 		{
 			if (s_reboot != null) return;
-			s_reboot = SystemDialog.Open(message, null, null, SceneManager.ReDownload, Localization.Get("DIALOG_BUTTON_OK"));
+			s_reboot = SystemDialog.Open(message, null, null, Reboot, Localization.Get("DIALOG_BUTTON_OK"));
 			return;
 		}
-		SystemDialog.Open(message, null, null, callback, button_text);
+		s_retries.RemoveAll(d => d == null);
+		s_retries.Add(SystemDialog.Open(message, null, null, callback, button_text));
+	}
+
+	static void Reboot()
+	{
+		s_retries.ForEach(d => { if (d != null) d.Close(); });
+		s_retries.Clear();
+		SceneManager.ReDownload();
 	}
 
 	static string GetMessage(Exception exception)

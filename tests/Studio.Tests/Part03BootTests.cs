@@ -103,6 +103,35 @@ namespace Studio.Tests
 			Assert.NotEmpty(BaseDataManager.GetBaseData().heroList);
 		}
 
+		// Job 3: the server lost during the boot's download: the file list's retry dialog and the
+		// reboot dialog of the calls that failed beside it. The reboot's OK goes back through the
+		// login into the home port, and takes the retry dialog away with the download it would retry.
+		[Fact]
+		public void ARebootFromTheBootsDownloadLeavesNoRetryDialogBehind()
+		{
+			Host.Reset();
+			SystemInfo.StandInDevice = "boot-lost-" + System.Guid.NewGuid().ToString("N");
+			gossoLoginTool.DeleteAccountData();
+			TestBoot.RunUntil(seen => TestServers.Server.PlayersByAccount.ContainsKey(gossoLoginTool.gossoGameAccount ?? "") && !WWW.AnyPending, 60000);
+			// The test's own call on the stand-in server's state: this player has ended the intro.
+			TestServers.Server.PlayersByAccount[gossoLoginTool.gossoGameAccount].IntroTutorial = 15;
+			Host.Reset();
+			TestBoot.RunUntil(seen => SingletonBase<DownloadMain>.Instance != null);
+			SystemDialog[] dialogs = null;
+			TestServers.Server.Answering = false;
+			try {
+				TestBoot.RunUntil(seen => (dialogs = Object.FindObjectsOfType<SystemDialog>()).Length == 2);
+			} finally {
+				TestServers.Server.Answering = true;
+			}
+			SystemDialog reboot = System.Array.Find(dialogs, d => d.GetComponentsInChildren<UILabel>().All(l => l.text != "ERROR_BUTTON_RETRY"));
+			TestBoot.FramesUntil(() => (bool)typeof(SystemDialog).GetField("m_tween_finished", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(reboot));
+			((UIEventListener)typeof(SystemDialog).GetField("m_btn_long", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(reboot)).gameObject.SendMessage("OnClick");
+			List<string> scenes = TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone, 12000);
+			Assert.Equal(new[] { "boot", "gosso_Login", "boot", "sim" }, scenes);
+			Assert.Empty(Object.FindObjectsOfType<SystemDialog>());
+		}
+
 		// Job 4: the login chooses the language (English) and the boot reads the localized text
 		// from the table that the download brings; the game's text comes from it in that language.
 		[Fact]
