@@ -609,6 +609,7 @@ namespace Studio.Tests
 
 			compose.Top.m_jobchange_button.gameObject.SendMessage("OnClick");
 			Assert.Equal(new[] { false, false, false, true }, Array.ConvertAll(pages, p => p.activeSelf));
+			Assert.False(compose.Top.gameObject.activeInHierarchy);	// the top page's menu
 		}
 
 		// Job 1: messages shown over the screens come one after another, each for its time.
