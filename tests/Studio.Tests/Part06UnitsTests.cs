@@ -68,6 +68,7 @@ namespace Studio.Tests
 			FramesUntil(() => Listed().Length > 0);
 			Assert.Equal(new[] { ItemDef.STAMINA_RECOVERY_POTION, ItemDef.PVP_RECOVERY_POTION, category, ItemDef.GA_COST_RECOVERY_POTION }, Array.ConvertAll(Listed(), c => c.GetItem().category));
 			Assert.Equal(Localization.Get("ITEM_BOX_BUTTON_USE"), Listed()[1].m_button_text.text);
+			Assert.False(Listed()[1].m_button_2_l.gameObject.activeInHierarchy);	// a one-button cell shows no pair
 			var tabs = box.GetComponent<ScrollListWithTabWindow>();
 			tabs.m_toggles[0].gameObject.SendMessage("OnClick");
 			Assert.Equal(0, tabs.GetSelectedToggleIndex());
