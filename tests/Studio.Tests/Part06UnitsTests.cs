@@ -70,6 +70,7 @@ namespace Studio.Tests
 			Assert.Equal(Localization.Get("ITEM_BOX_BUTTON_USE"), Listed()[1].m_button_text.text);
 			Assert.False(Listed()[1].m_button_2_l.gameObject.activeInHierarchy);	// a one-button cell shows no pair
 			var tabs = box.GetComponent<ScrollListWithTabWindow>();
+			Assert.False(tabs.m_toggle_mark_labels[0].gameObject.activeInHierarchy);	// no mark, no number
 			tabs.m_toggles[0].gameObject.SendMessage("OnClick");
 			Assert.Equal(0, tabs.GetSelectedToggleIndex());
 
