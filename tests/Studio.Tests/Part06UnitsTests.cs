@@ -515,6 +515,7 @@ namespace Studio.Tests
 			// The drawings tab, tapped again, shows the drawings once more.
 			Field<UIToggle>(Field<ShipListWindow.Toggle[]>(window, "m_toggles")[(int)ShipListWindow.TabType.Drawing], "m_toggle").gameObject.SendMessage("OnClick");
 			Assert.Equal(Localization.Get("DOCKYARD_POINT_EXCHANGE_DRAWING_TITLE"), Field<UILabel>(window, "m_title_label").text);
+			Assert.False(Field<UILabel>(Field<ShipListWindow.Toggle[]>(window, "m_toggles")[0], "m_marl_label").gameObject.activeInHierarchy);	// no mark, no number
 			Assert.True(Field<GameObject>(window, "m_drawing_root").activeSelf);
 			Assert.False(Field<GameObject>(window, "m_ship_root").activeSelf);
 			Assert.DoesNotContain(rows, r => r.gameObject.activeInHierarchy);	// the ships tab's rows
