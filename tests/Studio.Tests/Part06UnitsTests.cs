@@ -730,6 +730,7 @@ namespace Studio.Tests
 			menu = SelectTabMenu.s_select_tab_menu;
 			Host.Frame();
 			SelectTabItemPart third = Array.Find(Field<SelectTabMenuList>(menu, "m_list").GetComponentsInChildren<SelectTabItemPart>(), p => p.m_tab_item_data.id == 3);
+			Assert.False(Field<UILabel>(third, "m_not_building_label").gameObject.activeInHierarchy);	// a hero is no ship not building
 			third.m_item_button.gameObject.SendMessage("OnClick");
 			FramesUntil(() => menu == null && player.Formation.TryGetValue("user_hero_id", out string id) && id == third.m_tab_item_data.personal_id.ToString());
 			FramesUntil(() => HeroUtil.GetLeaderHeroData()?.hero_id == 3);	// it leads the fleet
