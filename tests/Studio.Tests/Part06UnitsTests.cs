@@ -795,6 +795,7 @@ namespace Studio.Tests
 				() => said.Add("yes"), "Yes", () => said.Add("no"), "No");
 			FramesUntil(() => said.Contains("opened"));
 			Assert.True(dialog != null);
+			Assert.False(Field<UIEventListener>(dialog, "m_btn_long").gameObject.activeInHierarchy);	// two buttons, not the long one
 
 			Tap(dialog, "m_btn_accept");
 			FramesUntil(() => said.Contains("closed"));
