@@ -289,6 +289,7 @@ namespace Studio.Tests
 			var tapped = window.UseHeroList.ListingIcons.Find(h => h.UserData.hero_id == 3);
 			Field<UIButton>(tapped.icon, "m_ui_button").gameObject.SendMessage("OnClick");
 			Assert.Equal(tapped.UserData.user_hero_id, window.HeroInfo.SelectedUserHeroID);
+			Assert.False(Field<UILabel>(tapped.icon, "m_selected_lbl").gameObject.activeInHierarchy);	// the list picks one: a check, no number
 			Assert.Equal(HeroUtil.GetHeroHpText(100), Field<UILabel>(window.HeroInfo.Param, "m_hp").text);
 			Assert.Equal(HeroUtil.GetHeroLvText(20), Field<UILabel>(window.HeroInfo.Main, "m_level").text);
 			Assert.Equal("Hero 3", Field<UILabel>(window.HeroInfo.Main, "m_name").text);
