@@ -200,6 +200,7 @@ namespace Studio.Tests
 			ItemIcon icon = null;
 			FramesUntil(() => (icon = box.GetComponentInChildren<ItemIcon>()) != null);
 			Assert.DoesNotContain(new[] { "m_animal_num", "m_job_change_num" }, f => Field<UILabel>(icon, f).gameObject.activeInHierarchy);	// a potion's count shows once
+			Assert.False(Field<GameObject>(icon, "m_job_change_require_base").activeInHierarchy);	// and no job change count
 			icon.m_touch_listenter.onPress(icon.m_touch_listenter.gameObject, true);
 			UIResultGetItemWindow info = null;
 			FramesUntil(() => (info = UnityEngine.Object.FindObjectsOfType<UIResultGetItemWindow>().FirstOrDefault()) != null);
