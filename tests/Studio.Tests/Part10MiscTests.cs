@@ -856,6 +856,7 @@ namespace Studio.Tests
 			ComposeMain compose = null;
 			FramesUntil(() => (compose = UnityEngine.Object.FindObjectsOfType<ComposeMain>().FirstOrDefault()) != null && Ring() != null);
 			Assert.Equal(compose.Top.m_jobchange_button.gameObject, Field<GameObject>(Ring(), "m_target"));
+			Assert.False(Field<UILabel>(compose.Top, "m_chara_serif").gameObject.activeInHierarchy);	// the guide's balloon and line hidden
 			Ring().circle.gameObject.SendMessage("OnClick");
 			Assert.Equal(new[] { false, false, false, true }, Array.ConvertAll(Field<GameObject[]>(compose, "m_pages"), p => p.activeSelf));
 		}
