@@ -68,7 +68,9 @@ namespace Studio.Tests
 			FramesUntil(() => Listed().Length > 0);
 			Assert.Equal(new[] { ItemDef.STAMINA_RECOVERY_POTION, ItemDef.PVP_RECOVERY_POTION, category, ItemDef.GA_COST_RECOVERY_POTION }, Array.ConvertAll(Listed(), c => c.GetItem().category));
 			Assert.Equal(Localization.Get("ITEM_BOX_BUTTON_USE"), Listed()[1].m_button_text.text);
+			Assert.False(Listed()[1].m_button_2_l.gameObject.activeInHierarchy);	// a one-button cell shows no pair
 			var tabs = box.GetComponent<ScrollListWithTabWindow>();
+			Assert.False(tabs.m_toggle_mark_labels[0].gameObject.activeInHierarchy);	// no mark, no number
 			tabs.m_toggles[0].gameObject.SendMessage("OnClick");
 			Assert.Equal(0, tabs.GetSelectedToggleIndex());
 
@@ -197,6 +199,8 @@ namespace Studio.Tests
 			ItemBoxWindow box = ItemBoxWindow.CreateAndOpen();
 			ItemIcon icon = null;
 			FramesUntil(() => (icon = box.GetComponentInChildren<ItemIcon>()) != null);
+			Assert.DoesNotContain(new[] { "m_animal_num", "m_job_change_num" }, f => Field<UILabel>(icon, f).gameObject.activeInHierarchy);	// a potion's count shows once
+			Assert.False(Field<GameObject>(icon, "m_job_change_require_base").activeInHierarchy);	// and no job change count
 			icon.m_touch_listenter.onPress(icon.m_touch_listenter.gameObject, true);
 			UIResultGetItemWindow info = null;
 			FramesUntil(() => (info = UnityEngine.Object.FindObjectsOfType<UIResultGetItemWindow>().FirstOrDefault()) != null);
@@ -286,6 +290,7 @@ namespace Studio.Tests
 			var tapped = window.UseHeroList.ListingIcons.Find(h => h.UserData.hero_id == 3);
 			Field<UIButton>(tapped.icon, "m_ui_button").gameObject.SendMessage("OnClick");
 			Assert.Equal(tapped.UserData.user_hero_id, window.HeroInfo.SelectedUserHeroID);
+			Assert.False(Field<UILabel>(tapped.icon, "m_selected_lbl").gameObject.activeInHierarchy);	// the list picks one: a check, no number
 			Assert.Equal(HeroUtil.GetHeroHpText(100), Field<UILabel>(window.HeroInfo.Param, "m_hp").text);
 			Assert.Equal(HeroUtil.GetHeroLvText(20), Field<UILabel>(window.HeroInfo.Main, "m_level").text);
 			Assert.Equal("Hero 3", Field<UILabel>(window.HeroInfo.Main, "m_name").text);
@@ -513,6 +518,7 @@ namespace Studio.Tests
 			// The drawings tab, tapped again, shows the drawings once more.
 			Field<UIToggle>(Field<ShipListWindow.Toggle[]>(window, "m_toggles")[(int)ShipListWindow.TabType.Drawing], "m_toggle").gameObject.SendMessage("OnClick");
 			Assert.Equal(Localization.Get("DOCKYARD_POINT_EXCHANGE_DRAWING_TITLE"), Field<UILabel>(window, "m_title_label").text);
+			Assert.False(Field<UILabel>(Field<ShipListWindow.Toggle[]>(window, "m_toggles")[0], "m_marl_label").gameObject.activeInHierarchy);	// no mark, no number
 			Assert.True(Field<GameObject>(window, "m_drawing_root").activeSelf);
 			Assert.False(Field<GameObject>(window, "m_ship_root").activeSelf);
 			Assert.DoesNotContain(rows, r => r.gameObject.activeInHierarchy);	// the ships tab's rows
@@ -609,6 +615,7 @@ namespace Studio.Tests
 
 			compose.Top.m_jobchange_button.gameObject.SendMessage("OnClick");
 			Assert.Equal(new[] { false, false, false, true }, Array.ConvertAll(pages, p => p.activeSelf));
+			Assert.False(compose.Top.gameObject.activeInHierarchy);	// the top page's menu
 		}
 
 		// Job 1: messages shown over the screens come one after another, each for its time.
@@ -726,6 +733,7 @@ namespace Studio.Tests
 			menu = SelectTabMenu.s_select_tab_menu;
 			Host.Frame();
 			SelectTabItemPart third = Array.Find(Field<SelectTabMenuList>(menu, "m_list").GetComponentsInChildren<SelectTabItemPart>(), p => p.m_tab_item_data.id == 3);
+			Assert.False(Field<UILabel>(third, "m_not_building_label").gameObject.activeInHierarchy);	// a hero is no ship not building
 			third.m_item_button.gameObject.SendMessage("OnClick");
 			FramesUntil(() => menu == null && player.Formation.TryGetValue("user_hero_id", out string id) && id == third.m_tab_item_data.personal_id.ToString());
 			FramesUntil(() => HeroUtil.GetLeaderHeroData()?.hero_id == 3);	// it leads the fleet
@@ -790,6 +798,7 @@ namespace Studio.Tests
 				() => said.Add("yes"), "Yes", () => said.Add("no"), "No");
 			FramesUntil(() => said.Contains("opened"));
 			Assert.True(dialog != null);
+			Assert.False(Field<UIEventListener>(dialog, "m_btn_long").gameObject.activeInHierarchy);	// two buttons, not the long one
 
 			Tap(dialog, "m_btn_accept");
 			FramesUntil(() => said.Contains("closed"));
