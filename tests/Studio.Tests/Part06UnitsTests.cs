@@ -494,7 +494,8 @@ namespace Studio.Tests
 			SimBuildingManager.m_sim_building.Single(b => b.m_sim_building_type == (int)GameDefine.LandmarkType.Dockyard).OnIconTapEvent();
 			DockyardUI dockyard = null;
 			FramesUntil(() => SceneManager.CurrentScene.name == "dockyard" && SceneManager.IsDone
-				&& (dockyard = UnityEngine.Object.FindObjectsOfType<DockyardUI>().FirstOrDefault()) != null && Field<UIEventListener>(dockyard, "m_exchange_button").onClick != null);
+				&& (dockyard = UnityEngine.Object.FindObjectsOfType<DockyardUI>().FirstOrDefault()) != null && Field<UIEventListener>(dockyard, "m_exchange_button").onClick != null
+				&& Field<System.Collections.Generic.List<ScoutCell>>(dockyard, "m_cells").Count > 0);	// the lineup's reply (it brings the player's data) is in
 			Field<UIEventListener>(dockyard, "m_exchange_button").gameObject.SendMessage("OnClick");
 			ShipListWindow window = Field<ShipListWindow>(dockyard, "m_ship_list_window");
 			ItemBoxCell cell = null;
