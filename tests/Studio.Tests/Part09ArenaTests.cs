@@ -414,6 +414,7 @@ namespace Studio.Tests
 			// ... with the player next to it.
 			Assert.Contains(near.GetComponentsInChildren<RankingCell>(), c => Field<UILabel>(c, "m_name").text == "arena-ranked-next");
 			Assert.False(first.gameObject.activeInHierarchy);	// the total tab's cell
+			Assert.False(Field<RankingCell>(ranking, "m_player_cell_total_ranking").gameObject.activeInHierarchy);	// and its row of the player
 			var mine = near.GetComponentsInChildren<RankingCell>().First(c => Field<UILabel>(c, "m_name").text == p.Account);
 
 			// The reward tab shows the ranking's rewards by rank; the sort button picks the next ranking, which is asked for.
