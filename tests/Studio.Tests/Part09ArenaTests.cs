@@ -301,6 +301,7 @@ namespace Studio.Tests
 			Tap(Field<UIButton>(reward, "m_button"));
 			Frames(() => Live<RankingRewardCell>().Length == 1);
 			Assert.Equal("100", Live<RankingRewardCell>()[0].m_item_name1.text.Split('×')[1]);
+			Assert.False(top.gameObject.activeInHierarchy);	// the ranking's rows give way to the rewards
 
 			var logs = TestServers.Server.LeagueReplayLogs;
 			logs.Clear();
