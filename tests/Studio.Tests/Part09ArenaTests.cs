@@ -291,6 +291,13 @@ namespace Studio.Tests
 			// The row shows the hero leading the player's fleet.
 			Assert.Equal(7, Field<HeroIcon>(top, "m_hero_icon").UserData.level);
 
+			// The player's own row opens its info with no visit nor friend button.
+			Tap(Field<UIButton>(top, "m_cell_button"));
+			Frames(() => Live<LeagueRankingPlayerInfo>().Length == 1);
+			var own = Live<LeagueRankingPlayerInfo>()[0];
+			Assert.DoesNotContain(Field<UIButton[]>(own, "m_button_visit").Append(Field<UIButton>(own, "m_button_friend")), b => b.gameObject.activeInHierarchy);
+			own.Close();
+			Frames(() => Live<LeagueRankingPlayerInfo>().Length == 0);
 			// Another player's row opens that player's info.
 			Tap(Field<UIButton>(Live<LeagueRankingCell>().Single(c => Field<int>(c, "m_index") == 1), "m_cell_button"));
 			Frames(() => Live<LeagueRankingPlayerInfo>().Length == 1);
@@ -347,7 +354,7 @@ namespace Studio.Tests
 			Frames(() => Live<LeagueRankingCell>().Any(c => Field<UILabel>(c, "m_name").text == "arena-league-visited"));
 			Tap(Field<UIButton>(Live<LeagueRankingCell>().First(c => Field<UILabel>(c, "m_name").text == "arena-league-visited"), "m_cell_button"));
 			Frames(() => Live<LeagueRankingPlayerInfo>().Length == 1);
-			Tap(Field<UIButton[]>(Live<LeagueRankingPlayerInfo>()[0], "m_button_visit")[0]);
+			Tap(Field<UIButton[]>(Live<LeagueRankingPlayerInfo>()[0], "m_button_visit")[1]);	// (the player's own league: the second button row)
 			Frames(() => SceneManager.CurrentScene?.name == "sim_friend" && FriendSimMain.GetFriendSimMain != null && SceneManager.IsDone);
 			Assert.Equal("arena-league-visited", UserDataManager.Param.name);
 			TestServers.Server.ArenaOf(other).LeaguePoint = 0;
