@@ -415,6 +415,7 @@ namespace Studio.Tests
 			// Its time is of this year (the server's times are in msec), as is the reward tab's reward period below.
 			Assert.Contains(DateTime.UtcNow.Year + "/", Field<UILabel>(first, "m_time").text);
 			Assert.Equal(p.Account, Field<UILabel>(Field<Transform>(ranking, "m_player_node_total_ranking").GetComponentInChildren<RankingCell>(), "m_name").text);
+			Assert.DoesNotContain(ranking.GetComponent<RankingTabListWindow>().m_toggle_marks, mark => mark.activeInHierarchy);	// no tab marked (the window marks none)
 
 			Tap(ranking.GetComponent<RankingTabListWindow>().m_toggles[1]);
 			var near = Field<UIDynamicContent>(ranking, "m_player_ranking_list");
