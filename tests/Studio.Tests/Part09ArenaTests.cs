@@ -291,6 +291,13 @@ namespace Studio.Tests
 			// The row shows the hero leading the player's fleet.
 			Assert.Equal(7, Field<HeroIcon>(top, "m_hero_icon").UserData.level);
 
+			// The player's own row opens its info with no visit nor friend button.
+			Tap(Field<UIButton>(top, "m_cell_button"));
+			Frames(() => Live<LeagueRankingPlayerInfo>().Length == 1);
+			var own = Live<LeagueRankingPlayerInfo>()[0];
+			Assert.DoesNotContain(Field<UIButton[]>(own, "m_button_visit").Append(Field<UIButton>(own, "m_button_friend")), b => b.gameObject.activeInHierarchy);
+			own.Close();
+			Frames(() => Live<LeagueRankingPlayerInfo>().Length == 0);
 			// Another player's row opens that player's info.
 			Tap(Field<UIButton>(Live<LeagueRankingCell>().Single(c => Field<int>(c, "m_index") == 1), "m_cell_button"));
 			Frames(() => Live<LeagueRankingPlayerInfo>().Length == 1);
@@ -301,6 +308,7 @@ namespace Studio.Tests
 			Tap(Field<UIButton>(reward, "m_button"));
 			Frames(() => Live<RankingRewardCell>().Length == 1);
 			Assert.Equal("100", Live<RankingRewardCell>()[0].m_item_name1.text.Split('×')[1]);
+			Assert.False(top.gameObject.activeInHierarchy);	// the ranking's rows give way to the rewards
 
 			var logs = TestServers.Server.LeagueReplayLogs;
 			logs.Clear();
@@ -346,7 +354,7 @@ namespace Studio.Tests
 			Frames(() => Live<LeagueRankingCell>().Any(c => Field<UILabel>(c, "m_name").text == "arena-league-visited"));
 			Tap(Field<UIButton>(Live<LeagueRankingCell>().First(c => Field<UILabel>(c, "m_name").text == "arena-league-visited"), "m_cell_button"));
 			Frames(() => Live<LeagueRankingPlayerInfo>().Length == 1);
-			Tap(Field<UIButton[]>(Live<LeagueRankingPlayerInfo>()[0], "m_button_visit")[0]);
+			Tap(Field<UIButton[]>(Live<LeagueRankingPlayerInfo>()[0], "m_button_visit")[1]);	// (the player's own league: the second button row)
 			Frames(() => SceneManager.CurrentScene?.name == "sim_friend" && FriendSimMain.GetFriendSimMain != null && SceneManager.IsDone);
 			Assert.Equal("arena-league-visited", UserDataManager.Param.name);
 			TestServers.Server.ArenaOf(other).LeaguePoint = 0;
@@ -407,6 +415,7 @@ namespace Studio.Tests
 			// Its time is of this year (the server's times are in msec), as is the reward tab's reward period below.
 			Assert.Contains(DateTime.UtcNow.Year + "/", Field<UILabel>(first, "m_time").text);
 			Assert.Equal(p.Account, Field<UILabel>(Field<Transform>(ranking, "m_player_node_total_ranking").GetComponentInChildren<RankingCell>(), "m_name").text);
+			Assert.DoesNotContain(ranking.GetComponent<RankingTabListWindow>().m_toggle_marks, mark => mark.activeInHierarchy);	// no tab marked (the window marks none)
 
 			Tap(ranking.GetComponent<RankingTabListWindow>().m_toggles[1]);
 			var near = Field<UIDynamicContent>(ranking, "m_player_ranking_list");
@@ -414,6 +423,7 @@ namespace Studio.Tests
 			// ... with the player next to it.
 			Assert.Contains(near.GetComponentsInChildren<RankingCell>(), c => Field<UILabel>(c, "m_name").text == "arena-ranked-next");
 			Assert.False(first.gameObject.activeInHierarchy);	// the total tab's cell
+			Assert.False(Field<RankingCell>(ranking, "m_player_cell_total_ranking").gameObject.activeInHierarchy);	// and its row of the player
 			var mine = near.GetComponentsInChildren<RankingCell>().First(c => Field<UILabel>(c, "m_name").text == p.Account);
 
 			// The reward tab shows the ranking's rewards by rank; the sort button picks the next ranking, which is asked for.
