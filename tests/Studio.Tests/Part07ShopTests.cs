@@ -681,6 +681,8 @@ namespace Studio.Tests
 			var premiums = cards.Where(c => c.data is Scout.PremiumShopItem).OrderBy(c => ((Scout.PremiumShopItem)c.data).Price).ToArray();
 			var poster = cards.Single(c => c.data is Scout.ScoutItem_WantedPoster);
 			var heroItem = (Scout.ScoutItem_Lineup)hero.data;
+			// A lineup card is not covered as sold out.
+			Assert.False(Field<GameObject>(hero, "m_sold_out_root").activeInHierarchy);
 			long gold = player.Gold;
 			int heroes = player.Heroes.Count;
 
