@@ -681,8 +681,9 @@ namespace Studio.Tests
 			var premiums = cards.Where(c => c.data is Scout.PremiumShopItem).OrderBy(c => ((Scout.PremiumShopItem)c.data).Price).ToArray();
 			var poster = cards.Single(c => c.data is Scout.ScoutItem_WantedPoster);
 			var heroItem = (Scout.ScoutItem_Lineup)hero.data;
-			// A lineup card is not covered as sold out.
+			// A lineup card is not covered as sold out, and shows its price (one the gold pays).
 			Assert.False(Field<GameObject>(hero, "m_sold_out_root").activeInHierarchy);
+			Assert.Contains(hero.GetComponentsInChildren<UILabel>(), l => l.text.EndsWith(" " + SimFunc.GetResourcesStr(heroItem.Price)));
 			long gold = player.Gold;
 			int heroes = player.Heroes.Count;
 
