@@ -691,6 +691,9 @@ namespace Studio.Tests
 			Until(() => player.Heroes.Count == heroes + 1 && !hero.IsUsing, "the hero was not bought");
 			Assert.Equal(gold - heroItem.Price, player.Gold);
 			Assert.Equal(heroItem.ParamId, (long)(int)player.Heroes.Last()["hero_id"]);
+			// The bought card is blank: no hero, name or price.
+			Assert.Empty(hero.GetComponentsInChildren<HeroIcon>());
+			Assert.DoesNotContain(hero.GetComponentsInChildren<UILabel>(), l => l.text.Length > 0);
 
 			Buy(board, poster);
 			Until(() => player.Heroes.Count == heroes + 2 && !poster.IsUsing, "the posters were not traded");
