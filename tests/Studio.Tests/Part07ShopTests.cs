@@ -508,6 +508,7 @@ namespace Studio.Tests
 			int held = player.ItemNum(prize.Category, prize.Id);
 			var free = Field<GachaPage_Free>(IntoThePub(player), "m_gacha_free");
 			Assert.True(free.gameObject.activeSelf);
+			Assert.False(Field<GameObject>(free, "badge").activeInHierarchy || Field<GameObject>(free, "ev_badge").activeInHierarchy);
 			var content = free.Contents.OfType<GachaContent_Free>().Single();
 			Assert.Equal(Servers.StandInServer.FreeGachaId, content.GachaPack.Single().id);
 			Until(() => content.m_button_single.m_button.onClick != null, "the free draw button does nothing");
