@@ -462,6 +462,8 @@ namespace Studio.Tests
 			Assert.True(premium.gameObject.activeSelf);
 			var content = premium.Contents.OfType<GachaContent_Rare>().Single();
 			Assert.Equal(1, content.GachaPack.Single().id);
+			// Its draw buttons carry no sale badge (no sale).
+			Assert.DoesNotContain(new[] { content.m_button_1, content.m_button_10, content.m_button_ticket }, b => b.m_sale_badge.activeInHierarchy);
 			// The pack has no free draw: the page does not offer one.
 			var free_label = (UILabel)typeof(GachaPageBase).GetField("free_next_recTs_label", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(premium);
 			Host.Frame();
