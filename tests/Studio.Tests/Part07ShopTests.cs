@@ -684,6 +684,9 @@ namespace Studio.Tests
 			var premiums = cards.Where(c => c.data is Scout.PremiumShopItem).OrderBy(c => ((Scout.PremiumShopItem)c.data).Price).ToArray();
 			var poster = cards.Single(c => c.data is Scout.ScoutItem_WantedPoster);
 			var heroItem = (Scout.ScoutItem_Lineup)hero.data;
+			// The reset button shows its cost.
+			var reset = ((CampaignPartsPercent)Field<CampaignPartsBase>(board, "reset_campagin")).m_number_label;
+			Assert.True(reset.gameObject.activeInHierarchy && reset.text.EndsWith(Servers.StandInServer.ScoutResetCp.ToString()));
 			// A lineup card is not covered as sold out, and shows its price (one the gold pays).
 			Assert.False(Field<GameObject>(hero, "m_sold_out_root").activeInHierarchy);
 			Assert.Contains(hero.GetComponentsInChildren<UILabel>(), l => l.text.EndsWith(" " + SimFunc.GetResourcesStr(heroItem.Price)));
