@@ -635,6 +635,8 @@ namespace Studio.Tests
 			Tap(GameDefine.LandmarkType.Gashapon);
 			Until(() => SceneManager.CurrentScene.name == "gacha" && Shown<GachaNewUI>() != null, "no gacha scene");
 			var ui = Shown<GachaNewUI>();
+			// Until the packs show, neither the scout, the shop nor the wheel button does.
+			Assert.True(ui.m_gacha_luckyWheel.activeSelf || !new[] { ui.m_btn_scout, Field<UIEventListener>(ui, "m_btn_shop"), ui.m_gacha_luckyWheel_Btn }.Any(b => b.gameObject.activeInHierarchy));
 			Until(() => ui.m_gacha_luckyWheel.activeSelf && SceneManager.IsDone, "no packs shown");
 			return ui;
 		}
