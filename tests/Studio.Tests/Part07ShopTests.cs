@@ -462,6 +462,8 @@ namespace Studio.Tests
 			Assert.True(premium.gameObject.activeSelf);
 			var content = premium.Contents.OfType<GachaContent_Rare>().Single();
 			Assert.Equal(1, content.GachaPack.Single().id);
+			// Its draw buttons carry no sale badge (no sale).
+			Assert.DoesNotContain(new[] { content.m_button_1, content.m_button_10, content.m_button_ticket }, b => b.m_sale_badge.activeInHierarchy);
 			// The pack has no free draw: the page does not offer one.
 			var free_label = (UILabel)typeof(GachaPageBase).GetField("free_next_recTs_label", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(premium);
 			Host.Frame();
@@ -508,6 +510,7 @@ namespace Studio.Tests
 			int held = player.ItemNum(prize.Category, prize.Id);
 			var free = Field<GachaPage_Free>(IntoThePub(player), "m_gacha_free");
 			Assert.True(free.gameObject.activeSelf);
+			Assert.False(Field<GameObject>(free, "badge").activeInHierarchy || Field<GameObject>(free, "ev_badge").activeInHierarchy);
 			var content = free.Contents.OfType<GachaContent_Free>().Single();
 			Assert.Equal(Servers.StandInServer.FreeGachaId, content.GachaPack.Single().id);
 			Until(() => content.m_button_single.m_button.onClick != null, "the free draw button does nothing");
@@ -632,6 +635,8 @@ namespace Studio.Tests
 			Tap(GameDefine.LandmarkType.Gashapon);
 			Until(() => SceneManager.CurrentScene.name == "gacha" && Shown<GachaNewUI>() != null, "no gacha scene");
 			var ui = Shown<GachaNewUI>();
+			// Until the packs show, neither the scout, the shop nor the wheel button does.
+			Assert.True(ui.m_gacha_luckyWheel.activeSelf || !new[] { ui.m_btn_scout, Field<UIEventListener>(ui, "m_btn_shop"), ui.m_gacha_luckyWheel_Btn }.Any(b => b.gameObject.activeInHierarchy));
 			Until(() => ui.m_gacha_luckyWheel.activeSelf && SceneManager.IsDone, "no packs shown");
 			return ui;
 		}
@@ -681,6 +686,12 @@ namespace Studio.Tests
 			var premiums = cards.Where(c => c.data is Scout.PremiumShopItem).OrderBy(c => ((Scout.PremiumShopItem)c.data).Price).ToArray();
 			var poster = cards.Single(c => c.data is Scout.ScoutItem_WantedPoster);
 			var heroItem = (Scout.ScoutItem_Lineup)hero.data;
+			// The reset button shows its cost.
+			var reset = ((CampaignPartsPercent)Field<CampaignPartsBase>(board, "reset_campagin")).m_number_label;
+			Assert.True(reset.gameObject.activeInHierarchy && reset.text.EndsWith(Servers.StandInServer.ScoutResetCp.ToString()));
+			// A lineup card is not covered as sold out, and shows its price (one the gold pays).
+			Assert.False(Field<GameObject>(hero, "m_sold_out_root").activeInHierarchy);
+			Assert.Contains(hero.GetComponentsInChildren<UILabel>(), l => l.text.EndsWith(" " + SimFunc.GetResourcesStr(heroItem.Price)));
 			long gold = player.Gold;
 			int heroes = player.Heroes.Count;
 
@@ -688,6 +699,9 @@ namespace Studio.Tests
 			Until(() => player.Heroes.Count == heroes + 1 && !hero.IsUsing, "the hero was not bought");
 			Assert.Equal(gold - heroItem.Price, player.Gold);
 			Assert.Equal(heroItem.ParamId, (long)(int)player.Heroes.Last()["hero_id"]);
+			// The bought card is blank: no hero, name or price.
+			Assert.Empty(hero.GetComponentsInChildren<HeroIcon>());
+			Assert.DoesNotContain(hero.GetComponentsInChildren<UILabel>(), l => l.text.Length > 0);
 
 			Buy(board, poster);
 			Until(() => player.Heroes.Count == heroes + 2 && !poster.IsUsing, "the posters were not traded");
