@@ -586,6 +586,7 @@ namespace Studio.Tests
 			Tap(area_button);
 			MapAreaSelectWindow window = UnityEngine.Object.FindObjectsOfType<MapAreaSelectWindow>().Single();
 			Assert.False(window.m_chapter_select_root.activeSelf);
+			Assert.False(window.m_chapter_right.gameObject.activeInHierarchy);
 		}
 
 		/// <summary>On the sea chart, the hub that the cleared quest 1 leads to is open: its tap lists the quest the player
