@@ -533,6 +533,9 @@ namespace Studio.Tests
 			// Series 1: area 1 and, last, the area not open yet that ends it.
 			Assert.Equal(new[] { 1, 3 }, chart.GetSeries().GetIds());
 			Assert.Equal(2, chart.GetAreaMax());
+			// The travel maps' ranking button and panel are not shown.
+			Assert.False(map.m_map_ui.m_ranking_button.gameObject.activeSelf);
+			Assert.False(map.m_map_ui.m_travel_info.gameObject.activeSelf);
 			// Both hubs of area 1 have their icons, on the chart where the table puts them.
 			Assert.NotNull(chart.GetHubIconObject(1, 1));
 			Assert.NotNull(chart.GetHubIconObject(1, 2));
@@ -663,6 +666,7 @@ namespace Studio.Tests
 				TestBoot.RunUntil(seen => info.Find("m_next_reward_point_label").GetComponent<UILabel>().text != "", 600);
 				Assert.Contains((Servers.StandInServer.TravelRewardPoint - 30).ToString(), info.Find("m_next_reward_point_label").GetComponent<UILabel>().text);
 				Assert.Contains("30", info.Find("m_my_point_label").GetComponent<UILabel>().text);
+				Assert.True(info.gameObject.activeSelf);
 
 				// Coming from the chart, the special quest's notice shows; once closed, the quest is opened on the server,
 				// and the hub it stands at is marked next from the reply's player data.
