@@ -791,6 +791,9 @@ namespace Studio.Tests
 			Tap(chart.GetHubIconObject(100, 1).GetComponent<MapHubContainer>().m_icon_button_object);
 			QuestCell quest = UnityEngine.Object.FindObjectsOfType<QuestCell>().Single();
 			Assert.Equal("event quest", quest.m_title_text.text);
+			// Not cleared, its raid button is gone with the raid's title and key cost; it has no recommended deck, nor the recommend label.
+			Assert.False(quest.m_customlabel_raid_title.gameObject.activeInHierarchy);
+			Assert.False(quest.m_recommend_label.gameObject.activeInHierarchy);
 			// Its start button: the quest's stamina is enough, so the list closes and the sortie opens for it.
 			Tap(quest.m_button_start);
 			TestBoot.RunUntil(seen => SortieSelectWindow.Instance != null, 600);
