@@ -794,6 +794,8 @@ namespace Studio.Tests
 			// Not cleared, its raid button is gone with the raid's title and key cost; it has no recommended deck, nor the recommend label.
 			Assert.False(quest.m_customlabel_raid_title.gameObject.activeInHierarchy);
 			Assert.False(quest.m_recommend_label.gameObject.activeInHierarchy);
+			// Playable, it has no disable cover.
+			Assert.False(quest.m_disable_obj.activeSelf);
 			// Its start button: the quest's stamina is enough, so the list closes and the sortie opens for it.
 			Tap(quest.m_button_start);
 			TestBoot.RunUntil(seen => SortieSelectWindow.Instance != null, 600);
