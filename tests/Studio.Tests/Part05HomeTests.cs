@@ -536,6 +536,8 @@ namespace Studio.Tests
 			// The travel maps' ranking button and panel are not shown.
 			Assert.False(map.m_map_ui.m_ranking_button.gameObject.activeSelf);
 			Assert.False(map.m_map_ui.m_travel_info.gameObject.activeSelf);
+			// ... nor the expedition map's reset button.
+			Assert.Null(map.m_map_ui.m_obj_expedition_reset_button);
 			// Both hubs of area 1 have their icons, on the chart where the table puts them.
 			Assert.NotNull(chart.GetHubIconObject(1, 1));
 			Assert.NotNull(chart.GetHubIconObject(1, 2));
