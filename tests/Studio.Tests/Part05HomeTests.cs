@@ -533,6 +533,11 @@ namespace Studio.Tests
 			// Series 1: area 1 and, last, the area not open yet that ends it.
 			Assert.Equal(new[] { 1, 3 }, chart.GetSeries().GetIds());
 			Assert.Equal(2, chart.GetAreaMax());
+			// The travel maps' ranking button and panel are not shown.
+			Assert.False(map.m_map_ui.m_ranking_button.gameObject.activeSelf);
+			Assert.False(map.m_map_ui.m_travel_info.gameObject.activeSelf);
+			// ... nor the expedition map's reset button.
+			Assert.Null(map.m_map_ui.m_obj_expedition_reset_button);
 			// Both hubs of area 1 have their icons, on the chart where the table puts them.
 			Assert.NotNull(chart.GetHubIconObject(1, 1));
 			Assert.NotNull(chart.GetHubIconObject(1, 2));
@@ -586,6 +591,7 @@ namespace Studio.Tests
 			Tap(area_button);
 			MapAreaSelectWindow window = UnityEngine.Object.FindObjectsOfType<MapAreaSelectWindow>().Single();
 			Assert.False(window.m_chapter_select_root.activeSelf);
+			Assert.False(window.m_chapter_right.gameObject.activeInHierarchy);
 		}
 
 		/// <summary>On the sea chart, the hub that the cleared quest 1 leads to is open: its tap lists the quest the player
@@ -662,6 +668,7 @@ namespace Studio.Tests
 				TestBoot.RunUntil(seen => info.Find("m_next_reward_point_label").GetComponent<UILabel>().text != "", 600);
 				Assert.Contains((Servers.StandInServer.TravelRewardPoint - 30).ToString(), info.Find("m_next_reward_point_label").GetComponent<UILabel>().text);
 				Assert.Contains("30", info.Find("m_my_point_label").GetComponent<UILabel>().text);
+				Assert.True(info.gameObject.activeSelf);
 
 				// Coming from the chart, the special quest's notice shows; once closed, the quest is opened on the server,
 				// and the hub it stands at is marked next from the reply's player data.
@@ -786,6 +793,11 @@ namespace Studio.Tests
 			Tap(chart.GetHubIconObject(100, 1).GetComponent<MapHubContainer>().m_icon_button_object);
 			QuestCell quest = UnityEngine.Object.FindObjectsOfType<QuestCell>().Single();
 			Assert.Equal("event quest", quest.m_title_text.text);
+			// Not cleared, its raid button is gone with the raid's title and key cost; it has no recommended deck, nor the recommend label.
+			Assert.False(quest.m_customlabel_raid_title.gameObject.activeInHierarchy);
+			Assert.False(quest.m_recommend_label.gameObject.activeInHierarchy);
+			// Playable, it has no disable cover.
+			Assert.False(quest.m_disable_obj.activeSelf);
 			// Its start button: the quest's stamina is enough, so the list closes and the sortie opens for it.
 			Tap(quest.m_button_start);
 			TestBoot.RunUntil(seen => SortieSelectWindow.Instance != null, 600);
