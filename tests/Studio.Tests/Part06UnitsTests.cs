@@ -158,6 +158,9 @@ namespace Studio.Tests
 			ticket.m_button_2_r.gameObject.SendMessage("OnClick");
 			DialogBase confirm = null;
 			FramesUntil(() => (confirm = UnityEngine.Object.FindObjectsOfType<DialogBase>().FirstOrDefault()) != null);
+			// the dialog shows its own layout's buttons only
+			Assert.True(confirm.m_noYes.m_btn_accept.gameObject.activeInHierarchy);
+			Assert.DoesNotContain(new[] { confirm.m_yesNo, confirm.m_confirm, confirm.m_system }, d => d.m_btn_accept.gameObject.activeInHierarchy || d.m_btn_deny.gameObject.activeInHierarchy);
 			confirm.m_noYes.m_btn_accept.gameObject.SendMessage("OnClick");
 			var tabs = box.GetComponent<ScrollListWithTabWindow>();
 			FramesUntil(() => tabs.m_center_label.text == Localization.Get("ITEM_BOX_EMPTY_TEXT_ITEM"));

@@ -657,7 +657,7 @@ namespace Studio.Tests
 		static T NewDialog<T>(DialogBase[] before, string what) where T : DialogBase
 		{
 			T dialog = null;
-			Until(() => (dialog = UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(d => !before.Contains(d) && d.m_noYes.m_btn_accept.gameObject.activeInHierarchy)) != null, what);
+			Until(() => (dialog = UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(d => !before.Contains(d) && new[] { d.m_noYes, d.m_yesNo, d.m_confirm }.Any(l => l.m_btn_accept.gameObject.activeInHierarchy))) != null, what);
 			return dialog;
 		}
 
