@@ -284,6 +284,8 @@ namespace Studio.Tests
 			var window = PvPBattleSelectWindow.Open(null);
 			Host.Frame();
 			Tap(Field<UIEventListener>(window.PvPMenu, "m_ranking_button"));
+			// Before the term is in, no league button shows to be tapped (a tap would find no term).
+			Assert.Empty(Live<UILeagueButton>());
 			Frames(() => Live<LeagueRankingCell>().Any(c => Field<int>(c, "m_index") == 1));
 			var top = Live<LeagueRankingCell>().Single(c => Field<int>(c, "m_index") == 0);
 			Assert.Equal(p.Account, Field<UILabel>(top, "m_name").text);
