@@ -56,7 +56,12 @@ public sealed partial class StandInServer : IDisposable
             HttpListenerContext context;
             try { context = listener.GetContext(); }
             catch (Exception) { Thread.Sleep(10); continue; }
-            ThreadPool.QueueUserWorkItem(_ => Answer(context));
+            ThreadPool.QueueUserWorkItem(_ =>
+            {
+                // A connection lost mid-answer (the listener stopped, the client gone) ends that answer only.
+                try { Answer(context); }
+                catch (Exception e) when (e is HttpListenerException || e is IOException || e is ObjectDisposedException) { }
+            });
         }
     }
 

@@ -1,5 +1,7 @@
 using System;
 using System.Net;
+using System.Reflection;
+using System.Threading;
 using System.Threading.Tasks;
 using net.caldeZa.LoadingLog;
 using Xunit;
@@ -46,9 +48,18 @@ namespace Studio.Tests
 		[Fact]
 		public void ServerThatDoesNotAnswerGivesAFailedStatus()
 		{
-			TestServers.Server.Answering = false;
+			// A server that stops while it answers (its state held here meanwhile) gives that request no answer.
+			var cut = new TaskCompletionSource<LoadingLogConnector.ServerResponse>();
+			lock (typeof(Servers.StandInServer).GetField("stateLock", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(TestServers.Server))
+			{
+				LoadingLogConnector.RequestAddBootLogAsync(LoadingLogConnector.StageType.Release, 1, "dev-cut", "os", "d", 1, "wifi", "1.0", r => cut.SetResult(r));
+				Thread.Sleep(300);
+				TestServers.Server.Answering = false;
+			}
 			try
 			{
+				Assert.True(cut.Task.Wait(TimeSpan.FromSeconds(30)));
+				Assert.Equal("", cut.Task.Result.response);
 				var response = Wait(cb => LoadingLogConnector.RequestAddBootLogAsync(LoadingLogConnector.StageType.Release, 1, "dev-dead", "os", "d", 1, "wifi", "1.0", cb));
 				Assert.NotEqual(WebExceptionStatus.Success, response.status);
 				Assert.Equal("", response.response);
