@@ -223,6 +223,8 @@ namespace Studio.Tests
 			Until(() => Shown<LoginBonusGotWindow>() != null, "no bonus window");
 			// Each day of the calendar shows its reward's count.
 			Assert.Equal(Enumerable.Repeat("×1", 7), Shown<LoginBonusWindow>().GetComponentsInChildren<ItemIconLoginBonus>().Select(d => Field<UILabel>(d, "m_login_num").text));
+			// ... and none the fixed drop mark of a quest's drops.
+			Assert.DoesNotContain(Shown<LoginBonusWindow>().GetComponentsInChildren<ItemIconLoginBonus>(), d => Field<GameObject>(d, "m_fixed_drop_obj").activeInHierarchy);
 			Assert.Equal(day + 1, player.LoginBonusDay);
 			Assert.Equal(presents + 1, player.Presents.Count);
 			Assert.Equal(1, LoginBonus.received_bonus.seq_no);
