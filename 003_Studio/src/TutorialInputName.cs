@@ -1,7 +1,7 @@
 /// <summary>
-/// The InputName phase of the intro tutorial: it plays its drama while the name input window is
-/// open, and ends once the player's name is registered and the window closes; a command in the
-/// drama is warned about and counts as done at once.
+/// The InputName phase of the intro tutorial: it plays its drama, whose "tutorial input_name" command
+/// opens the name input window and waits until the player's name is registered and the window
+/// closes; any other command in the drama is warned about and counts as done at once.
 /// </summary>
 public class TutorialInputName : TutorialPhaseSequenceBase
 {
@@ -13,30 +13,22 @@ public class TutorialInputName : TutorialPhaseSequenceBase
 	public override int PhaseNumber { get { return (int)TutorialIntroDef.InputName; } }
 	public override TutorialType TutorialType { get { return TutorialType.Intro; } }
 
+	bool m_asked = false;
 	bool m_named = false;
-
-	public override void Begin(System.Action callbackDone)
-	{
-		base.Begin(callbackDone);
-		UserNameInputWindow.CreateAndOpen().eventFinished += delegate() { m_named = true; };
-	}
-
-	public override void Update()
-	{
-		if (!m_named)
-		{
-			return;
-		}
-		base.Update();
-	}
 
 	protected override void OnTutorialCommand(string param)
 	{
-		TutorialCommandWarning(param);
+		if (param != "input_name")
+		{
+			TutorialCommandWarning(param);
+			return;
+		}
+		m_asked = true;
+		UserNameInputWindow.CreateAndOpen().eventFinished += delegate() { m_named = true; };
 	}
 
 	protected override bool IsTutorialCommandDone()
 	{
-		return true;
+		return !m_asked || m_named;
 	}
 }

@@ -41,14 +41,14 @@ namespace Studio.Tests
 			List<string> scenes;
 			try {
 				scenes = TestBoot.RunUntil(seen => seen.Contains("user_name_input") && TutorialManager.IsIntroTutorialPlaying(TutorialIntroDef.InputName)
-					&& player.IntroTutorial == (int)TutorialIntroDef.InputName, 12000);
+					&& player.IntroTutorial == (int)TutorialIntroDef.InputName && UnityEngine.Object.FindObjectsOfType<UserNameInputWindow>().Length > 0, 12000);
 			} finally {
 				Application.logMessageReceived -= log;
 			}
 			Assert.Equal(new[] { "boot", "battle", "map", "battle", "map", "sim", "opening", "user_name_input" }, scenes);
 			Assert.Equal(new[] { "[Drama] The tutorial data is ready.", "[Drama] The first battle begins.", "[Drama] Sink the enemy ships.", "[Drama] The battle is won.",
 				"[Drama] The sea chart shows the next port.", "[Drama] A second fleet blocks the way.", "[Drama] The second battle begins.", "[Drama] The way is open.",
-				"[Drama] The home port lies ahead.", "[Drama] This is your home port.", "[Drama] The voyage begins." }, dramas);
+				"[Drama] The home port lies ahead.", "[Drama] This is your home port.", "[Drama] The voyage begins.", "[Drama] Tell us your name, captain." }, dramas);
 			Assert.Equal((int)TutorialIntroDef.InputName, player.IntroTutorial);
 			Assert.Single(UnityEngine.Object.FindObjectsOfType<UserNameInputWindow>());
 			Assert.False(TutorialManager.IsIntroDone);
