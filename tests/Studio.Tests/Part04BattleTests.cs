@@ -724,6 +724,8 @@ namespace Studio.Tests
 				earlier = BtlMain.GetBtlMain();
 				Assert.Equal(round == 0 ? "battle" : "next_enemy", SceneManager.CurrentScene?.name);
 				Assert.Same(GameWork.s_btl_start_data.ga_player_data[round][0], BtlMain.GetBtlMain().m_start_data.player_data[0]);	// the round's own deck
+				// the next enemy and start buttons are hidden in the fight, with their captions
+				Assert.False(BtlUI.Instance.m_select_label.gameObject.activeInHierarchy || BtlUI.Instance.m_start_btn_label.gameObject.activeInHierarchy);
 				foreach (Ship ship in BtlMain.GetBtlMain().GetBtlPlayer(PLAYER_TYPE.ENEMY).m_ship) {
 					ship.ForceDead();
 				}
