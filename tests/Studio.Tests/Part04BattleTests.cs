@@ -125,6 +125,10 @@ namespace Studio.Tests
 
 			SvShipAllData ship = AutoSelect(window);
 			Assert.NotEqual(0, ship.soldiers[0].hero.hero_id);
+			// a quest's sortie shows neither the grand arena deck nor the guild chain's or GvG's log and ranking buttons
+			foreach (string field in new[] { "m_ga_deck_label", "m_log_button", "m_guild_chain_ranking_button", "m_gvg_log_button" }) {
+				Assert.False(((Component)typeof(SortieSelectWindow).GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(window)).gameObject.activeInHierarchy, field);
+			}
 
 			long earlier_battle = GameWork.s_map_start_data.m_quest_battle_id;
 			Tap(window, "m_start_button");
