@@ -210,8 +210,9 @@ namespace Studio.Tests
 			Assert.Equal(1, GameWork.s_btl_result_data.result_data.win_cp);	// the CP the quest's clear shows got is held
 			Assert.Equal(cp + 1, player.Cp);
 			Assert.Equal("50", battle.m_ui_result.m_contents01.m_exp_label.text);
-			// no exp campaign runs: its banner doesn't show
+			// no exp campaign runs: its banner doesn't show; nor does the guild chain point caption on a quest's result
 			Assert.False(battle.m_ui_result.m_contents01.m_campaign_bg.gameObject.activeInHierarchy);
+			Assert.False(((UILabel)typeof(UIResultLevel).GetField("m_guild_chain_point_name_label", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(battle.m_ui_result.m_contents01)).gameObject.activeInHierarchy);
 			// the medals got, as the server keeps them for the quest
 			Assert.Equal(player.BestPoints[1], battle.m_ui_result.m_contents01.m_medal_obj.Count(m => m.activeSelf));
 			Assert.True(player.BestPoints[1] > 0);
