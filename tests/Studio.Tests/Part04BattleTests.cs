@@ -181,6 +181,8 @@ namespace Studio.Tests
 			// a quest's battle, no replay and no ship campaign: neither mark shows
 			Assert.False(BtlUI.Instance.m_replay_obj.activeInHierarchy);
 			Assert.False(BtlUI.Instance.m_campaign_ship_label.gameObject.activeInHierarchy);
+			// nor the GvG treasure box's get effect, no box having been taken
+			Assert.False(((Component)typeof(UIGvGTreasureIcon).GetField("m_label", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(BtlUI.Instance.gvgTreasureIcon)).gameObject.activeInHierarchy);
 
 			// Job 3: the battle runs frame by frame in auto mode (the player's saved choice, which
 			// quest 1 lets be made): the fleet sails up to the enemy, the heroes board and fight,
