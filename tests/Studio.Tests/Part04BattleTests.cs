@@ -125,6 +125,10 @@ namespace Studio.Tests
 
 			SvShipAllData ship = AutoSelect(window);
 			Assert.NotEqual(0, ship.soldiers[0].hero.hero_id);
+			// a quest's sortie shows neither the grand arena deck nor the guild chain's or GvG's log and ranking buttons
+			foreach (string field in new[] { "m_ga_deck_label", "m_log_button", "m_guild_chain_ranking_button", "m_gvg_log_button" }) {
+				Assert.False(((Component)typeof(SortieSelectWindow).GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(window)).gameObject.activeInHierarchy, field);
+			}
 
 			long earlier_battle = GameWork.s_map_start_data.m_quest_battle_id;
 			Tap(window, "m_start_button");
@@ -177,6 +181,8 @@ namespace Studio.Tests
 			// a quest's battle, no replay and no ship campaign: neither mark shows
 			Assert.False(BtlUI.Instance.m_replay_obj.activeInHierarchy);
 			Assert.False(BtlUI.Instance.m_campaign_ship_label.gameObject.activeInHierarchy);
+			// nor the GvG treasure box's get effect, no box having been taken
+			Assert.False(((Component)typeof(UIGvGTreasureIcon).GetField("m_label", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(BtlUI.Instance.gvgTreasureIcon)).gameObject.activeInHierarchy);
 
 			// Job 3: the battle runs frame by frame in auto mode (the player's saved choice, which
 			// quest 1 lets be made): the fleet sails up to the enemy, the heroes board and fight,
@@ -206,8 +212,9 @@ namespace Studio.Tests
 			Assert.Equal(1, GameWork.s_btl_result_data.result_data.win_cp);	// the CP the quest's clear shows got is held
 			Assert.Equal(cp + 1, player.Cp);
 			Assert.Equal("50", battle.m_ui_result.m_contents01.m_exp_label.text);
-			// no exp campaign runs: its banner doesn't show
+			// no exp campaign runs: its banner doesn't show; nor does the guild chain point caption on a quest's result
 			Assert.False(battle.m_ui_result.m_contents01.m_campaign_bg.gameObject.activeInHierarchy);
+			Assert.False(((UILabel)typeof(UIResultLevel).GetField("m_guild_chain_point_name_label", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(battle.m_ui_result.m_contents01)).gameObject.activeInHierarchy);
 			// the medals got, as the server keeps them for the quest
 			Assert.Equal(player.BestPoints[1], battle.m_ui_result.m_contents01.m_medal_obj.Count(m => m.activeSelf));
 			Assert.True(player.BestPoints[1] > 0);
@@ -724,6 +731,8 @@ namespace Studio.Tests
 				earlier = BtlMain.GetBtlMain();
 				Assert.Equal(round == 0 ? "battle" : "next_enemy", SceneManager.CurrentScene?.name);
 				Assert.Same(GameWork.s_btl_start_data.ga_player_data[round][0], BtlMain.GetBtlMain().m_start_data.player_data[0]);	// the round's own deck
+				// the next enemy and start buttons are hidden in the fight, with their captions
+				Assert.False(BtlUI.Instance.m_select_label.gameObject.activeInHierarchy || BtlUI.Instance.m_start_btn_label.gameObject.activeInHierarchy);
 				foreach (Ship ship in BtlMain.GetBtlMain().GetBtlPlayer(PLAYER_TYPE.ENEMY).m_ship) {
 					ship.ForceDead();
 				}
