@@ -611,6 +611,8 @@ namespace Studio.Tests
 			Tap(chart.GetHubIconObject(1, 2).GetComponent<MapHubContainer>().m_icon_button_object);
 			QuestCell quest = UnityEngine.Object.FindObjectsOfType<QuestCell>().Single();
 			Assert.Equal("quest2", quest.m_title_text.text);
+			// a normal quest shows no guild chain ranking or log button
+			Assert.False(quest.m_guild_chain_ranking_button.gameObject.activeInHierarchy || quest.m_guild_chain_log_button.gameObject.activeInHierarchy);
 			Tap(quest.m_button_start);
 			TestBoot.RunUntil(seen => SortieSelectWindow.Instance != null, 600);
 			Assert.Equal(2, QuestUtil.GetLastQuestId());
