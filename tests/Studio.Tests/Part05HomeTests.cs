@@ -538,6 +538,8 @@ namespace Studio.Tests
 			Assert.False(map.m_map_ui.m_travel_info.gameObject.activeSelf);
 			// ... nor the expedition map's reset button.
 			Assert.Null(map.m_map_ui.m_obj_expedition_reset_button);
+			// ... nor, the hard chart not open, the normal/hard switch.
+			Assert.False(map.m_map_ui.m_mode_change_button.gameObject.activeInHierarchy);
 			// Both hubs of area 1 have their icons, on the chart where the table puts them.
 			Assert.NotNull(chart.GetHubIconObject(1, 1));
 			Assert.NotNull(chart.GetHubIconObject(1, 2));
