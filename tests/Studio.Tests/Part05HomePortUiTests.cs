@@ -70,6 +70,16 @@ namespace Studio.Tests
 			Shown(typeof(LoginBonusWindow));
 		}
 
+		// The VIP button shows the player's VIP level.
+		[Fact]
+		public void TheVipButtonShowsTheVipWindow()
+		{
+			SimMainUI ui = IntoHomePort();
+			Tap(ui, Field(ui.GetComponent<SimNewBadgeManager>(), "m_vip_button"));
+			Shown(typeof(SimGoVipInfoWindow));
+			Assert.Equal(SimGoVipInfoWindow.UserVipLevel.ToString(), ((UILabel)Field(UnityEngine.Object.FindObjectsOfType<SimGoVipInfoWindow>().Single(), "m_vip_level")).text);
+		}
+
 		// With no map series saved the map button opens the default sea chart.
 		[Fact]
 		public void TheMapButtonGoesToTheMap()
