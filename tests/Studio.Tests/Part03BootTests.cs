@@ -70,13 +70,8 @@ namespace Studio.Tests
 		[Fact]
 		public void ARebootWhileTheIntroChangesSceneGoesBackThroughTheLoginAndTheBoot()
 		{
-			Host.Reset();
-			SystemInfo.StandInDevice = "intro-reboot-" + System.Guid.NewGuid().ToString("N");
-			gossoLoginTool.DeleteAccountData();
-			TestBoot.RunUntil(seen => TestServers.Server.PlayersByAccount.ContainsKey(gossoLoginTool.gossoGameAccount ?? "") && !WWW.AnyPending, 60000);
-			// The test's own call on the stand-in server: this device's player is at the drama before the first sea chart.
-			TestServers.Server.PlayersByAccount[gossoLoginTool.gossoGameAccount].IntroTutorial = (int)TutorialIntroDef.Drama_1_1b;
-			Host.Reset();
+			// this device's player is at the drama before the first sea chart
+			RestartAtIntroStep("intro-reboot-", (int)TutorialIntroDef.Drama_1_1b);
 			TestBoot.RunUntil(seen => SceneManager.IsNextScene("map"), 12000);
 			SceneManager.ReDownload();
 			List<string> scenes = TestBoot.RunUntil(seen => seen.Contains("map") && TutorialManager.IsIntroTutorialPlaying(TutorialIntroDef.MAP_1) || seen.Contains("battle"), 12000);
@@ -109,13 +104,8 @@ namespace Studio.Tests
 		[Fact]
 		public void ARebootFromTheBootsDownloadLeavesNoRetryDialogBehind()
 		{
-			Host.Reset();
-			SystemInfo.StandInDevice = "boot-lost-" + System.Guid.NewGuid().ToString("N");
-			gossoLoginTool.DeleteAccountData();
-			TestBoot.RunUntil(seen => TestServers.Server.PlayersByAccount.ContainsKey(gossoLoginTool.gossoGameAccount ?? "") && !WWW.AnyPending, 60000);
-			// The test's own call on the stand-in server's state: this player has ended the intro.
-			TestServers.Server.PlayersByAccount[gossoLoginTool.gossoGameAccount].IntroTutorial = 15;
-			Host.Reset();
+			// this player has ended the intro
+			RestartAtIntroStep("boot-lost-", 15);
 			TestBoot.RunUntil(seen => SingletonBase<DownloadMain>.Instance != null);
 			SystemDialog[] dialogs = null;
 			TestServers.Server.Answering = false;
@@ -163,6 +153,18 @@ namespace Studio.Tests
 			Assert.False(SingletonBase<DialogInsertionManager>.Instance.IsAnyDialogActive);
 			Assert.Equal(new[] { "[Drama] Welcome back to port, captain." }, dramas);
 			Assert.Null(player.LoginDrama);
+		}
+
+		// A new device's player, made on the stand-in server through the start, set at an intro step
+		// (the test's own call on the stand-in server's state), and the program started again.
+		static void RestartAtIntroStep(string device, int step)
+		{
+			Host.Reset();
+			SystemInfo.StandInDevice = device + System.Guid.NewGuid().ToString("N");
+			gossoLoginTool.DeleteAccountData();
+			TestBoot.RunUntil(seen => TestServers.Server.PlayersByAccount.ContainsKey(gossoLoginTool.gossoGameAccount ?? "") && !WWW.AnyPending, 60000);
+			TestServers.Server.PlayersByAccount[gossoLoginTool.gossoGameAccount].IntroTutorial = step;
+			Host.Reset();
 		}
 	}
 }
