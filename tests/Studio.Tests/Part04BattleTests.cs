@@ -743,6 +743,8 @@ namespace Studio.Tests
 			UIResultGrandArena result = null;
 			FramesUntil(() => (result = UnityEngine.Object.FindObjectsOfType<UIResultGrandArena>().FirstOrDefault()) != null);
 			Assert.True(result.IsWin);
+			// no next button of its own beside the result window's, which alone moves on
+			Assert.Null(typeof(UIResultGrandArenaRound).GetField("m_button_next", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(result));
 			Assert.Equal(new[] { 1, 1, -1 }, GameWork.s_btl_start_data.ga_win);
 			Assert.Equal(before + StandInServer.PvPWinPoint, TestServers.Server.ArenaOf(p).LeaguePoint);
 			// the result's next goes back to the home port, not into the battle scene the rounds replaced
