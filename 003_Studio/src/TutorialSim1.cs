@@ -21,4 +21,10 @@ public class TutorialSim1 : TutorialPhaseSequenceBase
 	{
 		return true;
 	}
+
+	// The drama waits for the home port to load and fade in (Process_Intro's SetWaitForFadein).
+	public override void Update()
+	{
+		if (!m_wait_fadein) base.Update();
+	}
 }

@@ -36,7 +36,11 @@ namespace Studio.Tests
 			player.IntroTutorial = 0;
 			Host.Reset();
 			var dramas = new List<string>();
-			Application.LogCallback log = (text, trace, type) => { if (text.StartsWith("[Drama] ")) dramas.Add(text); };
+			bool homePortLoaded = false;
+			Application.LogCallback log = (text, trace, type) => {
+				if (text.StartsWith("[Drama] ")) dramas.Add(text);
+				if (text == "[Drama] This is your home port.") homePortLoaded = SimMain.GetSimMain().IsSceneLoadCompleted();
+			};
 			Application.logMessageReceived += log;
 			List<string> scenes;
 			try {
@@ -49,6 +53,8 @@ namespace Studio.Tests
 			Assert.Equal(new[] { "[Drama] The tutorial data is ready.", "[Drama] The first battle begins.", "[Drama] Sink the enemy ships.", "[Drama] The battle is won.",
 				"[Drama] The sea chart shows the next port.", "[Drama] A second fleet blocks the way.", "[Drama] The second battle begins.", "[Drama] The way is open.",
 				"[Drama] The home port lies ahead.", "[Drama] This is your home port.", "[Drama] The voyage begins.", "[Drama] Tell us your name, captain." }, dramas);
+			// The home port's drama plays once the home port has loaded.
+			Assert.True(homePortLoaded);
 			Assert.Equal((int)TutorialIntroDef.InputName, player.IntroTutorial);
 			Assert.Single(UnityEngine.Object.FindObjectsOfType<UserNameInputWindow>());
 			Assert.False(TutorialManager.IsIntroDone);
