@@ -77,11 +77,7 @@ public class ReplayController : MonoBehaviour
 	/// <summary>The command of a kind recorded on a frame; null when there is none.</summary>
 	public ReplayCommand SearchCommand(int frame, REPLAY_CMD_TYPE type)
 	{
-		foreach (ReplayCommand c in m_commands)
-		{
-			if (c.frame == frame && c.type == type) return c;
-		}
-		return null;
+		return m_commands.Find(c => c.frame == frame && c.type == type);
 	}
 
 	/// <summary>Every command of a kind recorded on a frame (two heroes may be ordered on one frame).</summary>
