@@ -1,10 +1,28 @@
-using UnityEngine;
+using System;
 
 /// <summary>
-/// The grand arena shop's board on the scout prefab (ScoutMain.ShopType.GrandArenaShop);
-/// ScoutMain disables it while another shop is shown. Its lineup request is not in the sources,
-/// so it lists nothing.
+/// The grand arena shop's board on the scout prefab (ScoutMain.ShopType.GrandArenaShop, opened from
+/// the grand arena menu): its lineup bought with peridot points.
 /// </summary>
-public class GaShopUI : MonoBehaviour
+public class GaShopUI : PointShopUIBase
 {
+	protected override ScoutMain.ShopType Shop
+	{
+		get { return ScoutMain.ShopType.GrandArenaShop; }
+	}
+
+	protected override int PointType
+	{
+		get { return ItemDef.PERIDOT_POINT; }
+	}
+
+	protected override Scout.IScoutItem NewItem(SvUserPubShopItem item)
+	{
+		return Scout.GaShopItem.New(item);
+	}
+
+	protected override void Purchase(DataContainerWindowBase window, Action<bool> finished)
+	{
+		new Scout.PurchaseConnection_GaShop(window, finished);
+	}
 }

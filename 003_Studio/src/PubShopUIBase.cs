@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Base of the pub shop boards (scout, dockyard): the background, a grid of ScoutCell cards built
+/// Base of the pub shop boards (scout, dockyard, the point shops): the background, a grid of ScoutCell cards built
 /// from a lineup, and the info windows (item, hero, crew) that a clicked card opens.
 /// </summary>
 public abstract class PubShopUIBase : MonoBehaviour

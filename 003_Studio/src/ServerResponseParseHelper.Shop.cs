@@ -82,6 +82,31 @@ public partial class ServerResponseParseHelper
 		yield break;
 	}
 
+	public static IEnumerator ParseClass_GameGetPointShopLineupResponse(Dictionary<string, object> dictionary, GameGetPointShopLineupResponse target)
+	{
+		StringBuilder sb = new StringBuilder();
+		ParseClass_ServerWebResponse(dictionary, target, ref sb);
+		yield return null;
+		if (dictionary.ContainsKey("items"))
+		{
+			List<object> list = (List<object>)dictionary["items"];
+			target.items = new SvUserPubShopItem[list.Count];
+			for (int i = 0; i < list.Count; i++)
+			{
+				var item = (Dictionary<string, object>)list[i];
+				target.items[i] = new SvUserPubShopItem();
+				ParseInt(item, "index", ref target.items[i].index, ref sb);
+				ParseInt(item, "lineup_id", ref target.items[i].lineup_id, ref sb);
+				ParseInt(item, "item_type", ref target.items[i].item_type, ref sb);
+				ParseInt(item, "item_id", ref target.items[i].item_id, ref sb);
+				ParseInt(item, "item_num", ref target.items[i].item_num, ref sb);
+				ParseInt(item, "price", ref target.items[i].price, ref sb);
+			}
+		}
+		yield return null;
+		yield break;
+	}
+
 	public static IEnumerator ParseClass_GamePurchaseDecorationPointShopItemResponse(Dictionary<string, object> dictionary, GamePurchaseDecorationPointShopItemResponse target)
 	{
 		StringBuilder sb = new StringBuilder();

@@ -21,6 +21,8 @@ public sealed partial class StandInServer
 	public const int PvPCostGold = 100;
 	public const int PvPWinPoint = 20;
 	public const int PvPLosePoint = 10;
+	/// <summary>The points of the point shops that a won PvP battle (decoration points) or grand arena match (peridot points) gives.</summary>
+	public const int PvPWinDecoPoint = 50, GAWinPeridotPoint = 50;
 	public const int NoBattle = 3001;
 	/// <summary>The rounds of a grand arena match: one for each of the player's three attack decks.</summary>
 	public const int GARounds = 3;
@@ -121,13 +123,15 @@ public sealed partial class StandInServer
 				LeagueReplayLogs.Add(LeagueReplayLog(p, opponent, win, replay != "", "pvp_log",
 					new Dictionary<string, object> { ["replay_cmd"] = replay, ["atk_party"] = p.Ships, ["def_party"] = DefenceFleet(opponent) }));
 			});
+			int deco = p.DecoPoint;
+			if (win) p.DecoPoint += PvPWinDecoPoint;
 			return Ok(new()
 			{
 				["result"] = new Dictionary<string, object>
 				{
 					["my_rank_before"] = PvPRank(before, p), ["my_rank"] = PvPRank(after, p),
 					["my_rank_point_before"] = before, ["my_rank_point"] = after,
-					["my_deco_point_before"] = 0, ["my_deco_point"] = 0,
+					["my_deco_point_before"] = deco, ["my_deco_point"] = p.DecoPoint,
 					["opponent_rank_point_before"] = 0, ["opponent_rank_point"] = 0, ["opponent_rank"] = 0,
 				},
 				["levelup"] = new Dictionary<string, object> { ["level"] = PlayerLevel(p) },
@@ -205,7 +209,7 @@ public sealed partial class StandInServer
 			{
 				["param"] = new Dictionary<string, object> { ["user_id"] = opponent.UserId, ["user_name"] = opponent.Account, ["level"] = PlayerLevel(opponent), ["gold"] = opponent.Gold, ["food"] = opponent.Food },
 			},
-			["points"] = new Dictionary<string, object> { ["win_my_rank_point"] = point + PvPWinPoint, ["lose_my_rank_point"] = Math.Max(0, point - PvPLosePoint), ["win_my_deco_point"] = 0, ["lose_my_deco_point"] = 0 },
+			["points"] = new Dictionary<string, object> { ["win_my_rank_point"] = point + PvPWinPoint, ["lose_my_rank_point"] = Math.Max(0, point - PvPLosePoint), ["win_my_deco_point"] = p.DecoPoint + PvPWinDecoPoint, ["lose_my_deco_point"] = p.DecoPoint },
 			["leader"] = new Dictionary<string, object> { ["hero_id"] = 1, ["hero_level"] = 1, ["hero_rarity"] = 1, ["hero_awakening"] = 0, ["hero_job_level"] = 1 },
 		};
 	}

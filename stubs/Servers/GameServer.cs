@@ -352,7 +352,7 @@ public sealed partial class StandInServer
 			ArenaOf(p).GACostMaxTime = Math.Max(ArenaOf(p).GACostMaxTime, NowMsec()) + GACostRecoverySec * 1000L;
 			return Ok(new() { ["ga_battle_id"] = nextUniqueId++ });
 		});
-		// Its end wins the match with more rounds won than lost (-1: a round not fought); its points, gold, food and logs go as a PvP end's.
+		// Its end wins the match with more rounds won than lost (-1: a round not fought); its points, gold, food and logs go as a PvP end's, and a win gives peridot points.
 		Game("game/EndGABattle.do", true, (form, p) =>
 		{
 			var rounds = new[] { 1, 2, 3 }.Select(round => Int(form, "is_success" + round, -1)).ToList();
@@ -363,7 +363,10 @@ public sealed partial class StandInServer
 				ArenaOf(opponent).GADefenceLogs.Add(GALog("defence_log_id", p, PvPPoint(opponent), !win, form, 0, p, opponent));
 				GALeagueReplayLogs.Add(LeagueReplayLog(p, opponent, win, true, "ga_log", ArenaOf(p).GAAttackLogs.Last()["round_log_data"]));
 			});
-			return Ok(new() { ["result"] = new Dictionary<string, object> { ["my_rank_before"] = PvPRank(before, p), ["my_rank"] = PvPRank(after, p), ["my_rank_point_before"] = before, ["my_rank_point"] = after } });
+			int peridot = p.PeridotPoint;
+			if (win) p.PeridotPoint += GAWinPeridotPoint;
+			return Ok(new() { ["result"] = new Dictionary<string, object> { ["my_rank_before"] = PvPRank(before, p), ["my_rank"] = PvPRank(after, p), ["my_rank_point_before"] = before, ["my_rank_point"] = after,
+				["my_peridot_point_before"] = peridot, ["my_peridot_point"] = p.PeridotPoint } });
 		});
 		Game("game/GuildChainReadyQuestBattle.do", true, (form, p) =>
 		{
@@ -591,7 +594,7 @@ public sealed partial class StandInServer
 			["name"] = p.Name ?? p.Account, ["level"] = PlayerLevel(p), ["exp"] = PlayerExp(p), ["gold"] = p.Gold, ["food"] = p.Food,
 			["gold_max"] = ResourceMax, ["food_max"] = ResourceMax, ["stamina"] = p.Home.Stamina, ["stamina_max"] = p.Home.StaminaMax, ["hero_max"] = 100, ["crew_max"] = 100,
 			["dockyard_point"] = p.Home.DockyardPoint, ["guild_chain_stamina"] = p.GuildChainStamina,
-			["free_gacha_point"] = p.FreeGachaPoint, ["stamina_max_time"] = p.Home.StaminaMaxTime, ["stamina_recovery_sec"] = StaminaRecoverySec,
+			["free_gacha_point"] = p.FreeGachaPoint, ["deco_point"] = p.DecoPoint, ["peridot_point"] = p.PeridotPoint, ["stamina_max_time"] = p.Home.StaminaMaxTime, ["stamina_recovery_sec"] = StaminaRecoverySec,
 		},
 		["cp"] = Cp(p),
 		["items"] = p.Items.Where(i => i.Num > 0).Select(Item).ToList(),

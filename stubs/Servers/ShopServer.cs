@@ -1,5 +1,5 @@
 // Stand-in for the game server's shop routes: the scout board (its lineup, premium items, reset and
-// purchases, the wanted poster trade for the posters the hero asks for), the point shop purchases, the
+// purchases, the wanted poster trade for the posters the hero asks for), the point shops (their lineups and purchases), the
 // box gacha (its draws and refills), the event login bonus, the lucky wheel, the rotation banners' images, receiving presents, and the age registration that in-app
 // purchases ask for, the CP packs and their purchase, granted only on the store's receipt for a
 // purchase the player started. Each answers from the player's in-memory state, charges the cost that a
@@ -22,8 +22,8 @@ public sealed partial class StandInServer
 	const int ScoutHero = 1, ScoutItem = 3;
 	// point_type of a premium item: CP (ItemDef).
 	const int PointCp = 3;
-	// item categories (ItemDef): hero, stamina potion, decoration and peridot points, wanted poster.
-	const int ItemHero = 6, ItemStaminaPotion = 8, ItemDecoPoint = 27, ItemPeridotPoint = 29, ItemWantedPoster = 18;
+	// item categories (ItemDef): hero, stamina potion, wanted poster.
+	const int ItemHero = 6, ItemStaminaPotion = 8, ItemWantedPoster = 18;
 
 	sealed class ScoutSlot
 	{
@@ -64,8 +64,10 @@ public sealed partial class StandInServer
 			p.Heroes.Add(hero);
 			return Ok(new() { ["hero"] = hero, ["used_item"] = Item(new GameItem { Category = ItemWantedPoster, Id = heroId, Num = p.ItemNum(ItemWantedPoster, heroId) }) });
 		});
-		Game("game/PurchaseDecorationPointShopItem.do", true, (form, p) => BuyWithPoints(p, ItemDecoPoint));
-		Game("game/PurchaseGaShopItem.do", true, (form, p) => BuyWithPoints(p, ItemPeridotPoint));
+		// The point shops (shop_type 1: decoration points, 2: the grand arena's peridot points), each a lineup of its own.
+		Game("game/GetPointShopLineup.do", true, (form, p) => Ok(new() { ["items"] = PointShop(p, Int(form, "shop_type")).Select(PointShopEntry).ToList() }));
+		Game("game/PurchaseDecorationPointShopItem.do", true, (form, p) => BuyWithPoints(form, p, DecoPointShop, ref p.DecoPoint));
+		Game("game/PurchaseGaShopItem.do", true, (form, p) => BuyWithPoints(form, p, GaShop, ref p.PeridotPoint));
 		Game("game/PurchasePremiumItem.do", true, (form, p) =>
 		{
 			var slot = PremiumBoard(p).FirstOrDefault(s => s.LineupId == Int(form, "lineup_id", -1));
@@ -354,6 +356,8 @@ public sealed partial class StandInServer
 		/// <summary>How many prizes the player has drawn from the box gacha's box since it was last filled.</summary>
 		public int BoxDrawn;
 		public int FreeGachaPoint;
+		/// <summary>The points of the point shops: decoration points (PvP) and peridot points (the grand arena).</summary>
+		public int DecoPoint, PeridotPoint;
 	}
 
 	static Dictionary<string, object>[] GachaPacks(GamePlayer p) => new[] { GachaPack(), BoxPack(p), FreePack() };
@@ -423,6 +427,44 @@ public sealed partial class StandInServer
 		return Ok(DrawReply(p, new GameItem { Category = 1, Id = 0, Num = GachaCost }, new List<object>(), new List<object> { hero }));
 	}
 
-	/// <summary>The point shops sell nothing here: a purchase is refused for the points it lacks, or as no such item.</summary>
-	string BuyWithPoints(GamePlayer p, int point) => p.ItemNum(point, 0) <= 0 ? Fail(LessItem, "not enough points") : Fail(DataNotExist, "no such item on sale");
+	// shop_type of the point shops (ScoutMain.ShopType).
+	const int DecoPointShop = 1, GaShop = 2;
+
+	sealed class PointShopSlot
+	{
+		public int Index, Price;
+		public GameItem Item;
+		public bool Bought;
+	}
+
+	readonly Dictionary<(GamePlayer, int), List<PointShopSlot>> pointShops = new Dictionary<(GamePlayer, int), List<PointShopSlot>>();
+
+	/// <summary>A point shop's lineup for the player: stamina potions, one and five, for points.</summary>
+	List<PointShopSlot> PointShop(GamePlayer p, int shop)
+	{
+		if (!pointShops.TryGetValue((p, shop), out var lineup))
+			pointShops[(p, shop)] = lineup = new List<PointShopSlot>
+			{
+				new PointShopSlot { Index = 0, Price = 100, Item = new GameItem { Category = ItemStaminaPotion, Id = 0, Num = 1 } },
+				new PointShopSlot { Index = 1, Price = 400, Item = new GameItem { Category = ItemStaminaPotion, Id = 0, Num = 5 } },
+			};
+		return lineup;
+	}
+
+	static Dictionary<string, object> PointShopEntry(PointShopSlot s) => new Dictionary<string, object>
+	{
+		["index"] = s.Index, ["lineup_id"] = s.Bought ? -1 : s.Index + 1, ["item_type"] = s.Item.Category, ["item_id"] = s.Item.Id, ["item_num"] = s.Item.Num, ["price"] = s.Price,
+	};
+
+	/// <summary>A point shop's card bought for the points it costs; one bought already, or more than the points held, is refused.</summary>
+	string BuyWithPoints(Dictionary<string, string> form, GamePlayer p, int shop, ref int points)
+	{
+		var slot = PointShop(p, shop).FirstOrDefault(s => s.Index == Int(form, "index", -1));
+		if (slot == null || slot.Bought) return Fail(DataNotExist, "no such item on sale");
+		if (points < slot.Price) return Fail(LessItem, "not enough points");
+		points -= slot.Price;
+		slot.Bought = true;
+		Give(p, slot.Item);
+		return Ok();
+	}
 }

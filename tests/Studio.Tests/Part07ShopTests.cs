@@ -841,6 +841,57 @@ namespace Studio.Tests
 			Assert.Equal(15 - cheap.Price, player.Home.DockyardPoint);
 		}
 
+		// Job 2: the PvP menu's point shop button opens the scout scene as the decoration point
+		// shop, its board the server's lineup (the scout's own board not run); a card bought costs
+		// its points and comes to the player's items, one the points left do not pay for is not
+		// bought, and the shop opened again shows the card bought as sold. The grand arena menu's
+		// button opens the shop of peridot points, whose card is bought for them.
+		[Fact]
+		public void ThePointShopsSellForTheirPointsAndNotWhatThePointsLeftDoNotPay()
+		{
+			var player = TestBoot.IntoHomePort();
+			player.DecoPoint = 150;
+			player.PeridotPoint = 100;
+			Restart();
+			int potions = player.ItemNum(ItemDef.STAMINA_RECOVERY_POTION, 0);
+			PointShopUIBase board = null;
+			// (the cards in the lineup's order: the cheaper first)
+			ScoutCell[] Cards() => board.GetComponentsInChildren<ScoutCell>().Where(c => c.data != null).ToArray();
+			void Open<T>(Func<PvPBattleSelectWindow, Component> menu) where T : PointShopUIBase
+			{
+				var select = PvPBattleSelectWindow.Open(null);
+				Host.Frame();
+				var button = Field<UIEventListener>(menu(select), "m_deco_shop_button");
+				button.onClick(button.gameObject);
+				Until(() => SceneManager.CurrentScene.name == "scout" && (board = Shown<T>()) != null && board.GetComponentsInChildren<ScoutCell>().Any(), "no point shop board");
+				Until(() => board.GetComponentsInChildren<ScoutCell>().Length == 2, "no point shop lineup");
+				Assert.False(board.GetComponent<ScoutUI>().enabled);
+			}
+
+			Open<DecoPointShopUI>(select => select.PvPMenu);
+			var cards = Cards();
+			Buy(board, cards[0]);
+			Until(() => player.DecoPoint == 50 && !cards[0].IsUsing, "the card was not bought");
+			Assert.Equal(potions + 1, player.ItemNum(ItemDef.STAMINA_RECOVERY_POTION, 0));
+			Assert.Equal(50, UserDataManager.Param.deco_point);
+			Buy(board, cards[1]);
+			for (int i = 0; i < 30; i++) Host.Frame();
+			Assert.True(cards[1].IsUsing);
+			Assert.Equal(50, player.DecoPoint);
+
+			SceneManager.BackScene(true, false);
+			Until(() => SimMain.GetSimMain() != null && SceneManager.IsDone, "not back home");
+			Open<DecoPointShopUI>(select => select.PvPMenu);
+			Assert.Single(Cards());
+
+			SceneManager.BackScene(true, false);
+			Until(() => SimMain.GetSimMain() != null && SceneManager.IsDone, "not back home");
+			Open<GaShopUI>(select => select.GAMenu);
+			Buy(board, Cards()[0]);
+			Until(() => player.PeridotPoint == 0, "the grand arena card was not bought");
+			Assert.Equal(potions + 2, player.ItemNum(ItemDef.STAMINA_RECOVERY_POTION, 0));
+		}
+
 		// Job 4: the gacha scene's wheel button (on the player's second visit to the pub) opens the
 		// lucky wheel with the server's prizes and costs and the day's free spin; a free spin
 		// (skipping its play) shows its prize, which the player gets; the wheel starts again with

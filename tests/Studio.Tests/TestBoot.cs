@@ -71,6 +71,8 @@ namespace Studio.Tests
 			UserDataManager.SetUserLeagueData(null, null);
 			// The special login bonuses the boot's event login bonus got, which the home port's calendar button shows first.
 			SimMainUI.m_login_bonus_data_list = null;
+			// The shop that the scout scene opens (a point shop's, when the last one stopped in it).
+			ScoutMain.s_shoptype = ScoutMain.ShopType.Scout;
 			ABD.Clear();
 			foreach (string table in new[] { "m_tables", "m_table_owner", "m_texts" }) {
 				((System.Collections.IDictionary)typeof(DataTableManager).GetField(table, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
