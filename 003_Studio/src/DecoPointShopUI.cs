@@ -11,9 +11,9 @@ public class DecoPointShopUI : PointShopUIBase
 		get { return ScoutMain.ShopType.DecoPointShop; }
 	}
 
-	protected override int PointType
+	protected override Scout.ReqResource Resource
 	{
-		get { return ItemDef.DECORATION_POINT; }
+		get { return Scout.ReqResource.DecoPoint; }
 	}
 
 	protected override Scout.IScoutItem NewItem(SvUserPubShopItem item)

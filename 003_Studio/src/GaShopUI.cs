@@ -11,9 +11,9 @@ public class GaShopUI : PointShopUIBase
 		get { return ScoutMain.ShopType.GrandArenaShop; }
 	}
 
-	protected override int PointType
+	protected override Scout.ReqResource Resource
 	{
-		get { return ItemDef.PERIDOT_POINT; }
+		get { return Scout.ReqResource.PeridotPoint; }
 	}
 
 	protected override Scout.IScoutItem NewItem(SvUserPubShopItem item)

@@ -18,8 +18,8 @@ public abstract class PointShopUIBase : PubShopUIBase
 	/// <summary>The shop whose lineup is asked for.</summary>
 	protected abstract ScoutMain.ShopType Shop { get; }
 
-	/// <summary>The points that the prices are in (an item category of ItemDef).</summary>
-	protected abstract int PointType { get; }
+	/// <summary>The points that the prices are in.</summary>
+	protected abstract Scout.ReqResource Resource { get; }
 
 	protected abstract Scout.IScoutItem NewItem(SvUserPubShopItem item);
 
@@ -69,7 +69,7 @@ public abstract class PointShopUIBase : PubShopUIBase
 			return;
 		}
 		m_item_window.SetItem(item.item_type, item.item_id, item.item_num, true);
-		m_item_window.SetButtonText(IconTagDef.Get_24(PointType, 0) + item.price);
+		DataContainerWindowBase.SetButtonText_Scout(m_item_window, cell.Category, Resource, item.price);
 		m_item_window.eventWindowResponse = (reply, window) => Purchase(window, success =>
 		{
 			// The points left colour the prices of the other cards.

@@ -871,6 +871,8 @@ namespace Studio.Tests
 			Open<DecoPointShopUI>(select => select.PvPMenu);
 			var cards = Cards();
 			Buy(board, cards[0]);
+			// the info window's button shows the price in the shop's points
+			Assert.Equal(IconTagDef.DECOR_24 + "100", Field<DataContainerWindowBase>(board, "m_item_window").m_button_label.originalText);
 			Until(() => player.DecoPoint == 50 && !cards[0].IsUsing, "the card was not bought");
 			Assert.Equal(potions + 1, player.ItemNum(ItemDef.STAMINA_RECOVERY_POTION, 0));
 			Assert.Equal(50, UserDataManager.Param.deco_point);
@@ -888,6 +890,7 @@ namespace Studio.Tests
 			Until(() => SimMain.GetSimMain() != null && SceneManager.IsDone, "not back home");
 			Open<GaShopUI>(select => select.GAMenu);
 			Buy(board, Cards()[0]);
+			Assert.Equal(IconTagDef.PERIDOT_24 + "100", Field<DataContainerWindowBase>(board, "m_item_window").m_button_label.originalText);
 			Until(() => player.PeridotPoint == 0, "the grand arena card was not bought");
 			Assert.Equal(potions + 2, player.ItemNum(ItemDef.STAMINA_RECOVERY_POTION, 0));
 		}
