@@ -2,7 +2,7 @@ using System;
 
 /// <summary>
 /// The grand arena shop's board on the scout prefab (ScoutMain.ShopType.GrandArenaShop, opened from
-/// the grand arena menu): its lineup bought with peridot points.
+/// the grand arena menu and its deck settings): its lineup bought with peridot points.
 /// </summary>
 public class GaShopUI : PointShopUIBase
 {

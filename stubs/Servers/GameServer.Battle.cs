@@ -209,7 +209,7 @@ public sealed partial class StandInServer
 			{
 				["param"] = new Dictionary<string, object> { ["user_id"] = opponent.UserId, ["user_name"] = opponent.Account, ["level"] = PlayerLevel(opponent), ["gold"] = opponent.Gold, ["food"] = opponent.Food },
 			},
-			["points"] = new Dictionary<string, object> { ["win_my_rank_point"] = point + PvPWinPoint, ["lose_my_rank_point"] = Math.Max(0, point - PvPLosePoint), ["win_my_deco_point"] = p.DecoPoint + PvPWinDecoPoint, ["lose_my_deco_point"] = p.DecoPoint },
+			["points"] = new Dictionary<string, object> { ["win_my_rank_point"] = point + PvPWinPoint, ["lose_my_rank_point"] = Math.Max(0, point - PvPLosePoint), ["win_my_deco_point"] = 0, ["lose_my_deco_point"] = 0 },
 			["leader"] = new Dictionary<string, object> { ["hero_id"] = 1, ["hero_level"] = 1, ["hero_rarity"] = 1, ["hero_awakening"] = 0, ["hero_job_level"] = 1 },
 		};
 	}
