@@ -39,8 +39,9 @@ public class MapMain : SingletonBase<MapMain>
 		m_map_func.SetInitCameraPosition();
 		m_map_func.CheckMapState();
 
-		// A cleared battle brings its rewards first; the rewards lead on to the new course.
-		if ( m_map_func.CheckBackFromRTS() )
+		// A cleared quest battle brings its rewards first; the rewards lead on to the new course. A PvP
+		// or grand arena battle, which also marks its return, ended at the home port with its own result.
+		if ( !GameWork.s_map_start_data.m_is_pvp_battle && !GameWork.s_map_start_data.m_is_ga_battle && m_map_func.CheckBackFromRTS() )
 		{
 			m_proc = ProcWait;
 			m_map_func.ItemDetailDialog( m_map_func.ItemGotDialogClosed );

@@ -658,6 +658,10 @@ namespace Studio.Tests
 			Assert.Equal(before + StandInServer.PvPWinPoint, after);
 			Assert.Equal(after + " ([ffff00]+" + StandInServer.PvPWinPoint + "[-])", result.m_rank_point_label.text);
 			Assert.Equal(new[] { "sim" }, ScenesAfterTheResult());
+			// The chart opened next is no quest's return: it takes taps, with no quest's rewards to show.
+			MapMain map = Part05HomeTests.IntoMap("map");
+			FramesUntil(() => !map.IsProcExec());
+			Assert.False(map.IsProcExec());
 			Host.Reset();
 		}
 
