@@ -163,6 +163,8 @@ public partial class SimMain : SceneObject
 			LoadUI();
 			LoadBuildings();
 			LoadFleet();
+			// The home port's touches that hit no widget go to its camera.
+			UICamera.fallThrough = m_camera.gameObject;
 			// The home port's in-game tutorial once its parts are loaded (the first of TutorialManager's list whose condition holds), before its insertion dialogs, as the guild's top page asks for its own.
 			TutorialManager.RequestIngameTutorial_SIM();
 			m_seq = SIM_SEQ.INIT;

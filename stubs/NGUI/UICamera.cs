@@ -9,6 +9,9 @@ public class UICamera : MonoBehaviour
 	/// <summary>Receives the events that hit no widget.</summary>
 	public static GameObject fallThrough;
 
+	/// <summary>Where on the screen the last touch was (set by whoever delivers one).</summary>
+	public static Vector2 lastTouchPosition;
+
 	/// <summary>The camera of the first UI camera in the scene.</summary>
 	public static Camera mainCamera
 	{

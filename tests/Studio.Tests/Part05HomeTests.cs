@@ -80,6 +80,12 @@ namespace Studio.Tests
 			SimShip ship = Assert.Single(FleetSetManager.SimShipList);
 			Assert.Equal((long)player.Ships.Single()["key"], ship.m_user_ship_id);
 			Assert.Equal(16f, ship.transform.position.x);
+			// Tapped there (the camera before it: the test's own call), it is the fleet's selected ship.
+			Camera camera = SimMain.GetSimMain().GetCamera.m_camera;
+			camera.transform.position = new Vector3(16f, 0f, -20f);
+			UICamera.lastTouchPosition = camera.WorldToScreenPoint(ship.transform.position);
+			UICamera.Notify(null, "OnClick", null);
+			Assert.Same(ship, SimMain.GetSimMain().GetFleetSetManager.m_selected_sim_ship);
 		}
 
 		static void Tap(GameObject button) => button.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
@@ -104,7 +110,14 @@ namespace Studio.Tests
 			SimBuildingSetUI buttons = SimMain.GetSimMain().GetSimUI.m_building_set_ui;
 			long gold = player.Gold;
 
-			gold_ship.OnTapEvent();
+			// Tapped on the home port where it stands, as NGUI hands on a tap that hits no widget (the
+			// test's own calls: the host stands the landmarks all at one place, so the gold ship is put
+			// off the others, and the camera before it).
+			gold_ship.transform.parent.position = new Vector3(40f, 0f, 0f);
+			Camera camera = SimMain.GetSimMain().GetCamera.m_camera;
+			camera.transform.position = new Vector3(40f, 0f, -20f);
+			UICamera.lastTouchPosition = camera.WorldToScreenPoint(gold_ship.transform.position);
+			UICamera.Notify(null, "OnClick", null);
 			Assert.True(buttons.ActionButton.activeSelf);
 			Tap(buttons.ActionButton);
 			TestBoot.RunUntil(seen => gold_ship.m_build_time > 0, 300);
