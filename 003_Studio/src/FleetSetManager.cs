@@ -113,27 +113,45 @@ public class FleetSetManager : MonoBehaviour
 		return place;
 	}
 
-	/// <summary>Raises a placed ship one level (the server pays and answers its new row).</summary>
+	/// <summary>
+	/// Raises a ship on the sea one level (the server pays and answers its new row); the request
+	/// places it where it stands, a ship new to the sea in the first placement no ship holds.
+	/// </summary>
 	public void StartUpgradeUserShip(SimShip ship, System.Action on_end = null)
 	{
-		RequestUpgrade(ship.m_sv_ship, () =>
+		int placement = ship.m_sv_ship.placement_id;
+		if (placement <= 0)
+		{
+			placement = 1;
+			while (PlacementTaken(placement)) placement++;
+		}
+		RequestUpgrade(ship.m_sv_ship, ship.transform.position, placement, () =>
 		{
 			ship.Load(m_ship_list.IndexOf(ship), UserDataManager.Ships[ship.m_user_ship_id]);
 			if (on_end != null) on_end();
 		});
 	}
 
+	static bool PlacementTaken(int placement)
+	{
+		foreach (SvShipAllData data in UserDataManager.Ships.Values)
+		{
+			if (data.placement_id == placement) return true;
+		}
+		return false;
+	}
+
 	/// <summary>Raises a ship waiting in the dock one level.</summary>
 	public void StartUpgradeUserShipInDock(long user_ship_id)
 	{
 		SvShipAllData data;
-		if (UserDataManager.Ships.TryGetValue(user_ship_id, out data)) RequestUpgrade(data, null);
+		if (UserDataManager.Ships.TryGetValue(user_ship_id, out data)) RequestUpgrade(data, new Vector3(data.pos_x, 0.0f, data.pos_y), data.placement_id, null);
 	}
 
-	void RequestUpgrade(SvShipAllData data, System.Action on_done)
+	void RequestUpgrade(SvShipAllData data, Vector3 pos, int placement, System.Action on_done)
 	{
 		if (data == null) return;
-		m_connector.Request(GameUpgradeUserShipRequest.Create(data.key, (int)data.pos_x, (int)data.pos_y, data.placement_id, data.level + 1), (bool success, ServerWebResponse response) =>
+		m_connector.Request(GameUpgradeUserShipRequest.Create(data.key, (int)pos.x, (int)pos.z, placement, data.level + 1), (bool success, ServerWebResponse response) =>
 		{
 			if (!success) return;
 			UserDataManager.SetUserShips(((GameUpgradeUserShipResponse)response).ships, false);

@@ -334,6 +334,8 @@ public sealed partial class StandInServer
 			p.Gold -= gold;
 			p.AddItem(17, shipId, -drawings);
 			ship["level"] = level;
+			// The ship stands where the request places it (placement 0: in the dock).
+			(ship["pos_x"], ship["pos_y"], ship["placement_id"]) = ((double)Int(form, "pos_x"), (double)Int(form, "pos_y"), Int(form, "placement_id"));
 			// The client keeps the item rows a reply leaves out, so the blueprints spent to the last go along at 0.
 			var userData = UserData(p);
 			AddArenaUserData(p, userData);

@@ -966,11 +966,11 @@ namespace Studio.Tests
 				FramesUntil(() => ShipUpgradeInfoWindow.Instance != null && player.IngameTutorial == (done | Bit(TutorialIngameDef.SIM_ResourceShip)) && !TutorialManager.IsTutorial);
 				ShipUpgradeInfoWindow.Instance.UpgradeButton.SendMessage("OnClick");
 				FramesUntil(() => (int)gold["level"] == 1 && ShipUpgradeInfoWindow.Instance == null);
-				// The ship built stands on the sea (the test's own call: its placing is no step of
-				// the phase); after a restart the second phase marks it, then the fleet bar's upgrade
-				// button, then the upgrade window's button, and the ship is raised again.
+				// The ship built stands on the sea, where the build placed it; after a restart the
+				// second phase marks it, then the fleet bar's upgrade button, then the upgrade window's
+				// button, and the ship is raised again.
 				done |= Bit(TutorialIngameDef.SIM_ResourceShip);
-				gold["placement_id"] = 1;
+				Assert.Equal(1, gold["placement_id"]);
 				Host.Reset();
 				TestBoot.RunUntil(seen => SimMain.GetSimMain() != null && SimMain.GetSimMain().IsSceneLoadCompleted(), 12000);
 				ui = SimMain.GetSimMain().GetSimUI;
