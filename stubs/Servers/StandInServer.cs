@@ -82,11 +82,16 @@ public sealed partial class StandInServer : IDisposable
         }
         if (form.TryGetValue(SetCookieField, out string setCookie)) context.Response.AppendHeader("Set-Cookie", setCookie);
         byte[] bytes = Encoding.UTF8.GetBytes(answer ?? "");
-        context.Response.StatusCode = answer == null ? 404 : 200;
-        context.Response.ContentType = "application/json";
-        context.Response.ContentLength64 = bytes.Length;
-        context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-        context.Response.Close();
+        try
+        {
+            context.Response.StatusCode = answer == null ? 404 : 200;
+            context.Response.ContentType = "application/json";
+            context.Response.ContentLength64 = bytes.Length;
+            context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+            context.Response.Close();
+        }
+        // A client gone before its answer (its request given up) leaves the response submitted already.
+        catch (InvalidOperationException) { }
     }
 
     /// <summary>Reads "a=1&amp;b=2" form text; the values of a repeated key are joined by ",".</summary>
