@@ -5,8 +5,8 @@
 // opponent is another player of this server (a revenge's is the raider of its defence log). PvP
 // points are the league's (ArenaState.LeaguePoint): a win gives PvPWinPoint, a loss takes
 // PvPLosePoint, and its end logs an attack for the player, a defence for the opponent and the
-// battle in the league's replay log; a continue costs ContinueCp, a PvP battle PvPCostGold and
-// one of the player's PvP cost.
+// battle in the league's replay log; a continue costs ContinueCp, a PvP battle one of the player's
+// PvP cost, and a PvP search PvPCostGold for each search before it.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -104,8 +104,7 @@ public sealed partial class StandInServer
 		});
 		Game("game/ConsumePvPCost.do", true, (form, p) =>
 		{
-			if (p.Gold < PvPCostGold || ArenaOf(p).PvPCost < 1) return Fail(IllegalArgument, "not enough gold or pvp cost");
-			p.Gold -= PvPCostGold;
+			if (ArenaOf(p).PvPCost < 1) return Fail(IllegalArgument, "not enough pvp cost");
 			// The point under way keeps its time: full an interval later (from now when full).
 			ArenaOf(p).PvPCostMaxTime = Math.Max(ArenaOf(p).PvPCostMaxTime, NowMsec()) + PvPCostRecoverySec * 1000L;
 			battles[p] = new GameBattle { Id = nextUniqueId++, PvP = true };

@@ -462,9 +462,7 @@ namespace Studio.Tests
 			Assert.NotEmpty(ready.opponent_data.ships);
 			Assert.Equal(StandInServer.PvPWinPoint, ready.points.win_my_rank_point);
 
-			long gold = player.Gold;
 			Assert.True(Run(GameConsumePvPCostRequest.Create()).success);
-			Assert.Equal(gold - StandInServer.PvPCostGold, player.Gold);
 
 			var win = (GameEndPvPBattleResponse)Run(GameEndPvPBattleRequest.Create(1, 1, 3, 0, 0, 90, "0:0:5:0:0:0", "", "", "", "", "", "", "")).response;
 			Assert.Equal(0, win.result.my_rank_point_before);

@@ -98,7 +98,7 @@ namespace Studio.Tests
 		// Job 3: the PvP button's battle select shows the player's PvP league rank; its PvP button
 		// finds an opponent and the league points a win or a loss brings, and opens the sortie; its menu's
 		// log button, badged while a defence log is unread, lists the defence logs, and a defence's revenge button marks them read and opens
-		// the sortie against that raider, whose fleet is fought in a revenge battle.
+		// the sortie against that raider, whose fleet is fought in a revenge battle for one PvP cost (with no gold held).
 		[Fact]
 		public void PvPSelectShowsTheRankAndItsLogWindowTakesRevengeOnARaider()
 		{
@@ -146,7 +146,7 @@ namespace Studio.Tests
 			Assert.Equal(raider.player.UserId, GameWork.s_btl_start_data.pvp_oponent_param.user_id);
 
 			sortie = SortieSelectWindow.Instance;
-			long gold = p.Gold;
+			p.Gold = 0;	// a battle takes no gold (the sortie shows and checks none)
 			Tap(Field<UIEventListener>(sortie, "m_auto_select_button"));
 			Host.Frame();
 			Tap(Field<DialogBase>(sortie, "m_auto_select_dialog").m_noYes.m_btn_accept);
@@ -157,7 +157,6 @@ namespace Studio.Tests
 			Tap(sortie.m_start_button);
 			Frames(() => BtlMain.GetBtlMain() != null && BtlMain.GetBtlMain().m_mode == BATTLE_MODE.BATTLE, 3000);
 			Assert.True(BtlMain.GetBtlMain().IsRevengeBattle());
-			Assert.Equal(gold - Servers.StandInServer.PvPCostGold, p.Gold);
 			Assert.Equal(Servers.StandInServer.PvPCostMax - 2, arena.PvPCost);
 			Assert.Equal(full + Servers.StandInServer.PvPCostRecoverySec * 1000L, arena.PvPCostMaxTime);
 			Host.Reset();
