@@ -764,6 +764,23 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
+		// Job 5: a rare hero's message that the game posts for the player (as a draw posts it) is listed
+		// in the chat log with the player's and the hero's names as its buttons.
+		[Fact]
+		public void ARareHerosTimelineMessageIsListedWithItsButtons()
+		{
+			typeof(ChatViewController).GetField("s_select_channel", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, -1);
+			var p = TestBoot.IntoHomePort();
+			var chat = ChatManager.Instance;
+			Frames(() => chat.IsAvaliable && chat.IsCreatedGroupRomm(ChatViewController.SelectChannel));
+			ChatUtil.SubmitTimeLine_HeroRare(new SvUserHeroData { hero_id = 1, rarity = ChatDef.TIMELINE_COND_HERO_RARITY, level = 5 });
+			Frames(() => chat.MessageList.Any(m => m.user_id == p.UserId && ChatMessageProcessor.ContainsChatTag(m.msg)));
+			ChatViewController.Instance.OpenChatLogWindow(ChatCategory.Channel);
+			var cell = Live<ChatLogCell>().Single(c => c.gameObject.activeInHierarchy && c.ChatMessage.user_id == p.UserId);
+			Assert.Equal(new[] { UserDataManager.Param.name, HeroUtil.GetName(1) }, Field<UICustomLabel[]>(cell, "m_btn_labels").Select(l => l.text.Trim()));
+			Host.Reset();
+		}
+
 		// Job 5, rooms: the chat's channel, and then one picked from the chat log's channel list, is
 		// entered with the messages said in it before, and none of another channel.
 		[Fact]
