@@ -42,7 +42,9 @@ public class ChatHeroWindow : WindowSystem
 	{
 		ClHeroData hero_data = DataTableManager.GetData<ClHeroData>(hero_id);
 		HeroAwakeningTypeDef awakening = is_awaken ? HeroAwakeningTypeDef.Awakening : HeroAwakeningTypeDef.Normal;
-		m_texture.mainTexture = (Texture2D)ResourceLoader.Load(HeroUtil.GetTexturePath(hero_data.character_id, CharacterData.CHARA_TEX_SIZE.L_SIZE, awakening));
+		// A hero whose data names no picture has no path (HeroUtil.GetTexturePath gives null) and shows none.
+		string path = HeroUtil.GetTexturePath(hero_data.character_id, CharacterData.CHARA_TEX_SIZE.L_SIZE, awakening);
+		m_texture.mainTexture = path == null ? null : (Texture2D)ResourceLoader.Load(path);
 		m_name.text = HeroUtil.GetName(hero_id);
 		m_level.text = level.ToString();
 		for (int i = 0; i < m_rarity_stars.Length; i++)

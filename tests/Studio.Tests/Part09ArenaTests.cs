@@ -765,7 +765,7 @@ namespace Studio.Tests
 		}
 
 		// Job 5: a rare hero's message that the game posts for the player (as a draw posts it) is listed
-		// in the chat log with the player's and the hero's names as its buttons.
+		// in the chat log with the player's and the hero's names as its buttons; the hero's opens its window.
 		[Fact]
 		public void ARareHerosTimelineMessageIsListedWithItsButtons()
 		{
@@ -778,6 +778,9 @@ namespace Studio.Tests
 			ChatViewController.Instance.OpenChatLogWindow(ChatCategory.Channel);
 			var cell = Live<ChatLogCell>().Single(c => c.gameObject.activeInHierarchy && c.ChatMessage.user_id == p.UserId);
 			Assert.Equal(new[] { UserDataManager.Param.name, HeroUtil.GetName(1) }, Field<UICustomLabel[]>(cell, "m_btn_labels").Select(l => l.text.Trim()));
+			// The hero's opens the hero's window.
+			Field<UICustomLabel[]>(cell, "m_btn_labels")[1].GetComponent<UIEventListener>().onClick(null);
+			Assert.Equal(HeroUtil.GetName(1), Field<UILabel>(Live<ChatHeroWindow>().Single(), "m_name").text);
 			Host.Reset();
 		}
 
