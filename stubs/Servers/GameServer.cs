@@ -455,6 +455,9 @@ public sealed partial class StandInServer
 			["objdata"] = new List<object> { new Dictionary<string, object> { ["index"] = 0, ["obj_id"] = 1, ["level"] = 1, ["hp"] = 200, ["atk"] = 0 } } });
 		player.Heroes.Add(Hero(player, 1, 1, 1));
 		player.Heroes[0]["is_leader"] = 1;
+		// The main quests that wait for none (activate_condition 0) are open from the start.
+		foreach (var row in BaseList("questList"))
+			if ((int)row["type"] == 1 && (int)row["activate_condition"] == 0) player.AcceptedQuests.Add((int)row["id"]);
 		PlayersByAccount[account] = player;
 		return player;
 	}
@@ -531,6 +534,10 @@ public sealed partial class StandInServer
 			p.ClearedQuests.Add(battle.QuestId);
 			p.BestPoints[battle.QuestId] = Math.Max(p.BestPoints.GetValueOrDefault(battle.QuestId), Int(form, "point"));
 			p.AcceptedQuests.Remove(battle.QuestId);
+			// The quests that wait for this one (activate_condition 1 or 2: activate_parameter, the quest before) open.
+			foreach (var row in BaseList("questList"))
+				if ((int)row["activate_parameter"] == battle.QuestId && (int)row["activate_condition"] is 1 or 2 && !p.ClearedQuests.Contains((int)row["id"]) && !p.AcceptedQuests.Contains((int)row["id"]))
+					p.AcceptedQuests.Add((int)row["id"]);
 		}
 		var reply = new Dictionary<string, object> { ["result"] = QuestResult(gold, food, cp) };
 		if (quest) reply["levelup"] = new Dictionary<string, object> { ["level"] = PlayerLevel(p), ["friend_max"] = 20, ["stamina_max"] = 30, ["friend_max_before"] = 20, ["stamina_max_before"] = 30 };

@@ -102,7 +102,7 @@ namespace Studio.Tests
 			// another player, who helps (logged in after the boot, which drops the account this
 			// machine saved in an earlier run: a new server may have handed that id to this player)
 			Login("dev-part04-helper");
-			player.AcceptedQuests.Add(quest);	// the test's own calls: the quest is open on the chart,
+			if (quest != 1) player.AcceptedQuests.Add(quest);	// the test's own calls: the quest is open on the chart (quest 1 is from the start),
 			player.IngameTutorial = -1;		// and the in-game tutorials are done
 			prepare?.Invoke(player);
 			PlayerPrefs.SetInt("btl_skill_auto", (int)auto);
@@ -685,7 +685,6 @@ namespace Studio.Tests
 			var player = TestBoot.IntoHomePort();
 			Login("dev-part04-pvp-result-opponent");
 			player.IngameTutorial = -1;
-			player.AcceptedQuests.Add(1);
 			TestServers.Server.ArenaOf(player).LeaguePoint = 100;
 			Host.Reset();
 			TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone, 12000);
