@@ -9,4 +9,10 @@ public class MapNormal : MapBase
 	{
 		TutorialManager.RequestIngameTutorial_MAP();
 	}
+
+	// An open area's first hub is open, as OpenFirstHub opens it when the area opens.
+	protected override void FirstHubEnable(int area)
+	{
+		GetArea(area).GetHub(0).Enable();
+	}
 }

@@ -622,6 +622,8 @@ namespace Studio.Tests
 			// ... taken in before the chart is drawn from them.
 			Refresh();
 			MapBase chart = IntoMap("map").m_map_func;
+			// The open area's first hub (quest 1's, where a new player starts) is open too.
+			Assert.True(chart.IsHubEnable(1, 1));
 			Assert.True(chart.IsHubEnable(1, 2));
 			Tap(chart.GetHubIconObject(1, 2).GetComponent<MapHubContainer>().m_icon_button_object);
 			QuestCell quest = UnityEngine.Object.FindObjectsOfType<QuestCell>().Single();
