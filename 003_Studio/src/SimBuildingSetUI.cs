@@ -56,6 +56,13 @@ public class SimBuildingSetUI : MonoBehaviour
 	/// </summary>
 	public bool SetActiveButtonObj( SimBuilding building, int landmark_id, long landmark_user_id )
 	{
+		// Another building tapped: the one selected before lets go (its next tap selects it again).
+		if ( building != null && m_building != null && m_building != building )
+		{
+			SimBuilding before = m_building;
+			m_building = null;
+			before.Cancel();
+		}
 		m_building = building;
 		m_landmark_id = landmark_id;
 		m_landmark_user_id = landmark_user_id;

@@ -118,6 +118,9 @@ namespace Studio.Tests
 			camera.transform.position = new Vector3(40f, 0f, -20f);
 			UICamera.lastTouchPosition = camera.WorldToScreenPoint(gold_ship.transform.position);
 			UICamera.Notify(null, "OnClick", null);
+			// Another landmark tapped between: the gold ship, tapped again, is selected again.
+			SimBuildingManager.m_sim_building.First(b => b != gold_ship).OnTapEvent();
+			UICamera.Notify(null, "OnClick", null);
 			Assert.True(buttons.ActionButton.activeSelf);
 			Tap(buttons.ActionButton);
 			TestBoot.RunUntil(seen => gold_ship.m_build_time > 0, 300);
