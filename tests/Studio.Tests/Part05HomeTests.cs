@@ -118,6 +118,9 @@ namespace Studio.Tests
 			camera.transform.position = new Vector3(40f, 0f, -20f);
 			UICamera.lastTouchPosition = camera.WorldToScreenPoint(gold_ship.transform.position);
 			UICamera.Notify(null, "OnClick", null);
+			// Another landmark tapped between: the gold ship, tapped again, is selected again.
+			SimBuildingManager.m_sim_building.First(b => b != gold_ship).OnTapEvent();
+			UICamera.Notify(null, "OnClick", null);
 			Assert.True(buttons.ActionButton.activeSelf);
 			Tap(buttons.ActionButton);
 			TestBoot.RunUntil(seen => gold_ship.m_build_time > 0, 300);
@@ -622,6 +625,8 @@ namespace Studio.Tests
 			// ... taken in before the chart is drawn from them.
 			Refresh();
 			MapBase chart = IntoMap("map").m_map_func;
+			// The open area's first hub (quest 1's, where a new player starts) is open too.
+			Assert.True(chart.IsHubEnable(1, 1));
 			Assert.True(chart.IsHubEnable(1, 2));
 			Tap(chart.GetHubIconObject(1, 2).GetComponent<MapHubContainer>().m_icon_button_object);
 			QuestCell quest = UnityEngine.Object.FindObjectsOfType<QuestCell>().Single();
