@@ -125,7 +125,7 @@ public class FleetSetManager : MonoBehaviour
 			placement = 1;
 			while (PlacementTaken(placement)) placement++;
 		}
-		RequestUpgrade(ship.m_sv_ship, ship.transform.position, placement, () =>
+		RequestUpgrade(ship.m_sv_ship, (int)ship.transform.position.x, (int)ship.transform.position.z, placement, () =>
 		{
 			ship.Load(m_ship_list.IndexOf(ship), UserDataManager.Ships[ship.m_user_ship_id]);
 			if (on_end != null) on_end();
@@ -145,13 +145,13 @@ public class FleetSetManager : MonoBehaviour
 	public void StartUpgradeUserShipInDock(long user_ship_id)
 	{
 		SvShipAllData data;
-		if (UserDataManager.Ships.TryGetValue(user_ship_id, out data)) RequestUpgrade(data, new Vector3(data.pos_x, 0.0f, data.pos_y), data.placement_id, null);
+		if (UserDataManager.Ships.TryGetValue(user_ship_id, out data)) RequestUpgrade(data, (int)data.pos_x, (int)data.pos_y, data.placement_id, null);
 	}
 
-	void RequestUpgrade(SvShipAllData data, Vector3 pos, int placement, System.Action on_done)
+	void RequestUpgrade(SvShipAllData data, int pos_x, int pos_y, int placement, System.Action on_done)
 	{
 		if (data == null) return;
-		m_connector.Request(GameUpgradeUserShipRequest.Create(data.key, (int)pos.x, (int)pos.z, placement, data.level + 1), (bool success, ServerWebResponse response) =>
+		m_connector.Request(GameUpgradeUserShipRequest.Create(data.key, pos_x, pos_y, placement, data.level + 1), (bool success, ServerWebResponse response) =>
 		{
 			if (!success) return;
 			UserDataManager.SetUserShips(((GameUpgradeUserShipResponse)response).ships, false);
