@@ -23,7 +23,15 @@ public partial class SimMain
 	{
 		m_fleet_set_manager = Find( m_fleet_set_manager );
 		m_chara_manager = Find( m_chara_manager );
-		// The ships the player has placed (placement_id) stand where they were left on the sea.
+		PlaceShips( m_fleet_set_manager );
+	}
+
+	/// <summary>
+	/// The ships placed (placement_id) stand where they were left on the sea, in the fleet given:
+	/// the player's, or a friend's in the friend's port (FriendSimMain).
+	/// </summary>
+	public static void PlaceShips( FleetSetManager fleet )
+	{
 		foreach ( SvShipAllData data in UserDataManager.Ships.Values )
 		{
 			if ( data.placement_id <= 0 )
@@ -31,10 +39,10 @@ public partial class SimMain
 				continue;
 			}
 			SimShip ship = new GameObject( "SimShip_" + data.key ).AddComponent<SimShip>();
-			ship.transform.parent = m_fleet_set_manager.transform;
+			ship.transform.parent = fleet.transform;
 			ship.transform.position = new Vector3( data.pos_x, 0.0f, data.pos_y );
-			ship.Load( m_fleet_set_manager.m_ship_list.Count, data );
-			m_fleet_set_manager.m_ship_list.Add( ship );
+			ship.Load( fleet.m_ship_list.Count, data );
+			fleet.m_ship_list.Add( ship );
 		}
 	}
 }

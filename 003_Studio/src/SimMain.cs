@@ -53,14 +53,19 @@ public partial class SimMain : SceneObject
 		get { return m_seq; }
 	}
 
+	/// <summary>The landmarks' tap effects (SimBuilding.SetTapEffect), from the download: a friend's port loads them too.</summary>
+	public static readonly string[] LANDMARK_EFFECTS = { "Assets/Download/Prefabs/Effects/eff_collect_coin_homeport.prefab",
+	                                                     "Assets/Download/Prefabs/Effects/eff_collect_food_homeport.prefab" };
+
 	/// <summary>
-	/// What AssetBundleManager loads on the way into the home port: the landmarks' tap effects
-	/// (SimBuilding.SetTapEffect) come from the download.
+	/// What AssetBundleManager loads on the way into the home port: the landmarks' tap effects.
 	/// </summary>
 	public static Dictionary<string, object> GetAssetBundleLoadList()
 	{
-		AddAssetBundle( "effect", "Assets/Download/Prefabs/Effects/eff_collect_coin_homeport.prefab" );
-		AddAssetBundle( "effect", "Assets/Download/Prefabs/Effects/eff_collect_food_homeport.prefab" );
+		foreach ( string path in LANDMARK_EFFECTS )
+		{
+			AddAssetBundle( "effect", path );
+		}
 		return s_assetbundle_load_list;
 	}
 

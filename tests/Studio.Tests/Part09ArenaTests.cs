@@ -944,6 +944,48 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
+		// Job 6, the visit: a friend visited from the friend window's list shows the friend's port, the
+		// friend's landmarks (one under construction, with its effect) and placed ship; its top bar's
+		// close button goes back to the player's home port with the player's own data; so for a second friend.
+		[Fact]
+		public void AFriendsPortShowsTheFriendsLandmarksAndGoesBackToThePlayersOwn()
+		{
+			var p = TestBoot.IntoHomePort();
+			string name = UserDataManager.Param.name;
+			string[] accounts = { "arena-visited-1", "arena-visited-2" };
+			for (int i = 0; i < accounts.Length; i++)
+			{
+				var (friend, client) = OtherPlayer(accounts[i]);
+				client.Dispose();
+				TestServers.Server.ArenaOf(p).Friends[friend.UserId] = Friend;
+				TestServers.Server.ArenaOf(friend).Friends[p.UserId] = Friend;
+				friend.Home.Landmarks.RemoveAt(2 + i);	// each without another of the player's landmarks
+				(friend.Home.Landmarks[1].IsBuilding, friend.Home.Landmarks[1].End) = (true, DateTimeOffset.UtcNow.AddHours(1).ToUnixTimeMilliseconds());
+				friend.Ships[0]["placement_id"] = 1;
+			}
+			Host.Reset();	// a restart takes the friends in with the player's data
+			TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone && SimMain.GetSimMain().IsSceneLoadCompleted());
+			foreach (string account in accounts)
+			{
+				var friend = TestServers.Server.PlayersByAccount[account];
+				FriendWindow.CreateAndOpen();
+				Frames(() => Live<FriendCell>().Any(c => Field<UILabel>(c, "m_name_label").text == account && c.gameObject.activeInHierarchy));
+				Tap(Field<UIButton>(Live<FriendCell>().Single(c => Field<UILabel>(c, "m_name_label").text == account), "m_visit_button"));
+				Frames(() => SceneManager.CurrentScene?.name == "sim_friend" && SceneManager.IsDone && FriendSimMain.GetFriendSimMain?.IsSceneLoadCompleted() == true);
+				Assert.Equal(account, UserDataManager.Param.name);
+				Assert.Equal(friend.Home.Landmarks.Select(l => l.Id), SimBuildingManager.m_sim_building.Select(b => b.m_landmark_user_id));
+				Assert.Equal(friend.Home.Landmarks[1].Id, SimBuildingManager.m_sim_building.Single(b => Field<int>(b, "m_building_effect_index") != -1).m_landmark_user_id);
+				Assert.Equal((long)friend.Ships[0]["key"], FleetSetManager.SimShipList.Single().m_user_ship_id);
+
+				Tap(Live<FullWindow>().Single().m_close_button);
+				Frames(() => SceneManager.CurrentScene?.name == "sim" && SceneManager.IsDone && SimMain.GetSimMain()?.IsSceneLoadCompleted() == true);
+				Assert.Equal(name, UserDataManager.Param.name);
+				Assert.Equal(p.Gold, UserDataManager.Param.gold);
+				Assert.Equal(p.Home.Landmarks.Count, SimBuildingManager.m_sim_building.Count);
+			}
+			Host.Reset();
+		}
+
 		// The item category of a reward cell's icon.
 		static int RewardIcon(Component cell)
 		{
