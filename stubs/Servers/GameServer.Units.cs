@@ -19,6 +19,7 @@ public sealed partial class StandInServer
 	void AddUnitRoutes()
 	{
 		AddCrewRoutes();
+		AddComposeRoutes();
 		// Uses num of the player's items of that kind and id; a resource ticket adds its id's worth
 		// of gold or food a ticket, what passes the most held rounded off; a potion refills stamina,
 		// the PvP cost or the grand arena cost.

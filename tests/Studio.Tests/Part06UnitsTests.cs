@@ -610,16 +610,75 @@ namespace Studio.Tests
 		[Fact]
 		public void TheComposeSceneOpensFromTheHomePortAndGoesOnToItsJobChangeStep()
 		{
-			HomePortWith(TestBoot.IntoHomePort(), GameDefine.LandmarkType.Training).OnIconTapEvent();
-			ComposeMain compose = null;
-			FramesUntil(() => SceneManager.CurrentScene.name == "compose" && SceneManager.IsDone && (compose = UnityEngine.Object.FindObjectsOfType<ComposeMain>().FirstOrDefault()) != null);
+			ComposeMain compose = ComposeFromTheHomePort(TestBoot.IntoHomePort());
 			var pages = Field<GameObject[]>(compose, "m_pages");
-			FramesUntil(() => compose.Top.m_jobchange_button.onClick != null);
 			Assert.Contains(Field<UILabel>(compose.Top, "m_chara_serif").text, new[] { Localization.Get("COMPOSE_TOP_SERIF_0"), Localization.Get("COMPOSE_TOP_SERIF_1") });
 
 			compose.Top.m_jobchange_button.gameObject.SendMessage("OnClick");
 			Assert.Equal(new[] { false, false, false, true }, Array.ConvertAll(pages, p => p.activeSelf));
 			Assert.False(compose.Top.gameObject.activeInHierarchy);	// the top page's menu
+		}
+
+		// The home port's training landmark tapped: the compose scene on its top page.
+		static ComposeMain ComposeFromTheHomePort(Servers.StandInServer.GamePlayer player)
+		{
+			HomePortWith(player, GameDefine.LandmarkType.Training).OnIconTapEvent();
+			ComposeMain compose = null;
+			FramesUntil(() => SceneManager.CurrentScene.name == "compose" && SceneManager.IsDone && (compose = UnityEngine.Object.FindObjectsOfType<ComposeMain>().FirstOrDefault()) != null);
+			FramesUntil(() => compose.Top.m_jobchange_button.onClick != null);
+			return compose;
+		}
+
+		// A hero of the player's (the test's own call on the stand-in server).
+		static System.Collections.Generic.Dictionary<string, object> GiveHero(Servers.StandInServer.GamePlayer player, long id, int heroId, int level, int rarity, int exp = 0)
+		{
+			var hero = new System.Collections.Generic.Dictionary<string, object> { ["user_hero_id"] = id, ["hero_id"] = heroId, ["personal_id"] = heroId, ["level"] = level, ["rarity"] = rarity, ["exp"] = exp, ["slot_num"] = 1, ["job_level"] = 1 };
+			player.Heroes.Add(hero);
+			return hero;
+		}
+
+		// A listed hero's icon tapped as the player taps it.
+		static void TapHero(ComposeIconBase entry)
+		{
+			Field<UIButton>(entry.icon, "m_ui_button").gameObject.SendMessage("OnClick");
+		}
+
+		// Job 7: the compose scene's training page: a base hero chosen, then two heroes to train it with
+		// (the leader may not be one: greyed with its label); OK trains the base, which gains each
+		// material's MATERIAL_BASIC_EXP and half its experience: 100 + 100 + 200 / 2 takes it to level 3,
+		// and the materials are gone. The page shows the base's new level, hit points and attack; back
+		// goes to the top page.
+		[Fact]
+		public void TheTrainingPageTrainsABaseHeroWithMaterialHeroes()
+		{
+			var player = TestBoot.IntoHomePort();
+			var trained = GiveHero(player, 9201, 2, 1, 2);
+			GiveHero(player, 9202, 3, 1, 1);
+			GiveHero(player, 9203, 4, 2, 1, 200);
+			ComposeMain compose = ComposeFromTheHomePort(player);
+			compose.Top.m_training_button.gameObject.SendMessage("OnClick");
+			var pages = Field<GameObject[]>(compose, "m_pages");
+			var page = pages[1].GetComponent<ComposeTraining>();
+			var listed = Field<System.Collections.Generic.List<ComposeHeroIcon>>(page, "m_listed");
+			TapHero(listed.Single(e => e.UserData.user_hero_id == 9201));
+			Assert.DoesNotContain(listed, e => e.UserData.user_hero_id == 9201);
+			var leader = listed.Single(e => e.UserData.is_leader == 1);
+			Assert.Equal(Localization.Get("HERO_ICON_LEADER"), leader.icon.m_state_label.text);
+			TapHero(leader);
+			TapHero(listed.Single(e => e.UserData.user_hero_id == 9202));
+			TapHero(listed.Single(e => e.UserData.user_hero_id == 9203));
+			Assert.Equal(new[] { 0, 1, 2 }, listed.Select(e => e.SelectedNum).OrderBy(n => n));
+
+			Field<UIEventListener>(page, "m_ok_button").gameObject.SendMessage("OnClick");
+			FramesUntil(() => !UserDataManager.Heroes.ContainsKey(9202));
+			Assert.Equal((300, 3), ((int)trained["exp"], (int)trained["level"]));
+			Assert.Equal(new long[] { 9201 }, player.Heroes.Select(h => Convert.ToInt64(h["user_hero_id"])).Where(id => id > 9200));
+			Assert.Equal(new[] { leader.UserData.user_hero_id }, listed.Select(e => e.UserData.user_hero_id));
+			// hero 2 at rarity 2: (120 + (1200 - 120) / 49 * 2) * 1.1 hit points, (22 + (220 - 22) / 49 * 2) * 1.1 attack
+			Assert.Equal("Lv 3\nHP 180\nATK 33", Field<UILabel>(page, "m_base_status").text);
+
+			Field<UIEventListener>(page, "m_back_button").gameObject.SendMessage("OnClick");
+			Assert.Equal(new[] { true, false, false, false }, Array.ConvertAll(pages, p => p.activeSelf));
 		}
 
 		// Job 1: messages shown over the screens come one after another, each for its time.
@@ -684,10 +743,13 @@ namespace Studio.Tests
 			Assert.Equal(2, UserDataManager.GetOffer(InsertionPlaceDef.AFTER_PVP)[0].offer_id);
 		}
 	
-		// A reference the prefab sets on a component (a serialized field).
+		// A reference the prefab sets on a component (a serialized field, its base classes' too).
 		static T Field<T>(object owner, string name)
 		{
-			return (T)owner.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).GetValue(owner);
+			Type type = owner.GetType();
+			while (type.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic) == null)
+				type = type.BaseType;
+			return (T)type.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).GetValue(owner);
 		}
 
 		// Taps a dialog's button as the player does (the button object gets OnClick).

@@ -1,0 +1,20 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Text;
+
+/// <summary>
+/// The readers of the compose replies (ours, as their requests: training): the
+/// common fields and the player's data that each brings.
+/// </summary>
+public partial class ServerResponseParseHelper
+{
+	public static IEnumerator ParseClass_GameTrainingUserHeroResponse(Dictionary<string, object> dictionary, GameTrainingUserHeroResponse target)
+	{
+		StringBuilder sb = new StringBuilder();
+
+		ParseClass_ServerWebResponse(dictionary, target, ref sb);
+		yield return null;
+
+		yield break;
+	}
+}

@@ -1,0 +1,69 @@
+// Stand-in for the game server (part 06): the compose scene's training of the player's heroes (our
+// GameTrainingUserHero request), answered from the in-memory player state by the master data's
+// rules: the rarity rows' level caps and crew slots, the growth types' experience, the material defines.
+using System.Text.Json.Nodes;
+
+namespace Servers;
+
+public sealed partial class StandInServer
+{
+	void AddComposeRoutes()
+	{
+		// The materials (other heroes) are gone; each gives the base MATERIAL_BASIC_EXP and its own
+		// experience times MATERIAL_TOTALEXP_COEFFICIENT, which raise its level up to its rarity's cap.
+		// A training at the cap opens one more crew slot, up to the most of the rarity the hero had
+		// before evolving (as HeroIconExtend_UnableSelect counts them); a base with both at their
+		// most is refused.
+		Game("game/TrainingUserHero.do", true, (form, p) =>
+		{
+			var hero = OwnHero(p, Long(form, "user_hero_id"));
+			var materials = MaterialHeroes(p, hero, Longs(form, "material_user_hero_ids"));
+			if (hero == null || materials == null || materials.Count == 0) return Fail(DataNotExist, "no such hero");
+			int heroId = RowInt(hero, "hero_id"), level = RowInt(hero, "level"), slots = RowInt(hero, "slot_num");
+			int cap = (int)RarityRow(RowInt(hero, "rarity"))["levelcap"], maxSlots = (int)RarityRow(RowInt(hero, "rarity") - RowInt(hero, "evolve_count"))["max_slot_num"];
+			if (level >= cap && slots >= maxSlots) return Fail(IllegalArgument, "level and crew slots at their most");
+			double gained = materials.Sum(m => DefineValue("MATERIAL_BASIC_EXP") + RowInt(m, "exp") * DefineValue("MATERIAL_TOTALEXP_COEFFICIENT"));
+			int exp = Math.Min(RowInt(hero, "exp") + (int)gained, LevelExp(heroId, cap));
+			RemoveHeroes(p, materials);
+			GrowHero(hero, ("exp", exp), ("level", Math.Min(cap, Math.Max(level, HeroLevel(heroId, exp)))), ("slot_num", level >= cap ? slots + 1 : slots));
+			return Ok();
+		});
+	}
+
+	/// <summary>The one place where the compose routes change the values of a hero row.</summary>
+	static void GrowHero(Dictionary<string, object> hero, params (string field, int value)[] changes)
+	{
+		foreach (var (field, value) in changes) hero[field] = value;
+	}
+
+	/// <summary>A number of a hero row (0 when the row has none).</summary>
+	static int RowInt(Dictionary<string, object> row, string field) => Convert.ToInt32(row.GetValueOrDefault(field, 0));
+
+	static Dictionary<string, object> OwnHero(GamePlayer p, long userHeroId) => p.Heroes.FirstOrDefault(h => Convert.ToInt64(h["user_hero_id"]) == userHeroId);
+
+	/// <summary>The heroes given as materials: other heroes of the player, each once, neither the leader
+	/// nor locked; null when one is not.</summary>
+	static List<Dictionary<string, object>> MaterialHeroes(GamePlayer p, Dictionary<string, object> hero, List<long> ids)
+	{
+		var materials = ids.Distinct().Select(id => OwnHero(p, id)).ToList();
+		return materials.Any(m => m == null || m == hero || RowInt(m, "is_leader") == 1 || RowInt(m, "is_locked") == 1) ? null : materials;
+	}
+
+	/// <summary>The materials are gone, and the crew on board them come off.</summary>
+	static void RemoveHeroes(GamePlayer p, List<Dictionary<string, object>> heroes)
+	{
+		foreach (var crew in p.Crews.Where(c => heroes.Any(h => Convert.ToInt64(h["user_hero_id"]) == Convert.ToInt64(c["user_hero_id"])))) crew["user_hero_id"] = 0L;
+		p.Heroes.RemoveAll(heroes.Contains);
+	}
+
+	static JsonNode RarityRow(int rarity) => BaseList("heroRarityList").First(r => (int)r["id"] == rarity);
+
+	static double DefineValue(string key) => (double)BaseList("defineList").First(d => (string)d["key"] == key)["value"];
+
+	/// <summary>The experience a hero's level asks (its growth type's req_exp; past the type's last level, the last's).</summary>
+	static int LevelExp(int heroId, int level)
+	{
+		int growth = (int?)BaseList("heroList").FirstOrDefault(h => (int)h["id"] == heroId)?["growth_type"] ?? 1;
+		return BaseList("heroGrowthTypeList").First(g => (int)g["growth_type"] == growth)["level"].AsArray().Where(l => (int)l["level_id"] <= level).Max(l => (int)l["req_exp"]);
+	}
+}
