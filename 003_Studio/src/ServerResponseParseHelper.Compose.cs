@@ -3,12 +3,22 @@ using System.Collections.Generic;
 using System.Text;
 
 /// <summary>
-/// The readers of the compose replies (ours, as their requests: training): the
+/// The readers of the compose replies (ours, as their requests: training, evolution): the
 /// common fields and the player's data that each brings.
 /// </summary>
 public partial class ServerResponseParseHelper
 {
 	public static IEnumerator ParseClass_GameTrainingUserHeroResponse(Dictionary<string, object> dictionary, GameTrainingUserHeroResponse target)
+	{
+		StringBuilder sb = new StringBuilder();
+
+		ParseClass_ServerWebResponse(dictionary, target, ref sb);
+		yield return null;
+
+		yield break;
+	}
+
+	public static IEnumerator ParseClass_GameEvolveUserHeroResponse(Dictionary<string, object> dictionary, GameEvolveUserHeroResponse target)
 	{
 		StringBuilder sb = new StringBuilder();
 

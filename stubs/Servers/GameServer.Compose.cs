@@ -1,6 +1,7 @@
-// Stand-in for the game server (part 06): the compose scene's training of the player's heroes (our
-// GameTrainingUserHero request), answered from the in-memory player state by the master data's
-// rules: the rarity rows' level caps and crew slots, the growth types' experience, the material defines.
+// Stand-in for the game server (part 06): the compose scene's training and evolution of the player's
+// heroes (our GameTrainingUserHero and GameEvolveUserHero requests), answered from the in-memory
+// player state by the master data's rules: the rarity rows' level caps and crew slots, the growth
+// types' experience, the material defines.
 using System.Text.Json.Nodes;
 
 namespace Servers;
@@ -26,6 +27,19 @@ public sealed partial class StandInServer
 			int exp = Math.Min(RowInt(hero, "exp") + (int)gained, LevelExp(heroId, cap));
 			RemoveHeroes(p, materials);
 			GrowHero(hero, ("exp", exp), ("level", Math.Min(cap, Math.Max(level, HeroLevel(heroId, exp)))), ("slot_num", level >= cap ? slots + 1 : slots));
+			return Ok();
+		});
+		// The material (one other hero) is gone; a base at its rarity's level cap rises one rarity and
+		// one evolution, up to HERO_MAX_RARITY.
+		Game("game/EvolveUserHero.do", true, (form, p) =>
+		{
+			var hero = OwnHero(p, Long(form, "user_hero_id"));
+			var materials = MaterialHeroes(p, hero, Longs(form, "material_user_hero_id"));
+			if (hero == null || materials == null || materials.Count != 1) return Fail(DataNotExist, "no such hero");
+			int rarity = RowInt(hero, "rarity");
+			if (rarity >= DefineValue("HERO_MAX_RARITY") || RowInt(hero, "level") < (int)RarityRow(rarity)["levelcap"]) return Fail(IllegalArgument, "the hero cannot evolve");
+			RemoveHeroes(p, materials);
+			GrowHero(hero, ("rarity", rarity + 1), ("evolve_count", RowInt(hero, "evolve_count") + 1));
 			return Ok();
 		});
 	}

@@ -681,6 +681,45 @@ namespace Studio.Tests
 			Assert.Equal(new[] { true, false, false, false }, Array.ConvertAll(pages, p => p.activeSelf));
 		}
 
+		// Job 8: the compose scene's evolve page: a base at its rarity's level cap chosen (one short of
+		// its cap is greyed with its label), then one material, which greys the others (no more
+		// material); OK evolves the base: its rarity and evolutions rise, the material is gone, and the
+		// page shows its new hit points and attack; back goes to the top page.
+		[Fact]
+		public void TheEvolvePageEvolvesABaseHeroWithAMaterialHero()
+		{
+			var player = TestBoot.IntoHomePort();
+			var evolved = GiveHero(player, 9301, 5, 30, 2);
+			GiveHero(player, 9302, 6, 29, 2);
+			GiveHero(player, 9303, 7, 1, 1);
+			ComposeMain compose = ComposeFromTheHomePort(player);
+			Field<UIEventListener>(compose.Top, "m_initiation_button").gameObject.SendMessage("OnClick");
+			var pages = Field<GameObject[]>(compose, "m_pages");
+			var page = pages[2].GetComponent<ComposeEvolve>();
+			var listed = Field<System.Collections.Generic.List<ComposeHeroIcon>>(page, "m_listed");
+			var short_of_cap = listed.Single(e => e.UserData.user_hero_id == 9302);
+			Assert.Equal(Localization.Get("HERO_ICON_LEVEL_SHORTAGE"), short_of_cap.icon.m_state_label.text);
+			TapHero(short_of_cap);
+			Assert.Null(Field<HeroIcon>(page, "m_base"));
+			TapHero(listed.Single(e => e.UserData.user_hero_id == 9301));
+			TapHero(listed.Single(e => e.UserData.user_hero_id == 9302));
+			var other = listed.Single(e => e.UserData.user_hero_id == 9303);
+			Assert.Equal(Localization.Get("ICON_NOMORE_MATERIAL"), other.icon.m_state_label.text);
+			TapHero(other);
+			Assert.Equal(0, other.SelectedNum);
+
+			Field<UIEventListener>(page, "m_ok_button").gameObject.SendMessage("OnClick");
+			FramesUntil(() => !UserDataManager.Heroes.ContainsKey(9302));
+			Assert.Equal((3, 1), ((int)evolved["rarity"], (int)evolved["evolve_count"]));
+			Assert.Equal(3, Field<HeroIcon>(page, "m_base").Rarity);
+			// hero 5 at level 30, rarity 3, one evolution: (150 + (1500 - 150) / 49 * 29) * 1.2 * 1.1 hit points, (25 + (250 - 25) / 49 * 29) * 1.2 * 1.1 attack
+			Assert.Equal("Lv 30\nHP 1231\nATK 186", Field<UILabel>(page, "m_base_status").text);
+			Assert.False(listed.Single(e => e.UserData.user_hero_id == 9303).icon.m_state_label.gameObject.activeSelf);
+
+			Field<UIEventListener>(page, "m_back_button").gameObject.SendMessage("OnClick");
+			Assert.Equal(new[] { true, false, false, false }, Array.ConvertAll(pages, p => p.activeSelf));
+		}
+
 		// Job 1: messages shown over the screens come one after another, each for its time.
 		[Fact]
 		public void InstantMessagesShowOneAfterAnother()
