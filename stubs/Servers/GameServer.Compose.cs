@@ -1,13 +1,17 @@
-// Stand-in for the game server (part 06): the compose scene's training and evolution of the player's
-// heroes (our GameTrainingUserHero and GameEvolveUserHero requests), answered from the in-memory
-// player state by the master data's rules: the rarity rows' level caps and crew slots, the growth
-// types' experience, the material defines.
+// Stand-in for the game server (part 06): the compose scene's training, evolution and job change of
+// the player's heroes (our GameTrainingUserHero, GameEvolveUserHero and GameJobChangeUserHero
+// requests), answered from the in-memory player state by the master data's rules: the rarity rows'
+// level caps and crew slots, the growth types' experience, the material defines, the job change rows.
 using System.Text.Json.Nodes;
 
 namespace Servers;
 
 public sealed partial class StandInServer
 {
+	// ResCode values of the job change: the hero's last job level reached, the hero not awoken.
+	public const int JobChangeMax = 1609;
+	public const int UnableJobChange = 1902;
+
 	void AddComposeRoutes()
 	{
 		// The materials (other heroes) are gone; each gives the base MATERIAL_BASIC_EXP and its own
@@ -40,6 +44,22 @@ public sealed partial class StandInServer
 			if (rarity >= DefineValue("HERO_MAX_RARITY") || RowInt(hero, "level") < (int)RarityRow(rarity)["levelcap"]) return Fail(IllegalArgument, "the hero cannot evolve");
 			RemoveHeroes(p, materials);
 			GrowHero(hero, ("rarity", rarity + 1), ("evolve_count", RowInt(hero, "evolve_count") + 1));
+			return Ok();
+		});
+		// An awoken hero (awakening_type 2) gives up the items of its next job level's row in
+		// heroJobChangeList and rises to that job level.
+		Game("game/JobChangeUserHero.do", true, (form, p) =>
+		{
+			var hero = OwnHero(p, Long(form, "user_hero_id"));
+			if (hero == null) return Fail(DataNotExist, "no such hero");
+			if (RowInt(hero, "awakening_type") != 2) return Fail(UnableJobChange, "the hero is not awoken");
+			int jobLevel = RowInt(hero, "job_level") + 1;
+			var row = BaseList("heroJobChangeList").FirstOrDefault(r => (int)r["hero_id"] == RowInt(hero, "hero_id") && (int)r["job_level"] == jobLevel);
+			if (row == null) return Fail(JobChangeMax, "the last job level is reached");
+			var items = row["materials"].AsArray().Select(m => new GameItem { Category = (int)m["category"], Id = (int)m["id"], Num = (int)m["num"] }).ToList();
+			if (items.Any(i => p.ItemNum(i.Category, i.Id) < i.Num)) return Fail(LessItem, "less item");
+			foreach (var item in items) p.AddItem(item.Category, item.Id, -item.Num);
+			GrowHero(hero, ("job_level", jobLevel));
 			return Ok();
 		});
 	}

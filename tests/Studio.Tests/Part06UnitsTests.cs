@@ -619,10 +619,13 @@ namespace Studio.Tests
 			Assert.False(compose.Top.gameObject.activeInHierarchy);	// the top page's menu
 		}
 
-		// The home port's training landmark tapped: the compose scene on its top page.
-		static ComposeMain ComposeFromTheHomePort(Servers.StandInServer.GamePlayer player)
+		// The home port's training landmark tapped (once the home port is ready, as ready says): the
+		// compose scene on its top page.
+		static ComposeMain ComposeFromTheHomePort(Servers.StandInServer.GamePlayer player, Func<bool> ready = null)
 		{
-			HomePortWith(player, GameDefine.LandmarkType.Training).OnIconTapEvent();
+			SimBuilding landmark = HomePortWith(player, GameDefine.LandmarkType.Training);
+			FramesUntil(ready ?? (() => true));
+			landmark.OnIconTapEvent();
 			ComposeMain compose = null;
 			FramesUntil(() => SceneManager.CurrentScene.name == "compose" && SceneManager.IsDone && (compose = UnityEngine.Object.FindObjectsOfType<ComposeMain>().FirstOrDefault()) != null);
 			FramesUntil(() => compose.Top.m_jobchange_button.onClick != null);
@@ -718,6 +721,76 @@ namespace Studio.Tests
 
 			Field<UIEventListener>(page, "m_back_button").gameObject.SendMessage("OnClick");
 			Assert.Equal(new[] { true, false, false, false }, Array.ConvertAll(pages, p => p.activeSelf));
+		}
+
+		// The job change page of the compose scene opened from the home port, with the player's
+		// heroes listed.
+		static ComposeJobChange JobChangePage(Servers.StandInServer.GamePlayer player, out GameObject[] pages, Func<bool> ready = null)
+		{
+			ComposeMain compose = ComposeFromTheHomePort(player, ready);
+			compose.Top.m_jobchange_button.gameObject.SendMessage("OnClick");
+			pages = Field<GameObject[]>(compose, "m_pages");
+			return pages[3].GetComponent<ComposeJobChange>();
+		}
+
+		// Job 9: the compose scene's job change page: an awoken hero chosen shows its name, its type
+		// now and next and the items its next job level takes (held and needed); OK takes the items,
+		// raises the job level, which the page shows next to the one after, and tells the chat's
+		// timeline of the job change; back goes to the top page.
+		[Fact]
+		public void TheJobChangePageChangesAnAwokenHerosJob()
+		{
+			typeof(ChatViewController).GetField("s_select_channel", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, -1);
+			var player = TestBoot.IntoHomePort();
+			var changed = GiveHero(player, 9401, 3, 1, 3);
+			changed["awakening_type"] = 2;
+			player.AddItem(ItemDef.JOB_CHANGE_MATERIAL, 1, 2);
+			// (the home port makes the chat's room, where the timeline tells)
+			var page = JobChangePage(player, out GameObject[] pages, () => ChatManager.Instance.IsAvaliable && ChatManager.Instance.IsCreatedGroupRomm(ChatViewController.SelectChannel));
+			var listed = Field<System.Collections.Generic.List<ComposeHeroIcon>>(page, "m_listed");
+			TapHero(listed.Single(e => e.UserData.user_hero_id == 9401));
+			var base_hero = Field<JobChangeBaseHero>(page, "m_base_hero");
+			Assert.Equal(HeroUtil.GetName(3), Field<UILabel>(base_hero, "m_hero_name").text);
+			Assert.EndsWith("+1", Field<UICustomLabel>(base_hero, "m_type_before").text);
+			Assert.EndsWith("+2", Field<UICustomLabel>(base_hero, "m_type_after").text);
+			UILabel Required() => Field<UILabel>(Field<UIGrid>(Field<JobChangeMaterial>(page, "m_material"), "m_icon_root").GetComponentsInChildren<ItemIcon>().Single(), "m_job_change_require_label");
+			Assert.Equal("2/2", Required().text);
+
+			Field<UIEventListener>(page, "m_ok_button").gameObject.SendMessage("OnClick");
+			FramesUntil(() => UserDataManager.Heroes[9401].job_level == 2 && Field<UICustomLabel>(base_hero, "m_type_before").text.EndsWith("+2"));
+			Assert.Equal((2, 0), ((int)changed["job_level"], player.ItemNum(ItemDef.JOB_CHANGE_MATERIAL, 1)));
+			Assert.Equal("0/3", Required().text);
+			FramesUntil(() => TestServers.Server.ChatMessages.Any(m => m.UserId == player.UserId && ChatMessageProcessor.ContainsChatTag(m.Msg)));
+
+			Field<UIEventListener>(page, "m_back_button").gameObject.SendMessage("OnClick");
+			Assert.Equal(new[] { true, false, false, false }, Array.ConvertAll(pages, p => p.activeSelf));
+		}
+
+		// Job 9, refused choices: a hero not awoken is greyed with its label and may not be chosen; an
+		// awoken one with too few of the items its next job level takes is labelled so, and OK with it
+		// is refused with the same words, the server asked nothing.
+		[Fact]
+		public void TheJobChangePageRefusesAHeroNotAwokenAndTooFewItems()
+		{
+			var player = TestBoot.IntoHomePort();
+			GiveHero(player, 9501, 3, 1, 3);
+			GiveHero(player, 9502, 4, 1, 3)["awakening_type"] = 2;
+			player.AddItem(ItemDef.JOB_CHANGE_MATERIAL, 1, 1);
+			var page = JobChangePage(player, out _);
+			var listed = Field<System.Collections.Generic.List<ComposeHeroIcon>>(page, "m_listed");
+			var base_hero = Field<JobChangeBaseHero>(page, "m_base_hero");
+			var not_awoken = listed.Single(e => e.UserData.user_hero_id == 9501);
+			Assert.Equal(Localization.Get("JOB_CHANGE_NOAWAKE"), not_awoken.icon.m_state_label.text);
+			TapHero(not_awoken);
+			Assert.Equal(string.Empty, Field<UILabel>(base_hero, "m_hero_name").text);
+
+			var short_of_items = listed.Single(e => e.UserData.user_hero_id == 9502);
+			Assert.Equal(Localization.Get("JOB_CHANGE_LESS_MATERIAL"), short_of_items.icon.m_state_label.text);
+			TapHero(short_of_items);
+			Assert.Equal(HeroUtil.GetName(4), Field<UILabel>(base_hero, "m_hero_name").text);
+			Field<UIEventListener>(page, "m_ok_button").gameObject.SendMessage("OnClick");
+			Assert.Equal(Localization.Get("JOB_CHANGE_LESS_MATERIAL"), SingletonBase<UIInstantMessage>.Instance.m_label.text);
+			Assert.Equal(1, player.ItemNum(ItemDef.JOB_CHANGE_MATERIAL, 1));
 		}
 
 		// Job 1: messages shown over the screens come one after another, each for its time.

@@ -857,7 +857,7 @@ namespace Studio.Tests
 		// The job change's walk-through, as its drama's steps go: the camera goes to the vortex and
 		// then to the training camp, whose icon the ring marks; the player's tap on the ring opens
 		// the compose scene, where the ring marks the job change button, and a tap there opens the
-		// job change step.
+		// job change step, whose page lists the player's heroes to choose from.
 		static void WalkThroughTheJobChange()
 		{
 			FocusCircle Ring() => UnityEngine.Object.FindObjectsOfType<FocusCircle>().SingleOrDefault(c => c.eventTouched != null);
@@ -869,7 +869,9 @@ namespace Studio.Tests
 			Assert.Equal(compose.Top.m_jobchange_button.gameObject, Field<GameObject>(Ring(), "m_target"));
 			Assert.False(Field<UILabel>(compose.Top, "m_chara_serif").gameObject.activeInHierarchy);	// the guide's balloon and line hidden
 			Ring().circle.gameObject.SendMessage("OnClick");
-			Assert.Equal(new[] { false, false, false, true }, Array.ConvertAll(Field<GameObject[]>(compose, "m_pages"), p => p.activeSelf));
+			GameObject[] pages = Field<GameObject[]>(compose, "m_pages");
+			Assert.Equal(new[] { false, false, false, true }, Array.ConvertAll(pages, p => p.activeSelf));
+			Assert.Equal(UserDataManager.Heroes.Count, pages[3].GetComponentsInChildren<HeroIcon>().Length);
 		}
 
 		// Job 1, the market's phase, which every new player gets first: the home port's ring marks
