@@ -610,16 +610,187 @@ namespace Studio.Tests
 		[Fact]
 		public void TheComposeSceneOpensFromTheHomePortAndGoesOnToItsJobChangeStep()
 		{
-			HomePortWith(TestBoot.IntoHomePort(), GameDefine.LandmarkType.Training).OnIconTapEvent();
-			ComposeMain compose = null;
-			FramesUntil(() => SceneManager.CurrentScene.name == "compose" && SceneManager.IsDone && (compose = UnityEngine.Object.FindObjectsOfType<ComposeMain>().FirstOrDefault()) != null);
+			ComposeMain compose = ComposeFromTheHomePort(TestBoot.IntoHomePort());
 			var pages = Field<GameObject[]>(compose, "m_pages");
-			FramesUntil(() => compose.Top.m_jobchange_button.onClick != null);
 			Assert.Contains(Field<UILabel>(compose.Top, "m_chara_serif").text, new[] { Localization.Get("COMPOSE_TOP_SERIF_0"), Localization.Get("COMPOSE_TOP_SERIF_1") });
 
 			compose.Top.m_jobchange_button.gameObject.SendMessage("OnClick");
 			Assert.Equal(new[] { false, false, false, true }, Array.ConvertAll(pages, p => p.activeSelf));
 			Assert.False(compose.Top.gameObject.activeInHierarchy);	// the top page's menu
+		}
+
+		// The home port's training landmark tapped (once the home port is ready, as ready says): the
+		// compose scene on its top page.
+		static ComposeMain ComposeFromTheHomePort(Servers.StandInServer.GamePlayer player, Func<bool> ready = null)
+		{
+			SimBuilding landmark = HomePortWith(player, GameDefine.LandmarkType.Training);
+			FramesUntil(ready ?? (() => true));
+			landmark.OnIconTapEvent();
+			ComposeMain compose = null;
+			FramesUntil(() => SceneManager.CurrentScene.name == "compose" && SceneManager.IsDone && (compose = UnityEngine.Object.FindObjectsOfType<ComposeMain>().FirstOrDefault()) != null);
+			FramesUntil(() => compose.Top.m_jobchange_button.onClick != null);
+			return compose;
+		}
+
+		// A hero of the player's (the test's own call on the stand-in server).
+		static System.Collections.Generic.Dictionary<string, object> GiveHero(Servers.StandInServer.GamePlayer player, long id, int heroId, int level, int rarity, int exp = 0)
+		{
+			var hero = new System.Collections.Generic.Dictionary<string, object> { ["user_hero_id"] = id, ["hero_id"] = heroId, ["personal_id"] = heroId, ["level"] = level, ["rarity"] = rarity, ["exp"] = exp, ["slot_num"] = 1, ["job_level"] = 1 };
+			player.Heroes.Add(hero);
+			return hero;
+		}
+
+		// A listed hero's icon tapped as the player taps it.
+		static void TapHero(ComposeIconBase entry)
+		{
+			Field<UIButton>(entry.icon, "m_ui_button").gameObject.SendMessage("OnClick");
+		}
+
+		// Job 7: the compose scene's training page: a base hero chosen, then two heroes to train it with
+		// (the leader may not be one: greyed with its label); OK trains the base, which gains each
+		// material's MATERIAL_BASIC_EXP and half its experience: 100 + 100 + 200 / 2 takes it to level 3,
+		// and the materials are gone. The page shows the base's new level, hit points and attack; back
+		// goes to the top page.
+		[Fact]
+		public void TheTrainingPageTrainsABaseHeroWithMaterialHeroes()
+		{
+			var player = TestBoot.IntoHomePort();
+			var trained = GiveHero(player, 9201, 2, 1, 2);
+			GiveHero(player, 9202, 3, 1, 1);
+			GiveHero(player, 9203, 4, 2, 1, 200);
+			ComposeMain compose = ComposeFromTheHomePort(player);
+			compose.Top.m_training_button.gameObject.SendMessage("OnClick");
+			var pages = Field<GameObject[]>(compose, "m_pages");
+			var page = pages[1].GetComponent<ComposeTraining>();
+			var listed = Field<System.Collections.Generic.List<ComposeHeroIcon>>(page, "m_listed");
+			TapHero(listed.Single(e => e.UserData.user_hero_id == 9201));
+			Assert.DoesNotContain(listed, e => e.UserData.user_hero_id == 9201);
+			var leader = listed.Single(e => e.UserData.is_leader == 1);
+			Assert.Equal(Localization.Get("HERO_ICON_LEADER"), leader.icon.m_state_label.text);
+			TapHero(leader);
+			TapHero(listed.Single(e => e.UserData.user_hero_id == 9202));
+			TapHero(listed.Single(e => e.UserData.user_hero_id == 9203));
+			Assert.Equal(new[] { 0, 1, 2 }, listed.Select(e => e.SelectedNum).OrderBy(n => n));
+
+			Field<UIEventListener>(page, "m_ok_button").gameObject.SendMessage("OnClick");
+			FramesUntil(() => !UserDataManager.Heroes.ContainsKey(9202));
+			Assert.Equal((300, 3), ((int)trained["exp"], (int)trained["level"]));
+			Assert.Equal(new long[] { 9201 }, player.Heroes.Select(h => Convert.ToInt64(h["user_hero_id"])).Where(id => id > 9200));
+			Assert.Equal(new[] { leader.UserData.user_hero_id }, listed.Select(e => e.UserData.user_hero_id));
+			// hero 2 at rarity 2: (120 + (1200 - 120) / 49 * 2) * 1.1 hit points, (22 + (220 - 22) / 49 * 2) * 1.1 attack
+			Assert.Equal("Lv 3\nHP 180\nATK 33", Field<UILabel>(page, "m_base_status").text);
+
+			Field<UIEventListener>(page, "m_back_button").gameObject.SendMessage("OnClick");
+			Assert.Equal(new[] { true, false, false, false }, Array.ConvertAll(pages, p => p.activeSelf));
+		}
+
+		// Job 8: the compose scene's evolve page: a base at its rarity's level cap chosen (one short of
+		// its cap is greyed with its label), then one material, which greys the others (no more
+		// material); OK evolves the base: its rarity and evolutions rise, the material is gone, and the
+		// page shows its new hit points and attack; back goes to the top page.
+		[Fact]
+		public void TheEvolvePageEvolvesABaseHeroWithAMaterialHero()
+		{
+			var player = TestBoot.IntoHomePort();
+			var evolved = GiveHero(player, 9301, 5, 30, 2);
+			GiveHero(player, 9302, 6, 29, 2);
+			GiveHero(player, 9303, 7, 1, 1);
+			ComposeMain compose = ComposeFromTheHomePort(player);
+			Field<UIEventListener>(compose.Top, "m_initiation_button").gameObject.SendMessage("OnClick");
+			var pages = Field<GameObject[]>(compose, "m_pages");
+			var page = pages[2].GetComponent<ComposeEvolve>();
+			var listed = Field<System.Collections.Generic.List<ComposeHeroIcon>>(page, "m_listed");
+			var short_of_cap = listed.Single(e => e.UserData.user_hero_id == 9302);
+			Assert.Equal(Localization.Get("HERO_ICON_LEVEL_SHORTAGE"), short_of_cap.icon.m_state_label.text);
+			TapHero(short_of_cap);
+			Assert.Null(Field<HeroIcon>(page, "m_base"));
+			TapHero(listed.Single(e => e.UserData.user_hero_id == 9301));
+			TapHero(listed.Single(e => e.UserData.user_hero_id == 9302));
+			var other = listed.Single(e => e.UserData.user_hero_id == 9303);
+			Assert.Equal(Localization.Get("ICON_NOMORE_MATERIAL"), other.icon.m_state_label.text);
+			TapHero(other);
+			Assert.Equal(0, other.SelectedNum);
+
+			Field<UIEventListener>(page, "m_ok_button").gameObject.SendMessage("OnClick");
+			FramesUntil(() => !UserDataManager.Heroes.ContainsKey(9302));
+			Assert.Equal((3, 1), ((int)evolved["rarity"], (int)evolved["evolve_count"]));
+			Assert.Equal(3, Field<HeroIcon>(page, "m_base").Rarity);
+			// hero 5 at level 30, rarity 3, one evolution: (150 + (1500 - 150) / 49 * 29) * 1.2 * 1.1 hit points, (25 + (250 - 25) / 49 * 29) * 1.2 * 1.1 attack
+			Assert.Equal("Lv 30\nHP 1231\nATK 186", Field<UILabel>(page, "m_base_status").text);
+			Assert.False(listed.Single(e => e.UserData.user_hero_id == 9303).icon.m_state_label.gameObject.activeSelf);
+
+			Field<UIEventListener>(page, "m_back_button").gameObject.SendMessage("OnClick");
+			Assert.Equal(new[] { true, false, false, false }, Array.ConvertAll(pages, p => p.activeSelf));
+		}
+
+		// The job change page of the compose scene opened from the home port, with the player's
+		// heroes listed.
+		static ComposeJobChange JobChangePage(Servers.StandInServer.GamePlayer player, out GameObject[] pages, Func<bool> ready = null)
+		{
+			ComposeMain compose = ComposeFromTheHomePort(player, ready);
+			compose.Top.m_jobchange_button.gameObject.SendMessage("OnClick");
+			pages = Field<GameObject[]>(compose, "m_pages");
+			return pages[3].GetComponent<ComposeJobChange>();
+		}
+
+		// Job 9: the compose scene's job change page: an awoken hero chosen shows its name, its type
+		// now and next and the items its next job level takes (held and needed); OK takes the items,
+		// raises the job level, which the page shows next to the one after, and tells the chat's
+		// timeline of the job change; back goes to the top page.
+		[Fact]
+		public void TheJobChangePageChangesAnAwokenHerosJob()
+		{
+			typeof(ChatViewController).GetField("s_select_channel", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, -1);
+			var player = TestBoot.IntoHomePort();
+			var changed = GiveHero(player, 9401, 3, 1, 3);
+			changed["awakening_type"] = 2;
+			player.AddItem(ItemDef.JOB_CHANGE_MATERIAL, 1, 2);
+			// (the home port makes the chat's room, where the timeline tells)
+			var page = JobChangePage(player, out GameObject[] pages, () => ChatManager.Instance.IsAvaliable && ChatManager.Instance.IsCreatedGroupRomm(ChatViewController.SelectChannel));
+			var listed = Field<System.Collections.Generic.List<ComposeHeroIcon>>(page, "m_listed");
+			TapHero(listed.Single(e => e.UserData.user_hero_id == 9401));
+			var base_hero = Field<JobChangeBaseHero>(page, "m_base_hero");
+			Assert.Equal(HeroUtil.GetName(3), Field<UILabel>(base_hero, "m_hero_name").text);
+			Assert.EndsWith("+1", Field<UICustomLabel>(base_hero, "m_type_before").text);
+			Assert.EndsWith("+2", Field<UICustomLabel>(base_hero, "m_type_after").text);
+			UILabel Required() => Field<UILabel>(Field<UIGrid>(Field<JobChangeMaterial>(page, "m_material"), "m_icon_root").GetComponentsInChildren<ItemIcon>().Single(), "m_job_change_require_label");
+			Assert.Equal("2/2", Required().text);
+
+			Field<UIEventListener>(page, "m_ok_button").gameObject.SendMessage("OnClick");
+			FramesUntil(() => UserDataManager.Heroes[9401].job_level == 2 && Field<UICustomLabel>(base_hero, "m_type_before").text.EndsWith("+2"));
+			Assert.Equal((2, 0), ((int)changed["job_level"], player.ItemNum(ItemDef.JOB_CHANGE_MATERIAL, 1)));
+			Assert.Equal("0/3", Required().text);
+			FramesUntil(() => TestServers.Server.ChatMessages.Any(m => m.UserId == player.UserId && ChatMessageProcessor.ContainsChatTag(m.Msg)));
+
+			Field<UIEventListener>(page, "m_back_button").gameObject.SendMessage("OnClick");
+			Assert.Equal(new[] { true, false, false, false }, Array.ConvertAll(pages, p => p.activeSelf));
+		}
+
+		// Job 9, refused choices: a hero not awoken is greyed with its label and may not be chosen; an
+		// awoken one with too few of the items its next job level takes is labelled so, and OK with it
+		// is refused with the same words, the server asked nothing.
+		[Fact]
+		public void TheJobChangePageRefusesAHeroNotAwokenAndTooFewItems()
+		{
+			var player = TestBoot.IntoHomePort();
+			GiveHero(player, 9501, 3, 1, 3);
+			GiveHero(player, 9502, 4, 1, 3)["awakening_type"] = 2;
+			player.AddItem(ItemDef.JOB_CHANGE_MATERIAL, 1, 1);
+			var page = JobChangePage(player, out _);
+			var listed = Field<System.Collections.Generic.List<ComposeHeroIcon>>(page, "m_listed");
+			var base_hero = Field<JobChangeBaseHero>(page, "m_base_hero");
+			var not_awoken = listed.Single(e => e.UserData.user_hero_id == 9501);
+			Assert.Equal(Localization.Get("JOB_CHANGE_NOAWAKE"), not_awoken.icon.m_state_label.text);
+			TapHero(not_awoken);
+			Assert.Equal(string.Empty, Field<UILabel>(base_hero, "m_hero_name").text);
+
+			var short_of_items = listed.Single(e => e.UserData.user_hero_id == 9502);
+			Assert.Equal(Localization.Get("JOB_CHANGE_LESS_MATERIAL"), short_of_items.icon.m_state_label.text);
+			TapHero(short_of_items);
+			Assert.Equal(HeroUtil.GetName(4), Field<UILabel>(base_hero, "m_hero_name").text);
+			Field<UIEventListener>(page, "m_ok_button").gameObject.SendMessage("OnClick");
+			Assert.Equal(Localization.Get("JOB_CHANGE_LESS_MATERIAL"), SingletonBase<UIInstantMessage>.Instance.m_label.text);
+			Assert.Equal(1, player.ItemNum(ItemDef.JOB_CHANGE_MATERIAL, 1));
 		}
 
 		// Job 1: messages shown over the screens come one after another, each for its time.
@@ -684,10 +855,13 @@ namespace Studio.Tests
 			Assert.Equal(2, UserDataManager.GetOffer(InsertionPlaceDef.AFTER_PVP)[0].offer_id);
 		}
 	
-		// A reference the prefab sets on a component (a serialized field).
+		// A reference the prefab sets on a component (a serialized field, its base classes' too).
 		static T Field<T>(object owner, string name)
 		{
-			return (T)owner.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).GetValue(owner);
+			Type type = owner.GetType();
+			while (type.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic) == null)
+				type = type.BaseType;
+			return (T)type.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).GetValue(owner);
 		}
 
 		// Taps a dialog's button as the player does (the button object gets OnClick).
