@@ -66,12 +66,13 @@ public class FleetSetManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A ship of the dock (its user ship key) is put on the sea for the player to place: it is
-	/// selected and moved until its place is confirmed.
+	/// A ship of the dock (its user ship key) is put on the sea: it is selected (the fleet bar
+	/// builds it) and stands where it was put, since nothing here drives a move (no
+	/// FleetSetControllerBase), so the mode stays NONE and the build button still opens.
 	/// </summary>
 	public void BuildTempUserShip(long user_ship_id)
 	{
-		BuildTemp(user_ship_id, FreePlace(), FormationSetMode.MOVE_TEMP);
+		BuildTemp(user_ship_id, FreePlace());
 	}
 
 	/// <summary>A dock ship dragged out of the menu lands on the sea under the finger.</summary>
@@ -83,10 +84,10 @@ public class FleetSetManager : MonoBehaviour
 		{
 			place = hit.point;
 		}
-		BuildTemp(user_ship_id, place, FormationSetMode.DRAG_BUILD);
+		BuildTemp(user_ship_id, place);
 	}
 
-	void BuildTemp(long user_ship_id, Vector3 place, FormationSetMode mode)
+	void BuildTemp(long user_ship_id, Vector3 place)
 	{
 		SvShipAllData data;
 		if (!UserDataManager.Ships.TryGetValue(user_ship_id, out data)) return;
@@ -99,7 +100,6 @@ public class FleetSetManager : MonoBehaviour
 		}
 		ship.transform.position = place;
 		m_selected_sim_ship = ship;
-		m_set_mode = mode;
 	}
 
 	/// <summary>A place on the sea clear of the fleet: the next free spot along the fleet line.</summary>

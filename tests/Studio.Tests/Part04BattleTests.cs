@@ -584,7 +584,6 @@ namespace Studio.Tests
 			manager.BuildTempUserShip(key);
 			SimShip placed = manager.GetSimShip(key);
 			Assert.Same(placed, manager.m_selected_sim_ship);
-			Assert.Equal(FormationSetMode.MOVE_TEMP, manager.SetMode);
 			bool done = false;
 			manager.StartUpgradeUserShip(placed, () => done = true);
 			Frames(() => done);

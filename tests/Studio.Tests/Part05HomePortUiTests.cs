@@ -9,7 +9,7 @@ using static Studio.Tests.TestBoot;
 
 namespace Studio.Tests
 {
-	/// <summary>Part 05: the home port's main buttons (SimMainUI) and its side tab (SimMainUITab), tapped as the player taps them.</summary>
+	/// <summary>Part 05: the home port's main buttons (SimMainUI), its side tab (SimMainUITab) and its fleet bar (SimFleetSetUI), tapped as the player taps them.</summary>
 	[Collection("Host")]
 	public class Part05HomePortUiTests
 	{
@@ -104,6 +104,35 @@ namespace Studio.Tests
 			SimMainUI ui = IntoHomePort();
 			Tap(ui, Field(ui, button));
 			Shown(window);
+		}
+
+		// The mother ship (in the dock) chosen in the build button's menu is put out on the sea, and the
+		// fleet bar's upgrade button opens its window; gives the ship put out.
+		static SimShip OpenTheWindowOfTheShipPutOut(SimMainUI ui)
+		{
+			Tap(ui, Field(ui, "m_build_button"));
+			SelectTabItemPart item = null;
+			FramesUntil(() => SelectTabMenu.s_select_tab_menu != null && (item = SelectTabMenu.s_select_tab_menu.GetComponentInChildren<SelectTabItemPart>()) != null);
+			item.m_item_button.gameObject.SendMessage("OnClick");
+			SimShip ship = Assert.Single(FleetSetManager.SimShipList);
+			SimMain.GetSimMain().GetSimUI.m_fleet_set_ui.m_upgrade_button.gameObject.SendMessage("OnClick");
+			FramesUntil(() => ShipUpgradeInfoWindow.Instance != null);
+			return ship;
+		}
+
+		// A ship put out on the sea and built there (the window's upgrade) leaves the build button
+		// opening its menu again.
+		[Fact]
+		public void TheBuildButtonOpensItsMenuAgainAfterAShipIsPutOutAndBuilt()
+		{
+			var player = TestBoot.IntoHomePort();
+			SimMainUI ui = SimMain.GetSimMain().GetSimUI.m_sim_main_ui;
+			player.AddItem(ItemDef.SHIP_DESIGN_DRAWING, 1, 1);	// the drawing that the mother ship's next level asks (the test's own call)
+			SimShip ship = OpenTheWindowOfTheShipPutOut(ui);
+			ShipUpgradeInfoWindow.Instance.UpgradeButton.SendMessage("OnClick");
+			FramesUntil(() => (int)player.Ships[0]["level"] == 2 && ship.m_ship_level == 2);
+			Tap(ui, Field(ui, "m_build_button"));
+			FramesUntil(() => SelectTabMenu.s_select_tab_menu != null);
 		}
 	}
 }
