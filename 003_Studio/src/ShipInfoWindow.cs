@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// The ship info window: its parts show one of the player's ships (by user ship id). Its
-/// Animation plays the opening; the parts wait for it before filling their icons.
+/// The ship info window: its parts show one of the player's ships (by user ship id); the ship
+/// upgrade window (ShipUpgradeInfoWindow) holds it. Its Animation plays the opening; the parts
+/// wait for it before filling their icons.
 /// </summary>
 public class ShipInfoWindow : SingletonBase<ShipInfoWindow>
 {

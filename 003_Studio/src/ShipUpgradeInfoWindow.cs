@@ -2,9 +2,10 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// The window that tells of a ship's upgrade: its upgrade button starts the upgrade (upgrade
-/// callback) and closes it; closing it any way runs the close callback. Instance is the window
-/// open now (null while none is).
+/// The window that tells of a ship's upgrade: it shows the ship through the ship info window's
+/// parts (its name, hit points and equipment, whose icons lead to their upgrade); its upgrade
+/// button starts the ship's upgrade (upgrade callback) and closes it; closing it any way runs the
+/// close callback. Instance is the window open now (null while none is).
 /// </summary>
 public class ShipUpgradeInfoWindow : WindowContentBase
 {
@@ -12,6 +13,9 @@ public class ShipUpgradeInfoWindow : WindowContentBase
 
 	[SerializeField]
 	GameObject m_upgrade_button;
+
+	[SerializeField]
+	ShipInfoWindow m_ship_info;
 
 	Action m_upgrade = null;
 	Action m_close = null;
@@ -60,7 +64,7 @@ public class ShipUpgradeInfoWindow : WindowContentBase
 	#region
 	//------------------------------------------
 	/// <summary>
-	/// Opens the window for the player's ship user_ship_id (what it shows is not drawn here).
+	/// Opens the window for the player's ship user_ship_id.
 	/// </summary>
 	public static ShipUpgradeInfoWindow Open(long user_ship_id, Action upgrade, Action close)
 	{
@@ -69,6 +73,7 @@ public class ShipUpgradeInfoWindow : WindowContentBase
 		window.m_close = close;
 		Instance = window;
 		window.Open();
+		window.m_ship_info.SetData(user_ship_id, true);
 		return window;
 	}
 	#endregion

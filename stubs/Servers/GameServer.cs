@@ -4,6 +4,7 @@
 // and ServerResponseParseHelper read: res_code 0 and the reply's fields, or an error code (ResCode) with
 // its res_msg. A login opens a session (the JSESSIONID cookie) that the later calls carry.
 using System.Globalization;
+using System.Text.Json.Nodes;
 
 namespace Servers;
 
@@ -342,7 +343,20 @@ public sealed partial class StandInServer
 			if (drawings > 0 && p.ItemNum(17, shipId) == 0) ((List<Dictionary<string, object>>)userData["items"]).Add(Item(new GameItem { Category = 17, Id = shipId }));
 			return Ok(new() { ["user_data"] = userData, ["ships"] = p.Ships });
 		});
-		Game("game/UpgradeUserShipObj.do", true, (form, p) => Ok());
+		// An object of the player's ships rises one level: that level's row in shipObjectList asks its gold and gives its hp and atk.
+		Game("game/UpgradeUserShipObj.do", true, (form, p) =>
+		{
+			long id = Long(form, "user_ship_obj_id");
+			var obj = p.Ships.SelectMany(s => ((List<object>)s["objdata"]).Cast<Dictionary<string, object>>()).FirstOrDefault(o => o.TryGetValue("user_ship_obj_id", out object key) && (long)key == id);
+			if (obj == null) return Fail(DataNotExist, "no such ship object");
+			int level = (int)obj["level"] + 1;
+			var row = LevelRow("shipObjectList", (int)obj["obj_id"], level);
+			if (row == null) return Fail(IllegalArgument, "the object is at its top level");
+			if (p.Gold < (int)row["gold"]) return Fail(LessGold, "not enough gold");
+			p.Gold -= (int)row["gold"];
+			(obj["level"], obj["hp"], obj["atk"]) = (level, (int)row["hp"], (int)row["atk"]);
+			return Ok();
+		});
 
 		// Arena and league: each answers an empty board (the guild chain and guild war keep their state in GameServer.GvG.cs).
 		Game("game/StartPvPBattle.do", true, (form, p) => Ok(new() { ["pvp_battle_id"] = nextUniqueId++ }));
@@ -451,8 +465,9 @@ public sealed partial class StandInServer
 		player.AddItem(19, 1, 1);
 		player.Presents.Add(NewPresent("welcome", 8, 0, 3));
 		// The mother ship carries its basic facility (as an enemy ship's first object of its level).
-		player.Ships.Add(new Dictionary<string, object> { ["key"] = nextUniqueId++, ["ship_id"] = 1, ["level"] = 1, ["sortie_index"] = 0, ["pos_x"] = 0.0, ["pos_y"] = 0.0, ["soldiers"] = new List<object>(),
-			["objdata"] = new List<object> { new Dictionary<string, object> { ["index"] = 0, ["obj_id"] = 1, ["level"] = 1, ["hp"] = 200, ["atk"] = 0 } } });
+		long ship = nextUniqueId++;
+		player.Ships.Add(new Dictionary<string, object> { ["key"] = ship, ["ship_id"] = 1, ["level"] = 1, ["sortie_index"] = 0, ["pos_x"] = 0.0, ["pos_y"] = 0.0, ["soldiers"] = new List<object>(),
+			["objdata"] = new List<object> { new Dictionary<string, object> { ["user_ship_obj_id"] = nextUniqueId++, ["user_ship_id"] = ship, ["index"] = 0, ["obj_id"] = 1, ["level"] = 1, ["hp"] = 200, ["atk"] = 0 } } });
 		player.Heroes.Add(Hero(player, 1, 1, 1));
 		player.Heroes[0]["is_leader"] = 1;
 		// The main quests that wait for none (activate_condition 0) are open from the start.
@@ -589,11 +604,10 @@ public sealed partial class StandInServer
 	}
 
 	/// <summary>A value of a ship's level row in shipList; 0 when the ship has no row for the level.</summary>
-	static int ShipLevelValue(int shipId, int level, string field)
-	{
-		var ship = BaseList("shipList").FirstOrDefault(s => (int)s["id"] == shipId);
-		return (int?)ship?["level"].AsArray().FirstOrDefault(l => (int)l["level_id"] == level)?[field] ?? 0;
-	}
+	static int ShipLevelValue(int shipId, int level, string field) => (int?)LevelRow("shipList", shipId, level)?[field] ?? 0;
+
+	/// <summary>The row of a level (level_id) in the level list of a master data row (a ship's, a ship object's).</summary>
+	static JsonNode LevelRow(string list, int id, int level) => BaseList(list).FirstOrDefault(s => (int)s["id"] == id)?["level"].AsArray().FirstOrDefault(l => (int)l["level_id"] == level);
 
 	/// <summary>The player's data in the shape of UserData: parameters, CP, items, ships, quests and heroes.</summary>
 	static Dictionary<string, object> UserData(GamePlayer p) => new Dictionary<string, object>

@@ -134,5 +134,43 @@ namespace Studio.Tests
 			Tap(ui, Field(ui, "m_build_button"));
 			FramesUntil(() => SelectTabMenu.s_select_tab_menu != null);
 		}
+
+		// The ship's window opened from the home port shows the ship (name, hit points, equipment). An
+		// equipment icon opens the object's window, whose upgrade takes the next level's gold and
+		// raises the object and the ship's hit points; the next level, asking more gold than is left,
+		// is refused as the consume refuses it (the shortage dialog offers gems; declined, nothing is spent).
+		[Fact]
+		public void TheShipsWindowShowsTheShipAndUpgradesItsEquipmentForGold()
+		{
+			var player = TestBoot.IntoHomePort();
+			OpenTheWindowOfTheShipPutOut(SimMain.GetSimMain().GetSimUI.m_sim_main_ui);
+			var part = ShipUpgradeInfoWindow.Instance.GetComponentInChildren<ShipInfoWindowShipPart>();
+			Assert.Equal("ship1", ((UILabel)Field(part, "m_ship_name")).text);
+			var hp = (UILabel)Field(part, "m_ship_total_hp_value");
+			Assert.Equal("200", hp.text);	// its deck's at level 1
+			ShipObjIcon[] icons = null;
+			FramesUntil(() => (icons = (ShipObjIcon[])Field(part, "m_shipobj_icon")) != null);
+			var deck = (System.Collections.Generic.Dictionary<string, object>)((System.Collections.Generic.List<object>)player.Ships[0]["objdata"])[0];
+			long gold = player.Gold;
+			void Upgrade()
+			{
+				icons[0].GetButton().gameObject.SendMessage("OnClick");
+				FramesUntil(() => SimObjInfoWindow.Instance != null);
+				SimObjInfoWindow.Instance.m_upgrade_button.gameObject.SendMessage("OnClick");
+			}
+
+			Upgrade();
+			FramesUntil(() => (int)deck["level"] == 2 && hp.text == "400");
+			Assert.Equal((gold - 3000, (int)gold - 3000), (player.Gold, UserDataManager.Param.gold));
+			Assert.Equal(2, icons[0].m_level);
+			Assert.Equal(2, UserDataManager.Ships[(long)player.Ships[0]["key"]].objdata[0].level);
+
+			Upgrade();	// level 3 asks 4000
+			DialogPossessResource offer = null;
+			FramesUntil(() => (offer = UnityEngine.Object.FindObjectsOfType<DialogPossessResource>().FirstOrDefault()) != null);
+			offer.m_confirm.m_btn_deny.onClick(offer.m_confirm.m_btn_deny.gameObject);
+			FramesUntil(() => offer == null);
+			Assert.Equal((2, gold - 3000, (int)gold - 3000), ((int)deck["level"], player.Gold, UserDataManager.Param.gold));
+		}
 	}
 }

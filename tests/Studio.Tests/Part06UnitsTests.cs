@@ -568,7 +568,7 @@ namespace Studio.Tests
 			var sort = Field<Transform>(SortieSelectWindow.Instance, "m_ship_sort_root").GetComponentsInChildren<FilterTypeButton>();
 			long[] Shown() => grid.transform.Cast<Transform>().OrderBy(t => t.localPosition.x).Select(t => t.GetComponent<ShipIcon>().m_sv_ship_all_data.key).ToArray();
 			foreach (var (condition, order) in new[] { (SortWorkShip.ShipSortCondition.SORT_CONDITION_SHIP_LEVEL, new[] { 9102L, 9101L, first }), (SortWorkShip.ShipSortCondition.SORT_CONDITION_SHIP_GOT, new[] { first, 9101L, 9102L }),
-				(SortWorkShip.ShipSortCondition.SORT_CONDITION_SHIP_HP, new[] { 9101L, 9102L, first }) }) {	// hit points alike (no facilities): by colour
+				(SortWorkShip.ShipSortCondition.SORT_CONDITION_SHIP_HP, new[] { first, 9101L, 9102L }) }) {	// the mother ship's deck first; the others alike (no facilities): by colour
 				sort[(int)condition].m_toggle.gameObject.SendMessage("OnClick");
 				Host.Frame();
 				Assert.Equal(order, Shown());
