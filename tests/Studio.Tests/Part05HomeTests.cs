@@ -90,6 +90,16 @@ namespace Studio.Tests
 
 		static void Tap(GameObject button) => button.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 
+		// A hub's icon (its treasure box's) tapped as a player taps it: shown, not switched off by
+		// MapHubContainer.UpdatePosition as off the map camera's view.
+		internal static void TapHub(MapBase chart, int area, int hub, bool treasure = false)
+		{
+			MapHubContainer icon = chart.GetHubIconObject(area, hub).GetComponent<MapHubContainer>();
+			GameObject button = treasure ? icon.m_map_tresure_button.gameObject : icon.m_icon_button_object;
+			Assert.True(button.activeInHierarchy, "hub " + area + "/" + hub + " is hidden");
+			Tap(button);
+		}
+
 		// Taps the accept button of the dialog now open.
 		static void Accept()
 		{
@@ -581,7 +591,7 @@ namespace Studio.Tests
 			chart = IntoMap("second_map").m_map_func;
 			Assert.IsType<MapSecond>(chart);
 			Assert.False(chart.m_map_main.m_map_ui.m_clear_crown.activeSelf);
-			Tap(chart.GetHubIconObject(2, 1).GetComponent<MapHubContainer>().m_icon_button_object);
+			TapHub(chart, 2, 1);
 			Tap(UnityEngine.Object.FindObjectsOfType<QuestCell>().Single(q => q.m_title_text.text == "quest10").m_button_start);
 			TestBoot.RunUntil(seen => SortieSelectWindow.Instance != null, 600);
 			Assert.Equal(10, QuestUtil.GetLastQuestId());
@@ -628,7 +638,7 @@ namespace Studio.Tests
 			// The open area's first hub (quest 1's, where a new player starts) is open too.
 			Assert.True(chart.IsHubEnable(1, 1));
 			Assert.True(chart.IsHubEnable(1, 2));
-			Tap(chart.GetHubIconObject(1, 2).GetComponent<MapHubContainer>().m_icon_button_object);
+			TapHub(chart, 1, 2);
 			QuestCell quest = UnityEngine.Object.FindObjectsOfType<QuestCell>().Single();
 			Assert.Equal("quest2", quest.m_title_text.text);
 			// a normal quest shows no guild chain ranking or log button
@@ -736,7 +746,7 @@ namespace Studio.Tests
 			TestBoot.RunUntil(seen => UIEventListener.Get(reset).onClick != null, 60);
 			Assert.False(reset.GetComponent<UIButton>().isEnabled);
 
-			Tap(map.m_map_func.GetHubIconObject(200, 1).GetComponent<MapHubContainer>().m_icon_button_object);
+			TapHub(map.m_map_func, 200, 1);
 			Tap(RecommendedDeckStartButton());
 			Assert.Equal(6, QuestUtil.GetLastQuestId());
 			HeroIcon helper = null;
@@ -812,7 +822,7 @@ namespace Studio.Tests
 			MapBase chart = Assert.IsType<MapEvent>(map.m_map_func);
 			Assert.Equal(new[] { 100 }, chart.GetSeries().GetIds());
 			Assert.True(chart.IsHubEnable(100, 1));
-			Tap(chart.GetHubIconObject(100, 1).GetComponent<MapHubContainer>().m_icon_button_object);
+			TapHub(chart, 100, 1);
 			QuestCell quest = UnityEngine.Object.FindObjectsOfType<QuestCell>().Single();
 			Assert.Equal("event quest", quest.m_title_text.text);
 			// Not cleared, its raid button is gone with the raid's title and key cost; it has no recommended deck, nor the recommend label.
@@ -840,7 +850,7 @@ namespace Studio.Tests
 			player.AddItem(90, 0, keys);
 			player.IngameTutorial = -1;
 			MapMain map = IntoEventArea("event_map");
-			Tap(map.m_map_func.GetHubIconObject(100, 1).GetComponent<MapHubContainer>().m_icon_button_object);
+			TapHub(map.m_map_func, 100, 1);
 			cp = player.Cp;
 			Tap(UnityEngine.Object.FindObjectsOfType<QuestCell>().Single().m_button_raid);
 			return player;
@@ -920,7 +930,7 @@ namespace Studio.Tests
 			player.IngameTutorial = -1;
 			MapBase chart = IntoEventArea("event_map").m_map_func;
 			long gold = player.Gold;
-			Tap(chart.GetHubIconObject(100, 2).GetComponent<MapHubContainer>().m_map_tresure_button.gameObject);
+			TapHub(chart, 100, 2, true);
 			TestBoot.RunUntil(seen => player.ClearedQuests.Contains(9) && UnityEngine.Object.FindObjectsOfType<DialogBase>().Any(), 1200);
 			Assert.Contains(9, player.ClearedQuests);
 			Assert.Equal(gold + Servers.StandInServer.TreasureGold, player.Gold);

@@ -1054,8 +1054,7 @@ namespace Studio.Tests
 				Host.Reset();
 				TestBoot.RunUntil(seen => SimMain.GetSimMain() != null && SimMain.GetSimMain().IsSceneLoadCompleted(), 12000);
 				MapMain map = Part05HomeTests.IntoEventArea("event_map");
-				// As Part 08's walk does: the hub icon's button is sent its tap as it stands.
-				map.m_map_func.GetHubIconObject(100, 1).GetComponent<MapHubContainer>().m_icon_button_object.SendMessage("OnClick");
+				Part05HomeTests.TapHub(map.m_map_func, 100, 1);
 				Frames(30);
 				Application.logMessageReceived += log;
 				Tap(UnityEngine.Object.FindObjectsOfType<QuestCell>().Single().m_button_start.transform);
