@@ -33,6 +33,9 @@ public class MapMain : SingletonBase<MapMain>
 		if ( m_map_camera != null )			{ m_map_camera.m_map_main = this; }
 		if ( m_map_communication != null )	{ m_map_communication.m_map_main = this; m_map_communication.m_map_func = m_map_func; }
 		if ( m_map_quest_list != null )		{ m_map_quest_list.m_map_main = this; }
+		// A normal or hard chart is the one the home port's map button, the chart's normal/hard switch and the
+		// item box open next (they pick it by this series).
+		if ( m_map_func is MapNormal )		{ PlayerPrefs.SetInt( "MAP_SERIES", m_map_func.GetMapSeries() ); }
 
 		m_map_func.SetAreaData();
 		m_map_func.InitLoad();

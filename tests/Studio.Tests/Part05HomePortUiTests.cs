@@ -85,6 +85,7 @@ namespace Studio.Tests
 		public void TheMapButtonGoesToTheMap()
 		{
 			SimMainUI ui = IntoHomePort();
+			PlayerPrefs.DeleteKey("MAP_SERIES");	// (the test's own call: no chart opened on this device)
 			Tap(ui, ui.MapButton.GetComponent<UIEventListener>());
 			Assert.Contains("map", TestBoot.RunUntil(seen => seen.Contains("map") && SceneManager.IsDone, 3000));
 		}

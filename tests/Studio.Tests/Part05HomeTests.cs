@@ -605,7 +605,7 @@ namespace Studio.Tests
 		{
 			// The test's own calls: the hard chart's area and the normal second chapter's are open to the player.
 			var player = TestBoot.IntoHomePort();
-			player.Home.Areas.AddRange(new[] { 101, 2 });
+			player.Home.Areas.AddRange(new[] { 1000001, 2 });
 			player.IngameTutorial = -1;
 			// ... taken in before the chart is drawn from them.
 			Refresh();
@@ -620,6 +620,32 @@ namespace Studio.Tests
 			MapAreaSelectWindow window = UnityEngine.Object.FindObjectsOfType<MapAreaSelectWindow>().Single();
 			Assert.False(window.m_chapter_select_root.activeSelf);
 			Assert.False(window.m_chapter_right.gameObject.activeInHierarchy);
+		}
+
+		/// <summary>The charts a player reaches: the job change area of the chart's event window opens the vortex chart; the
+		/// home port's map button opens the chart the player was on last (the second chart), whose normal/hard switch opens
+		/// the second hard chart; each its MapMain with its own chart class, its open hub shown.</summary>
+		[Fact]
+		public void TheMapButtonOpensTheChartLeftLastAndItsHardSwitchTheHardChartOfItsSeries()
+		{
+			// The test's own calls: the job change area, the second chart's area 2 and the second hard chart's area open.
+			var player = TestBoot.IntoHomePort();
+			player.Home.Areas.AddRange(new[] { 101, 2, 1000002 });
+			player.IngameTutorial = -1;
+			Assert.IsType<MapJobChangeVortex>(IntoEventArea("vortex_map").m_map_func);
+			// The second chart, as the area window's second chapter jumps to it; then home from its home port button.
+			SceneManager.ChangeScene("second_map", SceneManager.Type.Object, true, true, false, true, true, true);
+			MapMain map = IntoMap("second_map");
+			Assert.True(map.m_map_func.GetHubIconObject(2, 1).activeSelf);
+			TestBoot.RunUntil(seen => UIEventListener.Get(map.m_map_ui.m_obj_sim_button).onClick != null && !map.IsProcExec(), 600);
+			Tap(map.m_map_ui.m_obj_sim_button);
+			TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone && SimMain.GetSimMain().IsSceneLoadCompleted(), 3000);
+			Tap(SimMain.GetSimMain().GetSimUI.m_sim_main_ui.MapButton);
+			map = IntoMap("second_map");
+			Assert.IsType<MapSecond>(map.m_map_func);
+			TestBoot.RunUntil(seen => map.m_map_ui.m_mode_change_button.onClick != null && !map.IsProcExec(), 600);
+			Tap(map.m_map_ui.m_mode_change_button.gameObject);
+			Assert.IsType<MapHardSecond>(IntoMap("second_hard_map").m_map_func);
 		}
 
 		/// <summary>On the sea chart, the hub that the cleared quest 1 leads to is open: its tap lists the quest the player
