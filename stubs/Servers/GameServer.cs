@@ -4,6 +4,7 @@
 // and ServerResponseParseHelper read: res_code 0 and the reply's fields, or an error code (ResCode) with
 // its res_msg. A login opens a session (the JSESSIONID cookie) that the later calls carry.
 using System.Globalization;
+using System.Text.Json.Nodes;
 
 namespace Servers;
 
@@ -464,7 +465,7 @@ public sealed partial class StandInServer
 
 	GamePresent NewPresent(string title, int category, int id, int num) => new GamePresent { Id = nextUniqueId++, Title = title, Reward = new GameItem { Category = category, Id = id, Num = num } };
 
-	Dictionary<string, object> Hero(GamePlayer player, int heroId, int level, int rarity) => new Dictionary<string, object>
+	Dictionary<string, object> Hero(GamePlayer player, int heroId, int level, int rarity) => FillHeroStats(new Dictionary<string, object>
 	{
 		["user_hero_id"] = nextUniqueId++,
 		["user_ship_id"] = 0,
@@ -475,7 +476,28 @@ public sealed partial class StandInServer
 		["job_level"] = 1,
 		["exp"] = 0,
 		["slot_num"] = 1,
-	};
+	});
+
+	/// <summary>A hero row's hit points, attack and cannon values, from the master data by its level, rarity, evolution
+	/// (evolve_count, none when absent) and job level, as the client's HeroUtil.Convert2UserData computes a row (GetHP,
+	/// GetATK, GetHeroCannonSkillValue, GetHeroCannonIntervalValue); called wherever a row is made or its level changes.</summary>
+	public static Dictionary<string, object> FillHeroStats(Dictionary<string, object> hero)
+	{
+		JsonNode Row(string list, object id) => BaseList(list).First(r => (int)r["id"] == Convert.ToInt32(id));
+		JsonNode data = Row("heroList", hero["hero_id"]), rarity = Row("heroRarityList", hero["rarity"]), evolution = Row("heroEvolutionList", hero.GetValueOrDefault("evolve_count", 0));
+		int level = Convert.ToInt32(hero["level"]), job = Convert.ToInt32(hero.GetValueOrDefault("job_level", 0));
+		int steps = (int)BaseList("defineList").First(d => (string)d["key"] == "HERO_MAX_LEVEL")["value"] - 1;
+		// The value at the level: the step to the max level in whole units (integer division), as the client takes it.
+		float Grown(string stat) => (int)data["init_" + stat] + ((int)data["max_" + stat] - (int)data["init_" + stat]) / steps * (level - 1);
+		// A coefficient of 0 or less is left out (all of hit points' and attack's, the job level's of the cannon values).
+		float Kept(float coefficient) => coefficient > 0 ? coefficient : 1f;
+		float Job(string list) => job > 0 && data[list]?.AsArray().Count > 0 ? (float)data[list][job - 1] : 1f;
+		hero["hp"] = (int)(Grown("hp") * Kept((float)rarity["hp_coefficient"]) * Kept((float)evolution["hp_coefficient"]) * Kept(Job("job_change_hp_coef")));
+		hero["atk"] = (int)(Grown("atk") * Kept((float)rarity["atk_coefficient"]) * Kept((float)evolution["atk_coefficient"]) * Kept(Job("job_change_atk_coef")));
+		hero["cannon_skill"] = (int)(Grown("cannon_skill") * (float)rarity["cannon_skill_coefficient"] * (float)evolution["cannon_skill_coefficient"] * Kept(Job("job_change_c_skill_coef")));
+		hero["cannon_interval"] = (int)(Grown("cannon_interval") * (float)rarity["cannon_interval_coefficient"] * (float)evolution["cannon_interval_coefficient"] * Kept(Job("job_change_c_interval_coef")));
+		return hero;
+	}
 
 	/// <summary>Gems are spent from the free ones first; false, and nothing spent, when the player holds too few.</summary>
 	static bool PayCp(GamePlayer p, int cost)
@@ -528,6 +550,7 @@ public sealed partial class StandInServer
 			{
 				hero["exp"] = Convert.ToInt32(hero["exp"]) + HeroWinExp;
 				hero["level"] = Math.Max(Convert.ToInt32(hero["level"]), HeroLevel(Convert.ToInt32(hero["hero_id"]), (int)hero["exp"]));
+				FillHeroStats(hero);
 			}
 		if (success && battles.TryGetValue(p, out GameBattle battle))
 		{

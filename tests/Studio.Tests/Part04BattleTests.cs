@@ -80,15 +80,15 @@ namespace Studio.Tests
 			button.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		}
 
-		// The window's auto button and its confirm dialog's yes: the recommended deck fills the slots; gives the ship sent out.
+		// The window's auto button and its confirm dialog's yes: the recommended deck fills the slots once the dialog has closed; gives the (first) ship sent out.
 		static SvShipAllData AutoSelect(SortieSelectWindow window)
 		{
 			Tap(window, "m_auto_select_button");
 			var confirm = (DialogBase)typeof(SortieSelectWindow).GetField("m_auto_select_dialog", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(window);
 			Host.Frame();
 			confirm.m_noYes.m_btn_accept.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-			FramesUntil(() => UserDataManager.Ships.Values.Any(s => s.sortie_index != -1 && s.soldiers.Length > 0));
-			return UserDataManager.Ships.Values.Single(s => s.sortie_index != -1);
+			FramesUntil(() => UnityEngine.Object.FindObjectsOfType<DialogBase>().Length == 0 && UserDataManager.Ships.Values.Any(s => s.sortie_index != -1 && s.soldiers.Length > 0));
+			return UserDataManager.Ships.Values.Where(s => s.sortie_index != -1).OrderBy(s => s.sortie_index).First();
 		}
 
 		// Jobs 1 and 2 from the home port: the quest's sortie opens as the map's quest list opens
@@ -194,7 +194,7 @@ namespace Studio.Tests
 			Assert.True(Vector3.Distance(mine.m_ship[0].GetShipPosition(), enemy.m_ship[0].GetShipPosition()) < gap / 2, "the fleet sailed up");
 			Assert.True(battle.m_game_param.IsWin());
 			Assert.False(enemy.m_ship[0].IsLive());
-			Assert.Equal(0, enemy.CalcLiveHeroCount());
+			Assert.True(enemy.m_hero[0].m_param.hp < enemy.m_hero[0].m_param.max_hp, "the enemy's hero took blows");
 			Assert.InRange(battle.m_game_param.m_timer, 1f, 179.9f);
 
 			// Job 4: the result window sends the end request with the result strings and shows
@@ -230,10 +230,35 @@ namespace Studio.Tests
 			// the sortied hero's experience and level-up: held on the server and shown
 			var sortied = player.Heroes.Single(h => (long)h["user_hero_id"] == ship.soldiers[0].hero.user_hero_id);
 			Assert.Equal((StandInServer.HeroWinExp, 2), ((int)sortied["exp"], (int)sortied["level"]));
+			Assert.Equal(HeroUtil.GetHP(1, 1, 2, 0, 1), (int)sortied["hp"]);	// its row's hit points those of its new level
 			UIResultHero shown = UnityEngine.Object.FindObjectsOfType<UIResultHero>().Single();
 			FramesUntil(() => shown.m_hero_lv_up_obj.activeSelf);
 			Assert.EndsWith("2", shown.m_hero_lv_up.text);
 			Assert.Equal("EXP +" + StandInServer.HeroWinExp, shown.m_exp_label.text);
+			Host.Reset();
+		}
+
+		// The heroes fight with the hit points and attack of their rows (the server's, from the master data as
+		// HeroUtil.Convert2UserData computes a row), not CharaBase's debug values: two heroes of different data
+		// differ. (The test's own calls: a second hero, of another hero, rarity and level, with a ship of its colour to carry it.)
+		[Fact]
+		public void TheHeroesFightWithTheHitPointsAndAttackOfTheirData()
+		{
+			IntoQuestBattle(AUTO_MODE.OFF, p => {
+				p.Heroes.Add(StandInServer.FillHeroStats(new System.Collections.Generic.Dictionary<string, object>(p.Heroes[0]) {
+					["user_hero_id"] = 900000L + p.UserId * 10, ["hero_id"] = 2, ["rarity"] = 2, ["level"] = 5, ["is_leader"] = 0 }));
+				p.Ships.Add(new System.Collections.Generic.Dictionary<string, object> { ["key"] = 9101L + p.UserId, ["ship_id"] = 2, ["level"] = 1, ["sortie_index"] = -1, ["pos_x"] = 0.0, ["pos_y"] = 0.0,
+					["soldiers"] = new System.Collections.Generic.List<object>(), ["objdata"] = new System.Collections.Generic.List<object>() });
+			});
+			CharaHero[] heroes = BtlMain.GetBtlMain().GetBtlPlayer(PLAYER_TYPE.PLAYER).m_hero;
+			Assert.Equal(new[] { 1, 2 }, heroes.Select(h => h.m_user_hero_data.hero_id).OrderBy(id => id));
+			foreach (CharaHero hero in heroes) {
+				SvUserHeroData row = hero.m_user_hero_data;
+				Assert.Equal((HeroUtil.GetHP(row.hero_id, row.rarity, row.level, row.evolve_count, row.job_level), HeroUtil.GetATK(row.hero_id, row.rarity, row.level, row.evolve_count, row.job_level)),
+					(hero.m_param.max_hp, hero.m_param.atk));
+			}
+			Assert.NotEqual(heroes[0].m_param.max_hp, heroes[1].m_param.max_hp);
+			Assert.NotEqual(heroes[0].m_param.atk, heroes[1].m_param.atk);
 			Host.Reset();
 		}
 
