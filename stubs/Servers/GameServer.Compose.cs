@@ -64,10 +64,11 @@ public sealed partial class StandInServer
 		});
 	}
 
-	/// <summary>The one place where the compose routes change the values of a hero row.</summary>
+	/// <summary>The one place where the compose routes change the values of a hero row: its stats follow.</summary>
 	static void GrowHero(Dictionary<string, object> hero, params (string field, int value)[] changes)
 	{
 		foreach (var (field, value) in changes) hero[field] = value;
+		FillHeroStats(hero);
 	}
 
 	/// <summary>A number of a hero row (0 when the row has none).</summary>
