@@ -20,7 +20,7 @@ public class AtomManagerJack : AtomManager
                 if(success)
                 {
                     //成功のダイアログ表示
-                    DialogMessage.Open( DialogBase.Type.Confirm, Localization.Get("ATOM_REWARD_CONTEXT"), Localization.Get("ATOM_REWARD_TITLE"), Localization.Get("DIALOG_BUTTON_OK"), string.Empty,null,null, NGUIText.Alignment.Left, UIAnchor.Side.Center, PANEL_TYPE.UI_DIALOG, true );
+                    DialogMessage.Open( DialogBase.Type.Confirm, Localization.Get("ATOM_REWARD_CONTEXT"), Localization.Get("ATOM_REWARD_TITLE"), Localization.Get("DIALOG_BUTTON_OK"), string.Empty,(Action)null,null, NGUIText.Alignment.Left, UIAnchor.Side.Center, PANEL_TYPE.UI_DIALOG, true );
                     resultCallback(true);
                 }
                 else

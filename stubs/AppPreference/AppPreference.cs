@@ -20,4 +20,7 @@ public static class AppPreference
 	{
 		s_defs["atom"] = new[] { scheme, prefs_key, delimiter };
 	}
+
+	/// <summary>What SetAtomDef gave: the link scheme, the SharedPrefs key, the delimiter.</summary>
+	internal static string[] AtomDef => s_defs["atom"];
 }

@@ -1,5 +1,5 @@
-// Stand-in for the game server's routes of the debug menus and the options' invite page (part 10):
-// answered from the in-memory player state.
+// Stand-in for the game server's routes of the debug menus, the options' invite page (part 10) and
+// the launch links' reward (part 03): answered from the in-memory player state.
 using System.Collections.Generic;
 
 namespace Servers;
@@ -34,5 +34,21 @@ public sealed partial class StandInServer
 			if (string.IsNullOrEmpty(form.GetValueOrDefault("url_key"))) return Fail(IllegalArgument, "url_key is empty");
 			return Ok(new() { ["invite_url"] = BaseUrl + "/invite/" + form["url_key"] + "?user=" + p.UserId });
 		});
+		// The reward of the launch link url_scheme: a present, once a link for each player.
+		Game("atom/AtomReward.do", true, (form, p) =>
+		{
+			if (!p.ClaimedLinks.Add(form.GetValueOrDefault("url_scheme") ?? "")) return Fail(AtomRewardDouble, "the link's reward was given already");
+			p.Presents.Add(NewPresent("launch link reward", 1, 1, 1));
+			return Ok();
+		});
+	}
+
+	/// <summary>The res code of a launch link's reward asked for again (the client's ResCode.ATOM_REWARD_CAMP_DOUBLE).</summary>
+	public const int AtomRewardDouble = 107030;
+
+	public sealed partial class GamePlayer
+	{
+		/// <summary>The launch links whose reward the player has had.</summary>
+		public readonly HashSet<string> ClaimedLinks = new HashSet<string>();
 	}
 }

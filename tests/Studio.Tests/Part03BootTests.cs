@@ -155,6 +155,30 @@ namespace Studio.Tests
 			Assert.Null(player.LoginDrama);
 		}
 
+		// Job 6: a launch link that the native side stored (the test's own call on the AtomHandler
+		// stand-in) is claimed from the start once the home port plays: the reward dialog shows, the
+		// server gives its present and the link is erased. The app resumed with the same link claims it
+		// again: refused as a reward given twice, the refusal is shown and the link erased, as the
+		// client handles that code.
+		[Fact]
+		public void ALaunchLinkIsClaimedFromTheStartOnceAndTheSameLinkAgainIsRefused()
+		{
+			string link = "atom://reward?id=" + System.Guid.NewGuid().ToString("N");
+			AtomHandler.StandInLink = link;
+			var player = TestBoot.IntoHomePort();
+			string key = SingletonBase<AtomManager>.Instance.PrefsKeyCustomScheme;
+			System.Func<DialogBase[]> rewardDialogs = () => System.Array.FindAll(Object.FindObjectsOfType<DialogBase>(), d => d.m_text.text == Localization.Get("ATOM_REWARD_CONTEXT"));
+			TestBoot.FramesUntil(() => rewardDialogs().Length == 1 && !SharedPrefs.HasKey(key));
+			Assert.Single(player.Presents, x => x.Title == "launch link reward");
+
+			AtomHandler.StandInLink = link;
+			SingletonBase<AtomManager>.Instance.gameObject.SendMessage("OnApplicationPause", false);
+			TestBoot.FramesUntil(() => Object.FindObjectsOfType<SystemDialog>().Any(d => d.GetComponentsInChildren<UILabel>().Any(l => l.text.StartsWith("the link's reward was given already"))));
+			Assert.False(SharedPrefs.HasKey(key));
+			Assert.Single(rewardDialogs());
+			Assert.Single(player.Presents, x => x.Title == "launch link reward");
+		}
+
 		// A new device's player, made on the stand-in server through the start, set at an intro step
 		// (the test's own call on the stand-in server's state), and the program started again.
 		static void RestartAtIntroStep(string device, int step)
