@@ -679,6 +679,7 @@ namespace Studio.Tests
 			Assert.Equal(new[] { leader.UserData.user_hero_id }, listed.Select(e => e.UserData.user_hero_id));
 			// hero 2 at rarity 2: (120 + (1200 - 120) / 49 * 2) * 1.1 hit points, (22 + (220 - 22) / 49 * 2) * 1.1 attack
 			Assert.Equal("Lv 3\nHP 180\nATK 33", Field<UILabel>(page, "m_base_status").text);
+			Assert.Equal((180, 33), (UserDataManager.Heroes[9201].hp, UserDataManager.Heroes[9201].atk));	// the row's stats follow
 
 			Field<UIEventListener>(page, "m_back_button").gameObject.SendMessage("OnClick");
 			Assert.Equal(new[] { true, false, false, false }, Array.ConvertAll(pages, p => p.activeSelf));
