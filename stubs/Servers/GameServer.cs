@@ -464,10 +464,11 @@ public sealed partial class StandInServer
 		var player = new GamePlayer { UserId = nextUserId++, Account = account, Uuid = uuid };
 		player.AddItem(19, 1, 1);
 		player.Presents.Add(NewPresent("welcome", 8, 0, 3));
-		// The mother ship carries its basic facility (as an enemy ship's first object of its level).
+		// The mother ship carries its two facilities (as an enemy ship's objects of its level).
 		long ship = nextUniqueId++;
 		player.Ships.Add(new Dictionary<string, object> { ["key"] = ship, ["ship_id"] = 1, ["level"] = 1, ["sortie_index"] = 0, ["pos_x"] = 0.0, ["pos_y"] = 0.0, ["soldiers"] = new List<object>(),
-			["objdata"] = new List<object> { new Dictionary<string, object> { ["user_ship_obj_id"] = nextUniqueId++, ["user_ship_id"] = ship, ["index"] = 0, ["obj_id"] = 1, ["level"] = 1, ["hp"] = 200, ["atk"] = 0 } } });
+			["objdata"] = new List<object> { new Dictionary<string, object> { ["user_ship_obj_id"] = nextUniqueId++, ["user_ship_id"] = ship, ["index"] = 0, ["obj_id"] = 1, ["level"] = 1, ["hp"] = 200, ["atk"] = 0 },
+				new Dictionary<string, object> { ["user_ship_obj_id"] = nextUniqueId++, ["user_ship_id"] = ship, ["index"] = 1, ["obj_id"] = 2, ["level"] = 1, ["hp"] = 100, ["atk"] = 15 } } });
 		player.Heroes.Add(Hero(player, 1, 1, 1));
 		player.Heroes[0]["is_leader"] = 1;
 		// The main quests that wait for none (activate_condition 0) are open from the start.

@@ -318,7 +318,8 @@ namespace Studio.Tests
 		}
 
 		// Job 3's loss and job 4's result of it: the player's hero falls at once (the test's own
-		// calls: its row on the server has 1 HP, its ship's facility 100000) and both ships stand until the time limit: the
+		// calls: its row on the server has 1 HP, its ship's deck 100000, its second object taken off
+		// lest it draw the enemy's hero away from ours) and both ships stand until the time limit: the
 		// battle is lost on time, the player gives up rather than continue, the end request reports
 		// the loss and the result window shows it; the player goes on past the helper's friend
 		// request back to the home port.
@@ -327,7 +328,9 @@ namespace Studio.Tests
 		{
 			var (player, _) = IntoQuestBattle(AUTO_MODE.OFF, p => {
 				p.Heroes[0]["hp"] = 1;
-				((System.Collections.Generic.Dictionary<string, object>)((System.Collections.Generic.List<object>)p.Ships[0]["objdata"])[0])["hp"] = 100000;	// the ship stands
+				var objects = (System.Collections.Generic.List<object>)p.Ships[0]["objdata"];
+				((System.Collections.Generic.Dictionary<string, object>)objects[0])["hp"] = 100000;	// the ship stands
+				objects.RemoveAt(1);
 			});
 			BtlMain battle = BtlMain.GetBtlMain();
 			FramesUntil(() => battle.m_mode != BATTLE_MODE.BATTLE, 30000);
@@ -362,11 +365,12 @@ namespace Studio.Tests
 
 		// Job 3's loss, continued: quest 1 offers a continue, so the lost battle opens the give-up
 		// dialog; its continue button opens the continue dialog, whose yes pays the quest's CP on
-		// the server and fights the battle again in the continue scene.
+		// the server and fights the battle again in the continue scene. (The test's own calls: the
+		// hero has 1 HP, its ship's second object is taken off as above.)
 		[Fact]
 		public void ALostBattleIsContinuedForCpAndFoughtAgain()
 		{
-			var (player, _) = IntoQuestBattle(AUTO_MODE.OFF, p => p.Heroes[0]["hp"] = 1);
+			var (player, _) = IntoQuestBattle(AUTO_MODE.OFF, p => { p.Heroes[0]["hp"] = 1; ((System.Collections.Generic.List<object>)p.Ships[0]["objdata"]).RemoveAt(1); });
 			int cp = player.Cp;
 			BtlMain battle = BtlMain.GetBtlMain();
 			FramesUntil(() => BtlUI.Instance.m_is_giveup_open, 30000);

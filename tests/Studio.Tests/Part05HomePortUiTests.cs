@@ -138,8 +138,9 @@ namespace Studio.Tests
 
 		// The ship's window opened from the home port shows the ship (name, hit points, equipment). An
 		// equipment icon opens the object's window, whose upgrade takes the next level's gold and
-		// raises the object and the ship's hit points; the next level, asking more gold than is left,
-		// is refused as the consume refuses it (the shortage dialog offers gems; declined, nothing is spent).
+		// raises the object and the ship's hit points; the second object's next level, asking more gold
+		// than is left, is refused as the consume refuses it (the shortage dialog offers gems; declined,
+		// nothing is spent).
 		[Fact]
 		public void TheShipsWindowShowsTheShipAndUpgradesItsEquipmentForGold()
 		{
@@ -148,30 +149,33 @@ namespace Studio.Tests
 			var part = ShipUpgradeInfoWindow.Instance.GetComponentInChildren<ShipInfoWindowShipPart>();
 			Assert.Equal("ship1", ((UILabel)Field(part, "m_ship_name")).text);
 			var hp = (UILabel)Field(part, "m_ship_total_hp_value");
-			Assert.Equal("200", hp.text);	// its deck's at level 1
+			Assert.Equal("300", hp.text);	// its deck's and its gun's at level 1
 			ShipObjIcon[] icons = null;
 			FramesUntil(() => (icons = (ShipObjIcon[])Field(part, "m_shipobj_icon")) != null);
-			var deck = (System.Collections.Generic.Dictionary<string, object>)((System.Collections.Generic.List<object>)player.Ships[0]["objdata"])[0];
+			var objects = ((System.Collections.Generic.List<object>)player.Ships[0]["objdata"]).Cast<System.Collections.Generic.Dictionary<string, object>>().ToArray();
+			var (deck, gun) = (objects[0], objects[1]);
 			long gold = player.Gold;
-			void Upgrade()
+			void Upgrade(int slot)
 			{
-				icons[0].GetButton().gameObject.SendMessage("OnClick");
+				FramesUntil(() => SimObjInfoWindow.Instance == null);	// the object's window before has closed
+				icons[slot].GetButton().gameObject.SendMessage("OnClick");
 				FramesUntil(() => SimObjInfoWindow.Instance != null);
+				Assert.Equal((long)objects[slot]["user_ship_obj_id"], SimObjInfoWindow.Instance.m_obj_data.user_ship_obj_id);
 				SimObjInfoWindow.Instance.m_upgrade_button.gameObject.SendMessage("OnClick");
 			}
 
-			Upgrade();
-			FramesUntil(() => (int)deck["level"] == 2 && hp.text == "400");
+			Upgrade(0);
+			FramesUntil(() => (int)deck["level"] == 2 && hp.text == "500");
 			Assert.Equal((gold - 3000, (int)gold - 3000), (player.Gold, UserDataManager.Param.gold));
 			Assert.Equal(2, icons[0].m_level);
 			Assert.Equal(2, UserDataManager.Ships[(long)player.Ships[0]["key"]].objdata[0].level);
 
-			Upgrade();	// level 3 asks 4000
+			Upgrade(1);	// the gun's level 2 asks 3000
 			DialogPossessResource offer = null;
 			FramesUntil(() => (offer = UnityEngine.Object.FindObjectsOfType<DialogPossessResource>().FirstOrDefault()) != null);
 			offer.m_confirm.m_btn_deny.onClick(offer.m_confirm.m_btn_deny.gameObject);
 			FramesUntil(() => offer == null);
-			Assert.Equal((2, gold - 3000, (int)gold - 3000), ((int)deck["level"], player.Gold, UserDataManager.Param.gold));
+			Assert.Equal((2, 1, gold - 3000, (int)gold - 3000), ((int)deck["level"], (int)gun["level"], player.Gold, UserDataManager.Param.gold));
 		}
 	}
 }
