@@ -614,23 +614,21 @@ namespace Studio.Tests
 			Tap(map.m_map_ui.m_mode_change_button.gameObject);
 			map = IntoMap("hard_map");
 			Assert.IsType<MapHardFirst>(map.m_map_func);
-			GameObject area_button = map.m_map_ui.m_obj_area_button;
-			TestBoot.RunUntil(seen => UIEventListener.Get(area_button).onClick != null && !map.IsProcExec(), 600);
-			Tap(area_button);
-			MapAreaSelectWindow window = UnityEngine.Object.FindObjectsOfType<MapAreaSelectWindow>().Single();
+			MapAreaSelectWindow window = AreaWindow(map);
 			Assert.False(window.m_chapter_select_root.activeSelf);
 			Assert.False(window.m_chapter_right.gameObject.activeInHierarchy);
 		}
 
 		/// <summary>The charts a player reaches: the job change area of the chart's event window opens the vortex chart; the
 		/// home port's map button opens the chart the player was on last (the second chart), whose normal/hard switch opens
-		/// the second hard chart; each its MapMain with its own chart class, its open hub shown.</summary>
+		/// the second hard chart; the hard charts' area windows jump between the two; each its MapMain with its own chart
+		/// class, its open hub shown.</summary>
 		[Fact]
 		public void TheMapButtonOpensTheChartLeftLastAndItsHardSwitchTheHardChartOfItsSeries()
 		{
-			// The test's own calls: the job change area, the second chart's area 2 and the second hard chart's area open.
+			// The test's own calls: the job change area, the second chart's area 2 and both hard charts' areas open.
 			var player = TestBoot.IntoHomePort();
-			player.Home.Areas.AddRange(new[] { 101, 2, 1000002 });
+			player.Home.Areas.AddRange(new[] { 101, 2, 1000001, 1000002 });
 			player.IngameTutorial = -1;
 			Assert.IsType<MapJobChangeVortex>(IntoEventArea("vortex_map").m_map_func);
 			// The second chart, as the area window's second chapter jumps to it; then home from its home port button.
@@ -645,7 +643,30 @@ namespace Studio.Tests
 			Assert.IsType<MapSecond>(map.m_map_func);
 			TestBoot.RunUntil(seen => map.m_map_ui.m_mode_change_button.onClick != null && !map.IsProcExec(), 600);
 			Tap(map.m_map_ui.m_mode_change_button.gameObject);
-			Assert.IsType<MapHardSecond>(IntoMap("second_hard_map").m_map_func);
+			map = IntoMap("second_hard_map");
+			Assert.IsType<MapHardSecond>(map.m_map_func);
+			// Its area window lists its area; paged left, the first hard chart's, whose cell opens that chart, whose area
+			// window lists its area and, paged right, jumps to the second hard chart again.
+			MapAreaSelectWindow window = AreaWindow(map);
+			Assert.Equal(new[] { 1000002 }, window.map_area_info.m_area.Select(a => a.GetId()));
+			Tap(window.m_chapter_left.gameObject);
+			Tap(window.map_area_info.m_button_start[0].gameObject);
+			map = IntoMap("hard_map");
+			Assert.IsType<MapHardFirst>(map.m_map_func);
+			window = AreaWindow(map);
+			Assert.Equal(new[] { 1000001 }, window.map_area_info.m_area.Select(a => a.GetId()));
+			Tap(window.m_chapter_right.gameObject);
+			Tap(window.map_area_info.m_button_start[0].gameObject);
+			Assert.IsType<MapHardSecond>(IntoMap("hard_second_map").m_map_func);
+		}
+
+		// The chart's area button tapped once it takes taps: the area window it opens.
+		static MapAreaSelectWindow AreaWindow(MapMain map)
+		{
+			GameObject area_button = map.m_map_ui.m_obj_area_button;
+			TestBoot.RunUntil(seen => UIEventListener.Get(area_button).onClick != null && !map.IsProcExec(), 600);
+			Tap(area_button);
+			return UnityEngine.Object.FindObjectsOfType<MapAreaSelectWindow>().Single();
 		}
 
 		/// <summary>On the sea chart, the hub that the cleared quest 1 leads to is open: its tap lists the quest the player
