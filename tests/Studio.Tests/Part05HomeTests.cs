@@ -619,10 +619,10 @@ namespace Studio.Tests
 			Assert.False(window.m_chapter_right.gameObject.activeInHierarchy);
 		}
 
-		/// <summary>The charts a player reaches: the job change area of the chart's event window opens the vortex chart; the
-		/// home port's map button opens the chart the player was on last (the second chart), whose normal/hard switch opens
-		/// the second hard chart; the hard charts' area windows jump between the two; each its MapMain with its own chart
-		/// class, its open hub shown.</summary>
+		/// <summary>The charts a player reaches: the job change area of the chart's event window opens the vortex chart, which
+		/// lists a job change quest held at its hub; the home port's map button opens the chart the player was on last (the
+		/// second chart), whose normal/hard switch opens the second hard chart; the hard charts' area windows jump between
+		/// the two; each its MapMain with its own chart class, its open hub shown.</summary>
 		[Fact]
 		public void TheMapButtonOpensTheChartLeftLastAndItsHardSwitchTheHardChartOfItsSeries()
 		{
@@ -630,7 +630,13 @@ namespace Studio.Tests
 			var player = TestBoot.IntoHomePort();
 			player.Home.Areas.AddRange(new[] { 101, 2, 1000001, 1000002 });
 			player.IngameTutorial = -1;
-			Assert.IsType<MapJobChangeVortex>(IntoEventArea("vortex_map").m_map_func);
+			// ... and the job change quest 11 held (as the server would hand it; the stand-in hands none out): the vortex
+			// chart shows its hub, whose tap lists it.
+			player.AcceptedQuests.Add(11);
+			MapBase vortex = IntoEventArea("vortex_map").m_map_func;
+			Assert.IsType<MapJobChangeVortex>(vortex);
+			TapHub(vortex, 101, 1);
+			Assert.Equal("job change quest", UnityEngine.Object.FindObjectsOfType<QuestCell>().Single().m_title_text.text);
 			// The second chart, as the area window's second chapter jumps to it; then home from its home port button.
 			SceneManager.ChangeScene("second_map", SceneManager.Type.Object, true, true, false, true, true, true);
 			MapMain map = IntoMap("second_map");
