@@ -1,7 +1,9 @@
 // Stand-in for the game server (part 06): the compose scene's training, evolution and job change of
 // the player's heroes (our GameTrainingUserHero, GameEvolveUserHero and GameJobChangeUserHero
 // requests), answered from the in-memory player state by the master data's rules: the rarity rows'
-// level caps and crew slots, the growth types' experience, the material defines, the job change rows.
+// level caps and crew slots, the growth types' experience, the material defines, the job change rows;
+// and, at a won quest's end, what a job change needs: the hero an awakening quest awakens, the
+// quest's fixed rewards (the job change items).
 using System.Text.Json.Nodes;
 
 namespace Servers;
@@ -62,6 +64,44 @@ public sealed partial class StandInServer
 			GrowHero(hero, ("job_level", jobLevel));
 			return Ok();
 		});
+	}
+
+	public sealed partial class GamePlayer
+	{
+		/// <summary>The persons (personal ids) whose heroes a won awakening quest has awoken.</summary>
+		public readonly HashSet<int> Awoken = new HashSet<int>();
+	}
+
+	/// <summary>A won awakening quest (type 4) awakens the person of its awaken_hero_personal_id: the player's heroes of
+	/// that person take awakening_type 2, as the job change's choice reads it; gives the person (0: the quest awakens none).</summary>
+	static int Awaken(GamePlayer p, int questId)
+	{
+		var quest = BaseList("questList").FirstOrDefault(q => (int)q["id"] == questId);
+		int personal = (int?)quest?["awaken_hero_personal_id"] ?? 0;
+		if ((int?)quest?["type"] != 4 || personal == 0) return 0;
+		p.Awoken.Add(personal);
+		foreach (var hero in p.Heroes.Where(h => RowInt(h, "personal_id") == personal)) hero["awakening_type"] = 2;
+		return personal;
+	}
+
+	/// <summary>The player's unlock records: each hero (category HERO, 6) of an awoken person, its param_0 the awakening
+	/// state STOP_AWAKENING_QUEST (2), from which HeroUtil.IsAwoken takes the hero for awoken.</summary>
+	static List<object> Unlocks(GamePlayer p) => BaseList("heroList").Where(h => p.Awoken.Contains((int)h["personal_id"]))
+		.Select(h => (object)new Dictionary<string, object> { ["item_category"] = 6, ["item_id"] = (int)h["id"], ["param_0"] = "2" }).ToList();
+
+	/// <summary>A won quest's fixed rewards (the rows of questRewardFixedList that its reward_fixed_list names) go to the
+	/// player; gives them as the result's rewards.</summary>
+	static List<object> FixedRewards(GamePlayer p, int questId)
+	{
+		var packs = BaseList("questList").FirstOrDefault(q => (int)q["id"] == questId)?["reward_fixed_list"]?.AsArray().Select(id => (int)id).ToList() ?? new List<int>();
+		var rewards = new List<object>();
+		foreach (var slot in BaseList("questRewardFixedList").Where(r => packs.Contains((int)r["id"])).SelectMany(r => r["reward_fixed_list"].AsArray()))
+		{
+			var item = new GameItem { Category = (int)slot["reward"]["category"], Id = (int)slot["reward"]["id"], Num = (int)slot["reward"]["num"] };
+			p.AddItem(item.Category, item.Id, item.Num);
+			rewards.Add(new Dictionary<string, object> { ["reward_data"] = Item(item), ["is_fixed"] = (int)slot["is_fixed"] });
+		}
+		return rewards;
 	}
 
 	/// <summary>The one place where the compose routes change the values of a hero row: its stats follow.</summary>

@@ -558,6 +558,7 @@ public sealed partial class StandInServer
 		p.Gold += gold;
 		p.Food += food;
 		p.CpFree += cp;
+		var result = QuestResult(gold, food, cp);
 		// A win's heroes, those aboard the ships sortied, take HeroWinExp and the levels it reaches.
 		if (success)
 			foreach (var hero in p.Heroes.Where(h => Longs(form, "user_ship_id").Contains(Convert.ToInt64(h["user_ship_id"]))))
@@ -575,8 +576,11 @@ public sealed partial class StandInServer
 			foreach (var row in BaseList("questList"))
 				if ((int)row["activate_parameter"] == battle.QuestId && (int)row["activate_condition"] is 1 or 2 && !p.ClearedQuests.Contains((int)row["id"]) && !p.AcceptedQuests.Contains((int)row["id"]))
 					p.AcceptedQuests.Add((int)row["id"]);
+			// The quest's fixed rewards, and the hero an awakening quest awakens.
+			result["rewards"] = FixedRewards(p, battle.QuestId);
+			result["awakening_personal_id"] = Awaken(p, battle.QuestId);
 		}
-		var reply = new Dictionary<string, object> { ["result"] = QuestResult(gold, food, cp) };
+		var reply = new Dictionary<string, object> { ["result"] = result };
 		if (quest) reply["levelup"] = new Dictionary<string, object> { ["level"] = PlayerLevel(p), ["friend_max"] = 20, ["stamina_max"] = 30, ["friend_max_before"] = 20, ["stamina_max_before"] = 30 };
 		return Ok(reply);
 	}
@@ -650,6 +654,7 @@ public sealed partial class StandInServer
 			["best_point"] = p.BestPoints.GetValueOrDefault(q),
 		}).ToList(),
 		["soldiers"] = Soldiers(p),
+		["unlocks"] = Unlocks(p),
 		["login_bonus"] = p.LoginBonusShown ? 0 : 1,
 		["special_login_bonus"] = p.EventLoginBonusToday ? 1 : 0,
 		["has_login_drama"] = string.IsNullOrEmpty(p.LoginDrama) ? 0 : 1,

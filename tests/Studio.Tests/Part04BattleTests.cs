@@ -95,8 +95,9 @@ namespace Studio.Tests
 		// it; the recommended (auto) deck fills the slots, a helper is picked, the formation is sent
 		// and the start request's reply builds the battle, which plays its intro into the fight.
 		// prepare is the test's own call on the player before the boot; auto the auto mode chosen
-		// in an earlier battle. Gives the player and the ship sent out.
-		static (StandInServer.GamePlayer player, SvShipAllData ship) IntoQuestBattle(AUTO_MODE auto, Action<StandInServer.GamePlayer> prepare = null, int quest = 1)
+		// in an earlier battle; open, when given, opens the sortie as the player does on the chart.
+		// Gives the player and the ship sent out.
+		static (StandInServer.GamePlayer player, SvShipAllData ship) IntoQuestBattle(AUTO_MODE auto, Action<StandInServer.GamePlayer> prepare = null, int quest = 1, Action open = null)
 		{
 			var player = TestBoot.IntoHomePort();
 			// another player, who helps (logged in after the boot, which drops the account this
@@ -111,13 +112,17 @@ namespace Studio.Tests
 
 			// a tutorial phase an earlier test left running (TutorialManager's static state) is ended
 			SingletonBase<TutorialManager>.Instance.ForceSuspendTutorial();
-			// as MapQuestList does once the quest's stamina is shown
-			GameWork.s_map_start_data.m_is_quest_raid = false;
-			QuestUtil.SetLastQuest(quest);
-			GameWork.s_map_start_data.m_is_pvp_battle = false;
-			GameWork.s_map_start_data.m_is_ga_battle = false;
-			GameWork.s_map_start_data.m_is_gvg_chain_battle = false;
-			BtlStart.SortieSelect(QuestUtil.GetLastBaseQuest().max_sortie, () => BtlStart.StartQuestBattle(QuestUtil.GetLastQuestId()));
+			if (open != null) {
+				open();
+			} else {
+				// as MapQuestList does once the quest's stamina is shown
+				GameWork.s_map_start_data.m_is_quest_raid = false;
+				QuestUtil.SetLastQuest(quest);
+				GameWork.s_map_start_data.m_is_pvp_battle = false;
+				GameWork.s_map_start_data.m_is_ga_battle = false;
+				GameWork.s_map_start_data.m_is_gvg_chain_battle = false;
+				BtlStart.SortieSelect(QuestUtil.GetLastBaseQuest().max_sortie, () => BtlStart.StartQuestBattle(QuestUtil.GetLastQuestId()));
+			}
 			FramesUntil(() => SortieSelectWindow.Instance != null);
 			SortieSelectWindow window = SortieSelectWindow.Instance;
 			// the window's ready request brings the quest's enemy fleet and the helpers
@@ -236,6 +241,41 @@ namespace Studio.Tests
 			Assert.EndsWith("2", shown.m_hero_lv_up.text);
 			Assert.Equal("EXP +" + StandInServer.HeroWinExp, shown.m_exp_label.text);
 			Host.Reset();
+		}
+
+		// The awakening quest (quest 15, type 4, its awaken_hero_personal_id the leader's person; clearing quest 2
+		// opens it on the first chart's second hub), started from its hub and won (the test's own calls: quests 1
+		// and 2 cleared, the leader and its ship strong enough for the quest's fleet): the server awakens the hero
+		// and the result names it (awakening_personal_id); the quest's fixed reward, two job change items, shows on
+		// the result's item page; Next plays the awakening drama and goes back to the chart, the hero awoken as the
+		// client reads it (HeroUtil.IsAwoken: its unlock record; its row's awakening_type). Gives the player.
+		internal static StandInServer.GamePlayer WinTheAwakeningQuest()
+		{
+			var (player, _) = IntoQuestBattle(AUTO_MODE.ON, p => {
+				p.ClearedQuests.UnionWith(new[] { 1, 2 });
+				foreach (var other in TestServers.Server.PlayersByAccount.Values.Where(o => o != p)) TestServers.Server.ArenaOf(p).Friends[other.UserId] = StandInServer.FriendFriend;
+				p.Heroes[0]["hp"] = p.Heroes[0]["atk"] = 100000;
+				((System.Collections.Generic.Dictionary<string, object>)((System.Collections.Generic.List<object>)p.Ships[0]["objdata"])[0])["hp"] = 100000;
+			}, 15, () => {
+				Part05HomeTests.TapHub(Part05HomeTests.IntoMap("map").m_map_func, 1, 2);
+				UnityEngine.Object.FindObjectsOfType<QuestCell>().Single(c => c.m_title_text.text == "awakening quest").m_button_start.SendMessage("OnClick");
+			});
+			BtlMain battle = BtlMain.GetBtlMain();
+			FramesUntil(() => battle.m_ui_result?.m_contents01 != null, 6000);
+			// Next until done
+			void NextUntil(Func<bool> done) => FramesUntil(() => {
+				if (done()) return true;
+				if (battle.m_ui_result != null && battle.m_ui_result.m_next_button.gameObject.activeInHierarchy) Tap(battle.m_ui_result, "m_next_button");
+				return false;
+			});
+			UIResultGetItem got = null;
+			NextUntil(() => (got = UnityEngine.Object.FindObjectsOfType<UIResultGetItem>().SingleOrDefault()) != null);
+			Assert.Equal((ItemDef.JOB_CHANGE_MATERIAL, 1, 2), (got.m_reward.reward_data.category, got.m_reward.reward_data.id, got.m_reward.reward_data.num));
+			Assert.Equal((2, 1), ((int)player.Heroes[0]["awakening_type"], GameWork.s_btl_result_data.result_data.awakening_personal_id));
+			NextUntil(() => SceneManager.CurrentScene?.name == "map" && SceneManager.IsDone);
+			Assert.True(HeroUtil.IsAwoken(1));
+			Assert.Equal(2, UserDataManager.Heroes[(long)player.Heroes[0]["user_hero_id"]].awakening_type);
+			return player;
 		}
 
 		// The heroes fight with the hit points and attack of their rows (the server's, from the master data as

@@ -734,31 +734,31 @@ namespace Studio.Tests
 			return pages[3].GetComponent<ComposeJobChange>();
 		}
 
-		// Job 9: the compose scene's job change page: an awoken hero chosen shows its name, its type
-		// now and next and the items its next job level takes (held and needed); OK takes the items,
-		// raises the job level, which the page shows next to the one after, and tells the chat's
-		// timeline of the job change; back goes to the top page.
+		// Job 9: the compose scene's job change page: a hero awoken by the awakening quest won, which
+		// brought the job change items, chosen shows its name, its type now and next and the items its
+		// next job level takes (held and needed); OK takes the items, raises the job level, which the
+		// page shows next to the one after, and tells the chat's timeline of the job change; back goes
+		// to the top page.
 		[Fact]
 		public void TheJobChangePageChangesAnAwokenHerosJob()
 		{
 			typeof(ChatViewController).GetField("s_select_channel", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, -1);
-			var player = TestBoot.IntoHomePort();
-			var changed = GiveHero(player, 9401, 3, 1, 3);
-			changed["awakening_type"] = 2;
-			player.AddItem(ItemDef.JOB_CHANGE_MATERIAL, 1, 2);
+			var player = Part04BattleTests.WinTheAwakeningQuest();
+			var changed = player.Heroes[0];
+			long id = (long)changed["user_hero_id"];
 			// (the home port makes the chat's room, where the timeline tells)
 			var page = JobChangePage(player, out GameObject[] pages, () => ChatManager.Instance.IsAvaliable && ChatManager.Instance.IsCreatedGroupRomm(ChatViewController.SelectChannel));
 			var listed = Field<System.Collections.Generic.List<ComposeHeroIcon>>(page, "m_listed");
-			TapHero(listed.Single(e => e.UserData.user_hero_id == 9401));
+			TapHero(listed.Single(e => e.UserData.user_hero_id == id));
 			var base_hero = Field<JobChangeBaseHero>(page, "m_base_hero");
-			Assert.Equal(HeroUtil.GetName(3), Field<UILabel>(base_hero, "m_hero_name").text);
+			Assert.Equal(HeroUtil.GetName(1), Field<UILabel>(base_hero, "m_hero_name").text);
 			Assert.EndsWith("+1", Field<UICustomLabel>(base_hero, "m_type_before").text);
 			Assert.EndsWith("+2", Field<UICustomLabel>(base_hero, "m_type_after").text);
 			UILabel Required() => Field<UILabel>(Field<UIGrid>(Field<JobChangeMaterial>(page, "m_material"), "m_icon_root").GetComponentsInChildren<ItemIcon>().Single(), "m_job_change_require_label");
 			Assert.Equal("2/2", Required().text);
 
 			Field<UIEventListener>(page, "m_ok_button").gameObject.SendMessage("OnClick");
-			FramesUntil(() => UserDataManager.Heroes[9401].job_level == 2 && Field<UICustomLabel>(base_hero, "m_type_before").text.EndsWith("+2"));
+			FramesUntil(() => UserDataManager.Heroes[id].job_level == 2 && Field<UICustomLabel>(base_hero, "m_type_before").text.EndsWith("+2"));
 			Assert.Equal((2, 0), ((int)changed["job_level"], player.ItemNum(ItemDef.JOB_CHANGE_MATERIAL, 1)));
 			Assert.Equal("0/3", Required().text);
 			FramesUntil(() => TestServers.Server.ChatMessages.Any(m => m.UserId == player.UserId && ChatMessageProcessor.ContainsChatTag(m.Msg)));
