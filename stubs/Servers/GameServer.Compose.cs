@@ -104,7 +104,7 @@ public sealed partial class StandInServer
 		return rewards;
 	}
 
-	/// <summary>The one place where the compose routes change the values of a hero row: its stats follow.</summary>
+	/// <summary>The one place where the compose routes and a won battle change the values of a hero row: its stats follow.</summary>
 	static void GrowHero(Dictionary<string, object> hero, params (string field, int value)[] changes)
 	{
 		foreach (var (field, value) in changes) hero[field] = value;

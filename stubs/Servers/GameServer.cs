@@ -499,9 +499,9 @@ public sealed partial class StandInServer
 	public static Dictionary<string, object> FillHeroStats(Dictionary<string, object> hero)
 	{
 		JsonNode Row(string list, object id) => BaseList(list).First(r => (int)r["id"] == Convert.ToInt32(id));
-		JsonNode data = Row("heroList", hero["hero_id"]), rarity = Row("heroRarityList", hero["rarity"]), evolution = Row("heroEvolutionList", hero.GetValueOrDefault("evolve_count", 0));
-		int level = Convert.ToInt32(hero["level"]), job = Convert.ToInt32(hero.GetValueOrDefault("job_level", 0));
-		int steps = (int)BaseList("defineList").First(d => (string)d["key"] == "HERO_MAX_LEVEL")["value"] - 1;
+		JsonNode data = Row("heroList", hero["hero_id"]), rarity = RarityRow(RowInt(hero, "rarity")), evolution = Row("heroEvolutionList", RowInt(hero, "evolve_count"));
+		int level = RowInt(hero, "level"), job = RowInt(hero, "job_level");
+		int steps = (int)DefineValue("HERO_MAX_LEVEL") - 1;
 		// The value at the level: the step to the max level in whole units (integer division), as the client takes it.
 		float Grown(string stat) => (int)data["init_" + stat] + ((int)data["max_" + stat] - (int)data["init_" + stat]) / steps * (level - 1);
 		// A coefficient of 0 or less is left out (all of hit points' and attack's, the job level's of the cannon values).
@@ -564,9 +564,8 @@ public sealed partial class StandInServer
 		if (success)
 			foreach (var hero in p.Heroes.Where(h => Longs(form, "user_ship_id").Contains(Convert.ToInt64(h["user_ship_id"]))))
 			{
-				hero["exp"] = Convert.ToInt32(hero["exp"]) + HeroWinExp;
-				hero["level"] = Math.Max(Convert.ToInt32(hero["level"]), HeroLevel(Convert.ToInt32(hero["hero_id"]), (int)hero["exp"]));
-				FillHeroStats(hero);
+				int exp = RowInt(hero, "exp") + HeroWinExp;
+				GrowHero(hero, ("exp", exp), ("level", Math.Max(RowInt(hero, "level"), HeroLevel(RowInt(hero, "hero_id"), exp))));
 			}
 		if (success && battles.TryGetValue(p, out GameBattle battle))
 		{
