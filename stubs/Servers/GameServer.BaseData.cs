@@ -30,4 +30,10 @@ public sealed partial class StandInServer
 		using var stream = typeof(StandInServer).Assembly.GetManifestResourceStream("Servers.basedata." + list + ".json");
 		return JsonNode.Parse(stream).AsArray();
 	}
+
+	/// <summary>The quests that exist: the rows of questList.</summary>
+	public static IEnumerable<JsonNode> QuestRows() => BaseList("questList");
+
+	/// <summary>A quest's row (null: no such quest).</summary>
+	static JsonNode QuestRow(int id) => QuestRows().FirstOrDefault(q => (int)q["id"] == id);
 }

@@ -49,7 +49,7 @@ public sealed partial class StandInServer
 		Game("game/ReadyQuestBattle.do", true, (form, p) =>
 		{
 			int quest = Int(form, "quest_id");
-			if (quest < 1 || quest > QuestCount) return Fail(DataNotExist, "no such quest");
+			if (QuestRow(quest) == null) return Fail(DataNotExist, "no such quest");
 			// No player data: the open sortie window fills and sends the ships it already holds.
 			replyPlayer = null;
 			return Ok(new() { ["helper_list"] = Helpers(p), ["enemy_ships"] = EnemyFleet(quest, 0) });
@@ -57,7 +57,7 @@ public sealed partial class StandInServer
 		Game("game/ReadyExpeditionBattle.do", true, (form, p) =>
 		{
 			int quest = Int(form, "quest_id");
-			if (quest < 1 || quest > QuestCount) return Fail(DataNotExist, "no such quest");
+			if (QuestRow(quest) == null) return Fail(DataNotExist, "no such quest");
 			replyPlayer = null;
 			return Ok(new() { ["helper_list"] = Helpers(p), ["enemy_ships"] = EnemyFleet(quest, 0), ["save_data"] = new Dictionary<string, object> { ["my_ships"] = new List<object>(), ["my_heroes"] = new List<object>(), ["enemy_ships"] = new List<object>(), ["enemy_heroes"] = new List<object>() } });
 		});
@@ -217,7 +217,7 @@ public sealed partial class StandInServer
 	string StartQuestBattle(Dictionary<string, string> form, GamePlayer p, bool expedition)
 	{
 		int quest = Int(form, "quest_id");
-		if (quest < 1 || quest > QuestCount) return Fail(DataNotExist, "no such quest");
+		if (QuestRow(quest) == null) return Fail(DataNotExist, "no such quest");
 		List<long> ships = Longs(form, "user_ship_id");
 		if (ships.Count == 0) return Fail(IllegalArgument, "no ship sortied");
 		foreach (long key in ships)

@@ -76,7 +76,7 @@ public sealed partial class StandInServer
 	/// that person take awakening_type 2, as the job change's choice reads it; gives the person (0: the quest awakens none).</summary>
 	static int Awaken(GamePlayer p, int questId)
 	{
-		var quest = BaseList("questList").FirstOrDefault(q => (int)q["id"] == questId);
+		var quest = QuestRow(questId);
 		int personal = (int?)quest?["awaken_hero_personal_id"] ?? 0;
 		if ((int?)quest?["type"] != 4 || personal == 0) return 0;
 		p.Awoken.Add(personal);
@@ -93,7 +93,7 @@ public sealed partial class StandInServer
 	/// player; gives them as the result's rewards.</summary>
 	static List<object> FixedRewards(GamePlayer p, int questId)
 	{
-		var packs = BaseList("questList").FirstOrDefault(q => (int)q["id"] == questId)?["reward_fixed_list"]?.AsArray().Select(id => (int)id).ToList() ?? new List<int>();
+		var packs = QuestRow(questId)?["reward_fixed_list"]?.AsArray().Select(id => (int)id).ToList() ?? new List<int>();
 		var rewards = new List<object>();
 		foreach (var slot in BaseList("questRewardFixedList").Where(r => packs.Contains((int)r["id"])).SelectMany(r => r["reward_fixed_list"].AsArray()))
 		{

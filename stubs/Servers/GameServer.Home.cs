@@ -270,7 +270,7 @@ public sealed partial class StandInServer
 		Game("game/OpenSpecialQuest.do", true, (form, p) =>
 		{
 			int quest = Int(form, "sp_quest_id");
-			if (quest < 1 || quest > QuestCount) return Fail(DataNotExist, "no such quest");
+			if (QuestRow(quest) == null) return Fail(DataNotExist, "no such quest");
 			if (!p.AcceptedQuests.Contains(quest) && !p.ClearedQuests.Contains(quest)) p.AcceptedQuests.Add(quest);
 			return Ok(new() { ["quest_id"] = quest });
 		});

@@ -90,8 +90,6 @@ public sealed partial class StandInServer
 		}
 	}
 
-	/// <summary>The quests that exist: ids 1 to QuestCount.</summary>
-	public const int QuestCount = 30;
 	/// <summary>What one pull of the gacha costs in CP, and how many heroes the gacha holds.</summary>
 	public const int GachaCost = 50;
 	public const int GachaHeroes = 10;
@@ -214,7 +212,7 @@ public sealed partial class StandInServer
 		});
 		// The boot asks for it without waiting (as for the CP product list): no player data.
 		Game("game/GetGoVipData.do", true, (form, p) => { replyPlayer = null; return Ok(new() { ["vipLevel"] = p.CpBuy / 1000, ["totalPrice"] = p.CpBuy }); });
-		Game("game/GetTagGaugeInfo.do", true, (form, p) => Ok(new() { ["tag_progress"] = new Dictionary<string, object> { ["progress"] = p.ClearedQuests.Count / (double)QuestCount, ["phase"] = 0, ["is_phase_changed"] = 0, ["change_drama_name"] = "" } }));
+		Game("game/GetTagGaugeInfo.do", true, (form, p) => Ok(new() { ["tag_progress"] = new Dictionary<string, object> { ["progress"] = p.ClearedQuests.Count / (double)QuestRows().Count(), ["phase"] = 0, ["is_phase_changed"] = 0, ["change_drama_name"] = "" } }));
 
 		// Presents: listed, marked read once seen (opened), received into the items, deleted.
 		Game("game/GetUserPresent.do", true, (form, p) => Ok(new() { ["presents"] = p.Presents.Select(Present).ToList() }));
@@ -264,7 +262,7 @@ public sealed partial class StandInServer
 		Game("game/AcceptUserQuest.do", true, (form, p) =>
 		{
 			int quest = Int(form, "quest_id");
-			if (quest < 1 || quest > QuestCount) return Fail(DataNotExist, "no such quest");
+			if (QuestRow(quest) == null) return Fail(DataNotExist, "no such quest");
 			if (!p.AcceptedQuests.Contains(quest)) p.AcceptedQuests.Add(quest);
 			return Ok();
 		});
@@ -387,7 +385,7 @@ public sealed partial class StandInServer
 		Game("game/GuildChainReadyQuestBattle.do", true, (form, p) =>
 		{
 			int quest = Int(form, "quest_id");
-			if (quest < 1 || quest > QuestCount) return Fail(DataNotExist, "no such quest");
+			if (QuestRow(quest) == null) return Fail(DataNotExist, "no such quest");
 			return Ok(new()
 			{
 				["first_ships"] = new Dictionary<string, object> { ["round"] = 1, ["is_boss"] = 0, ["party"] = EnemyFleet(quest, 0) },
@@ -472,7 +470,7 @@ public sealed partial class StandInServer
 		player.Heroes.Add(Hero(player, 1, 1, 1));
 		player.Heroes[0]["is_leader"] = 1;
 		// The main quests that wait for none (activate_condition 0) are open from the start.
-		foreach (var row in BaseList("questList"))
+		foreach (var row in QuestRows())
 			if ((int)row["type"] == 1 && (int)row["activate_condition"] == 0) player.AcceptedQuests.Add((int)row["id"]);
 		PlayersByAccount[account] = player;
 		return player;
@@ -573,7 +571,7 @@ public sealed partial class StandInServer
 			p.BestPoints[battle.QuestId] = Math.Max(p.BestPoints.GetValueOrDefault(battle.QuestId), Int(form, "point"));
 			p.AcceptedQuests.Remove(battle.QuestId);
 			// The quests that wait for this one (activate_condition 1 or 2: activate_parameter, the quest before) open.
-			foreach (var row in BaseList("questList"))
+			foreach (var row in QuestRows())
 				if ((int)row["activate_parameter"] == battle.QuestId && (int)row["activate_condition"] is 1 or 2 && !p.ClearedQuests.Contains((int)row["id"]) && !p.AcceptedQuests.Contains((int)row["id"]))
 					p.AcceptedQuests.Add((int)row["id"]);
 			// The quest's fixed rewards, and the hero an awakening quest awakens.
@@ -648,7 +646,7 @@ public sealed partial class StandInServer
 		["cp"] = Cp(p),
 		["items"] = p.Items.Where(i => i.Num > 0).Select(Item).ToList(),
 		["ships"] = p.Ships,
-		["quests"] = Enumerable.Range(1, QuestCount).Where(q => p.AcceptedQuests.Contains(q) || p.ClearedQuests.Contains(q)).Select(q => (object)new Dictionary<string, object>
+		["quests"] = p.AcceptedQuests.Union(p.ClearedQuests).Order().Select(q => (object)new Dictionary<string, object>
 		{
 			["quest_id"] = q, ["is_accepted"] = p.AcceptedQuests.Contains(q) ? 1 : 0, ["is_cleared"] = p.ClearedQuests.Contains(q) ? 1 : 0, ["is_new"] = 0,
 			["best_point"] = p.BestPoints.GetValueOrDefault(q),

@@ -96,7 +96,7 @@ namespace Studio.Tests
 			Login("dev-part02-error");
 			ServerWebResponse handled = null;
 			bool fatal = false;
-			var result = Run(GameAcceptUserQuestRequest.Create((StandInServer.QuestCount + 1).ToString()), r => { handled = r; return true; }, r => fatal = true);
+			var result = Run(GameAcceptUserQuestRequest.Create("999"), r => { handled = r; return true; }, r => fatal = true);
 
 			Assert.False(result.success);
 			Assert.Same(result.response, handled);

@@ -501,7 +501,7 @@ namespace Studio.Tests
 			Assert.True(Run(GameStartQuestBattleRequest.Create(1, FirstShipKey(player).ToString(), "0", 0, null, 0)).success);
 			Assert.False(Run(GameStartQuestBattleRequest.Create(1, FirstShipKey(other).ToString(), "0", 0, null)).success);
 			Assert.False(Run(GameStartQuestBattleRequest.Create(1, string.Empty, string.Empty, 0, null)).success);
-			Assert.False(Run(GameStartQuestBattleRequest.Create(StandInServer.QuestCount + 1, "1", "0", 0, null)).success);
+			Assert.False(Run(GameStartQuestBattleRequest.Create(999, "1", "0", 0, null)).success);
 		}
 
 		[Fact]

@@ -846,7 +846,7 @@ namespace Studio.Tests
 				Assert.True(chest.IsHubEnable(400, 1));
 				TestBoot.RunUntil(seen => !string.IsNullOrEmpty(chest.m_parts.m_tag_phase.text), 600);
 				Assert.True(chest.m_parts.chest_gauge_root.activeSelf);
-				Assert.Equal(0.1f, chest.m_parts.m_tag_gauge.fillAmount, 3);
+				Assert.Equal(3f / Servers.StandInServer.QuestRows().Count(), chest.m_parts.m_tag_gauge.fillAmount, 3);
 				Assert.Equal("0", chest.m_parts.m_tag_phase.text);
 				// The fever's banner slides in and loops its effect.
 				MapEventCampaign fever = map.m_map_ui.m_chest_fever;
