@@ -486,7 +486,7 @@ public sealed partial class StandInServer
 		["personal_id"] = heroId,
 		["level"] = level,
 		["rarity"] = rarity,
-		["job_level"] = 1,
+		["job_level"] = 0,
 		["exp"] = 0,
 		["slot_num"] = 1,
 	});

@@ -735,10 +735,11 @@ namespace Studio.Tests
 		}
 
 		// Job 9: the compose scene's job change page: a hero awoken by the awakening quest won, which
-		// brought the job change items, chosen shows its name, its type now and next and the items its
-		// next job level takes (held and needed); OK takes the items, raises the job level, which the
-		// page shows next to the one after, and tells the chat's timeline of the job change; back goes
-		// to the top page.
+		// brought the job change items, chosen shows its name, its type now and next (a fresh hero's job
+		// level 0 with no "+n", the next "+1") and the items its next job level takes (held and needed:
+		// one for the first change); OK takes the items, raises the job level, which the
+		// page shows next to the one after; the chat's timeline is told of a job change from the high
+		// grade level (JOB_CHANGE_HIGH_GRADE_LEVEL, 2) only; back goes to the top page.
 		[Fact]
 		public void TheJobChangePageChangesAnAwokenHerosJob()
 		{
@@ -746,22 +747,26 @@ namespace Studio.Tests
 			var player = Part04BattleTests.WinTheAwakeningQuest();
 			var changed = player.Heroes[0];
 			long id = (long)changed["user_hero_id"];
+			player.AddItem(ItemDef.JOB_CHANGE_MATERIAL, 1, 1);	// the test's own call: one item more, for a second change
 			// (the home port makes the chat's room, where the timeline tells)
 			var page = JobChangePage(player, out GameObject[] pages, () => ChatManager.Instance.IsAvaliable && ChatManager.Instance.IsCreatedGroupRomm(ChatViewController.SelectChannel));
 			var listed = Field<System.Collections.Generic.List<ComposeHeroIcon>>(page, "m_listed");
 			TapHero(listed.Single(e => e.UserData.user_hero_id == id));
 			var base_hero = Field<JobChangeBaseHero>(page, "m_base_hero");
 			Assert.Equal(HeroUtil.GetName(1), Field<UILabel>(base_hero, "m_hero_name").text);
-			Assert.EndsWith("+1", Field<UICustomLabel>(base_hero, "m_type_before").text);
-			Assert.EndsWith("+2", Field<UICustomLabel>(base_hero, "m_type_after").text);
+			Assert.DoesNotContain("+", Field<UICustomLabel>(base_hero, "m_type_before").text);
+			Assert.EndsWith("+1", Field<UICustomLabel>(base_hero, "m_type_after").text);
 			UILabel Required() => Field<UILabel>(Field<UIGrid>(Field<JobChangeMaterial>(page, "m_material"), "m_icon_root").GetComponentsInChildren<ItemIcon>().Single(), "m_job_change_require_label");
-			Assert.Equal("2/2", Required().text);
+			Assert.Equal("3/1", Required().text);
 
 			Field<UIEventListener>(page, "m_ok_button").gameObject.SendMessage("OnClick");
-			FramesUntil(() => UserDataManager.Heroes[id].job_level == 2 && Field<UICustomLabel>(base_hero, "m_type_before").text.EndsWith("+2"));
-			Assert.Equal((2, 0), ((int)changed["job_level"], player.ItemNum(ItemDef.JOB_CHANGE_MATERIAL, 1)));
-			Assert.Equal("0/3", Required().text);
+			FramesUntil(() => UserDataManager.Heroes[id].job_level == 1 && Field<UICustomLabel>(base_hero, "m_type_before").text.EndsWith("+1"));
+			Assert.Equal((1, 2), ((int)changed["job_level"], player.ItemNum(ItemDef.JOB_CHANGE_MATERIAL, 1)));
+			Assert.Equal("2/2", Required().text);
+			Field<UIEventListener>(page, "m_ok_button").gameObject.SendMessage("OnClick");
+			FramesUntil(() => (int)changed["job_level"] == 2 && player.ItemNum(ItemDef.JOB_CHANGE_MATERIAL, 1) == 0);
 			FramesUntil(() => TestServers.Server.ChatMessages.Any(m => m.UserId == player.UserId && ChatMessageProcessor.ContainsChatTag(m.Msg)));
+			Assert.Single(TestServers.Server.ChatMessages, m => m.UserId == player.UserId && ChatMessageProcessor.ContainsChatTag(m.Msg));	// the second change's
 
 			Field<UIEventListener>(page, "m_back_button").gameObject.SendMessage("OnClick");
 			Assert.Equal(new[] { true, false, false, false }, Array.ConvertAll(pages, p => p.activeSelf));
