@@ -447,15 +447,10 @@ public sealed partial class StandInServer
 	Dictionary<string, object> LeagueMenu(GamePlayer p, bool pvp = true) => new Dictionary<string, object> { ["open_state"] = 1, ["league"] = League(p, pvp), ["caption"] = "", ["rank_up_num"] = 1, ["rank_down_num"] = 1 };
 
 	/// <summary>A player's row of a ranking, with the hero that leads its fleet.</summary>
-	Dictionary<string, object> LeagueRankingPlayer(GamePlayer o)
+	Dictionary<string, object> LeagueRankingPlayer(GamePlayer o) => new Dictionary<string, object>(LeaderHero(o))
 	{
-		var hero = o.Heroes.FirstOrDefault(h => Convert.ToInt32(h.GetValueOrDefault("is_leader", 0)) == 1) ?? o.Heroes.First();
-		return new Dictionary<string, object>
-		{
-			["user_id"] = o.UserId, ["name"] = o.Account, ["level"] = PlayerLevel(o), ["rank"] = LeagueRank(o), ["point"] = ArenaOf(o).LeaguePoint,
-			["hero_id"] = hero["hero_id"], ["hero_rarity"] = hero["rarity"], ["hero_level"] = hero["level"], ["hero_awakening"] = 0, ["hero_job_level"] = hero["job_level"], ["rank_status"] = 0,
-		};
-	}
+		["user_id"] = o.UserId, ["name"] = o.Account, ["level"] = PlayerLevel(o), ["rank"] = LeagueRank(o), ["point"] = ArenaOf(o).LeaguePoint, ["rank_status"] = 0,
+	};
 
 	Dictionary<string, object> RankingPlayer(GamePlayer o)
 	{

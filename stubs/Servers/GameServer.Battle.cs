@@ -209,7 +209,7 @@ public sealed partial class StandInServer
 				["param"] = new Dictionary<string, object> { ["user_id"] = opponent.UserId, ["user_name"] = opponent.Account, ["level"] = PlayerLevel(opponent), ["gold"] = opponent.Gold, ["food"] = opponent.Food },
 			},
 			["points"] = new Dictionary<string, object> { ["win_my_rank_point"] = point + PvPWinPoint, ["lose_my_rank_point"] = Math.Max(0, point - PvPLosePoint), ["win_my_deco_point"] = 0, ["lose_my_deco_point"] = 0 },
-			["leader"] = new Dictionary<string, object> { ["hero_id"] = 1, ["hero_level"] = 1, ["hero_rarity"] = 1, ["hero_awakening"] = 0, ["hero_job_level"] = 1 },
+			["leader"] = LeaderHero(opponent),
 		};
 	}
 
@@ -240,7 +240,7 @@ public sealed partial class StandInServer
 		var reply = QuestBattleReply(battle);
 		int friend = Int(form, "friend_id");
 		GamePlayer helper = PlayersByAccount.Values.FirstOrDefault(o => o != p && o.UserId == friend);
-		if (helper != null && helper.Heroes.Count > 0) reply["friend_hero"] = new Dictionary<string, object> { ["hero"] = helper.Heroes[0], ["crew_list"] = new List<object>() };
+		if (helper != null && helper.Heroes.Count > 0) reply["friend_hero"] = new Dictionary<string, object> { ["hero"] = Leader(helper), ["crew_list"] = new List<object>() };
 		if (expedition)
 		{
 			reply.Remove("victory_conditions");

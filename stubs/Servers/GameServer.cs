@@ -673,9 +673,21 @@ public sealed partial class StandInServer
 
 	static Dictionary<string, object> Cp(GamePlayer p) => new Dictionary<string, object> { ["cp_free"] = p.CpFree, ["cp_buy"] = p.CpBuy, ["cp_total"] = p.Cp };
 
-	static Dictionary<string, object> Profile(GamePlayer p) => new Dictionary<string, object>
+	/// <summary>The hero that leads a player's fleet: the row with is_leader (the first row while none has it).</summary>
+	static Dictionary<string, object> Leader(GamePlayer p) => p.Heroes.FirstOrDefault(h => RowInt(h, "is_leader") == 1) ?? p.Heroes.First();
+
+	/// <summary>A player's leader as a profile, a ranking row or a ready reply names it.</summary>
+	static Dictionary<string, object> LeaderHero(GamePlayer p)
 	{
-		["status"] = 0, ["user_id"] = p.UserId, ["name"] = p.Account, ["level"] = PlayerLevel(p), ["hero_id"] = 1, ["hero_level"] = 1, ["hero_rarity"] = 1, ["last_play_time"] = Now(),
+		var hero = Leader(p);
+		return new Dictionary<string, object> { ["hero_id"] = hero["hero_id"], ["hero_level"] = hero["level"], ["hero_rarity"] = hero["rarity"], ["hero_job_level"] = hero["job_level"], ["hero_awakening"] = RowInt(hero, "awakening_type"),
+			["hero_hp"] = hero["hp"], ["hero_atk"] = hero["atk"], ["hero_cannon_skill"] = hero["cannon_skill"], ["hero_cannon_interval"] = hero["cannon_interval"] };
+	}
+
+	/// <summary>Another player as the friend window and the sortie's helpers show it: its name and its leader with the leader's values.</summary>
+	static Dictionary<string, object> Profile(GamePlayer p) => new Dictionary<string, object>(LeaderHero(p))
+	{
+		["status"] = 0, ["user_id"] = p.UserId, ["name"] = p.Name ?? p.Account, ["level"] = PlayerLevel(p), ["last_play_time"] = Now(),
 	};
 
 	static Dictionary<string, object> GachaPack() => new Dictionary<string, object>

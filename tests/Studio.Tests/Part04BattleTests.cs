@@ -158,12 +158,17 @@ namespace Studio.Tests
 		public void AQuestSortieFromTheHomePortFillsTheFleetTakesAHelperWinsTheBattleAndShowsTheResult()
 		{
 			// the auto mode chosen in an earlier battle; quest 2 accepted before quest 1, quest 3
-			// cleared before, the helpers offered its friends (the test's own calls)
+			// cleared before, the helpers offered its friends, each named and led by a hero of its
+			// own that is not its first (hero 2 at level 5, rarity 2, job level 1, awoken) (the test's own calls)
 			var (player, ship) = IntoQuestBattle(AUTO_MODE.ON, p => {
 				p.AcceptedQuests.Insert(0, 2);
 				p.ClearedQuests.Add(3);
 				foreach (var other in TestServers.Server.PlayersByAccount.Values.Where(o => o != p).Take(10)) {
 					TestServers.Server.ArenaOf(p).Friends[other.UserId] = StandInServer.FriendFriend;
+					other.Name = "cap" + other.UserId;
+					foreach (var hero in other.Heroes) hero["is_leader"] = 0;
+					other.Heroes.Add(StandInServer.FillHeroStats(new System.Collections.Generic.Dictionary<string, object>(other.Heroes[0]) { ["user_hero_id"] = 800000L + other.UserId,
+						["user_ship_id"] = 0L, ["hero_id"] = 2, ["personal_id"] = 2, ["level"] = 5, ["rarity"] = 2, ["job_level"] = 1, ["awakening_type"] = 2, ["is_leader"] = 1 }));
 				}
 			});
 
@@ -172,7 +177,10 @@ namespace Studio.Tests
 			BtlMain battle = BtlMain.GetBtlMain();
 			Assert.Equal(ship.key, battle.m_start_data.player_data[0].ship_data.Single().ship_all_data.key);
 			// a friend helps as a friend (its cell reads friend, and no friend request follows the battle)
-			Assert.Equal(StandInServer.FriendFriend, battle.m_start_data.player_data[0].helper_data.status);
+			SvFriendProfileData helper = battle.m_start_data.player_data[0].helper_data;
+			Assert.Equal(StandInServer.FriendFriend, helper.status);
+			// its cell showed its own name and its leader
+			Assert.Equal(("cap" + helper.user_id, 2, 5, 2, 1, 2), (helper.name, helper.hero_id, helper.hero_level, helper.hero_rarity, helper.hero_job_level, helper.hero_awakening));
 			Assert.Equal(1, battle.m_start_data.player_data[1].ship_data.Length);
 			Assert.Equal(1, battle.GetBtlPlayer(PLAYER_TYPE.ENEMY).m_ship.Length);
 			// each side's heroes stand on their own ship's deck
@@ -502,6 +510,19 @@ namespace Studio.Tests
 			Assert.False(Run(GameStartQuestBattleRequest.Create(1, FirstShipKey(other).ToString(), "0", 0, null)).success);
 			Assert.False(Run(GameStartQuestBattleRequest.Create(1, string.Empty, string.Empty, 0, null)).success);
 			Assert.False(Run(GameStartQuestBattleRequest.Create(999, "1", "0", 0, null)).success);
+		}
+
+		// The battle start lends the hero that leads the helper's fleet, as the helper's cell shows it, not its
+		// first hero (the test's own call: a second hero of the helper's leads).
+		[Fact]
+		public void TheBattleStartLendsTheHelpersLeader()
+		{
+			var helper = Login("dev-part04-lending");
+			var player = Login("dev-part04-lent");
+			helper.Heroes[0]["is_leader"] = 0;
+			helper.Heroes.Add(new System.Collections.Generic.Dictionary<string, object>(helper.Heroes[0]) { ["user_hero_id"] = 800000L + helper.UserId, ["hero_id"] = 2, ["is_leader"] = 1 });
+			var started = (GameStartQuestBattleResponse)Run(GameStartQuestBattleRequest.Create(1, FirstShipKey(player).ToString(), "0", helper.UserId, null)).response;
+			Assert.Equal((800000L + helper.UserId, 2), (started.friend_hero.hero.user_hero_id, started.friend_hero.hero.hero_id));
 		}
 
 		[Fact]

@@ -854,7 +854,8 @@ namespace Studio.Tests
 		// and accepts another from their cells (refused while the friends are full); the search tab
 		// finds a player by the friend code typed in and requests them from the result cell; the new
 		// friend shows on the friend list and is released from there (found again, no new friend; so is the denied one, to be requested); a code no player has hides
-		// the result, and the player found is visited from the result cell.
+		// the result, and the player found is visited from the result cell. Each cell shows the player's own
+		// name (the name it gave itself, else its account).
 		[Fact]
 		public void FriendWindowAcceptsARequestAndRequestsAndVisitsAPlayerFound()
 		{
@@ -862,6 +863,9 @@ namespace Studio.Tests
 			var (asking, askingClient) = OtherPlayer("arena-friend-asking");
 			var (found, foundClient) = OtherPlayer("arena-friend-found");
 			var (denied, deniedClient) = OtherPlayer("arena-friend-denied");
+			// two of them have named themselves, which the cells show in place of the account
+			Post(askingClient, "game/InputUserName.do", ("user_name", "Asker"));
+			Post(foundClient, "game/InputUserName.do", ("user_name", "Finder"));
 			Post(askingClient, "game/RequestFriend.do", ("user_id", p.UserId.ToString()), ("type", "1"));
 			Post(deniedClient, "game/RequestFriend.do", ("user_id", p.UserId.ToString()), ("type", "1"));
 			Host.Reset();	// a restart takes the request in with the player's data
@@ -876,7 +880,7 @@ namespace Studio.Tests
 				Host.Frame();	// the window opens
 			}
 			Tap(tabs.m_toggles[FriendWindow.TabType.FriendApproval]);
-			Frames(() => Live<FriendCell>().Any(c => Field<UILabel>(c, "m_name_label").text == "arena-friend-asking")
+			Frames(() => Live<FriendCell>().Any(c => Field<UILabel>(c, "m_name_label").text == "Asker")
 				&& Live<FriendCell>().Any(c => Field<UILabel>(c, "m_name_label").text == "arena-friend-denied") && !connector.IsConnecting);
 			Tap(Field<UIButton[]>(Live<FriendCell>().Single(c => Field<UILabel>(c, "m_name_label").text == "arena-friend-denied"), "m_sub_buttons")[FriendWindow.TabType.FriendApproval]);
 			Frames(() => !TestServers.Server.ArenaOf(denied).Friends.ContainsKey(p.UserId) && !connector.IsConnecting);
@@ -886,8 +890,8 @@ namespace Studio.Tests
 			Assert.DoesNotContain(Live<FriendCell>(), c => c.gameObject.activeInHierarchy);
 			Assert.False(Field<GameObject>(Live<FriendWindow>().Single(), "m_approval_remove_info").activeInHierarchy);
 			Tap(tabs.m_toggles[FriendWindow.TabType.FriendApproval]);
-			Frames(() => Live<FriendCell>().Any(c => Field<UILabel>(c, "m_name_label").text == "arena-friend-asking" && c.gameObject.activeInHierarchy));
-			var cell = Live<FriendCell>().Single(c => Field<UILabel>(c, "m_name_label").text == "arena-friend-asking");
+			Frames(() => Live<FriendCell>().Any(c => Field<UILabel>(c, "m_name_label").text == "Asker" && c.gameObject.activeInHierarchy));
+			var cell = Live<FriendCell>().Single(c => Field<UILabel>(c, "m_name_label").text == "Asker");
 			// With the friends full (friend_num_max), the accept is refused and the request stays.
 			var friends = TestServers.Server.ArenaOf(p).Friends;
 			for (int i = 1; i <= Servers.StandInServer.FriendMax; i++) friends[-i] = Friend;
@@ -902,15 +906,15 @@ namespace Studio.Tests
 			var search = Live<FriendSearch>().Single();
 			Field<UIInput>(search, "m_input").value = (100000 + found.UserId).ToString();
 			Tap(Field<UIButton>(search, "m_search_button"));
-			Frames(() => Live<FriendCell>().Any(c => Field<UILabel>(c, "m_name_label").text == "arena-friend-found" && c.gameObject.activeInHierarchy));
-			var result = Live<FriendCell>().Single(c => Field<UILabel>(c, "m_name_label").text == "arena-friend-found");
+			Frames(() => Live<FriendCell>().Any(c => Field<UILabel>(c, "m_name_label").text == "Finder" && c.gameObject.activeInHierarchy));
+			var result = Live<FriendCell>().Single(c => Field<UILabel>(c, "m_name_label").text == "Finder");
 			Tap(Field<UIButton[]>(result, "m_main_buttons")[FriendWindow.TabType.FriendSearch]);
 			Frames(() => TestServers.Server.ArenaOf(found).Friends.GetValueOrDefault(p.UserId) == Received && !connector.IsConnecting);
 
 			Tap(tabs.m_toggles[FriendWindow.TabType.FriendList]);
-			Frames(() => Live<FriendCell>().Any(c => Field<UILabel>(c, "m_name_label").text == "arena-friend-asking" && c.gameObject.activeInHierarchy));
+			Frames(() => Live<FriendCell>().Any(c => Field<UILabel>(c, "m_name_label").text == "Asker" && c.gameObject.activeInHierarchy));
 			Assert.False(result.gameObject.activeInHierarchy);	// the search result is the search tab's
-			var friend = Live<FriendCell>().Single(c => Field<UILabel>(c, "m_name_label").text == "arena-friend-asking" && c.gameObject.activeInHierarchy);
+			var friend = Live<FriendCell>().Single(c => Field<UILabel>(c, "m_name_label").text == "Asker" && c.gameObject.activeInHierarchy);
 			Frames(() => !connector.IsConnecting);
 			Tap(Field<UIButton[]>(friend, "m_main_buttons")[FriendWindow.TabType.FriendList]);
 			Frames(() => !TestServers.Server.ArenaOf(asking).Friends.ContainsKey(p.UserId) && !connector.IsConnecting);
@@ -923,7 +927,7 @@ namespace Studio.Tests
 			// The friend released, found, is no new friend.
 			Field<UIInput>(search, "m_input").value = (100000 + asking.UserId).ToString();
 			Tap(Field<UIButton>(search, "m_search_button"));
-			Frames(() => result.gameObject.activeInHierarchy && Field<UILabel>(result, "m_name_label").text == "arena-friend-asking");
+			Frames(() => result.gameObject.activeInHierarchy && Field<UILabel>(result, "m_name_label").text == "Asker");
 			Assert.False(Field<GameObject>(result, "m_new_mark").activeSelf);
 			// The player whose request was denied, found, may be requested.
 			Field<UIInput>(search, "m_input").value = (100000 + denied.UserId).ToString();
@@ -932,12 +936,12 @@ namespace Studio.Tests
 			Assert.True(Field<UIButton[]>(result, "m_main_buttons")[FriendWindow.TabType.FriendSearch].isEnabled);
 			Field<UIInput>(search, "m_input").value = (100000 + found.UserId).ToString();
 			Tap(Field<UIButton>(search, "m_search_button"));
-			Frames(() => Field<UILabel>(result, "m_name_label").text == "arena-friend-found");
+			Frames(() => Field<UILabel>(result, "m_name_label").text == "Finder");
 
 			// The visit goes to the friend's home port (the sim_friend scene) with the friend's data.
 			Tap(Field<UIButton>(result, "m_visit_button"));
 			Frames(() => SceneManager.CurrentScene?.name == "sim_friend" && FriendSimMain.GetFriendSimMain != null && SceneManager.IsDone);
-			Assert.Equal("arena-friend-found", UserDataManager.Param.name);
+			Assert.Equal("Finder", UserDataManager.Param.name);
 			deniedClient.Dispose();
 			askingClient.Dispose();
 			foundClient.Dispose();
