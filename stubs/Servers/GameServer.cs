@@ -489,6 +489,8 @@ public sealed partial class StandInServer
 		["job_level"] = 0,
 		["exp"] = 0,
 		["slot_num"] = 1,
+		// a hero of a person awoken before comes awoken, as Awaken sets the heroes held then
+		["awakening_type"] = player.Awoken.Contains(heroId) ? 2 : 0,
 	});
 
 	/// <summary>A hero row's hit points, attack and cannon values, from the master data by its level, rarity, evolution

@@ -734,8 +734,9 @@ namespace Studio.Tests
 			return pages[3].GetComponent<ComposeJobChange>();
 		}
 
-		// Job 9: the compose scene's job change page: a hero awoken by the awakening quest won, which
-		// brought the job change items, chosen shows its name, its type now and next (a fresh hero's job
+		// Job 9: the compose scene's job change page: a hero of the person that the awakening quest won
+		// awoke (it brought the job change items), drawn after it in the pub's ten-draw (the gacha's ten
+		// heroes in turn), comes awoken and is listed; chosen, it shows its name, its type now and next (a fresh hero's job
 		// level 0 with no "+n", the next "+1") and the items its next job level takes (held and needed:
 		// one for the first change); OK takes the items, raises the job level, which the
 		// page shows next to the one after; the chat's timeline is told of a job change from the high
@@ -745,12 +746,13 @@ namespace Studio.Tests
 		{
 			typeof(ChatViewController).GetField("s_select_channel", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, -1);
 			var player = Part04BattleTests.WinTheAwakeningQuest();
-			var changed = player.Heroes[0];
+			var changed = Part07ShopTests.DrawTen(player).Single(h => (int)h["hero_id"] == 1);
 			long id = (long)changed["user_hero_id"];
 			player.AddItem(ItemDef.JOB_CHANGE_MATERIAL, 1, 1);	// the test's own call: one item more, for a second change
 			// (the home port makes the chat's room, where the timeline tells)
 			var page = JobChangePage(player, out GameObject[] pages, () => ChatManager.Instance.IsAvaliable && ChatManager.Instance.IsCreatedGroupRomm(ChatViewController.SelectChannel));
 			var listed = Field<System.Collections.Generic.List<ComposeHeroIcon>>(page, "m_listed");
+			Assert.Equal(2, listed.Single(e => e.UserData.user_hero_id == id).UserData.awakening_type);
 			TapHero(listed.Single(e => e.UserData.user_hero_id == id));
 			var base_hero = Field<JobChangeBaseHero>(page, "m_base_hero");
 			Assert.Equal(HeroUtil.GetName(1), Field<UILabel>(base_hero, "m_hero_name").text);

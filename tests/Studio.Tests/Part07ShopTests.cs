@@ -643,6 +643,21 @@ namespace Studio.Tests
 			return ui;
 		}
 
+		/// <summary>The pub's ten-draw paid in CP (given to the player, the test's own call) and confirmed as the player does; gives the heroes drawn.</summary>
+		internal static System.Collections.Generic.List<System.Collections.Generic.Dictionary<string, object>> DrawTen(Servers.StandInServer.GamePlayer player)
+		{
+			player.CpFree += 10 * Servers.StandInServer.GachaCost;
+			int held = player.Heroes.Count;
+			var draw = Field<GachaPage_Premium>(IntoThePub(player), "m_gacha_premium").Contents.OfType<GachaContent_Rare>().Single().m_button_10.m_button;
+			Until(() => draw.gameObject.activeInHierarchy && draw.onClick != null, "no ten-draw button");
+			var before = Dialogs();
+			draw.onClick(draw.gameObject);
+			Accept(NewDialog<DialogBase>(before, "no confirm dialog"));
+			Until(() => player.Heroes.Count == held + 10, "no ten-draw");
+			Until(() => UserDataManager.Heroes.ContainsKey((long)player.Heroes.Last()["user_hero_id"]), "the heroes are not the player's");
+			return player.Heroes.Skip(held).ToList();
+		}
+
 		static PelbeNex.WarPirates.LuckyWheelManager.GameState State(PelbeNex.WarPirates.LuckyWheelManager wheel) => Field<PelbeNex.WarPirates.LuckyWheelManager.GameState>(wheel, "gameState");
 
 		/// <summary>Taps a shop board's card and the buy button of the info window it opens (the board's field).</summary>
