@@ -12,6 +12,8 @@ public sealed partial class StandInServer
 	public static int LandmarkGold(int level) => 500 * (level + 1);
 	public static long LandmarkBuildMsec(int level) => 60_000L * (level + 1);
 	public const int LandmarkMaxLevel = 5;
+	/// <summary>The transform landmark's type (GameDefine.LandmarkType) and the job change area it opens the chart of.</summary>
+	const int LandmarkTransform = 1, AreaJobChangeVortex = 101;
 	/// <summary>Gems that refill stamina or the PvP cost (the shop products of category 19 and 25), and what a dockyard reset costs.</summary>
 	public const int StaminaRefillCp = 30;
 	public const int StaminaRecoverySec = 300;
@@ -122,6 +124,26 @@ public sealed partial class StandInServer
 	static long NowMsec() => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
 
 	static List<object> HomeLandmarks(GamePlayer p) => p.Home.Landmarks.Select(Landmark).ToList();
+
+	/// <summary>A won quest's ships (win_ship_list: a new ship row each) and landmark (win_landmark: a new landmark of the home
+	/// port, of its landmarkList row's type, at level 1) go to the player and into the quest's result. The transform
+	/// landmark's icon opens the vortex chart (SimBuilding), which draws the areas held only: with it comes the job change
+	/// area (GameDef.AREA_ID_JOBCHANGE_VORTEX).</summary>
+	void GiveShipsAndLandmark(GamePlayer p, int questId, Dictionary<string, object> result)
+	{
+		var quest = QuestRow(questId);
+		var ships = quest["win_ship_list"]?.AsArray().Select(id => (int)id).ToList() ?? new List<int>();
+		foreach (int ship in ships) Give(p, new GameItem { Category = 4, Id = ship, Num = 1 });
+		int landmark = (int?)quest["win_landmark"] ?? 0;
+		if (landmark != 0)
+		{
+			int type = (int)BaseList("landmarkList").First(l => (int)l["id"] == landmark)["type"];
+			p.Home.Landmarks.Add(new HomeLandmark { Id = p.Home.Landmarks.Max(l => l.Id) + 1, LandmarkId = landmark, Type = type });
+			if (type == LandmarkTransform && !p.Home.Areas.Contains(AreaJobChangeVortex)) p.Home.Areas.Add(AreaJobChangeVortex);
+		}
+		result["win_ship_list"] = ships;
+		result["win_landmark"] = landmark;
+	}
 
 	static List<object> HomeProducts(GamePlayer p)
 	{

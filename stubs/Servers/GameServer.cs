@@ -567,7 +567,7 @@ public sealed partial class StandInServer
 			}
 		if (success && battles.TryGetValue(p, out GameBattle battle))
 		{
-			p.ClearedQuests.Add(battle.QuestId);
+			bool first = p.ClearedQuests.Add(battle.QuestId);
 			p.BestPoints[battle.QuestId] = Math.Max(p.BestPoints.GetValueOrDefault(battle.QuestId), Int(form, "point"));
 			p.AcceptedQuests.Remove(battle.QuestId);
 			// The quests that wait for this one (activate_condition 1 or 2: activate_parameter, the quest before) open.
@@ -577,6 +577,8 @@ public sealed partial class StandInServer
 			// The quest's fixed rewards, and the hero an awakening quest awakens.
 			result["rewards"] = FixedRewards(p, battle.QuestId);
 			result["awakening_personal_id"] = Awaken(p, battle.QuestId);
+			// Its ships and landmark come with its first clear only (the chart and the quest list show them until it is cleared).
+			if (first) GiveShipsAndLandmark(p, battle.QuestId, result);
 		}
 		var reply = new Dictionary<string, object> { ["result"] = result };
 		if (quest) reply["levelup"] = new Dictionary<string, object> { ["level"] = PlayerLevel(p), ["friend_max"] = 20, ["stamina_max"] = 30, ["friend_max_before"] = 20, ["stamina_max_before"] = 30 };

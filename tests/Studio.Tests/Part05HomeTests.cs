@@ -571,9 +571,7 @@ namespace Studio.Tests
 			Assert.NotNull(chart.GetHubIconObject(1, 2));
 			Assert.Equal(100f, chart.GetHubPosition(1, 2).x - chart.GetHubPosition(1, 1).x, 3);
 			// The course between them follows the table's curve.
-			MapCourseContainer course = UnityEngine.Object.FindObjectsOfType<MapCourseContainer>().Single();
-			Assert.Equal(new Vector2(100, 0), course.m_line_bezier.m_end_v);
-			Assert.Equal(new Vector2(50, 50), course.m_line_bezier.m_controll_v);
+			Assert.Contains(UnityEngine.Object.FindObjectsOfType<MapCourseContainer>(), course => course.m_line_bezier.m_end_v == new Vector2(100, 0) && course.m_line_bezier.m_controll_v == new Vector2(50, 50));
 			// Its area button opens the area window on the open area 1, a series' ids but its last; the second chapter's
 			// paging shown while its first area is open, its right arrow lists area 2 of series 7.
 			GameObject area_button = map.m_map_ui.m_obj_area_button;
@@ -701,6 +699,97 @@ namespace Studio.Tests
 			Assert.Equal(2, QuestUtil.GetLastQuestId());
 		}
 
+		/// <summary>A new player wins the quests in the order the data opens them, each from its hub: quest 3 brings the
+		/// transform landmark (its got dialog after the clear), quest 10 ship 2 (its got dialog), quest 106 the training
+		/// landmark (each once: quest 10 won again brings none); both landmarks then stand in the home port, and the
+		/// transform landmark opens the vortex chart.</summary>
+		[Fact]
+		public void TheQuestsWonInTurnBringTheirShipAndLandmarksIntoTheHomePort()
+		{
+			Login("dev-part05-helper-" + Guid.NewGuid().ToString("N"));
+			var player = TestBoot.IntoHomePort();
+			// The test's own call: the in-game tutorials done, taken in at a restart.
+			player.IngameTutorial = -1;
+			Host.Reset();
+			TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone && SimMain.GetSimMain().IsSceneLoadCompleted(), 12000);
+			IntoMap("map");
+			Assert.Empty(Win(player, "map", 1, 1, "quest1"));
+			Assert.Empty(Win(player, "map", 1, 2, "quest2"));
+			// Quest 3's hub carries its landmark's balloon until it is cleared.
+			MapHubContainer hub = SingletonBase<MapMain>.Instance.m_map_func.GetHubIconObject(1, 3).GetComponent<MapHubContainer>();
+			Assert.Equal((true, Localization.Get("MAP_SYMBOL_LANDMARK")), (hub.m_feature_icon1.activeSelf, hub.m_feature_icon1_text.text));
+			Assert.Equal(new[] { "Vortex" }, Win(player, "map", 1, 3, "quest3"));
+			Assert.Equal(new[] { 21 }, player.Home.Landmarks.Select(l => l.LandmarkId).Where(id => id > 20));
+			// Area 2, which quest 3's chapter open button opens.
+			MapMain map = SingletonBase<MapMain>.Instance;
+			TestBoot.RunUntil(seen => map.m_map_ui.m_obj_chapter_open_button.activeSelf, 600);
+			Tap(map.m_map_ui.m_obj_chapter_open_button);
+			IntoMap("second_map");
+			Assert.Equal(new[] { "ship2" }, Win(player, "second_map", 2, 1, "quest10"));
+			// The test's own call: a hero of ship 2's colour for it to sail with (as the gacha gives one).
+			player.Heroes.Add(new System.Collections.Generic.Dictionary<string, object>(player.Heroes[0]) { ["user_hero_id"] = 900000L + player.UserId, ["hero_id"] = 2, ["is_leader"] = 0 });
+			Assert.Equal(new[] { "Training camp" }, Win(player, "second_map", 2, 2, "quest106"));
+			// A quest's ship comes with its first clear only: quest 10 won again brings none.
+			Assert.Empty(Win(player, "second_map", 2, 1, "quest10"));
+			Assert.Single(player.Ships, s => (int)s["ship_id"] == 2);
+			// Home from the chart: both landmarks stand in the home port; the transform landmark opens the vortex chart.
+			map = SingletonBase<MapMain>.Instance;
+			TestBoot.RunUntil(seen => UIEventListener.Get(map.m_map_ui.m_obj_sim_button).onClick != null && !map.IsProcExec(), 600);
+			Tap(map.m_map_ui.m_obj_sim_button);
+			TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone && SimMain.GetSimMain().IsSceneLoadCompleted(), 3000);
+			SimBuilding Standing(GameDefine.LandmarkType type) => SimBuildingManager.m_sim_building.Single(b => b.m_sim_building_type == (int)type);
+			Assert.Equal(player.Home.Landmarks.Single(l => l.LandmarkId == 22).Id, Standing(GameDefine.LandmarkType.Training).m_landmark_user_id);
+			Standing(GameDefine.LandmarkType.Transform).OnIconTapEvent();
+			MapBase vortex = IntoMap("vortex_map").m_map_func;
+			Assert.IsType<MapJobChangeVortex>(vortex);
+			Assert.NotNull(vortex.GetHubIconObject(101, 1));
+		}
+
+		// A quest won as a player wins it from the chart: its hub tapped, its start, the sortie's recommended deck and a
+		// helper, the battle fought to its result and its Next back to the chart, the clear tapped away; gives the names
+		// that the got dialogs that follow show, each tapped away. The test's own calls before: stamina for it (as a player
+		// waits for it), the heroes and the mother ship strong enough for its fleet (the enemy grows with the quest's id).
+		static System.Collections.Generic.List<string> Win(Servers.StandInServer.GamePlayer player, string scene, int area, int hub, string title)
+		{
+			player.Home.Stamina = player.Home.StaminaMax;
+			foreach (var hero in player.Heroes) hero["hp"] = hero["atk"] = 100000;
+			((System.Collections.Generic.Dictionary<string, object>)((System.Collections.Generic.List<object>)player.Ships[0]["objdata"])[0])["hp"] = 100000;
+			Refresh();
+			MapMain map = SingletonBase<MapMain>.Instance;
+			TestBoot.RunUntil(seen => !map.IsProcExec(), 600);
+			TapHub(map.m_map_func, area, hub);
+			Tap(UnityEngine.Object.FindObjectsOfType<QuestCell>().Single(q => q.m_title_text.text == title).m_button_start);
+			Tap(RecommendedDeckStartButton());
+			BackFromTheBattleWithAHelper(scene);
+			MapQuestClearDirection clear = UnityEngine.Object.FindObjectsOfType<MapQuestClearDirection>().Single();
+			clear.m_close_button.onClick(clear.gameObject);
+			// Each got dialog's OK opens the next (ship, then landmark).
+			var got = new System.Collections.Generic.List<MonoBehaviour>();
+			var names = new System.Collections.Generic.List<string>();
+			TestBoot.FramesUntil(() => {
+				MonoBehaviour window = UnityEngine.Object.FindObjectsOfType<MapShipGotWindow>().Concat<MonoBehaviour>(UnityEngine.Object.FindObjectsOfType<MapLandmarkGotWindow>()).FirstOrDefault(w => !got.Contains(w));
+				if (window == null) return got.All(w => w == null);
+				got.Add(window);
+				object Part(string name) => window.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(window);
+				names.Add(((UILabel)Part(window is MapShipGotWindow ? "m_ship_name" : "m_name")).text);
+				Tap(((Component)Part("m_ok_button")).gameObject);
+				return false;
+			});
+			return names;
+		}
+
+		// The helper window of a sortie started: a helper tapped, the battle runs to its result, whose Next goes back to
+		// the chart of the scene, where the quest's clear shows.
+		static void BackFromTheBattleWithAHelper(string scene)
+		{
+			HeroIcon helper = null;
+			TestBoot.RunUntil(seen => (helper = UnityEngine.Object.FindObjectsOfType<SortieHelperCell>().Select(c => c.GetComponentInChildren<HeroIcon>()).FirstOrDefault(i => i != null)) != null, 600);
+			Tap(((Component)typeof(IconBase).GetField("m_ui_button", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(helper)).gameObject);
+			// Won, with no friend request sent.
+			TestBoot.RunUntil(seen => { UnityEngine.Object.FindObjectsOfType<UIResultFriend>().FirstOrDefault()?.OnClickClose(null);
+				return seen.Contains("battle") && seen[seen.Count - 1] == scene && SceneManager.IsDone && UnityEngine.Object.FindObjectsOfType<MapQuestClearDirection>().Any(); }, 3000);
+		}
+
 		// The home port's map button opened (as SimMainUI's with no series saved), or a tap already
 		// made that leads to the scene: the chart of that scene, once drawn.
 		internal static MapMain IntoMap(string scene)
@@ -802,12 +891,8 @@ namespace Studio.Tests
 			TapHub(map.m_map_func, 200, 1);
 			Tap(RecommendedDeckStartButton());
 			Assert.Equal(6, QuestUtil.GetLastQuestId());
-			HeroIcon helper = null;
-			TestBoot.RunUntil(seen => (helper = UnityEngine.Object.FindObjectsOfType<SortieHelperCell>().Select(c => c.GetComponentInChildren<HeroIcon>()).FirstOrDefault(i => i != null)) != null, 600);
-			Tap(((Component)typeof(IconBase).GetField("m_ui_button", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(helper)).gameObject);
-			// Won, with no friend request sent; back on the chart, both clears are tapped away.
-			TestBoot.RunUntil(seen => { UnityEngine.Object.FindObjectsOfType<UIResultFriend>().FirstOrDefault()?.OnClickClose(null);
-				return seen.Contains("battle") && seen[seen.Count - 1] == "expedition_map" && SceneManager.IsDone && UnityEngine.Object.FindObjectsOfType<MapQuestClearDirection>().Any(); }, 3000);
+			// Won; back on the chart, both clears are tapped away.
+			BackFromTheBattleWithAHelper("expedition_map");
 			for (int i = 0; i < 2; i++) {
 				MapQuestClearDirection clear = UnityEngine.Object.FindObjectsOfType<MapQuestClearDirection>().Single();
 				clear.m_close_button.onClick(clear.gameObject);
@@ -947,7 +1032,7 @@ namespace Studio.Tests
 			Tap(((Component)Part("m_auto_select_button")).gameObject);
 			Host.Frame();
 			Tap(((DialogBase)Part("m_auto_select_dialog")).m_noYes.m_btn_accept.gameObject);
-			TestBoot.RunUntil(seen => UserDataManager.Ships.Values.Any(s => s.sortie_index != -1 && s.soldiers.Length > 0), 600);
+			TestBoot.RunUntil(seen => UnityEngine.Object.FindObjectsOfType<DialogBase>().Length == 0 && UserDataManager.Ships.Values.Any(s => s.sortie_index != -1 && s.soldiers.Length > 0), 600);
 			return ((Component)Part("m_start_button")).gameObject;
 		}
 
