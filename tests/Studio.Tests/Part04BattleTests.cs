@@ -54,7 +54,7 @@ namespace Studio.Tests
 		static readonly System.Collections.Generic.Dictionary<string, string> s_accounts = new System.Collections.Generic.Dictionary<string, string>();
 
 		/// <summary>A game account logged in on the game server, its data taken in by UserDataManager.</summary>
-		static StandInServer.GamePlayer Login(string deviceId)
+		internal static StandInServer.GamePlayer Login(string deviceId)
 		{
 			if (!s_accounts.TryGetValue(deviceId, out string account))
 			{
@@ -81,7 +81,7 @@ namespace Studio.Tests
 		}
 
 		// The window's auto button and its confirm dialog's yes: the recommended deck fills the slots once the dialog has closed; gives the (first) ship sent out.
-		static SvShipAllData AutoSelect(SortieSelectWindow window)
+		internal static SvShipAllData AutoSelect(SortieSelectWindow window)
 		{
 			Tap(window, "m_auto_select_button");
 			var confirm = (DialogBase)typeof(SortieSelectWindow).GetField("m_auto_select_dialog", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(window);

@@ -570,8 +570,8 @@ namespace Studio.Tests
 			Assert.NotNull(chart.GetHubIconObject(1, 1));
 			Assert.NotNull(chart.GetHubIconObject(1, 2));
 			Assert.Equal(100f, chart.GetHubPosition(1, 2).x - chart.GetHubPosition(1, 1).x, 3);
-			// The course between them follows the table's curve.
-			MapCourseContainer course = UnityEngine.Object.FindObjectsOfType<MapCourseContainer>().Single();
+			// The course between them (the one from the first hub) follows the table's curve.
+			MapCourseContainer course = UnityEngine.Object.FindObjectsOfType<MapCourseContainer>().Single(c => c.m_line_bezier.m_start_v == Vector2.zero);
 			Assert.Equal(new Vector2(100, 0), course.m_line_bezier.m_end_v);
 			Assert.Equal(new Vector2(50, 50), course.m_line_bezier.m_controll_v);
 			// Its area button opens the area window on the open area 1, a series' ids but its last; the second chapter's

@@ -787,6 +787,54 @@ namespace Studio.Tests
 			}
 		}
 
+		// Job 1, the in-game phases a new player meets playing on: quests 1, 2 and 3 won from the chart, the home port
+		// walks the job change.
+		[Fact]
+		public void PlayingOnTheJobChangeTutorialStartsAfterQuest3()
+		{
+			var player = TestBoot.IntoHomePort();
+			// The test's own calls: another player, and the others, friends to take as helpers, the stamina a player waits
+			// for, the auto mode chosen in an earlier battle, and the training camp and the vortex (the quests' landmarks).
+			Part04BattleTests.Login("dev-part10-helper");
+			foreach (var other in TestServers.Server.PlayersByAccount.Values.Where(o => o != player)) TestServers.Server.ArenaOf(player).Friends[other.UserId] = StandInServer.FriendFriend;
+			player.Home.Stamina = player.Home.StaminaMax;
+			PlayerPrefs.SetInt("btl_skill_auto", (int)AUTO_MODE.ON);
+			foreach (var type in new[] { GameDefine.LandmarkType.Training, GameDefine.LandmarkType.Transform })
+				player.Home.Landmarks.Add(new StandInServer.HomeLandmark { Id = 20 + (int)type, LandmarkId = 20 + (int)type, Type = (int)type });
+			Host.Reset();
+			TestBoot.RunUntil(seen => SimMain.GetSimMain() != null && SimMain.GetSimMain().IsSceneLoadCompleted(), 12000);
+			WinQuest(1, 1);
+			WinQuest(2, 2);
+			WinQuest(3, 3);
+			WalkThroughTheJobChange();
+			FramesUntil(() => player.IngameTutorial == (Bit(TutorialIngameDef.SIM_Landmark) | Bit(TutorialIngameDef.SIM_JobChange)) && !TutorialManager.IsTutorial);
+		}
+
+		// A quest won by play from the home port: the map button, the quest's hub on the first chart, its start button,
+		// the recommended deck, the helper, the battle and the result's Next, the chart's clear direction tapped away;
+		// then the chart's home port button.
+		static void WinQuest(int quest, int hub)
+		{
+			MapMain map = Part05HomeTests.IntoMap("map");
+			Part05HomeTests.TapHub(map.m_map_func, 1, hub);
+			Tap(UnityEngine.Object.FindObjectsOfType<QuestCell>().Single(c => c.m_title_text.text == "quest" + quest).m_button_start.transform);
+			FramesUntil(() => SortieSelectWindow.Instance != null && Field<SvFriendProfileData[]>(SortieSelectWindow.Instance, "m_friend") != null);
+			Part04BattleTests.AutoSelect(SortieSelectWindow.Instance);
+			Tap(Field<Component>(SortieSelectWindow.Instance, "m_start_button"));
+			SortieHelperCell helper = null;
+			FramesUntil(() => (helper = UnityEngine.Object.FindObjectsOfType<SortieHelperCell>().FirstOrDefault(c => c.GetComponentInChildren<HeroIcon>() != null)) != null);
+			Tap(Field<UIButton>(helper.GetComponentInChildren<HeroIcon>(), "m_ui_button"));
+			FramesUntil(() => {
+				foreach (var clear in UnityEngine.Object.FindObjectsOfType<MapQuestClearDirection>()) clear.m_close_button.gameObject.SendMessage("OnClick");
+				UIResult result = BtlMain.GetBtlMain()?.m_ui_result;
+				if (result != null && result.m_next_button.gameObject.activeInHierarchy) result.m_next_button.gameObject.SendMessage("OnClick");
+				return SceneManager.CurrentScene.name == "map" && SceneManager.IsDone && (map = SingletonBase<MapMain>.Instance)?.m_map_ui != null && QuestUtil.GetLastQuestId() == 0 && !map.IsProcExec();
+			}, 20000);
+			TestBoot.RunUntil(seen => UIEventListener.Get(map.m_map_ui.m_obj_sim_button).onClick != null, 600);
+			map.m_map_ui.m_obj_sim_button.SendMessage("OnClick");
+			TestBoot.RunUntil(seen => SimMain.GetSimMain() != null && SimMain.GetSimMain().IsSceneLoadCompleted(), 12000);
+		}
+
 		// Job 1, the crew phases: once the player holds a crew that no hero carries (and the inn),
 		// the ring marks the inn's hero list icon, whose tap opens the hero list; a hero tapped
 		// there, the ring marks its crew slot, which opens the crew setting, then the hero's empty
