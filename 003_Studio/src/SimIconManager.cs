@@ -55,9 +55,11 @@ public class SimIconManager : MonoBehaviour
 		SimIcon icon = obj.AddComponent<SimIcon>();
 		// The collider that takes its taps (the job change tutorial switches it off).
 		obj.AddComponent<BoxCollider>();
-		// The training and vortex icons carry the lock that their in-game tutorial lifts.
+		// The training and vortex icons carry the lock that their in-game tutorial lifts, over their button (a locked
+		// button's collider takes no tap).
 		if ( !is_resource && ( type == (int)SIM_ICON_TYPE.TRAINING || type == (int)SIM_ICON_TYPE.VORTEX ) )
 		{
+			obj.AddComponent<UIButton>();
 			obj.AddComponent<UIButtonLock_Tutorial>();
 		}
 		icon.Set( target, height, type, is_resource );

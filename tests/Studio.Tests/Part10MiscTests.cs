@@ -787,10 +787,12 @@ namespace Studio.Tests
 			}
 		}
 
-		// Job 1, the in-game phases a new player meets playing on: quests 1, 2 and 3 won from the chart, the home port
-		// walks the job change.
+		// Job 1, the in-game phases a new player meets playing on: quests 1 and 2 won from the chart, the training camp's
+		// and the vortex's icons take no tap (their buttons locked) while their tutorials have not played; quest 3 won,
+		// the home port walks the job change and frees the vortex's icon; quests 10 and 106 cleared, the home port plays
+		// the training tutorial, and the training camp's icon, free, opens the compose scene.
 		[Fact]
-		public void PlayingOnTheJobChangeTutorialStartsAfterQuest3()
+		public void PlayingOnTheJobChangeAndTrainingTutorialsStartAfterTheirQuestsAndFreeTheirIcons()
 		{
 			var player = TestBoot.IntoHomePort();
 			// The test's own calls: another player, and the others, friends to take as helpers, the stamina a player waits
@@ -803,11 +805,20 @@ namespace Studio.Tests
 				player.Home.Landmarks.Add(new StandInServer.HomeLandmark { Id = 20 + (int)type, LandmarkId = 20 + (int)type, Type = (int)type });
 			Host.Reset();
 			TestBoot.RunUntil(seen => SimMain.GetSimMain() != null && SimMain.GetSimMain().IsSceneLoadCompleted(), 12000);
+			UIButton Button(SIM_ICON_TYPE icon) => SimMain.GetSimMain().GetIconManager.GetIcon(icon).GetComponent<UIButton>();
 			WinQuest(1, 1);
 			WinQuest(2, 2);
+			Assert.False(Button(SIM_ICON_TYPE.TRAINING).isEnabled || Button(SIM_ICON_TYPE.VORTEX).isEnabled);
 			WinQuest(3, 3);
 			WalkThroughTheJobChange();
 			FramesUntil(() => player.IngameTutorial == (Bit(TutorialIngameDef.SIM_Landmark) | Bit(TutorialIngameDef.SIM_JobChange)) && !TutorialManager.IsTutorial);
+			// The test's own call: area 2's quests cleared.
+			player.ClearedQuests.UnionWith(new[] { 10, 106 });
+			SceneManager.ChangeScene(SceneUtil.GetSceneChangeParam(Scene.sim));
+			FramesUntil(() => (player.IngameTutorial & Bit(TutorialIngameDef.SIM_Training)) != 0 && !TutorialManager.IsTutorial && SimMain.GetSimMain()?.IsSceneLoadCompleted() == true);
+			Assert.True(Button(SIM_ICON_TYPE.TRAINING).isEnabled && Button(SIM_ICON_TYPE.VORTEX).isEnabled);
+			Button(SIM_ICON_TYPE.TRAINING).SendMessage("OnClick");
+			FramesUntil(() => SceneManager.CurrentScene.name == "compose" && SceneManager.IsDone);
 		}
 
 		// A quest won by play from the home port: the map button, the quest's hub on the first chart, its start button,
