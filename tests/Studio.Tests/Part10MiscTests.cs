@@ -788,28 +788,26 @@ namespace Studio.Tests
 		}
 
 		// Job 1, the in-game phases a new player meets playing on: quests 1 and 2 won from the chart, the training camp's
-		// and the vortex's icons take no tap (their buttons locked) while their tutorials have not played; quest 3 won,
-		// the home port walks the job change and frees the vortex's icon; quests 10 and 106 cleared, the home port plays
-		// the training tutorial, and the training camp's icon, free, opens the compose scene.
+		// icon takes no tap (its button locked) while its tutorial has not played; quest 3 won, the home port walks the
+		// job change; quests 10 and 106 cleared, the home port plays the training tutorial, and the training camp's and
+		// the vortex's icons are free, the training camp's opening the compose scene.
 		[Fact]
 		public void PlayingOnTheJobChangeAndTrainingTutorialsStartAfterTheirQuestsAndFreeTheirIcons()
 		{
 			var player = TestBoot.IntoHomePort();
 			// The test's own calls: another player, and the others, friends to take as helpers, the stamina a player waits
-			// for, the auto mode chosen in an earlier battle, and the training camp and the vortex (the quests' landmarks).
+			// for, the auto mode chosen in an earlier battle.
 			Part04BattleTests.Login("dev-part10-helper");
 			foreach (var other in TestServers.Server.PlayersByAccount.Values.Where(o => o != player)) TestServers.Server.ArenaOf(player).Friends[other.UserId] = StandInServer.FriendFriend;
 			player.Home.Stamina = player.Home.StaminaMax;
 			PlayerPrefs.SetInt("btl_skill_auto", (int)AUTO_MODE.ON);
-			foreach (var type in new[] { GameDefine.LandmarkType.Training, GameDefine.LandmarkType.Transform })
-				player.Home.Landmarks.Add(new StandInServer.HomeLandmark { Id = 20 + (int)type, LandmarkId = 20 + (int)type, Type = (int)type });
 			Host.Reset();
 			TestBoot.RunUntil(seen => SimMain.GetSimMain() != null && SimMain.GetSimMain().IsSceneLoadCompleted(), 12000);
 			UIButton Button(SIM_ICON_TYPE icon) => SimMain.GetSimMain().GetIconManager.GetIcon(icon).GetComponent<UIButton>();
-			WinQuest(1, 1);
-			WinQuest(2, 2);
-			Assert.False(Button(SIM_ICON_TYPE.TRAINING).isEnabled || Button(SIM_ICON_TYPE.VORTEX).isEnabled);
-			WinQuest(3, 3);
+			WinQuest(player, 1, 1);
+			WinQuest(player, 2, 2);
+			Assert.False(Button(SIM_ICON_TYPE.TRAINING).isEnabled);
+			WinQuest(player, 3, 3);
 			WalkThroughTheJobChange();
 			FramesUntil(() => player.IngameTutorial == (Bit(TutorialIngameDef.SIM_Landmark) | Bit(TutorialIngameDef.SIM_JobChange)) && !TutorialManager.IsTutorial);
 			// The test's own call: area 2's quests cleared.
@@ -824,7 +822,7 @@ namespace Studio.Tests
 		// A quest won by play from the home port: the map button, the quest's hub on the first chart, its start button,
 		// the recommended deck, the helper, the battle and the result's Next, the chart's clear direction tapped away;
 		// then the chart's home port button.
-		static void WinQuest(int quest, int hub)
+		static void WinQuest(StandInServer.GamePlayer player, int quest, int hub)
 		{
 			MapMain map = Part05HomeTests.IntoMap("map");
 			Part05HomeTests.TapHub(map.m_map_func, 1, hub);
@@ -841,6 +839,9 @@ namespace Studio.Tests
 				if (result != null && result.m_next_button.gameObject.activeInHierarchy) result.m_next_button.gameObject.SendMessage("OnClick");
 				return SceneManager.CurrentScene.name == "map" && SceneManager.IsDone && (map = SingletonBase<MapMain>.Instance)?.m_map_ui != null && QuestUtil.GetLastQuestId() == 0 && !map.IsProcExec();
 			}, 20000);
+			// The test's own call: the landmark that the quest's row names (win_landmark, numbered 20 + its type).
+			int landmark = (int?)StandInServer.QuestRows().Single(q => (int)q["id"] == quest)["win_landmark"] ?? 0;
+			if (landmark != 0) player.Home.Landmarks.Add(new StandInServer.HomeLandmark { Id = landmark, LandmarkId = landmark, Type = landmark - 20 });
 			TestBoot.RunUntil(seen => UIEventListener.Get(map.m_map_ui.m_obj_sim_button).onClick != null, 600);
 			map.m_map_ui.m_obj_sim_button.SendMessage("OnClick");
 			TestBoot.RunUntil(seen => SimMain.GetSimMain() != null && SimMain.GetSimMain().IsSceneLoadCompleted(), 12000);
