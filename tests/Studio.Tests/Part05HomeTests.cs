@@ -699,9 +699,9 @@ namespace Studio.Tests
 			Assert.Equal(2, QuestUtil.GetLastQuestId());
 		}
 
-		/// <summary>A new player wins the quests in the order the data opens them, each from its hub: quest 3 brings the
-		/// transform landmark (its got dialog after the clear), quest 10 ship 2 (its got dialog), quest 106 the training
-		/// landmark (each once: quest 10 won again brings none); both landmarks then stand in the home port, and the
+		/// <summary>A new player wins the quests in the order the data opens them, each from its hub: quest 2 brings the
+		/// training landmark and quest 3 the transform landmark (their got dialogs after the clear), quest 10 ship 2 (its got
+		/// dialog), each once: quest 10 won again brings none; both landmarks then stand in the home port, and the
 		/// transform landmark opens the vortex chart.</summary>
 		[Fact]
 		public void TheQuestsWonInTurnBringTheirShipAndLandmarksIntoTheHomePort()
@@ -714,12 +714,12 @@ namespace Studio.Tests
 			TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone && SimMain.GetSimMain().IsSceneLoadCompleted(), 12000);
 			IntoMap("map");
 			Assert.Empty(Win(player, "map", 1, 1, "quest1"));
-			Assert.Empty(Win(player, "map", 1, 2, "quest2"));
+			Assert.Equal(new[] { "Training camp" }, Win(player, "map", 1, 2, "quest2"));
 			// Quest 3's hub carries its landmark's balloon until it is cleared.
 			MapHubContainer hub = SingletonBase<MapMain>.Instance.m_map_func.GetHubIconObject(1, 3).GetComponent<MapHubContainer>();
 			Assert.Equal((true, Localization.Get("MAP_SYMBOL_LANDMARK")), (hub.m_feature_icon1.activeSelf, hub.m_feature_icon1_text.text));
 			Assert.Equal(new[] { "Vortex" }, Win(player, "map", 1, 3, "quest3"));
-			Assert.Equal(new[] { 21 }, player.Home.Landmarks.Select(l => l.LandmarkId).Where(id => id > 20));
+			Assert.Equal(new[] { 22, 21 }, player.Home.Landmarks.Select(l => l.LandmarkId).Where(id => id > 20));
 			// Area 2, which quest 3's chapter open button opens.
 			MapMain map = SingletonBase<MapMain>.Instance;
 			TestBoot.RunUntil(seen => map.m_map_ui.m_obj_chapter_open_button.activeSelf, 600);
@@ -728,7 +728,7 @@ namespace Studio.Tests
 			Assert.Equal(new[] { "ship2" }, Win(player, "second_map", 2, 1, "quest10"));
 			// The test's own call: a hero of ship 2's colour for it to sail with (as the gacha gives one).
 			player.Heroes.Add(new System.Collections.Generic.Dictionary<string, object>(player.Heroes[0]) { ["user_hero_id"] = 900000L + player.UserId, ["hero_id"] = 2, ["is_leader"] = 0 });
-			Assert.Equal(new[] { "Training camp" }, Win(player, "second_map", 2, 2, "quest106"));
+			Assert.Empty(Win(player, "second_map", 2, 2, "quest106"));
 			// A quest's ship comes with its first clear only: quest 10 won again brings none.
 			Assert.Empty(Win(player, "second_map", 2, 1, "quest10"));
 			Assert.Single(player.Ships, s => (int)s["ship_id"] == 2);
@@ -749,7 +749,7 @@ namespace Studio.Tests
 		// helper, the battle fought to its result and its Next back to the chart, the clear tapped away; gives the names
 		// that the got dialogs that follow show, each tapped away. The test's own calls before: stamina for it (as a player
 		// waits for it), the heroes and the mother ship strong enough for its fleet (the enemy grows with the quest's id).
-		static System.Collections.Generic.List<string> Win(Servers.StandInServer.GamePlayer player, string scene, int area, int hub, string title)
+		internal static System.Collections.Generic.List<string> Win(Servers.StandInServer.GamePlayer player, string scene, int area, int hub, string title)
 		{
 			player.Home.Stamina = player.Home.StaminaMax;
 			foreach (var hero in player.Heroes) hero["hp"] = hero["atk"] = 100000;

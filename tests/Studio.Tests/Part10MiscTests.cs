@@ -787,6 +787,50 @@ namespace Studio.Tests
 			}
 		}
 
+		// Job 1, the in-game phases a new player meets playing on: quests 1 and 2 won from the chart, the training camp's
+		// icon takes no tap (its button locked) while its tutorial has not played; quest 3 won, the home port walks the
+		// job change; quests 10 and 106 cleared, the home port plays the training tutorial, and the training camp's and
+		// the vortex's icons are free, the training camp's opening the compose scene.
+		[Fact]
+		public void PlayingOnTheJobChangeAndTrainingTutorialsStartAfterTheirQuestsAndFreeTheirIcons()
+		{
+			var player = TestBoot.IntoHomePort();
+			// The test's own calls: another player, and the others, friends to take as helpers, the stamina a player waits
+			// for, the auto mode chosen in an earlier battle.
+			Part04BattleTests.Login("dev-part10-helper");
+			foreach (var other in TestServers.Server.PlayersByAccount.Values.Where(o => o != player)) TestServers.Server.ArenaOf(player).Friends[other.UserId] = StandInServer.FriendFriend;
+			player.Home.Stamina = player.Home.StaminaMax;
+			PlayerPrefs.SetInt("btl_skill_auto", (int)AUTO_MODE.ON);
+			Host.Reset();
+			TestBoot.RunUntil(seen => SimMain.GetSimMain() != null && SimMain.GetSimMain().IsSceneLoadCompleted(), 12000);
+			UIButton Button(SIM_ICON_TYPE icon) => SimMain.GetSimMain().GetIconManager.GetIcon(icon).GetComponent<UIButton>();
+			WinQuest(player, 1, 1);
+			WinQuest(player, 2, 2);
+			Assert.False(Button(SIM_ICON_TYPE.TRAINING).isEnabled);
+			WinQuest(player, 3, 3);
+			WalkThroughTheJobChange();
+			FramesUntil(() => player.IngameTutorial == (Bit(TutorialIngameDef.SIM_Landmark) | Bit(TutorialIngameDef.SIM_JobChange)) && !TutorialManager.IsTutorial);
+			// The test's own call: area 2's quests cleared.
+			player.ClearedQuests.UnionWith(new[] { 10, 106 });
+			SceneManager.ChangeScene(SceneUtil.GetSceneChangeParam(Scene.sim));
+			FramesUntil(() => (player.IngameTutorial & Bit(TutorialIngameDef.SIM_Training)) != 0 && !TutorialManager.IsTutorial && SimMain.GetSimMain()?.IsSceneLoadCompleted() == true);
+			Assert.True(Button(SIM_ICON_TYPE.TRAINING).isEnabled && Button(SIM_ICON_TYPE.VORTEX).isEnabled);
+			Button(SIM_ICON_TYPE.TRAINING).SendMessage("OnClick");
+			FramesUntil(() => SceneManager.CurrentScene.name == "compose" && SceneManager.IsDone);
+		}
+
+		// A quest won by play from the home port: the map button, the quest won from its hub on the first chart (as
+		// Part05HomeTests.Win wins it); then the chart's home port button.
+		static void WinQuest(StandInServer.GamePlayer player, int quest, int hub)
+		{
+			Part05HomeTests.IntoMap("map");
+			Part05HomeTests.Win(player, "map", 1, hub, "quest" + quest);
+			MapMain map = SingletonBase<MapMain>.Instance;
+			TestBoot.RunUntil(seen => UIEventListener.Get(map.m_map_ui.m_obj_sim_button).onClick != null && !map.IsProcExec(), 600);
+			map.m_map_ui.m_obj_sim_button.SendMessage("OnClick");
+			TestBoot.RunUntil(seen => SceneManager.CurrentScene.name == "sim" && SceneManager.IsDone && SimMain.GetSimMain().IsSceneLoadCompleted(), 12000);
+		}
+
 		// Job 1, the crew phases: once the player holds a crew that no hero carries (and the inn),
 		// the ring marks the inn's hero list icon, whose tap opens the hero list; a hero tapped
 		// there, the ring marks its crew slot, which opens the crew setting, then the hero's empty
