@@ -21,6 +21,8 @@ public class FriendCell : MonoBehaviour
 	[SerializeField] private UIButton m_visit_button;
 	[SerializeField] private UIButton[] m_main_buttons;
 	[SerializeField] private UIButton[] m_sub_buttons;
+	[SerializeField] private Transform m_icon_root;
+	private HeroIcon m_hero_icon;
 
 	private SvFriendProfileData m_data;
 	private int m_tab_index;
@@ -52,6 +54,16 @@ public class FriendCell : MonoBehaviour
 		if (m_name_label != null) m_name_label.text = data.name;
 		if (m_level_label != null) m_level_label.text = data.level.ToString();
 		if (m_new_mark != null) m_new_mark.SetActive(data.is_new == 1);
+		// The player's leader, as the sortie's helper cell shows it.
+		if (m_icon_root != null)
+		{
+			if (m_hero_icon == null)
+			{
+				m_hero_icon = HeroIcon.Create();
+				m_hero_icon.transform.parent = m_icon_root;
+			}
+			m_hero_icon.SetFriendHero(data, 0, 0f, false);
+		}
 
 		ShowButtons(m_main_buttons);
 		ShowButtons(m_sub_buttons);

@@ -855,7 +855,7 @@ namespace Studio.Tests
 		// finds a player by the friend code typed in and requests them from the result cell; the new
 		// friend shows on the friend list and is released from there (found again, no new friend; so is the denied one, to be requested); a code no player has hides
 		// the result, and the player found is visited from the result cell. Each cell shows the player's own
-		// name (the name it gave itself, else its account).
+		// name (the name it gave itself, else its account) and its leader.
 		[Fact]
 		public void FriendWindowAcceptsARequestAndRequestsAndVisitsAPlayerFound()
 		{
@@ -866,6 +866,7 @@ namespace Studio.Tests
 			// two of them have named themselves, which the cells show in place of the account
 			Post(askingClient, "game/InputUserName.do", ("user_name", "Asker"));
 			Post(foundClient, "game/InputUserName.do", ("user_name", "Finder"));
+			found.Heroes[0]["level"] = 7;	// the test's own call: the leader of the player found, raised
 			Post(askingClient, "game/RequestFriend.do", ("user_id", p.UserId.ToString()), ("type", "1"));
 			Post(deniedClient, "game/RequestFriend.do", ("user_id", p.UserId.ToString()), ("type", "1"));
 			Host.Reset();	// a restart takes the request in with the player's data
@@ -908,6 +909,8 @@ namespace Studio.Tests
 			Tap(Field<UIButton>(search, "m_search_button"));
 			Frames(() => Live<FriendCell>().Any(c => Field<UILabel>(c, "m_name_label").text == "Finder" && c.gameObject.activeInHierarchy));
 			var result = Live<FriendCell>().Single(c => Field<UILabel>(c, "m_name_label").text == "Finder");
+			// ... with its leader
+			Assert.Equal((1, 7), (result.GetComponentInChildren<HeroIcon>().UserData.hero_id, result.GetComponentInChildren<HeroIcon>().UserData.level));
 			Tap(Field<UIButton[]>(result, "m_main_buttons")[FriendWindow.TabType.FriendSearch]);
 			Frames(() => TestServers.Server.ArenaOf(found).Friends.GetValueOrDefault(p.UserId) == Received && !connector.IsConnecting);
 
