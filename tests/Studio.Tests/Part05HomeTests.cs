@@ -566,12 +566,12 @@ namespace Studio.Tests
 			Assert.Null(map.m_map_ui.m_obj_expedition_reset_button);
 			// ... nor, the hard chart not open, the normal/hard switch.
 			Assert.False(map.m_map_ui.m_mode_change_button.gameObject.activeInHierarchy);
-			// Both hubs of area 1 have their icons, on the chart where the table puts them.
+			// The first two hubs of area 1 have their icons, on the chart where the table puts them.
 			Assert.NotNull(chart.GetHubIconObject(1, 1));
 			Assert.NotNull(chart.GetHubIconObject(1, 2));
 			Assert.Equal(100f, chart.GetHubPosition(1, 2).x - chart.GetHubPosition(1, 1).x, 3);
 			// The course between them follows the table's curve.
-			MapCourseContainer course = UnityEngine.Object.FindObjectsOfType<MapCourseContainer>().Single();
+			MapCourseContainer course = UnityEngine.Object.FindObjectsOfType<MapCourseContainer>().Single(c => c.m_line_bezier.m_start_v == Vector2.zero);
 			Assert.Equal(new Vector2(100, 0), course.m_line_bezier.m_end_v);
 			Assert.Equal(new Vector2(50, 50), course.m_line_bezier.m_controll_v);
 			// Its area button opens the area window on the open area 1, a series' ids but its last; the second chapter's
@@ -701,6 +701,54 @@ namespace Studio.Tests
 			Assert.Equal(2, QuestUtil.GetLastQuestId());
 		}
 
+		/// <summary>A new player plays on from the start: quests 1, 2 and 3 on the first chart, each won opening the hub of the
+		/// next; quest 3's chapter button opens area 2 on the second chart, where quests 10 and 106 follow.</summary>
+		[Fact]
+		public void PlayedOnFromTheStartTheQuestsOpenInTurnOnTheFirstAndSecondCharts()
+		{
+			// Another player, who helps.
+			Login("dev-part05-helper-" + Guid.NewGuid().ToString("N"));
+			var player = TestBoot.IntoHomePort();
+			// The test's own calls: stamina full (as a player waits for it), the mother ship's deck strong enough for the quests'
+			// fleets (its leader too, before each battle), the in-game tutorials done, the battles on auto (as chosen in an earlier battle).
+			player.Home.Stamina = player.Home.StaminaMax;
+			((System.Collections.Generic.Dictionary<string, object>)((System.Collections.Generic.List<object>)player.Ships[0]["objdata"])[0])["hp"] = 100000;
+			player.IngameTutorial = -1;
+			PlayerPrefs.SetInt("btl_skill_auto", (int)AUTO_MODE.ON);
+			Refresh();
+			MapMain map = IntoMap("map");
+			foreach (var (hub, quest) in new[] { (1, "quest1"), (2, "quest2"), (3, "quest3") }) {
+				map = WinFromHub(player, map, 1, hub, quest);
+			}
+			GameObject chapter = map.m_map_ui.m_obj_chapter_open_button;
+			Assert.True(chapter.activeSelf);
+			Tap(chapter);
+			map = IntoMap("second_map");
+			WinFromHub(player, WinFromHub(player, map, 2, 1, "quest10"), 2, 2, "quest106");
+			Assert.Contains(106, player.ClearedQuests);
+		}
+
+		// A quest listed on a hub, played as a player plays it: its cell's start, the sortie's recommended deck, a helper, the
+		// battle (on auto) won; back on the chart, its clear tapped away: the chart, once its buttons listen and it takes taps.
+		// (The test's own call: the player's leader strong enough for the quest's fleet, as a won battle's level-up sets its data anew.)
+		static MapMain WinFromHub(Servers.StandInServer.GamePlayer player, MapMain map, int area, int hub, string quest)
+		{
+			player.Heroes[0]["hp"] = player.Heroes[0]["atk"] = 100000;
+			Refresh();
+			string scene = SceneManager.CurrentScene.name;
+			TapHub(map.m_map_func, area, hub);
+			Tap(UnityEngine.Object.FindObjectsOfType<QuestCell>().Single(c => c.m_title_text.text == quest).m_button_start);
+			Tap(RecommendedDeckStartButton());
+			TakeAHelper();
+			TestBoot.RunUntil(seen => { UnityEngine.Object.FindObjectsOfType<UIResultFriend>().FirstOrDefault()?.OnClickClose(null);
+				return seen.Contains("battle") && seen[seen.Count - 1] == scene && SceneManager.IsDone && UnityEngine.Object.FindObjectsOfType<MapQuestClearDirection>().Any(); }, 6000);
+			MapQuestClearDirection clear = UnityEngine.Object.FindObjectsOfType<MapQuestClearDirection>().Single();
+			clear.m_close_button.onClick(clear.gameObject);
+			map = SingletonBase<MapMain>.Instance;
+			TestBoot.RunUntil(seen => UIEventListener.Get(map.m_map_ui.m_obj_area_button).onClick != null && !map.IsProcExec(), 600);
+			return map;
+		}
+
 		// The home port's map button opened (as SimMainUI's with no series saved), or a tap already
 		// made that leads to the scene: the chart of that scene, once drawn.
 		internal static MapMain IntoMap(string scene)
@@ -802,9 +850,7 @@ namespace Studio.Tests
 			TapHub(map.m_map_func, 200, 1);
 			Tap(RecommendedDeckStartButton());
 			Assert.Equal(6, QuestUtil.GetLastQuestId());
-			HeroIcon helper = null;
-			TestBoot.RunUntil(seen => (helper = UnityEngine.Object.FindObjectsOfType<SortieHelperCell>().Select(c => c.GetComponentInChildren<HeroIcon>()).FirstOrDefault(i => i != null)) != null, 600);
-			Tap(((Component)typeof(IconBase).GetField("m_ui_button", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(helper)).gameObject);
+			TakeAHelper();
 			// Won, with no friend request sent; back on the chart, both clears are tapped away.
 			TestBoot.RunUntil(seen => { UnityEngine.Object.FindObjectsOfType<UIResultFriend>().FirstOrDefault()?.OnClickClose(null);
 				return seen.Contains("battle") && seen[seen.Count - 1] == "expedition_map" && SceneManager.IsDone && UnityEngine.Object.FindObjectsOfType<MapQuestClearDirection>().Any(); }, 3000);
@@ -935,6 +981,14 @@ namespace Studio.Tests
 			RunCampaign(player, CampaignTypeDef.QUEST_REQ_STAMINA_RATE, 60, (int)MapSeries.MapSeriesId.EVENT);
 			try { RaidWithItsKeysHeld(player); }
 			finally { player.Campaigns.Clear(); }
+		}
+
+		// The sortie's helper window once open: its first helper's icon tapped, which starts the battle.
+		static void TakeAHelper()
+		{
+			HeroIcon helper = null;
+			TestBoot.RunUntil(seen => (helper = UnityEngine.Object.FindObjectsOfType<SortieHelperCell>().Select(c => c.GetComponentInChildren<HeroIcon>()).FirstOrDefault(i => i != null)) != null, 600);
+			Tap(((Component)typeof(IconBase).GetField("m_ui_button", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(helper)).gameObject);
 		}
 
 		// The sortie once open: its recommended deck chosen from the auto button; gives its start button.
