@@ -36,6 +36,9 @@ public class MapMain : SingletonBase<MapMain>
 		// A normal or hard chart is the one the home port's map button, the chart's normal/hard switch and the
 		// item box open next (they pick it by this series).
 		if ( m_map_func is MapNormal )		{ PlayerPrefs.SetInt( "MAP_SERIES", m_map_func.GetMapSeries() ); }
+		// The first hard area opens once the quest that opens hard mode is cleared (MapCommunication.OpenHardMode), before
+		// the chart is drawn: a normal chart's normal/hard switch then shows where its hard twin is open (MapBase.ChangeAreaTitle).
+		if ( m_map_communication != null )	{ m_map_communication.OpenHardMode(); }
 
 		m_map_func.SetAreaData();
 		m_map_func.InitLoad();

@@ -249,11 +249,11 @@ public sealed partial class StandInServer
 		return Ok(reply);
 	}
 
-	/// <summary>A value of a quest's row in a base data list (the stamina it takes in questList, the raid keys its raid takes
-	/// in questRaidBaseList); 0 when the quest has no row there.</summary>
+	/// <summary>A value of a quest's row in a base data list (the stamina it takes in questList, hard twins included: QuestRows;
+	/// the raid keys its raid takes in questRaidBaseList); 0 when the quest has no row there.</summary>
 	static int QuestValue(string list, int questId, string field)
 	{
-		foreach (var row in BaseList(list))
+		foreach (var row in list == "questList" ? QuestRows() : BaseList(list))
 			if ((int)row["id"] == questId) return (int)row[field];
 		return 0;
 	}
@@ -286,9 +286,12 @@ public sealed partial class StandInServer
 	/// <summary>
 	/// The enemy fleet of a quest's round: one ship a quest level (up to three), each with a hero
 	/// and two objects whose HP and attack grow with the quest; the first ship drops its treasure.
+	/// A hard quest meets its normal quest's fleet, whose heroes the client scales by the hard area's
+	/// mapList ratios (CharaBase.SetHardModeRatio).
 	/// </summary>
 	List<object> EnemyFleet(int quest, int round)
 	{
+		quest %= HardQuest;
 		int count = Math.Min(3, 1 + (quest - 1) / 10);
 		var fleet = new List<object>();
 		for (int i = 0; i < count; i++)

@@ -238,13 +238,14 @@ public sealed partial class StandInServer
 			return Ok();
 		});
 
-		// The map: a sea area opened, a treasure box opened (its quest done), the expedition started
-		// over, a special quest opened, the travel event's standing.
+		// The map: a sea area opened (and its quests that wait for none), a treasure box opened (its quest
+		// done), the expedition started over, a special quest opened, the travel event's standing.
 		Game("game/OpenArea.do", true, (form, p) =>
 		{
 			int area = Int(form, "area_id");
 			if (area <= 0) return Fail(IllegalArgument, "area_id");
 			if (!p.Home.Areas.Contains(area)) p.Home.Areas.Add(area);
+			OpenAreaQuests(p, area);
 			return Ok();
 		});
 		Game("game/OpenTreasureBox.do", true, (form, p) =>

@@ -469,9 +469,8 @@ public sealed partial class StandInServer
 				new Dictionary<string, object> { ["user_ship_obj_id"] = nextUniqueId++, ["user_ship_id"] = ship, ["index"] = 1, ["obj_id"] = 2, ["level"] = 1, ["hp"] = 100, ["atk"] = 15 } } });
 		player.Heroes.Add(Hero(player, 1, 1, 1));
 		player.Heroes[0]["is_leader"] = 1;
-		// The main quests that wait for none (activate_condition 0) are open from the start.
-		foreach (var row in QuestRows())
-			if ((int)row["type"] == 1 && (int)row["activate_condition"] == 0) player.AcceptedQuests.Add((int)row["id"]);
+		// The main quests of its first area that wait for none are open from the start.
+		foreach (int area in player.Home.Areas) OpenAreaQuests(player, area);
 		PlayersByAccount[account] = player;
 		return player;
 	}
@@ -571,9 +570,7 @@ public sealed partial class StandInServer
 			p.BestPoints[battle.QuestId] = Math.Max(p.BestPoints.GetValueOrDefault(battle.QuestId), Int(form, "point"));
 			p.AcceptedQuests.Remove(battle.QuestId);
 			// The quests that wait for this one (activate_condition 1 or 2: activate_parameter, the quest before) open.
-			foreach (var row in QuestRows())
-				if ((int)row["activate_parameter"] == battle.QuestId && (int)row["activate_condition"] is 1 or 2 && !p.ClearedQuests.Contains((int)row["id"]) && !p.AcceptedQuests.Contains((int)row["id"]))
-					p.AcceptedQuests.Add((int)row["id"]);
+			OpenQuests(p, row => (int)row["activate_parameter"] == battle.QuestId && (int)row["activate_condition"] is 1 or 2);
 			// The quest's fixed rewards, and the hero an awakening quest awakens.
 			result["rewards"] = FixedRewards(p, battle.QuestId);
 			result["awakening_personal_id"] = Awaken(p, battle.QuestId);
@@ -582,6 +579,17 @@ public sealed partial class StandInServer
 		if (quest) reply["levelup"] = new Dictionary<string, object> { ["level"] = PlayerLevel(p), ["friend_max"] = 20, ["stamina_max"] = 30, ["friend_max_before"] = 20, ["stamina_max_before"] = 30 };
 		return Ok(reply);
 	}
+
+	/// <summary>The quests of the rows chosen open to the player, but those it holds or has cleared.</summary>
+	static void OpenQuests(GamePlayer p, Func<JsonNode, bool> chosen)
+	{
+		foreach (int quest in QuestRows().Where(chosen).Select(row => (int)row["id"]))
+			if (!p.ClearedQuests.Contains(quest) && !p.AcceptedQuests.Contains(quest)) p.AcceptedQuests.Add(quest);
+	}
+
+	/// <summary>The main quests of an area that wait for none (type 1, activate_condition 0) open once the player holds the
+	/// area: a new player's first, an area opened (a hard area's too: its twins of them).</summary>
+	static void OpenAreaQuests(GamePlayer p, int area) => OpenQuests(p, row => (int)row["area_id"] == area && (int)row["type"] == 1 && (int)row["activate_condition"] == 0);
 
 	static Dictionary<string, object> QuestResult(int gold, int food, int cp) => new Dictionary<string, object>
 	{

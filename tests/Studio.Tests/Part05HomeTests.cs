@@ -702,9 +702,12 @@ namespace Studio.Tests
 		}
 
 		/// <summary>A new player plays on from the start: quests 1, 2 and 3 on the first chart, each won opening the hub of the
-		/// next; quest 3's chapter button opens area 2 on the second chart, where quests 10 and 106 follow.</summary>
+		/// next; quest 3's chapter button opens area 2 on the second chart, where quests 10 and 106 follow. Quest 106, of area
+		/// HARD_MODE_OPEN_AREA and naming an area (cultivate_map_id), opens the hard chart as the chart starts again
+		/// (MapCommunication.OpenHardMode): the first chart shows its normal/hard switch, whose hard chart lists the first hard
+		/// quest (quest 1's twin) on its first hub; won, it opens the next hard quest on the second hub.</summary>
 		[Fact]
-		public void PlayedOnFromTheStartTheQuestsOpenInTurnOnTheFirstAndSecondCharts()
+		public void PlayedOnFromTheStartTheSecondAreasQuestOpensTheHardChartWhoseQuestsOpenInTurn()
 		{
 			// Another player, who helps.
 			Login("dev-part05-helper-" + Guid.NewGuid().ToString("N"));
@@ -724,8 +727,28 @@ namespace Studio.Tests
 			Assert.True(chapter.activeSelf);
 			Tap(chapter);
 			map = IntoMap("second_map");
-			WinFromHub(player, WinFromHub(player, map, 2, 1, "quest10"), 2, 2, "quest106");
-			Assert.Contains(106, player.ClearedQuests);
+			map = WinFromHub(player, WinFromHub(player, map, 2, 1, "quest10"), 2, 2, "quest106");
+			Assert.Contains(1000001, UserDataManager.Areas.Keys);
+			// The second chart's switch stays hidden (its hard twin, area 1000002, is not open); the first chart's shows.
+			Assert.False(map.m_map_ui.m_mode_change_button.gameObject.activeInHierarchy);
+			MapAreaSelectWindow window = AreaWindow(map);
+			Tap(window.m_chapter_left.gameObject);
+			Tap(window.map_area_info.m_button_start[0].gameObject);
+			map = IntoMap("map");
+			TestBoot.RunUntil(seen => map.m_map_ui.m_mode_change_button.onClick != null && !map.IsProcExec(), 600);
+			Assert.True(map.m_map_ui.m_mode_change_button.gameObject.activeInHierarchy);
+			Tap(map.m_map_ui.m_mode_change_button.gameObject);
+			long full = player.Home.StaminaMaxTime;
+			map = WinFromHub(player, IntoMap("hard_map"), 1000001, 1, "quest1");
+			Assert.Contains(1000001, player.ClearedQuests);
+			// its stamina taken (stamina full that many intervals later)
+			Assert.Equal(full + QuestUtil.GetBaseQuestByID(1000001).stamina_cost * Servers.StandInServer.StaminaRecoverySec * 1000L, player.Home.StaminaMaxTime);
+			// The next hard quest (quest 2's twin) is open, listed on the hard chart's second hub, its gold and food at the hard
+			// area's reward ratio (mapList).
+			Assert.Contains(1000002, player.AcceptedQuests);
+			TapHub(map.m_map_func, 1000001, 2);
+			QuestCell next = UnityEngine.Object.FindObjectsOfType<QuestCell>().Single(c => c.m_title_text.text == "quest2");
+			Assert.Equal("   100    100", next.m_resource_num.text);
 		}
 
 		// A quest listed on a hub, played as a player plays it: its cell's start, the sortie's recommended deck, a helper, the
@@ -739,7 +762,14 @@ namespace Studio.Tests
 			TapHub(map.m_map_func, area, hub);
 			Tap(UnityEngine.Object.FindObjectsOfType<QuestCell>().Single(c => c.m_title_text.text == quest).m_button_start);
 			Tap(RecommendedDeckStartButton());
-			TakeAHelper();
+			// a quest without helpers (a hard twin: CreateHardQuest leaves is_enable_helper out) asks to sail without one
+			if (QuestUtil.GetLastBaseQuest().is_enable_helper == 1) {
+				TakeAHelper();
+			} else {
+				DialogBase alone = null;
+				TestBoot.RunUntil(seen => (alone = UnityEngine.Object.FindObjectsOfType<DialogBase>().FirstOrDefault(d => d.m_text.text == Localization.Get("SORTIE_SELECT_HELPER_OFF_DIALOG"))) != null, 300);
+				Tap(alone.m_confirm.m_btn_accept.gameObject);
+			}
 			TestBoot.RunUntil(seen => { UnityEngine.Object.FindObjectsOfType<UIResultFriend>().FirstOrDefault()?.OnClickClose(null);
 				return seen.Contains("battle") && seen[seen.Count - 1] == scene && SceneManager.IsDone && UnityEngine.Object.FindObjectsOfType<MapQuestClearDirection>().Any(); }, 6000);
 			MapQuestClearDirection clear = UnityEngine.Object.FindObjectsOfType<MapQuestClearDirection>().Single();
