@@ -566,7 +566,7 @@ namespace Studio.Tests
 			Assert.Null(map.m_map_ui.m_obj_expedition_reset_button);
 			// ... nor, the hard chart not open, the normal/hard switch.
 			Assert.False(map.m_map_ui.m_mode_change_button.gameObject.activeInHierarchy);
-			// Both hubs of area 1 have their icons, on the chart where the table puts them.
+			// The first two hubs of area 1 have their icons, on the chart where the table puts them.
 			Assert.NotNull(chart.GetHubIconObject(1, 1));
 			Assert.NotNull(chart.GetHubIconObject(1, 2));
 			Assert.Equal(100f, chart.GetHubPosition(1, 2).x - chart.GetHubPosition(1, 1).x, 3);
@@ -699,17 +699,23 @@ namespace Studio.Tests
 			Assert.Equal(2, QuestUtil.GetLastQuestId());
 		}
 
-		/// <summary>A new player wins the quests in the order the data opens them, each from its hub: quest 2 brings the
-		/// training landmark and quest 3 the transform landmark (their got dialogs after the clear), quest 10 ship 2 (its got
-		/// dialog), each once: quest 10 won again brings none; both landmarks then stand in the home port, and the
+		/// <summary>A new player plays on from the start, winning the quests in the order the data opens them, each from its
+		/// hub: quest 2 brings the training landmark and quest 3 the transform landmark (their got dialogs after the clear);
+		/// quest 3's chapter button opens area 2 on the second chart, where quest 10 brings ship 2 (its got dialog), each
+		/// once: quest 10 won again brings none. Quest 106, of area HARD_MODE_OPEN_AREA and naming an area
+		/// (cultivate_map_id), opens the hard chart as the chart starts again (MapCommunication.OpenHardMode): the first
+		/// chart shows its normal/hard switch, whose hard chart lists the first hard quest (quest 1's twin) on its first hub;
+		/// won, it opens the next hard quest on the second hub. Both landmarks then stand in the home port, and the
 		/// transform landmark opens the vortex chart.</summary>
 		[Fact]
-		public void TheQuestsWonInTurnBringTheirShipAndLandmarksIntoTheHomePort()
+		public void PlayedOnFromTheStartTheQuestsBringTheirShipAndLandmarksAndOpenTheHardChart()
 		{
 			Login("dev-part05-helper-" + Guid.NewGuid().ToString("N"));
 			var player = TestBoot.IntoHomePort();
-			// The test's own call: the in-game tutorials done, taken in at a restart.
+			// The test's own calls: the in-game tutorials done, taken in at a restart; the battles on auto (as chosen in an
+			// earlier battle).
 			player.IngameTutorial = -1;
+			PlayerPrefs.SetInt("btl_skill_auto", (int)AUTO_MODE.ON);
 			Host.Reset();
 			TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone && SimMain.GetSimMain().IsSceneLoadCompleted(), 12000);
 			IntoMap("map");
@@ -732,8 +738,31 @@ namespace Studio.Tests
 			// A quest's ship comes with its first clear only: quest 10 won again brings none.
 			Assert.Empty(Win(player, "second_map", 2, 1, "quest10"));
 			Assert.Single(player.Ships, s => (int)s["ship_id"] == 2);
-			// Home from the chart: both landmarks stand in the home port; the transform landmark opens the vortex chart.
 			map = SingletonBase<MapMain>.Instance;
+			Assert.Contains(1000001, UserDataManager.Areas.Keys);
+			// The second chart's switch stays hidden (its hard twin, area 1000002, is not open); the first chart's shows.
+			Assert.False(map.m_map_ui.m_mode_change_button.gameObject.activeInHierarchy);
+			MapAreaSelectWindow window = AreaWindow(map);
+			Tap(window.m_chapter_left.gameObject);
+			Tap(window.map_area_info.m_button_start[0].gameObject);
+			map = IntoMap("map");
+			TestBoot.RunUntil(seen => map.m_map_ui.m_mode_change_button.onClick != null && !map.IsProcExec(), 600);
+			Assert.True(map.m_map_ui.m_mode_change_button.gameObject.activeInHierarchy);
+			Tap(map.m_map_ui.m_mode_change_button.gameObject);
+			IntoMap("hard_map");
+			Assert.Empty(Win(player, "hard_map", 1000001, 1, "quest1"));
+			Assert.Contains(1000001, player.ClearedQuests);
+			// its stamina taken (Win filled it before)
+			Assert.Equal(player.Home.StaminaMax - QuestUtil.GetBaseQuestByID(1000001).stamina_cost, player.Home.Stamina);
+			// The next hard quest (quest 2's twin) is open, listed on the hard chart's second hub, its gold and food at the hard
+			// area's reward ratio (mapList).
+			Assert.Contains(1000002, player.AcceptedQuests);
+			map = SingletonBase<MapMain>.Instance;
+			TestBoot.RunUntil(seen => !map.IsProcExec(), 600);
+			TapHub(map.m_map_func, 1000001, 2);
+			QuestCell next = UnityEngine.Object.FindObjectsOfType<QuestCell>().Single(c => c.m_title_text.text == "quest2");
+			Assert.Equal("   100    100", next.m_resource_num.text);
+			// Home from the chart: both landmarks stand in the home port; the transform landmark opens the vortex chart.
 			TestBoot.RunUntil(seen => UIEventListener.Get(map.m_map_ui.m_obj_sim_button).onClick != null && !map.IsProcExec(), 600);
 			Tap(map.m_map_ui.m_obj_sim_button);
 			TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone && SimMain.GetSimMain().IsSceneLoadCompleted(), 3000);
@@ -760,7 +789,15 @@ namespace Studio.Tests
 			TapHub(map.m_map_func, area, hub);
 			Tap(UnityEngine.Object.FindObjectsOfType<QuestCell>().Single(q => q.m_title_text.text == title).m_button_start);
 			Tap(RecommendedDeckStartButton());
-			BackFromTheBattleWithAHelper(scene);
+			// a quest without helpers (a hard twin: CreateHardQuest leaves is_enable_helper out) asks to sail without one
+			if (QuestUtil.GetLastBaseQuest().is_enable_helper == 1) {
+				TakeAHelper();
+			} else {
+				DialogBase alone = null;
+				TestBoot.RunUntil(seen => (alone = UnityEngine.Object.FindObjectsOfType<DialogBase>().FirstOrDefault(d => d.m_text.text == Localization.Get("SORTIE_SELECT_HELPER_OFF_DIALOG"))) != null, 300);
+				Tap(alone.m_confirm.m_btn_accept.gameObject);
+			}
+			BackFromTheBattle(scene);
 			MapQuestClearDirection clear = UnityEngine.Object.FindObjectsOfType<MapQuestClearDirection>().Single();
 			clear.m_close_button.onClick(clear.gameObject);
 			// Each got dialog's OK opens the next (ship, then landmark).
@@ -778,16 +815,13 @@ namespace Studio.Tests
 			return names;
 		}
 
-		// The helper window of a sortie started: a helper tapped, the battle runs to its result, whose Next goes back to
-		// the chart of the scene, where the quest's clear shows.
-		static void BackFromTheBattleWithAHelper(string scene)
+		// A sortie started: the battle runs to its result, whose Next goes back to the chart of the scene, where the quest's
+		// clear shows.
+		static void BackFromTheBattle(string scene)
 		{
-			HeroIcon helper = null;
-			TestBoot.RunUntil(seen => (helper = UnityEngine.Object.FindObjectsOfType<SortieHelperCell>().Select(c => c.GetComponentInChildren<HeroIcon>()).FirstOrDefault(i => i != null)) != null, 600);
-			Tap(((Component)typeof(IconBase).GetField("m_ui_button", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(helper)).gameObject);
 			// Won, with no friend request sent.
 			TestBoot.RunUntil(seen => { UnityEngine.Object.FindObjectsOfType<UIResultFriend>().FirstOrDefault()?.OnClickClose(null);
-				return seen.Contains("battle") && seen[seen.Count - 1] == scene && SceneManager.IsDone && UnityEngine.Object.FindObjectsOfType<MapQuestClearDirection>().Any(); }, 3000);
+				return seen.Contains("battle") && seen[seen.Count - 1] == scene && SceneManager.IsDone && UnityEngine.Object.FindObjectsOfType<MapQuestClearDirection>().Any(); }, 6000);
 		}
 
 		// The home port's map button opened (as SimMainUI's with no series saved), or a tap already
@@ -891,8 +925,9 @@ namespace Studio.Tests
 			TapHub(map.m_map_func, 200, 1);
 			Tap(RecommendedDeckStartButton());
 			Assert.Equal(6, QuestUtil.GetLastQuestId());
+			TakeAHelper();
 			// Won; back on the chart, both clears are tapped away.
-			BackFromTheBattleWithAHelper("expedition_map");
+			BackFromTheBattle("expedition_map");
 			for (int i = 0; i < 2; i++) {
 				MapQuestClearDirection clear = UnityEngine.Object.FindObjectsOfType<MapQuestClearDirection>().Single();
 				clear.m_close_button.onClick(clear.gameObject);
@@ -1020,6 +1055,14 @@ namespace Studio.Tests
 			RunCampaign(player, CampaignTypeDef.QUEST_REQ_STAMINA_RATE, 60, (int)MapSeries.MapSeriesId.EVENT);
 			try { RaidWithItsKeysHeld(player); }
 			finally { player.Campaigns.Clear(); }
+		}
+
+		// The sortie's helper window once open: its first helper's icon tapped, which starts the battle.
+		static void TakeAHelper()
+		{
+			HeroIcon helper = null;
+			TestBoot.RunUntil(seen => (helper = UnityEngine.Object.FindObjectsOfType<SortieHelperCell>().Select(c => c.GetComponentInChildren<HeroIcon>()).FirstOrDefault(i => i != null)) != null, 600);
+			Tap(((Component)typeof(IconBase).GetField("m_ui_button", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(helper)).gameObject);
 		}
 
 		// The sortie once open: its recommended deck chosen from the auto button; gives its start button.
