@@ -284,14 +284,14 @@ public sealed partial class StandInServer
 	};
 
 	/// <summary>
-	/// The enemy fleet of a quest's round: one ship a quest level (up to three), each with a hero
-	/// and two objects whose HP and attack grow with the quest; the first ship drops its treasure.
-	/// A hard quest meets its normal quest's fleet, whose heroes the client scales by the hard area's
-	/// mapList ratios (CharaBase.SetHardModeRatio).
+	/// The enemy fleet of a quest's round, by the battle its row names (rts_id): one ship a ten battles (up to three),
+	/// each with a hero and two objects whose HP and attack grow with the battle; the first ship drops its treasure.
+	/// A hard quest meets its normal quest's fleet (its twin names the same battle), whose heroes the client scales by
+	/// the hard area's mapList ratios (CharaBase.SetHardModeRatio).
 	/// </summary>
 	List<object> EnemyFleet(int quest, int round)
 	{
-		quest %= HardQuest;
+		quest = (int?)QuestRow(quest)?["rts_id"] ?? quest;
 		int count = Math.Min(3, 1 + (quest - 1) / 10);
 		var fleet = new List<object>();
 		for (int i = 0; i < count; i++)

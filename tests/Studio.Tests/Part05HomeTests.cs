@@ -776,13 +776,11 @@ namespace Studio.Tests
 
 		// A quest won as a player wins it from the chart: its hub tapped, its start, the sortie's recommended deck and a
 		// helper, the battle fought to its result and its Next back to the chart, the clear tapped away; gives the names
-		// that the got dialogs that follow show, each tapped away. The test's own calls before: stamina for it (as a player
-		// waits for it), the heroes and the mother ship strong enough for its fleet (the enemy grows with the quest's id).
+		// that the got dialogs that follow show, each tapped away. The test's own call before: stamina for it (as a player
+		// waits for it).
 		internal static System.Collections.Generic.List<string> Win(Servers.StandInServer.GamePlayer player, string scene, int area, int hub, string title)
 		{
 			player.Home.Stamina = player.Home.StaminaMax;
-			foreach (var hero in player.Heroes) hero["hp"] = hero["atk"] = 100000;
-			((System.Collections.Generic.Dictionary<string, object>)((System.Collections.Generic.List<object>)player.Ships[0]["objdata"])[0])["hp"] = 100000;
 			Refresh();
 			MapMain map = SingletonBase<MapMain>.Instance;
 			TestBoot.RunUntil(seen => !map.IsProcExec(), 600);
