@@ -35,8 +35,9 @@ public sealed partial class StandInServer
 	public const int HardQuest = 1000000;
 
 	/// <summary>The quest types that have a hard twin (BaseDataManager.SetQuestList: cultivate, defeat enemy, item challenge,
-	/// awakening, PvP, event).</summary>
-	static readonly int[] HardTwinTypes = { 1, 2, 3, 4, 5, 7 };
+	/// PvP, event); an awakening quest's twin is never opened: the client's awakening chains hold the normal quests only
+	/// (BaseDataManager.GetHeroPersonalDataFromQuestID), and a hard one open on its chart has no person (MapArea.SetBalloon).</summary>
+	static readonly int[] HardTwinTypes = { 1, 2, 3, 5, 7 };
 
 	/// <summary>The quests that exist: the rows of questList and the hard twin of each quest of HardTwinTypes, as the
 	/// client's BaseDataManager builds them (a row of the twin's id in questList stands instead).</summary>

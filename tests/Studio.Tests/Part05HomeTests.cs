@@ -762,6 +762,10 @@ namespace Studio.Tests
 			TapHub(map.m_map_func, 1000001, 2);
 			QuestCell next = UnityEngine.Object.FindObjectsOfType<QuestCell>().Single(c => c.m_title_text.text == "quest2");
 			Assert.Equal("   100    100", next.m_resource_num.text);
+			// Won too, it opens the hard twins of the quests that wait for quest 2.
+			Assert.Empty(Win(player, "hard_map", 1000001, 2, "quest2"));
+			Assert.Contains(1000003, player.AcceptedQuests);
+			map = SingletonBase<MapMain>.Instance;
 			// Home from the chart: both landmarks stand in the home port; the transform landmark opens the vortex chart.
 			TestBoot.RunUntil(seen => UIEventListener.Get(map.m_map_ui.m_obj_sim_button).onClick != null && !map.IsProcExec(), 600);
 			Tap(map.m_map_ui.m_obj_sim_button);
