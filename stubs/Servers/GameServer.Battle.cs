@@ -223,7 +223,7 @@ public sealed partial class StandInServer
 		foreach (long key in ships)
 			if (!p.Ships.Any(s => Convert.ToInt64(s["key"]) == key)) return Fail(DataNotExist, "not the player's ship");
 		// The quest's stamina, lowered by the stamina campaign (CampaignTypeDef 12) that the client sends as running for its area.
-		int stamina = QuestValue("questList", quest, "stamina_cost");
+		int stamina = (int)QuestRow(quest)["stamina_cost"];
 		if (Longs(form, "campaign_id").Any(id => p.Campaigns.Any(c => Convert.ToInt64(c["campaign_id"]) == id && Convert.ToInt32(c["type"]) == CampaignQuestStamina)))
 			stamina = CampaignCost(p, stamina, CampaignQuestStamina);
 		if (p.Home.Stamina < stamina) return Fail(IllegalArgument, "not enough stamina");
@@ -249,11 +249,11 @@ public sealed partial class StandInServer
 		return Ok(reply);
 	}
 
-	/// <summary>A value of a quest's row in a base data list (the stamina it takes in questList, hard twins included: QuestRows;
-	/// the raid keys its raid takes in questRaidBaseList); 0 when the quest has no row there.</summary>
+	/// <summary>A value of a quest's row in a base data list (the raid keys its raid takes in questRaidBaseList); 0 when the
+	/// quest has no row there.</summary>
 	static int QuestValue(string list, int questId, string field)
 	{
-		foreach (var row in list == "questList" ? QuestRows() : BaseList(list))
+		foreach (var row in BaseList(list))
 			if ((int)row["id"] == questId) return (int)row[field];
 		return 0;
 	}

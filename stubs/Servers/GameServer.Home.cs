@@ -283,7 +283,7 @@ public sealed partial class StandInServer
 			if (p.Home.ExpeditionResets <= 0) return Fail(IllegalArgument, "no reset left");
 			p.Home.ExpeditionResets--;
 			// The expedition starts over: its quests won (quest type 9, GameDef.QUEST_EXPEDITION) are to play again.
-			foreach (int quest in p.ClearedQuests.Where(q => QuestValue("questList", q, "type") == 9).ToList())
+			foreach (int quest in p.ClearedQuests.Where(q => (int?)QuestRow(q)?["type"] == 9).ToList())
 			{
 				p.ClearedQuests.Remove(quest);
 				if (!p.AcceptedQuests.Contains(quest)) p.AcceptedQuests.Add(quest);

@@ -81,7 +81,7 @@ namespace Studio.Tests
 		}
 
 		// The window's auto button and its confirm dialog's yes: the recommended deck fills the slots once the dialog has closed; gives the (first) ship sent out.
-		internal static SvShipAllData AutoSelect(SortieSelectWindow window)
+		static SvShipAllData AutoSelect(SortieSelectWindow window)
 		{
 			Tap(window, "m_auto_select_button");
 			var confirm = (DialogBase)typeof(SortieSelectWindow).GetField("m_auto_select_dialog", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(window);
