@@ -17,7 +17,15 @@ public class ComposeMain : MonoBehaviour, IComposeSequenceManager
 
 	void Start()
 	{
+		var bar_top = UIManager.Create( "Assets/Resources/Prefabs/Interfaces/Common/common_full_window.prefab", null, "bar_top" ).GetComponent<FullWindow>();
+		bar_top.BgVisible = false;
+		bar_top.CloseButtonDelegate = OnClicked_BackScene;
 		ChangeSeq(ComposeSeqence.TOP);
+	}
+
+	void OnClicked_BackScene(GameObject btn)
+	{
+		SceneManager.BackScene();
 	}
 
 	public void ChangeSeq(ComposeSeqence seq)

@@ -650,7 +650,7 @@ namespace Studio.Tests
 		// (the leader may not be one: greyed with its label); OK trains the base, which gains each
 		// material's MATERIAL_BASIC_EXP and half its experience: 100 + 100 + 200 / 2 takes it to level 3,
 		// and the materials are gone. The page shows the base's new level, hit points and attack; back
-		// goes to the top page.
+		// goes to the top page, and the bar's close to the home port.
 		[Fact]
 		public void TheTrainingPageTrainsABaseHeroWithMaterialHeroes()
 		{
@@ -683,6 +683,9 @@ namespace Studio.Tests
 
 			Field<UIEventListener>(page, "m_back_button").gameObject.SendMessage("OnClick");
 			Assert.Equal(new[] { true, false, false, false }, Array.ConvertAll(pages, p => p.activeSelf));
+			UnityEngine.Object.FindObjectsOfType<FullWindow>().Single(w => w.name == "bar_top").m_close_button.gameObject.SendMessage("OnClick");
+			FramesUntil(() => SceneManager.CurrentScene.name == "sim" && SceneManager.IsDone && SimMain.GetSimMain()?.IsSceneLoadCompleted() == true);
+			Assert.Contains(SimBuildingManager.m_sim_building, b => b.m_sim_building_type == (int)GameDefine.LandmarkType.Training);
 		}
 
 		// Job 8: the compose scene's evolve page: a base at its rarity's level cap chosen (one short of
