@@ -321,7 +321,7 @@ public sealed partial class StandInServer
 			if (string.IsNullOrWhiteSpace(msg)) return Fail(IllegalArgument, "empty message");
 			if (cat != "wg" && cat != "all" && cat != "alliance") return Fail(IllegalArgument, "no such room");
 			if (cat == "wg" && !ArenaOf(p).ChatRooms.Contains(chan)) return Fail(IllegalArgument, "not in the group room");
-			ChatMessages.Add(new ChatMessage { Uid = nextChatUid++, Cat = cat, Chan = chan, UserId = p.UserId, User = p.Account, Msg = msg });
+			ChatMessages.Add(new ChatMessage { Uid = nextChatUid++, Cat = cat, Chan = chan, UserId = p.UserId, User = PlayerName(p), Msg = msg });
 			return Ok();
 		});
 		Game("chat/ChatGetMessage.do", true, (form, p) =>
@@ -449,7 +449,7 @@ public sealed partial class StandInServer
 	/// <summary>A player's row of a ranking, with the hero that leads its fleet.</summary>
 	Dictionary<string, object> LeagueRankingPlayer(GamePlayer o) => new Dictionary<string, object>(LeaderHero(o))
 	{
-		["user_id"] = o.UserId, ["name"] = o.Account, ["level"] = PlayerLevel(o), ["rank"] = LeagueRank(o), ["point"] = ArenaOf(o).LeaguePoint, ["rank_status"] = 0,
+		["user_id"] = o.UserId, ["name"] = PlayerName(o), ["level"] = PlayerLevel(o), ["rank"] = LeagueRank(o), ["point"] = ArenaOf(o).LeaguePoint, ["rank_status"] = 0,
 	};
 
 	Dictionary<string, object> RankingPlayer(GamePlayer o)

@@ -164,7 +164,7 @@ public sealed partial class StandInServer
 	/// <summary>A PvP log of a battle against the other side: its result and points from the logging player's side.</summary>
 	Dictionary<string, object> PvPLog(string idKey, GamePlayer other, int point, bool succeed, Dictionary<string, string> form, int changed) => new Dictionary<string, object>
 	{
-		[idKey] = nextUniqueId++, ["name"] = other.Account, ["user_id"] = other.UserId, ["level"] = PlayerLevel(other), ["rank_point"] = point, ["is_succeed"] = succeed ? 1 : 0,
+		[idKey] = nextUniqueId++, ["name"] = PlayerName(other), ["user_id"] = other.UserId, ["level"] = PlayerLevel(other), ["rank_point"] = point, ["is_succeed"] = succeed ? 1 : 0,
 		["gold"] = Int(form, "gold"), ["food"] = Int(form, "food"), ["star"] = Int(form, "point"), ["rank_point_changed"] = changed, ["is_new"] = 1, ["battle_date"] = NowMsec(),
 		["can_replay"] = 0, ["replay_cmd"] = form.GetValueOrDefault("replay_cmd", ""), ["revenge_type"] = 0,
 	};
@@ -173,8 +173,8 @@ public sealed partial class StandInServer
 	Dictionary<string, object> LeagueReplayLog(GamePlayer attacker, GamePlayer defender, bool win, bool canReplay, string key, object log) => new Dictionary<string, object>
 	{
 		["log_id"] = nextUniqueId++, ["can_replay"] = canReplay ? 1 : 0, ["battle_date"] = NowMsec(), [key] = log,
-		["atk_player"] = new Dictionary<string, object> { ["user_id"] = attacker.UserId, ["name"] = attacker.Account, ["level"] = PlayerLevel(attacker), ["is_win"] = win ? 1 : 0, ["rank"] = LeagueRank(attacker) },
-		["def_player"] = new Dictionary<string, object> { ["user_id"] = defender.UserId, ["name"] = defender.Account, ["level"] = PlayerLevel(defender), ["is_win"] = win ? 0 : 1, ["rank"] = LeagueRank(defender) },
+		["atk_player"] = new Dictionary<string, object> { ["user_id"] = attacker.UserId, ["name"] = PlayerName(attacker), ["level"] = PlayerLevel(attacker), ["is_win"] = win ? 1 : 0, ["rank"] = LeagueRank(attacker) },
+		["def_player"] = new Dictionary<string, object> { ["user_id"] = defender.UserId, ["name"] = PlayerName(defender), ["level"] = PlayerLevel(defender), ["is_win"] = win ? 0 : 1, ["rank"] = LeagueRank(defender) },
 	};
 
 	/// <summary>A grand arena log: a PvP log with each round as the end request sent it (the attacker's side) and the two decks of that round, which its replay plays.</summary>
@@ -206,7 +206,7 @@ public sealed partial class StandInServer
 		{
 			["opponent_data"] = new Dictionary<string, object>
 			{
-				["param"] = new Dictionary<string, object> { ["user_id"] = opponent.UserId, ["user_name"] = opponent.Account, ["level"] = PlayerLevel(opponent), ["gold"] = opponent.Gold, ["food"] = opponent.Food },
+				["param"] = new Dictionary<string, object> { ["user_id"] = opponent.UserId, ["user_name"] = PlayerName(opponent), ["level"] = PlayerLevel(opponent), ["gold"] = opponent.Gold, ["food"] = opponent.Food },
 			},
 			["points"] = new Dictionary<string, object> { ["win_my_rank_point"] = point + PvPWinPoint, ["lose_my_rank_point"] = Math.Max(0, point - PvPLosePoint), ["win_my_deco_point"] = 0, ["lose_my_deco_point"] = 0 },
 			["leader"] = LeaderHero(opponent),

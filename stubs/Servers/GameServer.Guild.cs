@@ -103,7 +103,7 @@ public sealed partial class StandInServer
 			foreach (var other in Guilds.Values) other.Pending.RemoveAll(m => m.Player == p);
 			guild.Members.Add(NewMember(p, form, GuildLeader));
 			Guilds[guild.Id] = guild;
-			Log(guild, p.Account + " founded the guild");
+			Log(guild, PlayerName(p) + " founded the guild");
 			return Ok();
 		});
 		Game("game/GuildJoinRequest.do", true, (form, p) =>
@@ -164,7 +164,7 @@ public sealed partial class StandInServer
 			GvgOf(guild).Decks.RemoveAll(d => d.Player == p);
 			if (guild.Members.Count == 0) Guilds.Remove(guild.Id);
 			else if (self.Roll == GuildLeader) guild.Members.OrderBy(m => m.Roll).First().Roll = GuildLeader;
-			Log(guild, p.Account + " left the guild");
+			Log(guild, PlayerName(p) + " left the guild");
 			return Ok();
 		});
 		Game("game/GuildMemberReleaseForce.do", true, (form, p) =>
@@ -273,7 +273,7 @@ public sealed partial class StandInServer
 			command["buy_count"] = (int)command["buy_count"] + 1;
 			long end = NowMsec() + (long)((double)command["affect_hour"] * 3600 * 1000);
 			guild.ActiveCommands.Add(new Dictionary<string, object> { ["campaign_id"] = command["campaign_id"], ["command_id"] = command["command_id"], ["expire_time"] = end });
-			Log(guild, p.Account + " started " + command["command_name"]);
+			Log(guild, PlayerName(p) + " started " + command["command_name"]);
 			var campaign = new Dictionary<string, object> { ["campaign_id"] = command["campaign_id"], ["start"] = NowMsec(), ["end"] = end, ["is_guild_cmd"] = 1, ["is_display"] = 1, ["text"] = command["command_name"], ["type"] = 0, ["param1"] = 0, ["param2"] = 0, ["param3"] = 0, ["param4"] = 0, ["param5"] = 0 };
 			// the command's campaign runs for every member, sent with their user data
 			foreach (var m in guild.Members) m.Player.Campaigns.Add(campaign);
@@ -290,7 +290,7 @@ public sealed partial class StandInServer
 	Dictionary<string, object> UserGuildRow(GamePlayer p)
 	{
 		var guild = GuildOf(p);
-		if (guild == null) return new Dictionary<string, object> { ["guild_id"] = 0, ["user_id"] = p.UserId, ["user_name"] = p.Account };
+		if (guild == null) return new Dictionary<string, object> { ["guild_id"] = 0, ["user_id"] = p.UserId, ["user_name"] = PlayerName(p) };
 		return MemberRow(guild, guild.Members.First(m => m.Player == p));
 	}
 
@@ -384,8 +384,8 @@ public sealed partial class StandInServer
 		var ship = p.Ships.FirstOrDefault(s => (long)s["key"] == m.UserShipId) ?? p.Ships.First();
 		return new Dictionary<string, object>
 		{
-			["guild_id"] = guild.Members.Contains(m) ? guild.Id : 0, ["user_id"] = p.UserId, ["hero_id"] = hero["hero_id"], ["ship_id"] = ship["ship_id"], ["user_name"] = p.Account,
-			["user_level"] = PlayerLevel(p), ["hero_level"] = hero["level"], ["hero_rarity"] = hero["rarity"], ["hero_awakening_type"] = 0, ["hero_job_level"] = hero["job_level"],
+			["guild_id"] = guild.Members.Contains(m) ? guild.Id : 0, ["user_id"] = p.UserId, ["hero_id"] = hero["hero_id"], ["ship_id"] = ship["ship_id"], ["user_name"] = PlayerName(p),
+			["user_level"] = PlayerLevel(p), ["hero_level"] = hero["level"], ["hero_rarity"] = hero["rarity"], ["hero_awakening_type"] = RowInt(hero, "awakening_type"), ["hero_job_level"] = hero["job_level"],
 			["ship_level"] = ship["level"], ["total_guild_point"] = m.TotalGuildPoint, ["term_guild_point"] = m.TotalGuildPoint, ["guild_point"] = m.GuildPoint,
 			["decoration_point"] = 0, ["peridot_point"] = 0, ["travel_point"] = 0, ["decoration_rank"] = 0, ["peridot_rank"] = 0, ["travel_rank"] = 0,
 			["comment"] = m.Comment, ["present_status"] = 0, ["todays_chat_gain_num"] = ArenaOf(p).GuildChatPoints, ["roll_status"] = m.Roll, ["last_access_time"] = NowMsec(),

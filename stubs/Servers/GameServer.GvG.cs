@@ -97,7 +97,7 @@ public sealed partial class StandInServer
 			return Ok(new()
 			{
 				// each deck's ships with the heroes on them, as the deck's round fights them
-				["location_decks"] = decks.Select((d, i) => (object)new Dictionary<string, object> { ["member_name"] = d.Player.Account, ["deck"] = GvgEnemyFleet(owner, Int(form, "location_id"), i + 1) }).ToList(),
+				["location_decks"] = decks.Select((d, i) => (object)new Dictionary<string, object> { ["member_name"] = PlayerName(d.Player), ["deck"] = GvgEnemyFleet(owner, Int(form, "location_id"), i + 1) }).ToList(),
 				["defense_deck_limit"] = GvgDeckLimit, ["location_deck_limit"] = GvgDeckLimit, ["bonus_color"] = 0, ["bonus_value"] = 0,
 			});
 		});
@@ -386,7 +386,7 @@ public sealed partial class StandInServer
 
 	static Dictionary<string, object> GvgMember(GamePlayer p, int guildId) => new Dictionary<string, object>
 	{
-		["user_id"] = p.UserId, ["guild_id"] = guildId, ["name"] = p.Account, ["stamina_max"] = 1, ["stamina_crnt"] = 1,
+		["user_id"] = p.UserId, ["guild_id"] = guildId, ["name"] = PlayerName(p), ["stamina_max"] = 1, ["stamina_crnt"] = 1,
 	};
 
 	List<object> Defenders(GameGuild guild, int location) => GvgOf(guild).Decks.Where(d => d.LocationId == location).Select((d, i) => (object)new Dictionary<string, object>
@@ -399,15 +399,10 @@ public sealed partial class StandInServer
 		["ship_id"] = id, ["sortie_index"] = i < deck.Sort.Count ? deck.Sort[i] : i, ["hero_id"] = i < deck.Heroes.Count ? deck.Heroes[i] : 0,
 	}).ToList();
 
-	static Dictionary<string, object> BattleLog(GamePlayer p, long id, int location, bool success, int point, string enemy)
+	static Dictionary<string, object> BattleLog(GamePlayer p, long id, int location, bool success, int point, string enemy) => new Dictionary<string, object>(LeaderHero(p))
 	{
-		var hero = p.Heroes[0];
-		return new Dictionary<string, object>
-		{
-			["log_id"] = id, ["location_id"] = location, ["round"] = 1, ["user_id"] = p.UserId, ["name"] = p.Account, ["level"] = PlayerLevel(p),
-			["total_get_point"] = point, ["is_attack"] = 1, ["is_succeed"] = success ? 1 : 0, ["hero_id"] = hero["hero_id"], ["hero_rarity"] = hero["rarity"],
-			["hero_level"] = hero["level"], ["hero_job_level"] = hero["job_level"], ["hero_awakening"] = 0, ["is_new"] = 1, ["battle_date"] = NowMsec(),
-			["party"] = new List<object>(), ["enemy"] = new List<object>(), ["replay_cmd"] = "", ["can_replay"] = 0, ["enemy_name"] = enemy,
-		};
-	}
+		["log_id"] = id, ["location_id"] = location, ["round"] = 1, ["user_id"] = p.UserId, ["name"] = PlayerName(p), ["level"] = PlayerLevel(p),
+		["total_get_point"] = point, ["is_attack"] = 1, ["is_succeed"] = success ? 1 : 0, ["is_new"] = 1, ["battle_date"] = NowMsec(),
+		["party"] = new List<object>(), ["enemy"] = new List<object>(), ["replay_cmd"] = "", ["can_replay"] = 0, ["enemy_name"] = enemy,
+	};
 }

@@ -650,7 +650,7 @@ public sealed partial class StandInServer
 	{
 		["param"] = new Dictionary<string, object>
 		{
-			["name"] = p.Name ?? p.Account, ["level"] = PlayerLevel(p), ["exp"] = PlayerExp(p), ["gold"] = p.Gold, ["food"] = p.Food,
+			["name"] = PlayerName(p), ["level"] = PlayerLevel(p), ["exp"] = PlayerExp(p), ["gold"] = p.Gold, ["food"] = p.Food,
 			["gold_max"] = ResourceMax, ["food_max"] = ResourceMax, ["stamina"] = p.Home.Stamina, ["stamina_max"] = p.Home.StaminaMax, ["hero_max"] = 100, ["crew_max"] = 100,
 			["dockyard_point"] = p.Home.DockyardPoint, ["guild_chain_stamina"] = p.GuildChainStamina,
 			["free_gacha_point"] = p.FreeGachaPoint, ["deco_point"] = p.DecoPoint, ["peridot_point"] = p.PeridotPoint, ["stamina_max_time"] = p.Home.StaminaMaxTime, ["stamina_recovery_sec"] = StaminaRecoverySec,
@@ -696,10 +696,13 @@ public sealed partial class StandInServer
 			["hero_hp"] = hero["hp"], ["hero_atk"] = hero["atk"], ["hero_cannon_skill"] = hero["cannon_skill"], ["hero_cannon_interval"] = hero["cannon_interval"] };
 	}
 
+	/// <summary>The name a player gave itself, else its account.</summary>
+	static string PlayerName(GamePlayer p) => p.Name ?? p.Account;
+
 	/// <summary>Another player as the friend window and the sortie's helpers show it: its name and its leader with the leader's values.</summary>
 	static Dictionary<string, object> Profile(GamePlayer p) => new Dictionary<string, object>(LeaderHero(p))
 	{
-		["status"] = 0, ["user_id"] = p.UserId, ["name"] = p.Name ?? p.Account, ["level"] = PlayerLevel(p), ["last_play_time"] = Now(),
+		["status"] = 0, ["user_id"] = p.UserId, ["name"] = PlayerName(p), ["level"] = PlayerLevel(p), ["last_play_time"] = Now(),
 	};
 
 	static Dictionary<string, object> GachaPack() => new Dictionary<string, object>

@@ -97,7 +97,7 @@ public sealed partial class StandInServer
 			foreach (int i in won)
 			{
 				Give(p, WheelPrize(i));
-				wheelBoard.Insert(0, (p.Name ?? p.Account, WheelPrize(i)));
+				wheelBoard.Insert(0, (PlayerName(p), WheelPrize(i)));
 			}
 			if (wheelBoard.Count > 10) wheelBoard.RemoveRange(10, wheelBoard.Count - 10);
 			return Ok(new() { ["resultIndex"] = won });

@@ -186,14 +186,14 @@ namespace Studio.Tests
 			Host.Frame();
 			Tap(PvPLogWindow.Instance.m_window.m_toggles[1]);
 			Frames(() => Live<PvPLogCell>().Length == 1);
-			Assert.Equal(opponent.Account, Field<UILabel>(Live<PvPLogCell>()[0], "m_name").text);
+			Assert.Equal(opponent.Name ?? opponent.Account, Field<UILabel>(Live<PvPLogCell>()[0], "m_name").text);
 
 			// The league window's replay log lists the battle, replayed with its command.
 			Tap(Field<UIEventListener>(window.PvPMenu, "m_ranking_button"));
 			Frames(() => Live<LeagueRankingCell>().Length > 0);
 			Tap(Field<UIButton>(Live<UILeagueButton>().Single(b => b.name == "m_button_replaylog"), "m_button"));
 			Frames(() => Live<LeagueReplayLogCell>().Length == 1);
-			Assert.Equal(opponent.Account, Field<SvLeagueReplayLog>(Live<LeagueReplayLogCell>()[0], "m_replay_log").def_player.name);
+			Assert.Equal(opponent.Name ?? opponent.Account, Field<SvLeagueReplayLog>(Live<LeagueReplayLogCell>()[0], "m_replay_log").def_player.name);
 			Tap(Field<UIButton>(Live<LeagueReplayLogCell>()[0], "m_button_replay"));
 			Assert.Equal("pvp battle", GameWork.s_btl_start_data.replay_cmd);
 			Host.Reset();
@@ -278,6 +278,7 @@ namespace Studio.Tests
 			TestServers.Server.ArenaOf(p).LeaguePoint = 2000000;
 			p.Heroes[0]["level"] = 7;
 			var (second, client) = OtherPlayer("arena-league-second");
+			Post(client, "game/InputUserName.do", ("user_name", "Ola Wren"));
 			client.Dispose();
 			TestServers.Server.ArenaOf(second).LeaguePoint = 1000000;
 			var window = PvPBattleSelectWindow.Open(null);
@@ -302,7 +303,7 @@ namespace Studio.Tests
 			// Another player's row opens that player's info.
 			Tap(Field<UIButton>(Live<LeagueRankingCell>().Single(c => Field<int>(c, "m_index") == 1), "m_cell_button"));
 			Frames(() => Live<LeagueRankingPlayerInfo>().Length == 1);
-			Assert.Equal("arena-league-second", Field<UILabel>(Live<LeagueRankingPlayerInfo>()[0], "m_name").text);
+			Assert.Equal("Ola Wren", Field<UILabel>(Live<LeagueRankingPlayerInfo>()[0], "m_name").text);	// the name it gave itself
 
 			// The league's reward button lists the league's rewards by rank.
 			var reward = Live<UILeagueButton>().Single(b => b.name == "m_button_reward");
@@ -634,7 +635,7 @@ namespace Studio.Tests
 			Host.Frame();
 			Tap(Field<ScrollListWithTabWindow>(GrandArenaLogWindow.Instance, "m_window").m_toggles[1]);
 			Frames(() => Live<GrandArenaLogCell>().Length == 1);
-			Assert.Equal(opponent.Account, Field<UILabel>(Live<GrandArenaLogCell>()[0], "m_name").text);
+			Assert.Equal(opponent.Name ?? opponent.Account, Field<UILabel>(Live<GrandArenaLogCell>()[0], "m_name").text);
 			Tap(Field<UIButton>(Live<GrandArenaLogCell>()[0], "m_button_replay"));
 			var trophies = Field<Array>(Live<GrandArenaReplayWindow>().Single(), "m_rounds").Cast<object>().Select(r => Field<GameObject[]>(Field<UIGrandArenaTrophy>(r, "m_trophy"), "m_states")).ToArray();
 			Assert.Equal(new[] { (true, false), (false, true), (true, false) }, trophies.Select(states => (states[1].activeSelf, states[2].activeSelf)));
@@ -645,7 +646,7 @@ namespace Studio.Tests
 			Tap(Field<UIButton>(Live<UILeagueButton>().Single(b => b.name == "m_button_replaylog"), "m_button"));
 			Frames(() => Live<LeagueReplayLogCell>().Length == 1);
 			var match = Field<SvLeagueReplayLog>(Live<LeagueReplayLogCell>()[0], "m_replay_log");
-			Assert.Equal(opponent.Account, match.def_player.name);
+			Assert.Equal(opponent.Name ?? opponent.Account, match.def_player.name);
 			Assert.Equal(new[] { 1, 0, 1 }, match.ga_log.Select(r => r.result));
 			Host.Reset();
 		}
@@ -733,6 +734,7 @@ namespace Studio.Tests
 
 			// A message to another guild (alliance) stays in that guild.
 			var (rival, client) = OtherPlayer("arena-chat-rival");
+			Post(client, "game/InputUserName.do", ("user_name", "Ola Wren"));
 			var guilds = TestServers.Server.Guilds;
 			int id = guilds.Keys.DefaultIfEmpty(0).Max() + 1;
 			guilds[id] = new Servers.StandInServer.GameGuild { Id = id, Name = "arena-chat-guild" };
@@ -745,6 +747,7 @@ namespace Studio.Tests
 			// The all tab, then the channel tab again: a message sent goes to the channel.
 			Tap(Field<UIToggle>(tabs.GetValue(1), "m_toggle"));
 			Assert.Equal(ChatCategoryName.ALL, ChatViewController.SelectCategory);
+			Assert.Contains(Live<ChatLogCell>(), c => c.ChatMessage?.uid == said && c.Label.text.Contains("Ola Wren"));	// under the name it gave itself
 			Tap(Field<UIToggle>(tabs.GetValue(0), "m_toggle"));
 			input.value = "back";
 			Tap(send);
@@ -752,7 +755,7 @@ namespace Studio.Tests
 
 			ChatViewController.Instance.OpenFriendDialog(rival.UserId);
 			Frames(() => Live<ChatFriendWindow>().Length == 1);
-			Assert.Equal("arena-chat-rival", Field<UILabel>(Live<ChatFriendWindow>()[0], "m_name_label").text);
+			Assert.Equal("Ola Wren", Field<UILabel>(Live<ChatFriendWindow>()[0], "m_name_label").text);
 			Tap(Field<UIButton>(Live<ChatFriendWindow>()[0], "m_report_button"));
 			Frames(() => TestServers.Server.ChatReports.Contains(said));
 			// Its hide button, confirmed, closes the dialog, which is then gone from the scene.
