@@ -177,7 +177,7 @@ public sealed partial class StandInServer
 			if (self.Roll == GuildMember || target == self || target.Roll < self.Roll) return Fail(IllegalArgument, "may not remove this member");
 			guild.Members.Remove(target);
 			GvgOf(guild).Decks.RemoveAll(d => d.Player == target.Player);
-			Log(guild, target.Player.Account + " was removed from the guild");
+			Log(guild, PlayerName(target.Player) + " was removed from the guild");
 			return Ok();
 		});
 		Game("game/GuildExecutiveAppoint.do", true, (form, p) =>
@@ -317,7 +317,7 @@ public sealed partial class StandInServer
 	{
 		foreach (var other in Guilds.Values) other.Pending.RemoveAll(m => m.Player == member.Player);
 		guild.Members.Add(member);
-		Log(guild, member.Player.Account + " joined the guild");
+		Log(guild, PlayerName(member.Player) + " joined the guild");
 	}
 
 	static void Log(GameGuild guild, string text) => guild.Logs.Add((NowMsec(), text));
