@@ -114,7 +114,7 @@ namespace net.caldeZa.sellaLin
 				gUrl.responseCallback(resp);
 			}
 			
-			gUrl.thread.Join();
+			gUrl.thread = null;
 		}
 		
 		public static void RequestCheckDeviceInfoAsync(StageType type, string deviceId, string game, Action<ServerResponse> responseCallback)
@@ -143,7 +143,7 @@ namespace net.caldeZa.sellaLin
 				cDevice.responseCallback(resp);
 			}
 			
-			cDevice.thread.Join();
+			cDevice.thread = null;
 		}
 		
 		public static void RequestRegisterDeviceIdAsync(StageType type, string deviceId, string game, string uuid, string language, int platformType, string deviceInfo, Action<ServerResponse> responseCallback)
@@ -176,7 +176,7 @@ namespace net.caldeZa.sellaLin
 				rDevice.responseCallback(resp);
 			}
 			
-			rDevice.thread.Join();
+			rDevice.thread = null;
 		}
 		
 		public static void RequestLoginDeviceIdAsync(StageType type, string deviceId, string game, string deviceInfo,  Action<ServerResponse> responseCallback)
@@ -206,7 +206,7 @@ namespace net.caldeZa.sellaLin
 				lDevice.responseCallback(resp);
 			}
 			
-			lDevice.thread.Join();
+			lDevice.thread = null;
 		}
 		
 		public static void RequestLoginLogAsync(StageType type, string deviceId, string game, string gameAccount, string deviceInfo, Action<ServerResponse> responseCallback)
@@ -237,7 +237,7 @@ namespace net.caldeZa.sellaLin
 				lLog.responseCallback(resp);
 			}
 			
-			lLog.thread.Join();
+			lLog.thread = null;
 		}
 		
 		public static void RequestCheckOpenIdAsync(StageType type, string openId, string thirdPlatform, string game, Action<ServerResponse> responseCallback)
@@ -267,7 +267,7 @@ namespace net.caldeZa.sellaLin
 				cOpenId.responseCallback(resp);
 			}
 			
-			cOpenId.thread.Join();
+			cOpenId.thread = null;
 		}
 		
 		public static void RequestLoginOpenIdAsync(StageType type, string openId, string thirdPlatform, string game, string uuid, string language, int platformType, string deviceInfo, Action<ServerResponse> responseCallback)
@@ -301,7 +301,7 @@ namespace net.caldeZa.sellaLin
 				lOpenId.responseCallback(resp);
 			}
 			
-			lOpenId.thread.Join();
+			lOpenId.thread = null;
 		}
 		
 		public static void RequestBindOpenIdAsync(StageType type, string openId, string thirdPlatform, string game, string userAccount, string deviceInfo, Action<ServerResponse> responseCallback)
@@ -333,7 +333,7 @@ namespace net.caldeZa.sellaLin
 				bOpenId.responseCallback(resp);
 			}
 			
-			bOpenId.thread.Join();
+			bOpenId.thread = null;
 		}
 		
 		private static string GetDomainName(StageType type)
@@ -375,7 +375,7 @@ namespace net.caldeZa.sellaLin
 				{
 					strParameters += "&";
 				}
-				strParameters += pair.Key + "=" + pair.Value;
+				strParameters += Uri.EscapeDataString(pair.Key) + "=" + Uri.EscapeDataString(Convert.ToString(pair.Value));
 			}
 			
 			return strParameters;
@@ -463,11 +463,17 @@ namespace net.caldeZa.sellaLin
 			
 			if (status == WebExceptionStatus.Success)
 			{
-				JsonData jsonData = JsonMapper.ToObject(response); 
-				int retValue = Convert.ToInt32(jsonData["ret_value"].ToString());
-				if (retValue == 1)
+				try
 				{
-					draritixDomainName = jsonData["verify_url"].ToString();
+					JsonData jsonData = JsonMapper.ToObject(response); 
+					int retValue = Convert.ToInt32(jsonData["ret_value"].ToString());
+					if (retValue == 1)
+					{
+						draritixDomainName = jsonData["verify_url"].ToString();
+					}
+				}
+				catch (Exception)
+				{
 				}
 			}
 			

@@ -50,6 +50,17 @@ namespace Studio.Tests
 			Assert.Equal(TestServers.Server.BaseUrl, (string)Body(async.response)["verify_url"]);
 		}
 
+		// An async request's thread ends once its callback has run: a thread left waiting for itself
+		// never ends, one more with each request, and keeps the program from exiting.
+		[Fact]
+		public void AnAsyncRequestsThreadEndsAfterItsCallback()
+		{
+			var thread = new TaskCompletionSource<System.Threading.Thread>();
+			DraritixServerRequest.RequestCheckDeviceInfoAsync(Stage, "dev-thread", Game, r => thread.SetResult(System.Threading.Thread.CurrentThread));
+			Assert.True(thread.Task.Wait(TimeSpan.FromSeconds(30)));
+			Assert.True(thread.Task.Result.Join(TimeSpan.FromSeconds(10)));
+		}
+
 		[Fact]
 		public void RegisterThenCheckAndLoginFindTheDevice()
 		{
