@@ -424,6 +424,10 @@ namespace net.caldeZa.sellaLin
 				status = exception.Status;
 				Console.WriteLine(exception.Message);
 			}
+			catch (IOException)
+			{
+				status = WebExceptionStatus.ReceiveFailure;
+			}
 			catch (UriFormatException)
 			{
 				status = WebExceptionStatus.NameResolutionFailure;

@@ -80,8 +80,8 @@ namespace net.caldeZa.LoadingLog
         }
 
         /// <summary>
-        /// Joins the pairs as form text using each value's ToString, with a null value giving empty
-        /// text. For example, bootTime=5 and os=x give "bootTime=5&amp;os=x".
+        /// Joins the pairs as form text using each value's ToString, URL-escaped, with a null value
+        /// giving empty text. For example, bootTime=5 and os=x give "bootTime=5&amp;os=x".
         /// </summary>
         static string CombineParameters(Dictionary<string, object> parameters)
         {
@@ -93,15 +93,15 @@ namespace net.caldeZa.LoadingLog
             foreach (KeyValuePair<string, object> pair in parameters)
             {
                 if (result.Length > 0) result += "&";
-                result += pair.Key + "=" + pair.Value;
+                result += pair.Key + "=" + Uri.EscapeDataString(Convert.ToString(pair.Value));
             }
 
             return result;
         }
 
         /// <summary>
-        /// Only WebException and UriFormatException are turned into a status. Any other exception
-        /// leaves this method.
+        /// Only WebException, UriFormatException and IOException are turned into a status. Any
+        /// other exception leaves this method.
         /// </summary>
         static WebExceptionStatus SendRequest(string uri, string parameter, out string response)
         {
@@ -120,7 +120,6 @@ namespace net.caldeZa.LoadingLog
                 // An empty body opens no request stream, so the POST goes out with no content.
                 if (parameter.Length > 0)
                 {
-                    // Characters outside ASCII are written as '?'.
                     byte[] byteParameter = System.Text.Encoding.ASCII.GetBytes(parameter);
 
                     Stream stream = request.GetRequestStream();              
@@ -145,6 +144,10 @@ namespace net.caldeZa.LoadingLog
             catch (WebException e)
             {
                 status = e.Status;
+            }
+            catch (IOException)
+            {
+                status = WebExceptionStatus.ReceiveFailure;
             }
             catch (UriFormatException)
             {
