@@ -106,16 +106,15 @@ public class AchievementWindow : MonoBehaviour
 				GameGetUserDailyMissionResponse gameGetUserDailyMissionResponse = response as GameGetUserDailyMissionResponse;
 				m_dailymission = LinqWrapper.Linq.ToArray(LinqWrapper.Linq.Where(gameGetUserDailyMissionResponse.missions, (SvDailyMission i) => i.place_id == place_id));
 				SetDailyMissionBadge();
-				// Only the daily reply rebuilds the list. The achievement and weekly tabs fill
-				// when they are selected, after their flags are set.
+				// The daily reply rebuilds the list; the weekly reply rebuilds it only if it arrives
+				// later. The achievement tab fills when it is selected, after its flag is set.
 				SetList();
 			}
 		});
 		m_Connector.Request(GameGetUserAchievementRequest.Create(), delegate(bool success, ServerWebResponse response)
 		{
-			// Unlike the other two replies, success is not checked here, so a failed reply that is
-			// not a GameGetUserAchievementResponse reaches the Where call with a null response.
-			if ((bool)this)
+			// A failed reply is skipped, as in the other two replies.
+			if ((bool)this && success)
 			{
 				GameGetUserAchievementResponse gameGetUserAchievementResponse = response as GameGetUserAchievementResponse;
 				m_achievement = LinqWrapper.Linq.ToArray(LinqWrapper.Linq.Where(gameGetUserAchievementResponse.achievements, (SvAchievement i) => i.place_id == place_id));
@@ -136,6 +135,10 @@ public class AchievementWindow : MonoBehaviour
 				// Set even on failure, so the weekly tab can then be selected;
 				// SetWeeklyMissionCell returns at once if there is no data.
 				m_gotWeeklyMissionData = true;
+				if (m_dailymission != null && m_window.GetSelectedToggleIndex() == 1)
+				{
+					OnClickWeeklyMission(is_selected: true);
+				}
 			}
 		});
 	}
@@ -345,7 +348,7 @@ public class AchievementWindow : MonoBehaviour
 	{
 		m_Connector.Request(GameGetUserAchievementRequest.Create(), delegate(bool success, ServerWebResponse response)
 		{
-			if ((bool)this)
+			if ((bool)this && success)
 			{
 				GameGetUserAchievementResponse gameGetUserAchievementResponse = response as GameGetUserAchievementResponse;
 				m_achievement = LinqWrapper.Linq.ToArray(LinqWrapper.Linq.Where(gameGetUserAchievementResponse.achievements, (SvAchievement i) => i.place_id == place_id));
