@@ -130,7 +130,14 @@ public partial class AssetBundleData : MonoBehaviour
     /// </summary>
     private void DownloadInit()
     {
-        if (!ABD.PATCH_SERVER_URL.StartsWith("http://")) return;
+        if (!ABD.PATCH_SERVER_URL.StartsWith("http://"))
+        {
+            // Not set yet (get_url has not answered): asked again next frame.
+            if (ABD.PATCH_SERVER_URL == string.Empty) return;
+            m_Exception = new GeneralException("Unsupported server url scheme");
+            CheckNextSequece(DownloadWait);
+            return;
+        }
 
         try
         {
@@ -385,9 +392,9 @@ public partial class AssetBundleData : MonoBehaviour
         {
             System.IO.File.Delete(ABD.GetAssetDownloadPath() + "VersionAssetBundleFiles.txt");
             System.IO.DirectoryInfo di = new DirectoryInfo(ABD.GetAssetDownloadPath() + "/Assets");
-            di.Delete(true);
+            if (di.Exists) di.Delete(true);
             DirectoryInfo di2 = new DirectoryInfo(ABD.GetAssetDownloadPath() + "/Packs");
-            di2.Delete(true);
+            if (di2.Exists) di2.Delete(true);
         }
     }
 
