@@ -791,6 +791,8 @@ public class AssetBundleManager : SingletonBase<AssetBundleManager>
 		m_DownloadSuccess = false;
 		if (AssetBundleDownload.Instance.DownloadStart(download, indicator, true)) {
 			m_DownloadMode = Mode.Loading;
+		} else {
+			m_DownloadSuccess = true;
 		}
 
 		m_LoadSuccess = false;
