@@ -627,8 +627,8 @@ public partial class BaseDataManager : SingletonBase<BaseDataManager>
 			if ( !m_unit_commu_data.ContainsKey( PairIdKey.instance ) )
 			{
 				commu_list = new UnitCommuDataList() ;
-				commu_list.commu_type = data.serif_set_id ;
-				commu_list.serif_set_id = data.commu_type ;
+				commu_list.commu_type = data.commu_type ;
+				commu_list.serif_set_id = data.serif_set_id ;
 				commu_list.datas = new List<SvUnitCommuData>() ;
 				m_unit_commu_data.Add(new PairIdKey(data.serif_set_id, data.commu_type), commu_list ) ;
 			}
