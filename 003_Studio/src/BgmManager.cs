@@ -196,6 +196,12 @@ public class BgmManager : MonoBehaviour
         {
             return;
         }
+	    if(m_fade_flag && m_fade_source != m_current_source && m_bgm_source != null)
+	    {
+		    m_bgm_source[m_fade_source].Stop();
+		    m_fade_flag = false;
+		    m_fade_volume = 1.0f;
+	    }
 	    m_attenuate_flag = b;
 	    m_attenuate_continuous = continuous;
 	    // A factor of 0 would leave the ducked track silent, so it is reset to full first.
