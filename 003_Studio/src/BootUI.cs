@@ -159,7 +159,7 @@ public class BootUI : MonoBehaviour
 	void Update()
 	{
 		// The banner is shown once, the first frame the handler is enabled and connected.
-		if( m_noah_display == false && NoahHandler.Instance.enabled == true && NoahHandler.connected == true )
+		if( m_noah_display == false && NoahHandler.Instance && NoahHandler.Instance.enabled == true && NoahHandler.connected == true )
 		{
 			Noah.Instance.ShowBannerView( Noah.BannerSize.SIZE_320x50, 0, 0 );
 			Noah.Instance.SetBannerEffect( Noah.BannerEffect.SLIDE_UP );

@@ -249,7 +249,7 @@ public class GachaUI : MonoBehaviour
 		{
 			var match_hero = Linq.Where(heroes, i=>5<=i.rarity);
 			var star_5 = Linq.FirstOrDefault( match_hero );
-			if( star_5 != null &&  NoahHandler.Instance.enabled == true)
+			if( star_5 != null &&  NoahHandler.Instance && NoahHandler.Instance.enabled == true)
 			{
 				if (NoahUnity.Noah.Instance.GetReviewFlag())
 				{

@@ -89,7 +89,7 @@ public class LoginBonus
 		string account_id = PlayerPrefs.GetString("account_id");
 
 		string noah_id = string.Empty;
-		if (NoahHandler.Instance.enabled) {
+		if (NoahHandler.Instance && NoahHandler.Instance.enabled) {
 			noah_id = NoahUnity.Noah.Instance.GetNoahID();
 			if (noah_id == null) {
 				noah_id = string.Empty;

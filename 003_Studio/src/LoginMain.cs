@@ -134,7 +134,7 @@ public class LoginMain : SingletonBase< LoginMain >
 	{
 		string noahid_code = string.Empty;
 
-		if ( NoahHandler.Instance.enabled == true )
+		if ( NoahHandler.Instance && NoahHandler.Instance.enabled == true )
 		{
 			// library_updateがnullの可能性がある
 			// 接続前は動かさない

@@ -214,7 +214,7 @@ public class ShopWindow : FullWindowBase
 
 		if (item.type == CpShopItemDef.NOAH_OFFER)
 		{
-			if (NoahHandler.Instance.enabled)
+			if (NoahHandler.Instance && NoahHandler.Instance.enabled)
 			{
 				NoahUnity.Noah.Instance.Offer(PlayerPrefs.GetString("account_id"), NoahUnity.Noah.Orientation.DEFAULT);
 			}
@@ -859,7 +859,7 @@ public class ShopWindow : FullWindowBase
 		m_items.AddRange(GetIapLineupData()); 
 
 		// NOAH
-		if (NoahHandler.Instance.enabled && NoahUnity.Noah.Instance.GetOfferFlag())
+		if (NoahHandler.Instance && NoahHandler.Instance.enabled && NoahUnity.Noah.Instance.GetOfferFlag())
 		{
 			var noah_item = new Shop.ShopItem();
 			noah_item.price = Localization.Get("SHOP_NOAH_ITEM");
