@@ -676,7 +676,7 @@ public class BtlFunc
 		else
 		{
 			// 跨ぐ判定.
-			float ta_deg       = CalcTargetDeg( target_pos, source_pos );
+			float ta_deg       = CalcTargetDeg( source_pos, target_pos );
 			float kakudo_gap   = CalcKakudoGap( ta_deg, my_rot_y );
 
 			if( BtlAbsF( kakudo_gap ) < deg / 2 )
@@ -1153,7 +1153,7 @@ public class BtlFunc
 			Vector3 coli_door = pos_attack_coli + v_y * range_v_y;
 
 			// 半径との距離.
-			float range_r = radius_coli + BtlDebugParam.DBGPRM.HIT_ADD_RADIUS * hit_rate;
+			float range_r = radius_coli * hit_rate + BtlDebugParam.DBGPRM.HIT_ADD_RADIUS;
 
 			// 目標座標とカプセル軸上の座標との差分.
 			Vector3 coli_door_vec = my_pos - coli_door;
