@@ -1537,6 +1537,7 @@ public abstract class BtlObject : MonoBehaviour
 				if(m_status_change[i].id == 0)
 				{
 					find_idx = i;
+					m_status_change[i].plus_count = 0;
 					break;
 				}
 			}
@@ -3488,7 +3489,7 @@ public abstract class BtlObject : MonoBehaviour
 				return attack_obj.m_obj_type == BTL_OBJ_TYPE.SHIP_OBJ; 
 			case ATTACK_TGT_TYPE.SHIP:
 				return (attack_obj.m_obj_type == BTL_OBJ_TYPE.SHIP_OBJ)
-					&& (!BtlMain.GetBtlMain().GetShip(attack_obj.m_pl_idx, attack_obj.m_ship_idx).IsLive());
+					&& (BtlMain.GetBtlMain().GetShip(attack_obj.m_pl_idx, attack_obj.m_ship_idx).IsLive());
 			case ATTACK_TGT_TYPE.MONSTER:
 				return attack_obj.m_obj_type == BTL_OBJ_TYPE.MONSTER;
 			case ATTACK_TGT_TYPE.ALL:
