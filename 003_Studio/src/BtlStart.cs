@@ -1097,6 +1097,7 @@ public class BtlStart
 
 		GameWork.s_btl_start_data.battle_id = BATTLE_ID.PVP;
 		GameWork.s_map_start_data.m_is_pvp_battle = true;
+		GameWork.s_map_start_data.m_is_gvg_chain_battle = false;
 		SetDefaultBattleBG();
 
 		// The caller must run Init and set the battle id and mode flag before this call. The
@@ -1114,6 +1115,7 @@ public class BtlStart
 
 		GameWork.s_btl_start_data.battle_id = BATTLE_ID.GVG;
 		GameWork.s_map_start_data.m_is_gvg_chain_battle = true;
+		GameWork.s_map_start_data.m_is_pvp_battle = false;
 		GameWork.s_btl_start_data.bg_model				= "_other_rtsarea_ocean_01_01_";
 		GameWork.s_btl_start_data.bgm_name				= "RTS_05";
 
