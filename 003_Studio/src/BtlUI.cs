@@ -278,7 +278,10 @@ public class BtlUI : MonoBehaviour
     {
         StaticManager.Pop(gameObject);
         // 読み込み側の参照を無しにする
-        s_instance = null;
+        if (s_instance == this)
+        {
+            s_instance = null;
+        }
     }
 
     /// <summary>
