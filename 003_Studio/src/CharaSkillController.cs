@@ -1772,9 +1772,9 @@ public class CharaSkillController
 					AttackHitData hit_data = DataTableManager.GetData<AttackHitData>(next_attack.hit[jj]);
 					m_skill_attack_hit_list.Add(hit_data);
 
-					for ( int kk = 0; kk < attack_data.fly.Length; ++kk )
+					for ( int kk = 0; kk < next_attack.fly.Length; ++kk )
 					{
-						AttackFlyData next_fly_data = DataTableManager.GetData<AttackFlyData>(attack_data.fly[kk]);
+						AttackFlyData next_fly_data = DataTableManager.GetData<AttackFlyData>(next_attack.fly[kk]);
 						m_skill_attack_fly_list.Add(next_fly_data);
 					}
 				}
