@@ -180,9 +180,9 @@ public class ChatLogCell : MonoBehaviour
                 var height = m_label.height * 0.5f;
                 for( int i = 0; i < objs.Count; ++i ) 
                 {
-                    var pos = objs[ i ].transform.position;
+                    var pos = objs[ i ].transform.localPosition;
                     pos.y += height;
-                    objs[ i ].transform.position = pos;
+                    objs[ i ].transform.localPosition = pos;
                 }
 
                 total_size.x = 0;
@@ -215,6 +215,8 @@ public class ChatLogCell : MonoBehaviour
                 og_pos.y += total_size.y;
                 obj.transform.localPosition = og_pos;
             }
+
+            if( obj != null ) objs.Add( obj );
 
             total_size.x += size.x;
             message += msg;
