@@ -342,7 +342,7 @@ public class ChatLogWindow : WindowContentBase
 
         int msg_line_count = 0;
         int og_msg_line_count = 0;
-        // Indexed by position in chat_list, giving the starting line for each message.
+        // Indexed by position in m_msg_work_list, giving the starting line for each message.
         int[] line_no = new int[ chat_list.Count ];
 
         if( chat_list != null )
@@ -370,14 +370,16 @@ public class ChatLogWindow : WindowContentBase
                     }
                 }
 
-                // Line offsets are recorded for every message, including ones skipped because they
-                // were already known or failed to parse. line_no can therefore contain more
-                // entries than m_msg_work_list.
-                line_no[ msg_line_count ] = og_msg_line_count;
-                og_msg_line_count += CalculateMsgLines( CombineMsg( chat ) );
+                // Line offsets are recorded only for messages added to m_msg_work_list.
+                if( m_msg_work_list.Count > msg_line_count )
+                {
+                    line_no[ msg_line_count ] = og_msg_line_count;
+                    og_msg_line_count += CalculateMsgLines( CombineMsg( chat ) );
 
-                ++msg_line_count;
+                    ++msg_line_count;
+                }
             }
+            Array.Resize( ref line_no, msg_line_count );
 
             float scroll_bar_temp = m_dynamic_contents.ScrollBarValue;
             var localltion_og = m_dynamic_contents.ScrollViewLocallPosition;
