@@ -27,6 +27,18 @@ public class DataTransferWindow : WindowContentBase
 
 	private ConnectBase m_connecter = new ConnectBase();
 
+	// 引き継ぎ前に保存されていたハッシュ（失敗時に戻す）
+	private string m_saved_hash = null;
+
+	private void RestoreHash()
+	{
+		if( m_saved_hash != null )
+		{
+			PlayerPrefs.SetString("account_hash", m_saved_hash);
+			m_saved_hash = null;
+		}
+	}
+
 	/// <summary>
 	/// ウインドウが閉じた時に呼ばれるデリゲート
 	/// </summary>
@@ -79,6 +91,11 @@ public class DataTransferWindow : WindowContentBase
 		if ( m_connecter != null && m_connecter.IsConnecting == true )
 		{
 			m_connecter.Abort();
+		}
+
+		if( !m_accept )
+		{
+			RestoreHash();
 		}
 
 		if( m_closed_delegate != null )
@@ -144,8 +161,12 @@ public class DataTransferWindow : WindowContentBase
 	protected void OnClickOk(GameObject go)
 	{
 		SeManager.PlaySelect();
-		// The saved hash is removed before the request, so a failed transfer still leaves it
-		// deleted.
+		// The saved hash is removed before the request and put back if the transfer does not
+		// succeed.
+		if( m_saved_hash == null && PlayerPrefs.HasKey("account_hash") )
+		{
+			m_saved_hash = PlayerPrefs.GetString("account_hash");
+		}
 		PlayerPrefs.DeleteKey("account_hash");
 		LoginUtil.LoginInfo login_info = new LoginUtil.LoginInfo(string.Empty, 1);
 		string password = LoginUtil.CreateHash(m_password.value);
@@ -173,6 +194,10 @@ public class DataTransferWindow : WindowContentBase
 				
 				// 引き継ぎ成功したらリロードを掛ける
 				SceneManager.ReDownload();
+			}
+			else
+			{
+				RestoreHash();
 			}
 		}, false, true, null, null);
 	}

@@ -87,6 +87,11 @@ namespace UnityEngine
 			return Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
 		}
 
+		public static bool HasKey(string key)
+		{
+			return Values.ContainsKey(key);
+		}
+
 		public static void DeleteKey(string key)
 		{
 			if (Values.Remove(key)) {

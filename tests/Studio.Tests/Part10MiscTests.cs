@@ -442,6 +442,19 @@ namespace Studio.Tests
 				Assert.Contains("boot", TestBoot.RunUntil(seen => seen.Contains("boot"), 12000));
 				TestBoot.RunUntil(seen => SimMain.GetSimMain() != null && SceneManager.IsDone, 12000);
 				Assert.Equal(owner.Account, PlayerPrefs.GetString("account_id"));
+
+				// A refused transfer on a device that took an account over keeps the saved hash it logs in with.
+				string hash = PlayerPrefs.GetString("account_hash");
+				Tap(Field<UIEventListener>(OpenOptionTab<OptionContents03>(2), "m_transfer"));
+				transfer = Only<DataTransferWindow>();
+				Field<UIInput>(transfer, "m_account_id").value = owner.Account;
+				Field<UIInput>(transfer, "m_password").value = "secret2";
+				Tap(Field<UIEventListener>(transfer, "m_ok_button"));
+				FramesUntil(() => UnityEngine.Object.FindObjectsOfType<SystemDialog>().Length == 1 && Field<bool>(Only<SystemDialog>(), "m_tween_finished"), 3000);
+				Tap(Field<UIEventListener>(Only<SystemDialog>(), "m_btn_long"));
+				FramesUntil(() => UnityEngine.Object.FindObjectsOfType<SystemDialog>().Length == 0, 3000);
+				Assert.Equal(LoginUtil.CreateHash("secret1"), hash);
+				Assert.Equal(hash, PlayerPrefs.GetString("account_hash"));
 			}
 			finally
 			{
