@@ -32,7 +32,7 @@ public class DebugAccountDataSave : DebugAccount
 	/// <summary>
 	/// セーブファイルパス
 	/// </summary>
-	private string savePath = Application.persistentDataPath + "/account.txt";
+	private string savePath;
 
 	/// <summary>
 	/// サーバー名をキーにしたPlayerPrefをセーブしたもの
@@ -70,10 +70,12 @@ public class DebugAccountDataSave : DebugAccount
 	/// </summary>
 	private bool is_dialog_opening = false;
 
-	int default_height = Screen.height / 20;
+	int default_height;
 
 	void Awake()
 	{
+		savePath = Application.persistentDataPath + "/account.txt";
+		default_height = Screen.height / 20;
 		m_new_ac_prefix = PlayerPrefs.GetString(NEW_ACCOUNT_PREFIX_KEY);
 		account_ids = new Dictionary<string, string[]>();
 		// Placeholder for the "new account" slot, shared by every server list read from the file;
