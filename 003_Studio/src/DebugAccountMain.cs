@@ -21,6 +21,7 @@ public class DebugAccountMain : SceneObject
 	{
 		// Loads get_url additively alongside this scene.
 		SceneManager.LoadAdditive( "get_url" );
+		m_Proc.Func = RegisterID;
 	}
 	
 	protected override void OnSingletonDestroy()
