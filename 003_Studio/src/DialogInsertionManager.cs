@@ -218,7 +218,7 @@ public class DialogInsertionManager : SingletonBase<DialogInsertionManager>  {
 	IEnumerator ShowSpecialQuest()
 	{
 		if (m_OnInsertionDialogBegins != null) { m_OnInsertionDialogBegins(InsertionDialogType.SpecialQuest, null); }
-		SvQuestSpecial quest = SpecialQuestTrigger.GetValidQuestData();
+		SvQuestSpecial quest = SceneManager.PrevScene.name == "boot" ? SpecialQuestTrigger.GetGuideQuestData() : SpecialQuestTrigger.GetValidQuestData();
 		SpecialQuestTrigger sp_quest_trigger = new SpecialQuestTrigger(quest);
 		while (!sp_quest_trigger.IsDone())
 		{
