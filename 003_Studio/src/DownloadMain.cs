@@ -55,8 +55,6 @@ public class DownloadMain : SingletonBase< DownloadMain > {
 		}
 		PlayerPrefs.DeleteKey( "URL_SCHEME" );
 
-		PlayerPrefs.SetInt( "DOWNLOAD_CONFIRM_NO_MORE", 1 );
-
 		// スリープ時間を記憶して保持しない設定にする
         m_sleep_timeout = Screen.sleepTimeout;
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
