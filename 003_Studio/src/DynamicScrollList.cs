@@ -152,7 +152,7 @@ public class DynamicScrollList : MonoBehaviour
 		if( m_init_position != 0 )
 		{
 			// 初期位置の移動
-			m_scroll_view.SetDragAmount(0.0f, (float)(m_init_position * m_height), false );
+			m_scroll_view.SetDragAmount(0.0f, (float)(m_init_position * m_height) / (m_height * m_max_list - m_panel.height), false );
 
 			m_init_position = 0;
 		}
