@@ -32,7 +32,7 @@ public class CreditWebView : ActionWebView
 		{
 			ButtonCloseDelegate.Invoke();
 		}
-		if (eventClose != null) {
+		else if (eventClose != null) {
 			eventClose();	// 横のメニューを表示
 		}
 	}

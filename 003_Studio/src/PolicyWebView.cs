@@ -30,8 +30,7 @@ public class PolicyWebView : ActionWebView {
 		{
 			ButtonCloseDelegate();
 		}
-		
-		if( eventClose != null ){
+		else if( eventClose != null ){
 			eventClose();
 		}
 	}

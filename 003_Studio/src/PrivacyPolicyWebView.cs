@@ -25,7 +25,7 @@ public class PrivacyPolicyWebView : ActionWebView
 	public override void OnClickWebView(string msg)
 	{
 		if(ButtonCloseDelegate != null) ButtonCloseDelegate.Invoke();
-		if(eventClose != null) eventClose();
+		else if(eventClose != null) eventClose();
 	}
 	
 	bool is_visible = true;
