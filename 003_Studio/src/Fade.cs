@@ -143,6 +143,12 @@ public class Fade : SingletonBase<Fade> {
         if( time <= 0f ) {
             SetColor( destColor );
             m_End = true;
+            m_FadeStart = false;
+            StaticManager.UnlockBackKey();
+            if( m_DoneDelegate != null ) {
+                m_DoneDelegate();
+            }
+            yield break;
         } else {
             m_StartColor = m_Sprite.color;
             m_DestColor = destColor;
