@@ -44,11 +44,13 @@ public class GACostConsume : ResourceConsumeBase
                 this.m_connecting = new ConnectBase();
                 this.m_connecting.Request( GameUseItemRequest.Create( 30 , 0 , 1 ) , ( bool success , ServerWebResponse res ) =>
                 {
-                    // 他の場所から減らされていた場合は反映されず注意
-                    stamina_potion.num -= 1;
+                    if ( success ) {
+                        // 他の場所から減らされていた場合は反映されず注意
+                        stamina_potion.num -= 1;
 
-                    // コストは一時的なデータなので、現在値に最大値を入れておく
-                    UserDataManager.Param.ga_cost = UserDataManager.Param.ga_cost_max;
+                        // コストは一時的なデータなので、現在値に最大値を入れておく
+                        UserDataManager.Param.ga_cost = UserDataManager.Param.ga_cost_max;
+                    }
                     
                     this.EndInstruction( false , 0 );
                 } , false , true , null , null );

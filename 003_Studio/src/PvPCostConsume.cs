@@ -43,11 +43,13 @@ public class PvPCostConsume : ResourceConsumeBase
                 this.m_connecting = new ConnectBase();
                 this.m_connecting.Request( GameUseItemRequest.Create( 9 , 0 , 1 ) , ( bool success , ServerWebResponse res ) =>
                 {
-                    // 他の場所から減らされていた場合は反映されず注意
-                    stamina_potion.num -= 1;
+                    if ( success ) {
+                        // 他の場所から減らされていた場合は反映されず注意
+                        stamina_potion.num -= 1;
 
-                    // PvPコストは一時的なデータなので、現在値に最大値を入れておく
-                    UserDataManager.Param.pvp_cost = UserDataManager.Param.pvp_cost_max;
+                        // PvPコストは一時的なデータなので、現在値に最大値を入れておく
+                        UserDataManager.Param.pvp_cost = UserDataManager.Param.pvp_cost_max;
+                    }
                     
                     // Not consumed, so the caller retries with the refilled cost.
                     this.EndInstruction( false , 0 );

@@ -47,8 +47,10 @@ public class StaminaConsume : ResourceConsumeBase
                 this.m_connecting = new ConnectBase();
                 this.m_connecting.Request( GameUseItemRequest.Create( 8 , 0 , 1 ) , ( bool success , ServerWebResponse res ) =>
                 {
-                    // 他の場所から減らされていた場合は反映されず注意
-                    stamina_potion.num -= 1;
+                    if ( success ) {
+                        // 他の場所から減らされていた場合は反映されず注意
+                        stamina_potion.num -= 1;
+                    }
                     // The refill comes from the item itself, so the sequence reports not consumed
                     // and the caller must retry.
                     this.EndInstruction( false , 0 );

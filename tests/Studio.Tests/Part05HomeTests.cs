@@ -530,6 +530,24 @@ namespace Studio.Tests
 			}
 		}
 
+		/// <summary>Short of grand arena cost with a potion the client counts but the server no longer holds (the test's
+		/// own call): the server refuses its use, and the cost and the count on the screen stay.</summary>
+		[Fact]
+		public void AGrandArenaCostPotionTheServerRefusesRefillsNothing()
+		{
+			var arena = IntoHomePortShortOfPvPCost(out _);
+			arena.GACost = 0;
+			UserDataManager.Param.ga_cost = 0;
+			UserDataManager.Param.ga_cost_max_time = arena.GACostMaxTime;
+			UserDataManager.SetUserItems(new[] { new SvItemData { category = eItemType.EL_GA_COST_POTION, id = 0, num = 1 } });
+			bool? done = null;
+			ResourceConsumeManager.PlayInstruction(ConsumeType.GACost, 1, b => done = b);
+			Tap(UnityEngine.Object.FindObjectsOfType<StaminaRecoveryDialog>().Single().m_potion_button.gameObject);
+			TestBoot.RunUntil(seen => done != null, 600);
+			Assert.Equal(0, UserDataManager.Param.ga_cost);
+			Assert.Equal(1, UserDataManager.GetItemData(eItemType.EL_GA_COST_POTION, 0).num);
+		}
+
 		/// <summary>Short of free gacha points, as a lineup paid in them asks: the notice shows, and once closed the
 		/// sequence reports that nothing was spent.</summary>
 		[Fact]
