@@ -133,10 +133,8 @@ public abstract class GachaPageBase : MonoBehaviour
 		var new_gacha = new List<SvGachaPack>();
 		foreach(var pack in packs)
 		{
-			// A pack is new only if its group id is non-zero and its id was not seen; a pack with
-			// group id 0 goes to the update branch, so its id must already be known or the lookup
-			// throws.
-			if( pack.group_enable_id != 0 && !reference_packs.ContainsKey(pack.id) )
+			// A pack is new if its id was not seen; otherwise it goes to the update branch.
+			if( !reference_packs.ContainsKey(pack.id) )
 			{
 				new_gacha.Add(pack);
 				if( !reference_conts.ContainsKey(pack.group_enable_id) )

@@ -500,6 +500,20 @@ namespace Studio.Tests
 			Assert.NotEqual("GACHA_HAVE_FREE_GACHA", free_label.text);
 		}
 
+		// Job 1: a pack the server newly lists (of no enable group, as the game server sends them)
+		// is added to the paid page when the page is rebuilt from the server's packs.
+		[Fact]
+		public void ARebuildAddsAPackTheServerNewlyLists()
+		{
+			var ui = IntoThePub(TestBoot.IntoHomePort());
+			var premium = Field<GachaPage_Premium>(ui, "m_gacha_premium");
+			var known = premium.Contents.SelectMany(c => c.GachaPack).Distinct().ToList();
+			var first = known.First(p => p.gacha_type == (int)GachaTypeDef.Premium);
+			var added = new SvGachaPack { id = 99, name = "new", banner = first.banner, state_1 = first.state_1, state_2 = first.state_2, gacha_type = first.gacha_type, tab_type = first.tab_type };
+			premium.RebuildGacha(known.Append(added).ToArray(), Field<GachaExecutor>(ui, "m_exec"));
+			Assert.Contains(premium.Contents.SelectMany(c => c.GachaPack), p => p.id == 99);
+		}
+
 		// Job 1: the free page shows the free gacha the game server lists; a draw, confirmed, is
 		// paid in free gacha points through its request, its reveal shows the prize and the prize
 		// is the player's.
