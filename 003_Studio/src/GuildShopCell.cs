@@ -276,7 +276,7 @@ public class GuildShopCell : MonoBehaviour
                     break;
                 }
             }
-            if (m_command.group_id == command.group_id)
+            if (command != null && m_command.group_id == command.group_id)
             {
                 return campaign;
             }
