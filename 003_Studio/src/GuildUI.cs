@@ -323,7 +323,7 @@ public class GuildUI : MonoBehaviour {
 	/// m_is_back is never reset here, so back works once for the life of this screen.
 	/// </summary>
 	void OnClicked_BackScene( GameObject btn ) {
-		if( !m_is_back ) {
+		if( !m_is_back && !m_is_changing ) {
 			m_is_back = true;
 			if( m_proc.Func == null ) {
 				m_current.Close();
