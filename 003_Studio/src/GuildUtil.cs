@@ -56,10 +56,10 @@ public class GuildUtil
 
 	public static SvGuildMember GetLeader(SvGuildMember[] members)
 	{
-		// Where returns an empty array, never null, so with no member in role 1, First throws
-		// instead of returning null.
+		// Where returns an empty array, never null, so the length is checked before First
+		// to return null when no member is in role 1.
 		SvGuildMember[] memberByRollStatus = GuildUtil.GetMemberByRollStatus(members, 1);
-		if (memberByRollStatus != null)
+		if (memberByRollStatus != null && memberByRollStatus.Length > 0)
 		{
 			return LinqWrapper.Linq.First<SvGuildMember>(memberByRollStatus);
 		}
