@@ -127,7 +127,7 @@ public class GvGDefenseSettingWindow : WindowContentBase
 		// player limit, that cell and all later cells lock. With limit 2 and 1 deck elsewhere, the
 		// second cell onward locks.
 		int total = GetDefenseDeckCount() - GetLocationMyDeckCount();
-		int enemy = 0;
+		int enemy = m_member_decks != null ? m_member_decks.Length : 0;
 		for(int i =0;i<m_deck_cell.Length;i++)
 		{
 			if(total >= m_my_deck_limit)
