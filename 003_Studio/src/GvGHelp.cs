@@ -31,8 +31,7 @@ public class GvGHelp : ActionWebView, IClosable
 		{
 			ButtonCloseDelegate();
 		}
-
-		if(eventClose != null)
+		else if(eventClose != null)
 		{
 			eventClose();
 		}
@@ -60,7 +59,7 @@ public class GvGHelp : ActionWebView, IClosable
 	}
 
 	/// <summary>
-	/// Close through the delegate also raises eventClose, so a page message can fire it twice.
+	/// Close through the delegate also raises eventClose, so a page message raises it only through this path.
 	/// </summary>
 	public void Close()
 	{
