@@ -200,6 +200,9 @@ public class GvGMain : SceneObject {
 
 		//データロード
 		connecter.Request( GameGvgMapRequest.Create(), (success, resp) => {
+			if( !success ){
+				return;
+			}
 			var gvg_resp = (GameGvgMapResponse)resp;
 
 			gvg_data_work = new GvGDataWork( gvg_resp );
@@ -210,6 +213,10 @@ public class GvGMain : SceneObject {
 
 		while ( connecter.IsConnecting){
 			yield return null;
+		}
+
+		if( gvg_data_work == null ){
+			yield break;
 		}
 
 		bool back_to_guild = false;
