@@ -74,7 +74,7 @@ public class GvGMapCamera : GameCamera {
 			Vector3 offset = (bounds.max - bounds.min)*0.5f;
 			offset.y	= 0;
 			position= bounds.center - offset;
-			break;
+			return position;
 		}
 		
 		position				= m_camera.ScreenToWorldPoint( position );
