@@ -22,13 +22,13 @@ public class HelpWebView : ActionWebView, IClosable
 	/* 開いているwebViewをクリックした際に呼ばれる */
 	public override void OnClickWebView (string msg)
 	{
-		// The close delegate already calls eventClose through Close, so a click runs eventClose
-		// twice.
+		// The close delegate already calls eventClose through Close, so eventClose is called
+		// here only when there is no close delegate.
 		if(ButtonCloseDelegate != null)
 		{
 			ButtonCloseDelegate.Invoke();
 		}
-		if (eventClose != null) {
+		else if (eventClose != null) {
 			eventClose();	// 横のメニューを表示
 		}
 	}
