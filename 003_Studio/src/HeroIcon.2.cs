@@ -153,7 +153,7 @@ public class HeroIcon : IconBase
     /// 影モード
     /// </summary>
     public bool SilhouetteMode {
-        get { return m_hero_tex.color != Color.black; }
+        get { return m_hero_tex.color == new Color(0.11f, 0.11f, 0.11f, 1f); }
         set {
             if (value) {
                 m_hero_tex.color = new Color(0.11f, 0.11f, 0.11f, 1f);
