@@ -69,11 +69,13 @@ public class HeroListWindowNew : FullWindowBase
 		m_hero_info.mLockButtonDelegate = OnLockButton;
 		m_hero_info.mSellCompleteDelegate = OnSellComp;
 
-		// GetFirstHero returns null when no icon is bound, and hero.UserData would then throw.
+		// GetFirstHero returns null when no icon is bound; nothing is selected then.
 		var hero = m_hero_list.GetFirstHero();
-		m_hero_list.SelectOpt.OnIconClicked(hero);
-		//load HeroinfoContent
-		m_hero_info.Setup(hero.UserData.user_hero_id, true, false, false, CrewSlotClosed);
+		if (hero != null) {
+			m_hero_list.SelectOpt.OnIconClicked(hero);
+			//load HeroinfoContent
+			m_hero_info.Setup(hero.UserData.user_hero_id, true, false, false, CrewSlotClosed);
+		}
 
 		if (m_hero_selected_callback != null) {
 			m_hero_selected_callback();
