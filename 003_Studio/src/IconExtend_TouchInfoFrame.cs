@@ -68,6 +68,11 @@ public class IconExtend_TouchInfoFrame :  IconExtend
 
 	private void OnDestroy()
 	{
+		if ( target_icon != null ) {
+			target_icon.m_touch_listenter.onPress -= OnPress_Button;
+			target_icon.m_touch_listenter.onDrag  -= OnDrag_Button;
+		}
+
 		s_list.Remove ( this );
 
 		// The shared windows live only while at least one icon uses them and are destroyed with
