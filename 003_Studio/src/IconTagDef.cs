@@ -354,8 +354,8 @@ public static partial class IconTagDef
 			case UNIT_TYPE.SHIELD		: result = HT_DEFENSE;		break;
 			case UNIT_TYPE.SWORD		: result = HT_SWORD;		break;
 			case UNIT_TYPE.THIEF		: result = HT_THIEF;		break;
-			// SUPPORT uses HT_CANNON here; HT_SUPPORT is not used anywhere in this method.
-			case UNIT_TYPE.SUPPORT		: result = HT_CANNON;		break;
+			// SUPPORT uses HT_SUPPORT here.
+			case UNIT_TYPE.SUPPORT		: result = HT_SUPPORT;		break;
 			case UNIT_TYPE.NONE			:
 			case UNIT_TYPE.MAX			: result = String.Empty;	break;
 			default						: result = String.Empty;	break;
