@@ -719,10 +719,9 @@ public class LeagueCommonData
                     if (success) {
                         GameGetLeagueRankingResponse cast_response = (GameGetLeagueRankingResponse)response;
 
-                        // Stored under the term selected when the answer arrives, not the term_id
-                        // that was requested; an existing entry is kept.
-                        if (!CacheTerms[SelectedTermID].ExistRankingPlayers(league_id, sort_type)) {
-                            CacheTerms[SelectedTermID].AddRankingPlayers(league_id, sort_type, cast_response.ranking_players);
+                        // Stored under the term_id that was requested; an existing entry is kept.
+                        if (!CacheTerms[term_id].ExistRankingPlayers(league_id, sort_type)) {
+                            CacheTerms[term_id].AddRankingPlayers(league_id, sort_type, cast_response.ranking_players);
                         }
 
                         m_ranking_parts.UpdateParts();
@@ -764,8 +763,9 @@ public class LeagueCommonData
     // リーグプレイヤー情報を取得する
     public void GetLeaguePlayerInfoData(SvLeagueRankingPlayer player, int league_id)
     {
+        int term_id = SelectedTermID;
         m_Connector.Request(
-                GameGetLeaguePlayerInfoRequest.Create(m_req_league_type, player.user_id, SelectedTermID),
+                GameGetLeaguePlayerInfoRequest.Create(m_req_league_type, player.user_id, term_id),
                 (bool success, ServerWebResponse response) => {
                     if (this == null) {
                         // 呼び出されたのがウィンドウクローズ後で色々破棄されてたら無視
@@ -777,8 +777,8 @@ public class LeagueCommonData
 
                         // Keeps the first stored answer, but the fresh one is still what gets
                         // shown.
-                        if (!CacheTerms[SelectedTermID].ExistPlayerInfo(league_id, player.user_id)) {
-                            CacheTerms[SelectedTermID].AddPlayerInfo(league_id, player.user_id, cast_response);
+                        if (!CacheTerms[term_id].ExistPlayerInfo(league_id, player.user_id)) {
+                            CacheTerms[term_id].AddPlayerInfo(league_id, player.user_id, cast_response);
                         }
 
                         LeagueRankingPlayerInfo.Create(this, player, league_id, cast_response);
