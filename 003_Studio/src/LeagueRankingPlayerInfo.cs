@@ -307,7 +307,7 @@ public class LeagueRankingPlayerInfo : WindowContentBase
 				string text;
 
 				// 登録あり.
-				if (i < history.Length)
+				if (history != null && i < history.Length)
 				{
 					// シーズン履歴.
 					var sv = history[i];
