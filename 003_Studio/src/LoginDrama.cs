@@ -21,12 +21,13 @@ public class LoginDrama
         return UserDataManager.HasLoginDrama;
     }
     /// <summary>
-    /// Waits until the server returns a non-empty scene name. If the request fails or returns an
-    /// empty name, this loop never ends, so callers should only start it after Check returns true.
+    /// Waits until the server answers the scene name request. If the request fails or returns an
+    /// empty name, the name stays empty, so callers should only start it after Check returns true.
     /// </summary>
     public IEnumerator GetDramaName()
     {
         ConnectBase _conn = new ConnectBase();
+        bool requestDone = false;
         _conn.Request(GameGetLoginDramaRequest.Create(), delegate(bool success, ServerWebResponse resp)
         {
             if (success)
@@ -34,8 +35,9 @@ public class LoginDrama
                 GameGetLoginDramaResponse gameGetLoginDramaResponse = (GameGetLoginDramaResponse)((object)resp);
                 this.drama_name = gameGetLoginDramaResponse.drama_name;
             }
+            requestDone = true;
         }, false, true, null, null);
-        while (string.IsNullOrEmpty(this.drama_name))
+        while (!requestDone)
         {
             yield return null;
         }

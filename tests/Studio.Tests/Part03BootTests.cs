@@ -155,6 +155,21 @@ namespace Studio.Tests
 			Assert.Null(player.LoginDrama);
 		}
 
+		// ... and one gone when the home port asks for it (seen meanwhile: the test's own call once the home port's
+		// player data holds the flag): the server names none and the queue goes on.
+		[Fact]
+		public void ALoginDramaGoneWhenTheHomePortAsksLetsTheQueueGoOn()
+		{
+			var player = TestBoot.IntoHomePort();
+			player.LoginDrama = "login_drama";
+			Host.Reset();
+			TestBoot.RunUntil(seen => seen.Contains("sim") && !SceneManager.IsConnecting && UserDataManager.HasLoginDrama, 12000);
+			player.LoginDrama = null;
+			TestBoot.RunUntil(seen => SingletonBase<DialogInsertionManager>.Instance.IsAnyDialogActive, 3000);
+			TestBoot.RunUntil(seen => !SingletonBase<DialogInsertionManager>.Instance.IsAnyDialogActive, 600);
+			Assert.False(SingletonBase<DialogInsertionManager>.Instance.IsAnyDialogActive);
+		}
+
 		// Job 6: a launch link that the native side stored (the test's own call on the AtomHandler
 		// stand-in) is claimed from the start once the home port plays: the reward dialog shows, the
 		// server gives its present and the link is erased. The app resumed with the same link claims it
