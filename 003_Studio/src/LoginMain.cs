@@ -116,7 +116,10 @@ public class LoginMain : SingletonBase< LoginMain >
 					, loginInfo.carrier
 					, DeviceInfoManager.Instance.GetAll()
 				)
-			, CallbackRegister, false );
+			, CallbackRegister, false, true,
+				// As for the login below, Error() shows the only dialog.
+				(response) => { return true; },
+				(response) => { return true; } );
 
 			m_Proc.Func = null;
 		}
@@ -245,6 +248,12 @@ public class LoginMain : SingletonBase< LoginMain >
 				} } );
 
 			m_Proc.Func = new Action( Login );
+		}
+		else
+		{
+			// Kept for Error(), which reads its exception for the dialog.
+			m_Response = response;
+			m_Proc.Func = new Action( Error );
 		}
 	}
 
