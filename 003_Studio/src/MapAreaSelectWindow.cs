@@ -46,7 +46,7 @@ public class MapAreaSelectWindow : WindowContentBase {
 			int i = 0;
 			foreach( UIEventListener button in m_button_start )
 			{
-				if(go.GetInstanceID() == button.gameObject.GetInstanceID())
+				if(button != null && go.GetInstanceID() == button.gameObject.GetInstanceID())
 				{
 					SeManager.PlaySelect();
 
