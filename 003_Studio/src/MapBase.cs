@@ -806,7 +806,7 @@ public class MapBase : MonoBehaviour
 			// Slots 0 to 2 always hold gold, food and CP. Other rewards fill from slot 3 onward,
 			// so slots for merged kinds stay null at the end; the total loop below skips those
 			// nulls.
-			SvItemData[] items = new SvItemData[rewards.Length + 3];
+			SvItemData[] items = new SvItemData[(rewards != null ? rewards.Length : 0) + 3];
 			long[] heroids = new long[crews.Length];
 			for(int i = 0; i < crews.Length; ++i) {
 				heroids[i] = crews[i].crew_id;
