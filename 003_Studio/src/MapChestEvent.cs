@@ -41,14 +41,23 @@ public class MapChestEvent : MapBase
         {
             DialogInsertionManager.Instance.EvalInsertion(InsertionPlaceDef.MAP_EVENT, new InsertionDialogType[] { InsertionDialogType.CpShopOffer, InsertionDialogType.SpecialQuest });
         }
-        // A handler is added on every call and never removed, so repeated calls stack handlers.
-        DialogInsertionManager.Instance.eventFinished += (InsertionDialogType type, object arg) => {
-            if (type == InsertionDialogType.SpecialQuest)
-            {
-                var param = (SpecialQuestTrigger) arg;
-                OpenSpecialQuest(param.QuestData.id);
-            }
-        };
+        // The handler is removed before it is added, so repeated calls keep a single handler.
+        DialogInsertionManager.Instance.eventFinished -= OnInsertionFinished;
+        DialogInsertionManager.Instance.eventFinished += OnInsertionFinished;
+    }
+
+    private void OnInsertionFinished(InsertionDialogType type, object arg)
+    {
+        if (this == null)
+        {
+            DialogInsertionManager.Instance.eventFinished -= OnInsertionFinished;
+            return;
+        }
+        if (type == InsertionDialogType.SpecialQuest)
+        {
+            var param = (SpecialQuestTrigger) arg;
+            OpenSpecialQuest(param.QuestData.id);
+        }
     }
     
     private void OpenSpecialQuest(int sp_quest_id)
@@ -357,6 +366,7 @@ public class MapChestEvent : MapBase
                             }
 
                             SvCampaignData rush;
+                            is_rush = false;
                             if(CampaignUtil.HasCampaign(out rush, CampaignTypeDef.CHEST_EVENT_RUSH, m_area[0].GetId(), (int)HubConnectorDataTypeDef.TREAZURE_CHEST_GAUGE, 0))
                             {
                                 if(CampaignUtil.IsCampaignValid(rush, m_area[0].GetId(), (int)HubConnectorDataTypeDef.TREAZURE_CHEST_GAUGE, 0))

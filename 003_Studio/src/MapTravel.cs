@@ -23,16 +23,24 @@ public class MapTravel : MapBase
 		}
 
 		// ダイアログに差し込む為のスペシャルクエストは、ダイアログを非表示にしたタイミングで購入完了
-		DialogInsertionManager.Instance.eventFinished += (InsertionDialogType type ,object arg)=>
+		DialogInsertionManager.Instance.eventFinished -= OnInsertionFinished;
+		DialogInsertionManager.Instance.eventFinished += OnInsertionFinished;
+	}
+
+	private void OnInsertionFinished(InsertionDialogType type ,object arg)
+	{
+		if(this == null)
 		{
-			if(type == InsertionDialogType.SpecialQuest)
-			{
-				// The cast assumes SpecialQuest insertions always carry a SpecialQuestTrigger
-				// argument.
-				SpecialQuestTrigger data = (SpecialQuestTrigger)arg;
-				OpenSpecialQuest(data.QuestData.id);
-			}
-		};
+			DialogInsertionManager.Instance.eventFinished -= OnInsertionFinished;
+			return;
+		}
+		if(type == InsertionDialogType.SpecialQuest)
+		{
+			// The cast assumes SpecialQuest insertions always carry a SpecialQuestTrigger
+			// argument.
+			SpecialQuestTrigger data = (SpecialQuestTrigger)arg;
+			OpenSpecialQuest(data.QuestData.id);
+		}
 	}
 
 	//==================================================================================================
