@@ -142,6 +142,7 @@ public class MapQuestList : MonoBehaviour
 			// Enough keys already owned, so no purchase is offered.
 			if (m_buy_key_num == 0) 
 			{
+				Close( MapQuestWindowResponse.Reply.StartRTS );
 				OpenSortieSelect();
 			} 
 			else 
