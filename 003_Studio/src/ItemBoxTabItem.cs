@@ -364,7 +364,7 @@ public class ItemBoxTabItem : ItemBoxTab
 						SimMain.ChangeSceneFromSim("second_map", SceneManager.Type.Object, true, true, true, true, true, true);
 						break;
 					case 8:
-						SimMain.ChangeSceneFromSim("second_hard_map", SceneManager.Type.Object, true, true, true, true, true, true);
+						SimMain.ChangeSceneFromSim("hard_second_map", SceneManager.Type.Object, true, true, true, true, true, true);
 						break;
 				}
 				break;

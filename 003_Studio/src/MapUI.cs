@@ -575,9 +575,7 @@ public class MapUI : MonoBehaviour
 			{
 			case 7:
 				{
-					// Scene name differs in word order from the "hard_second_map" used in
-					// OnClickMapButton.
-					SceneManager.ChangeScene("second_hard_map", SceneManager.Type.Object, true, true, false);
+					SceneManager.ChangeScene("hard_second_map", SceneManager.Type.Object, true, true, false);
 					break;
 				}
 

@@ -378,7 +378,7 @@ public class SimMainUI : MonoBehaviour
 				SimMain.ChangeSceneFromSim ("second_map", SceneManager.Type.Object, true, true, true, true, true, true);
 				break;
 			case 8:
-				SimMain.ChangeSceneFromSim ("second_hard_map", SceneManager.Type.Object, true, true, true, true, true, true);
+				SimMain.ChangeSceneFromSim ("hard_second_map", SceneManager.Type.Object, true, true, true, true, true, true);
 				break;
 			default :
 				SimMain.ChangeSceneFromSim( "map", SceneManager.Type.Object, true, true, true, true, true, true );

@@ -665,7 +665,7 @@ namespace Studio.Tests
 			Assert.IsType<MapSecond>(map.m_map_func);
 			TestBoot.RunUntil(seen => map.m_map_ui.m_mode_change_button.onClick != null && !map.IsProcExec(), 600);
 			Tap(map.m_map_ui.m_mode_change_button.gameObject);
-			map = IntoMap("second_hard_map");
+			map = IntoMap("hard_second_map");
 			Assert.IsType<MapHardSecond>(map.m_map_func);
 			// Its area window lists its area; paged left, the first hard chart's, whose cell opens that chart, whose area
 			// window lists its area and, paged right, jumps to the second hard chart again.
