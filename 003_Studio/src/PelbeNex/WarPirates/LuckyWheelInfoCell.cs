@@ -268,6 +268,10 @@ namespace PelbeNex.WarPirates{
 			}
 			
 			GameLuckywheelResultBoardResponse t_resp = resp as GameLuckywheelResultBoardResponse;
+			if (!success || t_resp == null)
+			{
+				return;
+			}
 
 			SetResultBoardNameList(t_resp.resultBoardNameList);
 			SetResultBoardResultIconList(t_resp.resultBoardList);
