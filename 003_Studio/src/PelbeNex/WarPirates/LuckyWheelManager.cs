@@ -262,8 +262,8 @@ public class LuckyWheelManager : MonoBehaviour {
 			InitItem();
 			InitInfoUI();
             gameInfoUI.SynPastWinnerInfoformServer();
-            // Only LuckywheelDataResponse leaves this state. A failed request leaves the wheel
-            // here.
+            // Only LuckywheelDataResponse leaves this state. A failed request closes the wheel
+            // in GameInit, so opening it again asks anew.
             gameState = GameState.GameNetworkConnecting;
 			break;
 		case GameState.WaitingBegin:
@@ -684,7 +684,14 @@ public class LuckyWheelManager : MonoBehaviour {
 	void LuckywheelDataResponse(bool success, ServerWebResponse resp)
 	{
         if (!success)
+        {
+            if (gameState == GameState.GameNetworkConnecting)
+            {
+                gameState = GameState.GameInit;
+                gameObject.SetActive(false);
+            }
 			return;
+        }
         GameLuckywheelInitResponse d = resp as GameLuckywheelInitResponse;
 		playOnceCost = d.playOnceCost;
 		playTenTimesCost = d.playTenCost;
@@ -725,7 +732,14 @@ public class LuckyWheelManager : MonoBehaviour {
     void LuckyWheelResultResponse(bool success, ServerWebResponse resp)
     {
         if (!success)
+        {
+            playLocker = false;
+            isFirstTempNowItem = true;
+            gameState = GameState.WaitingBegin;
+            SystemFunction.ShowIndicator(false, Spinner.Msg.Connecting);
+            SetButtonState(true);
             return;
+        }
 
         GameLuckywheelResultResponse d = resp as GameLuckywheelResultResponse;
         List<int> resultList = new List<int>();
