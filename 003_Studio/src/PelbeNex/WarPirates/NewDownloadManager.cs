@@ -101,8 +101,8 @@ namespace PelbeNex.WarPirates
 
 		// Use this for initialization
 		void Start () {
-			// Calls the coroutine by name; the float argument goes to a method that takes none.
-			StartCoroutine("SynAssetbundleDownloadData",0.2f);
+			// Calls the coroutine by name; the method takes no arguments.
+			StartCoroutine("SynAssetbundleDownloadData");
 		}
 
 		public void UpdateButtonState (){
