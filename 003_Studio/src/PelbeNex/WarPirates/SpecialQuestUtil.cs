@@ -255,8 +255,8 @@ public class GachaNewUI : GachaUI
 	protected override void Awake()
 	{
 		base.Awake();
-        // In the tutorial the wheel is never created, so a wheel button click then would hit a
-        // null.
+        // In the tutorial the wheel is not created here; a wheel button click creates it when
+        // needed.
         if (!TutorialManager.IsTutorial)
 		luckyWheel = UIManager.Create("Assets/Resources/Caldeza/WarPirates/Prefab/LuckyWheel.prefab", PANEL_TYPE.UI_DIALOG);
 		m_gacha_luckyWheel_Btn.onClick = OnClicked_LuckyWheel;
@@ -313,6 +313,8 @@ public class GachaNewUI : GachaUI
 
 	private void OnClicked_LuckyWheel(GameObject btn)
 	{
+		if (luckyWheel == null)
+			luckyWheel = UIManager.Create("Assets/Resources/Caldeza/WarPirates/Prefab/LuckyWheel.prefab", PANEL_TYPE.UI_DIALOG);
 		luckyWheel.SetActive(true);
 	}
 
