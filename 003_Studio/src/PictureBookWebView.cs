@@ -26,13 +26,12 @@ public class PictureBookWebView : ActionWebView {
 
 	public override void OnClickWebView( string msg )
 	{
-		// The close delegate already calls eventClose, so this path runs eventClose twice.
+		// The close delegate already calls eventClose, so it is called here only without one.
 		if( ButtonCloseDelegate != null )
 		{
 			ButtonCloseDelegate();
 		}
-			
-		if( eventClose != null )
+		else if( eventClose != null )
 		{
 			eventClose();
 		}
