@@ -70,7 +70,7 @@ public class PictureExplanation : MonoBehaviour
 	{
         // Any earlier set is unloaded first so its bundles are released before the new paths take
         // their place.
-        if (m_pict_paths != null) { Unload(); m_ui_textures.Clear(); }
+        if (m_pict_paths != null) { Unload(); m_ui_textures.Clear(); m_indices.Clear(); }
         for (int i = 0; i < paths.Length; ++i)
         {
             // Prefixes the caller's array in place, so the strings passed in are changed.
@@ -98,10 +98,16 @@ public class PictureExplanation : MonoBehaviour
     private void Apply()
     {
 		UITexture tex = original.GetComponent<UITexture>();
-        // Only the first path is shown, in the existing texture; m_ui_textures ends up holding a
-        // single entry.
-        tex.mainTexture = ResourceLoader.Load(m_pict_paths[0]) as Texture2D;
-        m_ui_textures.Add(tex);
+        // The first path uses the existing texture; each further path gets a copy in the grid,
+        // and every page's index is recorded by its object's instance ID.
+        for (int i = 0; i < m_pict_paths.Length; ++i)
+        {
+            UITexture page = (i == 0) ? tex : NGUITools.AddChild(grid.gameObject, original.gameObject).GetComponent<UITexture>();
+            page.mainTexture = ResourceLoader.Load(m_pict_paths[i]) as Texture2D;
+            m_ui_textures.Add(page);
+            m_indices[page.gameObject.GetInstanceID()] = i;
+        }
+        grid.Reposition();
 
 		StartCoroutine(this.WaitForTapInterval());
 	}

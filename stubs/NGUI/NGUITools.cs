@@ -15,6 +15,19 @@ public static class NGUITools
 		return null;
 	}
 
+	/// <summary>A copy of the prefab under the parent, at its origin and on its layer.</summary>
+	public static GameObject AddChild(GameObject parent, GameObject prefab)
+	{
+		GameObject go = Object.Instantiate(prefab);
+		Transform t = go.transform;
+		t.parent = parent.transform;
+		t.localPosition = Vector3.zero;
+		t.localRotation = Quaternion.identity;
+		t.localScale = Vector3.one;
+		go.layer = parent.layer;
+		return go;
+	}
+
 	public static void SetLayer(GameObject go, int layer)
 	{
 		go.layer = layer;
