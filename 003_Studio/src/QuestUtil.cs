@@ -673,13 +673,18 @@ public class QuestUtil
 			SceneManager.ChangeScene(SceneUtil.GetSceneChangeParam(Scene.travel_map));
 
 		} else if (mData.is_hard_mode == 1) {
-			// Unlike JumpArea, there is no fallback here, so an area absent from both series
-			// passes Scene.None to ChangeScene.
+			// As in JumpArea, an area absent from both series falls back to the normal map scene.
 			Scene map = FindMapSceneByAreaId(mData.area_id, (int)QUEST_TYPE.MAIN_H, (int)QUEST_TYPE.SUB_2_H);
+			if (map == Scene.None) {
+				map = Scene.map;
+			}
 			SceneManager.ChangeScene(SceneUtil.GetSceneChangeParam(map));
 
 		} else {
 			Scene map = FindMapSceneByAreaId(mData.area_id, (int)QUEST_TYPE.MAIN_N, (int)QUEST_TYPE.SUB_2_N);
+			if (map == Scene.None) {
+				map = Scene.map;
+			}
 			SceneManager.ChangeScene(SceneUtil.GetSceneChangeParam(map));
 		}
 	}
