@@ -113,6 +113,8 @@ public class RankingCell : OpenAjustCell
 
     bool m_can_strech = false;
 
+    int m_party_request_serial = 0;
+
     class BgSpriteName
     {
         public const string Normal = "log_mail_bg_02";
@@ -130,6 +132,7 @@ public class RankingCell : OpenAjustCell
         }
 
         base.Open();
+        m_party_request_serial++;
 
         //OpenしたのでどのCellがOpenしたかを登録しておく
 		m_window.OpenStrechCellIndex = m_index;
@@ -164,8 +167,13 @@ public class RankingCell : OpenAjustCell
             {
                 // The callback reads the cache again by user_id, so it shows the party even if the
                 // batch held other users as well.
+                int serial = m_party_request_serial;
                 m_window.GetPvPPartyData(request_user_ids, () =>
                                          {
+                    if (this == null || serial != m_party_request_serial || m_user_ranking_data.user_id != user_id)
+                    {
+                        return;
+                    }
                     CreateShipIcon(party_cache.GetPvPParty(user_id));
                 });
             }
@@ -180,6 +188,7 @@ public class RankingCell : OpenAjustCell
     {
         m_window.OpenStrechCellIndex = -1; 
 
+        m_party_request_serial++;
         base.Close();
         DestroyShipIcon();
     }
