@@ -872,7 +872,7 @@ public partial class RankingWindow : MonoBehaviour, IClosable
                 m_reward_info.m_rank.text = Localization.Get("RANKING_INFO_RANK_NO_SUBMIT");
             }
             m_reward_info.m_reward_duraration.text = TimeUtil.GetDateTime(StartRewardTime, isUtc: true).ToString("yyyy/M/d H:mm") + "～" + TimeUtil.GetDateTime(EndRewardTime, isUtc: true).ToString("yyyy/M/d H:mm");
-            if (Rewards.Length > 0)
+            if (ExistRewardRanking)
             {
                 if (m_reward_cell_prefab == null)
                 {
