@@ -58,15 +58,21 @@ public class RedistAgeWindow : WindowContentBase
 	
 	private void OnClicked(GameObject go)
 	{
+		int year, month;
+		if(!int.TryParse(m_input_year.value, out year) || !int.TryParse(m_input_month.value, out month))
+			return;
 		m_response = WindowResponse.Reply.Accept;
 		Close();
 	}
 
 	public override void Close()
 	{
-		// int.Parse throws on empty or non-numeric input, which would skip base.Close.
+		// int.TryParse leaves 0 on empty or non-numeric input, so base.Close always runs.
+		int year, month;
+		int.TryParse(m_input_year.value, out year);
+		int.TryParse(m_input_month.value, out month);
 		if(m_closed != null)
-			m_closed(m_response, int.Parse(m_input_year.value),int.Parse(m_input_month.value));
+			m_closed(m_response, year, month);
 		base.Close();
 	}
 }

@@ -288,8 +288,14 @@ namespace Studio.Tests
 			new IapPurchaseFacade("cp_100", ok => bought = ok);
 			Until(() => Shown<RedistAgeWindow>() != null, "no age asked");
 			var age = Shown<RedistAgeWindow>();
-			Field<UIInput>(age, "m_input_year").value = (DateTime.UtcNow.Year - 30).ToString();
 			var ok = Field<UIEventListener>(age, "m_button");
+			// An emptied year is not taken: the age stays asked and nothing is bought.
+			Field<UIInput>(age, "m_input_year").value = "";
+			ok.onClick(ok.gameObject);
+			Host.Frame();
+			Assert.Same(age, Shown<RedistAgeWindow>());
+			Assert.Null(bought);
+			Field<UIInput>(age, "m_input_year").value = (DateTime.UtcNow.Year - 30).ToString();
 			ok.onClick(ok.gameObject);
 			Until(() => bought != null, "the purchase never ended");
 			Assert.False(bought);
