@@ -245,7 +245,7 @@ public class ScoutUI : PubShopUIBase
 				break;
 
 				case ScoutCategoryDef.Crew:
-				break;
+					return;
 
 				case ScoutCategoryDef.Item: {
 					m_item_window.SetItem( pre.ItemType, pre.ItemId, pre.Num, true );
