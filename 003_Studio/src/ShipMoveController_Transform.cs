@@ -150,6 +150,7 @@ public class ShipMoveController_Transform : ShipMoveController
 		if ( IsArrived( dir ) )
 		{
 			Stop();
+			return;
 		}
 
 		//時間に合わせて動くように調整
