@@ -61,7 +61,7 @@ public class SimMainObjListCell : MonoBehaviour
 		if( obj_id > 0 )
 		{
 			// Data is only looked up for obj_id > 0. With 0 or less every record stays null, and
-			// SetName, SetHP and SetEffValue dereference them without checks.
+			// SetName, SetHP and SetEffValue skip what they cannot fill.
 			obj_data		= BaseDataManager.GetSvShipObjectData( obj_id );
 			obj_level_data	= BaseDataManager.GetSvShipObjectLevelData( obj_id, ship_level );
 			cl_obj_data		= DataTableManager.GetData<ClShipObjectData>( obj_id );
@@ -116,9 +116,9 @@ public class SimMainObjListCell : MonoBehaviour
 	// -----------------------------------------------------------------
 	private void SetName( SvShipObjectData obj_data )
 	{
-		if( m_obj_name != null )
+		if( m_obj_name != null && obj_data != null )
 		{
-			// Only the label is null-checked here, so obj_data must be non-null.
+			// The name is left as is when no server data was loaded.
 			m_obj_name.text = obj_data.obj_name;
 		}
 	}
@@ -133,8 +133,13 @@ public class SimMainObjListCell : MonoBehaviour
 
 	private void SetHP( SvShipObjectLevelData obj_level_data )
 	{
-		m_hp_title.text = Localization.Get( "SHIP_OBJ_HP" );
-		m_hp_txt.text = obj_level_data.hp.ToString();
+		m_hp_title.gameObject.SetActive( ( obj_level_data != null ) );
+		m_hp_txt.gameObject.SetActive( ( obj_level_data != null ) );
+		if( obj_level_data != null )
+		{
+			m_hp_title.text = Localization.Get( "SHIP_OBJ_HP" );
+			m_hp_txt.text = obj_level_data.hp.ToString();
+		}
 	}
 
 	private void SetEffValue( ClShipObjectData cl_obj_data, SvShipObjectLevelData obj_level_data, int ship_level, int ship_id )
@@ -145,9 +150,10 @@ public class SimMainObjListCell : MonoBehaviour
 		bool is_eff_value = false;
 		// Only offensive, trap and resource facilities show an effect row. All other types hide
 		// both the title and the value.
-		if( cl_obj_data.ship_obj_type == SHIP_OBJ_TYPE.OFFENSIVE ||
+		if( cl_obj_data != null &&
+			( cl_obj_data.ship_obj_type == SHIP_OBJ_TYPE.OFFENSIVE ||
 			cl_obj_data.ship_obj_type == SHIP_OBJ_TYPE.TRAP ||
-			cl_obj_data.ship_obj_type == SHIP_OBJ_TYPE.RESOURCE ) 
+			cl_obj_data.ship_obj_type == SHIP_OBJ_TYPE.RESOURCE ) ) 
 		{
 			is_eff_value = true;
 		}
