@@ -31,8 +31,8 @@ public class SimSerifBalloon : TalkBox
     private void CalcDepth()
     {
         // Each new balloon shifts its widget depths above the last balloon shown, so newer
-        // balloons draw on top. The shift adds up across repeated Begin calls on the same object.
-        if (s_prev_balloon != null)
+        // balloons draw on top. A balloon that is already the last one shown keeps its depths.
+        if (s_prev_balloon != null && s_prev_balloon != gameObject)
         {
             int depth = NGUITools.CalculateNextDepth(s_prev_balloon);
             UIWidget[] widgets = gameObject.GetComponentsInChildren<UIWidget>();
