@@ -744,6 +744,7 @@ public class SortieSelectWindow : WindowContentBase
 							(bool success, ServerWebResponse resp) =>
 							{
 								if( this == null ) return;
+								if( success == false ) return;
 								// 記録する
 								SortieSelect.RestrictOneHero (selected_ships);
 								SaveShips( selected_ships.ToArray() );
@@ -794,8 +795,9 @@ public class SortieSelectWindow : WindowContentBase
 		{
 			ResourceConsumeManager.PlayInstruction( ConsumeType.Stamina, CampaignUtil.GetCost( QuestUtil.GetLastBaseQuest().stamina_cost, CampaignTypeDef.QUEST_REQ_STAMINA_RATE, QuestUtil.GetLastAreaId(), QuestUtil.GetLastQuestType(), QuestUtil.GetLastQuestId() ), ( b ) =>
 			{
-				// The helper window opens whatever b is after the stamina instruction. Index -1
+				// The helper window opens only when the stamina instruction succeeds. Index -1
 				// means it was cancelled.
+				if( b == false ) return;
 				SortieHelperWindow.Open( m_friend, m_friend_index, m_is_guild_chain, (int index) =>
 				{
 					if( index == -1 )

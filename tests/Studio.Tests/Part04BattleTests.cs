@@ -251,6 +251,33 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
+		// Job 1 short of the quest's stamina (the test's own call: spent, as the client last heard it):
+		// the start button's recovery dialog cancelled, no helper is offered and no battle starts.
+		[Fact]
+		public void ASortieShortOfStaminaWhoseRecoveryIsCancelledOffersNoHelper()
+		{
+			var player = TestBoot.IntoHomePort();
+			player.IngameTutorial = -1;
+			SingletonBase<TutorialManager>.Instance.ForceSuspendTutorial();
+			player.Home.Stamina = 0;
+			UserDataManager.Param.stamina = 0;
+			UserDataManager.Param.stamina_max_time = player.Home.StaminaMaxTime;
+			QuestUtil.SetLastQuest(1);
+			BtlStart.SortieSelect(QuestUtil.GetLastBaseQuest().max_sortie, () => BtlStart.StartQuestBattle(1));
+			FramesUntil(() => SortieSelectWindow.Instance != null);
+			SortieSelectWindow window = SortieSelectWindow.Instance;
+			FramesUntil(() => typeof(SortieSelectWindow).GetField("m_friend", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(window) != null);
+			AutoSelect(window);
+			Tap(window, "m_start_button");
+			UnityEngine.Object.FindObjectsOfType<StaminaRecoveryDialog>().Single().m_cancel_button.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+			for (int i = 0; i < 30; i++) {
+				Host.Frame();
+			}
+			Assert.Empty(UnityEngine.Object.FindObjectsOfType<SortieHelperWindow>());
+			Assert.Same(window, SortieSelectWindow.Instance);
+			Host.Reset();
+		}
+
 		// The awakening quest (quest 15, type 4, its awaken_hero_personal_id the leader's person; clearing quest 2
 		// opens it on the first chart's second hub), started from its hub and won (the test's own calls: quests 1
 		// and 2 cleared, the leader and its ship strong enough for the quest's fleet): the server awakens the hero
