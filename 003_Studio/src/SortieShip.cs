@@ -132,6 +132,7 @@ public class SortieShip : IconBase
 			// The same hero is still assigned, so the current icon is kept rather than rebuilt.
 			if( m_sv_hero_data.user_hero_id == soldier[0].hero.user_hero_id )
 			{
+				SetTypeBonus();
 				return;
 			}
 			Destroy(m_hero_icon.transform.gameObject);
