@@ -167,6 +167,9 @@ public class StaminaRecoveryDialog : WindowContentBase {
 	protected override void OnOpend ()
 	{
 		base.OnOpend ();
+		if (m_opened != null) {
+			m_opened ();
+		}
 	}
 
 	protected override void OnClosed ()
