@@ -19,9 +19,12 @@ public class TutorialGameSummary_ShowTutorialIntoEnd
 		
 		// tips:これを実行したら達成報酬を処理して見かけ上報酬を受け取れなくなった。
 		m_Connector.Request(GameGetUserAchievementRequest.Create(), (success, response) =>{
-			// The success flag is not checked, so this relies on the response being a filled
+			// Nothing is done unless the request succeeded and returned a
 			// GameGetUserAchievementResponse.
 			var user_achi_data = response as GameGetUserAchievementResponse;
+			if( !success || user_achi_data == null ){
+				return;
+			}
 
 			var user_achi = System.Array.Find( user_achi_data.achievements, o => o.achievement_id == 1 );
 			if( user_achi != null ){
