@@ -131,7 +131,10 @@ public class TutorialJobChange : TutorialPhaseSequenceBase
 		SimBuilding building = null;
 		foreach (SimBuilding b in SimBuildingManager.m_sim_building)
 		{
-			// No null check on the entries here, unlike Init_focus.
+			// Empty entries are skipped, as in Init_focus.
+			if (b == null)
+				continue;
+
 			if( (SIM_BUILDING_TYPE)b.m_sim_building_type == SIM_BUILDING_TYPE.TRAINING )
 			{
 				building = b;

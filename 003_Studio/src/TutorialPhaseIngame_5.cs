@@ -102,6 +102,7 @@ public class TutorialTreatCrew1 : TutorialPhaseSequenceBase
 		SimBuilding[] buf = SimBuildingManager.m_sim_building.ToArray();
 		foreach (var buil in buf)
 		{
+			if (buil == null) continue;
 			// Only the first building of type 3 is used; if there is none the step keeps retrying
 			// every frame.
 			if (buil.m_sim_building_type == 3)
