@@ -688,13 +688,13 @@ public class TutorialManager : SingletonBase<TutorialManager>
 	//--------------------------------------------------------------------------------------------------------------
 	public static void SetProgress_Ingame(TutorialIngameDef[] phase)
     {
-        TutorialIngameDef full_phase = TutorialIngameDef.None;
+        long full_phase = 0;
         foreach(TutorialIngameDef def in phase)
         {
-			// Flags enum values are OR-ed into a mask; an empty array gives None.
-			full_phase |= def;
+			// Each value n sets bit 1 << n in the mask; an empty array gives 0.
+			full_phase |= 0x1L << (int)def;
         }
-        SetProgress_Ingame((long)full_phase);
+        SetProgress_Ingame(full_phase);
     }
 
 	//--------------------------------------------------------------------------------------------------------------
