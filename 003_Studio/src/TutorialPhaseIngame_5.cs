@@ -171,7 +171,7 @@ public class TutorialTreatCrew1 : TutorialPhaseSequenceBase
 		// Circle and arrow are destroyed before the click is forwarded, so they no longer cover
 		// the hero list it opens.
 		GameObject.Destroy(m_circle.gameObject);
-		GameObject.Destroy(m_arrow.gameObject);
+		if (m_arrow != null) GameObject.Destroy(m_arrow.gameObject);
 
 		go.SendMessage("OnClick");
 		m_proc.FuncExec = Wait_list;
@@ -496,8 +496,8 @@ public class TutorialTreatCrew2 : TutorialPhaseSequenceBase
 			// HERO_LIST ボタン
 			var heroIcon = m_sim_main.GetIconManager.GetIcon(SIM_ICON_TYPE.HERO_LIST);
 			heroIcon.gameObject.SendMessage("OnClick");
-			// The timer is only created here, so Wait_hero_list relies on it having been set when
-			// the list was already open.
+			// The timer is only created here; Wait_hero_list skips the delay when the list was
+			// already open.
 			m_timer = new TimeCounter(0.5f);
 		}
 
@@ -506,7 +506,7 @@ public class TutorialTreatCrew2 : TutorialPhaseSequenceBase
 
 	private void Wait_hero_list()
 	{
-		if (!m_timer.IsReached) return;
+		if (m_timer != null && !m_timer.IsReached) return;
 		if (m_sim_main.GetSimUI.m_hero_list_new.UseHeroList.SelectOpt.m_selected_heros.Count == 0) return;
 
 		m_timer = new TimeCounter(0.5f);
