@@ -190,6 +190,15 @@ public class TutorialSimResourceShip : TutorialPhaseSequenceBase
 			CreateTutorial();
 			
 			SelectTabItemPart item = GetGoldShipButton();
+			if(item == null)
+			{
+				// No gold resource ship is listed, so the step ends here.
+				GameObject.Destroy(m_tutorial.m_arrow.gameObject);
+				GameObject.Destroy(m_tutorial.m_focus.gameObject);
+				m_proc.Func = null;
+				m_done = true;
+				return;
+			}
 			UISprite sp = item.BG;
 			Bounds b = sp.CalculateBounds();
 			
