@@ -98,6 +98,7 @@ public class UICustomLabel : UILabel {
 
 			return this.translatedText;
 		} else {
+			this.Clear();
 			this.text = str;
 		}
 
