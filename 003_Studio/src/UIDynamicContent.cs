@@ -547,7 +547,7 @@ public class UIDynamicContent : MonoBehaviour
 							
 							Vector3 lp = t.localPosition;
 							lp.x += limit * 2;
-							lp.y = nidx % this.itemsParLine * itemHeight;
+							lp.y = -(nidx % this.itemsParLine) * itemHeight;
 							t.localPosition = lp;
 							if(this.eventScrollIn != null)
 								this.eventScrollIn(nidx, t);
@@ -607,7 +607,7 @@ public class UIDynamicContent : MonoBehaviour
 							
 							Vector3 lp = t.localPosition;
 							lp.x -= limit * 2;
-							lp.y = nidx % this.itemsParLine * itemHeight;
+							lp.y = -(nidx % this.itemsParLine) * itemHeight;
 							t.localPosition = lp;
 							if(this.eventScrollIn != null)
 								this.eventScrollIn(nidx, t);

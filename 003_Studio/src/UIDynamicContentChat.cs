@@ -420,7 +420,7 @@ public class UIDynamicContentChat : MonoBehaviour
 							Vector3 v = t.localPosition;
 							// Jumps a full window span to the far side.
 							v.x += local_center * 2;
-							v.y = ((lineIndexArray[num]) % itemsParLine) * itemHeight;
+							v.y = -((lineIndexArray[num]) % itemsParLine) * itemHeight;
 							t.localPosition = v;
 							if (eventScrollIn != null) {
 								eventScrollIn(num, t);
@@ -473,7 +473,7 @@ public class UIDynamicContentChat : MonoBehaviour
 							num = index;
 							Vector3 v = t.localPosition;
 							v.x -= local_center * 2;
-							v.y = ((lineIndexArray[num]) % itemsParLine) * itemHeight;
+							v.y = -((lineIndexArray[num]) % itemsParLine) * itemHeight;
 							t.localPosition = v;
 							if (eventScrollIn != null) {
 								eventScrollIn(num, t);
