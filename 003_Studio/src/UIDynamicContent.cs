@@ -639,7 +639,7 @@ public class UIDynamicContent : MonoBehaviour
 					// Reads mChildren[itemLines - 1], so at least itemLines cells must exist.
 					Vector3 pos1 = this.mChildren[this.itemLines-1].transform.localPosition;
 					
-					float width1 = pos1.x + this.itemWidth*this.mChildren[this.itemLines-1].index;
+					float width1 = pos1.x - this.itemWidth*this.mChildren[this.itemLines-1].index;
 					
 					if (width1 != 0)
 					{

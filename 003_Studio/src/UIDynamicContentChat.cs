@@ -497,7 +497,7 @@ public class UIDynamicContentChat : MonoBehaviour
 				SortChildrenHorizontal();
 				if (useAdjustCell == true) {
 					Vector3 myPos = mChildren[itemLines - 1].transform.localPosition;
-					float residual = (myPos.x + (lineIndexArray[itemWidth * mChildren[itemLines - 1].index]));
+					float residual = (myPos.x - (itemWidth * lineIndexArray[mChildren[itemLines - 1].index]));
 					if (residual != 0) {
 						mScrollRootOrgOffset.x = residual;
 					}
