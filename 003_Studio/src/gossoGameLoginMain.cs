@@ -169,6 +169,8 @@ public class gossoGameLoginMain : SingletonBase<gossoGameLoginMain>
 							break;
 						default:
 							Debug.Log ("Check erroe code : " + serverResponse.ret_value + "   msg : " + serverResponse.msg);
+							ShowDialog (serverResponse.msg + string.Format("\n({0})", serverResponse.ret_value), null);
+							gossoGameLoginUI.SetLoadingView (false);
 							break;
 					}
 				} else {
