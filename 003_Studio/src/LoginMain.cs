@@ -116,7 +116,10 @@ public class LoginMain : SingletonBase< LoginMain >
 					, loginInfo.carrier
 					, DeviceInfoManager.Instance.GetAll()
 				)
-			, CallbackRegister, false );
+			, CallbackRegister, false, true,
+				// As for the login below, Error() shows the only dialog.
+				(response) => { return true; },
+				(response) => { return true; } );
 
 			m_Proc.Func = null;
 		}
@@ -134,7 +137,7 @@ public class LoginMain : SingletonBase< LoginMain >
 	{
 		string noahid_code = string.Empty;
 
-		if ( NoahHandler.Instance.enabled == true )
+		if ( NoahHandler.Instance && NoahHandler.Instance.enabled == true )
 		{
 			// library_updateがnullの可能性がある
 			// 接続前は動かさない
@@ -245,6 +248,12 @@ public class LoginMain : SingletonBase< LoginMain >
 				} } );
 
 			m_Proc.Func = new Action( Login );
+		}
+		else
+		{
+			// Kept for Error(), which reads its exception for the dialog.
+			m_Response = response;
+			m_Proc.Func = new Action( Error );
 		}
 	}
 

@@ -547,7 +547,7 @@ public class UIDynamicContent : MonoBehaviour
 							
 							Vector3 lp = t.localPosition;
 							lp.x += limit * 2;
-							lp.y = nidx % this.itemsParLine * itemHeight;
+							lp.y = -(nidx % this.itemsParLine) * itemHeight;
 							t.localPosition = lp;
 							if(this.eventScrollIn != null)
 								this.eventScrollIn(nidx, t);
@@ -607,7 +607,7 @@ public class UIDynamicContent : MonoBehaviour
 							
 							Vector3 lp = t.localPosition;
 							lp.x -= limit * 2;
-							lp.y = nidx % this.itemsParLine * itemHeight;
+							lp.y = -(nidx % this.itemsParLine) * itemHeight;
 							t.localPosition = lp;
 							if(this.eventScrollIn != null)
 								this.eventScrollIn(nidx, t);
@@ -639,7 +639,7 @@ public class UIDynamicContent : MonoBehaviour
 					// Reads mChildren[itemLines - 1], so at least itemLines cells must exist.
 					Vector3 pos1 = this.mChildren[this.itemLines-1].transform.localPosition;
 					
-					float width1 = pos1.x + this.itemWidth*this.mChildren[this.itemLines-1].index;
+					float width1 = pos1.x - this.itemWidth*this.mChildren[this.itemLines-1].index;
 					
 					if (width1 != 0)
 					{

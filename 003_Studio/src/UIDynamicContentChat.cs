@@ -420,7 +420,7 @@ public class UIDynamicContentChat : MonoBehaviour
 							Vector3 v = t.localPosition;
 							// Jumps a full window span to the far side.
 							v.x += local_center * 2;
-							v.y = ((lineIndexArray[num]) % itemsParLine) * itemHeight;
+							v.y = -((lineIndexArray[num]) % itemsParLine) * itemHeight;
 							t.localPosition = v;
 							if (eventScrollIn != null) {
 								eventScrollIn(num, t);
@@ -473,7 +473,7 @@ public class UIDynamicContentChat : MonoBehaviour
 							num = index;
 							Vector3 v = t.localPosition;
 							v.x -= local_center * 2;
-							v.y = ((lineIndexArray[num]) % itemsParLine) * itemHeight;
+							v.y = -((lineIndexArray[num]) % itemsParLine) * itemHeight;
 							t.localPosition = v;
 							if (eventScrollIn != null) {
 								eventScrollIn(num, t);
@@ -497,7 +497,7 @@ public class UIDynamicContentChat : MonoBehaviour
 				SortChildrenHorizontal();
 				if (useAdjustCell == true) {
 					Vector3 myPos = mChildren[itemLines - 1].transform.localPosition;
-					float residual = (myPos.x + (lineIndexArray[itemWidth * mChildren[itemLines - 1].index]));
+					float residual = (myPos.x - (itemWidth * lineIndexArray[mChildren[itemLines - 1].index]));
 					if (residual != 0) {
 						mScrollRootOrgOffset.x = residual;
 					}
