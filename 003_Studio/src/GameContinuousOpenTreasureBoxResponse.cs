@@ -13,7 +13,7 @@ public class GameContinuousOpenTreasureBoxResponse : ServerWebResponse
 	public GameContinuousOpenTreasureBoxResponse()
 	{
 		result = new SvQuestResultData();
-		openCount = (int)0;
+		openCount = 0;
 		
 		this.__type = "GameContinuousOpenTreasureBox";
 	}

@@ -17,7 +17,7 @@ public class GameReadyPvPBattleResponse : ServerWebResponse
 		opponent_data = new SvPvPBattleData();
 		points = new SvPvPPointData();
 		leader = new SvPvPLeaderData();
-		next_ready_req_gold = (int)0;
+		next_ready_req_gold = 0;
 		
 		this.__type = "GameReadyPvPBattle";
 	}

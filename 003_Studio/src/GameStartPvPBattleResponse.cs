@@ -18,7 +18,7 @@ public class GameStartPvPBattleResponse : ServerWebResponse
 	/// </summary>
 	public GameStartPvPBattleResponse()
 	{
-		pvp_battle_id = (long)0;
+		pvp_battle_id = 0;
 		friend_hero = new SvSoldierTeamObj();
 		opponent_data = new SvPvPBattleData();
 		

@@ -648,7 +648,7 @@ public static class HeroUtil
 		// subtracting current exp can see negatives.
 		if( hero_level_data == null )
 		{
-			return (int)0;
+			return 0;
 		}
 
 		return hero_level_data.req_exp;

@@ -242,7 +242,7 @@ public class SimGoVipInfoWindow : FullWindowBase{
 			m_vip_need.SetTagText(string.Empty);
 			m_next_up_level.SetTagText(string.Empty);
 
-			m_vip_bar.fillAmount = (float)1;
+			m_vip_bar.fillAmount = 1;
 		}
 		
 		m_vip_level.text = UserVipLevel.ToString();
