@@ -29,34 +29,34 @@ public class AtomManagerJack : AtomManager
                     // and not retried.
                     switch(resp.res_code)
                     {
-                        case 107030:
-                        case 107032:
+                        case ResCode.ATOM_REWARD_CAMP_DOUBLE:
+                        case ResCode.ATOM_REWARD_CAMP_MAX_REACHED:
                             resultCallback(true);
                             break;
 
-                        case 107031:
+                        case ResCode.ATOM_REWARD_CAMP_NO_REWARD:
                             resultCallback(true);
                             break;
 
-                        case 107040:
-                        case 107041:
-                        case 107042:
-                        case 107043:
-                        case 107044:
+                        case ResCode.ATOM_REWARD_INVITE_MYSELF:
+                        case ResCode.ATOM_REWARD_INVITE_ALREADY_INVITED:
+                        case ResCode.ATOM_REWARD_INVITE_EACH_OTHER:
+                        case ResCode.ATOM_REWARD_INVITE_INVITER_NOT_EXIST:
+                        case ResCode.ATOM_REWARD_INVITE_MAX:
                             resultCallback(true);
                             break;
 
                         case -2:
                         case -1:
-                        case 107000:
-                        case 107001:
-                        case 107010:
+                        case ResCode.ATOM_SERVER_CONNECTION_ERROR:
+                        case ResCode.ATOM_SERVER_PARAMETER_NG:
+                        case ResCode.ATOM_REWARD_INTERNAL_ERROR:
                             resultCallback(true);
                             break;
 
                         // These two report false, which keeps the scheme stored for a later
                         // attempt.
-                        case 107011:
+                        case ResCode.ATOM_REWARD_GIFTBOX_FULL:
                             resultCallback(false);
                             break;
 

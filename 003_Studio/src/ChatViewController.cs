@@ -317,7 +317,7 @@ public class ChatViewController : SingletonBase<ChatViewController>
 			{
 				// Error 1803 means the room already exists, so a join is retried after a wait of
 				// one second.
-				if (ChatManager.Instance.ErrorResCode == 1803)	// GROUP_ALREADY_ENTRIED (同じグループが作られている)だった場合
+				if (ChatManager.Instance.ErrorResCode == ResCode.CHAT_GROUPROOM_CREATE_ALREADY_EXIST)	// GROUP_ALREADY_ENTRIED (同じグループが作られている)だった場合
 				{
 					// Create失敗だったらJoin
 					ChatManager.Instance.GetGroupRoom(chan).title = ChatUtil.GetChannelText(chan);	// 勝手にロビーに参加者数書いちゃってるからダイアログと同じのにしておく

@@ -178,33 +178,33 @@ public class Guild
 		switch( code )
 		{
 			//ギルド脱退済み
-			case 2109: RemoveGuild( response.exception.Message ); return true;
+			case ResCode.GUILD_PERMISSION_DENIED: RemoveGuild( response.exception.Message ); return true;
 			//GvG開始エラー
-			case 2301:
-			case 2302:
-			case 2303:
-			case 2305:
+			case ResCode.GVG_MULTIPLE_SORTIE:
+			case ResCode.GVG_STATUS_CHANGED:
+			case ResCode.GVG_TIME_OVER:
+			case ResCode.GVG_ALL_END:
 				GvGStartError( response.exception.Message );
 				return true;
 			//メンテナンスなど
-			case 10000:
-			case 2201:
-			case 2202:
-			case 2203:
-			case 2204:
-			case 2205:
-			case 2207:
+			case ResCode.ILLEGAL_ARGUMENT:
+			case ResCode.GUILD_CHAIN_MULTIPLE_SORTIE:
+			case ResCode.GUILD_CHAIN_STATUS_CHANGED:
+			case ResCode.GUILD_CHAIN_TIME_OVER:
+			case ResCode.GUILD_CHAIN_NOT_FOUND:
+			case ResCode.GUILD_CHAIN_ALL_END:
+			case ResCode.GUILD_CHAIN_GUILD_NOT_FOUND:
 				GuildChainStartError( response.exception.Message );
 				return true;
 			//ギルドトップへ戻す
-			case 2103:
-			case 2123:
-			case 2124:
-			case 2125:
-			case 2304:
-			case 2306:
-			case 2307:
-			case 2309:
+			case ResCode.GUILD_DUPLICATE_CREATION:
+			case ResCode.GUILD_REQUEST_OFF:
+			case ResCode.GUILD_ALREADY_JOINED:
+			case ResCode.GUILD_ALREADY_LEFT:
+			case ResCode.GVG_EVENT_NOT_FOUND:
+			case ResCode.GVG_PERMISSION_DENIED:
+			case ResCode.GVG_GUILD_NOT_FOUND:
+			case ResCode.GVG_PHASE_PERMISSION_DENIED:
 				TransitionGuildTop( response.exception.Message );
 				return true;
 		}

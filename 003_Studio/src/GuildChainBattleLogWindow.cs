@@ -102,7 +102,7 @@ public class GuildChainBattleLogWindow : FullWindowBase
 	        int code = _response.res_code;
 	        switch (code)
 	        {
-		        case 2206: // メンテナンスエラー
+		        case ResCode.GUILD_CHAIN_PERMISSION_DENIED: // メンテナンスエラー
 					OpenErrorDialog( _response.exception.Message );
 					return true;
 	        }	

@@ -99,7 +99,7 @@ public class GuildJoinRequestCell : MonoBehaviour
 		// Returning true means this handler dealt with the error. 2126 shows the server message
 		// and closes the join window once it is dismissed; 2124 sends the player to the guild top
 		// screen.
-		if (2126 == response.res_code) {
+		if (ResCode.GUILD_REQUEST_REJECT == response.res_code) {
 			UIDialogData dialog_data = new UIDialogData("", response.exception.Message, DialogBase.Type.Confirm, "DIALOG_BUTTON_YES", "DIALOG_BUTTON_YES");
 			System.Action<WindowResponse.Reply> reply = (WindowResponse.Reply rep) => {
 				this.m_request_list.CloseJoinWindow();
@@ -107,7 +107,7 @@ public class GuildJoinRequestCell : MonoBehaviour
 			DialogMessage.Open(dialog_data, null, reply);
 
 			return true;
-		} else if(2124 == response.res_code) {
+		} else if(ResCode.GUILD_ALREADY_JOINED == response.res_code) {
 			Guild.TransitionGuildTop(response.exception.Message);
 			return true;
 		}
