@@ -474,7 +474,7 @@ public partial class BaseDataManager : SingletonBase<BaseDataManager>
 	{
 		SvQuestData	hard_quest = new SvQuestData();
 
-		hard_quest.id			= normal_quest.id + 1000000;
+		hard_quest.id			= normal_quest.id + GameDef.QUEST_HARD_ID_OFFSET;
 		hard_quest.area_id 		= normal_quest.area_id + 1000000;
 		hard_quest.position_id 	= normal_quest.position_id;
 		hard_quest.type 		= normal_quest.type;
@@ -512,7 +512,7 @@ public partial class BaseDataManager : SingletonBase<BaseDataManager>
 		// parameter unchanged.
 		if (hard_quest.activate_condition == (int)QuestTypes.ActivateCondition.Quest)
 		{
-			hard_quest.activate_parameter	+= 1000000;
+			hard_quest.activate_parameter	+= GameDef.QUEST_HARD_ID_OFFSET;
 		}
 		hard_quest.cultivate_id1	= normal_quest.cultivate_id1;
 		hard_quest.cultivate_id2	= normal_quest.cultivate_id2;

@@ -67,7 +67,7 @@ public class FleetSetControllerBase : MonoBehaviour {
 		Ray ray = Camera.main.ScreenPointToRay(pos);
 		RaycastHit hit;
 		// Only colliders on this layer mask count as the ocean surface.
-		int layer_mask = 4096;
+		int layer_mask = FleetSetManager.OCEAN_LAYER_MASK;
 		if(Physics.Raycast(ray, out hit, Mathf.Infinity, layer_mask))
 		{
 			ocean_point = hit.point;

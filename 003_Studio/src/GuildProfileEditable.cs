@@ -118,7 +118,7 @@ public class GuildProfileEditable : GuildProfileBase
 		// コメント
 		if(m_input_comment != null)
 		{
-			m_input_comment.characterLimit = 156;
+			m_input_comment.characterLimit = GuildDef.MaxLength.GUILD_PROFILE_COMMENT;
 			// A max line count of 0 lets the comment wrap onto any number of lines; 1 keeps it on
 			// one line.
 			m_input_comment.label.maxLineCount = m_allow_comment_new_line ? 0 : 1;

@@ -116,7 +116,7 @@ public class ItemBoxTabItem : ItemBoxTab
 
 			// The job change button is clickable only once area 101 is in the player's areas;
 			// otherwise the cell keeps the text but gets no handler.
-			if (UserDataManager.Areas.ContainsKey(101)) {
+			if (UserDataManager.Areas.ContainsKey(GameDef.AREA_ID_JOBCHANGE_VORTEX)) {
 				cell.SetButtonDelegate(OnClickButtonDelegate);
 			}
 		} 

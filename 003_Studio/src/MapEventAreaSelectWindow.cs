@@ -54,15 +54,15 @@ public class MapEventAreaSelectWindow : WindowContentBase
 		
 		if (UserDataManager.Areas.ContainsKey(100))
 		{
-			CreateRegularCell(regular_prefab, DataTableManager.GetData<MapArea>(100).GetTitle(), 0, QuestUtil.HasFriendShare(2), false, OnClickEventArea);
+			CreateRegularCell(regular_prefab, DataTableManager.GetData<MapArea>(100).GetTitle(), 0, QuestUtil.HasFriendShare(GameDef.MAP_SERIES_EVENT), false, OnClickEventArea);
 		}
 		if (UserDataManager.Areas.ContainsKey(200))
 		{
 			CreateRegularCell(regular_prefab, DataTableManager.GetData<MapArea>(200).GetTitle(), 1, false, true, OnClickExpeditionArea);
 		}
-		if (UserDataManager.Areas.ContainsKey(101))
+		if (UserDataManager.Areas.ContainsKey(GameDef.AREA_ID_JOBCHANGE_VORTEX))
 		{
-			CreateRegularCell(regular_prefab, DataTableManager.GetData<MapArea>(101).GetTitle(), 2, QuestUtil.HasFriendShare(9), true, OnClickJobChangeArea);
+			CreateRegularCell(regular_prefab, DataTableManager.GetData<MapArea>(GameDef.AREA_ID_JOBCHANGE_VORTEX).GetTitle(), 2, QuestUtil.HasFriendShare(GameDef.MAP_SERIES_JOBCHANGE_VORTEX), true, OnClickJobChangeArea);
 		}
 
 		SvCampaignData camp;
@@ -77,7 +77,7 @@ public class MapEventAreaSelectWindow : WindowContentBase
 				var area = DataTableManager.GetData<MapArea>(area_id);
 				// Chest cell uses the campaign end time; the travel cell below uses the event term
 				// end and event name instead.
-				CreateSpecialCell(special_prefab, area.GetTitle(), camp.end, area.GetBanner(), QuestUtil.HasFriendShare(10), OnClickAdventArea);
+				CreateSpecialCell(special_prefab, area.GetTitle(), camp.end, area.GetBanner(), QuestUtil.HasFriendShare(GameDef.MAP_SERIES_CHEST_EVENT), OnClickAdventArea);
 			}
 		}
 
@@ -89,7 +89,7 @@ public class MapEventAreaSelectWindow : WindowContentBase
 			{
 				var evt = BaseDataManager.GetEventDataByAreaId(area_id);
 				var area = DataTableManager.GetData<MapArea>(area_id);
-				CreateSpecialCell(special_prefab, evt.name, evt.term_end, area.GetBanner(), QuestUtil.HasFriendShare(5), OnClickTravelArea);
+				CreateSpecialCell(special_prefab, evt.name, evt.term_end, area.GetBanner(), QuestUtil.HasFriendShare(GameDef.MAP_SERIES_TRAVEL), OnClickTravelArea);
 			}
 		}
 
