@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 
 /// <summary>
-/// The readers of the achievement, PvP log, guild chat and chat server replies (part 09), in the shape of the
+/// The readers of the achievement, PvP log, guild chat and chat server replies, in the shape of the
 /// other pieces.
 /// </summary>
 public partial class ServerResponseParseHelper

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// The player's friends (part 09): the friend list and its summary as user_data brings them, and
+/// The player's friends: the friend list and its summary as user_data brings them, and
 /// the player's own friend code from GetUserData; the player's PvP and grand arena league data as
 /// the league menu brings them; the fleet's sortie arrangement, saved and set from a deck.
 /// </summary>

@@ -1,4 +1,4 @@
-// Stand-in for the game server's and the chat server's routes of part 09 (friends, achievements,
+// Stand-in for the game server's and the chat server's routes (friends, achievements,
 // daily missions, PvP logs, leagues, rankings and the chat): answered from the in-memory players and
 // the state kept here, in the JSON shape that the response classes read.
 namespace Servers;

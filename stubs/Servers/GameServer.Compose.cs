@@ -1,4 +1,4 @@
-// Stand-in for the game server (part 06): the compose scene's training, evolution and job change of
+// Stand-in for the game server: the compose scene's training, evolution and job change of
 // the player's heroes (our GameTrainingUserHero, GameEvolveUserHero and GameJobChangeUserHero
 // requests), answered from the in-memory player state by the master data's rules: the rarity rows'
 // level caps and crew slots, the growth types' experience, the material defines, the job change rows;

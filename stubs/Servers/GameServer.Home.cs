@@ -1,4 +1,4 @@
-// Stand-in for the game server, the home port's routes (part 05): the landmarks (their builds,
+// Stand-in for the game server, the home port's routes: the landmarks (their builds,
 // finished at once or cancelled), the producers and their collection, the refills bought with
 // gems and the dockyard's lineup. Times of the home port are Unix milliseconds, as the client's
 // TimeUtil reads them.

@@ -1,5 +1,5 @@
-// Stand-in for the game server's routes of the debug menus, the options' invite page (part 10) and
-// the launch links' reward (part 03): answered from the in-memory player state.
+// Stand-in for the game server's routes of the debug menus, the options' invite page and
+// the launch links' reward: answered from the in-memory player state.
 using System.Collections.Generic;
 
 namespace Servers;

@@ -1,4 +1,4 @@
-// Stand-in for the game server (part 06): the item use, the player's name input and the crew routes
+// Stand-in for the game server: the item use, the player's name input and the crew routes
 // (crew on board a hero, level up, release), answered from the in-memory player state.
 namespace Servers;
 

@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Studio.Tests
 {
-	/// <summary>The server layer (part 02): requests through ConnectBase against the stand-in game server.</summary>
+	/// <summary>The server layer: requests through ConnectBase against the stand-in game server.</summary>
 	public class Part02ServerTests
 	{
 		const string GameBase = "https://sim-server.example/socialsv/";

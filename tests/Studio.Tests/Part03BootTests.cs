@@ -8,7 +8,7 @@ using Xunit;
 namespace Studio.Tests
 {
 	/// <summary>
-	/// Part 03, jobs 1 and 2: the start as the example host plays it, SceneManager driven by
+	/// The start as the example host plays it, SceneManager driven by
 	/// Host frames against the stand-in servers.
 	/// </summary>
 	public class Part03BootTests

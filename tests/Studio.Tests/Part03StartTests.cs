@@ -6,7 +6,7 @@ using Xunit;
 namespace Studio.Tests
 {
 	/// <summary>
-	/// Part 03, the program's start: the saved settings, the intro's sea chart.
+	/// The program's start: the saved settings, the intro's sea chart.
 	/// </summary>
 	public class Part03StartTests
 	{

@@ -701,7 +701,7 @@ namespace Studio.Tests
 			}
 		}
 
-		#region Issue 12, jobs 1 and 6: followed again with other input
+		#region Followed again with other input
 
 		// Job 6 (the tool page): DEBUG BATTLE goes to the title scene, which loads (its Start
 		// switches on the UI camera), and the home page's AGITO there goes back to the home port.
