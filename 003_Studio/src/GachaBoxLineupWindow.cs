@@ -22,7 +22,7 @@ public class GachaBoxLineupWindow : WindowContentBase
 
 	private SvGachaPack gacha_pack;
 
-	private Action<SvGachaPack> cev;
+	private Action<SvGachaPack> reset_completed;
 
 	public GachaBoxLineupWindow()
 	{
@@ -45,13 +45,13 @@ public class GachaBoxLineupWindow : WindowContentBase
 	/// </summary>
 	private void OnResetCompleted(SvGachaPack pack)
 	{
-		if (this.cev != null)
+		if (this.reset_completed != null)
 		{
 			if (this != null)
 			{
 				base.Close();
 			}
-			this.cev(pack);
+			this.reset_completed(pack);
 		}
 	}
 
@@ -171,11 +171,11 @@ public class GachaBoxLineupWindow : WindowContentBase
 	{
 		add
 		{
-			this.cev += value;
+			this.reset_completed += value;
 		}
 		remove
 		{
-			this.cev -= value;
+			this.reset_completed -= value;
 		}
 	}
 

@@ -38,7 +38,7 @@ public class GachaBoxResetWindow : WindowContentBase
 
 	private string m_webview_url;
 
-	private Action<SvGachaPack> cew;
+	private Action<SvGachaPack> m_reset_completed;
 
 	public GachaBoxResetWindow()
 	{
@@ -61,9 +61,9 @@ public class GachaBoxResetWindow : WindowContentBase
 		if (success)
 		{
 			GameGachaBoxResetResponse gameGachaBoxResetResponse = response as GameGachaBoxResetResponse;
-			if (this.cew != null)
+			if (this.m_reset_completed != null)
 			{
-				this.cew(gameGachaBoxResetResponse.pack);
+				this.m_reset_completed(gameGachaBoxResetResponse.pack);
 			}
 			this.OpenResetCompleteDialog(gameGachaBoxResetResponse.pack);
 		}
@@ -213,11 +213,11 @@ public class GachaBoxResetWindow : WindowContentBase
 	{
 		add
 		{
-			this.cew += value;
+			this.m_reset_completed += value;
 		}
 		remove
 		{
-			this.cew -= value;
+			this.m_reset_completed -= value;
 		}
 	}
 

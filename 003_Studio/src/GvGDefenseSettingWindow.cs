@@ -23,10 +23,10 @@ public class GvGDefenseSettingWindow : WindowContentBase
 	private int m_bonus_color;
 	private float m_bonus_value = 1.0f;
 
-	private System.Action ckm;
+	private System.Action m_window_response;
 	public event System.Action eventWindowResponse {
-        add { ckm += value; }
-        remove { ckm -= value; }
+        add { m_window_response += value; }
+        remove { m_window_response -= value; }
     }
 	
 	public static GvGDefenseSettingWindow Open(int location_id, System.Action closed = null)
@@ -38,7 +38,7 @@ public class GvGDefenseSettingWindow : WindowContentBase
 		// Setup runs only from the server reply, so a failed request leaves the window without
 		// cells wired.
 		window.GetDefenseSetting(location_id);
-        if(closed != null) window.ckm = closed;
+        if(closed != null) window.m_window_response = closed;
         window.Open();
         return window;
     }
@@ -100,7 +100,7 @@ public class GvGDefenseSettingWindow : WindowContentBase
 	{
 		// The close callback fires before the window closes; DestroyWindow clears it afterwards so
 		// it runs only once.
-		if(this.ckm != null) this.ckm();
+		if(this.m_window_response != null) this.m_window_response();
 		m_window.Close();
 	}
 
@@ -117,7 +117,7 @@ public class GvGDefenseSettingWindow : WindowContentBase
 	public override void DestroyWindow()
 	{
 		base.DestroyWindow();
-		this.ckm = null;
+		this.m_window_response = null;
 	}
 
 	public void RefreshDeckCost()

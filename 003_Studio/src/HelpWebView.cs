@@ -16,7 +16,7 @@ public class HelpWebView : ActionWebView, IClosable
 		base.Start();
 		m_webViewObject.SetTransparentBackground(false);
 
-		ButtonCloseDelegate += cok;
+		ButtonCloseDelegate += OnCloseButton;
 	}
 	
 	/* 開いているwebViewをクリックした際に呼ばれる */
@@ -66,7 +66,7 @@ public class HelpWebView : ActionWebView, IClosable
 	}
 
 	/* 閉じるボタン */
-	private void cok()
+	private void OnCloseButton()
 	{
 		Close();
 	}

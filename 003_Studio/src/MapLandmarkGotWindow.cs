@@ -14,7 +14,7 @@ public class MapLandmarkGotWindow : WindowContentBase
 	[SerializeField]
 	protected AsyncTexture m_texture;
 
-	private Action<WindowResponse.Reply> cnl;
+	private Action<WindowResponse.Reply> m_window_response;
 
 	/// <summary>
 	/// Adding and removing handlers is synchronized, the same as a field-like event.
@@ -24,12 +24,12 @@ public class MapLandmarkGotWindow : WindowContentBase
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		add
 		{
-			cnl += value;
+			m_window_response += value;
 		}
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		remove
 		{
-			cnl -= value;
+			m_window_response -= value;
 		}
 	}
 
@@ -56,7 +56,7 @@ public class MapLandmarkGotWindow : WindowContentBase
 	public override void DestroyWindow()
 	{
 		base.DestroyWindow();
-		cnl = null;
+		m_window_response = null;
 	}
 
 	public static MapLandmarkGotWindow Open( int landmark_id , Action<WindowResponse.Reply> closed )
@@ -69,7 +69,7 @@ public class MapLandmarkGotWindow : WindowContentBase
 		if ( closed != null )
 		{
 			// Replaces any earlier handler instead of adding to it.
-			window.cnl = closed;
+			window.m_window_response = closed;
 		}
 		window.Open();
 
@@ -81,9 +81,9 @@ public class MapLandmarkGotWindow : WindowContentBase
 	/// </summary>
 	public override void Close()
 	{
-		if ( cnl != null )
+		if ( m_window_response != null )
 		{
-			cnl( WindowResponse.Reply.Deny );
+			m_window_response( WindowResponse.Reply.Deny );
 		}
 		m_window.Close();
 	}

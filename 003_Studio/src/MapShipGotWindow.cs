@@ -28,7 +28,7 @@ public class MapShipGotWindow : WindowContentBase
 	protected AsyncTexture			m_ship_texture;
 
 	// コールバック関数格納用
-	private Action<WindowResponse.Reply>	coa;
+	private Action<WindowResponse.Reply>	m_window_response;
 
 	// ここから下は本来チュートリアル用
 	Dictionary<int, string> m_drama = new Dictionary<int, string>
@@ -51,7 +51,7 @@ public class MapShipGotWindow : WindowContentBase
 	/// Subscribers share the single delegate that Open sets; DestroyWindow drops them all.
 	/// </summary>
 	public event Action<WindowResponse.Reply> eventWindowResponce
-	{ add{coa += value;} remove{coa -= value;} }
+	{ add{m_window_response += value;} remove{m_window_response -= value;} }
 
 	//==================================================================================================
 	public static GameObject GetOkButton()
@@ -115,7 +115,7 @@ public class MapShipGotWindow : WindowContentBase
 	{
 		base.DestroyWindow();
 		// Clearing the callback after base destruction keeps a stale subscriber from firing later.
-		this.coa = null;
+		this.m_window_response = null;
 	}
 
 	//==================================================================================================
@@ -135,7 +135,7 @@ public class MapShipGotWindow : WindowContentBase
 		// A null callback leaves any earlier subscription in place instead of clearing it.
 		if (closed != null)
 		{
-			window.coa = closed;
+			window.m_window_response = closed;
 		}
 
 		window.Open();
@@ -186,10 +186,10 @@ public class MapShipGotWindow : WindowContentBase
 
 
 			// Without a callback the window is not closed here.
-			if (coa != null)
+			if (m_window_response != null)
 			{
 				// Always reports Deny; callers only learn that the sequence ended.
-				coa(WindowResponse.Reply.Deny);
+				m_window_response(WindowResponse.Reply.Deny);
 				this.m_window.Close();
 			}
 		}

@@ -97,7 +97,7 @@ public class PvPBattleSelectWindow : WindowContentBase
 	/// <summary>
 	/// ウィンドウ閉じたの処理のイベント
 	/// </summary>
-	private System.Action cmt;
+	private System.Action m_window_response;
 	
 
 	//***********************************************************************
@@ -112,10 +112,10 @@ public class PvPBattleSelectWindow : WindowContentBase
 	public event Action eventWindowResponce
 	{
 		[MethodImpl(MethodImplOptions.Synchronized)]
-		add { cmt += value; }
+		add { m_window_response += value; }
 		
 		[MethodImpl(MethodImplOptions.Synchronized)]
-		remove { cmt -= value; }
+		remove { m_window_response -= value; }
 	}
 	
 	/// <summary>
@@ -203,7 +203,7 @@ public class PvPBattleSelectWindow : WindowContentBase
 		base.DestroyWindow();
 		// The close callback is dropped when the window is destroyed so it cannot be called on a
 		// dead window.
-		cmt = null;
+		m_window_response = null;
 	}
 
 	/// <summary>
@@ -222,7 +222,7 @@ public class PvPBattleSelectWindow : WindowContentBase
 		if (closed != null)
 		{
 			// A null argument keeps any handlers already added through eventWindowResponce.
-			window.cmt = closed;
+			window.m_window_response = closed;
 		}
 
 		window.Open();
@@ -246,9 +246,9 @@ public class PvPBattleSelectWindow : WindowContentBase
 
 		// The window only closes when a close callback exists; with none, Close only aborts the
 		// request.
-		if (cmt != null)
+		if (m_window_response != null)
 		{
-			cmt();
+			m_window_response();
 
 			this.m_window.Close();
 		}

@@ -12,7 +12,7 @@ public class QuestItemWindow : WindowContentBase
 	[SerializeField] UnityEngine.GameObject m_3StarReward = null;
 
 	/// <summary>閉じた時のコールバック</summary>
-	private System.Action cog = null;
+	private System.Action m_window_response = null;
 
 	/// <summary>
 	/// ３スター報酬の有無に応じたパネルのクリップ領域。
@@ -56,7 +56,7 @@ public class QuestItemWindow : WindowContentBase
 	{
 		base.DestroyWindow();
 		// Dropping the callback keeps a destroyed window from invoking it.
-		cog = null;
+		m_window_response = null;
 	}
 
 	/// <summary>
@@ -70,7 +70,7 @@ public class QuestItemWindow : WindowContentBase
 		dlg.SetupInfo(cp, items, fixed_items);
 		// A null callback leaves any handler added earlier through eventWindowResponce in place.
 		if (null != closed)
-			dlg.cog = closed;
+			dlg.m_window_response = closed;
 		dlg.Open();
 		return dlg;
 	}
@@ -81,8 +81,8 @@ public class QuestItemWindow : WindowContentBase
 	public override void Close()
 	{
 		// The callback runs before the window starts closing.
-		if(null != cog)
-			cog();
+		if(null != m_window_response)
+			m_window_response();
 
 		// クローズ。
 		m_window.Close();
@@ -94,9 +94,9 @@ public class QuestItemWindow : WindowContentBase
 	public event System.Action eventWindowResponce
 	{
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-		add { this.cog += value; }
+		add { this.m_window_response += value; }
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-		remove { this.cog -= value; }
+		remove { this.m_window_response -= value; }
 	}
 
 	/// <summary>

@@ -111,10 +111,10 @@ public class gossoGameLoginMain : SingletonBase<gossoGameLoginMain>
 	}
 
 	private static Action m_action = null;
-	private static Action<bool, ServerResponse> btc = null;
+	private static Action<bool, ServerResponse> m_get_url_callback = null;
 	public static void GetgossoUrl() {
-		if (btc == null) {
-			btc = (bool success, ServerResponse response) => {
+		if (m_get_url_callback == null) {
+			m_get_url_callback = (bool success, ServerResponse response) => {
 				m_action = () => {
 					m_action = null;
 					if (success) {
@@ -130,7 +130,7 @@ public class gossoGameLoginMain : SingletonBase<gossoGameLoginMain>
 				};
 			};
 		}
-		gossoLoginTool.GetUrlAsync (btc);
+		gossoLoginTool.GetUrlAsync (m_get_url_callback);
 	}
 
 	//可接受範圍內，檢查是否有設備
