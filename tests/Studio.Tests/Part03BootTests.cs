@@ -18,8 +18,8 @@ namespace Studio.Tests
 			_ = TestServers.Server;
 		}
 
-		// Job 1: no saved account: the login scene registers or logs in the device, the account is
-		// saved, then boot; job 2: a restart with that account goes straight to boot and writes
+		// No saved account: the login scene registers or logs in the device, the account is
+		// saved, then boot; a restart with that account goes straight to boot and writes
 		// the login log.
 		[Fact]
 		public void FirstStartLogsInAndSavesTheAccountThenARestartGoesStraightToBoot()
@@ -41,7 +41,7 @@ namespace Studio.Tests
 		}
 	
 
-		// Job 3: a reboot in the middle of the download (a dialog's OK) reads the file list anew and
+		// A reboot in the middle of the download (a dialog's OK) reads the file list anew and
 		// fetches each file still missing once: the old list's queue is not fetched beside it.
 		[Fact]
 		public void ARebootMidDownloadFetchesEachMissingFileOnce()
@@ -64,7 +64,7 @@ namespace Studio.Tests
 			Assert.Equal(fetched.Distinct().Count(), fetched.Count);
 		}
 
-		// Job 3: a reboot (a failed call's dialog OK) while the intro changes scene to its next phase
+		// A reboot (a failed call's dialog OK) while the intro changes scene to its next phase
 		// goes back through the login and the boot; the phase that waited for its scene starts
 		// only when the resumed intro reaches it again.
 		[Fact]
@@ -78,7 +78,7 @@ namespace Studio.Tests
 			Assert.Equal(new[] { "boot", "gosso_Login", "boot", "map" }, scenes);
 		}
 
-		// Job 3: a player past the intro tutorial boots through the download check and the game
+		// A player past the intro tutorial boots through the download check and the game
 		// login into the home port.
 		[Fact]
 		public void BootOfAPlayerPastTheIntroGoesOnToTheHomePort()
@@ -98,7 +98,7 @@ namespace Studio.Tests
 			Assert.NotEmpty(BaseDataManager.GetBaseData().heroList);
 		}
 
-		// Job 3: the server lost during the boot's download: the file list's retry dialog and the
+		// The server lost during the boot's download: the file list's retry dialog and the
 		// reboot dialog of the calls that failed beside it. The reboot's OK goes back through the
 		// login into the home port, and takes the retry dialog away with the download it would retry.
 		[Fact]
@@ -122,7 +122,7 @@ namespace Studio.Tests
 			Assert.Empty(Object.FindObjectsOfType<SystemDialog>());
 		}
 
-		// Job 4: the login chooses the language (English) and the boot reads the localized text
+		// The login chooses the language (English) and the boot reads the localized text
 		// from the table that the download brings; the game's text comes from it in that language.
 		[Fact]
 		public void BootReadsTheLocalizedTextOfTheChosenLanguage()
@@ -132,7 +132,7 @@ namespace Studio.Tests
 			Assert.Equal("Options", Localization.Get("SIM_UI_OPTION"));
 		}
 
-		// Job 5: a login drama that the server holds for the player plays on the home port to its
+		// A login drama that the server holds for the player plays on the home port to its
 		// last line, and the queue of the home port's dialogs goes on.
 		[Fact]
 		public void ALoginDramaPlaysToItsEndOnTheHomePortAndTheQueueGoesOn()
@@ -170,7 +170,7 @@ namespace Studio.Tests
 			Assert.False(SingletonBase<DialogInsertionManager>.Instance.IsAnyDialogActive);
 		}
 
-		// Job 6: a launch link that the native side stored (the test's own call on the AtomHandler
+		// A launch link that the native side stored (the test's own call on the AtomHandler
 		// stand-in) is claimed from the start once the home port plays: the reward dialog shows, the
 		// server gives its present and the link is erased. The app resumed with the same link claims it
 		// again: refused as a reward given twice, the refusal is shown and the link erased, as the

@@ -15,7 +15,7 @@ namespace Studio.Tests
 			_ = TestServers.Server;
 		}
 
-		// Job 4: the saved context and the settings are read back after a restart.
+		// The saved context and the settings are read back after a restart.
 		[Fact]
 		public void SavedContextAndSettingsSurviveARestart()
 		{
@@ -30,7 +30,7 @@ namespace Studio.Tests
 			Assert.False(OptionContext.enableSE);
 		}
 
-		// Job 5: a new player's intro shows its sea chart in both map phases: the sample user data
+		// A new player's intro shows its sea chart in both map phases: the sample user data
 		// opens the first area, so the chart sets its camera on a hub and bounds its scroll. Its two
 		// battles start from the sample fleet and the sample start reply, and are fought to their
 		// end without a fault in the battle scene.

@@ -91,7 +91,7 @@ namespace Studio.Tests
 			return UserDataManager.Ships.Values.Where(s => s.sortie_index != -1).OrderBy(s => s.sortie_index).First();
 		}
 
-		// Jobs 1 and 2 from the home port: the quest's sortie opens as the map's quest list opens
+		// From the home port: the quest's sortie opens as the map's quest list opens
 		// it; the recommended (auto) deck fills the slots, a helper is picked, the formation is sent
 		// and the start request's reply builds the battle, which plays its intro into the fight.
 		// prepare is the test's own call on the player before the boot; auto the auto mode chosen
@@ -152,7 +152,7 @@ namespace Studio.Tests
 			return (player, ship);
 		}
 
-		// Jobs 1 to 4: the formation is kept for the quest and both sides are built from the start
+		// The formation is kept for the quest and both sides are built from the start
 		// reply and the master rows; the battle is fought to its end and reported.
 		[Fact]
 		public void AQuestSortieFromTheHomePortFillsTheFleetTakesAHelperWinsTheBattleAndShowsTheResult()
@@ -197,7 +197,7 @@ namespace Studio.Tests
 			// nor the GvG treasure box's get effect, no box having been taken
 			Assert.False(((Component)typeof(UIGvGTreasureIcon).GetField("m_label", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(BtlUI.Instance.gvgTreasureIcon)).gameObject.activeInHierarchy);
 
-			// Job 3: the battle runs frame by frame in auto mode (the player's saved choice, which
+			// The battle runs frame by frame in auto mode (the player's saved choice, which
 			// quest 1 lets be made): the fleet sails up to the enemy, the heroes board and fight,
 			// and the enemy ship sinks under their blows before the time limit ends: a win.
 			BtlPlayer mine = battle.GetBtlPlayer(PLAYER_TYPE.PLAYER), enemy = battle.GetBtlPlayer(PLAYER_TYPE.ENEMY);
@@ -210,7 +210,7 @@ namespace Studio.Tests
 			Assert.True(enemy.m_hero[0].m_param.hp < enemy.m_hero[0].m_param.max_hp, "the enemy's hero took blows");
 			Assert.InRange(battle.m_game_param.m_timer, 1f, 179.9f);
 
-			// Job 4: the result window sends the end request with the result strings and shows
+			// The result window sends the end request with the result strings and shows
 			// the reply's experience.
 			FramesUntil(() => battle.m_ui_result != null && battle.m_ui_result.m_contents01 != null && !string.IsNullOrEmpty(battle.m_ui_result.m_contents01.m_exp_label.text), 3000);
 			Assert.True(TestServers.Server.CheatLogs.TryGetValue(player, out var sent));
@@ -251,7 +251,7 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
-		// Job 1 short of the quest's stamina (the test's own call: spent, as the client last heard it):
+		// A sortie short of the quest's stamina (the test's own call: spent, as the client last heard it):
 		// the start button's recovery dialog cancelled, no helper is offered and no battle starts.
 		[Fact]
 		public void ASortieShortOfStaminaWhoseRecoveryIsCancelledOffersNoHelper()
@@ -359,7 +359,7 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
-		// Job 3's auto mode: the battle starts with auto off (the player's saved choice); a hero's
+		// Auto mode: the battle starts with auto off (the player's saved choice); a hero's
 		// active skill that is ready waits for the player's tap, until the battle UI's auto button
 		// is tapped: then the hero uses it by itself, and it charges again. (The test's own call: the
 		// hero's row on the server has 1 attack, so the battle is still on when the skill is ready.)
@@ -392,7 +392,7 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
-		// Job 3's loss and job 4's result of it: the player's hero falls at once (the test's own
+		// A loss and its result: the player's hero falls at once (the test's own
 		// calls: its row on the server has 1 HP, its ship's deck 100000, its second object taken off
 		// lest it draw the enemy's hero away from ours) and both ships stand until the time limit: the
 		// battle is lost on time, the player gives up rather than continue, the end request reports
@@ -438,7 +438,7 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
-		// Job 3's loss, continued: quest 1 offers a continue, so the lost battle opens the give-up
+		// A loss, continued: quest 1 offers a continue, so the lost battle opens the give-up
 		// dialog; its continue button opens the continue dialog, whose yes pays the quest's CP on
 		// the server and fights the battle again in the continue scene. (The test's own calls: the
 		// hero has 1 HP, its ship's second object is taken off as above.)
@@ -462,7 +462,7 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
-		// Jobs 3 and 4 for an expedition (quest 6): the battle won, its end reports the state the
+		// For an expedition (quest 6): the battle won, its end reports the state the
 		// fleet ends in and the result shows the win.
 		[Fact]
 		public void AnExpeditionBattleWonIsReportedAndShowsTheWin()
@@ -490,7 +490,7 @@ namespace Studio.Tests
 			return (player, SortieSelectWindow.Instance);
 		}
 
-		// Job 1's defence setting from the home port: the PvP window's menu opens the defence
+		// The defence setting from the home port: the PvP window's menu opens the defence
 		// sortie window, the recommended deck fills it and the formation is saved on the server.
 		[Fact]
 		public void TheDefenceSettingFromThePvPMenuIsSavedOnTheServer()
@@ -504,7 +504,7 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
-		// Job 1's defence setting again: once saved, the defence sortie window opened a second time
+		// The defence setting again: once saved, the defence sortie window opened a second time
 		// from the PvP menu shows the defence set, the ship at its index with its hero on board.
 		[Fact]
 		public void TheSavedDefenceIsShownWhenTheDefenceWindowOpensAgain()
@@ -707,7 +707,7 @@ namespace Studio.Tests
 			Assert.Equal(level + 2, placed.m_ship_level);
 		}
 
-		// Job 2 for a guild chain quest: its start request's reply builds the enemy side.
+		// For a guild chain quest: its start request's reply builds the enemy side.
 		[Fact]
 		public void AGuildChainBattleStartsAgainstTheQuestsFleet()
 		{
@@ -726,7 +726,7 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
-		// Job 3 for a quest of two rounds: the first round won, the next round's request brings its fleet and the battle goes on.
+		// For a quest of two rounds: the first round won, the next round's request brings its fleet and the battle goes on.
 		[Fact]
 		public void AWonRoundOfAChainQuestGoesOnToTheNextRound()
 		{
@@ -740,7 +740,7 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
-		// Jobs 1 to 4 for PvP: an opponent found, the recommended deck sent, the next enemy bought
+		// For PvP: an opponent found, the recommended deck sent, the next enemy bought
 		// in the battle, the battle won (the test sinks the enemy fleet), and the result shows the
 		// league points the end answers.
 		[Fact]
@@ -792,7 +792,7 @@ namespace Studio.Tests
 			return BtlMain.GetBtlMain();
 		}
 
-		// Jobs 3 and 4 for a PvP battle lost after a quest (the quest the map's quest list set last
+		// For a PvP battle lost after a quest (the quest the map's quest list set last
 		// stays set, the test's own call): the fleet sunk (by the test), no continue is offered (a
 		// continue is a quest battle's), and the result shows the league points the loss took.
 		[Fact]
@@ -820,7 +820,7 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
-		// Jobs 3 and 4 for the grand arena: from the PvP window's grand arena button the auto decks
+		// For the grand arena: from the PvP window's grand arena button the auto decks
 		// are sent; each round won (the test sinks the enemy fleet) shows its round result, whose
 		// next starts the next round; two rounds won end the match with the result of the win.
 		[Fact]

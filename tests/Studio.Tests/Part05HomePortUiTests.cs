@@ -9,7 +9,7 @@ using static Studio.Tests.TestBoot;
 
 namespace Studio.Tests
 {
-	/// <summary>Part 05: the home port's main buttons (SimMainUI), its side tab (SimMainUITab) and its fleet bar (SimFleetSetUI), tapped as the player taps them.</summary>
+	/// <summary>The home port's main buttons (SimMainUI), its side tab (SimMainUITab) and its fleet bar (SimFleetSetUI), tapped as the player taps them.</summary>
 	[Collection("Host")]
 	public class Part05HomePortUiTests
 	{

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Studio.Tests
 {
-	/// <summary>Part 05: the home port's landmarks, resources, stamina, dockyard; map and quest rules.</summary>
+	/// <summary>The home port's landmarks, resources, stamina, dockyard; map and quest rules.</summary>
 	[Collection("Host")]
 	public class Part05HomeTests
 	{

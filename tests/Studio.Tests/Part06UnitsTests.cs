@@ -9,7 +9,7 @@ using static Studio.Tests.TestBoot;
 
 namespace Studio.Tests
 {
-	/// <summary>Heroes, crew, ships, items, compose and the window base (part 06).</summary>
+	/// <summary>Heroes, crew, ships, items, compose and the window base.</summary>
 	[Collection("Host")]
 	public class Part06UnitsTests
 	{
@@ -43,7 +43,7 @@ namespace Studio.Tests
 			UserDataManager.SetUserData(response.user_data, true);
 		}
 
-		// Job 5: from the home port the item box opens (as the side tab's item button's handler
+		// From the home port the item box opens (as the side tab's item button's handler
 		// opens it) on the items tab listing each item the player holds: the stamina potion the
 		// shop sells and the PvP cost potion ahead of the gold ticket, the grand arena cost potion
 		// after. The items tab tapped again stays the one shown, and the gold ticket's use button
@@ -92,7 +92,7 @@ namespace Studio.Tests
 			Assert.Equal(Localization.Get("ITEM_BOX_EMPTY_TEXT_DRAWING"), tabs.m_center_label.text);
 		}
 
-		// Job 5: the items tab lists the free gacha ticket and the training monkey with their
+		// The items tab lists the free gacha ticket and the training monkey with their
 		// buttons; the ticket's button closes the box and takes the player to the gacha.
 		[Fact]
 		public void TheItemBoxsFreeGachaTicketGoesToTheGacha()
@@ -110,7 +110,7 @@ namespace Studio.Tests
 			Assert.True(box == null);
 		}
 
-		// Job 5: a drawing held shows on the drawings tab against what its ship's next level asks;
+		// A drawing held shows on the drawings tab against what its ship's next level asks;
 		// its use opens the ship's upgrade window, whose upgrade spends the row's gold and drawing
 		// and raises the ship; the next level, asking two drawings, is refused with too few.
 		[Fact]
@@ -142,7 +142,7 @@ namespace Studio.Tests
 			Assert.Equal(2, (int)ship["level"]);
 		}
 
-		// Job 5: the food ticket's second button uses as many as fit under the cap at once, asked
+		// The food ticket's second button uses as many as fit under the cap at once, asked
 		// in the dialog: the server adds their food and the list, refreshed, says it is empty.
 		[Fact]
 		public void TheItemBoxUsesEveryFoodTicketAtOnce()
@@ -168,7 +168,7 @@ namespace Studio.Tests
 			Assert.Equal(0, player.ItemNum((int)ItemTable.ItemCategory.RESOURCE_TICKET_FOOD, 100));
 		}
 
-		// Job 5: a gold ticket that would pass the most gold held asks first; on yes the gold is
+		// A gold ticket that would pass the most gold held asks first; on yes the gold is
 		// rounded off at the most, and the next ticket, the gold full, is refused with a message.
 		[Fact]
 		public void AGoldTicketPastTheMostGoldHeldIsRoundedOff()
@@ -191,7 +191,7 @@ namespace Studio.Tests
 			Assert.Empty(UnityEngine.Object.FindObjectsOfType<DialogBase>());
 		}
 
-		// Job 5: a held press on an item's icon in the item box shows the item's name and how many
+		// A held press on an item's icon in the item box shows the item's name and how many
 		// the player holds in the item info window; the release hides it.
 		[Fact]
 		public void AHeldPressOnAnItemOfTheItemBoxShowsItsInfo()
@@ -213,7 +213,7 @@ namespace Studio.Tests
 			Assert.False(info.gameObject.activeSelf);
 		}
 
-		// Job 7: from the home port's options (opened as the side tab's option button opens them)
+		// From the home port's options (opened as the side tab's option button opens them)
 		// the profile tab's name button opens the name input window; an empty name cannot be
 		// decided, a new one is confirmed in the dialog, sent, and becomes the player's name here,
 		// on the server (as sent, its leading space kept) and in the profile tab, and the window closes.
@@ -247,7 +247,7 @@ namespace Studio.Tests
 			Assert.Equal(" Anne", Field<UILabel>(profile, "m_player_name").text);
 		}
 
-		// Job 2: the home port's hero list landmark, tapped, opens the list on the player's heroes;
+		// The home port's hero list landmark, tapped, opens the list on the player's heroes;
 		// each sort button orders them by its key (a key the list doesn't compare by falls to the
 		// heroes' colours), a tapped hero's info shows its values and skills, and the info's arrows
 		// show the heroes before and after it in the list.
@@ -310,7 +310,7 @@ namespace Studio.Tests
 			}
 		}
 
-		// Job 2: hero icons that open their hero's info (as the box gacha's lineup makes them) share
+		// Hero icons that open their hero's info (as the box gacha's lineup makes them) share
 		// the one info window: each tapped in turn, the last closed, shows its own hero.
 		[Fact]
 		public void EachHeroIconOfALineupOpensItsHerosInfoInTurn()
@@ -334,7 +334,7 @@ namespace Studio.Tests
 			}
 		}
 
-		// Job 2: a held press on a skill of the hero info shows the skill's name in its mini
+		// A held press on a skill of the hero info shows the skill's name in its mini
 		// window beside the skill; the release puts the window away.
 		[Fact]
 		public void AHeldPressOnAHerosSkillShowsItInTheMiniWindow()
@@ -374,7 +374,7 @@ namespace Studio.Tests
 			return list;
 		}
 
-		// Job 3: from the home port the hero list's info opens the crew setting window on the tapped
+		// From the home port the hero list's info opens the crew setting window on the tapped
 		// crew slots (as the game opens it); a crew tapped in the list is set on board through the
 		// dialog and its request, and with the slot tapped another crew takes its place: the first
 		// comes back to the list. The hero's slots show what the server holds; a slot's crew
@@ -427,7 +427,7 @@ namespace Studio.Tests
 			Assert.True(Field<GameObject>(slots[0], "m_select_frame").activeSelf);
 		}
 
-		// Job 3: the crew setting window, closed and opened again from the hero list for a hero
+		// The crew setting window, closed and opened again from the hero list for a hero
 		// with no crew, shows that hero's slot empty (not the crew set on the first hero), and a
 		// crew goes into it.
 		[Fact]
@@ -458,7 +458,7 @@ namespace Studio.Tests
 				player.Crews.ConvertAll(c => (long)c["user_hero_id"]));
 		}
 
-		// Job 3: in the crew setting window the multi select button lets several crew be chosen
+		// In the crew setting window the multi select button lets several crew be chosen
 		// from the list; the sell button asks, and on yes those crew are let go on the server and
 		// leave the list, which goes back to choosing one.
 		[Fact]
@@ -480,7 +480,7 @@ namespace Studio.Tests
 			Assert.Equal(CrewSellPart.SelectMode.None, sell.m_select_mode);
 		}
 
-		// Job 4: from the home port's dockyard landmark the dockyard opens, and its exchange button the ship list, on
+		// From the home port's dockyard landmark the dockyard opens, and its exchange button the ship list, on
 		// the drawings tab: a drawing is exchanged for dockyard points through the dialog and its
 		// request, and its cell shows one fewer; the ships tab shows one row a kind of ship, with how
 		// many the player has and the icon of the highest level; the drawings tab, tapped again, is shown again.
@@ -528,7 +528,7 @@ namespace Studio.Tests
 			Assert.DoesNotContain(rows, r => r.gameObject.activeInHierarchy);	// the ships tab's rows
 		}
 
-		// Job 4, ship info: in the sortie window (the PvP menu's defence button opens it, as the game
+		// Ship info: in the sortie window (the PvP menu's defence button opens it, as the game
 		// does) a held press on one of the player's ships shows its name, level and hit points in the
 		// info window; the release closes it.
 		[Fact]
@@ -547,7 +547,7 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
-		// Job 4, ships sorted: in the sortie window (from the PvP menu's defence button) the ship
+		// Ships sorted: in the sortie window (from the PvP menu's defence button) the ship
 		// sort's level button lays the player's ships out highest level first (ties by colour),
 		// its first button by the order they were got, and its hit points button most first.
 		[Fact]
@@ -576,7 +576,7 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
-		// Job 4, a deck edited: the second grand arena defence deck filled by the setting's auto button
+		// A deck edited: the second grand arena defence deck filled by the setting's auto button
 		// (each deck the flagship with its own hero) and opened by its edit button shows in the sortie
 		// window that deck alone: the flagship with that deck's hero, not every ship of the fleet.
 		[Fact]
@@ -604,7 +604,7 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
-		// Job 6: the home port's training landmark, tapped, opens the compose scene
+		// The home port's training landmark, tapped, opens the compose scene
 		// on its top page; the top's job change button goes on to the job change step, whose page
 		// alone is shown.
 		[Fact]
@@ -646,7 +646,7 @@ namespace Studio.Tests
 			Field<UIButton>(entry.icon, "m_ui_button").gameObject.SendMessage("OnClick");
 		}
 
-		// Job 7: the compose scene's training page: a base hero chosen, then two heroes to train it with
+		// The compose scene's training page: a base hero chosen, then two heroes to train it with
 		// (the leader may not be one: greyed with its label); OK trains the base, which gains each
 		// material's MATERIAL_BASIC_EXP and half its experience: 100 + 100 + 200 / 2 takes it to level 3,
 		// and the materials are gone. The page shows the base's new level, hit points and attack; back
@@ -688,7 +688,7 @@ namespace Studio.Tests
 			Assert.Contains(SimBuildingManager.m_sim_building, b => b.m_sim_building_type == (int)GameDefine.LandmarkType.Training);
 		}
 
-		// Job 8: the compose scene's evolve page: a base at its rarity's level cap chosen (one short of
+		// The compose scene's evolve page: a base at its rarity's level cap chosen (one short of
 		// its cap is greyed with its label), then one material, which greys the others (no more
 		// material); OK evolves the base: its rarity and evolutions rise, the material is gone, and the
 		// page shows its new hit points and attack; back goes to the top page.
@@ -737,7 +737,7 @@ namespace Studio.Tests
 			return pages[3].GetComponent<ComposeJobChange>();
 		}
 
-		// Job 9: the compose scene's job change page: a hero of the person that the awakening quest won
+		// The compose scene's job change page: a hero of the person that the awakening quest won
 		// awoke (it brought the job change items), drawn after it in the pub's ten-draw (the gacha's ten
 		// heroes in turn), comes awoken and is listed; chosen, it shows its name, its type now and next (a fresh hero's job
 		// level 0 with no "+n", the next "+1") and the items its next job level takes (held and needed:
@@ -777,7 +777,7 @@ namespace Studio.Tests
 			Assert.Equal(new[] { true, false, false, false }, Array.ConvertAll(pages, p => p.activeSelf));
 		}
 
-		// Job 9, refused choices: a hero not awoken is greyed with its label and may not be chosen; an
+		// Refused choices: a hero not awoken is greyed with its label and may not be chosen; an
 		// awoken one with too few of the items its next job level takes is labelled so, and OK with it
 		// is refused with the same words, the server asked nothing.
 		[Fact]
@@ -804,7 +804,7 @@ namespace Studio.Tests
 			Assert.Equal(1, player.ItemNum(ItemDef.JOB_CHANGE_MATERIAL, 1));
 		}
 
-		// Job 1: messages shown over the screens come one after another, each for its time.
+		// Messages shown over the screens come one after another, each for its time.
 		[Fact]
 		public void InstantMessagesShowOneAfterAnother()
 		{
@@ -883,7 +883,7 @@ namespace Studio.Tests
 			button.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		}
 
-		// Job 3: the header's leader button, tapped in the home port, lists the heroes who can board
+		// The header's leader button, tapped in the home port, lists the heroes who can board
 		// the mother ship; the list's sort button lays them out in the order of the key tapped, and
 		// its back button closes it; a hero tapped in the list (sailing on another ship) goes on board, leads the
 		// fleet and leaves the other ship, and the list closes.
@@ -931,7 +931,7 @@ namespace Studio.Tests
 			Assert.Equal(3, Assert.Single(UserDataManager.Heroes.Values, h => h.user_ship_id == Convert.ToInt64(player.Ships[0]["key"])).hero_id);
 		}
 
-		// Job 1: the home port's queued dialogs come one after another: a start that brings the
+		// The home port's queued dialogs come one after another: a start that brings the
 		// day's login bonus and the borrowings of the player's hero shows the bonus first, and the
 		// notice of the borrowings only once the player has closed the bonus windows.
 		[Fact]
@@ -970,7 +970,7 @@ namespace Studio.Tests
 			Assert.Equal(0, player.BorrowedNum);
 		}
 
-		// Job 1: a system dialog opened from its prefab (as the program has it) asks with two
+		// A system dialog opened from its prefab (as the program has it) asks with two
 		// buttons; once its open tween ends it says so, a tap on accept hands the answer back
 		// and the dialog closes and goes away.
 		[Fact]
@@ -997,7 +997,7 @@ namespace Studio.Tests
 			Host.Reset();	// the boot scene's objects stop here, before other tests log in
 		}
 
-		// Job 1: a content put in the common window (its prefab, as the program has it) is framed
+		// A content put in the common window (its prefab, as the program has it) is framed
 		// by it; the window finishes opening only when its tweens end, and a close plays them back
 		// before it says it is closed.
 		[Fact]

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Studio.Tests
 {
-	/// <summary>Part 07: gacha, shops, in-app purchase, lucky wheel, presents, login bonus, campaigns.</summary>
+	/// <summary>Gacha, shops, in-app purchase, lucky wheel, presents, login bonus, campaigns.</summary>
 	[Collection("Host")]
 	public class Part07ShopTests
 	{
@@ -107,7 +107,7 @@ namespace Studio.Tests
 			return url;
 		}
 
-		// Job 7: the home port's banner (the base data's rotation banners of the home port's group)
+		// The home port's banner (the base data's rotation banners of the home port's group)
 		// shows each banner in turn with its image from the banner server, holds while pressed, and
 		// a click opens the banner's page in the notice window.
 		[Fact]
@@ -207,7 +207,7 @@ namespace Studio.Tests
 			Assert.NotNull(SimMain.GetSimMain());
 		}
 
-		// Job 6: on a new day's start (the eighth, which begins the week's calendar again) the home
+		// On a new day's start (the eighth, which begins the week's calendar again) the home
 		// port's queue fetches the bonus, opens the calendar (each day's reward counted) and the got window, and the bonus lands
 		// in the presents; an event's login bonus due comes next in its own window, its reward in the
 		// presents too; a start later that day asks nothing; the event's next day brings its next day's.
@@ -274,7 +274,7 @@ namespace Studio.Tests
 			}
 		}
 
-		// Job 3: from the home port (the store set up at boot with the game server's product list)
+		// From the home port (the store set up at boot with the game server's product list)
 		// a CP pack is bought as an offer buys it: the age is asked first and registered, the
 		// purchase goes to the store, which answers unpaid, so nothing is granted; only a purchase
 		// the store pays (the test's own call) brings the CP.
@@ -309,7 +309,7 @@ namespace Studio.Tests
 			Assert.Equal(cp + 100, player.Cp);
 		}
 
-		// Job 3: the home port's shop button opens the shop with the store's CP packs; a pack
+		// The home port's shop button opens the shop with the store's CP packs; a pack
 		// tapped and confirmed asks the age and goes to the store, which answers unpaid: the player
 		// is told the purchase did not complete and gets nothing; a purchase the store pays (the
 		// test's own call) brings the pack's CP and closes the shop.
@@ -359,7 +359,7 @@ namespace Studio.Tests
 			confirm.m_noYes.m_btn_accept.onClick(confirm.m_noYes.m_btn_accept.gameObject);
 		}
 
-		// Job 5: the window the mail button opens lists the player's presents (a hero, crew or ship named as what it holds); one is received by
+		// The window the mail button opens lists the player's presents (a hero, crew or ship named as what it holds); one is received by
 		// its cell's button, the rest by the all button (its dialog accepted), which then deletes
 		// the message left.
 		[Fact]
@@ -398,7 +398,7 @@ namespace Studio.Tests
 			Assert.False(Field<UIButton>(window, "m_all_recieve_btn").isEnabled);
 		}
 
-		// Job 5: the presents received one by one from their cells, a message too (it holds nothing
+		// The presents received one by one from their cells, a message too (it holds nothing
 		// and is gone), empty the box: the gold, stamina and free gacha point presents are the
 		// player's gold, stamina and free gacha points, nothing is listed, the "no present" label
 		// shows (not while presents are listed) and the all button has nothing to offer.
@@ -431,7 +431,7 @@ namespace Studio.Tests
 			Assert.False(Field<UIButton>(window, "m_all_recieve_btn").isEnabled);
 		}
 
-		// Job 5: the presents a window showed are sent back as read when its close button is
+		// The presents a window showed are sent back as read when its close button is
 		// tapped (all of them as one list); they stay in the box, unreceived, and show as no longer
 		// new when it opens again.
 		[Fact]
@@ -456,7 +456,7 @@ namespace Studio.Tests
 			Assert.All(Listed(window), m => Assert.Equal(0, m.is_new));
 		}
 
-		// Job 1: the pub landmark's icon opens the gacha scene; its premium page shows the pack the
+		// The pub landmark's icon opens the gacha scene; its premium page shows the pack the
 		// game server lists, and its lineup button the pack's lineup; while the player holds a gacha ticket (the pack's second way to pay) its
 		// ticket button draws for the ticket; then a draw, confirmed in its dialog, is paid in CP
 		// through its request, its reveal plays and then the drawn hero is taken into the player's data.
@@ -506,7 +506,7 @@ namespace Studio.Tests
 			Assert.NotEqual("GACHA_HAVE_FREE_GACHA", free_label.text);
 		}
 
-		// Job 1: a pack the server newly lists (of no enable group, as the game server sends them)
+		// A pack the server newly lists (of no enable group, as the game server sends them)
 		// is added to the paid page when the page is rebuilt from the server's packs.
 		[Fact]
 		public void ARebuildAddsAPackTheServerNewlyLists()
@@ -520,7 +520,7 @@ namespace Studio.Tests
 			Assert.Contains(premium.Contents.SelectMany(c => c.GachaPack), p => p.id == 99);
 		}
 
-		// Job 1: the free page shows the free gacha the game server lists; a draw, confirmed, is
+		// The free page shows the free gacha the game server lists; a draw, confirmed, is
 		// paid in free gacha points through its request, its reveal shows the prize and the prize
 		// is the player's.
 		[Fact]
@@ -546,7 +546,7 @@ namespace Studio.Tests
 			Until(() => UserDataManager.GetItemData(prize.Category, prize.Id)?.num == held + prize.Num && UserDataManager.Param.free_gacha_point == 0, "the prize is not the player's");
 		}
 
-		// Job 1: the paid page shows the box gacha the game server lists in a content of its own; a
+		// The paid page shows the box gacha the game server lists in a content of its own; a
 		// draw, confirmed, takes the box's next hero; its lineup window shows the prize drawn as
 		// gone, and its reset, confirmed, fills the box again through its two requests.
 		[Fact]
@@ -579,7 +579,7 @@ namespace Studio.Tests
 			Until(() => player.BoxDrawn == 0 && box.GachaPack[0].box_gacha.left_num == 3, "the box is not filled again");
 		}
 
-		// Job 1: once its box is empty, the box gacha's draw button is disabled (the server
+		// Once its box is empty, the box gacha's draw button is disabled (the server
 		// refuses an empty box's draw too).
 		[Fact]
 		public void TheBoxGachasDrawButtonIsDisabledOnceItsBoxIsEmpty()
@@ -593,7 +593,7 @@ namespace Studio.Tests
 			Assert.False(box.m_button_ticket.m_button.GetComponent<UIButton>().isEnabled);
 		}
 
-		// Job 7: a resource ship campaign running for the player comes with the player's data and
+		// A resource ship campaign running for the player comes with the player's data and
 		// multiplies the gold that the home port's gold ship gives when its icon is tapped; the
 		// home port's campaign label shows the running campaigns' texts in turn.
 		[Fact]
@@ -627,7 +627,7 @@ namespace Studio.Tests
 			}
 		}
 
-		// Job 7: the home port's campaign panel, its only campaign ended while shown, is hidden.
+		// The home port's campaign panel, its only campaign ended while shown, is hidden.
 		[Fact]
 		public void TheCampaignPanelIsHiddenOnceItsOnlyCampaignHasEnded()
 		{
@@ -702,7 +702,7 @@ namespace Studio.Tests
 
 		static void Accept(DialogBase dialog) => dialog.m_noYes.m_btn_accept.onClick(dialog.m_noYes.m_btn_accept.gameObject);
 
-		// Job 2: the gacha scene's scout button opens the scout board with the server's lineup,
+		// The gacha scene's scout button opens the scout board with the server's lineup,
 		// premium items and the player's wanted posters; each card bought through its info window's
 		// button: a hero for gold, a premium item for CP (its price confirmed), a hero for the
 		// posters it asks for; a premium item the CP left does not pay for is not bought, and a card
@@ -794,7 +794,7 @@ namespace Studio.Tests
 			confirm.m_confirm.m_btn_accept.onClick(confirm.m_confirm.m_btn_accept.gameObject);
 		}
 
-		// Job 7: a scout campaign and a scout reset discount running for the player lower what the
+		// A scout campaign and a scout reset discount running for the player lower what the
 		// scout's purchases and its reset cost, as the board counts them and its reset button shows;
 		// the server charges that; a group campaign for the heroes of group 0 marks their cards.
 		[Fact]
@@ -823,7 +823,7 @@ namespace Studio.Tests
 			Assert.Equal(cp - Servers.StandInServer.ScoutResetCp / 2, player.Cp);
 		}
 
-		// Job 7: a dockyard purchase campaign and a dockyard reset campaign running for the player
+		// A dockyard purchase campaign and a dockyard reset campaign running for the player
 		// lower what the dockyard's purchases and its reset cost, as the board counts them, the
 		// card's buy button and its reset button show; the server charges that.
 		[Fact]
@@ -849,7 +849,7 @@ namespace Studio.Tests
 			Assert.Equal(cp - Servers.StandInServer.DockyardResetCp / 2, player.Cp);
 		}
 
-		// Job 2: the home port's dockyard opens its board with the server's lineup; a blueprint
+		// The home port's dockyard opens its board with the server's lineup; a blueprint
 		// bought, its info window's button tapped, costs its dockyard points and comes to the
 		// player's items; one that costs more than the points left is not bought.
 		[Fact]
@@ -876,7 +876,7 @@ namespace Studio.Tests
 			Assert.Equal(15 - cheap.Price, player.Home.DockyardPoint);
 		}
 
-		// Job 2: the PvP menu's point shop button opens the scout scene as the decoration point
+		// The PvP menu's point shop button opens the scout scene as the decoration point
 		// shop, its board the server's lineup (the scout's own board not run); a card bought costs
 		// its points and comes to the player's items, one the points left do not pay for is not
 		// bought, and the shop opened again shows the card bought as sold. The grand arena menu's
@@ -930,7 +930,7 @@ namespace Studio.Tests
 			Assert.Equal(potions + 2, player.ItemNum(ItemDef.STAMINA_RECOVERY_POTION, 0));
 		}
 
-		// Job 4: the gacha scene's wheel button (on the player's second visit to the pub) opens the
+		// The gacha scene's wheel button (on the player's second visit to the pub) opens the
 		// lucky wheel with the server's prizes and costs and the day's free spin; a free spin
 		// (skipping its play) shows its prize, which the player gets; the wheel starts again with
 		// the winner and the prize on the result board, no free spin left and the counter to the next one running down.

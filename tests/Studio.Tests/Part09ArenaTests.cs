@@ -9,7 +9,7 @@ using Xunit;
 namespace Studio.Tests
 {
 	/// <summary>
-	/// Part 09, league, ranking, PvP, grand arena, chat, friends, achievements: each job from the home
+	/// League, ranking, PvP, grand arena, chat, friends, achievements: each from the home
 	/// port, then the rules they rest on (chat store, friend search input, GA deck on the fleet, opening
 	/// rows, league button lock, ranking line-up cache, chat profile cache, grand arena trophy).
 	/// </summary>
@@ -41,7 +41,7 @@ namespace Studio.Tests
 			return UnityEngine.Object.FindObjectsOfType<T>();
 		}
 
-		// Job 7: the home port's mission button, badged while a reward waits, opens the daily tab, where a completed mission's reward is received; the achievement tab lists the
+		// The home port's mission button, badged while a reward waits, opens the daily tab, where a completed mission's reward is received; the achievement tab lists the
 		// achievements, and a reached one's reward is received through its cell; so is a weekly
 		// mission's on the weekly tab.
 		[Fact]
@@ -95,7 +95,7 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
-		// Job 3: the PvP button's battle select shows the player's PvP league rank; its PvP button
+		// The PvP button's battle select shows the player's PvP league rank; its PvP button
 		// finds an opponent and the league points a win or a loss brings, and opens the sortie; its menu's
 		// log button, badged while a defence log is unread, lists the defence logs, and a defence's revenge button marks them read and opens
 		// the sortie against that raider, whose fleet is fought in a revenge battle for one PvP cost (with no gold held).
@@ -162,9 +162,9 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
-		// Job 3, logs: a PvP battle's end (the request the result screen sends) is logged as the
+		// Logs: a PvP battle's end (the request the result screen sends) is logged as the
 		// player's attack, which the log window's attack tab lists, and as the opponent's defence;
-		// the league window's replay log lists it (job 1).
+		// the league window's replay log lists it.
 		[Fact]
 		public void PvPBattleEndIsLoggedAsTheAttackAndTheOpponentsDefence()
 		{
@@ -199,7 +199,7 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
-		// Jobs 3 and 4, revenge once: a revenge fought to its end, in PvP as in the grand arena, marks
+		// Revenge once: a revenge fought to its end, in PvP as in the grand arena, marks
 		// the defence log it avenged, whose revenge button each log window then disables.
 		[Fact]
 		public void ADefenceLogAvengedIsNotOfferedForRevengeAgain()
@@ -231,7 +231,7 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
-		// Job 3, the next enemy: a PvP search after the first, as the battle's next enemy button sends
+		// The next enemy: a PvP search after the first, as the battle's next enemy button sends
 		// it, costs the gold the search before it answered, which the player's data then holds, and
 		// brings another opponent; with less gold it is refused.
 		[Fact]
@@ -267,7 +267,7 @@ namespace Studio.Tests
 			return response;
 		}
 
-		// Job 1: the PvP menu's ranking button opens the league window, which takes the league's term
+		// The PvP menu's ranking button opens the league window, which takes the league's term
 		// and lists its players by point, the player first once on top, another's row opening that
 		// player's info; the league's reward button lists its rewards, its replay log button the
 		// league's battles, one replayed from its log (one that can't be, locked).
@@ -332,7 +332,7 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
-		// Job 1: the grand arena league window's battle button opens the attack setting, whose ranking
+		// The grand arena league window's battle button opens the attack setting, whose ranking
 		// button opens the league window again in place of the one before, every time; a player's info there visits the player.
 		[Fact]
 		public void LeagueWindowOpenedFromTheSettingReplacesTheOneBefore()
@@ -363,7 +363,7 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
-		// Job 1, the result: a league term has ended with the player moved up a league; once the
+		// The result: a league term has ended with the player moved up a league; once the
 		// battle select has read the league (its menu marks the result unseen), the way back into
 		// the home port plays the result direction, whose OK button leads to the next term's
 		// dialog, whose button shows the league's rewards; closed, the home port's dialogs end.
@@ -398,7 +398,7 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
-		// Job 2: the home port's ranking window lists the players of its ranking by point, with the
+		// The home port's ranking window lists the players of its ranking by point, with the
 		// player's own row pinned; its near tab lists the players around the player (not the player alone), its reward tab
 		// the rewards, and its sort button changes the ranking; the guild's ranking lists the guilds.
 		[Fact]
@@ -452,7 +452,7 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
-		// Job 4: the grand arena menu's defence button opens the deck setting; the auto button fills
+		// The grand arena menu's defence button opens the deck setting; the auto button fills
 		// the three decks, each led by the flagship, and the start button saves them on the server;
 		// the menu's log button, badged while a defence log is unread, lists the defence logs, and a log's replay button shows each round's
 		// trophy as the defender saw it; a round is replayed in the battle scene.
@@ -511,8 +511,8 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
-		// Job 4, the defence decks saved: a grand arena search's opponent fights each round with its
-		// defence deck of that round, each ship with the hero set on it; a PvP opponent (job 3) with its defence.
+		// The defence decks saved: a grand arena search's opponent fights each round with its
+		// defence deck of that round, each ship with the hero set on it; a PvP opponent with its defence.
 		[Fact]
 		public void GrandArenaOpponentFightsEachRoundWithItsDefenceDeck()
 		{
@@ -551,7 +551,7 @@ namespace Studio.Tests
 		// The hero of a ship row of the stand-in's (its one soldier's).
 		static object Hero(Dictionary<string, object> ship) => ((Dictionary<string, object>)((Dictionary<string, object>)((List<object>)ship["soldiers"]).Single())["hero"])["user_hero_id"];
 
-		// Job 4, attack: the battle select's grand arena button opens the attack deck setting; the auto
+		// Attack: the battle select's grand arena button opens the attack deck setting; the auto
 		// button fills the three decks, and the start button takes an opponent and goes into the
 		// battle, whose start takes one of the player's GA cost.
 		[Fact]
@@ -584,7 +584,7 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
-		// Job 4, points: a grand arena match's end (the request the result screen sends), won in two
+		// Points: a grand arena match's end (the request the result screen sends), won in two
 		// of its rounds, answers the league's rank and point before and after; the battle select shows the rank.
 		[Fact]
 		public void GrandArenaEndAnswersTheLeagueRankAndPointAfterTheMatch()
@@ -610,10 +610,10 @@ namespace Studio.Tests
 			}
 		}
 
-		// Job 4, logs: a grand arena match's end (the request the result screen sends), won in rounds 1
+		// Logs: a grand arena match's end (the request the result screen sends), won in rounds 1
 		// and 3, pays the gold and food it sends and is logged as the player's attack, which the log
 		// window's attack tab lists and replays round by round, and as the opponent's defence; the
-		// league window's replay log lists it (job 1).
+		// league window's replay log lists it.
 		[Fact]
 		public void GrandArenaEndIsLoggedAsTheAttackAndTheOpponentsDefence()
 		{
@@ -651,7 +651,7 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
-		// Job 4, revenge: a defence log's revenge button opens the attack setting, whose start fights
+		// Revenge: a defence log's revenge button opens the attack setting, whose start fights
 		// the raider of that log.
 		[Fact]
 		public void GrandArenaRevengeFromTheLogFightsTheRaider()
@@ -697,7 +697,7 @@ namespace Studio.Tests
 			client.PostAsync(route, new System.Net.Http.FormUrlEncodedContent(form.Select(f => new KeyValuePair<string, string>(f.key, f.value)))).Result.EnsureSuccessStatusCode();
 		}
 
-		// Job 5: the home port's chat starts with the rooms listed and the player in a channel; the
+		// The home port's chat starts with the rooms listed and the player in a channel; the
 		// chat button's log window keeps its send button off while only blanks are typed, and a
 		// message sent from it comes back in its list, its cell showing it (not on the all tab), and one sent after the
 		// all tab and the channel tab again goes to the channel; another player's message is received, and
@@ -767,7 +767,7 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
-		// Job 5: a rare hero's message that the game posts for the player (as a draw posts it) is listed
+		// A rare hero's message that the game posts for the player (as a draw posts it) is listed
 		// in the chat log with the player's and the hero's names as its buttons; the hero's opens its window.
 		[Fact]
 		public void ARareHerosTimelineMessageIsListedWithItsButtons()
@@ -787,7 +787,7 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
-		// Job 5, rooms: the chat's channel, and then one picked from the chat log's channel list, is
+		// Rooms: the chat's channel, and then one picked from the chat log's channel list, is
 		// entered with the messages said in it before, and none of another channel.
 		[Fact]
 		public void AChannelEnteredShowsItsOwnMessages()
@@ -814,7 +814,7 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
-		// Job 5, the guild room: a guild member's message on the chat log's guild tab gains the member
+		// The guild room: a guild member's message on the chat log's guild tab gains the member
 		// and the guild guild points.
 		[Fact]
 		public void AGuildMessageGainsGuildPoints()
@@ -836,7 +836,7 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
-		// Job 5: the home port's chat line shows another player's message as it comes in.
+		// The home port's chat line shows another player's message as it comes in.
 		[Fact]
 		public void TheHomePortsChatLineShowsAnotherPlayersMessage()
 		{
@@ -853,7 +853,7 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
-		// Job 6: the friend menu's window lists the received requests on its approval tab, denies one
+		// The friend menu's window lists the received requests on its approval tab, denies one
 		// and accepts another from their cells (refused while the friends are full); the search tab
 		// finds a player by the friend code typed in and requests them from the result cell; the new
 		// friend shows on the friend list and is released from there (found again, no new friend; so is the denied one, to be requested); a code no player has hides
@@ -954,7 +954,7 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
-		// Job 6, the visit: a friend visited from the friend window's list shows the friend's port, the
+		// The visit: a friend visited from the friend window's list shows the friend's port, the
 		// friend's landmarks (one under construction, with its effect) and placed ship; its top bar's
 		// close button goes back to the player's home port with the player's own data; so for a second friend.
 		[Fact]

@@ -14,7 +14,7 @@ using Xunit;
 
 namespace Studio.Tests
 {
-	/// <summary>Part 10: tutorial, options, account transfer, SNS login, web views, debug menus.</summary>
+	/// <summary>Tutorial, options, account transfer, SNS login, web views, debug menus.</summary>
 	[Collection("Host")]
 	public class Part10MiscTests
 	{
@@ -23,7 +23,7 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
-		// Job 1: a new player's boot runs the intro phases in order, each in its scene with its drama
+		// A new player's boot runs the intro phases in order, each in its scene with its drama
 		// (battle, map, battle, map, home port, opening, then the name input window), the server
 		// told of each; a restart resumes at the phase the server holds and the intro runs to its end.
 		[Fact]
@@ -133,7 +133,7 @@ namespace Studio.Tests
 			return shown;
 		}
 
-		// Job 2: the settings tab's switches, set from the home port's options window, show at once, are saved
+		// The settings tab's switches, set from the home port's options window, show at once, are saved
 		// and shown again in the window after a restart of the program; a new install shows the
 		// language the game runs in, English.
 		[Fact]
@@ -176,7 +176,7 @@ namespace Studio.Tests
 			Assert.False(GameFunction.IsSkipDrama());
 		}
 
-		// Job 2 (the other tab's opening button): the opening's data, not on the device (the
+		// The other tab's opening button: the opening's data, not on the device (the
 		// test's own call, as a cache clear leaves it), comes down and is loaded; the movie's
 		// screen is set up and its skip button goes back to the home port.
 		[Fact]
@@ -193,7 +193,7 @@ namespace Studio.Tests
 			FramesUntil(() => SceneManager.CurrentScene?.name == "sim" && SimMain.GetSimMain() != null && SceneManager.IsDone, 3000);
 		}
 
-		// Job 5: each page of the options window opens the address that get_url gave
+		// Each page of the options window opens the address that get_url gave
 		// (NetworkContext) in the web view, and the page's close message clears it; the terms were
 		// consented to on the way in (the policy dialog of the start).
 		[Fact]
@@ -267,7 +267,7 @@ namespace Studio.Tests
 			Assert.True(until());
 		}
 
-		// Job 3: the options' SNS row binds the Facebook account (the stand-in's) to the player's
+		// The options' SNS row binds the Facebook account (the stand-in's) to the player's
 		// account through the account server; on another device the login scene's Facebook button
 		// logs in with it to that same account and goes on to the game.
 		[Fact]
@@ -307,7 +307,7 @@ namespace Studio.Tests
 			}
 		}
 
-		// Job 3: a Facebook account already bound to another player, chosen in this player's SNS
+		// A Facebook account already bound to another player, chosen in this player's SNS
 		// row, is offered as a switch (the open id check answers "bound"); its yes goes back to the
 		// login scene, whose Facebook button logs in to the player that the account is bound to.
 		[Fact]
@@ -343,7 +343,7 @@ namespace Studio.Tests
 			}
 		}
 
-		// Job 2: the profile tab shows the player's transfer id; the other tab's copyright dialog
+		// The profile tab shows the player's transfer id; the other tab's copyright dialog
 		// opens and its close button closes it.
 		[Fact]
 		public void TheProfileShowsTheTransferIdAndTheCopyrightDialogClosesWithItsButton()
@@ -355,7 +355,7 @@ namespace Studio.Tests
 			FramesUntil(() => UnityEngine.Object.FindObjectsOfType<CopyRightDialog>().Length == 0, 3000);
 		}
 
-		// Job 2: the profile tab's download button opens the pack list; a pack not on the device
+		// The profile tab's download button opens the pack list; a pack not on the device
 		// comes down from its cell's button (its confirm's yes), the list opens again and the
 		// pack's reward, claimed on the server, shows claimed.
 		[Fact]
@@ -379,7 +379,7 @@ namespace Studio.Tests
 			Assert.Contains(1, player.PreDownloadBonus);
 		}
 
-		// Job 2 (the profile tab's name button): the name typed is asked about by name in the
+		// The profile tab's name button: the name typed is asked about by name in the
 		// confirm dialog; its no sends nothing, its yes registers the name on the server, and
 		// the profile shows it again after a restart.
 		[Fact]
@@ -402,7 +402,7 @@ namespace Studio.Tests
 			Assert.Equal("Bosun", Field<UILabel>(OpenOptionTab<OptionContents01>(0), "m_player_name").text);
 		}
 
-		// Job 4: a transfer password set in the options (the transfer code row) lets another
+		// A transfer password set in the options (the transfer code row) lets another
 		// device take the account over in the transfer window; a wrong password is refused.
 		[Fact]
 		public void AnotherDeviceTakesTheAccountOverWithItsTransferPasswordOnly()
@@ -464,7 +464,7 @@ namespace Studio.Tests
 			}
 		}
 
-		// Job 5: the start's policy dialog (terms renewed since the player's consent) shows the
+		// The start's policy dialog (terms renewed since the player's consent) shows the
 		// terms page from get_url in the web view on its read button; the page's close message
 		// hides it, and the accept sends the consent and goes on to the home port.
 		[Fact]
@@ -544,7 +544,7 @@ namespace Studio.Tests
 			Assert.Equal("ach_1;ach_2;", PlayerPrefs.GetString("GPGS_Achievement"));
 		}
 
-		// Job 1: the sample user data that a tutorial phase plays with is read as the server's reply
+		// The sample user data that a tutorial phase plays with is read as the server's reply
 		// is (ServerSimpleJSON into the parse helpers), and the tutorials' item conditions read it.
 		[Fact]
 		public void TutorialSampleDataIsReadLikeAServerReplyAndItsItemsCountForTheTutorials()
@@ -600,7 +600,7 @@ namespace Studio.Tests
 			Assert.Null(GUI.StandInTap);
 		}
 
-		// Job 6: the debug button of the boot scene's debug menu opens the top page, which opens
+		// The debug button of the boot scene's debug menu opens the top page, which opens
 		// each page and takes it back (leaving the tutorial page puts back the in-game progress the
 		// server gave); the home page's commands change the player's data on the server.
 		[Fact]
@@ -658,7 +658,7 @@ namespace Studio.Tests
 			Assert.Empty(faults);
 		}
 
-		// Job 6 (the system page): once the game's session is deleted, the server's forced relogin is
+		// The system page: once the game's session is deleted, the server's forced relogin is
 		// told in a dialog whose button logs in again, and the requests go through after it.
 		[Fact]
 		public void ADeletedSessionLogsInAgainFromTheDialog()
@@ -675,7 +675,7 @@ namespace Studio.Tests
 			Assert.True(Run(GameGetUserDataRequest.Create()).success);
 		}
 
-		// Job 6 (the tutorial page): its in-game switch and a tutorial tapped in its list, the
+		// The tutorial page: its in-game switch and a tutorial tapped in its list, the
 		// page left, the home port plays that finished tutorial again when it is entered next.
 		[Fact]
 		public void TheDebugTutorialPagePlaysThePickedIngameTutorialAgain()
@@ -703,7 +703,7 @@ namespace Studio.Tests
 
 		#region Followed again with other input
 
-		// Job 6 (the tool page): DEBUG BATTLE goes to the title scene, which loads (its Start
+		// The tool page: DEBUG BATTLE goes to the title scene, which loads (its Start
 		// switches on the UI camera), and the home page's AGITO there goes back to the home port.
 		[Fact]
 		public void TheToolPagesDebugBattleOpensTheTitleWhoseHomePageGoesBackToTheHomePort()
@@ -723,7 +723,7 @@ namespace Studio.Tests
 
 		#endregion
 
-		// Job 2 (the help tab's invite button): the invite page's address comes from the server.
+		// The help tab's invite button: the invite page's address comes from the server.
 		[Fact]
 		public void TheInviteButtonGetsThePlayersInvitePageAndAnEmptyKeyIsRefused()
 		{
@@ -734,7 +734,7 @@ namespace Studio.Tests
 			Assert.False(Run(AtomAtomInviteRequest.Create("", 2), r => true).success);
 		}
 
-		// Job 6 (system page, BLOCK LOAD): while the block is on, the queued data waits unloaded.
+		// The system page's BLOCK LOAD: while the block is on, the queued data waits unloaded.
 		[Fact]
 		public void BlockLoadHoldsTheQueuedDataUntilItIsSwitchedOff()
 		{
@@ -773,7 +773,7 @@ namespace Studio.Tests
 			}
 		}
 
-		// Job 1, the in-game phases: a restart goes on past the phases the server holds done (the
+		// The in-game phases: a restart goes on past the phases the server holds done (the
 		// market's) to the next one whose condition holds (the job change's, once its quest is
 		// cleared), which is walked through and reported.
 		[Fact]
@@ -800,7 +800,7 @@ namespace Studio.Tests
 			}
 		}
 
-		// Job 1, the in-game phases a new player meets playing on: quests 1 and 2 won from the chart, the training camp's
+		// The in-game phases a new player meets playing on: quests 1 and 2 won from the chart, the training camp's
 		// icon takes no tap (its button locked) while its tutorial has not played; quest 3 won, the home port walks the
 		// job change; quests 10 and 106 cleared, the home port plays the training tutorial, and the training camp's and
 		// the vortex's icons are free, the training camp's opening the compose scene.
@@ -844,7 +844,7 @@ namespace Studio.Tests
 			TestBoot.RunUntil(seen => SceneManager.CurrentScene.name == "sim" && SceneManager.IsDone && SimMain.GetSimMain().IsSceneLoadCompleted(), 12000);
 		}
 
-		// Job 1, the crew phases: once the player holds a crew that no hero carries (and the inn),
+		// The crew phases: once the player holds a crew that no hero carries (and the inn),
 		// the ring marks the inn's hero list icon, whose tap opens the hero list; a hero tapped
 		// there, the ring marks its crew slot, which opens the crew setting, then the hero's empty
 		// slot, the crew in the list, the set button and the dialog's OK: the crew goes on board.
@@ -931,7 +931,7 @@ namespace Studio.Tests
 			Assert.Equal(UserDataManager.Heroes.Count, pages[3].GetComponentsInChildren<HeroIcon>().Length);
 		}
 
-		// Job 1, the market's phase, which every new player gets first: the home port's ring marks
+		// The market's phase, which every new player gets first: the home port's ring marks
 		// the market, whose tap (once the camera is there) selects it, then the building's info
 		// button, whose tap shows the market's level; the server hears of the phase.
 		[Fact]
@@ -956,7 +956,7 @@ namespace Studio.Tests
 				Assert.True(buttons.m_info_label.gameObject.activeSelf);
 				Assert.Equal("Lv " + UserDataManager.Landmarks[market.m_landmark_user_id].level, buttons.m_info_label.text);
 				Assert.Empty(UnityEngine.Object.FindObjectsOfType<FocusCircle>().Where(c => c.gameObject.activeInHierarchy));
-				// Job 6: the debug tutorial page, opened and left, puts back the progress the server
+				// The debug tutorial page, opened and left, puts back the progress the server
 				// holds, the phase done since the boot among it.
 				TapGUI("DEBUG");
 				TapGUI("Tutorial");
@@ -969,7 +969,7 @@ namespace Studio.Tests
 			}
 		}
 
-		// Job 1, the sea chart's in-game phase: once the player holds the hard chart's first area,
+		// The sea chart's in-game phase: once the player holds the hard chart's first area,
 		// the sea chart (opened as the home port's map button opens it) starts the hard mode's
 		// tutorial, and the server hears of it.
 		[Fact]
@@ -994,7 +994,7 @@ namespace Studio.Tests
 			}
 		}
 
-		// Job 1, the resource ship's phase: once the sea chart's phase for it is done and the player
+		// The resource ship's phase: once the sea chart's phase for it is done and the player
 		// holds a gold resource ship, the home port's ring marks the build button, then the gold
 		// ship in the build menu, then the fleet bar's upgrade button, whose tap opens the ship's
 		// upgrade window; the server hears of the phase, and the window's upgrade raises the ship.
@@ -1048,7 +1048,7 @@ namespace Studio.Tests
 			}
 		}
 
-		// Job 1, the grand arena's defence phase: once the player holds ten ships and ten captains
+		// The grand arena's defence phase: once the player holds ten ships and ten captains
 		// to fight with (and the phases before it are done), the ring marks the home port's PvP
 		// button, then the grand arena menu's defence button, then the deck setting's auto button
 		// and its start button; the defence decks are saved and the server hears of the phase.
@@ -1086,7 +1086,7 @@ namespace Studio.Tests
 			}
 		}
 
-		// Job 1, the guild chain sortie's phase: from the event map's guild chain quest, its start
+		// The guild chain sortie's phase: from the event map's guild chain quest, its start
 		// button opens the sortie on the chain's first round; the phase scrolls to the second
 		// fleet, rings the enemy wave button and lets it go, and the server hears of the phase.
 		[Fact]
