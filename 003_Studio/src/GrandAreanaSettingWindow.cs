@@ -102,9 +102,6 @@ public class GrandAreanaSettingWindow : WindowContentBase
 		return self;
 	}
 
-	/// <summary>
-	/// The underlying window closes here only when a close callback was given.
-	/// </summary>
 	public override void Close()
 	{
 		Instance = null;
@@ -112,8 +109,8 @@ public class GrandAreanaSettingWindow : WindowContentBase
 
 		if(eventWindowResponce != null) {
 			eventWindowResponce();
-			m_window.Close();
 		}
+		m_window.Close();
 	}
 
 	/// <summary>

@@ -185,13 +185,12 @@ public class MapShipGotWindow : WindowContentBase
 			}
 
 
-			// Without a callback the window is not closed here.
 			if (m_window_response != null)
 			{
 				// Always reports Deny; callers only learn that the sequence ended.
 				m_window_response(WindowResponse.Reply.Deny);
-				this.m_window.Close();
 			}
+			this.m_window.Close();
 		}
 	}
 

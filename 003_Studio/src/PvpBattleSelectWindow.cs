@@ -244,14 +244,11 @@ public class PvPBattleSelectWindow : WindowContentBase
 		}
 
 
-		// The window only closes when a close callback exists; with none, Close only aborts the
-		// request.
 		if (m_window_response != null)
 		{
 			m_window_response();
-
-			this.m_window.Close();
 		}
+		this.m_window.Close();
 	}
 
 	#endregion

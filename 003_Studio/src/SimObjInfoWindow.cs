@@ -180,13 +180,11 @@ public class SimObjInfoWindow : WindowContentBase
     public override void Close()
     {
         SeManager.PlayCancel();
-        // Deny is sent and the window closes only when a listener is set; with no listener, Close
-        // just plays the cancel sound.
         if (eventWindowResponce != null)
         {
             eventWindowResponce(WindowResponse.Reply.Deny);
-            m_window.Close();
         }
+        m_window.Close();
     }
 
 }

@@ -57,11 +57,10 @@ public class SortieHelperWindow : WindowContentBase
 
 	
 	public override void Close() {
-		// With no callback registered, Close does nothing and the window stays open.
 		if(eventWindowResponce!=null){
 			eventWindowResponce(m_selected);
-			m_window.Close();
 		}
+		m_window.Close();
 	}
 	
 	public void SetupInfo( SvFriendProfileData[] friends , int current, bool is_guild_chain )

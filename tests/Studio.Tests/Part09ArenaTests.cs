@@ -200,7 +200,7 @@ namespace Studio.Tests
 		}
 
 		// Revenge once: a revenge fought to its end, in PvP as in the grand arena, marks
-		// the defence log it avenged, whose revenge button each log window then disables.
+		// the defence log it avenged, whose revenge button each log window then disables; the battle select closes.
 		[Fact]
 		public void ADefenceLogAvengedIsNotOfferedForRevengeAgain()
 		{
@@ -228,6 +228,9 @@ namespace Studio.Tests
 			Tap(Field<UIEventListener>(window.GAMenu, "m_log_button"));
 			Frames(() => Live<GrandArenaLogCell>().Length == 1);
 			Assert.False(Field<UIButton>(Live<GrandArenaLogCell>()[0], "m_button_revenge").isEnabled);
+			// Opened with no callback (as the home port's PvP button opens it), the window closes.
+			window.Close();
+			Frames(() => window == null);
 			Host.Reset();
 		}
 
@@ -452,7 +455,7 @@ namespace Studio.Tests
 			Host.Reset();
 		}
 
-		// The grand arena menu's defence button opens the deck setting; the auto button fills
+		// The grand arena menu's defence button opens the deck setting (closed, it opens again); the auto button fills
 		// the three decks, each led by the flagship, and the start button saves them on the server;
 		// the menu's log button, badged while a defence log is unread, lists the defence logs, and a log's replay button shows each round's
 		// trophy as the defender saw it; a round is replayed in the battle scene.
@@ -478,6 +481,11 @@ namespace Studio.Tests
 			Tap(window.GAMenu.m_defense_button);
 			var setting = GrandAreanaSettingWindow.Instance;
 			Assert.True(setting.IsDefence);
+			// Opened with no callback, the setting closes, and the button opens it again.
+			setting.Close();
+			Frames(() => setting == null);
+			Tap(window.GAMenu.m_defense_button);
+			setting = GrandAreanaSettingWindow.Instance;
 			Host.Frame();
 			Tap(Field<UIEventListener>(setting, "m_button_auto"));
 			Tap(Field<UIEventListener>(setting, "m_button_start"));
