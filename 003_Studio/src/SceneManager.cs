@@ -956,9 +956,8 @@ public class SceneManager : SingletonBase<SceneManager>
 				m_SceneObjScript = m_SceneObject.GetComponent<SceneObject>();
 				m_SceneObject.SendMessage("SendCompleteWait", SendMessageOptions.DontRequireReceiver);
 			}
+			is_done = true;
 		}
-
-		is_done = true;
 	}
 
 	/// <summary>

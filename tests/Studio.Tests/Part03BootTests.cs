@@ -122,6 +122,28 @@ namespace Studio.Tests
 			Assert.Empty(Object.FindObjectsOfType<SystemDialog>());
 		}
 
+		// A scene change asked for by its parameters (the home port's again), whose user data call the
+		// server doesn't answer for a while: the scene manager is not done in its wait step until that
+		// call has ended.
+		[Fact]
+		public void ASceneChangeIsDoneOnlyOnceItsUserDataCallHasEnded()
+		{
+			TestBoot.IntoHomePort();
+			TestServers.Server.Answering = false;
+			try {
+				SimMain left = SimMain.GetSimMain();
+				SceneManager.ChangeScene(SceneUtil.GetSceneChangeParam(Scene.sim));
+				TestBoot.FramesUntil(() => SimMain.GetSimMain() != left && SceneManager.NextScene == null);
+				Host.Frame();
+				Assert.True(SceneManager.IsConnecting);
+				Assert.False(SceneManager.IsDone);
+			} finally {
+				TestServers.Server.Answering = true;
+			}
+			TestBoot.FramesUntil(() => SceneManager.IsDone);
+			Assert.False(SceneManager.IsConnecting);
+		}
+
 		// The login chooses the language (English) and the boot reads the localized text
 		// from the table that the download brings; the game's text comes from it in that language.
 		[Fact]
