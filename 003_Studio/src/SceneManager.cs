@@ -367,9 +367,6 @@ public class SceneManager : SingletonBase<SceneManager>
 	/// <param name="param">プロパティ群</param>
 	public static void ChangeScene(ChangeSceneParam param)
 	{
-		// Set false at request time and back to true only in Wait, so IsDone reports false for the
-		// whole transition up to that point.
-		is_done = false;
 		if( m_CurrentScene.name == "sim" ){
 			// 表示に使用する値をチェンジシーンで設定しているため
 			SimMain.ChangeSceneFromSim( param.scene, param.type, param.user_data, param.stack, param.use_loading, param.fadein, param.fadeout, param.assetbundle, param.args);
@@ -378,6 +375,11 @@ public class SceneManager : SingletonBase<SceneManager>
 							param.user_data, param.stack, param.use_loading,
 							param.fadein, param.fadeout, param.assetbundle, param.args
 			);
+		}
+		// Set false only when a transition is under way after the request (a refused one may leave
+		// none to end) and back to true only when Wait ends, so IsDone reports false up to then.
+		if( m_NextScene != null ){
+			is_done = false;
 		}
 	}
 	
