@@ -241,7 +241,7 @@ public class BackGroundDownload : SingletonBase< BackGroundDownload >
 				}else if(m_call_from_option){
 					StartConfirm(size);
 				}else{
-					// Once the player ticks "no more", this path cancels instead of downloading.
+					// Once the player ticks "no more", this path downloads without asking.
 					if(PlayerPrefs.GetInt("DOWNLOAD_CONFIRM_NO_MORE", 0) == 0){
 						string caption = string.Format(Localization.Get("DOWNLOAD_CONFIRM"), ConvertFileSize(size), 
 						                               DownloadMin(size, SPEED_WIFI), DownloadMin(size, SPEED_3G));
@@ -270,8 +270,7 @@ public class BackGroundDownload : SingletonBase< BackGroundDownload >
 						
 						
 					}else{
-						DownloadCancel();
-						return;
+						StartDownload();
 					}
 				}
 			}

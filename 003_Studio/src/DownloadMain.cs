@@ -238,10 +238,9 @@ public class DownloadMain : SingletonBase< DownloadMain > {
 							dialog.m_window.SendMessage( "OnClickClose", dialog.gameObject, SendMessageOptions.DontRequireReceiver );
 						};
 					} else {
-						// When the player has turned the confirm off, the pending download is
-						// cleared and start-up goes on without it.
-						DownloadCancel();
-						return;
+						// When the player has turned the confirm off, the pending download
+						// starts without asking.
+						StartDownload();
 					}
 				}
 			} else {

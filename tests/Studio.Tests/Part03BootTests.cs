@@ -122,6 +122,25 @@ namespace Studio.Tests
 			Assert.Empty(Object.FindObjectsOfType<SystemDialog>());
 		}
 
+		// A player who ticked the download confirm's "start without asking" (the flag it saves): the
+		// boot's download of contents still missing (its tag, the gvg maps: the test's own call) starts
+		// without the dialog, and the files come.
+		[Fact]
+		public void ABootDownloadStartsWithoutAskingOnceThePlayerHasSaidSo()
+		{
+			TestBoot.IntoHomePort();
+			string folder = ABD.GetAssetDownloadPath();
+			System.IO.File.Delete(folder + "VersionAssetBundleFiles.txt");
+			if (System.IO.Directory.Exists(folder + "Assets")) System.IO.Directory.Delete(folder + "Assets", true);
+			Host.Reset();
+			PlayerPrefs.SetInt("DOWNLOAD_CONFIRM_NO_MORE", 1);
+			int before = TestServers.Server.PatchDownloads.Count;
+			TestBoot.RunUntil(seen => SingletonBase<DownloadMain>.Instance != null);
+			SingletonBase<DownloadMain>.Instance.download_tag = new[] { "gvg" };
+			TestBoot.RunUntil(seen => seen.Contains("sim") && SimMain.GetSimMain() != null && SceneManager.IsDone, 12000);
+			Assert.Contains("Assets/Download/Prefabs/Models/GvG/gvg_map_a.prefab.unity3d", TestServers.Server.PatchDownloads.Skip(before));
+		}
+
 		// A scene change asked for by its parameters (the home port's again), whose user data call the
 		// server doesn't answer for a while: the scene manager is not done in its wait step until that
 		// call has ended.
