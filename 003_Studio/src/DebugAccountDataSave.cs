@@ -236,9 +236,9 @@ public class DebugAccountDataSave : DebugAccount
 				account_id = m_new_ac_prefix + System.DateTime.Now.ToString("yyMMddHHmm");
 			}
 
-			// Ids of 16 characters or more return here without starting the game or saving
-			// anything.
-			if (16 <= account_id.Length)
+			// Ids over 16 characters (a six-character prefix and the ten-digit time at most) return
+			// here without starting the game or saving anything.
+			if (16 < account_id.Length)
 			{
 				return;
 			}

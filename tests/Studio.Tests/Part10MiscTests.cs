@@ -723,6 +723,18 @@ namespace Studio.Tests
 
 		#endregion
 
+		// The scene select's account list: a new account with the longest prefix it takes (six
+		// characters, then the ten-digit time) is registered on the server and the game starts.
+		[Fact]
+		public void ANewDebugAccountWithTheLongestPrefixIsRegisteredAndTheGameStarts()
+		{
+			TestBoot.IntoHomePort();
+			PlayerPrefs.SetString("new_account_prefix", "abcdef");
+			var accounts = new GameObject("debug_accounts").AddComponent<DebugAccountDataSave>();
+			accounts.StartGame("test", string.Empty, "memo", null);
+			Assert.Contains("boot", TestBoot.RunUntil(seen => seen.Contains("boot"), 3000));
+		}
+
 		// The help tab's invite button: the invite page's address comes from the server.
 		[Fact]
 		public void TheInviteButtonGetsThePlayersInvitePageAndAnEmptyKeyIsRefused()
