@@ -579,6 +579,7 @@ public class GuildUI_Top : GuildUIContentBase
 	private void SetCommand()
 	{
 		this.m_command_title.text = Localization.Get("GUILD_WINDOW_TOP_COMMAND");
+		this.m_command_root_leader.SetActive(Guild.MyGuildMemberData.roll_status < 100);
 		UIEventListener.Get(this.m_command_edit_button).onClick = new UIEventListener.VoidDelegate(this.OnClickCommandButton);
 		// The text is set one frame later, likely so the marquee sees its final layout; this code
 		// does not show that it depends on it.
@@ -589,7 +590,7 @@ public class GuildUI_Top : GuildUIContentBase
 	{
 		yield return null;
 		string command_text = Guild.GuildData.guild_profile.dictate_comment;
-		this.m_command_marqee_leader.SetText(command_text);
+		(this.m_command_root_leader.activeSelf ? this.m_command_marqee_leader : this.m_command_marqee_normal).SetText(command_text);
 		yield break;
 	}
 
