@@ -115,7 +115,7 @@ public class GvGLogWindow : FullWindowBase
 
 	private SvGvgBattleLog[] m_log_data;
 
-	public void SetupBattleActionLog(int location_id, bool is_friend_base)
+	public void SetupBattleActionLog(int location_id, bool is_friend_base, int page_index = 0)
 	{
 		string resourcePath = "Assets/Resources/Prefabs/Interfaces/GvG/gvg_battle_log_cell.prefab";
 		GameObject prefab = ResourceLoader.Load(resourcePath) as GameObject;
@@ -127,7 +127,7 @@ public class GvGLogWindow : FullWindowBase
 		m_cell_caches.Clear();
 
 		// ログを取得
-		GetLogData(location_id, is_friend_base);
+		GetLogData(location_id, is_friend_base, page_index);
 	}
 
 	/// <summary>
@@ -195,13 +195,12 @@ public class GvGLogWindow : FullWindowBase
 	}
 
 	/// <summary>
-	/// The page argument is only used to mark the selected menu entry; the request itself always
-	/// asks for page 0.
+	/// The page argument is both the page asked for and the menu entry marked as selected.
 	/// </summary>
 	void SetTotalLog(int page_index)
 	{
 		m_connector.Request(
-			funcs: GameGvgGetBattleLogRequest.Create(Guild.GuildData.guild_id, -1, 0),
+			funcs: GameGvgGetBattleLogRequest.Create(Guild.GuildData.guild_id, -1, page_index),
 			callback: delegate(bool success, ServerWebResponse response)
 			{
 				if(success)
@@ -312,7 +311,7 @@ public class GvGLogWindow : FullWindowBase
 					// ログが変更された.
 					m_select_sort_type = sort_count;
 					// ログセットアップ.
-					SetupBattleActionLog(log_set.location_id, (log_set.log_type == LogType.Friend));
+					SetupBattleActionLog(log_set.location_id, (log_set.log_type == LogType.Friend), log_set.page_index);
 				}
 			};
 			// リストを有効にするか.

@@ -20,6 +20,8 @@ public sealed partial class StandInServer
 	/// <summary>The guild ranking (guildRankingList row) that counts GvG points.</summary>
 	public const int GvgRankingId = 5;
 	public const int GuildChainStaminaMax = 3;
+	/// <summary>The battle logs on a page of a guild's whole log.</summary>
+	public const int GvgLogPage = 10;
 
 	public int GvgPhase = 1;
 
@@ -200,9 +202,11 @@ public sealed partial class StandInServer
 			if (!Guilds.TryGetValue(Int(form, "guild_id"), out var guild)) return Fail(DataNotExist, "no such guild");
 			int location = Int(form, "location_id", -1);
 			// as the player's guild sees them: a battle is logged on both sides, an attack on the rival's location in the player's guild as its attack
-			var logs = GvgOf(GuildOf(p) ?? guild).GvgLogs.Where(l => location == -1 || (int)l["location_id"] == location).ToList();
-			// max_count is the pages the logs take (GvGLogWindow lists a menu entry a page): all on one here
-			return Ok(new() { ["logs"] = logs.Skip(Math.Max(0, Int(form, "offset"))).ToList(), ["max_count"] = 1 });
+			var all = GvgOf(GuildOf(p) ?? guild).GvgLogs;
+			var logs = all.Where(l => location == -1 || (int)l["location_id"] == location).ToList();
+			// max_count is the pages the guild's whole log takes (GvGLogWindow lists a menu entry a page), offset the page asked for; a location's log (offset -1) comes whole
+			int offset = Int(form, "offset");
+			return Ok(new() { ["logs"] = (offset < 0 ? logs : logs.Skip(offset * GvgLogPage).Take(GvgLogPage)).ToList(), ["max_count"] = (all.Count + GvgLogPage - 1) / GvgLogPage });
 		});
 		Game("game/GuildChainEndQuestBattle.do", true, (form, p) =>
 		{
