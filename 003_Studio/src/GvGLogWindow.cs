@@ -341,6 +341,12 @@ public class GvGLogWindow : FullWindowBase
 			{
 				current_index = page_index;
 			}
+			// The stored selection follows the entry the menu opens on, so the menu's first change
+			// call below sends no second request for the log already shown.
+			if(current_index >= 0)
+			{
+				m_select_sort_type = current_index;
+			}
 
 			CreateSortList(title, enableListFunc, null, selectAction, list_title.ToArray(), current_index);
 		}
