@@ -202,7 +202,7 @@ public abstract class GachaPageBase : MonoBehaviour
 	
 	/// <summary>
 	/// Groups a pack into the content already holding a pack whose id equals this pack's
-	/// group_gacha_id; otherwise the root node's component is set up and added.
+	/// group_gacha_id; otherwise a content is made from the pack type's prefab and added.
 	/// </summary>
 	public void RegistGachaPack(SvGachaPack pack, GachaExecutor exec)
 	{
@@ -214,17 +214,10 @@ public abstract class GachaPageBase : MonoBehaviour
 			}
 		}
 		if( content == null) {
-			var obj = m_content_root_node;
-			// Every new content uses the same root node component, so later calls on this page may
-			// add it to m_contents more than once.
+			// Each new content is made from its pack type's prefab under the root node.
+			var obj = (GameObject)Instantiate(ResourceLoader.Load(s_prefab_def[(GachaTypeDef)pack.gacha_type]));
+			obj.transform.parent = m_content_root_node.transform;
 			content = obj.GetComponent<GachaContentBase>();
-			// A pack of another type than the root's content (a box on the paid page) gets a content
-			// of its own, made from its type's prefab under the root.
-			if( content.GachaContentType != (GachaTypeDef)pack.gacha_type ) {
-				obj = (GameObject)Instantiate(ResourceLoader.Load(s_prefab_def[(GachaTypeDef)pack.gacha_type]));
-				obj.transform.parent = m_content_root_node.transform;
-				content = obj.GetComponent<GachaContentBase>();
-			}
 			content.Setup( this, exec );
 			m_contents.Add(content);
 		}

@@ -507,7 +507,8 @@ namespace Studio.Tests
 		}
 
 		// A pack the server newly lists (of no enable group, as the game server sends them)
-		// is added to the paid page when the page is rebuilt from the server's packs.
+		// is added to the paid page in a content of its own when the page is rebuilt from the
+		// server's packs, and the page is rebuilt again.
 		[Fact]
 		public void ARebuildAddsAPackTheServerNewlyLists()
 		{
@@ -517,7 +518,8 @@ namespace Studio.Tests
 			var first = known.First(p => p.gacha_type == (int)GachaTypeDef.Premium);
 			var added = new SvGachaPack { id = 99, name = "new", banner = first.banner, state_1 = first.state_1, state_2 = first.state_2, gacha_type = first.gacha_type, tab_type = first.tab_type };
 			premium.RebuildGacha(known.Append(added).ToArray(), Field<GachaExecutor>(ui, "m_exec"));
-			Assert.Contains(premium.Contents.SelectMany(c => c.GachaPack), p => p.id == 99);
+			premium.RebuildGacha(known.Append(added).ToArray(), Field<GachaExecutor>(ui, "m_exec"));
+			Assert.Contains(premium.Contents, c => c.GachaPack.Select(p => p.id).SequenceEqual(new[] { 99 }));
 		}
 
 		// The free page shows the free gacha the game server lists; a draw, confirmed, is
