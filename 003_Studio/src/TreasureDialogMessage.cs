@@ -81,6 +81,9 @@ public class TreasureDialogMessage : DialogBase
 	
 	public void SetTexts(Type dialog_type, string context, string title, string btn_accept, string btn_deny = "", NGUIText.Alignment alignment = NGUIText.Alignment.Left)
 	{
+		m_text.text = context;
+		m_text.alignment = alignment;
+
 		// Hide every button group first so only the one chosen below shows.
 		NGUITools.SetActiveChildren(m_buttons.gameObject, false);
 

@@ -1138,6 +1138,15 @@ namespace Studio.Tests
 			Assert.Equal(Servers.StandInServer.TreasureGold, GameWork.s_btl_result_data.result_data.win_gold);
 		}
 
+		/// <summary>The treasure dialog, opened with its message, shows the message as its body in the alignment asked.</summary>
+		[Fact]
+		public void TheTreasureDialogShowsItsMessage()
+		{
+			TestBoot.IntoHomePort();
+			var dialog = TreasureDialogMessage.Open(DialogBase.Type.Confirm, "the treasure", "title", "OK", "", null, null, NGUIText.Alignment.Center);
+			Assert.Equal(("the treasure", NGUIText.Alignment.Center), (dialog.m_text.text, dialog.m_text.alignment));
+		}
+
 		// The dockyard, opened from its icon at the home port, once its lineup is shown.
 		static DockyardUI IntoDockyard()
 		{
